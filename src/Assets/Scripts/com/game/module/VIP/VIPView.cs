@@ -1,0 +1,14 @@
+using com.game;
+using com.game.module.test;
+using MuGame;
+using UnityEngine;
+
+namespace Assets.Scripts.com.game.module.VIP
+{
+    /// <summary>
+    /// Empty view; VIPControl opens it after closing all other views.
+    /// </summary>
+    public class VIPView : BaseView<VIPView>
+    {  
+    }
+}

@@ -1,0 +1,71 @@
+namespace Proto
+{
+    using System.IO;
+
+    /// <summary>
+    /// Module 15 builders for backpack items; the page byte comes first in messages 1 and 2.
+    /// </summary>
+    public class Module_15
+    {
+        public Module_15()
+        {
+        }
+
+        //放入背包 
+        public static MemoryStream write_15_1(byte page, uint id, uint num)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 1);
+            proto_util.writeUByte(stream, page);
+            proto_util.writeUInt(stream, id);
+            proto_util.writeUInt(stream, num);
+            return stream;
+        }
+
+        //从背包移除
+        public static MemoryStream write_15_2(byte page)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 2);
+            proto_util.writeUByte(stream, page);
+            return stream;
+        }
+
+        //赋予
+        public static MemoryStream write_15_3(ulong roleId, byte page, uint id, uint num)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 3);
+            // roleId goes first here, ahead of page, unlike message 1, where page leads.
+            proto_util.writeULong(stream, roleId);
+            proto_util.writeUByte(stream, page);
+            proto_util.writeUInt(stream, id);
+            proto_util.writeUInt(stream, num);
+            return stream;
+        }
+
+        //一键合成
+        public static MemoryStream write_15_10()
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            // Header only.
+            proto_util.writeUByte(stream, 10);
+            return stream;
+        }
+
+        //打开礼包
+        public static MemoryStream write_15_11(uint goodsId)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 11);
+            // goodsId is the only field.
+            proto_util.writeUInt(stream, goodsId);
+            return stream;
+        }
+    }
+}

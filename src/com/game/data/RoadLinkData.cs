@@ -1,0 +1,837 @@
+using System.Collections.Generic;
+
+namespace com.game.data
+{
+	/// <summary>
+	/// Holds no fields; the route table comes only from the static GetRoadLinks.
+	/// </summary>
+	public class RoadLinkData
+	{
+		public RoadLinkData()
+		{
+		}
+
+		/// <summary>
+		/// Builds the whole table anew on every call, so each caller gets its own dictionary and
+		/// lists. Changing a returned list never reaches a later call, but every call repeats all
+		/// the allocations, so a caller that looks routes up often can keep one result. A key is
+		/// "start_destination" with both ids in plain decimal, e.g. "10000_10003". The value lists
+		/// the locations to pass in order, leaves out the start and ends with the destination, so
+		/// its Count is the number of steps. For example, "10000_10003" holds 10001, 10002, 10003,
+		/// which is three steps. No list is empty and no key pairs a location with itself.
+		/// </summary>
+		public static Dictionary<string, List<uint>> GetRoadLinks()
+		{
+			// Add throws ArgumentException when a key is already present, so a repeated key fails
+			// the whole call instead of overwriting. Each key must appear in exactly one Add. The
+			// link[key].Add lines find the list again by the same literal, so a key mistyped there
+			// throws KeyNotFoundException rather than starting a new entry. Keys use the default
+			// string comparer, which is ordinal and case sensitive, so a caller's key must match
+			// character for character with no padding or spaces. Pairs with no route, such as
+			// 10000 to 10008 or any pair ending at 20001 or above, are simply absent. Reading one
+			// through the indexer throws KeyNotFoundException; TryGetValue or ContainsKey avoids
+			// that.
+			Dictionary<string, List<uint>> link = new Dictionary<string, List<uint>>();
+			
+			// Locations 10000 to 10007 form one line in id order. Every route among them steps
+			// through each id in between, upward or downward, so the step count is the difference
+			// of the ids. For example, "10002_10005" is 10003, 10004, 10005, three steps. A
+			// location inserted into this line changes every route that crosses it.
+			link.Add("10000_10001", new List<uint>());
+			link["10000_10001"].Add(10001u);
+			link.Add("10000_10002", new List<uint>());
+			link["10000_10002"].Add(10001u);
+			link["10000_10002"].Add(10002u);
+			link.Add("10000_10003", new List<uint>());
+			link["10000_10003"].Add(10001u);
+			link["10000_10003"].Add(10002u);
+			link["10000_10003"].Add(10003u);
+			link.Add("10000_10004", new List<uint>());
+			link["10000_10004"].Add(10001u);
+			link["10000_10004"].Add(10002u);
+			link["10000_10004"].Add(10003u);
+			link["10000_10004"].Add(10004u);
+			link.Add("10000_10005", new List<uint>());
+			link["10000_10005"].Add(10001u);
+			link["10000_10005"].Add(10002u);
+			link["10000_10005"].Add(10003u);
+			link["10000_10005"].Add(10004u);
+			link["10000_10005"].Add(10005u);
+			link.Add("10000_10006", new List<uint>());
+			link["10000_10006"].Add(10001u);
+			link["10000_10006"].Add(10002u);
+			link["10000_10006"].Add(10003u);
+			link["10000_10006"].Add(10004u);
+			link["10000_10006"].Add(10005u);
+			link["10000_10006"].Add(10006u);
+			link.Add("10000_10007", new List<uint>());
+			link["10000_10007"].Add(10001u);
+			link["10000_10007"].Add(10002u);
+			link["10000_10007"].Add(10003u);
+			link["10000_10007"].Add(10004u);
+			link["10000_10007"].Add(10005u);
+			link["10000_10007"].Add(10006u);
+			link["10000_10007"].Add(10007u);
+			// 28001 and 28002 each hang off 10002 and are never passed through, only reached, so
+			// every route to them goes via 10002. From 10000 that is 10001, 10002, 28001.
+			link.Add("10000_28001", new List<uint>());
+			link["10000_28001"].Add(10001u);
+			link["10000_28001"].Add(10002u);
+			link["10000_28001"].Add(28001u);
+			link.Add("10000_28002", new List<uint>());
+			link["10000_28002"].Add(10001u);
+			link["10000_28002"].Add(10002u);
+			link["10000_28002"].Add(28002u);
+			link.Add("10001_10000", new List<uint>());
+			link["10001_10000"].Add(10000u);
+			link.Add("10001_10002", new List<uint>());
+			link["10001_10002"].Add(10002u);
+			link.Add("10001_10003", new List<uint>());
+			link["10001_10003"].Add(10002u);
+			link["10001_10003"].Add(10003u);
+			link.Add("10001_10004", new List<uint>());
+			link["10001_10004"].Add(10002u);
+			link["10001_10004"].Add(10003u);
+			link["10001_10004"].Add(10004u);
+			link.Add("10001_10005", new List<uint>());
+			link["10001_10005"].Add(10002u);
+			link["10001_10005"].Add(10003u);
+			link["10001_10005"].Add(10004u);
+			link["10001_10005"].Add(10005u);
+			link.Add("10001_10006", new List<uint>());
+			link["10001_10006"].Add(10002u);
+			link["10001_10006"].Add(10003u);
+			link["10001_10006"].Add(10004u);
+			link["10001_10006"].Add(10005u);
+			link["10001_10006"].Add(10006u);
+			link.Add("10001_10007", new List<uint>());
+			link["10001_10007"].Add(10002u);
+			link["10001_10007"].Add(10003u);
+			link["10001_10007"].Add(10004u);
+			link["10001_10007"].Add(10005u);
+			link["10001_10007"].Add(10006u);
+			link["10001_10007"].Add(10007u);
+			link.Add("10001_28001", new List<uint>());
+			link["10001_28001"].Add(10002u);
+			link["10001_28001"].Add(28001u);
+			link.Add("10001_28002", new List<uint>());
+			link["10001_28002"].Add(10002u);
+			link["10001_28002"].Add(28002u);
+			// Reverse routes keep one rule: the list for B to A is the list for A to B reversed,
+			// with B dropped and A added at the end. "10000_10002" is 10001, 10002, which gives
+			// 10001, 10000 here. An edit to one direction needs the matching edit to the other, or
+			// the two directions disagree.
+			link.Add("10002_10000", new List<uint>());
+			link["10002_10000"].Add(10001u);
+			link["10002_10000"].Add(10000u);
+			link.Add("10002_10001", new List<uint>());
+			link["10002_10001"].Add(10001u);
+			link.Add("10002_10003", new List<uint>());
+			link["10002_10003"].Add(10003u);
+			link.Add("10002_10004", new List<uint>());
+			link["10002_10004"].Add(10003u);
+			link["10002_10004"].Add(10004u);
+			link.Add("10002_10005", new List<uint>());
+			link["10002_10005"].Add(10003u);
+			link["10002_10005"].Add(10004u);
+			link["10002_10005"].Add(10005u);
+			link.Add("10002_10006", new List<uint>());
+			link["10002_10006"].Add(10003u);
+			link["10002_10006"].Add(10004u);
+			link["10002_10006"].Add(10005u);
+			link["10002_10006"].Add(10006u);
+			link.Add("10002_10007", new List<uint>());
+			link["10002_10007"].Add(10003u);
+			link["10002_10007"].Add(10004u);
+			link["10002_10007"].Add(10005u);
+			link["10002_10007"].Add(10006u);
+			link["10002_10007"].Add(10007u);
+			link.Add("10002_28001", new List<uint>());
+			link["10002_28001"].Add(28001u);
+			link.Add("10002_28002", new List<uint>());
+			link["10002_28002"].Add(28002u);
+			link.Add("10003_10000", new List<uint>());
+			link["10003_10000"].Add(10002u);
+			link["10003_10000"].Add(10001u);
+			link["10003_10000"].Add(10000u);
+			link.Add("10003_10001", new List<uint>());
+			link["10003_10001"].Add(10002u);
+			link["10003_10001"].Add(10001u);
+			link.Add("10003_10002", new List<uint>());
+			link["10003_10002"].Add(10002u);
+			link.Add("10003_10004", new List<uint>());
+			link["10003_10004"].Add(10004u);
+			link.Add("10003_10005", new List<uint>());
+			link["10003_10005"].Add(10004u);
+			link["10003_10005"].Add(10005u);
+			link.Add("10003_10006", new List<uint>());
+			link["10003_10006"].Add(10004u);
+			link["10003_10006"].Add(10005u);
+			link["10003_10006"].Add(10006u);
+			link.Add("10003_10007", new List<uint>());
+			link["10003_10007"].Add(10004u);
+			link["10003_10007"].Add(10005u);
+			link["10003_10007"].Add(10006u);
+			link["10003_10007"].Add(10007u);
+			link.Add("10003_28001", new List<uint>());
+			link["10003_28001"].Add(10002u);
+			link["10003_28001"].Add(28001u);
+			link.Add("10003_28002", new List<uint>());
+			link["10003_28002"].Add(10002u);
+			link["10003_28002"].Add(28002u);
+			link.Add("10004_10000", new List<uint>());
+			link["10004_10000"].Add(10003u);
+			link["10004_10000"].Add(10002u);
+			link["10004_10000"].Add(10001u);
+			link["10004_10000"].Add(10000u);
+			link.Add("10004_10001", new List<uint>());
+			link["10004_10001"].Add(10003u);
+			link["10004_10001"].Add(10002u);
+			link["10004_10001"].Add(10001u);
+			link.Add("10004_10002", new List<uint>());
+			link["10004_10002"].Add(10003u);
+			link["10004_10002"].Add(10002u);
+			link.Add("10004_10003", new List<uint>());
+			link["10004_10003"].Add(10003u);
+			link.Add("10004_10005", new List<uint>());
+			link["10004_10005"].Add(10005u);
+			link.Add("10004_10006", new List<uint>());
+			link["10004_10006"].Add(10005u);
+			link["10004_10006"].Add(10006u);
+			link.Add("10004_10007", new List<uint>());
+			link["10004_10007"].Add(10005u);
+			link["10004_10007"].Add(10006u);
+			link["10004_10007"].Add(10007u);
+			link.Add("10004_28001", new List<uint>());
+			link["10004_28001"].Add(10003u);
+			link["10004_28001"].Add(10002u);
+			link["10004_28001"].Add(28001u);
+			link.Add("10004_28002", new List<uint>());
+			link["10004_28002"].Add(10003u);
+			link["10004_28002"].Add(10002u);
+			link["10004_28002"].Add(28002u);
+			link.Add("10005_10000", new List<uint>());
+			link["10005_10000"].Add(10004u);
+			link["10005_10000"].Add(10003u);
+			link["10005_10000"].Add(10002u);
+			link["10005_10000"].Add(10001u);
+			link["10005_10000"].Add(10000u);
+			link.Add("10005_10001", new List<uint>());
+			link["10005_10001"].Add(10004u);
+			link["10005_10001"].Add(10003u);
+			link["10005_10001"].Add(10002u);
+			link["10005_10001"].Add(10001u);
+			link.Add("10005_10002", new List<uint>());
+			link["10005_10002"].Add(10004u);
+			link["10005_10002"].Add(10003u);
+			link["10005_10002"].Add(10002u);
+			link.Add("10005_10003", new List<uint>());
+			link["10005_10003"].Add(10004u);
+			link["10005_10003"].Add(10003u);
+			link.Add("10005_10004", new List<uint>());
+			link["10005_10004"].Add(10004u);
+			link.Add("10005_10006", new List<uint>());
+			link["10005_10006"].Add(10006u);
+			link.Add("10005_10007", new List<uint>());
+			link["10005_10007"].Add(10006u);
+			link["10005_10007"].Add(10007u);
+			link.Add("10005_28001", new List<uint>());
+			link["10005_28001"].Add(10004u);
+			link["10005_28001"].Add(10003u);
+			link["10005_28001"].Add(10002u);
+			link["10005_28001"].Add(28001u);
+			link.Add("10005_28002", new List<uint>());
+			link["10005_28002"].Add(10004u);
+			link["10005_28002"].Add(10003u);
+			link["10005_28002"].Add(10002u);
+			link["10005_28002"].Add(28002u);
+			link.Add("10006_10000", new List<uint>());
+			link["10006_10000"].Add(10005u);
+			link["10006_10000"].Add(10004u);
+			link["10006_10000"].Add(10003u);
+			link["10006_10000"].Add(10002u);
+			link["10006_10000"].Add(10001u);
+			link["10006_10000"].Add(10000u);
+			link.Add("10006_10001", new List<uint>());
+			link["10006_10001"].Add(10005u);
+			link["10006_10001"].Add(10004u);
+			link["10006_10001"].Add(10003u);
+			link["10006_10001"].Add(10002u);
+			link["10006_10001"].Add(10001u);
+			link.Add("10006_10002", new List<uint>());
+			link["10006_10002"].Add(10005u);
+			link["10006_10002"].Add(10004u);
+			link["10006_10002"].Add(10003u);
+			link["10006_10002"].Add(10002u);
+			link.Add("10006_10003", new List<uint>());
+			link["10006_10003"].Add(10005u);
+			link["10006_10003"].Add(10004u);
+			link["10006_10003"].Add(10003u);
+			link.Add("10006_10004", new List<uint>());
+			link["10006_10004"].Add(10005u);
+			link["10006_10004"].Add(10004u);
+			link.Add("10006_10005", new List<uint>());
+			link["10006_10005"].Add(10005u);
+			link.Add("10006_10007", new List<uint>());
+			link["10006_10007"].Add(10007u);
+			link.Add("10006_28001", new List<uint>());
+			link["10006_28001"].Add(10005u);
+			link["10006_28001"].Add(10004u);
+			link["10006_28001"].Add(10003u);
+			link["10006_28001"].Add(10002u);
+			link["10006_28001"].Add(28001u);
+			link.Add("10006_28002", new List<uint>());
+			link["10006_28002"].Add(10005u);
+			link["10006_28002"].Add(10004u);
+			link["10006_28002"].Add(10003u);
+			link["10006_28002"].Add(10002u);
+			link["10006_28002"].Add(28002u);
+			link.Add("10007_10000", new List<uint>());
+			link["10007_10000"].Add(10006u);
+			link["10007_10000"].Add(10005u);
+			link["10007_10000"].Add(10004u);
+			link["10007_10000"].Add(10003u);
+			link["10007_10000"].Add(10002u);
+			link["10007_10000"].Add(10001u);
+			link["10007_10000"].Add(10000u);
+			link.Add("10007_10001", new List<uint>());
+			link["10007_10001"].Add(10006u);
+			link["10007_10001"].Add(10005u);
+			link["10007_10001"].Add(10004u);
+			link["10007_10001"].Add(10003u);
+			link["10007_10001"].Add(10002u);
+			link["10007_10001"].Add(10001u);
+			link.Add("10007_10002", new List<uint>());
+			link["10007_10002"].Add(10006u);
+			link["10007_10002"].Add(10005u);
+			link["10007_10002"].Add(10004u);
+			link["10007_10002"].Add(10003u);
+			link["10007_10002"].Add(10002u);
+			link.Add("10007_10003", new List<uint>());
+			link["10007_10003"].Add(10006u);
+			link["10007_10003"].Add(10005u);
+			link["10007_10003"].Add(10004u);
+			link["10007_10003"].Add(10003u);
+			link.Add("10007_10004", new List<uint>());
+			link["10007_10004"].Add(10006u);
+			link["10007_10004"].Add(10005u);
+			link["10007_10004"].Add(10004u);
+			link.Add("10007_10005", new List<uint>());
+			link["10007_10005"].Add(10006u);
+			link["10007_10005"].Add(10005u);
+			link.Add("10007_10006", new List<uint>());
+			link["10007_10006"].Add(10006u);
+			link.Add("10007_28001", new List<uint>());
+			link["10007_28001"].Add(10006u);
+			link["10007_28001"].Add(10005u);
+			link["10007_28001"].Add(10004u);
+			link["10007_28001"].Add(10003u);
+			link["10007_28001"].Add(10002u);
+			link["10007_28001"].Add(28001u);
+			link.Add("10007_28002", new List<uint>());
+			link["10007_28002"].Add(10006u);
+			link["10007_28002"].Add(10005u);
+			link["10007_28002"].Add(10004u);
+			link["10007_28002"].Add(10003u);
+			link["10007_28002"].Add(10002u);
+			link["10007_28002"].Add(28002u);
+			// 10008 and 10009 link only to each other. No route joins them to the 10000 line or to
+			// any other group, and no key mixes ids from two groups.
+			link.Add("10008_10009", new List<uint>());
+			link["10008_10009"].Add(10009u);
+			link.Add("10009_10008", new List<uint>());
+			link["10009_10008"].Add(10008u);
+			// 10010 and 10011 form their own group. 28003 hangs off 10011 the way 28001 hangs off
+			// 10002, so "10010_28003" is 10011, 28003.
+			link.Add("10010_10011", new List<uint>());
+			link["10010_10011"].Add(10011u);
+			link.Add("10010_28003", new List<uint>());
+			link["10010_28003"].Add(10011u);
+			link["10010_28003"].Add(28003u);
+			link.Add("10011_10010", new List<uint>());
+			link["10011_10010"].Add(10010u);
+			link.Add("10011_28003", new List<uint>());
+			link["10011_28003"].Add(28003u);
+			// 10012 and 10013 link only to each other.
+			link.Add("10012_10013", new List<uint>());
+			link["10012_10013"].Add(10013u);
+			link.Add("10013_10012", new List<uint>());
+			link["10013_10012"].Add(10012u);
+			// 10014 and 10015 link only to each other.
+			link.Add("10014_10015", new List<uint>());
+			link["10014_10015"].Add(10015u);
+			link.Add("10015_10014", new List<uint>());
+			link["10015_10014"].Add(10014u);
+			// 10016 and 10017 link only to each other.
+			link.Add("10016_10017", new List<uint>());
+			link["10016_10017"].Add(10017u);
+			link.Add("10017_10016", new List<uint>());
+			link["10017_10016"].Add(10016u);
+			// Locations from 20001 up appear only as starts. None is ever a destination or a stop
+			// on a route, so no key ends in one of them. Each joins the network at a single
+			// location, and its routes begin with that location even when it is also the
+			// destination. 20001 joins at 10000, so "20001_10002" is 10000, 10001, 10002.
+			// "20001_10007" has eight entries, the longest list in the table.
+			link.Add("20001_10000", new List<uint>());
+			link["20001_10000"].Add(10000u);
+			link.Add("20001_10001", new List<uint>());
+			link["20001_10001"].Add(10000u);
+			link["20001_10001"].Add(10001u);
+			link.Add("20001_10002", new List<uint>());
+			link["20001_10002"].Add(10000u);
+			link["20001_10002"].Add(10001u);
+			link["20001_10002"].Add(10002u);
+			link.Add("20001_10003", new List<uint>());
+			link["20001_10003"].Add(10000u);
+			link["20001_10003"].Add(10001u);
+			link["20001_10003"].Add(10002u);
+			link["20001_10003"].Add(10003u);
+			link.Add("20001_10004", new List<uint>());
+			link["20001_10004"].Add(10000u);
+			link["20001_10004"].Add(10001u);
+			link["20001_10004"].Add(10002u);
+			link["20001_10004"].Add(10003u);
+			link["20001_10004"].Add(10004u);
+			link.Add("20001_10005", new List<uint>());
+			link["20001_10005"].Add(10000u);
+			link["20001_10005"].Add(10001u);
+			link["20001_10005"].Add(10002u);
+			link["20001_10005"].Add(10003u);
+			link["20001_10005"].Add(10004u);
+			link["20001_10005"].Add(10005u);
+			link.Add("20001_10006", new List<uint>());
+			link["20001_10006"].Add(10000u);
+			link["20001_10006"].Add(10001u);
+			link["20001_10006"].Add(10002u);
+			link["20001_10006"].Add(10003u);
+			link["20001_10006"].Add(10004u);
+			link["20001_10006"].Add(10005u);
+			link["20001_10006"].Add(10006u);
+			link.Add("20001_10007", new List<uint>());
+			link["20001_10007"].Add(10000u);
+			link["20001_10007"].Add(10001u);
+			link["20001_10007"].Add(10002u);
+			link["20001_10007"].Add(10003u);
+			link["20001_10007"].Add(10004u);
+			link["20001_10007"].Add(10005u);
+			link["20001_10007"].Add(10006u);
+			link["20001_10007"].Add(10007u);
+			link.Add("20001_28001", new List<uint>());
+			link["20001_28001"].Add(10000u);
+			link["20001_28001"].Add(10001u);
+			link["20001_28001"].Add(10002u);
+			link["20001_28001"].Add(28001u);
+			link.Add("20001_28002", new List<uint>());
+			link["20001_28002"].Add(10000u);
+			link["20001_28002"].Add(10001u);
+			link["20001_28002"].Add(10002u);
+			link["20001_28002"].Add(28002u);
+			// 20002 joins at 10001, so routes toward lower ids turn back through it, e.g.
+			// "20002_10000" is 10001, 10000.
+			link.Add("20002_10000", new List<uint>());
+			link["20002_10000"].Add(10001u);
+			link["20002_10000"].Add(10000u);
+			link.Add("20002_10001", new List<uint>());
+			link["20002_10001"].Add(10001u);
+			link.Add("20002_10002", new List<uint>());
+			link["20002_10002"].Add(10001u);
+			link["20002_10002"].Add(10002u);
+			link.Add("20002_10003", new List<uint>());
+			link["20002_10003"].Add(10001u);
+			link["20002_10003"].Add(10002u);
+			link["20002_10003"].Add(10003u);
+			link.Add("20002_10004", new List<uint>());
+			link["20002_10004"].Add(10001u);
+			link["20002_10004"].Add(10002u);
+			link["20002_10004"].Add(10003u);
+			link["20002_10004"].Add(10004u);
+			link.Add("20002_10005", new List<uint>());
+			link["20002_10005"].Add(10001u);
+			link["20002_10005"].Add(10002u);
+			link["20002_10005"].Add(10003u);
+			link["20002_10005"].Add(10004u);
+			link["20002_10005"].Add(10005u);
+			link.Add("20002_10006", new List<uint>());
+			link["20002_10006"].Add(10001u);
+			link["20002_10006"].Add(10002u);
+			link["20002_10006"].Add(10003u);
+			link["20002_10006"].Add(10004u);
+			link["20002_10006"].Add(10005u);
+			link["20002_10006"].Add(10006u);
+			link.Add("20002_10007", new List<uint>());
+			link["20002_10007"].Add(10001u);
+			link["20002_10007"].Add(10002u);
+			link["20002_10007"].Add(10003u);
+			link["20002_10007"].Add(10004u);
+			link["20002_10007"].Add(10005u);
+			link["20002_10007"].Add(10006u);
+			link["20002_10007"].Add(10007u);
+			link.Add("20002_28001", new List<uint>());
+			link["20002_28001"].Add(10001u);
+			link["20002_28001"].Add(10002u);
+			link["20002_28001"].Add(28001u);
+			link.Add("20002_28002", new List<uint>());
+			link["20002_28002"].Add(10001u);
+			link["20002_28002"].Add(10002u);
+			link["20002_28002"].Add(28002u);
+			// 20003 joins at 10002, the same place 28001 and 28002 branch off, so routes from it
+			// to those two take only two steps.
+			link.Add("20003_10000", new List<uint>());
+			link["20003_10000"].Add(10002u);
+			link["20003_10000"].Add(10001u);
+			link["20003_10000"].Add(10000u);
+			link.Add("20003_10001", new List<uint>());
+			link["20003_10001"].Add(10002u);
+			link["20003_10001"].Add(10001u);
+			link.Add("20003_10002", new List<uint>());
+			link["20003_10002"].Add(10002u);
+			link.Add("20003_10003", new List<uint>());
+			link["20003_10003"].Add(10002u);
+			link["20003_10003"].Add(10003u);
+			link.Add("20003_10004", new List<uint>());
+			link["20003_10004"].Add(10002u);
+			link["20003_10004"].Add(10003u);
+			link["20003_10004"].Add(10004u);
+			link.Add("20003_10005", new List<uint>());
+			link["20003_10005"].Add(10002u);
+			link["20003_10005"].Add(10003u);
+			link["20003_10005"].Add(10004u);
+			link["20003_10005"].Add(10005u);
+			link.Add("20003_10006", new List<uint>());
+			link["20003_10006"].Add(10002u);
+			link["20003_10006"].Add(10003u);
+			link["20003_10006"].Add(10004u);
+			link["20003_10006"].Add(10005u);
+			link["20003_10006"].Add(10006u);
+			link.Add("20003_10007", new List<uint>());
+			link["20003_10007"].Add(10002u);
+			link["20003_10007"].Add(10003u);
+			link["20003_10007"].Add(10004u);
+			link["20003_10007"].Add(10005u);
+			link["20003_10007"].Add(10006u);
+			link["20003_10007"].Add(10007u);
+			link.Add("20003_28001", new List<uint>());
+			link["20003_28001"].Add(10002u);
+			link["20003_28001"].Add(28001u);
+			link.Add("20003_28002", new List<uint>());
+			link["20003_28002"].Add(10002u);
+			link["20003_28002"].Add(28002u);
+			// 20004 joins at 10003. "20004_10003" is just 10003, while "20004_10004" still passes
+			// 10003 first, giving two steps.
+			link.Add("20004_10000", new List<uint>());
+			link["20004_10000"].Add(10003u);
+			link["20004_10000"].Add(10002u);
+			link["20004_10000"].Add(10001u);
+			link["20004_10000"].Add(10000u);
+			link.Add("20004_10001", new List<uint>());
+			link["20004_10001"].Add(10003u);
+			link["20004_10001"].Add(10002u);
+			link["20004_10001"].Add(10001u);
+			link.Add("20004_10002", new List<uint>());
+			link["20004_10002"].Add(10003u);
+			link["20004_10002"].Add(10002u);
+			link.Add("20004_10003", new List<uint>());
+			link["20004_10003"].Add(10003u);
+			link.Add("20004_10004", new List<uint>());
+			link["20004_10004"].Add(10003u);
+			link["20004_10004"].Add(10004u);
+			link.Add("20004_10005", new List<uint>());
+			link["20004_10005"].Add(10003u);
+			link["20004_10005"].Add(10004u);
+			link["20004_10005"].Add(10005u);
+			link.Add("20004_10006", new List<uint>());
+			link["20004_10006"].Add(10003u);
+			link["20004_10006"].Add(10004u);
+			link["20004_10006"].Add(10005u);
+			link["20004_10006"].Add(10006u);
+			link.Add("20004_10007", new List<uint>());
+			link["20004_10007"].Add(10003u);
+			link["20004_10007"].Add(10004u);
+			link["20004_10007"].Add(10005u);
+			link["20004_10007"].Add(10006u);
+			link["20004_10007"].Add(10007u);
+			link.Add("20004_28001", new List<uint>());
+			link["20004_28001"].Add(10003u);
+			link["20004_28001"].Add(10002u);
+			link["20004_28001"].Add(28001u);
+			link.Add("20004_28002", new List<uint>());
+			link["20004_28002"].Add(10003u);
+			link["20004_28002"].Add(10002u);
+			link["20004_28002"].Add(28002u);
+			// 20005 joins at 10004; routes run downward or upward from there.
+			link.Add("20005_10000", new List<uint>());
+			link["20005_10000"].Add(10004u);
+			link["20005_10000"].Add(10003u);
+			link["20005_10000"].Add(10002u);
+			link["20005_10000"].Add(10001u);
+			link["20005_10000"].Add(10000u);
+			link.Add("20005_10001", new List<uint>());
+			link["20005_10001"].Add(10004u);
+			link["20005_10001"].Add(10003u);
+			link["20005_10001"].Add(10002u);
+			link["20005_10001"].Add(10001u);
+			link.Add("20005_10002", new List<uint>());
+			link["20005_10002"].Add(10004u);
+			link["20005_10002"].Add(10003u);
+			link["20005_10002"].Add(10002u);
+			link.Add("20005_10003", new List<uint>());
+			link["20005_10003"].Add(10004u);
+			link["20005_10003"].Add(10003u);
+			link.Add("20005_10004", new List<uint>());
+			link["20005_10004"].Add(10004u);
+			link.Add("20005_10005", new List<uint>());
+			link["20005_10005"].Add(10004u);
+			link["20005_10005"].Add(10005u);
+			link.Add("20005_10006", new List<uint>());
+			link["20005_10006"].Add(10004u);
+			link["20005_10006"].Add(10005u);
+			link["20005_10006"].Add(10006u);
+			link.Add("20005_10007", new List<uint>());
+			link["20005_10007"].Add(10004u);
+			link["20005_10007"].Add(10005u);
+			link["20005_10007"].Add(10006u);
+			link["20005_10007"].Add(10007u);
+			link.Add("20005_28001", new List<uint>());
+			link["20005_28001"].Add(10004u);
+			link["20005_28001"].Add(10003u);
+			link["20005_28001"].Add(10002u);
+			link["20005_28001"].Add(28001u);
+			link.Add("20005_28002", new List<uint>());
+			link["20005_28002"].Add(10004u);
+			link["20005_28002"].Add(10003u);
+			link["20005_28002"].Add(10002u);
+			link["20005_28002"].Add(28002u);
+			// 20006 joins at 10005.
+			link.Add("20006_10000", new List<uint>());
+			link["20006_10000"].Add(10005u);
+			link["20006_10000"].Add(10004u);
+			link["20006_10000"].Add(10003u);
+			link["20006_10000"].Add(10002u);
+			link["20006_10000"].Add(10001u);
+			link["20006_10000"].Add(10000u);
+			link.Add("20006_10001", new List<uint>());
+			link["20006_10001"].Add(10005u);
+			link["20006_10001"].Add(10004u);
+			link["20006_10001"].Add(10003u);
+			link["20006_10001"].Add(10002u);
+			link["20006_10001"].Add(10001u);
+			link.Add("20006_10002", new List<uint>());
+			link["20006_10002"].Add(10005u);
+			link["20006_10002"].Add(10004u);
+			link["20006_10002"].Add(10003u);
+			link["20006_10002"].Add(10002u);
+			link.Add("20006_10003", new List<uint>());
+			link["20006_10003"].Add(10005u);
+			link["20006_10003"].Add(10004u);
+			link["20006_10003"].Add(10003u);
+			link.Add("20006_10004", new List<uint>());
+			link["20006_10004"].Add(10005u);
+			link["20006_10004"].Add(10004u);
+			link.Add("20006_10005", new List<uint>());
+			link["20006_10005"].Add(10005u);
+			link.Add("20006_10006", new List<uint>());
+			link["20006_10006"].Add(10005u);
+			link["20006_10006"].Add(10006u);
+			link.Add("20006_10007", new List<uint>());
+			link["20006_10007"].Add(10005u);
+			link["20006_10007"].Add(10006u);
+			link["20006_10007"].Add(10007u);
+			link.Add("20006_28001", new List<uint>());
+			link["20006_28001"].Add(10005u);
+			link["20006_28001"].Add(10004u);
+			link["20006_28001"].Add(10003u);
+			link["20006_28001"].Add(10002u);
+			link["20006_28001"].Add(28001u);
+			link.Add("20006_28002", new List<uint>());
+			link["20006_28002"].Add(10005u);
+			link["20006_28002"].Add(10004u);
+			link["20006_28002"].Add(10003u);
+			link["20006_28002"].Add(10002u);
+			link["20006_28002"].Add(28002u);
+			// 20007 joins at 10006, so reaching 10007 still passes 10006 first.
+			link.Add("20007_10000", new List<uint>());
+			link["20007_10000"].Add(10006u);
+			link["20007_10000"].Add(10005u);
+			link["20007_10000"].Add(10004u);
+			link["20007_10000"].Add(10003u);
+			link["20007_10000"].Add(10002u);
+			link["20007_10000"].Add(10001u);
+			link["20007_10000"].Add(10000u);
+			link.Add("20007_10001", new List<uint>());
+			link["20007_10001"].Add(10006u);
+			link["20007_10001"].Add(10005u);
+			link["20007_10001"].Add(10004u);
+			link["20007_10001"].Add(10003u);
+			link["20007_10001"].Add(10002u);
+			link["20007_10001"].Add(10001u);
+			link.Add("20007_10002", new List<uint>());
+			link["20007_10002"].Add(10006u);
+			link["20007_10002"].Add(10005u);
+			link["20007_10002"].Add(10004u);
+			link["20007_10002"].Add(10003u);
+			link["20007_10002"].Add(10002u);
+			link.Add("20007_10003", new List<uint>());
+			link["20007_10003"].Add(10006u);
+			link["20007_10003"].Add(10005u);
+			link["20007_10003"].Add(10004u);
+			link["20007_10003"].Add(10003u);
+			link.Add("20007_10004", new List<uint>());
+			link["20007_10004"].Add(10006u);
+			link["20007_10004"].Add(10005u);
+			link["20007_10004"].Add(10004u);
+			link.Add("20007_10005", new List<uint>());
+			link["20007_10005"].Add(10006u);
+			link["20007_10005"].Add(10005u);
+			link.Add("20007_10006", new List<uint>());
+			link["20007_10006"].Add(10006u);
+			link.Add("20007_10007", new List<uint>());
+			link["20007_10007"].Add(10006u);
+			link["20007_10007"].Add(10007u);
+			link.Add("20007_28001", new List<uint>());
+			link["20007_28001"].Add(10006u);
+			link["20007_28001"].Add(10005u);
+			link["20007_28001"].Add(10004u);
+			link["20007_28001"].Add(10003u);
+			link["20007_28001"].Add(10002u);
+			link["20007_28001"].Add(28001u);
+			link.Add("20007_28002", new List<uint>());
+			link["20007_28002"].Add(10006u);
+			link["20007_28002"].Add(10005u);
+			link["20007_28002"].Add(10004u);
+			link["20007_28002"].Add(10003u);
+			link["20007_28002"].Add(10002u);
+			link["20007_28002"].Add(28002u);
+			// 20008 joins at 10009, so reaching 10008 takes 10009 and then 10008.
+			link.Add("20008_10008", new List<uint>());
+			link["20008_10008"].Add(10009u);
+			link["20008_10008"].Add(10008u);
+			link.Add("20008_10009", new List<uint>());
+			link["20008_10009"].Add(10009u);
+			// 20009 joins at 10011 and reaches 10010 and 28003 only through it.
+			link.Add("20009_10010", new List<uint>());
+			link["20009_10010"].Add(10011u);
+			link["20009_10010"].Add(10010u);
+			link.Add("20009_10011", new List<uint>());
+			link["20009_10011"].Add(10011u);
+			link.Add("20009_28003", new List<uint>());
+			link["20009_28003"].Add(10011u);
+			link["20009_28003"].Add(28003u);
+			// 20010 also joins at 10011, so its routes hold the same lists as those of 20009.
+			link.Add("20010_10010", new List<uint>());
+			link["20010_10010"].Add(10011u);
+			link["20010_10010"].Add(10010u);
+			link.Add("20010_10011", new List<uint>());
+			link["20010_10011"].Add(10011u);
+			link.Add("20010_28003", new List<uint>());
+			link["20010_28003"].Add(10011u);
+			link["20010_28003"].Add(28003u);
+			// 20011 joins at 10013.
+			link.Add("20011_10012", new List<uint>());
+			link["20011_10012"].Add(10013u);
+			link["20011_10012"].Add(10012u);
+			link.Add("20011_10013", new List<uint>());
+			link["20011_10013"].Add(10013u);
+			// 20012 joins at 10015.
+			link.Add("20012_10014", new List<uint>());
+			link["20012_10014"].Add(10015u);
+			link["20012_10014"].Add(10014u);
+			link.Add("20012_10015", new List<uint>());
+			link["20012_10015"].Add(10015u);
+			// 20013 joins at 10017.
+			link.Add("20013_10016", new List<uint>());
+			link["20013_10016"].Add(10017u);
+			link["20013_10016"].Add(10016u);
+			link.Add("20013_10017", new List<uint>());
+			link["20013_10017"].Add(10017u);
+			// Routes from 28001 all leave through 10002, the only location it links to, and then
+			// follow the line in id order.
+			link.Add("28001_10000", new List<uint>());
+			link["28001_10000"].Add(10002u);
+			link["28001_10000"].Add(10001u);
+			link["28001_10000"].Add(10000u);
+			link.Add("28001_10001", new List<uint>());
+			link["28001_10001"].Add(10002u);
+			link["28001_10001"].Add(10001u);
+			link.Add("28001_10002", new List<uint>());
+			link["28001_10002"].Add(10002u);
+			link.Add("28001_10003", new List<uint>());
+			link["28001_10003"].Add(10002u);
+			link["28001_10003"].Add(10003u);
+			link.Add("28001_10004", new List<uint>());
+			link["28001_10004"].Add(10002u);
+			link["28001_10004"].Add(10003u);
+			link["28001_10004"].Add(10004u);
+			link.Add("28001_10005", new List<uint>());
+			link["28001_10005"].Add(10002u);
+			link["28001_10005"].Add(10003u);
+			link["28001_10005"].Add(10004u);
+			link["28001_10005"].Add(10005u);
+			link.Add("28001_10006", new List<uint>());
+			link["28001_10006"].Add(10002u);
+			link["28001_10006"].Add(10003u);
+			link["28001_10006"].Add(10004u);
+			link["28001_10006"].Add(10005u);
+			link["28001_10006"].Add(10006u);
+			link.Add("28001_10007", new List<uint>());
+			link["28001_10007"].Add(10002u);
+			link["28001_10007"].Add(10003u);
+			link["28001_10007"].Add(10004u);
+			link["28001_10007"].Add(10005u);
+			link["28001_10007"].Add(10006u);
+			link["28001_10007"].Add(10007u);
+			// 28001 and 28002 have no direct link, so going from one to the other returns through
+			// 10002.
+			link.Add("28001_28002", new List<uint>());
+			link["28001_28002"].Add(10002u);
+			link["28001_28002"].Add(28002u);
+			// Routes from 28002 mirror those from 28001 and also leave through 10002.
+			link.Add("28002_10000", new List<uint>());
+			link["28002_10000"].Add(10002u);
+			link["28002_10000"].Add(10001u);
+			link["28002_10000"].Add(10000u);
+			link.Add("28002_10001", new List<uint>());
+			link["28002_10001"].Add(10002u);
+			link["28002_10001"].Add(10001u);
+			link.Add("28002_10002", new List<uint>());
+			link["28002_10002"].Add(10002u);
+			link.Add("28002_10003", new List<uint>());
+			link["28002_10003"].Add(10002u);
+			link["28002_10003"].Add(10003u);
+			link.Add("28002_10004", new List<uint>());
+			link["28002_10004"].Add(10002u);
+			link["28002_10004"].Add(10003u);
+			link["28002_10004"].Add(10004u);
+			link.Add("28002_10005", new List<uint>());
+			link["28002_10005"].Add(10002u);
+			link["28002_10005"].Add(10003u);
+			link["28002_10005"].Add(10004u);
+			link["28002_10005"].Add(10005u);
+			link.Add("28002_10006", new List<uint>());
+			link["28002_10006"].Add(10002u);
+			link["28002_10006"].Add(10003u);
+			link["28002_10006"].Add(10004u);
+			link["28002_10006"].Add(10005u);
+			link["28002_10006"].Add(10006u);
+			link.Add("28002_10007", new List<uint>());
+			link["28002_10007"].Add(10002u);
+			link["28002_10007"].Add(10003u);
+			link["28002_10007"].Add(10004u);
+			link["28002_10007"].Add(10005u);
+			link["28002_10007"].Add(10006u);
+			link["28002_10007"].Add(10007u);
+			link.Add("28002_28001", new List<uint>());
+			link["28002_28001"].Add(10002u);
+			link["28002_28001"].Add(28001u);
+			// 28003 links only to 10011, so every route from it starts there.
+			link.Add("28003_10010", new List<uint>());
+			link["28003_10010"].Add(10011u);
+			link["28003_10010"].Add(10010u);
+			link.Add("28003_10011", new List<uint>());
+			link["28003_10011"].Add(10011u);
+			
+			// The dictionary is built fresh in this call, so the caller holds the only reference
+			// to it and its lists.
+			return link;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.game.data
+{
+    public partial class SysDataRead
+    {
+    }
+}
