@@ -1,13 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using com.game.module.core;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using com.game.data;
 using Assets.Scripts.com.game.consts;
 using com.game.manager;
-using Module.Log;
 
 /// <summary>
 /// Lets XLua replace this class's methods from Lua. Stateless patches get no per-object Lua state.

@@ -10,14 +10,11 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.sound;
 using com.game.utils;
-using Com.Game.Module.Alchemy.Polish;
-using Com.Game.Module.FUI.Script_FUI;
 using Com.Game.Module.Role;
 using Com.Game.Module.Tips;
 using com.game.vo;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.vip;
 using Assets.Scripts.com.game.module.Role.Goods;
 
 public class AttachMagicView : BaseView<AttachMagicView>

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using com.game.module.core;
 using com.game.manager;
-using xc.protocol;
 using com.game.module.test;
 using System.Security.AccessControl;
 

@@ -2,11 +2,9 @@ using UnityEngine;
 using com.game.manager;
 using System;
 using System.Collections.Generic;
-using com.game.Public.LangTxt;
 using com.game.data;
 using com.game.module.test;
 using com.game.utils;
-using com.game.startUp;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.module.role;
 using com.game.data;
 using com.game.manager;
 using com.game.module.effect;

@@ -7,24 +7,10 @@ using com.game.module.test;
 using com.game.manager;
 using com.game.data;
 using com.game.vo;
-using com.game.utils.vo;
-using Com.Game.Module.Test;
-using com.game.module.Guild;
-using com.game.module.grow;
-using com.game.module.effect.vo;
 using com.u3d.bases.debug;
-using com.game.module.core;
 using Com.Game.Module.Core;
-using com.game.module.worldBoss;
-using com.game.module.guaji;
-using Com.Game.Module.Core.TaskSchedule;
-using Com.Game.Utils;
-using Com.Game.Module.GodWeapon;
 using com.game.module.WorldLeader;
 using com.game.module.map;
-using com.game.module.systemEnter;
-using Com.Game.Module.Home;
-using Com.Game.Module.Remind;
 using Assets.Scripts.com.game.module.Blood;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

@@ -1,6 +1,4 @@
-using Com.Game.Module.Test;
 using com.game.module.test;
-using com.game.module.testSuit;
 using com.game.utils;
 using com.game.vo;
 using System.Collections.Generic;
@@ -8,11 +6,8 @@ using UnityEngine;
 using com.game;
 using com.game.data;
 using com.game.manager;
-using com.game.open;
 using com.game.sound;
-using Com.Game.Module.Core.OpenLevelLimit;
 using Proto;
-using com.game.module.systemEnter;
 using Com.Game.Module.BOSS;
 using Assets.Scripts.com.game.module.Blood;
 

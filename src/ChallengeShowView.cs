@@ -1,27 +1,19 @@
 using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
 using com.game.vo;
-using Com.Game.Utils;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using Com.Game.Module.Arena;
-using com.game.module.core;
-using strange.extensions.imediation.impl;
 using UnityEngine;
 using System.Linq;
 using com.game;
 using com.game.data;
 using com.game.module;
-using com.game.module.core.pool;
 using com.game.module.login;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.WorldSceneUI;
-using com.net.cmd;
 using com.game.manager;
 using com.u3d.bases.display.character;
-using UnityEngine.UI;
-using Module;
 
 public class ChallengeShowView : BaseView<ChallengeShowView> {
 	public ChallengeShowView()

@@ -8,9 +8,6 @@ using com.game.module.test;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
-using Com.Game.Utils;
-using Com.Game.Module.ItemAlert;
-using Module;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class ChallengeSoloRankView : BaseView<ChallengeSoloRankView>

@@ -1,29 +1,18 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.core;
-using strange.extensions.imediation.impl;
 using UnityEngine;
 using com.game;
 using com.game.module.test;
 using com.net;
-using com.net.cmd;
-using com.game.module.DuangDuangDuang;
 using com.game.Public.Message;
 using Proto;
 using System.Linq;
 using com.game.data;
 using com.game.vo;
-using Module;
-using Game.Module;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using Com.Game.Module.Arena;
-using Com.Game.Utils;
 using Com.Game.Module.Manager;
-using com.game.module.fight.vo;
-using com.game.WorldSceneUI;
-using com.u3d.bases.loader.pool;
-using strange.extensions.pool.api;
-using Game.Model;
 
 public class ChallengeTheLordsLogView : BaseView<ChallengeTheLordsLogView> {
 

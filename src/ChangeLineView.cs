@@ -8,7 +8,6 @@ using com.game.vo;
 using com.game.module.test;
 using com.game.Public.Message;
 using Com.Game.Module.SystemSetting;
-using SPacket;
 using System.Linq;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

@@ -5,7 +5,6 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Team;
 using Com.Game.Module.TeamCopy;
 using System.Text.RegularExpressions;
 using com.game.manager;
@@ -16,8 +15,6 @@ using Com.Game.Module.Role;
 using com.game.Public.Confirm;
 using com.game.sound;
 using Assets.Scripts.com.game.utils;
-using com.game.sound.vo;
-using com.game.Public.UI;
 using com.game.module.effect;
 using com.game.module.main;
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.sound;
 using com.game.module.test;
 using UnityEngine;

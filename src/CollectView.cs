@@ -1,10 +1,5 @@
-using om;
 using System;
-using AppDto;
-using cmd;
 using UnityEngine;
-using NetMessage;
-using Module.Bag;
 using com.net;
 using com.game.cmd;
 using com.game.manager;
@@ -16,17 +11,11 @@ using com.game.Public.UICommon;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.utils;
 using com.game.module.map;
-using com.game.module.Open;
 using Com.Game;
-using com.game.trend;
-using com.game.module.core;
 using com.u3d.bases.display.character;
-using AssetBundles;
 using com.game.module.effect;
 using com.u3d.bases.display.vo;
 using Com.Game.Module.Role;
-using com.u3d.bases.loader;
-using com.game.module.ui;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class CollectView : BaseView<CollectView>

@@ -4,15 +4,8 @@ using com.game.vo;
 using com.game.module.test;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Structs;
-using Com.Game.Utils;
 using com.u3d.bases.display.controler;
 using com.u3d.bases.display.vo;
-using com.u3d.bases.consts;
-using Com.Game.Module.Common;
-using Com.Game.Consts;
-using Com.Game.Manager;
-using com.game.module.BaseCopy;
 
 public class DamageinfoView : BaseView<DamageinfoView>
 {

@@ -4,7 +4,6 @@ using com.game.manager;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Tooltip;
 using com.game.vo;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Role;

@@ -3,7 +3,6 @@ using com.u3d.bases.display.character;
 using Assets.Scripts.com.game.vo;
 using com.game;
 using com.game.vo;
-using Assets.Scripts.com.game.display.VO;
 using Proto;
 using com.game.module.test;
 using com.game.utils;

@@ -4,7 +4,6 @@ using UnityEngine;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
-using Com.Game.Utils;
 
 /// <summary>
 /// Lists every entry of one drop table; dropID is set through OpenView(uint).

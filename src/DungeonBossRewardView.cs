@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.utils;
 using XLua;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.module.map;
 using Assets.Scripts.com.game.module.Tips;
 using com.game.module.GetTrumpEffectView;
 using com.game.manager;
 using com.game.Public.Message;
-using com.game.module.Character;
-using com.game.module.fight.vo;
 using com.game.sound;
-using Manager;
-using com.game.module.DungeonGridScene;
 using PCustomDataType;
 
 

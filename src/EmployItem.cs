@@ -1,5 +1,4 @@
 using Com.Game.Module;
-using com.game.Pojo;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
@@ -7,15 +6,11 @@ using UnityEngine;
 using com.game.manager;
 using com.game.data;
 using com.game.module.test;
-using com.game.module.Rank;
 using Proto;
 using System.Collections.Generic;
 using Com.Game;
-using Com.Game.Utils;
-using Com.Game.Public.Message;
 using com.game.sound;
 using XLua;
-using DG.Tweening;
 
 /// <summary>
 /// One hire-quality row. Pos and Quality are kept for the caller, and the reward grid is rebuilt

@@ -1,7 +1,5 @@
 using com.game.consts;
 using com.game.data;
-using com.game.insight;
-using com.game.insight.logger;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -11,7 +9,6 @@ using Com.Game;
 using Com.Game.Module.Role;
 using Com.Game.Module.Tips;
 using UnityEngine;
-using Com.Game.Module.Basal;
 
 /// <summary>
 /// Side-by-side comparison. The left is the shared EquiptTipsView singleton showing the bag item.

@@ -19,7 +19,6 @@ using Com.Game.Module.Role;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.module.Alchemy.Refine;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
-using UnityEngine.Serialization;
 using Assets.Scripts.com.game.module.Auction;
 using Assets.Scripts.com.game.consts;
 using com.game.utils;

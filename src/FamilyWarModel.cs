@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.module.effect;
 using com.game.module.test;
 using UnityEngine;
-using Config;
 
 /// <summary>
 /// Caches guild-war server messages and tells listeners through DataUpdate codes. Views compare the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.vo;
-using com.game.AudioPlayer;
 using com.game.manager;
 using Assets.Scripts.com.game.module.Fishing;
 

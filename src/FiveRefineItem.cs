@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.com.game.module.test;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.battle;
-using com.game.module.core;
 using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
@@ -13,10 +11,8 @@ using com.game.Public.Confirm;
 using com.game.vo;
 
 using com.game.Public.Message;
-using com.game.Public.UI.Binder;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader;
 using Com.Game.Module;
 using Com.Game.Module.Copy;
 using Com.Game.Module.FiveRefine;
@@ -24,7 +20,6 @@ using com.game.module.Role;
 
 using Com.Game.Module.Role;
 using com.game.sound;
-using Com.Game.Module.Wing;
 using Proto;
 using Com.Game.Module.Waiting;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
 using Assets.Scripts.com.game.module.effect;
-using game.main;
 using UnityEngine;
 using com.game.utils;
-using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.game.module.effect;

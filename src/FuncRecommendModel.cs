@@ -1,20 +1,12 @@
 using com.game.module.test;
-using Com.Game.Module.World;
 using com.game.vo;
 using com.game.data;
-using Com.Game.Module.Lobby;
 using com.game.utils;
 using com.game.manager;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using com.game.consts;
-using Com.Game.Module.Shop;
 using com.u3d.bases.debug;
-using Com.Game.Manager;
-using Com.Game.Utils;
 using PCustomDataType;
-using Com.Game.Data;
-using com.game.module.fight.vo;
 using XLua;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using com.game.module.test;
-using Com.Game.Utils;
-using Com.Game.Module.Lobby;
 using com.game.consts;
 using com.game.module.main;
 using com.game.module.Mall;

@@ -3,12 +3,8 @@ using com.game.module.test;
 using com.game.data;
 using com.game.module.map;
 using com.game.manager;
-using Com.Game.Utils;
 using Com.Game.Module.Skill;
 using com.game.Public.Message;
-using Com.Game.Module.Lobby;
-using Com.Game.Module.BlackMarket;
-using Com.Game.Data;
 using UnityEngine;
 using XLua;
 

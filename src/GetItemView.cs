@@ -1,5 +1,4 @@
 using com.game;
-using com.game.Controller;
 using com.game.module;
 using com.game.module.battle;
 using com.game.module.loading;
@@ -7,7 +6,6 @@ using com.game.module.map;
 using com.game.module.test;
 using com.game.module.TurnPlate;
 using com.game.module.Warehouse;
-using Com.Game.Manager;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using com.game.Public.Confirm;
-using com.game.Utils;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.SystemData;
 using com.game.module.test;

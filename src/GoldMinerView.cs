@@ -14,12 +14,8 @@
 	using com.game.module.test;
 	using com.game.utils;
 	using com.game.vo;
-	using com.u3d.bases.consts;
 	using com.u3d.bases.display;
 	using com.u3d.bases.display.character;
-	using Com.Game.Data;
-	using Com.Game.Module.Bag;
-	using Com.Game.Module.Manual;
 	using Com.Game.Module.Role;
 	using PCustomDataType;
 	using UnityEngine;

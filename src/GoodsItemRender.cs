@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.data;
-using com.game.module.TreasureWindow;
 using com.game.manager;
 using com.game.consts;
 using com.u3d.bases.debug;

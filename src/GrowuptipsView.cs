@@ -9,11 +9,6 @@ using com.game.manager;
 using com.game.utils;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Mount;
-using com.game.scene;
-using Com.Game.World.Level;
-using com.game.module.growthguide;
-using Com.Game.Module.Scene;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class GrowuptipsView : BaseView<GrowuptipsView>

@@ -2,7 +2,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.Public.Message;
 using Proto;
-using DG.Tweening;
 using com.game.module.Experience;
 using Com.Game.Module.Guild;
 using XLua;

@@ -3,7 +3,6 @@ using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Experience;
-using com.game.module.Map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Guild;

@@ -8,12 +8,10 @@ using com.game.data;
 using com.game.Public.Message;
 using com.game.consts;
 using Com.Game.Module.Role;
-using com.game.Public.Tip.Equipment;
 using com.game.utils;
 using com.game.manager;
 using PCustomDataType;
 using Com.Game.Module.Tips;
-using Com.Game.Utils;
 using XLua;
 
 public class GuildTaskSubmitView : BaseView<GuildTaskSubmitView>

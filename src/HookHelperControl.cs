@@ -1,7 +1,7 @@
 using System.IO;
 using com.net.interfaces;
 using Proto;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.module.test;
 using com.game.Public.Message;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Proto;
 using PCustomDataType;
-using Utils;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.data;

@@ -9,12 +9,8 @@ using com.u3d.bases.debug;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.game.vo;
-using com.u3d.bases.consts;
-using com.game.module.particleEffect;
-using com.game.Public.Misc;
 using PCustomDataType;
 using com.game.start;
-using com.game.module.role;
 using com.game.autoroad;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

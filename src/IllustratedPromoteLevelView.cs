@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using Proto;
 using Assets.Scripts.com.game.consts;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;
-using Game.Module;
-using com.game.module.core;
 using Com.Game.Module.Role;
 using XLua;
 

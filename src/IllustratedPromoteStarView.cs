@@ -3,19 +3,14 @@ using System.Linq;
 using System.Collections.Generic;
 using Proto;
 using Assets.Scripts.com.game.consts;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.data;
-using com.game.Public.UI;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.test;
 using PCustomDataType;
 using UnityEngine;
-using Game.Module;
-using com.game.module.core;
 using com.game.module.effect;
-using UnityEngine.Events;
-using Game.UI.UIPolygon;
 using XLua;
 
 /// <summary>

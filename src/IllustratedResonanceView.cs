@@ -1,8 +1,6 @@
-using Assets.Scripts.com.game.module.core;
 using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.utils;

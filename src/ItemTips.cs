@@ -1,18 +1,10 @@
 using UnityEngine;
-using Assets.Scripts.com.game.module.role;
 using Proto;
 using com.game.module.test;
-using Assets.Scripts.com.game.module.role;
 using Assets.Scripts.com.game.module.Tips;
-using Assets.Scripts.com.game.module.Icon;
-using Utils;
 
 using com.game.Public.Message;
-using Assets.Scripts.com.game.module.Bag;
-using com.game.module.Bag;
-using com.game.module.UI;
 using com.game.data;
-using Assets.Scripts.com.game.data;
  
 
 internal class ItemTips : GoodsTipsView

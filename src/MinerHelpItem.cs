@@ -1,5 +1,4 @@
 using Com.Game.Module;
-using com.game.Pojo;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
@@ -7,15 +6,11 @@ using UnityEngine;
 using com.game.manager;
 using com.game.data;
 using com.game.module.test;
-using com.game.module.Rank;
 using com.game.module.SystemData;
 using Proto;
 using PCustomDataType;
 using Com.Game;
 using XLua;
-using DG.Tweening;
-using Com.Game.Utils;
-using Com.Game.Public.Message;
 using com.game.sound;
 
 /// <summary>

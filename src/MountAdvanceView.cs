@@ -10,24 +10,18 @@ using com.game.consts;
 using com.game.data;
 using com.game.utils;
 using Com.Game.Module.Pet;
-using com.game.module.core;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using com.game.Public.Message;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.effect;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Com.Game.Module.Formation;
 using com.game.manager;
 using com.game.module.test;
-using com.u3d.bases.consts;
 using com.game.module.fight;
-using com.game.module.task;
-using com.game.Public.UI;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.Public;
 using com.game.module.login;
-using GNET;
 
 internal class MountAdvanceView : BaseView<MountAdvanceView>
 {

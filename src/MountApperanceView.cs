@@ -5,7 +5,6 @@ using com.game.module.test;
 using Com.Game.Module.Pet;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
-using com.game.Public.Model;
 using com.game.Public.UICommon;
 using com.game.Public.Message;
 using com.game.vo;
@@ -14,11 +13,9 @@ using com.u3d.bases.display.character;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;
-using com.u3d.bases.consts;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.Role.Wing;
 /// <summary>
 /// 坐骑幻化 界面
 /// </summary>

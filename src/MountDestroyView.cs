@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using transform = FastBuilder.transform;
-using hotfix_sharp;
-using com.game.protocol;
 using com.game.manager;
 using com.game.data;
 using com.game.utils;
-using com.game.module.Effect;
-using com.game.module.confirmbox;
 using com.game.module.test;
 using com.game.consts;
 using com.game.Public.Message;
@@ -18,19 +14,11 @@ using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.game.module.Role;
 using com.game.Public;
-using com.u3d.bases.consts;
 using com.game.vo;
 using Com.Game.Module.Tips;
-using com.game.Utils;
 using com.game.Public.UICommon;
 using com.game.Public.Confirm;
-using com.evdevan.sockets;
-using com.game.upgrade;
-using com.evdevan.tools;
 using com.game.cmd;
-using com.game.data.vip;
-using cmd.api;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>

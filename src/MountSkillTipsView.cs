@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.game.module.Mount;
 using com.game.module.test;
 using LitJson;
 using com.game.data;

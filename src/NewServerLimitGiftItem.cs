@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.App.MyPackage.utils;
 using com.game.module.test;
 using XLua;
-using Com.Game.Utils;
 using com.game.manager;
 using com.game.data;
 using Assets.Scripts.com.game.consts;

@@ -7,7 +7,6 @@ using com.game.vo;
 using com.game.module.NpcDialog;
 using com.game.module;
 using Com.Game.Module.Role;
-using Com.Game.Container;
 using XLua;
 
 	[Hotfix(HotfixFlag.Stateless)]

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
 using com.game.module.login;
-using com.u3d.bases.localization;
 using com.game.module.Task;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using com.game.AISpace.Base.Interface;
 using com.game.module.test;
 using XLua;
 using com.game.module.map;

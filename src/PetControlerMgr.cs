@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using com.u3d.bases.controller;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.game.vo.petVoPacket;
 using com.game.module.fight.arpg;
 using com.game.manager;
 

@@ -5,7 +5,6 @@ using com.game.module.effect;
 using com.game.module.test;
 using com.game.utils;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader;
 using com.u3d.bases.pool;
 using PCustomDataType;
 using System;

@@ -1,8 +1,5 @@
 using Com.Game.Module.Pet;
-using Com.Game.Module.SampleTest.Powerful;
-using Com.Game.Module.SampleTest.ChoceCareer;
 using Assets.Scripts.com.game.module.effect;
-using com.u3d.bases.consts;
 using com.game.Public.Message;
 using com.game.module.main;
 using com.game.module.test;

@@ -1,14 +1,7 @@
 using com.game.module.test;
 using com.u3d.bases.debug;
 using com.u3d.bases.display.character;
-using com.u3d.bases.display.view;
 using com.u3d.bases.display.vo;
-using com.u3d.bases.expression;
-using com.u3d.bases.loader;
-using com.u3d.bases.loader.proxy;
-using com.u3d.bases.task;
-using com.u3d.bases.utils.math;
-using DataFormatter;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using com;
-using com.game.basic;
 using com.game.data;
 using com.game.module.test;
 using com.game.Public.Confirm;

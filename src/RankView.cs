@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using com.game.module.test;
-using Assets.Scripts.Common.UI.Parent;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.effect;
 using com.game.vo;

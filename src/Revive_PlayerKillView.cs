@@ -7,8 +7,6 @@ using com.game.module.test;
 using com.game.Public.Confirm;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Role;
-using Com.Game.Module.ActualCopy;
-using Com.Game.Module.Widget;
 
 
 /**

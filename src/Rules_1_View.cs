@@ -1,13 +1,9 @@
 using UnityEngine;
 using System;
-using Com.Game.Utils;
-using Com.Game.Module.Guide;
 using Com.Game.Module;
-using com.u3d.bases.consts;
 using com.game.manager;
 using com.game.module.test;
 using com.game.data;
-using Com.Game.Widget;
 
 
 public class Rules_1_View : BaseView<Rules_1_View>

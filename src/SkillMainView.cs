@@ -1,10 +1,8 @@
 using Com.Game;
-using Com.Game.Data;
 using com.game.Public.Confirm;
 using com.game.cmd;
 using com.game.data;
 using com.game.manager;
-using com.game.module.role;
 using com.game.module.test;
 using com.u3d.bases.debug;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using Assets.Scripts.com.game.utils;
 using com.game.consts;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.module.test;
 using PCustomDataType;
-using PCounter;
 using System;
 using UnityEngine;
 using XLua;

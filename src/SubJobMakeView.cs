@@ -1,7 +1,5 @@
 using com.game.module.test;
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.Module.LuaUI;
 using com.game;
 using com.game.Public.Message;
 using com.game.manager;

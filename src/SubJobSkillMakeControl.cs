@@ -8,7 +8,6 @@ using PCustomDataType;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Com.Game.Manager;
 
 /// <summary>
 /// Sends crafting requests and handles their replies, messages 141_4 and 141_5.

@@ -1,17 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.core;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
 using Com.Game;
-using Com.Game.Vo;
-using com.talbera.mogcontainers;
 using com.game.data;
 using com.game.vo;
 using System;
 using com.game.manager;
-using Com.Game.Utils;
 using com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 

@@ -1,6 +1,5 @@
 using System;
 using Com.Game.Module.Copy;
-using Com.Game.Manager;
 using com.game.manager;
 using com.game.module.effect;
 using com.game.module.main;

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using com.game.module.core;
 using com.game.module.test;
 using UnityEngine;
 using PCustomDataType;
 using com.game.module.map;
 using com.game.utils;
 using Com.Game.Module.Copy;
-using Com.Game.Manager;
 using com.game.vo;
-using Com.Game.Module.Home;
 using com.game.module.main;
 
 

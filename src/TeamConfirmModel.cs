@@ -6,12 +6,8 @@ using PCustomDataType;
 using com.game.module.test;
 using Proto;
 using com.game.Public.Message;
-using Com.Game.Module.Experience;
-using Com.Game.Module.God.View;
 using Com.Game.Module.Mobile;
 using com.game;
-using com.game.Public.Cmd;
-using com.game.module.activity;
 using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game.module.map;
 

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using com.game.data;
 using com.game.module.Experience;
 using com.game.vo;
-using Assets.Scripts.com.game.module.Experience;
 using Assets.Scripts.com.game.consts;
-using com.game.module.UI;
 using com.game.module.test;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.Utils;
-using Com.Game.Manager;
 
 /// <summary>
 /// List of treasure tasks. Tasks with a reward waiting to be claimed are moved to the top, and each

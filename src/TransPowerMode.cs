@@ -1,4 +1,3 @@
-using Module.Log;
 using System.Collections.Generic;
 using Proto;
 using UnityEngine;
@@ -6,7 +5,6 @@ using com.game;
 using com.game.module.test;
 using com.game.manager;
 using com.game.data;
-using com.game.module.hook;
 using com.game.Public.Confirm;
 
 /// <summary>

@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.utils;
 using com.game.vo;
-using com.game.module.core;
 using com.game.module.effect;
 using System;
 using com.game.manager;
 using Com.Game.Module.Manager;
-using com.game.module.bag;
 using Com.Game.Module.Tips;
 
 

@@ -1,6 +1,5 @@
 using com.game.consts;
 using com.game.module.test;
-using Scripts.UI.NGUI;
 using com.game.module.Bag;
 using com.game.module.Warehouse;
 using UnityEngine;

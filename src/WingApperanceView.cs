@@ -13,7 +13,6 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using System.Collections.Generic;
 using System;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
-using Com.Game.Utils;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class WingApperanceView : BaseView<WingApperanceView>

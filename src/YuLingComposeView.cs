@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using com.game.manager;
-using com.game.module.fight.vo;
 using com.game.module.test;
 using com.game.utils;
-using Game.Msg;
-using Scripts.Game.Solo;
-using Scripts.UI.NGUI;
 using UnityEngine;
 using XLua;
 

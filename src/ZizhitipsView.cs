@@ -7,12 +7,6 @@ using com.game.manager;
 using com.game.utils;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.Pet;
-using com.game.scene;
-using Com.Game.World.Level;
-using com.game.module.growthguide;
-using Com.Game.Module.Scene;
-using Com.Game.Module.Mount;
 using Com.Game.Module.Role;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]

@@ -1,41 +1,22 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
 using Proto;
 using Com.Game.Module;
-using Com.Game.Module.Grow;
 using Com.Game.Module.BOSS;
 using Com.Game.Module.Role;
-using Com.Game.Module.Achievement;
 using System;
-using Com.Game.Utils;
-using Com.Game.Module.Map;
-using Com.Game.Module.SystemData;
-using Com.Game.Module.Asset;
-using Com.Game.Module.Task;
-using Com.Game.Event;
-using Com.Game.Data;
 using com.game.vo;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
-using StoneAge.Battle.BattleEffect;
-using Com.Game.Module.Inborn;
-using Com.Game.Module.Effect;
-using Com.Game.Module.UI;
-using Com.Game.Module.Battle;
-using Com.Game.Module.Horse;
 
 
 
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game;
-using com.u3d.bases.loader;
 using com.net;
 using com.game.module.effect;
 using com.game.utils;
-using Com.Game.Module.Test;
-using Assets.Scripts.com.game.module.battle.data;
 using Assets.Scripts.com.game.manager;
 using Assets.Scripts.com.game.utils;
 using com.game.module.battle;

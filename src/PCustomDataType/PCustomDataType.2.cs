@@ -67,7 +67,7 @@ namespace PCustomDataType
 		public static void readLoop(MemoryStream msdata, List<PRelationEnemy> p)
 		{
 			// A count of 0 reads no entries and leaves p as it was.
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PRelationEnemy v = new PRelationEnemy();
@@ -153,7 +153,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResource> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResource v = new PResource();
@@ -223,7 +223,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResourceRob> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResourceRob v = new PResourceRob();
@@ -287,7 +287,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResourceRobItem> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResourceRobItem v = new PResourceRobItem();
@@ -350,7 +350,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResourceRobItemState> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResourceRobItemState v = new PResourceRobItemState();
@@ -413,7 +413,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResourceRobItemStateInfo> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResourceRobItemStateInfo v = new PResourceRobItemStateInfo();
@@ -467,7 +467,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PResourceStar> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PResourceStar v = new PResourceStar();
@@ -542,7 +542,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PReturnLandingActivity> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PReturnLandingActivity v = new PReturnLandingActivity();
@@ -614,7 +614,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PReturnLandingActivityReward> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PReturnLandingActivityReward v = new PReturnLandingActivityReward();
@@ -684,7 +684,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PReturnLandingActivityUpdate> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PReturnLandingActivityUpdate v = new PReturnLandingActivityUpdate();
@@ -744,7 +744,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PRewardFind> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PRewardFind v = new PRewardFind();
@@ -804,7 +804,7 @@ namespace PCustomDataType
 		
 		public static void readLoop(MemoryStream msdata, List<PRingAttr> p)
 		{
-			ushort len = proto_util.readShort(msdata);
+			ushort len = (ushort)proto_util.readShort(msdata);
 			for(int i = 0; i < len; i++)
 			{
 				PRingAttr v = new PRingAttr();

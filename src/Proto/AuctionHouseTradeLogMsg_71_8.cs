@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Proto;
-using Google.ProtocolBuffers;
 using System.IO;
 using PCustomDataType;
 

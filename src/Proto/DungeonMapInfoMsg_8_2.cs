@@ -1,5 +1,4 @@
 using System.IO;
-using SimpleNetBuffer;
 
 namespace Proto
 {

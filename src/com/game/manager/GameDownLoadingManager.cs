@@ -67,7 +67,7 @@ namespace com.game.manager
 
         public static string SubPkgDir
         {
-            get { return Main.VersionStr + "_" + Main.SubPkgVer; }
+            get { return Main.Main.VersionStr + "_" + Main.Main.SubPkgVer; }
         }
 
         public void DownLoad()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 namespace com.game.utils{
   /// <summary>
   /// A span split into units; every field starts at zero.

@@ -1,4 +1,3 @@
-using Aliyun.OSS.Model;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

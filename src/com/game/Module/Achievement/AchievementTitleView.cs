@@ -6,17 +6,12 @@ using com.game.utils;
 using com.game.module.fight;
 using com.game.Public.Message;
 using Com.Game;
-using Com.Game.SysModel;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.General;
 using com.game;
-using com.game.module.Pays;
 using com.game.Public.Confirm;
-using com.game.module.Guild;
 using Com.Game.Module.Lottery;
-using Com.Game.Module.Effect;
 using com.game.module.SystemData;
 using com.game.Public.Rules;
 

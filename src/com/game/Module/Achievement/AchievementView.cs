@@ -4,16 +4,11 @@ using com.game.utils;
 using com.game.module.fight;
 using com.game.Public.Message;
 using Com.Game;
-using Com.Game.SysModel;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.General;
 using com.game;
-using com.game.module.Arena;
 using com.game.module.effect;
-using com.game.module.core;
-using com.game.module.Pet;
 using Com.Game.Module.Arena;
 
 namespace com.game.module.Achievement

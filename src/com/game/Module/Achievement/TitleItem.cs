@@ -3,7 +3,6 @@ using com.game.data;
 using com.game.module.fight;
 using com.game.Public.Message;
 using Com.Game;
-using Com.Game.SysModel;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game;

@@ -4,12 +4,10 @@ using com.game.module.test;
 using com.game.utils;
 using com.game.data;
 using com.game;
-using com.game.module.core;
 using com.game.module.effect;
 using com.game.manager;
 using com.game.Public.Confirm;
 using Com.Game.Module.Role;
-using com.game.Public.Color;
 using com.game.Public.Message;
 
 namespace com.game.module.Achievement

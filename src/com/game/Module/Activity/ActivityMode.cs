@@ -1,6 +1,7 @@
 using Assets.Scripts.com.game.module.Activity;
 using com.game.module.test;
 using com.game;
+using static com.game.AppNet;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;

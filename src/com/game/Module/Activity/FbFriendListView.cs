@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.utils;
-using Com.Game.Module.Test;
 using com.game.module.test;
 using UnityEngine;
 using com.game.data;
 using com.game.start;
 using System.IO;
-using Com.Game.Utils;
 using com.game.Main;
 
 namespace Com.Game.Module.Activity

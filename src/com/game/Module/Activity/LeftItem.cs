@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.module.Activity;
 using com.game.module.test;
 using UnityEngine;
-using Com.Game.Module.Test;
 using com.game.manager;
 using System;
 using com.game.data;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Com.Game.Module.Home;
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;

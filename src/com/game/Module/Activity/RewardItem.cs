@@ -1,6 +1,5 @@
 using com.game.module.test;
 using UnityEngine;
-using Com.Game.Module.Test;
 using com.game.data;
 using com.game.manager;
 using System;

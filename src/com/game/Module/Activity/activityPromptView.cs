@@ -1,4 +1,3 @@
-using com.game.module.core;
 using com.game.module.test;
 using UnityEngine;
 using System.Collections;

@@ -4,7 +4,6 @@ using com.game.module.map;
 using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
-using com.u3d.bases.consts;
 using System;
 using System.Collections.Generic;
 using com.game.data;

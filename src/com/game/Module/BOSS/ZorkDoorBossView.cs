@@ -1,10 +1,7 @@
-using Com.Game.Module.Effect;
 using Com.Game.Module.Guild;
-using Net;
 using Proto;
 using System;
 using System.Collections.Generic;
-using Com.Game.Data;
 using UnityEngine;
 using com.u3d.bases.debug;
 using com.game.module.test;
@@ -13,16 +10,10 @@ using com.game.data;
 using com.game.module.SystemData;
 using com.game.Public.Confirm;
 using com.game.Public.Rules;
-using Com.Game.Module.Joinumph;
-using Com.Game.Module.Dialog;
-using Com.Game.Module.Compass;
 
 
 using com.game.vo;
 using com.game.manager;
-using com.u3d.bases.loader;
-using Assets.Scripts.com.game.module.battle.data;
-using Com.Game.Module.Test;
 using Com.Game.Module.BOSS;
 namespace Com.Game.Module.BOSS
 {

@@ -1,6 +1,5 @@
 using Com.Game.Module.Arena;
 using com.game;
-using com.game.controller;
 using com.game.data;
 using com.game.manager;
 using com.game.module.map;

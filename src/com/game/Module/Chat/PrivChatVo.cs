@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Aliyun.OSS;
 
 namespace Com.Game.Module.Chat
 {

@@ -1,6 +1,3 @@
-using com.game.assist;
-using com.game.cfg;
-using com.game.cfg.bean.q;
 using com.game.consts;
 using com.game.data;
 using com.game.Public;
@@ -8,15 +5,12 @@ using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.module.SystemData;
 using com.game.sound;
 using com.game.utils;
 using com.game.vo;
 using PCustomDataType;
 using UnityEngine;
-using Game.Waiguan;
-using com.game.Public.Floatr;
 
 namespace Com.Game.Module.Closet
 {

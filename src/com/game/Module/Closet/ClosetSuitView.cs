@@ -1,20 +1,11 @@
-using com.game.module.core;
 using com.game.module.map;
-using com.game.module.role;
-using com.game.module.scene;
 using com.game.module.test;
-using com.game.scene.display;
 using com.game.utils;
 using com.u3d.bases.display.character;
 using UnityEngine;
 using com.game.module.effect;
-using Com.Game.Scene.effect;
-using Com.Game.Utils;
 using com.game.consts;
-using Com.Game.Audio;
 using Com.Game.Module.Closet;
-using com.game.cfg;
-using com.game.Public.Floatr;
 using com.game.vo;
 
 namespace Com.Game.Module.Closet

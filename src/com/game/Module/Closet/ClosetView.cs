@@ -7,7 +7,6 @@ using com.game.data;
 using com.game.vo;
 using com.game.manager;
 using com.game;
-using com.game.player;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.Role.Goods;
 using UnityEngine;

@@ -1,16 +1,13 @@
 using System;
 using System.Reflection;
 using com.game.Public.UICommon;
-using com.game.module.manager;
 using com.game.module.test;
 using com.game.manager;
 using Com.Game.Module;
 using UnityEngine;
 using Com.Game;
 using Com.Game.Module.Closet;
-using Com.Game.Module.Test;
 using com.game.module.effect;
-using behaviac;
 using com.game.utils;
 using com.game.data;
 using com.game.vo;

@@ -8,25 +8,16 @@ using com.u3d.bases.display.character;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.General;
 using com.game.module.effect;
 using com.game.module.map;
 using com.game.sound;
 using com.game.utils;
-using Com.Game.Module.Mounting;
-using Com.Game.Module.Door;
 using Com.Game.Module.Copy;
 using com.game.Public.Confirm;
-using Com.Game.Module.Guild.Data;
-using Com.Game.Manager;
 using com.game.module.GetTrumpEffectView;
-using Com.Game.Module.CommonNewGoods;
 using Com.Game.Module.Story;
-using Com.Game.Module.GetTrumpEffectView;
-using com.game.module.test.UI;
 using Assets.Scripts.com.game.module.Tips;
 using Assets.Scripts.com.game.utils;
-using units.ui;
 
 namespace Com.Game.Module.CommonNewItemsAlert
 {

@@ -14,16 +14,12 @@ using com.game.module.effect;
 using com.game.module.map;
 using com.game.sound;
 using com.game.module.GetTrumpEffectView;
-using Module.Log;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Tips;
 using Com.Game.Module.Buff;
 using Assets.Scripts.com.game.module.Tips;
 using PCustomDataType;
-using com.game.module.TipsModule;
-using com.game.module.core;
 using com.game.module.Tips;
-using Assets.Scripts.Game.Module.Common;
 using Com.Game.Module.Manager;
 
 namespace Com.Game.Module.CommonNewItemsAlert

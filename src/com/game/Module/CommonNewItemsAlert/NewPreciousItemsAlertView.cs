@@ -6,7 +6,6 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using com.u3d.bases.consts;
 using com.u3d.bases.display.character;
 using UnityEngine;
 

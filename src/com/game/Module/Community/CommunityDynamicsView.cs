@@ -5,7 +5,6 @@ using com.game.Public.Message;
 using Proto;
 using PCustomDataType;
 using com.game.module.test;
-using Aliyun.OSS;
 using Com.Game.Module.Waiting;
 using com.game.module.takePhoto;
 using System.IO;

@@ -1,7 +1,6 @@
 using com.game.cmd;
 using UnityEngine;
 using System;
-using com.game.module.fight.vo;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.copy;

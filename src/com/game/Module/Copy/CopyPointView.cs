@@ -13,7 +13,6 @@ using com.game.module.map;
 using com.game.module.main;
 using com.net.debug;
 using Com.Game.Module.Role;
-using Com.Game.Utils;
 
 
 namespace Com.Game.Module.Copy

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.fight.vo;
-using com.game.module.core;
 using Com.Game.Module.Copy;
 using com.u3d.bases.display.controler;
 using com.game.data;
@@ -11,7 +9,6 @@ using com.game.sound;
 using com.game;
 using com.game.consts;
 using Com.Game;
-using Com.Game.Equip;
 namespace Com.Game.Module.Copy
 {
     public class RewardConfigVo

@@ -9,12 +9,10 @@ using Com.Game.Module.Guild;
 using Proto;
 using PCustomDataType;
 using Com.Game.Module.Role;
-using Com.Game.Module.Battle;
 using com.game.module.map;
 using com.game.Public.Confirm;
 using com.game.sound;
 using com.game.module.test;
-using Com.Game.Module.RobWar;
 using Assets.Scripts.com.game.module.VIP;
 
 namespace Com.Game.Module.Copy

@@ -13,7 +13,6 @@ using com.game.consts;
 using com.game.module.map;
 using com.game.module.SystemData;
 using Com.Game.Module.Role;
-using Translate;
 using Com.Game.Module.SystemSetting;
 
 namespace Com.Game.Module.Copy

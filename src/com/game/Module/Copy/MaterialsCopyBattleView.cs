@@ -3,7 +3,6 @@ using com.game;
 using com.game.utils;
 using com.game.manager;
 using Assets.Scripts.com.game.consts;
-using Translate;
 using com.game.module.test;
 using com.game.module.battle;
 using com.game.module.copy;
@@ -11,7 +10,6 @@ using com.game.module.map;
 using com.game.data;
 using com.game.module.main;
 using com.game.module.effect;
-using com.game.utils.directive;
 using com.game.module.SystemData;
 using com.game.vo;
 

@@ -1,5 +1,6 @@
 using com.game.data;
 using com.game.manager;
+using com.game.module.test;
 using com.game.Public.Message;
 using com.game.utils;
 using System.Collections.Generic;

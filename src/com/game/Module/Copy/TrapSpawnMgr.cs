@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 using com.game;
 using com.game.vo;
 using com.u3d.bases.display.character;
@@ -10,7 +9,6 @@ using com.game.manager;
 using com.net;
 using com.game.Public.Message;
 using com.game.data;
-using com.game.StaticLang;
 
 namespace Com.Game.Module.Copy
 {

@@ -1,5 +1,4 @@
 using com.game.module.test;
-using Com.Game.Setting;
 using com.game.vo;
 using com.net.interfaces;
 using UnityEngine;

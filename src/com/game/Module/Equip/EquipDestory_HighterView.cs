@@ -8,7 +8,6 @@ using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
-using Com.Game.Module.Bag;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.SystemSetting;

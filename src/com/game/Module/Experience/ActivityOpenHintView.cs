@@ -1,15 +1,12 @@
 using com.game.data;
-using com.game.module.core;
 using com.game.module.test;
 using UnityEngine;
 using com.game.Public.Message;
-using Module.Log;
 using com.game.module.map;
 using com.game.manager;
 using com.game.Public.UICommon;
 using com.game.utils;
 using com.game.module.StarMaze;
-using Assets.Scripts.com.game.module.Experience;
 
 namespace com.game.module.Experience
 {

@@ -33,7 +33,6 @@ using Assets.Scripts.com.u3d.bases.effect;
 using Com.Game.Module.BuffView;
 using com.game.module.TurnPlate;
 using com.u3d.bases.loader;
-using Aliyun.OSS.Common;
 using Com.Game.Module.MainIllu;
 using Com.Game.Module.HUD;
 

@@ -8,7 +8,7 @@ using Object = System.Object;
 using Array = System.Array;
 using Enum = System.Enum;
 using Proto;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.Message;
 
 namespace Com.Game.Module.GoldBox

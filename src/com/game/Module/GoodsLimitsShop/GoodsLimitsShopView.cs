@@ -16,8 +16,6 @@ using Proto;
 using PCustomDataType;
 using Com.Game.Utils;
 using Com.Game.Module.GoodsLimitsShop;
-using Com.Game.Public.Confirm;
-using Com.Game.Display;
 using Random = UnityEngine.Random;
 
 namespace Com.Game.Module.GoodsLimitsShop

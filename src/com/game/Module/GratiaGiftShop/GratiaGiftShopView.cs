@@ -1,20 +1,15 @@
-using Com.Game.Utils;
 using com.game.data;
 using com.game.manager;
-using Com.Game.Module.IEquip;
 using com.game.module.test;
 using com.game.vo;
 using Proto;
 using UnityEngine;
-using com.game.module.core;
 using com.game.module.Guide;
 using Assets.Scripts.com.game.module.Mall;
-using com.game.module.fight.vo;
 using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.module.SystemData;
 using com.game.utils;
-using Com.Game.Module.ActivityGratiaGiftShop;
 using System;
 
 namespace Com.Game.Module.GratiaGiftShop

@@ -1,12 +1,5 @@
-using CellLib;
-using com.game.basic.events;
-using com.game.basic.events.argments;
-using com.game.CMD;
-using com.game.config;
 using com.game.consts;
 using com.game.data;
-using com.game.Events;
-using com.game.lang;
 using com.game.manager;
 using com.game.module.battle;
 using com.game.module.test;
@@ -14,10 +7,7 @@ using com.game.utils;
 using com.game.vo;
 using Proto;
 using UnityEngine;
-using com.game.module.fight.vo;
-using LuaInterface;
 using com.game.module.Guide;
-using com.game.module.core;
 
 namespace Com.Game.Module.GuardShengZong
 {

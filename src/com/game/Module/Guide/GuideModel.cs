@@ -1,14 +1,10 @@
 using com.game.data;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.sound;
 using com.game.vo;
 
-using Com.Game.CustomLocalization;
-using Com.Game.Data;
-using Com.Game.Manager;
 
 using UnityEngine;
 using Com.Game.Module.Waiting;

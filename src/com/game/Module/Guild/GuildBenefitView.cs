@@ -1,13 +1,8 @@
-using Com.Game.Module.Feedback.Vo;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.data;
 using com.game.manager;
-using com.game.module.GM.Controller;
-using com.game.module.GM.Vo;
 using com.game.module.test;
-using DG.Tweening;
-using MsgPool;
 using PCustomDataType;
 using Proto;
 using UnityEngine;

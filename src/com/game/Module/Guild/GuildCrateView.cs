@@ -4,7 +4,6 @@ using UnityEngine;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Waiting;
 using com.game.Public.Message;
-using com.game.module.core;
 using PCustomDataType;
 using com.game.vo;
 using com.game.consts;

@@ -1,10 +1,8 @@
 using System;
-using Com.Game.Manager;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Waiting;
 using com.game.consts;
-using com.game.cste;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;

@@ -6,13 +6,11 @@ using com.game.Public.Message;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Waiting;
-using Com.Game.Utils;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
-using com.game.module.Marquee;
 using PCustomDataType;
 using Com.Game.Module.Chat;
 

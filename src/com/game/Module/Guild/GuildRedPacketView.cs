@@ -9,7 +9,6 @@ using com.game.manager;
 using com.game.vo;
 using com.u3d.bases.display.character;
 using com.game.sound;
-using com.game.module.TextDictionary;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game.consts;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.Data;
 using com.game.module.Team;
 using com.game.module.NpcDialog;
 using Com.Game.Module.TeamCopy;
@@ -8,11 +6,9 @@ using com.game.Public.Message;
 using com.game.module.test;
 using com.game.Public.Rules;
 using com.game.manager;
-using com.module.DropItem;
 using com.game.data;
 using com.game.vo;
 using System.Collections.Generic;
-using com.game.module.Guild;
 
 namespace Com.Game.Module.Guild
 {

@@ -5,12 +5,10 @@ using com.game.Public.Message;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Role;   //OtherInfoView
 using com.game.data;
-using Com.Game.Manager;
 using com.u3d.bases.display.controler;
 using UnityEngine;
 using com.game.vo;
 using com.game.manager;
-using Com.Game.Module.Bieshu;  //获得锋神管理器
 
 
 namespace Com.Game.Module.Guild

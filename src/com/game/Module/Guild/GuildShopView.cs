@@ -11,7 +11,6 @@ using com.game.consts;
 using com.game.Public.Rules;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.module.Function;
 using XLua;
 namespace Com.Game.Module.Guild
 {

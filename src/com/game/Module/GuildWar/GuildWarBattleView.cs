@@ -19,7 +19,6 @@ using System.Linq;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Test;
 using PCustomDataType;
-using UnityEngine.Assertions;
 using Logger = Phantom.Utils.Logger;
 using XLua;
 

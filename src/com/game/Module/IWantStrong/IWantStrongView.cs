@@ -8,7 +8,6 @@ using com.game.manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Guild;
 using com.game.module.Mall;
-using com.game.module.Stronger;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.data;
 

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.vo;
-using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using UnityEngine;

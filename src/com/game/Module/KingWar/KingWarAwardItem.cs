@@ -5,9 +5,7 @@ using com.game.module.test;
 using PCustomDataType;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Role.Goods;
-using com.game.module.core;
 using com.game.Public.Message;
-using Assets.Scripts.com.game.module.core;
 
 namespace Com.Game.Module.KingWar
 {

@@ -3,7 +3,6 @@ using com.game.manager;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using PCustomDataType;
-using Assets.Scripts.com.game.module.core;
 using UnityEngine;
 using com.game.Public.Confirm;
 using Assets.Scripts.com.game.module.Role.Goods;

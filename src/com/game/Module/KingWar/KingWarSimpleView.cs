@@ -1,23 +1,12 @@
 using UnityEngine;
-using Assets.Scripts.com.game.module.core;
 using com.game.module.test;
-using com.game.module.core;
 using PCustomDataType;
-using com.game.module.Map;
-using com.game.module.General;
 using com.game.data;
 using com.game.manager;
-using Assets.Scripts.Game.Common;
-using Com.Game.Module.Performance;
 using com.game.utils;
-using UnityEngine.UI;
-using com.game.module.effects;
 using com.game;
 using com.game.module.fight;
-using com.game.constant;
-using Com.Game.Module.Hall;
 using com.game.vo;
-using com.game.module.Scene;
 using Com.Game.Module.Role;
 
 namespace Com.Game.Module.KingWar

@@ -4,15 +4,11 @@ using Proto;
 using com.game.data;
 using com.game.manager;
 using com.game.utils;
-using Ixlarel.Asset;
 using com.game.module.fight.arpg;
-using com.game.module.UI;
 
 
 
-using Snapshot;
 
-using Utils;
 using com.game.consts;
 
 namespace com.game.module.LoginAward

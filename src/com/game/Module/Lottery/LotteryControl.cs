@@ -2,15 +2,11 @@ using Com.Game.Module;
 using com.game;
 using com.game.consts;
 using com.game.module.test;
-using com.game.module.Vip;
 using com.game.Public.Message;
 using com.net.interfaces;
 using Proto;
 using UnityEngine;
 using com.game.utils;
-using com.game.module.UI;
-using Com.Game.Manager;
-using Com.Game.Config;
 
 namespace Com.Game.Module.Lottery
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PCustomDataType;
-using PMail;
 namespace com.game.module.Mail{
     /// <summary>
     /// Holds the full mail list and two cached views of it. The views are rebuilt lazily when their

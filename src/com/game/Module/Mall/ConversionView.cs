@@ -1,7 +1,5 @@
 using com.game.consts;
-using com.game.facade;
 using com.game.manager;
-using com.game.Message;
 using com.game.module.Store;
 using com.game.module.test;
 using com.game.Public.Message;

@@ -8,7 +8,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.u3d.bases.debug;
 using Com.Game.Module.Waiting;
-using com.u3d.bases.consts;
 
 namespace com.game.module.Mall
 {

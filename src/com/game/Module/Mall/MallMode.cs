@@ -20,7 +20,7 @@ using Assets.Scripts.com.game.module.VIP;
 using Com.Game.Module.Role;
 using com.game.start;
 using com.game.Main;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.LocalVar;
 using Com.Game.Module.Waiting;
 using Assets.Scripts.com.game.module.Tips;

@@ -7,7 +7,7 @@ using com.game.manager;
 using System;
 using com.game.module.general;
 using Proto;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.Public.LocalVar;
 using Assets.Scripts.com.game.module.DropGuide;
 using com.game.module.DropGuide;

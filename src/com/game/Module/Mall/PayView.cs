@@ -10,9 +10,7 @@ using Assets.Scripts.com.game.module.Mall;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.map;
-using com.game.module.mail;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
@@ -22,7 +20,6 @@ using com.game.vo;
 
 using Com.Game.Module.Manager;
 
-using Game.Asset;
 
 using PCustomDataType;
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using com.game.module.test;
-using com.game.module.Effect;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
 using com.game.data;
-using Com.Game.Module.Common;
-using Com.Game.Protocol;
 using Assets.Scripts.com.game.module.RoleTitle;
 using com.game.module.Guide;
 

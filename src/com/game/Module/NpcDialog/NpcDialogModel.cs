@@ -1,7 +1,6 @@
 using com.game.module.Task;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Data;
 using com.u3d.bases.display;
 using UnityEngine;
 

@@ -10,7 +10,6 @@ namespace com.game.module.NpcDialog
     using com.game.utils;
     using Com.Game.Module.Guild;
     using Assets.Scripts.com.game.consts;
-    using Com.Game.Module.UI;
     using com.game.module.StarMaze;
     using System.Collections.Generic;
     using com.game.module.map;

@@ -4,10 +4,8 @@ namespace Com.Game.Module.OffHook
     using com.game.manager;
     using com.game.module.Mall;
     using com.game.module.test;
-    using com.game.module.VipMonthCard;
     using com.game.vo;
     using com.game.Public.Message;
-    using Com.Game.Module.BaseBuyNum;
     using Com.Game.Module.KeyBoard;
     using Com.Game.Module.Role;
     using PCustomDataType;

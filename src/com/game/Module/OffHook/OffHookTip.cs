@@ -10,7 +10,6 @@ using com.game.data;
 using com.game.utils;
 using Proto;
 using Random = UnityEngine.Random;
-using DG.Tweening;
 using PCustomDataType;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.module.Role.Goods;

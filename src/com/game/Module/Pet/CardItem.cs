@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.Public.UICommon;
 using com.game.data;
 using com.game.manager;
 using com.game.Public.UICommon;

@@ -7,18 +7,13 @@ using com.game.manager;
 using com.game.Public.Message;
 using com.game.Public.UICommon;
 using com.game.vo;
-using com.u3d.bases.consts;
 using com.u3d.bases.display.character;
 using UnityEngine;
 using com.game.module.test;
-using Com.Game.Module.Powerful;
 using Com.Game.Module.Role;
-using Com.Game.Module.SampleTest.Powerful;
-using Com.Game.Module.Vip;
 using com.game;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Pet;
-using Com.Game.Module.Main;
 
 namespace Com.Game.Module.Pet
 {

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using com.game.module.test;
-using com.game.basic;
 using com.game.manager;
 using com.game.data;
 using Com.Game.Module.Pet;
 using com.game.utils;
 using Com.Game.Module.Role;
-using Com.Game.Config;
 using Com.Game.Module.Pet;
 
 namespace Com.Game.Module.Pet

@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.utils;
 using com.game;
 using com.game.module.login;
-using com.game.module.ping;
 using System.Collections.Generic;
 using com.game.module.SystemData;
 

@@ -9,7 +9,6 @@ using Com.Game.Module.SelectGift;
 using Com.Game.Module.Waiting;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.Game.MediatorModule.Goods;
-using UnityEngine.SceneManagement;
 using com.game.module.fight.arpg;
 using Com.Game.Events;
 using com.game.data;

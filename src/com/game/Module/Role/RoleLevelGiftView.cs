@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.manager;
 using com.game.data;
-using Com.Game.Manager;
 using com.game.module.test;
 
 namespace Com.Game.Module.Role

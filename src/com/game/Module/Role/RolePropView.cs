@@ -5,9 +5,7 @@ namespace Com.Game.Module.Role
 	using com.game.module.ChangeName;
 	using com.game.module.effect;
 	using com.game.module.main;
-	using com.game.module.main.titleworld;
 	using com.game.module.test;
-	using com.game.module.TitleTips;
 	using com.game.Public.Message;
 	using com.game.sound;
 	using com.game.vo;

@@ -6,7 +6,6 @@ using com.game.module.test;
 using com.game.vo;
 using com.game.consts;
 using com.game.manager;
-using game.main;
 using com.game.data;
 using com.game.module.Role;
 using com.net;

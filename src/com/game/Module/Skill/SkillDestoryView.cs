@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Com.Game.Data;
 using Com.Game.Module.Role;
 using com.game.consts;
 using com.game.Public.Confirm;

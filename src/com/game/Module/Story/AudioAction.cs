@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using System.Collections.Generic;
-using com.game.module.Story;
 using Com.Game;
 using com.game.sound;
 using com.game.utils;

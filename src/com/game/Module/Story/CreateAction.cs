@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using com.u3d.bases.display;
 using UnityEngine;
 using System.Collections;
-using com.u3d.bases.consts;
 using com.game.manager;
 using com.game.module.map;
 using com.u3d.bases.display.character;

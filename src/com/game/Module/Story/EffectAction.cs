@@ -4,7 +4,6 @@ using com.game.module.effect;
 using com.game.module.test;
 using Assets.Scripts.com.game.utils;
 using com.game.module.map;
-using Com.Game.Public.EffectCameraManage;
 using com.game.utils;
 using com.game.vo;
 

@@ -3,7 +3,6 @@ using com.game;
 using com.game.module.test;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
-using com.game.module.hud;
 using Assets.Scripts.com.game.utils;
 
 namespace Com.Game.Module.Story

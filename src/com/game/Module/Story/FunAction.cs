@@ -7,7 +7,6 @@ using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.module.main;
 using com.game.module.map;
-using com.u3d.bases.display.move;
 using com.game.module.GetTrumpEffectView;
 using com.game.module.Task;
 using com.game.module.Guide;

@@ -1,12 +1,10 @@
 /**上下坐骑GD  **/
 using com.game;
-using Com.Game.Config;
 using com.game.module.test;
 using Com.Game.Module.Story;
 
 namespace Com.Game.Module.Story
 {
-    using Com.Game.Public.Message;
     using com.game.vo;
 
     public class HorseAction : BaseAction

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.module.hud;
 using com.game.module.test;
 using UnityEngine;
 

@@ -6,13 +6,8 @@ namespace Com.Game.Module.Story
     using Assets.Scripts.com.game.utils;
     using com.game.module.effect;
     using com.game.module.test;
-    using Com.Game.Config;
-    using Com.Game.Public.TalkCache;
     using com.game.utils;
     using com.game.vo;
-    using Com.Game.Message;
-    using Com.Game.Module.Wife;
-    using Com.Game.Push;
     using com.u3d.bases.display;
     using com.u3d.bases.display.character;
     using UnityEngine;

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Com.Game.Module.BOSS;
 using com.game.module.test;
 using com.net.interfaces;
-using Net;
 using Proto;
-using SummonBoss;
 namespace Com.Game.Module.SummonBoss
 {
     /// <summary>

@@ -3,11 +3,9 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.Goods;
 using Com.Game.Module.Manager;
 using PCustomDataType;
 using Com.Game.Module.Role;
-using Com.Game.Module.View;
 using System.Linq;
 
 namespace com.game.module.Synthesis

@@ -2,7 +2,6 @@ using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.module.test;
 using com.game.vo;
-using GameFramework;
 using PCustomDataType;
 using System;
 using UnityEngine;

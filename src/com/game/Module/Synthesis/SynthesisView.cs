@@ -14,7 +14,6 @@ using com.game;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.u3d.bases.display.character;
 using com.u3d.bases.display.character;
-using com.u3d.bases.consts;
 using Com.Game.Module.Guard;
 using System;
 using Assets.Scripts.com.game.module.Role.Goods;

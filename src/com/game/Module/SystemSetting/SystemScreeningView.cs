@@ -1,8 +1,6 @@
-using Assets.Scripts.com.game.module.test;
 using com.game.module.test;
 using UnityEngine;
 using com.game.consts;
-using Com.Game.Manager;
 using com.game.Public.Message;
 using com.game.utils;
 

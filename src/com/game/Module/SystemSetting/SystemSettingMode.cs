@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using com.game;
-using com.game.audio;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;

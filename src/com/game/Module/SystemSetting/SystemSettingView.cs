@@ -3,16 +3,12 @@ using com.game.Public.Confirm;
 using Com.Game.Module.Waiting;
 using com.game.consts;
 using com.game.module.login;
-using com.game.module.Main;
 using com.game.module.test;
-using com.game.ui.UIAdapter;
-using Com.Game.Utils;
 using com.game.vo;
 using com.u3d.bases.debug;using Com.Game.Module.UI;
 using Assets.Scripts.com.game.module.SystemSetting;
 using com.game;
 using com.game.start;
-using com.game.module.core;
 using LitJson;
 using UnityEngine;
 

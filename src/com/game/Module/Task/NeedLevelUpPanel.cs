@@ -1,11 +1,9 @@
 using UnityEngine;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.Map;
 using com.game.manager;
 using Assets.Scripts.com.game.module.Role.Goods;
 using System.Collections.Generic;
-using com.game.extendCls;
 using com.game.module.Experience;
 using com.game.consts;
 using com.game.utils;

@@ -5,10 +5,8 @@ using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
-using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader;
 
 using Com.Game.Module.TeamCopy;
 using PCustomDataType;

@@ -4,7 +4,6 @@
 //----------------------------------------------------------------*/
 
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.test;
 using com.game.module.test;
 using PCustomDataType;
 using System;

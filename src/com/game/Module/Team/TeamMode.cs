@@ -6,7 +6,6 @@ using com.game.cmd;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Experience;
-using com.rpg.extern_module;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.Chat;
@@ -19,12 +18,10 @@ using com.game.module.login.rolecreate;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
-using Com.GM.Module.DataCenter;
 using com.u3d.bases.display.character;
 using Assets.Scripts.com.game.module.BloodTask;
 using Proto;
 using UnityEngine;
-using VectorMath;
 
 namespace com.game.module.Team
 {

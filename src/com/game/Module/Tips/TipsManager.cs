@@ -9,7 +9,6 @@ using com.game.module.Tips;
 using com.game.utils;
 using com.u3d.bases.debug;
 using Com.Game.Module.Lottery;
-using Com.Game.Module.Monster;
 using Com.Game.Module.OffHook;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.Tips;

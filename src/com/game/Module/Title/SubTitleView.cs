@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Module.Test;
 using com.game.module.test;
 using com.game.manager;
 using Com.Game.Module.Role;
@@ -8,7 +7,6 @@ using com.game.data;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Manager;
-using Com.Game.Public;
 
 namespace com.game.Module.Title
 {

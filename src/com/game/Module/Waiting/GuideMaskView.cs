@@ -4,7 +4,6 @@ using Com.Game.Module.Waiting;
 using com.game.module.test;
 using com.game.utils;
 using UnityEngine;
-using vp_FPSExample;
 using Object = UnityEngine.Object;
 
 namespace Com.Game.Module.Waiting

@@ -1,20 +1,13 @@
 using com.game.data;
 using com.game.manager;
 using com.game.module.Bag;
-using com.game.module.Formation;
-using com.game.module.ItemTips;
-using com.game.module.miniMap;
 using com.game.module.test;
-using com.game.module.UI;
 using com.game.module.Warehouse;
 using com.game.utils;
 using com.game.vo;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Module.Task;
 using com.game.consts;
-using vp_FPSExample;
-using Com.Game.Module.BelongSystem;
 
 namespace com.game.module.Warehouse
 {

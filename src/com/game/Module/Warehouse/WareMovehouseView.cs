@@ -1,15 +1,11 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.Bag;
-using com.game.module.ItemTips;
 using com.game.module.test;
-using com.game.module.UI;
 using com.game.module.Warehouse;
 using com.game.sound;
 using com.game.utils;
 using com.game.vo;
 using UnityEngine;
-using Com.Game.Module.Task;
 
 namespace com.game.module.Warehouse
 {

@@ -5,17 +5,12 @@ using com.game.module.test;
 using com.game.utils;
 using Proto;
 using UnityEngine;
-using Scripts.UI.NGUI;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.module.Bag;
 using Com.Game.Module.Role;
 using PCustomDataType;
 using com.u3d.bases.debug;
-using Game.scene;
-using Game.UI;
-using Scripts.UI.ModuleView.TeamDungeonView.View;
-using Assets.Scripts.Engine.UI;
 
 namespace com.game.module.Warehouse
 {

@@ -6,7 +6,6 @@ using com.game.module.Bag;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.utils;
-using Game.UI.UIFactory;
 using PCustomDataType;
 using Proto;
 using System.IO;

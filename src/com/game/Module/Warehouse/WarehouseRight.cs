@@ -6,13 +6,11 @@ using com.game.utils;
 using Proto;
 using UnityEngine;
 
-using Scripts.UI.NGUI;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.module.Bag;
 using Com.Game.Module.Role;
 using PCustomDataType;
-using Assets.Scripts.Engine.UI;
 
 namespace com.game.module.Warehouse
 {

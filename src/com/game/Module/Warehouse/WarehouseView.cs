@@ -1,6 +1,5 @@
 using com.game.module.test;
 using com.game.module.Bag;
-using Scripts.UI.NGUI;
 using UnityEngine;
 
 namespace com.game.module.Warehouse

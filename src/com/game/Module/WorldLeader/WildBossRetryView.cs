@@ -3,11 +3,8 @@ using com.game.module.test;
 using com.game.consts;
 
 using com.game.module.WorldLeader;
-using com.game.module.WorldLeader.proxy;
 using Proto;
-using Scripts.UI.NGUI;
 using UnityEngine;
-using Game.Msg;
 using com.game.module.map;
 using vp_timer = vp_Timer;
 

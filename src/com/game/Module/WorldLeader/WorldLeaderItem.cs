@@ -5,7 +5,6 @@ namespace com.game.module.WorldLeader
     using com.game.manager;
     using com.game.module.test;
     using com.game.vo;
-    using com.u3d.bases.consts;
     using UnityEngine;
 
     /// <summary>

@@ -43,7 +43,6 @@ using Com.Game.Module.MiniMap;
 using Com.Game.Module.BOSS;
 using Com.Game.Module.RightActivity;
 using Com.Game.Module.Task;
-using SimpleJson;
 using UnityEngine;
 using Bag;
 using Com.Game.Module.Content;

@@ -7,7 +7,6 @@ using com.game.module.test;
 using com.game.module.NpcDialog;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.game.AttributeConverter;
 using com.game;
 using com.game.module.map;
 

@@ -4,8 +4,6 @@ using com.game.module.map;
 using com.game.consts;
 using com.game.utils;
 using com.game;
-using Com.Game.Module.member;
-using Com.Game.module.family;
 using com.game.Public.Confirm;
 
 namespace com.game.module.battle

@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.module.map;
 using com.game;
 using com.game.manager;
-using plugin;
 using Com.Game.Module.Role;
 
 namespace com.game.module.battle

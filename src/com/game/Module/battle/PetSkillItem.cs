@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Com.Game.Trump;
-using Com.Game.EnumType;
 using com.u3d.bases.display.character;
 
 namespace com.game.module.battle

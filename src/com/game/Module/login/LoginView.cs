@@ -7,7 +7,6 @@ using com.game.module.login ;
 using com.game.Public.Message ;
 using com.game.Public.Confirm ;
 using com.game.module.effect ;
-using com.game.module.core ;
 using com.game.consts ;
 using com.game.Main ;
 using com.game.start ;

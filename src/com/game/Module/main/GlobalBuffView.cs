@@ -4,13 +4,10 @@ using Com.Game.Module.Buff;
 using com.game.module.map;
 using com.game.data;
 using com.game.module.test;
-using Com.Game.Utils;
 using com.game.Public.Message;
 using com.game.vo;
 using com.game.consts;
-using com.game.module.VIP_BUY_LIMIT;
 using com.game.manager;
-using Com.Game.Manager;
 using Assets.Scripts.com.game.module;
 using UnityEngine;
 

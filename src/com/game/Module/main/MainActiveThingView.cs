@@ -4,7 +4,6 @@ using com.game.module.Mall;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.vo;
-using com.u3d.bases.consts;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Login;
 using Com.Game.Module.Activity;
 using Com.Game.Module.Arena;
 using com.game.module.LoginAward;

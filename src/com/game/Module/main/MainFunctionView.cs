@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.Competition;
 using Assets.Scripts.com.game.module.Flower;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game;

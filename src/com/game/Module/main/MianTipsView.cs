@@ -1,5 +1,4 @@
 using Proto;
-using ProtoBuf;
 using com.game.module.test;
 using com.game.vo;
 using com.game.data;

@@ -14,7 +14,6 @@ using com.game.sound;
 using com.game.module.Role;
 using com.game.module.Achievement;
 using PCustomDataType;
-using com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.consts;

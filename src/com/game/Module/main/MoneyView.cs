@@ -11,7 +11,6 @@ namespace com.game.module.main
     using com.game.module.Artifact;
     using com.game.module.Mall;
     using com.game.module.Role;
-    using com.game.module.Role.Goods;
     using com.game.module.test;
     using com.game.sound;
     using Assets.Scripts.com.game.consts;

@@ -6,9 +6,7 @@ using System.Collections;
 using com.game.manager;
 using com.game.data;
 using com.game.vo;
-using com.game.Public.LocalSave;
 using System.Collections.Generic;
-using com.game.module.core;
 
 using vp_timer = global::vp_Timer;
 using com.game;

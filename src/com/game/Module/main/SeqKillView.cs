@@ -1,4 +1,3 @@
-using com.game.basescript;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.module.Role;

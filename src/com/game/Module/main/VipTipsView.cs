@@ -1,8 +1,6 @@
-using com.game.basescript;
 using com.game.module.test;
 using UnityEngine;
 using com.game.utils;
-using com.game.module.core;
 using com.game.data;
 using com.game.manager;
 using com.game.sound;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using com.game.module.test;
 using com.game.utils;
-using com.game.basescript;
 using com.game.manager;
 using com.game.module.effect;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.StatisAction;
 using com.net;
-using com.game.basescript;
 using vp_timer = global::vp_Timer;
 using System;
 using com.game.sound;

@@ -3,7 +3,6 @@ using com.game.utils;
 using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
-using DG.Tweening;
 using com.net;
 using com.game.data;
 

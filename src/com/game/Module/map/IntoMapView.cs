@@ -1,9 +1,7 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.net;
-using com.net.MsgBuilder;
 using UnityEngine;
 
 namespace com.game.module.map

@@ -8,22 +8,11 @@ using com.u3d.bases.debug;
 using System;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display.vo;
-using com.game.Public.LocalData;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.module.MainIcon;
-using com.game.module.Map;
 using com.game.utils;
 using com.game;
-using com.game.module.task;
-using com.game.vo.mode;
-using com.u3d.bases.loader;
-using com.game.Public.Path;
-using com.game.module.Weapon;
 using com.u3d.bases.display;
-using com.game.Public.UI;
-using com.game.open;
-using com.game.module.fight.data;
 using com.game.autoroad;
 
 namespace com.game.module.map

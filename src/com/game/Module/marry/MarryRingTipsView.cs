@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.consts;
 using com.game.consts;
 using com.game.data;
-using com.game.enumType;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Confirm;

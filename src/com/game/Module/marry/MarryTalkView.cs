@@ -1,14 +1,9 @@
-using Assets.Script.Common;
 using com.game.consts;
 using com.game.data;
-using com.game.extend;
 using com.game.manager;
 using com.game.module.effect;
-using com.game.module.Role.RoleInfo;
-using com.game.module.Role.showModel;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.module.War;
 using UnityEngine;
 using com.game.vo;
 using com.game.module.test;

@@ -21,7 +21,7 @@ using Com.Game.Module.Manager;
 using Com.Game.Module.Test;
 using com.game.module.rolecreate;
 using com.game.module.effect;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.start;
 using com.game.consts;
 using com.net.debug;
@@ -852,7 +852,7 @@ namespace com.game.module.rolecreate
         void ReturnToServer()
         {
             CloseView();
-            main.ReturnToServer();
+            AppNet.main.ReturnToServer();
         }
 
         void ReturnToSelect()

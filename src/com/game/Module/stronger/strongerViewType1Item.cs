@@ -1,28 +1,20 @@
 using System;
-using Com.Game.Module.Forge;
 using Assets.Scripts.com.game.module.Alchemy.Strengthen;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.gang;
 using Com.Game.Module.Pet;
 using Com.Game.Module.Role;
-using Com.Game.Protocol;
-using HC;
 using PCustomDataType;
 using UnityEngine;
-using Com.Game.Utils;
 using com.game.consts;
-using com.game.embattle;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Blood;
 using Assets.Scripts.com.game.module.RoleTitle;
-using Assets.Scripts.com.game.module.UI.MountPanel;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Assets.Scripts.com.game.vo.type;
 
 namespace Com.Game.Module.stronger
 {

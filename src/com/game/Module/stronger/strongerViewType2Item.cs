@@ -2,16 +2,11 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
-using Com.Game.Module.gang;
 using Com.Game.Module.Pet;
 using Com.Game.Module.Role;
-using Com.Game.Protocol;
-using HC;
 using PCustomDataType;
 using UnityEngine;
-using Com.Game.Utils;
 using com.game.consts;
-using com.game.embattle;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 

@@ -1,4 +1,4 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
@@ -60,14 +60,14 @@ namespace com.game.module.takePhoto
             {
                 // Both buttons pass the same callback and file name. The last argument selects the
                 // capture mode.
-                main.OpenCamera(pcbCallback, fileName, "TakePhoto");
+                AppNet.main.OpenCamera(pcbCallback, fileName, "TakePhoto");
                 CloseView();
             };
 
             btn_camera = FindInChild<Button>("grid/btn_camera");
             btn_camera.onClick = (go) =>
             {
-                main.OpenCamera(pcbCallback, fileName,"takeCamera");
+                AppNet.main.OpenCamera(pcbCallback, fileName,"takeCamera");
                 CloseView();
             };
 

@@ -9,7 +9,7 @@ namespace com.game.module.test
         protected BaseControl()
         {
             NetListener();
-            com.game.Main.RegisterControl(this);
+            com.game.Main.Main.RegisterControl(this);
         }
 
         protected virtual void NetListener()

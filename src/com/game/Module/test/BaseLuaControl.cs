@@ -1,6 +1,6 @@
 using XLua;
 using System.IO;
-using com.game.AppNet;
+using static com.game.AppNet;
 using Assets.Scripts.com.game.module.Hotfix;
 
 namespace com.game.module.test
@@ -24,7 +24,7 @@ namespace com.game.module.test
             {
                 string[] parts=proto.Split(DataUtil.split2, System.StringSplitOptions.RemoveEmptyEntries);
                 uint cmd = uint.Parse(parts[0]) * 256 + uint.Parse(parts[1]);
-                main.addCMD(cmd, HandleMessage);
+                AppNet.main.addCMD(cmd, HandleMessage);
             }
         }
 

@@ -2,6 +2,7 @@ using System.Globalization;
 using com.game.data;
 using com.game.Public.Confirm;
 using com.game.manager;
+using com.game.module.test;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 
@@ -66,6 +67,7 @@ namespace com.game.Public.Message
 
 
         }
+        public static void ShowError(int errorCode) { ShowError((ushort)errorCode); }
         public static void ShowError(string result)
         {
             MessageManager.ShowError(result);

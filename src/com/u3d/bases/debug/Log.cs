@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Lib.Core;
 
 namespace com.u3d.bases.debug {
 public class Log  {

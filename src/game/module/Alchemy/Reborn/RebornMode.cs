@@ -9,7 +9,6 @@ using com.game.manager;
 using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.consts;
-using Com.Game.Module.Battle;
 
 namespace game.module.Alchemy.Reborn
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Com.Game.Utils;
 
 namespace Assets.Scripts.com.game.Public
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game.utils;
 using System;
-using com.game.Public.Hotkey;
 
 
 /// <summary>

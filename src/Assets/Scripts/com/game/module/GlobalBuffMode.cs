@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Buff;
-using Com.Game.Utils;
 using com.u3d.bases.debug;
 using PCustomDataType;
 namespace Assets.Scripts.com.game.module

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.game;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.map;
 using com.game.sound;
 using com.game.utils;
@@ -10,7 +9,6 @@ using com.game.vo;
 using com.u3d.bases.debug;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader;
 using System.Collections;
 using com.game.data;
 using UnityEngine;
@@ -20,8 +18,6 @@ using com.game.consts;
 using Com.Game.Module.Story;
 using Com.Game.Module.Manager;
 using com.game.module.effect;
-using com.game.module.fight.vo;
-using com.u3d.bases.consts;
 using Assets.Scripts.com.game.utils.Tile;
 
 namespace Assets.Scripts.com.game.utils

@@ -6,9 +6,6 @@ using com.u3d.bases.debug;
 using com.u3d.bases.controller.process;
 using com.u3d.bases.loader;
 using com.game.vo;
-using com.u3d.bases.controller.cost;
-using com.u3d.game.engine.draw;
-using sydavan.tstd.lib.collectType;
 using MapParser = com.game.MapParser;
 using Com.Game.Manager;
 using com.game.module.test;
@@ -16,7 +13,6 @@ using Com.Game.Module.Role;
 using PCustomDataType;
 using Com.Game.Module.Buff;
 using com.game.module.fight.arpg;
-using Com.Game.Module.Effect;
 using com.game.Public.Hud;
 
 /// <summary>

@@ -6,7 +6,6 @@ using com.net;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.module.map;
-using com.game.AppBuilder;
 
 namespace com.u3d.bases.display.character
 {

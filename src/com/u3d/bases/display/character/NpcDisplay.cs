@@ -2,15 +2,10 @@ using UnityEngine;
 using com.u3d.bases.display.vo;
 using com.game.vo;
 using com.game.manager;
-using Assets.Scripts.com.game.data;
-using com.game.module.hud;
-using Assets.Scripts.com.game.data;
 using com.game.data;
-using com.game.data.manager.util;
 using com.u3d.bases.debug;
 using com.game.module.effect;
 using com.game;
-using com.game.AppBuilder;
 using com.game.module.test;
 
 namespace com.u3d.bases.display.character

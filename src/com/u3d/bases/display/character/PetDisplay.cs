@@ -6,7 +6,6 @@ using com.game.module.fight.vo;
 using com.game.module.DropItem;
 using Com.Game.Module.Pet;
 using Com.Game.Message;
-using System.Net.Json;
 using System;
 using com.game.Public.Message;
 using com.u3d.bases.display.controler;

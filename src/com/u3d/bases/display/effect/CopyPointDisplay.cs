@@ -1,7 +1,6 @@
 using com.game.data;
 using com.game.manager;
 using com.game.module.effect;
-using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using UnityEngine;
 

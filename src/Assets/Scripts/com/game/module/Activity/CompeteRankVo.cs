@@ -1,4 +1,3 @@
-using Com.Game.Module.Test;
 using System;
 using System.Collections.Generic;
 

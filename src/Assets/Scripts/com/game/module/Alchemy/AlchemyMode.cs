@@ -2,10 +2,6 @@ using com.game.vo;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.module.test;
-using com.game.module.Bag;
-using Module.Log;
-using Com.Game.Module.Mall;
-using com.game.module.core;
 using com.game.Public.Message;
 
 namespace Assets.Scripts.com.game.module.Alchemy

@@ -2,18 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.game.module.test;
-using Com.Game.Consts;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.Alchemy
 {
-    using Effect;
     using game.module.Alchemy;
     using global::game.module.Alchemy.Reborn;
     using Refine;
     using Role.Equip;
     using Strengthen;
-    using game.module.Effect.EquipEffect;
 
     /// <summary>
     /// Equipment screen hosting the strengthen, refine, forge, attach-magic and synthesis

@@ -1,6 +1,5 @@
 using com.game.data;
 using Com.Game.Module.Role;
-using Com.Game.module.Role;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.Alchemy

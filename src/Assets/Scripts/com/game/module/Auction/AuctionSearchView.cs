@@ -1,8 +1,6 @@
-using Assets.Scripts.com.game.module.Sociaty.GuildAlliance;
 using com.game.Public.Message;
 using com.game.consts;
 using com.game.data;
-using com.game.locale;
 using com.game.manager;
 using com.game.module.test;
 using UnityEngine;

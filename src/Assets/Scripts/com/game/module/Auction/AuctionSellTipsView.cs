@@ -1,6 +1,5 @@
 using com.game.consts;
 using com.game.data;
-using com.game.module.Role.Goods;
 using com.game.module.test;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.module.Role.Goods;

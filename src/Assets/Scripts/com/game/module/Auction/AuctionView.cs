@@ -1,5 +1,3 @@
-using Assets.Scripts.com.game.module.IconTime;
-using Assets.Scripts.com.game.module.Sociaty.GuildAlliance;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Confirm;

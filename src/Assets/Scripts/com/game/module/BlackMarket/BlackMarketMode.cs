@@ -6,7 +6,6 @@ using PCustomDataType;
 using Proto;
 using com.game.manager;
 using com.game.consts;
-using Com.Game.Module.Effect;
 using com.game.data;
 using com.game.Public.Message;
 

@@ -2,19 +2,14 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Com.Game.Module.BackPack;
 using com.game.module.test;
 using com.game.manager;
 using com.game.utils;
 using com.game.sound;
 using Com.Game.Module.Manager;
 using com.game.data;
-using com.game.aop;
-using com.u3d.bases.loader;
-using com.game.module.core;
 using com.game;
 using com.game.consts;
-using com.game.data.bean;
 using com.game.vo;
 using com.game.Public.Confirm;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game;
-using com.game.configs;
 using com.game.data;
 using com.game.manager;
 using com.game.module.map;

@@ -4,7 +4,6 @@ using com.game.module.test;
 using com.game.module.Experience;
 using Proto;
 using PCustomDataType;
-using ProtoBuf;
 using com.game.basic;
 using com.game.manager;
 using Games.GlobeDefine;

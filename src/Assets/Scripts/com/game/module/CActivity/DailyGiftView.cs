@@ -4,13 +4,11 @@ using com.game.module.test;
 using Assets.Scripts.com.game.module.CActivity;
 using PCustomDataType;
 using com.game.manager;
-using Games.GlobeDefine;
 using com.game.data;
 using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.module.Mall;
 using com.game.module.Experience;
 using Com.Game.Module.Activity;
-using Assets.Scripts.Scrpits.com.game.module.mall;
 
 namespace Assets.Scripts.com.game.module.CActivity
 {

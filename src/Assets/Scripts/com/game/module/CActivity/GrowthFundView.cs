@@ -8,7 +8,6 @@ using com.game.data;
 using Games.GlobeDefine;
 using com.game.manager;
 using Assets.Scripts.com.game.module.Mall;
-using Assets.Scripts.Scrpits.com.game.module.mall;
 using Assets.Scripts.com.game.utils;
 
 namespace Assets.Scripts.com.game.module.CActivity

@@ -2,7 +2,6 @@ using System.IO;
 using com.game.manager;
 using Com.Game.Module.Arena;
 using com.game.module.core;
-using strange.extensions.injector.api;
 using UnityEngine;
 using com.game;
 using com.game.module.ChallengeTheLords;

@@ -5,7 +5,6 @@ using com.game.module.core;
 using com.game.module.test;
 using Proto;
 using PCustomDataType;
-using strange.extensions.context.api;
 using com.game.module.ChallengeTheLords;
 using System.Collections.Generic;
 using Player;

@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
-using com.game.module.core;
-using Com.Game.Module.HUD;
 using com.game.module.effect;
 using com.u3d.bases.display.character;
 using com.game.module.test; 
-using com.u3d.bases.consts;
 using Com.Game.Module.FiveRefine;
 using com.net;
-using Assets.Scripts.Common.Utils;
 using com.game.module.battle;
 using Com.Game.Module.TeamCopy;
 namespace Assets.Scripts.com.game.module.CopyTarget

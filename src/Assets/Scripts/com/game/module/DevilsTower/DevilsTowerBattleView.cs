@@ -7,7 +7,6 @@ using com.game.module.main;
 using com.game.module.map;
 using com.game.module.SystemData;
 using com.game.module.test;
-using com.game.module.fight.vo;
 using com.game.utils;
 using Com.Game.Module.Copy;
 using com.game.vo;

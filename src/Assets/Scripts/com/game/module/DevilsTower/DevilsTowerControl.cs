@@ -1,6 +1,5 @@
 using Assets.Scripts.com.game.vo;
 using com.game.module.test;
-using com.manager;
 using com.net.interfaces;
 using Proto;
 using com.game.utils;

@@ -1,4 +1,5 @@
 using com.game.module.test;
+using com.game;
 using com.net;
 using com.net.interfaces;
 using Proto;

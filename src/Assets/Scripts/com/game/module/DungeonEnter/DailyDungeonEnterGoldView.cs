@@ -13,7 +13,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.module.map;
 using Com.Game.Module.Copy;
-using com.game.module.core;
 
 namespace Assets.Scripts.com.game.module.DungeonEnter
 {

@@ -10,7 +10,6 @@ using com.game.sound;
 using com.game.consts;
 using com.game.data;
 using Proto;
-using com.game.Public.Cmd;
 using com.game.Public.Message;
 using com.game.Public.Confirm;
 using Assets.Scripts.com.game.module.DungeonTeam;

@@ -6,14 +6,10 @@ using com.game.data;
 using com.game.module.test;
 using System;
 using Com.Game.Module.Role;
-using com.game.module.Pk;
 using com.game.module.main;
 using com.game.Public.Message;
 using Com.Game.Module.CommonNewItemsAlert;
-using com.game.AudioPlayer;
-using com.game.data.manager;
 using com.game.utils;
-using SDK.Lib;
 
 namespace Assets.Scripts.com.game.module.Fishing
 {

@@ -1,4 +1,4 @@
-using com.game.AppNet;
+using static com.game.AppNet;
 using Assets.Plugins.SDKManager;
 using com.game.Public.Message;
 using com.game.vo;

@@ -1,13 +1,10 @@
 using UnityEngine;
-using UI;
 using com.game.module.map;
-using Assets.Scripts.Common.Utils;
 using com.game.manager;
 using com.game.module.fight.arpg;
 using com.game.utils;
 using com.game.module.test;
 using com.game.module.SystemData;
-using com.game.module.Map;
 using com.game.utils;
 using com.game;
 using com.u3d.bases.debug;
@@ -15,9 +12,6 @@ using Assets.Scripts.com.game.module.Map;
 using com.game.consts;
 using com.game.module.fight;
 using com.game.data;
-using com.game.module.arpg;
-using com.game.module.fight.vo;
-using com.game.module.core;
 using com.game.vo;
 
 namespace Assets.Scripts.com.game.module.Map

@@ -1,16 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.data;
-using Assets.Scripts.com.game.Public.Bag;
 using com.game.module.test;
 using com.game.manager;
 using com.game.Public.Message;
 using com.game.consts;
 using com.game;
-using Com.Game.Module.Pt.Item;
 using com.game.vo;
 using com.game.utils;
-using com.game.Utils;
 
 namespace Assets.Scripts.com.game.module.Preview
 {

@@ -7,12 +7,10 @@ using Com.Game.Module.Role;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using Assets.Scripts.com.game.module.effect;
 using com.game.module.test;
 using com.game.vo;
 using Random = UnityEngine.Random;
-using Assets.Scripts.Common.manager;
 
 // 角色头衔
 

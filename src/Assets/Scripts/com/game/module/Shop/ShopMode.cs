@@ -1,4 +1,3 @@
-using Com.Game.Module.Test;
 using com.game.module.test;
 using Proto;
 using com.game.manager;
@@ -7,7 +6,6 @@ using Com.Game.Module.Role;
 using com.game.vo;
 using com.game.consts;
 using System;
-using Com.Game.Utils;
 using Assets.Scripts.com.game.module.SilkRoad;
 
 namespace Assets.Scripts.com.game.module.Shop

@@ -6,11 +6,7 @@ using com.game.manager;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
 using com.game.utils;
-using game.main;
 using com.game.vo;
-using com.game.tutorial;
-using Assets.Scripts.com.game.module.Arenas;
-using com.game.module.Fight.bi;
 using com.game.Public.Rules;
 
 namespace Assets.Scripts.com.game.module.SilkRoad

@@ -1,12 +1,10 @@
 using UnityEngine;
 
-using Assets.Scripts.Game.Notice;
 
 using com.game.Public.Rules;
 using com.game.Public.Message;
 using com.game.data;
 using com.game.manager;
-using com.game.module.fighting;
 using com.game.module.map;
 using com.game.module.SystemData;
 using com.game.module.test;
@@ -17,9 +15,7 @@ using com.u3d.bases.display.character;
 using com.game.consts;
 using com.u3d.bases.display.controler;
 using Com.Game.Module.Role;
-using com.game.module.api;
 using com.game.utils;
-using Com.Game.Universal;
 
 namespace Assets.Scripts.com.game.module.StarCraft
 {

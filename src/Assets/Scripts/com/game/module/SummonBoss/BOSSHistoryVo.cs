@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Script.Game.Manager;
 using com.game.module.main;
-using com.game.open;
-using com.rennevan.game.utils;
 using Com.Game.Module.Copy;
 using com.game.vo;
 using com.game.module.map;
-using com.game.module.bag;
 using com.game.module.test;
-using com.game.module.core;
-using Com.Game.Module.Home;
-using Com.Game.Module.Map;
 using Com.Game.Module.SummonBoss;
 
 namespace Assets.Scripts.com.game.module.SummonBoss

@@ -1,8 +1,6 @@
 using UnityEngine;
-using com.game.module.Luxury;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.TaierPass;
 using com.game.manager;
 using Proto;
 

@@ -13,8 +13,6 @@ using com.game.utils;
 using Proto;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Luxury;
-using Assets.Scripts.com.game.module.Operation;
 namespace Assets.Scripts.com.game.module.TaierPass
 {
     /// <summary>

@@ -6,7 +6,6 @@ using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using Assets.Scripts.com.game.module.TaierPass;
-using com.game.module.Luxury;
 using com.game.module;
 namespace Assets.Scripts.com.game.module.TaierPass
 {

@@ -5,7 +5,6 @@ using Assets.Scripts.com.game.module.TaierPass;
 using com.game.data;
 using com.game.manager;
 using com.game.module;
-using com.game.module.Luxury;
 using com.game.module.test;
 using com.game.module.Task;
 using com.game.module.SystemData;
@@ -13,7 +12,6 @@ using com.game.Public.Confirm;
 using com.game.utils;
 using Proto;
 using UnityEngine;
-using Assets.Scripts.com.game.module.Operation;
 using System.Linq;
 namespace Assets.Scripts.com.game.module.TaierPass
 {

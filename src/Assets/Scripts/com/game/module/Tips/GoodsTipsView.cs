@@ -9,7 +9,6 @@ using com.game.utils;
 using com.game.consts;
 using com.game.module.Role;
 using com.game.Public.Message;
-using com.game.module.TheBoss;
 using com.game.vo;
 using com;
 using Com.Game.Module;

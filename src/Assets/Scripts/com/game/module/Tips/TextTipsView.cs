@@ -5,7 +5,6 @@ using com.game.consts;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
-using Skill;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.Tips

@@ -2,20 +2,14 @@ using System;
 using System.Collections.Generic;
 using com.game;
 using Proto;
-using MuGame;
 using UnityEngine;
 using com.game.data;
 using com.game.module.test;
 using com.game.module.map;
 using com.game.vo;
 using com.game.manager;
-using com.game.module.fight.vo;
-using com.game.module.General;
-using com.game.module.equip;
 using com.game.utils;
 using com.game.module.Chat;
-using com.game.module.BUFF;
-using Assets.Scripts.com.game.Public.Message;
 using com.game.module.Mall;
 
 namespace Assets.Scripts.com.game.module.VIP

@@ -1,6 +1,5 @@
 using com.game;
 using com.game.module.test;
-using MuGame;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.VIP

@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.module.test;
-using Scripts.UI.NGUI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

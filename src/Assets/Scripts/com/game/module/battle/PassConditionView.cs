@@ -1,4 +1,3 @@
-using com.game.AppPlatform;
 using com.game.autoroad;
 using com.game.consts;
 using com.game.data;
@@ -6,12 +5,9 @@ using com.game.module.battle;
 using com.game.module.effect;
 using com.game.module.Task;
 using com.game.module.test;
-using com.game.module.utils;
-using com.game.utils.Tile;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.u3d.bases.display.effect;
-using plugin;
 using UnityEngine;
 using Assets.Scripts.com.game.module.copy;
 using com.game.manager;

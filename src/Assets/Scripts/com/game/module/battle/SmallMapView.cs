@@ -7,8 +7,6 @@ using com.game.module.test;
 using Assets.Scripts.com.game.utils.Tile;
 using UnityEngine;
 using com.game.manager;
-using com.game.AppPlatform;
-using com.game.module.utils;
 using com.game.vo;
 using com.u3d.bases.display.character;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic; 
 using Proto;
 using UnityEngine;
-using com.game.AppNet;
+using static com.game.AppNet;
 using com.game.manager;
 using com.game.module.test;
 using com.game.module.main;

@@ -7,7 +7,6 @@ using com.game.module.test;
 using com.game.module.SystemData;
 using com.game.Public.Message;
 using com.game.vo;
-using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using UnityEngine;

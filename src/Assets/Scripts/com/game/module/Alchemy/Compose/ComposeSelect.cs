@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
-using game.Public;
 using PCustomDataType;
 using com.net;
 using com.game.vo;
@@ -9,7 +8,6 @@ using com.game.consts;
 using com.game.Public.Message;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
-using game.module.vo;
 using UnityEngine;
 using PropertyConst = Assets.Scripts.com.game.consts.PropertyConst;
 

@@ -9,17 +9,13 @@ using com.game.data;
 using com.game.module.effect;
 using com.game.utils;
 using com.game.manager;
-using com.game.Public.RedPoint;
 using com.game.consts;
 using Com.Game;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Bag;
 using Com.Game.Module.Tips;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Lottery;
-using Com.Game.Module.Home;
-using Com.Game.Module.Welfare;
 using Proto;
 
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 using com.game.cmd;
-using com.game.cmd.enum2str;
 using com.game.Public.UICommon;
 using Assets.Scripts.com.game.module.Alchemy;
 using com.game.manager;

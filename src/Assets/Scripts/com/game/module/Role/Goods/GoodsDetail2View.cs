@@ -2,27 +2,18 @@ using System;
 using UnityEngine;
 using com.game.module.test;
 using com.game.data;
-using com.game.module.PlayerView;
 using System.Collections.Generic;
 using com.game.utils;
 using com.game.manager;
 using com.game.consts;
-using Com.Game.Tips;
 using com.game.module.Team;
-using com.game.module.Inspect;
-using com.game.module.Horse;
-using com.game.module.GuideManager;
 using com.game.module.Chat;
-using com.game.module.Loader;
 using com.game.module.Mall;
 using Com.Game.Module.Skill;
-using Com.Game.Module.Effect;
 using Com.Game.Module.Role;
 using com.u3d.bases.display;
 using com.game.Public.Message;
 using com.game.vo;
-using com.game.module.GotPath;
-using Assets.Scripts.com.game.module.Alchemy.Firing;
 using com.game.Public;
 using com.game.module.Experience;
 using com.game.module.map;
@@ -31,18 +22,11 @@ using com.game.module.effect;
 using com.game.Public.Confirm;
 using Com.Game.Module.Chat;
 using Assets.Scripts.com.game.vo;
-using com.game.Public.UI;
 using com.game.module.SystemData;
-using Assets.Scripts.com.game.module.Role.Teleport;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.module.Auction;
 using Assets.Scripts.com.game.module.Preview;
-using Assets.Scripts.com.game.module.Recycle;
-using com.game.module.record;
-using com.game.Utils;
-using LuaInterface;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
-using Assets.Scripts.com.game.module.Role.Fuben.Score;
 using Proto;
 
 namespace Assets.Scripts.com.game.module.Role.Goods
@@ -156,7 +140,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			closeButton = this.FindInChild<Button>("close");
 			if (closeButton != null)
 			{
-				closeButton.clickDelegate += delegate(GameObject go)
+				closeButton.clickDelegate += delegate
 				                                  {
 													  CloseView();
 				                                  };

@@ -13,7 +13,6 @@ using com.u3d.bases.display.character;
 using com.u3d.bases.loader;
 using com.u3d.bases.ui;
 using Assets.Scripts.com.game.module.effect;
-using strange.extensions.mediation.impl;
 using System;
 using UnityEngine;
 

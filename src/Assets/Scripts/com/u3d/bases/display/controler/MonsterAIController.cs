@@ -1,26 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Com.Game.Utils;
 using Assets.Scripts.com.game.utils;
-using Com.Game.Data;
-using Com.Game.Events;
-using Com.Game.Manager;
 using com.game;
 using com.game.autoroad;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.fight.arpg;
 using com.game.Public.Message;
 using com.game.utils;
-using com.u3d.bases.consts;
 using com.u3d.bases.controller;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using UnityEngine;
 using System.Linq;
-using Assets.Scripts.Com.Game.Module.Task;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.Guide;
@@ -31,9 +24,7 @@ using com.game.module.fight.vo;
 using com.game.module.copy;
 using com.game.module.Task;
 using Com.Game.Module.GuardShengZong;
-using com.u3d.bases.subj;
 using Com.Game.Module.Buff;
-using movePrompt;
 
 namespace Assets.Scripts.com.u3d.bases.display.controler
 {

@@ -4,7 +4,6 @@ using com.u3d.bases.display;
 using com.game.module.fight.arpg;
 using com.game.data;
 using com.game.manager;
-using com.game.module.vip;
 using UnityEngine;
 using com.game.module.test;
 

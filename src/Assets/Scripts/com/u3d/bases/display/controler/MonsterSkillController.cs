@@ -4,7 +4,6 @@ using com.game.manager;
 using com.u3d.bases.controller;
 using com.game.module.fight.arpg;
 
-using Com.Game.Module.View;
 
 using com.game;
 using com.game.consts;
@@ -12,7 +11,6 @@ using com.game.data;
 using Assets.Scripts.com.game.consts;
 
 using Assets.Scripts.com.game.utils;
-using com.game.autoroad;
 using com.u3d.bases.display.character;
 using com.game.utils;
 using com.game.module.test;

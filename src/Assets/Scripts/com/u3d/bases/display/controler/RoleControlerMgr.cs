@@ -1,12 +1,10 @@
 using Assets.Scripts.com.game.consts;
-using com.game.module.Pet.controller;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.controller;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.game.manager;
-using Com.Game.Module.KingWar.Skill;
 
 namespace Assets.Scripts.com.u3d.bases.display.controler
 {
