@@ -264,7 +264,7 @@ public class DarkBossView : BaseView<DarkBossView>
 
         // Only the first show_reward2 entry is used as the drop id. Each drop row's first value is
         // a goods id, with one grid cell per row.
-        SysDropVo dropVo = BaseDataMgr.instance.GetDropVo(bossVo.show_reward2[0]);
+        SysDrop dropVo = BaseDataMgr.instance.GetDropVo(bossVo.show_reward2[0]);
         uint[][] tmpList = dropVo.drop_list;
 
         List<GameObject> tmpListObj = VoUtils.GetGameObjList(m_RewardGrid, tmpList.Length);

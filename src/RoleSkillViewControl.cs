@@ -58,7 +58,7 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
             Singleton<RoleSkillModel>.Instance.UpdateTransData(msg_13_.exchangeKillInfo);
             return;
         }
-        ErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
+        SysErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
         MessageManager.Show(errorCodeVo.desc, MessageManager.ShowType.FAST);
     }
 
@@ -80,7 +80,7 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
             MessageManager.Show("兑换成功", MessageManager.ShowType.NORMAL);
             return;
         }
-        ErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
+        SysErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
         MessageManager.Show(errorCodeVo.desc, MessageManager.ShowType.FAST);
     }
 
@@ -108,7 +108,7 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
             ErrorCodeManager.ShowError(msg_13_.code);
             return;
         }
-        ErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
+        SysErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
         MessageManager.Show(errorCodeVo.desc, MessageManager.ShowType.FAST);
     }
 
@@ -199,7 +199,7 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
             GetMySkillInfo(4u);
             return;
         }
-        ErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
+        SysErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
         MessageManager.Show(errorCodeVo.desc, MessageManager.ShowType.FAST);
     }
 
@@ -219,7 +219,7 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
             ErrorCodeManager.ShowError(msg_13_.code);
             return;
         }
-        ErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
+        SysErrorCodeVo errorCodeVo = BaseDataMgr.instance.GetErrorCodeVo(msg_13_.code);
         MessageManager.Show(errorCodeVo.desc, MessageManager.ShowType.FAST);
     }
 

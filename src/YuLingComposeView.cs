@@ -1,3 +1,4 @@
+using com.game.data;
 using System.Collections.Generic;
 using com.game.manager;
 using com.game.module.test;

@@ -1,3 +1,4 @@
+using com.game.manager;
 using com.game.data;
 using com.game.module.battle;
 using com.game.module.login;

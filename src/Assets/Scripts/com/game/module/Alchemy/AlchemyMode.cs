@@ -1,3 +1,4 @@
+using com.game.manager;
 using com.game.vo;
 using Com.Game.Module.Role;
 using com.game.data;

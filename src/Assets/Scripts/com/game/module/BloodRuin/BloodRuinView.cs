@@ -178,7 +178,7 @@ namespace Assets.Scripts.com.game.module.BloodRuin
                 curLevel = level;
             }
 
-            SysMiscClient vo = com.game.manager.BaseDataMgr.instance.GetDataById<SysMiscClient>(1073);
+            SysMiscClient vo = global::com.game.manager.BaseDataMgr.instance.GetDataById<SysMiscClient>(1073);
 
             // Sweep shows once the current stage's id / 1000 passes the first value of misc entry
             // 1073, or equals it with 3 stars.

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Extension helpers for views: a null-safe SetActive, scroll-view reset and move, and the grid
+/// filler (GFLoader) that makes one item a data row from a template.
+/// </summary>
+public static partial class ExtendUtils
+{
+    /// <summary>
+    /// Sets the active flag only when go exists and the flag differs.
+    /// </summary>
+    public static void SetActive_EX(this GameObject go, bool active)
+    {
+        if (go != null && go.activeSelf != active)
+        {
+            go.SetActive(active);
+        }
+    }
+
+    /// <summary>
+    /// A copy of prefab made a child of parent (NGUITools.AddChild).
+    /// </summary>
+    public static GameObject AddChild(this GameObject parent, GameObject prefab)
+    {
+        return NGUITools.AddChild(parent, prefab);
+    }
+
+    /// <summary>
+    /// Back to the start of the content.
+    /// </summary>
+    public static void _Reset_(this UIScrollView sv)
+    {
+        if (sv == null) return;
+        sv.ResetPosition();
+    }
+
+    /// <summary>
+    /// Back to the start of the content, then the panel placed at pos.
+    /// </summary>
+    public static void _Reset_(this UIScrollView sv, Vector3 pos)
+    {
+        if (sv == null) return;
+        sv.ResetPosition();
+        sv.transform.localPosition = pos;
+        sv.panel.clipOffset = new Vector2(-pos.x, -pos.y);
+    }
+
+    /// <summary>
+    /// Springs the panel to pos; a larger strength gets there sooner.
+    /// </summary>
+    public static void _MoveTo(this UIScrollView sv, Vector3 pos, float strength = 8f)
+    {
+        if (sv == null) return;
+        SpringPanel.Begin(sv.gameObject, pos, strength);
+    }
+
+    /// <summary>
+    /// The grid's filler, made or found again: count items from template (the first at
+    /// firstIndex), perStep of them a frame.
+    /// </summary>
+    public static GFLoader BuildGFLoader(this GameObject grid, GameObject template, int count, int firstIndex = 0, int perStep = 1,
+        Action<GameObject, int, int, bool> onItemCreateHander = null, Action onCompleteHandler = null)
+    {
+        GFLoader loader = grid.GetComponent<GFLoader>();
+        if (loader == null)
+        {
+            loader = grid.AddComponent<GFLoader>();
+        }
+        loader.Setup(template, count, firstIndex, perStep, onItemCreateHander, onCompleteHandler);
+        return loader;
+    }
+
+    /// <summary>
+    /// Destroys the items a filler made on this grid, and the filler.
+    /// </summary>
+    public static void RecycleGFLoader(this GameObject grid)
+    {
+        GFLoader loader = grid != null ? grid.GetComponent<GFLoader>() : null;
+        if (loader == null) return;
+        loader.Recycle();
+        UnityEngine.Object.Destroy(loader);
+    }
+}
+
+/// <summary>
+/// Fills a grid from a template: after Boot, perStep items a frame are made (or reused) and each
+/// is handed to the item callback with its data index, the first index and whether it was just
+/// made (so the caller repositions the grid and hooks its handlers). The completion callback runs
+/// once every item is shown. Items past count are hidden.
+/// </summary>
+public class GFLoader : MonoBehaviour
+{
+    private GameObject template;
+    private int count;
+    private int firstIndex;
+    private int perStep;
+    private Action<GameObject, int, int, bool> onItem;
+    private Action onComplete;
+    private readonly List<GameObject> items = new List<GameObject>();
+    private int next = -1;
+    private bool reposition;
+
+    public void Setup(GameObject template, int count, int firstIndex, int perStep, Action<GameObject, int, int, bool> onItem, Action onComplete)
+    {
+        this.template = template;
+        this.count = count < 0 ? 0 : count;
+        this.firstIndex = firstIndex;
+        this.perStep = perStep < 1 ? 1 : perStep;
+        this.onItem = onItem;
+        this.onComplete = onComplete;
+        next = -1;
+    }
+
+    /// <summary>
+    /// Starts filling. With reposition, items that already exist are reported as new, so the
+    /// caller lays them out again.
+    /// </summary>
+    public void Boot(bool reposition = true)
+    {
+        this.reposition = reposition;
+        for (int i = count; i < items.Count; i++)
+        {
+            ExtendUtils.SetActive_EX(items[i], false);
+        }
+        if (template != null) ExtendUtils.SetActive_EX(template, false);
+        next = 0;
+        Step();
+    }
+
+    private void Update()
+    {
+        Step();
+    }
+
+    private void Step()
+    {
+        if (next < 0) return;
+        int end = Math.Min(count, next + perStep);
+        for (; next < end; next++)
+        {
+            bool made = false;
+            GameObject go;
+            if (next < items.Count && items[next] != null)
+            {
+                go = items[next];
+            }
+            else
+            {
+                go = (GameObject)UnityEngine.Object.Instantiate(template);
+                go.transform.parent = transform;
+                go.transform.localScale = Vector3.one;
+                go.transform.localPosition = Vector3.zero;
+                if (next < items.Count) items[next] = go; else items.Add(go);
+                made = true;
+            }
+            go.name = next.ToString();
+            ExtendUtils.SetActive_EX(go, true);
+            if (onItem != null) onItem(go, next, firstIndex, made || reposition);
+        }
+        if (next >= count)
+        {
+            next = -1;
+            if (onComplete != null) onComplete();
+        }
+    }
+
+    public void Recycle()
+    {
+        for (int i = 0; i < items.Count; i++)
+        {
+            if (items[i] != null) UnityEngine.Object.Destroy(items[i]);
+        }
+        items.Clear();
+        next = -1;
+    }
+}

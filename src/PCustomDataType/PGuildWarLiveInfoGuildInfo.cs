@@ -1,0 +1,49 @@
+namespace PCustomDataType
+{
+	using Proto;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[System.Serializable]
+	public class PGuildWarLiveInfoGuildInfo : BaseProto
+	{
+		public uint camp;
+		public uint guildId;
+		
+		public PGuildWarLiveInfoGuildInfo()
+		{
+		}
+		
+		public void read( MemoryStream msdata )
+		{
+			camp = proto_util.readUInt(msdata);
+			guildId = proto_util.readUInt(msdata);
+		}
+		
+		public void write( MemoryStream msdata )
+		{
+			proto_util.writeUInt(msdata, camp);
+			proto_util.writeUInt(msdata, guildId);
+		}
+		
+		public static void readLoop( MemoryStream msdata, List<PGuildWarLiveInfoGuildInfo> p )
+		{
+			short s = proto_util.readShort(msdata);
+			for (int n = 0; n < s; n++)
+			{
+				PGuildWarLiveInfoGuildInfo _v = new PGuildWarLiveInfoGuildInfo();
+				_v.read(msdata);
+				p.Add(_v);
+			}
+		}
+		
+		public static void writeLoop( MemoryStream msdata, List<PGuildWarLiveInfoGuildInfo> p )
+		{
+			proto_util.writeShort(msdata, (short)p.Count);
+			foreach (PGuildWarLiveInfoGuildInfo _v in p)
+			{
+				_v.write(msdata);
+			}
+		}
+	}
+}

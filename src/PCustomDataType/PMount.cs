@@ -1,0 +1,49 @@
+namespace PCustomDataType
+{
+	using Proto;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[System.Serializable]
+	public class PMount : BaseProto
+	{
+		public uint mountId;
+		public List<PElfEquip> equips = new List<PElfEquip>();
+		
+		public PMount()
+		{
+		}
+		
+		public void read( MemoryStream msdata )
+		{
+			mountId = proto_util.readUInt(msdata);
+			PElfEquip.readLoop(msdata, equips);
+		}
+		
+		public void write( MemoryStream msdata )
+		{
+			proto_util.writeUInt(msdata, mountId);
+			PElfEquip.writeLoop(msdata, equips);
+		}
+		
+		public static void readLoop( MemoryStream msdata, List<PMount> p )
+		{
+			short s = proto_util.readShort(msdata);
+			for (int n = 0; n < s; n++)
+			{
+				PMount _v = new PMount();
+				_v.read(msdata);
+				p.Add(_v);
+			}
+		}
+		
+		public static void writeLoop( MemoryStream msdata, List<PMount> p )
+		{
+			proto_util.writeShort(msdata, (short)p.Count);
+			foreach (PMount _v in p)
+			{
+				_v.write(msdata);
+			}
+		}
+	}
+}

@@ -1,0 +1,70 @@
+namespace PCustomDataType
+{
+	using Proto;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[System.Serializable]
+	public class PRelationApply : BaseProto
+	{
+		public uint roleId;
+		public string name = string.Empty;
+		public byte job;
+		public ushort lvl;
+		public byte vip;
+		public uint fightpoint;
+		public string customIcon = string.Empty;
+		public uint turnLvl;
+		public byte sex;
+		
+		public PRelationApply()
+		{
+		}
+		
+		public void read( MemoryStream msdata )
+		{
+			roleId = proto_util.readUInt(msdata);
+			name = proto_util.readString(msdata);
+			job = proto_util.readUByte(msdata);
+			lvl = proto_util.readUShort(msdata);
+			vip = proto_util.readUByte(msdata);
+			fightpoint = proto_util.readUInt(msdata);
+			customIcon = proto_util.readString(msdata);
+			turnLvl = proto_util.readUInt(msdata);
+			sex = proto_util.readUByte(msdata);
+		}
+		
+		public void write( MemoryStream msdata )
+		{
+			proto_util.writeUInt(msdata, roleId);
+			proto_util.writeString(msdata, name);
+			proto_util.writeUByte(msdata, job);
+			proto_util.writeUShort(msdata, lvl);
+			proto_util.writeUByte(msdata, vip);
+			proto_util.writeUInt(msdata, fightpoint);
+			proto_util.writeString(msdata, customIcon);
+			proto_util.writeUInt(msdata, turnLvl);
+			proto_util.writeUByte(msdata, sex);
+		}
+		
+		public static void readLoop( MemoryStream msdata, List<PRelationApply> p )
+		{
+			short s = proto_util.readShort(msdata);
+			for (int n = 0; n < s; n++)
+			{
+				PRelationApply _v = new PRelationApply();
+				_v.read(msdata);
+				p.Add(_v);
+			}
+		}
+		
+		public static void writeLoop( MemoryStream msdata, List<PRelationApply> p )
+		{
+			proto_util.writeShort(msdata, (short)p.Count);
+			foreach (PRelationApply _v in p)
+			{
+				_v.write(msdata);
+			}
+		}
+	}
+}

@@ -1,0 +1,58 @@
+namespace PCustomDataType
+{
+	using Proto;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[System.Serializable]
+	public class PTeamSnapshot : BaseProto
+	{
+		public string name = string.Empty;
+		public uint lvl;
+		public uint mapId;
+		public uint memberNum;
+		public uint id;
+		
+		public PTeamSnapshot()
+		{
+		}
+		
+		public void read( MemoryStream msdata )
+		{
+			name = proto_util.readString(msdata);
+			lvl = proto_util.readUInt(msdata);
+			mapId = proto_util.readUInt(msdata);
+			memberNum = proto_util.readUInt(msdata);
+			id = proto_util.readUInt(msdata);
+		}
+		
+		public void write( MemoryStream msdata )
+		{
+			proto_util.writeString(msdata, name);
+			proto_util.writeUInt(msdata, lvl);
+			proto_util.writeUInt(msdata, mapId);
+			proto_util.writeUInt(msdata, memberNum);
+			proto_util.writeUInt(msdata, id);
+		}
+		
+		public static void readLoop( MemoryStream msdata, List<PTeamSnapshot> p )
+		{
+			short s = proto_util.readShort(msdata);
+			for (int n = 0; n < s; n++)
+			{
+				PTeamSnapshot _v = new PTeamSnapshot();
+				_v.read(msdata);
+				p.Add(_v);
+			}
+		}
+		
+		public static void writeLoop( MemoryStream msdata, List<PTeamSnapshot> p )
+		{
+			proto_util.writeShort(msdata, (short)p.Count);
+			foreach (PTeamSnapshot _v in p)
+			{
+				_v.write(msdata);
+			}
+		}
+	}
+}

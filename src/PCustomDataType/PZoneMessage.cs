@@ -1,0 +1,46 @@
+namespace PCustomDataType
+{
+	using Proto;
+	using System.Collections.Generic;
+	using System.IO;
+
+	[System.Serializable]
+	public class PZoneMessage : BaseProto
+	{
+		public uint id;
+		
+		public PZoneMessage()
+		{
+		}
+		
+		public void read( MemoryStream msdata )
+		{
+			id = proto_util.readUInt(msdata);
+		}
+		
+		public void write( MemoryStream msdata )
+		{
+			proto_util.writeUInt(msdata, id);
+		}
+		
+		public static void readLoop( MemoryStream msdata, List<PZoneMessage> p )
+		{
+			short s = proto_util.readShort(msdata);
+			for (int n = 0; n < s; n++)
+			{
+				PZoneMessage _v = new PZoneMessage();
+				_v.read(msdata);
+				p.Add(_v);
+			}
+		}
+		
+		public static void writeLoop( MemoryStream msdata, List<PZoneMessage> p )
+		{
+			proto_util.writeShort(msdata, (short)p.Count);
+			foreach (PZoneMessage _v in p)
+			{
+				_v.write(msdata);
+			}
+		}
+	}
+}

@@ -1,0 +1,31 @@
+namespace Proto
+{
+	using System.Collections.Generic;
+	using System.IO;
+
+	public class DiggerJoinMysteryRewardMsg_67_7 : BaseProto
+	{
+		public uint maxTimes;
+		public uint times;
+		public uint reward;
+		
+		public DiggerJoinMysteryRewardMsg_67_7()
+		{
+		}
+		
+		/// <summary>
+		/// 67*256 + 7 = 17159.
+		/// </summary>
+		public static int getCode()
+		{
+			return 17159;
+		}
+
+		public void read(MemoryStream msdata)
+		{
+			this.maxTimes = proto_util.readUInt(msdata);
+			this.times = proto_util.readUInt(msdata);
+			this.reward = proto_util.readUInt(msdata);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+namespace Proto
+{
+	using System.Collections.Generic;
+	using System.IO;
+
+	public class GuildWarLiveUpdateMsg_55_4 : BaseProto
+	{
+		public List<PCustomDataType.PKeyValue64> info = new List<PCustomDataType.PKeyValue64>();
+		
+		public GuildWarLiveUpdateMsg_55_4()
+		{
+		}
+		
+		/// <summary>
+		/// 55*256 + 4 = 14084.
+		/// </summary>
+		public static int getCode()
+		{
+			return 14084;
+		}
+
+		public void read(MemoryStream msdata)
+		{
+			PCustomDataType.PKeyValue64.readLoop(msdata, this.info);
+		}
+	}
+}

@@ -1,0 +1,31 @@
+namespace Proto
+{
+	using System.Collections.Generic;
+	using System.IO;
+
+	public class MiningWarPillageMsg_160_5 : BaseProto
+	{
+		public ushort code;
+		public List<uint> vsInfo = new List<uint>();
+		public uint targetId;
+		
+		public MiningWarPillageMsg_160_5()
+		{
+		}
+		
+		/// <summary>
+		/// 160*256 + 5 = 40965.
+		/// </summary>
+		public static int getCode()
+		{
+			return 40965;
+		}
+
+		public void read(MemoryStream msdata)
+		{
+			this.code = proto_util.readUShort(msdata);
+			proto_util.readLoopUInt(msdata, this.vsInfo);
+			this.targetId = proto_util.readUInt(msdata);
+		}
+	}
+}

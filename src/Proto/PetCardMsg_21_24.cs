@@ -1,0 +1,29 @@
+namespace Proto
+{
+	using System.Collections.Generic;
+	using System.IO;
+
+	public class PetCardMsg_21_24 : BaseProto
+	{
+		public List<PCustomDataType.PKeyValue> devourList = new List<PCustomDataType.PKeyValue>();
+		public List<PCustomDataType.PKeyValue64> cardList = new List<PCustomDataType.PKeyValue64>();
+		
+		public PetCardMsg_21_24()
+		{
+		}
+		
+		/// <summary>
+		/// 21*256 + 24 = 5400.
+		/// </summary>
+		public static int getCode()
+		{
+			return 5400;
+		}
+
+		public void read(MemoryStream msdata)
+		{
+			PCustomDataType.PKeyValue.readLoop(msdata, this.devourList);
+			PCustomDataType.PKeyValue64.readLoop(msdata, this.cardList);
+		}
+	}
+}

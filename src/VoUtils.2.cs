@@ -1,0 +1,59 @@
+using Com.Game.Module.Role;
+using com.game.data;
+using com.game.manager;
+using com.game.vo;
+using PCustomDataType;
+
+/// <summary>
+/// The conversions that need the goods module and the role data.
+/// </summary>
+public static partial class VoUtils
+{
+    /// <summary>
+    /// Kind of goods, from its SysItemVo type (0 when the goods is not in the table).
+    /// </summary>
+    public static GoodsMode.GoodsType GetGoodsType(PGoods goods)
+    {
+        SysItemVo vo = goods != null ? BaseDataMgr.instance.getGoodsVo(goods.goodsId) : null;
+        return (GoodsMode.GoodsType)(vo != null ? vo.type : 0);
+    }
+
+    public static int GetGoodsSubType(uint goodsId)
+    {
+        SysItemVo vo = BaseDataMgr.instance.getGoodsVo(goodsId);
+        return vo != null ? vo.subtype : 0;
+    }
+
+    /// <summary>
+    /// The skill the equipment carries (0 for none).
+    /// </summary>
+    public static uint GetEquiptSkillID(PGoods goods)
+    {
+        SysEquipVo vo = GetEquiptVo(goods);
+        return vo != null && vo.equip_skill > 0 ? (uint)vo.equip_skill : 0u;
+    }
+
+    /// <summary>
+    /// The equipment's name in its quality colour.
+    /// </summary>
+    public static string GetEquipNameShow(PGoods goods)
+    {
+        SysEquipVo vo = GetEquiptVo(goods);
+        return vo != null ? com.game.utils.ColorUtils.GetEquipColor(vo.color, vo.name) : string.Empty;
+    }
+
+    /// <summary>
+    /// A robot player (PVP robots, arena opponents) as a PlayerVo.
+    /// </summary>
+    public static PlayerVo ToPlayerVo(this PRobot robot)
+    {
+        PlayerVo vo = new PlayerVo();
+        vo.Name = robot.name;
+        vo.job = robot.job;
+        vo.sex = robot.sex;
+        vo._changJobLevel = robot.turnLvl;
+        vo.custom_icon = robot.customIcon;
+        vo.FightPoint = robot.fightpoint;
+        return vo;
+    }
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+namespace com.game.module.effect
+{
+    /// <summary>
+    /// Plays one effect object. There is no particle system here: an effect "plays" for
+    /// PlayTime seconds, then runs its PlayedCallback and, unless it loops, removes itself.
+    /// </summary>
+    public class EffectControler : MonoBehaviour
+    {
+        public const float PlayTime = 1f;
+
+        /// <summary>
+        /// What the effect was made from.
+        /// </summary>
+        public Effect Effect;
+
+        private bool loop;
+        private bool canPlay = true;
+        private bool played;
+        private float elapsed;
+
+        public void SetLoop(bool loop = true)
+        {
+            this.loop = loop;
+        }
+
+        /// <summary>
+        /// false holds the effect where it is; true lets it play on.
+        /// </summary>
+        public void SetCanPlay(bool canPlay)
+        {
+            this.canPlay = canPlay;
+        }
+
+        public void Show()
+        {
+            gameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// Plays again from the start.
+        /// </summary>
+        public void Reset()
+        {
+            elapsed = 0f;
+            played = false;
+            gameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// Removes the effect: destroyed, or only hidden when destroy is false.
+        /// </summary>
+        public void Clear(bool destroy = true)
+        {
+            EffectMgr.Instance.Forget(gameObject);
+            if (destroy)
+            {
+                Destroy(gameObject);
+            }
+            else
+            {
+                gameObject.SetActive(false);
+            }
+        }
+
+        void Update()
+        {
+            if (!canPlay || played)
+            {
+                return;
+            }
+            elapsed += Time.deltaTime;
+            if (elapsed < PlayTime)
+            {
+                return;
+            }
+            if (loop)
+            {
+                elapsed = 0f;
+                return;
+            }
+            played = true;
+            if (Effect != null && Effect.PlayedCallback != null)
+            {
+                Effect.PlayedCallback();
+            }
+            Clear(true);
+        }
+    }
+}

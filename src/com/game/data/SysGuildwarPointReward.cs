@@ -1,0 +1,11 @@
+namespace com.game.data
+{
+	public class SysGuildwarPointReward
+	{
+		public uint unikey;
+
+		public uint id;
+
+		public uint[] drop;
+	}
+}

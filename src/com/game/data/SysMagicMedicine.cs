@@ -1,0 +1,11 @@
+namespace com.game.data
+{
+	public class SysMagicMedicine
+	{
+		public uint unikey;
+
+		public uint id;
+
+		public uint[][] attribute;
+	}
+}

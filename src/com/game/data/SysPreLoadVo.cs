@@ -1,0 +1,11 @@
+namespace com.game.data
+{
+	public class SysPreLoadVo
+	{
+		public uint unikey;
+
+		public uint id;
+
+		public string ui;
+	}
+}

@@ -1,0 +1,23 @@
+namespace com.game.data
+{
+	public class SysRefine
+	{
+		public uint unikey;
+
+		public int star;
+
+		public uint pos;
+
+		public uint goods1;
+
+		public uint goodsnum1;
+
+		public uint goods2;
+
+		public uint goodsnum2;
+
+		public uint lvl;
+
+		public uint[][] attribute;
+	}
+}

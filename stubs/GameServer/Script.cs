@@ -1,0 +1,232 @@
+// Stand-in for the game's server: the reply script (which frames answer which request) and the
+// typed values of its lines. default.script describes the format.
+namespace GameServerStandIn
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.IO;
+    using System.Text;
+
+    internal class Reply
+    {
+        public uint Cmd;
+        public byte[] Body;
+    }
+
+    internal class Rule
+    {
+        public bool OnConnect;
+        public uint Cmd;
+        public byte[] Prefix;
+        public List<Reply> Replies = new List<Reply>();
+        public bool SetsCrypto;
+        public uint Crypto;
+        public bool Close;
+    }
+
+    internal class Script
+    {
+        /// <summary>Checksum key from the start of a connection.</summary>
+        public uint Crypto;
+        public List<Rule> Rules = new List<Rule>();
+
+        public static Script Load(string path)
+        {
+            Script script = new Script();
+            Rule rule = null;
+            string[] lines = File.ReadAllLines(path);
+            for (int n = 0; n < lines.Length; n++)
+            {
+                if (lines[n].TrimStart().StartsWith("#"))
+                {
+                    continue;
+                }
+                try
+                {
+                    List<string> t = Tokenize(lines[n]);
+                    if (t.Count == 0)
+                    {
+                        continue;
+                    }
+                    if (t[0] == "on")
+                    {
+                        rule = new Rule();
+                        rule.OnConnect = t[1] == "connect";
+                        rule.Cmd = rule.OnConnect ? 0 : ParseCommand(t[1]);
+                        rule.Prefix = Encode(t, 2);
+                        script.Rules.Add(rule);
+                    }
+                    else if (t[0] == "crypto" && rule == null)
+                    {
+                        script.Crypto = uint.Parse(t[1]);
+                    }
+                    else if (rule == null)
+                    {
+                        throw new FormatException("'" + t[0] + "' outside a rule");
+                    }
+                    else if (t[0] == "reply")
+                    {
+                        Reply reply = new Reply();
+                        reply.Cmd = ParseCommand(t[1]);
+                        reply.Body = Encode(t, 2);
+                        rule.Replies.Add(reply);
+                    }
+                    else if (t[0] == "crypto")
+                    {
+                        rule.SetsCrypto = true;
+                        rule.Crypto = uint.Parse(t[1]);
+                    }
+                    else if (t[0] == "close")
+                    {
+                        rule.Close = true;
+                    }
+                    else
+                    {
+                        throw new FormatException("unknown statement '" + t[0] + "'");
+                    }
+                }
+                catch (Exception e)
+                {
+                    throw new FormatException(path + ":" + (n + 1) + ": " + e.Message);
+                }
+            }
+            return script;
+        }
+
+        /// <summary>The connect rule, or null.</summary>
+        public Rule FindConnect()
+        {
+            return Rules.Find(r => r.OnConnect);
+        }
+
+        /// <summary>The first rule for cmd whose values begin the body, or null.</summary>
+        public Rule Find(uint cmd, byte[] body)
+        {
+            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && StartsWith(body, r.Prefix));
+        }
+
+        private static bool StartsWith(byte[] body, byte[] prefix)
+        {
+            if (body.Length < prefix.Length)
+            {
+                return false;
+            }
+            for (int i = 0; i < prefix.Length; i++)
+            {
+                if (body[i] != prefix[i])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>"1_2" gives 1 * 256 + 2.</summary>
+        public static uint ParseCommand(string text)
+        {
+            string[] parts = text.Split('_');
+            if (parts.Length != 2)
+            {
+                throw new FormatException("command '" + text + "' is not module_sub");
+            }
+            return byte.Parse(parts[0]) * 256u + byte.Parse(parts[1]);
+        }
+
+        public static string CommandName(uint cmd)
+        {
+            return (cmd >> 8) + "_" + (cmd & 0xff);
+        }
+
+        /// <summary>The wire bytes of the type:value tokens from index start: numbers high byte
+        /// first, bool one byte, str a 16-bit byte length then UTF-8.</summary>
+        public static byte[] Encode(List<string> tokens, int start)
+        {
+            MemoryStream ms = new MemoryStream();
+            for (int i = start; i < tokens.Count; i++)
+            {
+                int colon = tokens[i].IndexOf(':');
+                if (colon < 0)
+                {
+                    throw new FormatException("'" + tokens[i] + "' is not type:value");
+                }
+                string type = tokens[i].Substring(0, colon);
+                string value = tokens[i].Substring(colon + 1);
+                switch (type)
+                {
+                    case "u8": Write(ms, byte.Parse(value), 1); break;
+                    case "i8": Write(ms, (ulong) sbyte.Parse(value, CultureInfo.InvariantCulture), 1); break;
+                    case "u16": Write(ms, ushort.Parse(value), 2); break;
+                    case "i16": Write(ms, (ulong) short.Parse(value, CultureInfo.InvariantCulture), 2); break;
+                    case "u32": Write(ms, uint.Parse(value), 4); break;
+                    case "i32": Write(ms, (ulong) int.Parse(value, CultureInfo.InvariantCulture), 4); break;
+                    case "u64": Write(ms, ulong.Parse(value), 8); break;
+                    case "i64": Write(ms, (ulong) long.Parse(value, CultureInfo.InvariantCulture), 8); break;
+                    case "bool": Write(ms, value == "1" || value == "true" ? 1UL : 0UL, 1); break;
+                    case "str":
+                        byte[] bytes = Encoding.UTF8.GetBytes(value);
+                        Write(ms, (ulong) bytes.Length, 2);
+                        ms.Write(bytes, 0, bytes.Length);
+                        break;
+                    default: throw new FormatException("unknown type '" + type + "'");
+                }
+            }
+            return ms.ToArray();
+        }
+
+        private static void Write(MemoryStream ms, ulong value, int count)
+        {
+            for (int i = count - 1; i >= 0; i--)
+            {
+                ms.WriteByte((byte) (value >> (i * 8)));
+            }
+        }
+
+        /// <summary>Splits a line at whitespace; a double-quoted part (with \" and \\) stays in
+        /// one token, without its quotes.</summary>
+        private static List<string> Tokenize(string line)
+        {
+            List<string> tokens = new List<string>();
+            StringBuilder token = null;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (char.IsWhiteSpace(c))
+                {
+                    if (token != null)
+                    {
+                        tokens.Add(token.ToString());
+                        token = null;
+                    }
+                    continue;
+                }
+                if (token == null)
+                {
+                    token = new StringBuilder();
+                }
+                if (c != '"')
+                {
+                    token.Append(c);
+                    continue;
+                }
+                for (i++; i < line.Length && line[i] != '"'; i++)
+                {
+                    if (line[i] == '\\' && i + 1 < line.Length)
+                    {
+                        i++;
+                    }
+                    token.Append(line[i]);
+                }
+                if (i >= line.Length)
+                {
+                    throw new FormatException("unclosed string");
+                }
+            }
+            if (token != null)
+            {
+                tokens.Add(token.ToString());
+            }
+            return tokens;
+        }
+    }
+}

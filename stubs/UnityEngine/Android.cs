@@ -1,0 +1,63 @@
+// Stand-in for the Unity engine: AndroidJavaClass / AndroidJavaObject. There is no Java VM here:
+// calls do nothing and return default values (the game only reaches them on Android).
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+        }
+
+        internal string className { get; private set; }
+
+        public void Call(string methodName, params object[] args)
+        {
+        }
+
+        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            return default(ReturnType);
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+        }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+        {
+            return default(ReturnType);
+        }
+
+        public FieldType Get<FieldType>(string fieldName)
+        {
+            return default(FieldType);
+        }
+
+        public void Set<FieldType>(string fieldName, FieldType val)
+        {
+        }
+
+        public FieldType GetStatic<FieldType>(string fieldName)
+        {
+            return default(FieldType);
+        }
+
+        public void SetStatic<FieldType>(string fieldName, FieldType val)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+    }
+}
