@@ -105,7 +105,7 @@ public class DifferentManager
         }
         else
             return;
-        Main.MySDKManager.FacebookShare(title, imageUrl, link);
+        com.game.Main.MySDKManager.FacebookShare(title, imageUrl, link);
 
         this.currType = type;
     }

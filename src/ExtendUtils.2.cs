@@ -30,9 +30,9 @@ public static partial class ExtendUtils
     /// <summary>
     /// Shows or hides the component's GameObject.
     /// </summary>
-    public static void SetActive(this Component comp, bool state)
+    public static void SetActive(this Component comp, bool vis)
     {
-        NGUITools.SetActive(comp, state);
+        NGUITools.SetActive(comp, vis);
     }
 
     public static bool GetActive(this GameObject go)

@@ -8,36 +8,22 @@ public static class UtilsHelper
 {
     public static void AddChild(this Transform parent, GameObject child, bool ignoreLayer = true)
     {
-        AddChild(parent, child.transform, ignoreLayer, Vector3.one, Vector3.zero, Vector3.zero);
-    }
-
-    public static void AddChild(this Transform parent, Transform child, bool ignoreLayer = true)
-    {
-        AddChild(parent, child, ignoreLayer, Vector3.one, Vector3.zero, Vector3.zero);
-    }
-
-    public static void AddChild(this Transform parent, Transform child, bool ignoreLayer, Vector3 scale)
-    {
-        AddChild(parent, child, ignoreLayer, scale, Vector3.zero, Vector3.zero);
-    }
-
-    public static void AddChild(this Transform parent, Transform child, bool ignoreLayer, Vector3 scale, Vector3 pos)
-    {
-        AddChild(parent, child, ignoreLayer, scale, pos, Vector3.zero);
+        AddChild(parent, child.transform, ignoreLayer);
     }
 
     /// <summary>
-    /// Puts child under parent at the given local scale, position and angles; unless
-    /// ignoreLayer, the child takes the parent's layer.
+    /// Puts child under parent at the given local scale (one when not given), position and
+    /// angles (zero when not given); unless ignoreLayer, the child takes the parent's layer.
     /// </summary>
-    public static void AddChild(this Transform parent, Transform child, bool ignoreLayer, Vector3 scale, Vector3 pos, Vector3 angle)
+    public static void AddChild(this Transform parent, Transform child, bool ignoreLayer = true, Vector3? localScale = null,
+        Vector3? localPos = null, Vector3? localAngle = null)
     {
         if (parent == null || child == null) return;
         child.parent = parent;
         if (!ignoreLayer) child.gameObject.layer = parent.gameObject.layer;
-        child.localScale = scale;
-        child.localPosition = pos;
-        child.localEulerAngles = angle;
+        child.localScale = localScale ?? Vector3.one;
+        child.localPosition = localPos ?? Vector3.zero;
+        child.localEulerAngles = localAngle ?? Vector3.zero;
     }
 
     /// <summary>

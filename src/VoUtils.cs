@@ -49,7 +49,7 @@ public static partial class VoUtils
     /// <summary>
     /// count active items under grid, copies of its first child; extra children are hidden.
     /// </summary>
-    public static List<GameObject> GetGameObjList(UIGrid grid, int count)
+    public static List<GameObject> GetGameObjList(this UIGrid grid, int count)
     {
         if (grid == null || grid.transform.childCount == 0) return new List<GameObject>();
         return GetGameObjList(grid, grid.transform.GetChild(0).gameObject, count);
@@ -60,7 +60,7 @@ public static partial class VoUtils
     /// that is itself a child of the grid is used as the first item). Extra children are hidden;
     /// with reposition the grid is laid out again.
     /// </summary>
-    public static List<GameObject> GetGameObjList(UIGrid grid, GameObject template, int count, bool reposition = false)
+    public static List<GameObject> GetGameObjList(this UIGrid grid, GameObject template, int count, bool reposition = false)
     {
         List<GameObject> list = new List<GameObject>();
         if (grid == null) return list;
@@ -129,9 +129,17 @@ public static partial class VoUtils
         return IsPercent(key) ? GetAttr(value) : value.ToString();
     }
 
+    /// <summary>
+    /// As GetAttr(value, PropertyConst); key 0 (no attribute) means a percent value.
+    /// </summary>
     public static string GetAttr(ulong value, uint key)
     {
-        return GetAttr(value, (PropertyConst)key);
+        return key == 0 ? GetAttr(value) : GetAttr(value, (PropertyConst)key);
+    }
+
+    public static string GetAttr(ulong value, int key)
+    {
+        return GetAttr(value, (uint)key);
     }
 
     public static string GetRoleAttr(int id)

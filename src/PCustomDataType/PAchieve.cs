@@ -7,10 +7,10 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PAchieve : BaseProto
 	{
-		public List<ushort> doList = new List<ushort>();
+		public List<uint> doList = new List<uint>();
 		public int type;
 		public int subtype;
-		public List<ushort> doneList = new List<ushort>();
+		public List<uint> doneList = new List<uint>();
 		public uint n;
 		
 		public PAchieve()
@@ -19,19 +19,19 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			proto_util.readLoopUShort(msdata, doList);
+			proto_util.readLoopUInt(msdata, doList);
 			type = proto_util.readInt(msdata);
 			subtype = proto_util.readInt(msdata);
-			proto_util.readLoopUShort(msdata, doneList);
+			proto_util.readLoopUInt(msdata, doneList);
 			n = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeLoopUShort(msdata, doList);
+			proto_util.writeLoopUInt(msdata, doList);
 			proto_util.writeUInt(msdata, (uint)type);
 			proto_util.writeUInt(msdata, (uint)subtype);
-			proto_util.writeLoopUShort(msdata, doneList);
+			proto_util.writeLoopUInt(msdata, doneList);
 			proto_util.writeUInt(msdata, n);
 		}
 		

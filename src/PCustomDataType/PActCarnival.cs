@@ -7,8 +7,8 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PActCarnival : BaseProto
 	{
-		public uint state;
 		public uint id;
+		public uint state;
 		public uint curNum;
 		
 		public PActCarnival()
@@ -17,15 +17,15 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			state = proto_util.readUInt(msdata);
 			id = proto_util.readUInt(msdata);
+			state = proto_util.readUInt(msdata);
 			curNum = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, state);
 			proto_util.writeUInt(msdata, id);
+			proto_util.writeUInt(msdata, state);
 			proto_util.writeUInt(msdata, curNum);
 		}
 		

@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PAuctionHouseSubtype : BaseProto
 	{
-		public uint subtype;
+		public int subtype;
 		public string name = string.Empty;
 		public uint count;
 		
@@ -17,14 +17,14 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			subtype = proto_util.readUInt(msdata);
+			subtype = proto_util.readInt(msdata);
 			name = proto_util.readString(msdata);
 			count = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, subtype);
+			proto_util.writeUInt(msdata, (uint)subtype);
 			proto_util.writeString(msdata, name);
 			proto_util.writeUInt(msdata, count);
 		}

@@ -8,7 +8,7 @@ namespace PCustomDataType
 	public class PBraveChallenge : BaseProto
 	{
 		public string name = string.Empty;
-		public uint sex;
+		public int sex;
 		public byte stage;
 		public uint rewardState;
 		public uint challengeCount;
@@ -26,7 +26,7 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			name = proto_util.readString(msdata);
-			sex = proto_util.readUInt(msdata);
+			sex = proto_util.readInt(msdata);
 			stage = proto_util.readUByte(msdata);
 			rewardState = proto_util.readUInt(msdata);
 			challengeCount = proto_util.readUInt(msdata);
@@ -41,7 +41,7 @@ namespace PCustomDataType
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeString(msdata, name);
-			proto_util.writeUInt(msdata, sex);
+			proto_util.writeUInt(msdata, (uint)sex);
 			proto_util.writeUByte(msdata, stage);
 			proto_util.writeUInt(msdata, rewardState);
 			proto_util.writeUInt(msdata, challengeCount);

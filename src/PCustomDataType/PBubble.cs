@@ -11,7 +11,7 @@ namespace PCustomDataType
 		public uint disappearTime;
 		public uint fromX;
 		public uint fromY;
-		public List<PFbInviteGoods> goodsList = new List<PFbInviteGoods>();
+		public List<PGoodsSimple> goodsList = new List<PGoodsSimple>();
 		public uint speed;
 		public uint startTime;
 		public uint toX;
@@ -28,7 +28,7 @@ namespace PCustomDataType
 			disappearTime = proto_util.readUInt(msdata);
 			fromX = proto_util.readUInt(msdata);
 			fromY = proto_util.readUInt(msdata);
-			PFbInviteGoods.readLoop(msdata, goodsList);
+			PGoodsSimple.readLoop(msdata, goodsList);
 			speed = proto_util.readUInt(msdata);
 			startTime = proto_util.readUInt(msdata);
 			toX = proto_util.readUInt(msdata);
@@ -42,7 +42,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, disappearTime);
 			proto_util.writeUInt(msdata, fromX);
 			proto_util.writeUInt(msdata, fromY);
-			PFbInviteGoods.writeLoop(msdata, goodsList);
+			PGoodsSimple.writeLoop(msdata, goodsList);
 			proto_util.writeUInt(msdata, speed);
 			proto_util.writeUInt(msdata, startTime);
 			proto_util.writeUInt(msdata, toX);

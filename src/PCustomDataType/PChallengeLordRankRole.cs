@@ -7,9 +7,9 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PChallengeLordRankRole : BaseProto
 	{
+		public string roleName = string.Empty;
 		public int rank;
 		public uint score;
-		public string roleName = string.Empty;
 		public string guildName = string.Empty;
 		public int job;
 		public uint fpTitle;
@@ -20,9 +20,9 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			roleName = proto_util.readString(msdata);
 			rank = proto_util.readInt(msdata);
 			score = proto_util.readUInt(msdata);
-			roleName = proto_util.readString(msdata);
 			guildName = proto_util.readString(msdata);
 			job = proto_util.readInt(msdata);
 			fpTitle = proto_util.readUInt(msdata);
@@ -30,9 +30,9 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeString(msdata, roleName);
 			proto_util.writeUInt(msdata, (uint)rank);
 			proto_util.writeUInt(msdata, score);
-			proto_util.writeString(msdata, roleName);
 			proto_util.writeString(msdata, guildName);
 			proto_util.writeUInt(msdata, (uint)job);
 			proto_util.writeUInt(msdata, fpTitle);

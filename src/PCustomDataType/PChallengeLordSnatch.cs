@@ -16,7 +16,7 @@ namespace PCustomDataType
 		public uint roleName;
 		public uint score;
 		public uint guildId;
-		public List<string> guildName = new List<string>();
+		public string guildName = string.Empty;
 		public uint fpTitle;
 		public List<PKeyValue> pet = new List<PKeyValue>();
 		
@@ -35,11 +35,7 @@ namespace PCustomDataType
 			roleName = proto_util.readUInt(msdata);
 			score = proto_util.readUInt(msdata);
 			guildId = proto_util.readUInt(msdata);
-			ushort guildNameCount = proto_util.readUShort(msdata);
-			for (int i = 0; i < guildNameCount; i++)
-			{
-				guildName.Add(proto_util.readString(msdata));
-			}
+			guildName = proto_util.readString(msdata);
 			fpTitle = proto_util.readUInt(msdata);
 			PKeyValue.readLoop(msdata, pet);
 		}
@@ -55,7 +51,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, roleName);
 			proto_util.writeUInt(msdata, score);
 			proto_util.writeUInt(msdata, guildId);
-			proto_util.writeLoopString(msdata, guildName);
+			proto_util.writeString(msdata, guildName);
 			proto_util.writeUInt(msdata, fpTitle);
 			PKeyValue.writeLoop(msdata, pet);
 		}

@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PFbInviteGoods : BaseProto
 	{
-		public ushort id;
+		public uint id;
 		public uint state;
 		
 		public PFbInviteGoods()
@@ -16,13 +16,13 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			id = proto_util.readUShort(msdata);
+			id = proto_util.readUInt(msdata);
 			state = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUShort(msdata, id);
+			proto_util.writeUInt(msdata, id);
 			proto_util.writeUInt(msdata, state);
 		}
 		

@@ -7,9 +7,9 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGiftWechatFollowList : BaseProto
 	{
-		public uint desc;
-		public uint goods;
-		public uint qrCode;
+		public string qrCode = string.Empty;
+		public List<PKeyValue> goods = new List<PKeyValue>();
+		public string desc = string.Empty;
 		
 		public PGiftWechatFollowList()
 		{
@@ -17,16 +17,16 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			desc = proto_util.readUInt(msdata);
-			goods = proto_util.readUInt(msdata);
-			qrCode = proto_util.readUInt(msdata);
+			qrCode = proto_util.readString(msdata);
+			PKeyValue.readLoop(msdata, goods);
+			desc = proto_util.readString(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, desc);
-			proto_util.writeUInt(msdata, goods);
-			proto_util.writeUInt(msdata, qrCode);
+			proto_util.writeString(msdata, qrCode);
+			PKeyValue.writeLoop(msdata, goods);
+			proto_util.writeString(msdata, desc);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PGiftWechatFollowList> p )

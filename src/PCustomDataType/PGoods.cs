@@ -7,11 +7,11 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGoods : BaseProto
 	{
+		public byte pos;
 		public uint id;
 		public List<PEquip> equip = new List<PEquip>();
 		public uint goodsId;
 		public byte bind;
-		public byte pos;
 		public int canAuction;
 		public ushort count;
 		public uint auctionTime;
@@ -26,11 +26,11 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			pos = proto_util.readUByte(msdata);
 			id = proto_util.readUInt(msdata);
 			PEquip.readLoop(msdata, equip);
 			goodsId = proto_util.readUInt(msdata);
 			bind = proto_util.readUByte(msdata);
-			pos = proto_util.readUByte(msdata);
 			canAuction = proto_util.readInt(msdata);
 			count = proto_util.readUShort(msdata);
 			auctionTime = proto_util.readUInt(msdata);
@@ -42,11 +42,11 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUByte(msdata, pos);
 			proto_util.writeUInt(msdata, id);
 			PEquip.writeLoop(msdata, equip);
 			proto_util.writeUInt(msdata, goodsId);
 			proto_util.writeUByte(msdata, bind);
-			proto_util.writeUByte(msdata, pos);
 			proto_util.writeUInt(msdata, (uint)canAuction);
 			proto_util.writeUShort(msdata, count);
 			proto_util.writeUInt(msdata, auctionTime);

@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGrowFund : BaseProto
 	{
-		public uint page;
+		public int page;
 		public byte state;
 		public List<PGoodsSimple> reward = new List<PGoodsSimple>();
 		public uint type;
@@ -20,7 +20,7 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			page = proto_util.readUInt(msdata);
+			page = proto_util.readInt(msdata);
 			state = proto_util.readUByte(msdata);
 			PGoodsSimple.readLoop(msdata, reward);
 			type = proto_util.readUInt(msdata);
@@ -30,7 +30,7 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, page);
+			proto_util.writeUInt(msdata, (uint)page);
 			proto_util.writeUByte(msdata, state);
 			PGoodsSimple.writeLoop(msdata, reward);
 			proto_util.writeUInt(msdata, type);

@@ -17,7 +17,7 @@ namespace PCustomDataType
 		public uint price;
 		public uint isBidder;
 		public uint buyerName;
-		public int endTime;
+		public uint endTime;
 		
 		public PGuildAuction()
 		{
@@ -35,7 +35,7 @@ namespace PCustomDataType
 			price = proto_util.readUInt(msdata);
 			isBidder = proto_util.readUInt(msdata);
 			buyerName = proto_util.readUInt(msdata);
-			endTime = proto_util.readInt(msdata);
+			endTime = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
@@ -50,7 +50,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, price);
 			proto_util.writeUInt(msdata, isBidder);
 			proto_util.writeUInt(msdata, buyerName);
-			proto_util.writeUInt(msdata, (uint)endTime);
+			proto_util.writeUInt(msdata, endTime);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PGuildAuction> p )

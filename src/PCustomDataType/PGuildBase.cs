@@ -16,7 +16,7 @@ namespace PCustomDataType
 		public uint fpGrade;
 		public uint memberNum;
 		public bool isApply;
-		public ushort maxMemberNum;
+		public uint maxMemberNum;
 		public ulong ownerId;
 		public uint createTime;
 		
@@ -35,7 +35,7 @@ namespace PCustomDataType
 			fpGrade = proto_util.readUInt(msdata);
 			memberNum = proto_util.readUInt(msdata);
 			isApply = proto_util.readBool(msdata);
-			maxMemberNum = proto_util.readUShort(msdata);
+			maxMemberNum = proto_util.readUInt(msdata);
 			ownerId = proto_util.readULong(msdata);
 			createTime = proto_util.readUInt(msdata);
 		}
@@ -51,7 +51,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, fpGrade);
 			proto_util.writeUInt(msdata, memberNum);
 			proto_util.writeBool(msdata, isApply);
-			proto_util.writeUShort(msdata, maxMemberNum);
+			proto_util.writeUInt(msdata, maxMemberNum);
 			proto_util.writeULong(msdata, ownerId);
 			proto_util.writeUInt(msdata, createTime);
 		}

@@ -7,13 +7,13 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGuildMember : BaseProto
 	{
-		public uint lvl;
+		public int lvl;
 		public uint position;
 		public uint fightPointTitle;
 		public uint fightPoint;
 		public uint liveness;
 		public uint lastLogoutTime;
-		public List<string> name = new List<string>();
+		public string name = string.Empty;
 		public string customIcon = string.Empty;
 		public uint sex;
 		public uint id;
@@ -29,17 +29,13 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			lvl = proto_util.readUInt(msdata);
+			lvl = proto_util.readInt(msdata);
 			position = proto_util.readUInt(msdata);
 			fightPointTitle = proto_util.readUInt(msdata);
 			fightPoint = proto_util.readUInt(msdata);
 			liveness = proto_util.readUInt(msdata);
 			lastLogoutTime = proto_util.readUInt(msdata);
-			ushort nameCount = proto_util.readUShort(msdata);
-			for (int i = 0; i < nameCount; i++)
-			{
-				name.Add(proto_util.readString(msdata));
-			}
+			name = proto_util.readString(msdata);
 			customIcon = proto_util.readString(msdata);
 			sex = proto_util.readUInt(msdata);
 			id = proto_util.readUInt(msdata);
@@ -52,13 +48,13 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, lvl);
+			proto_util.writeUInt(msdata, (uint)lvl);
 			proto_util.writeUInt(msdata, position);
 			proto_util.writeUInt(msdata, fightPointTitle);
 			proto_util.writeUInt(msdata, fightPoint);
 			proto_util.writeUInt(msdata, liveness);
 			proto_util.writeUInt(msdata, lastLogoutTime);
-			proto_util.writeLoopString(msdata, name);
+			proto_util.writeString(msdata, name);
 			proto_util.writeString(msdata, customIcon);
 			proto_util.writeUInt(msdata, sex);
 			proto_util.writeUInt(msdata, id);

@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGuildWarApply : BaseProto
 	{
-		public uint pos;
+		public int pos;
 		public string name = string.Empty;
 		public uint fightPoint;
 		
@@ -17,14 +17,14 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			pos = proto_util.readUInt(msdata);
+			pos = proto_util.readInt(msdata);
 			name = proto_util.readString(msdata);
 			fightPoint = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, pos);
+			proto_util.writeUInt(msdata, (uint)pos);
 			proto_util.writeString(msdata, name);
 			proto_util.writeUInt(msdata, fightPoint);
 		}

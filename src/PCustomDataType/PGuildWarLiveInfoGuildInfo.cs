@@ -8,6 +8,8 @@ namespace PCustomDataType
 	public class PGuildWarLiveInfoGuildInfo : BaseProto
 	{
 		public uint camp;
+		public uint score;
+		public string guildName = string.Empty;
 		public uint guildId;
 		
 		public PGuildWarLiveInfoGuildInfo()
@@ -17,12 +19,16 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			camp = proto_util.readUInt(msdata);
+			score = proto_util.readUInt(msdata);
+			guildName = proto_util.readString(msdata);
 			guildId = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, camp);
+			proto_util.writeUInt(msdata, score);
+			proto_util.writeString(msdata, guildName);
 			proto_util.writeUInt(msdata, guildId);
 		}
 		

@@ -7,6 +7,9 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGuildWarMatch : BaseProto
 	{
+		public uint round;
+		public byte stage;
+		public uint betStatus;
 		
 		public PGuildWarMatch()
 		{
@@ -14,10 +17,16 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			round = proto_util.readUInt(msdata);
+			stage = proto_util.readUByte(msdata);
+			betStatus = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUInt(msdata, round);
+			proto_util.writeUByte(msdata, stage);
+			proto_util.writeUInt(msdata, betStatus);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PGuildWarMatch> p )

@@ -8,7 +8,7 @@ namespace PCustomDataType
 	public class PKeyString : BaseProto
 	{
 		public uint key;
-		public uint val;
+		public string val = string.Empty;
 		
 		public PKeyString()
 		{
@@ -17,13 +17,13 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			key = proto_util.readUInt(msdata);
-			val = proto_util.readUInt(msdata);
+			val = proto_util.readString(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, key);
-			proto_util.writeUInt(msdata, val);
+			proto_util.writeString(msdata, val);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PKeyString> p )

@@ -9,8 +9,6 @@ namespace PCustomDataType
 	{
 		public uint key;
 		public uint val;
-		public uint id;
-		public uint count;
 		
 		public PKeyValue()
 		{
@@ -20,16 +18,12 @@ namespace PCustomDataType
 		{
 			key = proto_util.readUInt(msdata);
 			val = proto_util.readUInt(msdata);
-			id = proto_util.readUInt(msdata);
-			count = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, key);
 			proto_util.writeUInt(msdata, val);
-			proto_util.writeUInt(msdata, id);
-			proto_util.writeUInt(msdata, count);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PKeyValue> p )

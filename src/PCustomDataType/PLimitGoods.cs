@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PLimitGoods : BaseProto
 	{
-		public int price;
+		public uint price;
 		public byte moneyType;
 		public uint id;
 		public uint lvlLimit;
@@ -33,7 +33,7 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			price = proto_util.readInt(msdata);
+			price = proto_util.readUInt(msdata);
 			moneyType = proto_util.readUByte(msdata);
 			id = proto_util.readUInt(msdata);
 			lvlLimit = proto_util.readUInt(msdata);
@@ -56,7 +56,7 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, (uint)price);
+			proto_util.writeUInt(msdata, price);
 			proto_util.writeUByte(msdata, moneyType);
 			proto_util.writeUInt(msdata, id);
 			proto_util.writeUInt(msdata, lvlLimit);

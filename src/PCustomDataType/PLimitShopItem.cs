@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PLimitShopItem : BaseProto
 	{
-		public uint pos;
+		public int pos;
 		public uint discount;
 		public uint moneyType;
 		public uint money;
@@ -20,7 +20,7 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			pos = proto_util.readUInt(msdata);
+			pos = proto_util.readInt(msdata);
 			discount = proto_util.readUInt(msdata);
 			moneyType = proto_util.readUInt(msdata);
 			money = proto_util.readUInt(msdata);
@@ -30,7 +30,7 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUInt(msdata, pos);
+			proto_util.writeUInt(msdata, (uint)pos);
 			proto_util.writeUInt(msdata, discount);
 			proto_util.writeUInt(msdata, moneyType);
 			proto_util.writeUInt(msdata, money);

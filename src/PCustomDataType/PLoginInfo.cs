@@ -7,13 +7,13 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PLoginInfo : BaseProto
 	{
+		public string name = string.Empty;
 		public uint id;
-		public int level;
-		public string customIcon = string.Empty;
 		public byte job;
 		public byte sex;
+		public int level;
+		public string customIcon = string.Empty;
 		public byte turnLvl;
-		public string name = string.Empty;
 		public uint fashionId;
 		public uint weaponId;
 		public uint wing;
@@ -30,13 +30,13 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			name = proto_util.readString(msdata);
 			id = proto_util.readUInt(msdata);
-			level = proto_util.readInt(msdata);
-			customIcon = proto_util.readString(msdata);
 			job = proto_util.readUByte(msdata);
 			sex = proto_util.readUByte(msdata);
+			level = proto_util.readInt(msdata);
+			customIcon = proto_util.readString(msdata);
 			turnLvl = proto_util.readUByte(msdata);
-			name = proto_util.readString(msdata);
 			fashionId = proto_util.readUInt(msdata);
 			weaponId = proto_util.readUInt(msdata);
 			wing = proto_util.readUInt(msdata);
@@ -50,13 +50,13 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeString(msdata, name);
 			proto_util.writeUInt(msdata, id);
-			proto_util.writeUInt(msdata, (uint)level);
-			proto_util.writeString(msdata, customIcon);
 			proto_util.writeUByte(msdata, job);
 			proto_util.writeUByte(msdata, sex);
+			proto_util.writeUInt(msdata, (uint)level);
+			proto_util.writeString(msdata, customIcon);
 			proto_util.writeUByte(msdata, turnLvl);
-			proto_util.writeString(msdata, name);
 			proto_util.writeUInt(msdata, fashionId);
 			proto_util.writeUInt(msdata, weaponId);
 			proto_util.writeUInt(msdata, wing);

@@ -10,9 +10,9 @@ namespace PCustomDataType
 		public int expire;
 		public int type;
 		public uint id;
-		public List<PKeyValue64> drawReward = new List<PKeyValue64>();
-		public List<PKeyValue64> finalReward = new List<PKeyValue64>();
-		public PKeyValue64 cost = new PKeyValue64();
+		public List<PKeyValue> drawReward = new List<PKeyValue>();
+		public List<PKeyValue> finalReward = new List<PKeyValue>();
+		public PKeyValue cost = new PKeyValue();
 		
 		public PLottery()
 		{
@@ -23,8 +23,8 @@ namespace PCustomDataType
 			expire = proto_util.readInt(msdata);
 			type = proto_util.readInt(msdata);
 			id = proto_util.readUInt(msdata);
-			PKeyValue64.readLoop(msdata, drawReward);
-			PKeyValue64.readLoop(msdata, finalReward);
+			PKeyValue.readLoop(msdata, drawReward);
+			PKeyValue.readLoop(msdata, finalReward);
 			cost.read(msdata);
 		}
 		
@@ -33,8 +33,8 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, (uint)expire);
 			proto_util.writeUInt(msdata, (uint)type);
 			proto_util.writeUInt(msdata, id);
-			PKeyValue64.writeLoop(msdata, drawReward);
-			PKeyValue64.writeLoop(msdata, finalReward);
+			PKeyValue.writeLoop(msdata, drawReward);
+			PKeyValue.writeLoop(msdata, finalReward);
 			cost.write(msdata);
 		}
 		

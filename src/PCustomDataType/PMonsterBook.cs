@@ -8,7 +8,7 @@ namespace PCustomDataType
 	public class PMonsterBook : BaseProto
 	{
 		public uint bookId;
-		public ushort level;
+		public uint level;
 		public uint star;
 		public List<PGoods> card = new List<PGoods>();
 		public uint exp;
@@ -20,7 +20,7 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			bookId = proto_util.readUInt(msdata);
-			level = proto_util.readUShort(msdata);
+			level = proto_util.readUInt(msdata);
 			star = proto_util.readUInt(msdata);
 			PGoods.readLoop(msdata, card);
 			exp = proto_util.readUInt(msdata);
@@ -29,7 +29,7 @@ namespace PCustomDataType
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, bookId);
-			proto_util.writeUShort(msdata, level);
+			proto_util.writeUInt(msdata, level);
 			proto_util.writeUInt(msdata, star);
 			PGoods.writeLoop(msdata, card);
 			proto_util.writeUInt(msdata, exp);

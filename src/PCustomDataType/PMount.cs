@@ -8,7 +8,7 @@ namespace PCustomDataType
 	public class PMount : BaseProto
 	{
 		public uint mountId;
-		public List<PElfEquip> equips = new List<PElfEquip>();
+		public List<PGoods> equips = new List<PGoods>();
 		
 		public PMount()
 		{
@@ -17,13 +17,13 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			mountId = proto_util.readUInt(msdata);
-			PElfEquip.readLoop(msdata, equips);
+			PGoods.readLoop(msdata, equips);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, mountId);
-			PElfEquip.writeLoop(msdata, equips);
+			PGoods.writeLoop(msdata, equips);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PMount> p )

@@ -7,6 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class POtherDefAttr : BaseProto
 	{
+		public uint fightPoint;
 		public uint hpFull;
 		public uint mpFull;
 		public uint hp;
@@ -27,7 +28,6 @@ namespace PCustomDataType
 		public uint defFireWall;
 		public uint defThunder;
 		public uint defIceFrost;
-		public uint fightPoint;
 		public uint hurtReFireWall;
 		public uint hurtReThunder;
 		public uint hurtReIceFrost;
@@ -81,6 +81,7 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			fightPoint = proto_util.readUInt(msdata);
 			hpFull = proto_util.readUInt(msdata);
 			mpFull = proto_util.readUInt(msdata);
 			hp = proto_util.readUInt(msdata);
@@ -101,7 +102,6 @@ namespace PCustomDataType
 			defFireWall = proto_util.readUInt(msdata);
 			defThunder = proto_util.readUInt(msdata);
 			defIceFrost = proto_util.readUInt(msdata);
-			fightPoint = proto_util.readUInt(msdata);
 			hurtReFireWall = proto_util.readUInt(msdata);
 			hurtReThunder = proto_util.readUInt(msdata);
 			hurtReIceFrost = proto_util.readUInt(msdata);
@@ -152,6 +152,7 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUInt(msdata, fightPoint);
 			proto_util.writeUInt(msdata, hpFull);
 			proto_util.writeUInt(msdata, mpFull);
 			proto_util.writeUInt(msdata, hp);
@@ -172,7 +173,6 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, defFireWall);
 			proto_util.writeUInt(msdata, defThunder);
 			proto_util.writeUInt(msdata, defIceFrost);
-			proto_util.writeUInt(msdata, fightPoint);
 			proto_util.writeUInt(msdata, hurtReFireWall);
 			proto_util.writeUInt(msdata, hurtReThunder);
 			proto_util.writeUInt(msdata, hurtReIceFrost);

@@ -12,7 +12,7 @@ namespace PCustomDataType
 		public uint startTime;
 		public uint id;
 		public uint value;
-		public List<PRechargeGiftIndex> data = new List<PRechargeGiftIndex>();
+		public List<PPayData> data = new List<PPayData>();
 		public uint desc;
 		public int type;
 		
@@ -27,7 +27,7 @@ namespace PCustomDataType
 			startTime = proto_util.readUInt(msdata);
 			id = proto_util.readUInt(msdata);
 			value = proto_util.readUInt(msdata);
-			PRechargeGiftIndex.readLoop(msdata, data);
+			PPayData.readLoop(msdata, data);
 			desc = proto_util.readUInt(msdata);
 			type = proto_util.readInt(msdata);
 		}
@@ -39,7 +39,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, startTime);
 			proto_util.writeUInt(msdata, id);
 			proto_util.writeUInt(msdata, value);
-			PRechargeGiftIndex.writeLoop(msdata, data);
+			PPayData.writeLoop(msdata, data);
 			proto_util.writeUInt(msdata, desc);
 			proto_util.writeUInt(msdata, (uint)type);
 		}

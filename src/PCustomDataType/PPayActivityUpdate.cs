@@ -9,7 +9,7 @@ namespace PCustomDataType
 	{
 		public uint id;
 		public uint value;
-		public List<PPayActivityUpdateState> state = new List<PPayActivityUpdateState>();
+		public List<PPayData> state = new List<PPayData>();
 		
 		public PPayActivityUpdate()
 		{
@@ -19,14 +19,14 @@ namespace PCustomDataType
 		{
 			id = proto_util.readUInt(msdata);
 			value = proto_util.readUInt(msdata);
-			PPayActivityUpdateState.readLoop(msdata, state);
+			PPayData.readLoop(msdata, state);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, id);
 			proto_util.writeUInt(msdata, value);
-			PPayActivityUpdateState.writeLoop(msdata, state);
+			PPayData.writeLoop(msdata, state);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PPayActivityUpdate> p )

@@ -7,8 +7,11 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PPayData : BaseProto
 	{
+		public byte index;
 		public uint state;
 		public uint times;
+		public uint value;
+		public List<PGoodsSimple> reward = new List<PGoodsSimple>();
 		
 		public PPayData()
 		{
@@ -16,14 +19,20 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			index = proto_util.readUByte(msdata);
 			state = proto_util.readUInt(msdata);
 			times = proto_util.readUInt(msdata);
+			value = proto_util.readUInt(msdata);
+			PGoodsSimple.readLoop(msdata, reward);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUByte(msdata, index);
 			proto_util.writeUInt(msdata, state);
 			proto_util.writeUInt(msdata, times);
+			proto_util.writeUInt(msdata, value);
+			PGoodsSimple.writeLoop(msdata, reward);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PPayData> p )

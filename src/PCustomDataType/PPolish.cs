@@ -10,7 +10,7 @@ namespace PCustomDataType
 		public uint attrId;
 		public uint attrVal;
 		public uint attrKey;
-		public uint slot;
+		public int slot;
 		
 		public PPolish()
 		{
@@ -21,7 +21,7 @@ namespace PCustomDataType
 			attrId = proto_util.readUInt(msdata);
 			attrVal = proto_util.readUInt(msdata);
 			attrKey = proto_util.readUInt(msdata);
-			slot = proto_util.readUInt(msdata);
+			slot = proto_util.readInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
@@ -29,7 +29,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, attrId);
 			proto_util.writeUInt(msdata, attrVal);
 			proto_util.writeUInt(msdata, attrKey);
-			proto_util.writeUInt(msdata, slot);
+			proto_util.writeUInt(msdata, (uint)slot);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PPolish> p )

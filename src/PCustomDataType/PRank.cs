@@ -7,12 +7,12 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PRank : BaseProto
 	{
+		public uint pos;
 		public List<PRoleDisplay> display = new List<PRoleDisplay>();
 		public uint userid;
-		public uint pos;
 		public string name = string.Empty;
 		public List<uint> data = new List<uint>();
-		public uint classify;
+		public string classify = string.Empty;
 		public uint job;
 		
 		public PRank()
@@ -21,23 +21,23 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			pos = proto_util.readUInt(msdata);
 			PRoleDisplay.readLoop(msdata, display);
 			userid = proto_util.readUInt(msdata);
-			pos = proto_util.readUInt(msdata);
 			name = proto_util.readString(msdata);
 			proto_util.readLoopUInt(msdata, data);
-			classify = proto_util.readUInt(msdata);
+			classify = proto_util.readString(msdata);
 			job = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUInt(msdata, pos);
 			PRoleDisplay.writeLoop(msdata, display);
 			proto_util.writeUInt(msdata, userid);
-			proto_util.writeUInt(msdata, pos);
 			proto_util.writeString(msdata, name);
 			proto_util.writeLoopUInt(msdata, data);
-			proto_util.writeUInt(msdata, classify);
+			proto_util.writeString(msdata, classify);
 			proto_util.writeUInt(msdata, job);
 		}
 		

@@ -7,8 +7,8 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PRechargeGiftIndex : BaseProto
 	{
-		public byte index;
 		public uint state;
+		public uint index;
 		public uint value;
 		public List<PKeyValue> reward = new List<PKeyValue>();
 		
@@ -18,16 +18,16 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			index = proto_util.readUByte(msdata);
 			state = proto_util.readUInt(msdata);
+			index = proto_util.readUInt(msdata);
 			value = proto_util.readUInt(msdata);
 			PKeyValue.readLoop(msdata, reward);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
-			proto_util.writeUByte(msdata, index);
 			proto_util.writeUInt(msdata, state);
+			proto_util.writeUInt(msdata, index);
 			proto_util.writeUInt(msdata, value);
 			PKeyValue.writeLoop(msdata, reward);
 		}

@@ -7,7 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PRoleSurfaceInfo : BaseProto
 	{
-		public List<PKeyValue64> other = new List<PKeyValue64>();
+		public List<PKeyValue> other = new List<PKeyValue>();
 		public byte job;
 		public byte sex;
 		public uint fashion;
@@ -27,7 +27,7 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
-			PKeyValue64.readLoop(msdata, other);
+			PKeyValue.readLoop(msdata, other);
 			job = proto_util.readUByte(msdata);
 			sex = proto_util.readUByte(msdata);
 			fashion = proto_util.readUInt(msdata);
@@ -44,7 +44,7 @@ namespace PCustomDataType
 		
 		public void write( MemoryStream msdata )
 		{
-			PKeyValue64.writeLoop(msdata, other);
+			PKeyValue.writeLoop(msdata, other);
 			proto_util.writeUByte(msdata, job);
 			proto_util.writeUByte(msdata, sex);
 			proto_util.writeUInt(msdata, fashion);

@@ -9,8 +9,8 @@ namespace PCustomDataType
 	{
 		public uint max;
 		public uint n;
-		public uint state;
 		public byte day;
+		public uint state;
 		
 		public PSevenDayDailyReward()
 		{
@@ -20,16 +20,16 @@ namespace PCustomDataType
 		{
 			max = proto_util.readUInt(msdata);
 			n = proto_util.readUInt(msdata);
-			state = proto_util.readUInt(msdata);
 			day = proto_util.readUByte(msdata);
+			state = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, max);
 			proto_util.writeUInt(msdata, n);
-			proto_util.writeUInt(msdata, state);
 			proto_util.writeUByte(msdata, day);
+			proto_util.writeUInt(msdata, state);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PSevenDayDailyReward> p )

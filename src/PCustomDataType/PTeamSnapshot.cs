@@ -8,9 +8,9 @@ namespace PCustomDataType
 	public class PTeamSnapshot : BaseProto
 	{
 		public string name = string.Empty;
-		public uint lvl;
+		public int lvl;
 		public uint mapId;
-		public uint memberNum;
+		public int memberNum;
 		public uint id;
 		
 		public PTeamSnapshot()
@@ -20,18 +20,18 @@ namespace PCustomDataType
 		public void read( MemoryStream msdata )
 		{
 			name = proto_util.readString(msdata);
-			lvl = proto_util.readUInt(msdata);
+			lvl = proto_util.readInt(msdata);
 			mapId = proto_util.readUInt(msdata);
-			memberNum = proto_util.readUInt(msdata);
+			memberNum = proto_util.readInt(msdata);
 			id = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeString(msdata, name);
-			proto_util.writeUInt(msdata, lvl);
+			proto_util.writeUInt(msdata, (uint)lvl);
 			proto_util.writeUInt(msdata, mapId);
-			proto_util.writeUInt(msdata, memberNum);
+			proto_util.writeUInt(msdata, (uint)memberNum);
 			proto_util.writeUInt(msdata, id);
 		}
 		

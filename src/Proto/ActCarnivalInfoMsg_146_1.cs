@@ -9,7 +9,7 @@ namespace Proto
 		public uint openDays;
 		public List<uint> starRewarded = new List<uint>();
 		public uint endTime;
-		public List<PCustomDataType.PFbInviteGoods> list = new List<PCustomDataType.PFbInviteGoods>();
+		public List<PCustomDataType.PActCarnival> list = new List<PCustomDataType.PActCarnival>();
 		
 		public ActCarnivalInfoMsg_146_1()
 		{
@@ -29,7 +29,7 @@ namespace Proto
 			this.openDays = proto_util.readUInt(msdata);
 			proto_util.readLoopUInt(msdata, this.starRewarded);
 			this.endTime = proto_util.readUInt(msdata);
-			PCustomDataType.PFbInviteGoods.readLoop(msdata, this.list);
+			PCustomDataType.PActCarnival.readLoop(msdata, this.list);
 		}
 	}
 }

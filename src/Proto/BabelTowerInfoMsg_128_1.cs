@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public uint killBoss;
 		public List<ushort> rewardedLayers = new List<ushort>();
-		public List<PCustomDataType.PKeyValue64> ranks = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyString> ranks = new List<PCustomDataType.PKeyString>();
 		public uint endTime;
 		
 		public BabelTowerInfoMsg_128_1()
@@ -26,7 +26,7 @@ namespace Proto
 		{
 			this.killBoss = proto_util.readUInt(msdata);
 			proto_util.readLoopUShort(msdata, this.rewardedLayers);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.ranks);
+			PCustomDataType.PKeyString.readLoop(msdata, this.ranks);
 			this.endTime = proto_util.readUInt(msdata);
 		}
 	}

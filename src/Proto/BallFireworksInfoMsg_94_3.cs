@@ -5,8 +5,8 @@ namespace Proto
 
 	public class BallFireworksInfoMsg_94_3 : BaseProto
 	{
-		public uint totalTimes;
-		public uint useTimes;
+		public int totalTimes;
+		public int useTimes;
 		
 		public BallFireworksInfoMsg_94_3()
 		{
@@ -22,8 +22,8 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.totalTimes = proto_util.readUInt(msdata);
-			this.useTimes = proto_util.readUInt(msdata);
+			this.totalTimes = proto_util.readInt(msdata);
+			this.useTimes = proto_util.readInt(msdata);
 		}
 	}
 }

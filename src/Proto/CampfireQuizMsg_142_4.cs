@@ -10,7 +10,7 @@ namespace Proto
 		public uint quizSum;
 		public int time;
 		public uint rightNum;
-		public List<PCustomDataType.PKeyValue64> answerList = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> answerList = new List<PCustomDataType.PKeyValue>();
 		public uint answerNum;
 		
 		public CampfireQuizMsg_142_4()
@@ -32,7 +32,7 @@ namespace Proto
 			this.quizSum = proto_util.readUInt(msdata);
 			this.time = proto_util.readInt(msdata);
 			this.rightNum = proto_util.readUInt(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.answerList);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.answerList);
 			this.answerNum = proto_util.readUInt(msdata);
 		}
 	}

@@ -10,7 +10,7 @@ namespace Proto
 		public uint maxStimulateTimes;
 		public uint stimulateTimes;
 		public List<PCustomDataType.PChallengeLordRankRole> personalRanks = new List<PCustomDataType.PChallengeLordRankRole>();
-		public List<PCustomDataType.PZoneMomentComment> personalInfo = new List<PCustomDataType.PZoneMomentComment>();
+		public List<PCustomDataType.PChallengeLordRankRole> personalInfo = new List<PCustomDataType.PChallengeLordRankRole>();
 		public List<PCustomDataType.PChallengeLordRankGuild> guildRanks = new List<PCustomDataType.PChallengeLordRankGuild>();
 		public List<PCustomDataType.PChallengeLordRankGuild> guildInfo = new List<PCustomDataType.PChallengeLordRankGuild>();
 		public int endTime;
@@ -34,7 +34,7 @@ namespace Proto
 			this.maxStimulateTimes = proto_util.readUInt(msdata);
 			this.stimulateTimes = proto_util.readUInt(msdata);
 			PCustomDataType.PChallengeLordRankRole.readLoop(msdata, this.personalRanks);
-			PCustomDataType.PZoneMomentComment.readLoop(msdata, this.personalInfo);
+			PCustomDataType.PChallengeLordRankRole.readLoop(msdata, this.personalInfo);
 			PCustomDataType.PChallengeLordRankGuild.readLoop(msdata, this.guildRanks);
 			PCustomDataType.PChallengeLordRankGuild.readLoop(msdata, this.guildInfo);
 			this.endTime = proto_util.readInt(msdata);

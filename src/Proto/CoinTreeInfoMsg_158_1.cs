@@ -9,7 +9,7 @@ namespace Proto
 		public int freeTime;
 		public uint maxTimes;
 		public uint shookTimes;
-		public List<PCustomDataType.PKeyValue64> result = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> result = new List<PCustomDataType.PKeyValue>();
 		
 		public CoinTreeInfoMsg_158_1()
 		{
@@ -29,7 +29,7 @@ namespace Proto
 			this.freeTime = proto_util.readInt(msdata);
 			this.maxTimes = proto_util.readUInt(msdata);
 			this.shookTimes = proto_util.readUInt(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.result);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.result);
 		}
 	}
 }

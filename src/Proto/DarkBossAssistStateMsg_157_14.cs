@@ -5,7 +5,7 @@ namespace Proto
 
 	public class DarkBossAssistStateMsg_157_14 : BaseProto
 	{
-		public List<uint> id = new List<uint>();
+		public List<ulong> id = new List<ulong>();
 		
 		public DarkBossAssistStateMsg_157_14()
 		{
@@ -21,7 +21,11 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			proto_util.readLoopUInt(msdata, this.id);
+			ushort idCount = proto_util.readUShort(msdata);
+			for (int i = 0; i < idCount; i++)
+			{
+				this.id.Add(proto_util.readULong(msdata));
+			}
 		}
 	}
 }

@@ -6,9 +6,9 @@ namespace Proto
 	public class DungeonBloodRuinInfoMsg_8_74 : BaseProto
 	{
 		public uint layer;
-		public uint star;
-		public uint maxTimes;
-		public uint remainTimes;
+		public byte star;
+		public byte maxTimes;
+		public byte remainTimes;
 		
 		public DungeonBloodRuinInfoMsg_8_74()
 		{
@@ -25,9 +25,9 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.layer = proto_util.readUInt(msdata);
-			this.star = proto_util.readUInt(msdata);
-			this.maxTimes = proto_util.readUInt(msdata);
-			this.remainTimes = proto_util.readUInt(msdata);
+			this.star = proto_util.readUByte(msdata);
+			this.maxTimes = proto_util.readUByte(msdata);
+			this.remainTimes = proto_util.readUByte(msdata);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class DungeonHookResultMsg_8_81 : BaseProto
 	{
 		public uint time;
-		public List<PCustomDataType.PKeyValue64> list = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
 		
 		public DungeonHookResultMsg_8_81()
 		{
@@ -23,7 +23,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.time = proto_util.readUInt(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.list);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.list);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Proto
 		public uint time;
 		public List<PCustomDataType.PGoodsSimple> drawGoods = new List<PCustomDataType.PGoodsSimple>();
 		public uint isFirstFinish;
-		public List<PCustomDataType.PFbInviteGoods> dropGoods = new List<PCustomDataType.PFbInviteGoods>();
+		public List<PCustomDataType.PGoodsSimple> dropGoods = new List<PCustomDataType.PGoodsSimple>();
 		public uint isDouble;
 		public byte extraTimes;
 		
@@ -31,7 +31,7 @@ namespace Proto
 			this.time = proto_util.readUInt(msdata);
 			PCustomDataType.PGoodsSimple.readLoop(msdata, this.drawGoods);
 			this.isFirstFinish = proto_util.readUInt(msdata);
-			PCustomDataType.PFbInviteGoods.readLoop(msdata, this.dropGoods);
+			PCustomDataType.PGoodsSimple.readLoop(msdata, this.dropGoods);
 			this.isDouble = proto_util.readUInt(msdata);
 			this.extraTimes = proto_util.readUByte(msdata);
 		}

@@ -8,7 +8,7 @@ namespace Proto
 		public ushort code;
 		public uint groupId;
 		public uint goodsId;
-		public int pos;
+		public ushort pos;
 		public bool isOnekey;
 		
 		public ElemSoulInlayMsg_148_5()
@@ -28,7 +28,7 @@ namespace Proto
 			this.code = proto_util.readUShort(msdata);
 			this.groupId = proto_util.readUInt(msdata);
 			this.goodsId = proto_util.readUInt(msdata);
-			this.pos = proto_util.readInt(msdata);
+			this.pos = proto_util.readUShort(msdata);
 			this.isOnekey = proto_util.readBool(msdata);
 		}
 	}

@@ -8,7 +8,7 @@ namespace Proto
 		public List<PCustomDataType.PKeyValue> familyRewards = new List<PCustomDataType.PKeyValue>();
 		public uint sumDamage;
 		public uint memberNum;
-		public List<PCustomDataType.PKeyValue64> personalRewards = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> personalRewards = new List<PCustomDataType.PKeyValue>();
 		public int rank;
 		
 		public FamilyBossResultMsg_161_5()
@@ -28,7 +28,7 @@ namespace Proto
 			PCustomDataType.PKeyValue.readLoop(msdata, this.familyRewards);
 			this.sumDamage = proto_util.readUInt(msdata);
 			this.memberNum = proto_util.readUInt(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.personalRewards);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.personalRewards);
 			this.rank = proto_util.readInt(msdata);
 		}
 	}

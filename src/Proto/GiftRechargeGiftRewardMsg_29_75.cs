@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public ushort code;
 		public int type;
-		public byte index;
+		public uint index;
 		
 		public GiftRechargeGiftRewardMsg_29_75()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUShort(msdata);
 			this.type = proto_util.readInt(msdata);
-			this.index = proto_util.readUByte(msdata);
+			this.index = proto_util.readUInt(msdata);
 		}
 	}
 }

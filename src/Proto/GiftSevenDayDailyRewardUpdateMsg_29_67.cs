@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GiftSevenDayDailyRewardUpdateMsg_29_67 : BaseProto
 	{
-		public uint day;
+		public byte day;
 		public uint n;
 		public uint rewardState;
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.day = proto_util.readUInt(msdata);
+			this.day = proto_util.readUByte(msdata);
 			this.n = proto_util.readUInt(msdata);
 			this.rewardState = proto_util.readUInt(msdata);
 		}

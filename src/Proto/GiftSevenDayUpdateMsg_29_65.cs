@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public int subtype;
 		public int type;
-		public uint doList;
+		public List<uint> doList = new List<uint>();
 		public uint n;
 		
 		public GiftSevenDayUpdateMsg_29_65()
@@ -26,7 +26,7 @@ namespace Proto
 		{
 			this.subtype = proto_util.readInt(msdata);
 			this.type = proto_util.readInt(msdata);
-			this.doList = proto_util.readUInt(msdata);
+			proto_util.readLoopUInt(msdata, this.doList);
 			this.n = proto_util.readUInt(msdata);
 		}
 	}

@@ -6,8 +6,8 @@ namespace Proto
 	public class GoodsCalcFightMsg_5_33 : BaseProto
 	{
 		public ushort code;
-		public List<PCustomDataType.PKeyValue64> list = new List<PCustomDataType.PKeyValue64>();
-		public List<PCustomDataType.PKeyValue64> secondList = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
+		public List<PCustomDataType.PKeyValue> secondList = new List<PCustomDataType.PKeyValue>();
 		
 		public GoodsCalcFightMsg_5_33()
 		{
@@ -24,8 +24,8 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.list);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.secondList);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.list);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.secondList);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class GuildWarBetMsg_55_11 : BaseProto
 	{
 		public uint round;
-		public uint stage;
+		public byte stage;
 		public uint win;
 		
 		public GuildWarBetMsg_55_11()
@@ -24,7 +24,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.round = proto_util.readUInt(msdata);
-			this.stage = proto_util.readUInt(msdata);
+			this.stage = proto_util.readUByte(msdata);
 			this.win = proto_util.readUInt(msdata);
 		}
 	}

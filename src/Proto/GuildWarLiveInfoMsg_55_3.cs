@@ -5,9 +5,9 @@ namespace Proto
 
 	public class GuildWarLiveInfoMsg_55_3 : BaseProto
 	{
-		public ulong score;
+		public uint score;
 		public uint round;
-		public List<PCustomDataType.PKeyValue64> totemInfo = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> totemInfo = new List<PCustomDataType.PKeyValue>();
 		public List<PCustomDataType.PGuildWarLiveInfoGuildInfo> guildInfo = new List<PCustomDataType.PGuildWarLiveInfoGuildInfo>();
 		public int stage;
 		
@@ -25,9 +25,9 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.score = proto_util.readULong(msdata);
+			this.score = proto_util.readUInt(msdata);
 			this.round = proto_util.readUInt(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.totemInfo);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.totemInfo);
 			PCustomDataType.PGuildWarLiveInfoGuildInfo.readLoop(msdata, this.guildInfo);
 			this.stage = proto_util.readInt(msdata);
 		}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GuildWarLiveUpdateMsg_55_4 : BaseProto
 	{
-		public List<PCustomDataType.PKeyValue64> info = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> info = new List<PCustomDataType.PKeyValue>();
 		
 		public GuildWarLiveUpdateMsg_55_4()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.info);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.info);
 		}
 	}
 }

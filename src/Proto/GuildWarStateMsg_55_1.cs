@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public byte state;
 		public int canJoin;
-		public List<PCustomDataType.PBraveChallenge> guildMatch = new List<PCustomDataType.PBraveChallenge>();
+		public List<PCustomDataType.PGuildWarMatch> guildMatch = new List<PCustomDataType.PGuildWarMatch>();
 		public int cheerOnStatus;
 		public uint fightPointRank;
 		public int warZoneId;
@@ -32,7 +32,7 @@ namespace Proto
 		{
 			this.state = proto_util.readUByte(msdata);
 			this.canJoin = proto_util.readInt(msdata);
-			PCustomDataType.PBraveChallenge.readLoop(msdata, this.guildMatch);
+			PCustomDataType.PGuildWarMatch.readLoop(msdata, this.guildMatch);
 			this.cheerOnStatus = proto_util.readInt(msdata);
 			this.fightPointRank = proto_util.readUInt(msdata);
 			this.warZoneId = proto_util.readInt(msdata);

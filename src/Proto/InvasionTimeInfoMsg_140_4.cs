@@ -5,8 +5,8 @@ namespace Proto
 
 	public class InvasionTimeInfoMsg_140_4 : BaseProto
 	{
-		public uint maxTimes;
-		public uint useTimes;
+		public int maxTimes;
+		public int useTimes;
 		
 		public InvasionTimeInfoMsg_140_4()
 		{
@@ -22,8 +22,8 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.maxTimes = proto_util.readUInt(msdata);
-			this.useTimes = proto_util.readUInt(msdata);
+			this.maxTimes = proto_util.readInt(msdata);
+			this.useTimes = proto_util.readInt(msdata);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class LottoDoMsg_166_2 : BaseProto
 	{
 		public ushort code;
-		public List<PCustomDataType.PKeyValue64> list = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> list = new List<PCustomDataType.PKeyValue>();
 		public int freeTime;
 		public uint remainTimes;
 		public uint score;
@@ -26,7 +26,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.list);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.list);
 			this.freeTime = proto_util.readInt(msdata);
 			this.remainTimes = proto_util.readUInt(msdata);
 			this.score = proto_util.readUInt(msdata);

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class MiningWarDelMinerMsg_160_13 : BaseProto
 	{
-		public List<uint> del = new List<uint>();
+		public List<ulong> del = new List<ulong>();
 		
 		public MiningWarDelMinerMsg_160_13()
 		{
@@ -21,7 +21,11 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			proto_util.readLoopUInt(msdata, this.del);
+			ushort delCount = proto_util.readUShort(msdata);
+			for (int i = 0; i < delCount; i++)
+			{
+				this.del.Add(proto_util.readULong(msdata));
+			}
 		}
 	}
 }

@@ -6,6 +6,10 @@ namespace Proto {
     * 模块：聊天--协议生成接口
     */
     public class Module_139 {
+        public const uint BUBBLE_BOSS_BUBBLE = 35585; // 139_1
+        public const uint BUBBLE_BOSS_BUBBLE_CATCH = 35586; // 139_2
+        public const uint BUBBLE_BOSS_HP_RATE_REWARDS = 35587; // 139_3
+        public const uint BUBBLE_BOSS_GET_HP_RATE_REWARDS = 35588; // 139_4
         /// <summary>
         /// Holds no state. Both builders are static and return a new stream each call.
         /// </summary>

@@ -10,6 +10,11 @@ namespace Proto
     /// </summary>
     public class Module_14
     {
+        public const uint SMELTACTIVESTAR_14_51 = 3635; // 14_51
+        public const uint SMELTACTIVESTARINFO_14_52 = 3636; // 14_52
+        public const uint RECEIVE_SMELT_REFINE = 3587; // 14_3
+        public const uint RECEIVE_REFINE_ADD_RATE = 3619; // 14_35
+        public const uint RECEIVE_SMELT_UPGRADE_REFINE = 3630; // 14_46
         /// <summary>
         /// Holds no state; every builder is static and starts its own stream.
         /// </summary>

@@ -11,6 +11,12 @@ namespace Proto
 	/// </summary>
 	public class Module_29
 	{
+		public const uint CODE_96 = 7520; // 29_96
+		public const uint CODE_97 = 7521; // 29_97
+		public const uint CODE_98 = 7522; // 29_98
+		public const uint CODE_99 = 7523; // 29_99
+		public const uint RESPONSE_29_141 = 7565; // 29_141
+		public const uint RESPONSE_29_142 = 7566; // 29_142
 		////////////////////////////////////////////////
 		// write
 		

@@ -9,6 +9,9 @@ namespace Proto
     /// </summary>
     public class Module_5
     {
+        public const uint RESPONSE_5_40 = 1320; // 5_40
+        public const uint RESPONSE_5_41 = 1321; // 5_41
+        public const uint RESPONSE_5_42 = 1322; // 5_42
         public Module_5()
         {
         }

@@ -6,6 +6,8 @@ namespace Proto{
 	 * 角色模块
 	 **/
 	public class Module_8{
+		public const uint DUNGEON_MYSTERIOUS_PLACE = 2125; // 8_77
+		public const uint DUNGEON_MYSTERIOUS_PLACE_RANK = 2126; // 8_78
 		/// <summary>
 		/// Module number 8 leads every stream in this class, then the sub-command, then the
 		/// arguments in parameter order, and the receiver reads by position. Instances hold no

@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public uint code;
 		public uint exp;
-		public ushort level;
+		public uint level;
 		public uint dailyExp;
 		
 		public MonsterBookUpLevelMsg_129_2()
@@ -26,7 +26,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUInt(msdata);
 			this.exp = proto_util.readUInt(msdata);
-			this.level = proto_util.readUShort(msdata);
+			this.level = proto_util.readUInt(msdata);
 			this.dailyExp = proto_util.readUInt(msdata);
 		}
 	}

@@ -8,7 +8,7 @@ namespace Proto
 		public uint code;
 		public uint isSucc;
 		public uint star;
-		public ushort level;
+		public uint level;
 		
 		public MonsterBookUpStarMsg_129_3()
 		{
@@ -27,7 +27,7 @@ namespace Proto
 			this.code = proto_util.readUInt(msdata);
 			this.isSucc = proto_util.readUInt(msdata);
 			this.star = proto_util.readUInt(msdata);
-			this.level = proto_util.readUShort(msdata);
+			this.level = proto_util.readUInt(msdata);
 		}
 	}
 }

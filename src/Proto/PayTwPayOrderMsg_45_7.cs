@@ -5,7 +5,7 @@ namespace Proto
 
 	public class PayTwPayOrderMsg_45_7 : BaseProto
 	{
-		public uint order;
+		public string order = string.Empty;
 		
 		public PayTwPayOrderMsg_45_7()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.order = proto_util.readUInt(msdata);
+			this.order = proto_util.readString(msdata);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class PetAttrUpdateMsg_21_18 : BaseProto
 	{
 		public ulong id;
-		public uint attr;
+		public List<PCustomDataType.PKeyValue64> attr = new List<PCustomDataType.PKeyValue64>();
 		public uint hp;
 		
 		public PetAttrUpdateMsg_21_18()
@@ -24,7 +24,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.id = proto_util.readULong(msdata);
-			this.attr = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue64.readLoop(msdata, this.attr);
 			this.hp = proto_util.readUInt(msdata);
 		}
 	}

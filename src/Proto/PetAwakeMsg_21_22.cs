@@ -8,7 +8,7 @@ namespace Proto
 		public ushort code;
 		public ulong id;
 		public uint fightPoint;
-		public uint attr;
+		public List<PCustomDataType.PKeyValue64> attr = new List<PCustomDataType.PKeyValue64>();
 		public uint awakeLevel;
 		
 		public PetAwakeMsg_21_22()
@@ -28,7 +28,7 @@ namespace Proto
 			this.code = proto_util.readUShort(msdata);
 			this.id = proto_util.readULong(msdata);
 			this.fightPoint = proto_util.readUInt(msdata);
-			this.attr = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue64.readLoop(msdata, this.attr);
 			this.awakeLevel = proto_util.readUInt(msdata);
 		}
 	}

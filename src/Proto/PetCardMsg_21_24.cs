@@ -6,7 +6,7 @@ namespace Proto
 	public class PetCardMsg_21_24 : BaseProto
 	{
 		public List<PCustomDataType.PKeyValue> devourList = new List<PCustomDataType.PKeyValue>();
-		public List<PCustomDataType.PKeyValue64> cardList = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> cardList = new List<PCustomDataType.PKeyValue>();
 		
 		public PetCardMsg_21_24()
 		{
@@ -23,7 +23,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			PCustomDataType.PKeyValue.readLoop(msdata, this.devourList);
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.cardList);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.cardList);
 		}
 	}
 }

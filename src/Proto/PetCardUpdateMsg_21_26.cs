@@ -5,7 +5,7 @@ namespace Proto
 
 	public class PetCardUpdateMsg_21_26 : BaseProto
 	{
-		public List<PCustomDataType.PKeyValue64> cardList = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> cardList = new List<PCustomDataType.PKeyValue>();
 		
 		public PetCardUpdateMsg_21_26()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.cardList);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.cardList);
 		}
 	}
 }

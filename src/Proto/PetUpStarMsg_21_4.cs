@@ -9,7 +9,7 @@ namespace Proto
 		public ulong id;
 		public uint star;
 		public uint fightPoint;
-		public uint attr;
+		public List<PCustomDataType.PKeyValue64> attr = new List<PCustomDataType.PKeyValue64>();
 		public List<ulong> materialId = new List<ulong>();
 		
 		public PetUpStarMsg_21_4()
@@ -30,7 +30,7 @@ namespace Proto
 			this.id = proto_util.readULong(msdata);
 			this.star = proto_util.readUInt(msdata);
 			this.fightPoint = proto_util.readUInt(msdata);
-			this.attr = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue64.readLoop(msdata, this.attr);
 			ushort materialIdCount = proto_util.readUShort(msdata);
 			for (int i = 0; i < materialIdCount; i++)
 			{

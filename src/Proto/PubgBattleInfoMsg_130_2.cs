@@ -8,9 +8,9 @@ namespace Proto
 		public uint round;
 		public uint myRank;
 		public uint roleNum;
-		public int endTime;
+		public uint endTime;
 		public uint myScore;
-		public int startTime;
+		public uint startTime;
 		public uint killNum;
 		public List<PCustomDataType.PBattleRank> battleRanks = new List<PCustomDataType.PBattleRank>();
 		
@@ -31,9 +31,9 @@ namespace Proto
 			this.round = proto_util.readUInt(msdata);
 			this.myRank = proto_util.readUInt(msdata);
 			this.roleNum = proto_util.readUInt(msdata);
-			this.endTime = proto_util.readInt(msdata);
+			this.endTime = proto_util.readUInt(msdata);
 			this.myScore = proto_util.readUInt(msdata);
-			this.startTime = proto_util.readInt(msdata);
+			this.startTime = proto_util.readUInt(msdata);
 			this.killNum = proto_util.readUInt(msdata);
 			PCustomDataType.PBattleRank.readLoop(msdata, this.battleRanks);
 		}

@@ -5,8 +5,8 @@ namespace Proto
 
 	public class PubgBattleUpdateMsg_130_3 : BaseProto
 	{
-		public List<PCustomDataType.PKeyValue64> updateList = new List<PCustomDataType.PKeyValue64>();
-		public uint battleRanks;
+		public List<PCustomDataType.PKeyValue> updateList = new List<PCustomDataType.PKeyValue>();
+		public List<PCustomDataType.PBattleRank> battleRanks = new List<PCustomDataType.PBattleRank>();
 		
 		public PubgBattleUpdateMsg_130_3()
 		{
@@ -22,8 +22,8 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.updateList);
-			this.battleRanks = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.updateList);
+			PCustomDataType.PBattleRank.readLoop(msdata, this.battleRanks);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SkillOnUseMsg_13_6 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		
 		public SkillOnUseMsg_13_6()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 		}
 	}
 }

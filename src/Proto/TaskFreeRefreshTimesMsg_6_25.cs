@@ -5,7 +5,7 @@ namespace Proto
 
 	public class TaskFreeRefreshTimesMsg_6_25 : BaseProto
 	{
-		public List<PCustomDataType.PKeyValue64> times = new List<PCustomDataType.PKeyValue64>();
+		public List<PCustomDataType.PKeyValue> times = new List<PCustomDataType.PKeyValue>();
 		
 		public TaskFreeRefreshTimesMsg_6_25()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.times);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.times);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class TeamAvailInviteRelaMsg_50_13 : BaseProto
 	{
-		public List<uint> idList = new List<uint>();
+		public List<ulong> idList = new List<ulong>();
 		
 		public TeamAvailInviteRelaMsg_50_13()
 		{
@@ -21,7 +21,11 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			proto_util.readLoopUInt(msdata, this.idList);
+			ushort idListCount = proto_util.readUShort(msdata);
+			for (int i = 0; i < idListCount; i++)
+			{
+				this.idList.Add(proto_util.readULong(msdata));
+			}
 		}
 	}
 }

@@ -5,8 +5,8 @@ namespace Proto
 
 	public class TeamDungeonCanInvitePeopleMsg_49_12 : BaseProto
 	{
-		public List<uint> guildMemberList = new List<uint>();
-		public List<uint> relationList = new List<uint>();
+		public List<ulong> guildMemberList = new List<ulong>();
+		public List<ulong> relationList = new List<ulong>();
 		
 		public TeamDungeonCanInvitePeopleMsg_49_12()
 		{
@@ -22,8 +22,16 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			proto_util.readLoopUInt(msdata, this.guildMemberList);
-			proto_util.readLoopUInt(msdata, this.relationList);
+			ushort guildMemberListCount = proto_util.readUShort(msdata);
+			for (int i = 0; i < guildMemberListCount; i++)
+			{
+				this.guildMemberList.Add(proto_util.readULong(msdata));
+			}
+			ushort relationListCount = proto_util.readUShort(msdata);
+			for (int i = 0; i < relationListCount; i++)
+			{
+				this.relationList.Add(proto_util.readULong(msdata));
+			}
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class TeamUrgeMsg_50_21 : BaseProto
 	{
 		public ushort code;
-		public uint name;
+		public string name = string.Empty;
 		
 		public TeamUrgeMsg_50_21()
 		{
@@ -23,7 +23,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			this.name = proto_util.readUInt(msdata);
+			this.name = proto_util.readString(msdata);
 		}
 	}
 }

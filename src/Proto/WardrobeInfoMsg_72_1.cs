@@ -5,7 +5,7 @@ namespace Proto
 
 	public class WardrobeInfoMsg_72_1 : BaseProto
 	{
-		public uint suitSelected;
+		public byte suitSelected;
 		public List<PCustomDataType.PWardrobe> wardrobeInfo = new List<PCustomDataType.PWardrobe>();
 		public List<PCustomDataType.PWardrobeSuit> suitList = new List<PCustomDataType.PWardrobeSuit>();
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.suitSelected = proto_util.readUInt(msdata);
+			this.suitSelected = proto_util.readUByte(msdata);
 			PCustomDataType.PWardrobe.readLoop(msdata, this.wardrobeInfo);
 			PCustomDataType.PWardrobeSuit.readLoop(msdata, this.suitList);
 		}

@@ -9,7 +9,7 @@ namespace Proto
 		public int remainTimes;
 		public uint maxTimes;
 		public List<PCustomDataType.PBossSimple> bossInfo = new List<PCustomDataType.PBossSimple>();
-		public long nextRecoverTime;
+		public uint nextRecoverTime;
 		
 		public WildLeaderInfoMsg_135_1()
 		{
@@ -29,7 +29,7 @@ namespace Proto
 			this.remainTimes = proto_util.readInt(msdata);
 			this.maxTimes = proto_util.readUInt(msdata);
 			PCustomDataType.PBossSimple.readLoop(msdata, this.bossInfo);
-			this.nextRecoverTime = (long)proto_util.readULong(msdata);
+			this.nextRecoverTime = proto_util.readUInt(msdata);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class WildLeaderRankMsg_135_3 : BaseProto
 	{
 		public uint myDamage;
-		public ulong myRank;
+		public uint myRank;
 		public List<PCustomDataType.PBattleRank> ranks = new List<PCustomDataType.PBattleRank>();
 		public uint rebornTime;
 		
@@ -25,7 +25,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.myDamage = proto_util.readUInt(msdata);
-			this.myRank = proto_util.readULong(msdata);
+			this.myRank = proto_util.readUInt(msdata);
 			PCustomDataType.PBattleRank.readLoop(msdata, this.ranks);
 			this.rebornTime = proto_util.readUInt(msdata);
 		}

@@ -5,8 +5,8 @@ namespace Proto
 
 	public class WildLeaderUpdateMsg_135_4 : BaseProto
 	{
-		public List<PCustomDataType.PKeyValue64> updateList = new List<PCustomDataType.PKeyValue64>();
-		public List<uint> ranks = new List<uint>();
+		public List<PCustomDataType.PKeyValue> updateList = new List<PCustomDataType.PKeyValue>();
+		public List<PCustomDataType.PBattleRank> ranks = new List<PCustomDataType.PBattleRank>();
 		
 		public WildLeaderUpdateMsg_135_4()
 		{
@@ -22,8 +22,8 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PKeyValue64.readLoop(msdata, this.updateList);
-			proto_util.readLoopUInt(msdata, this.ranks);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.updateList);
+			PCustomDataType.PBattleRank.readLoop(msdata, this.ranks);
 		}
 	}
 }

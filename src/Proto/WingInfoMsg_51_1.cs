@@ -6,7 +6,7 @@ namespace Proto
 	public class WingInfoMsg_51_1 : BaseProto
 	{
 		public byte grade;
-		public List<PCustomDataType.PElfEquip> wingEquips = new List<PCustomDataType.PElfEquip>();
+		public List<PCustomDataType.PGoods> wingEquips = new List<PCustomDataType.PGoods>();
 		public byte star;
 		public uint grow;
 		public uint talent;
@@ -27,7 +27,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.grade = proto_util.readUByte(msdata);
-			PCustomDataType.PElfEquip.readLoop(msdata, this.wingEquips);
+			PCustomDataType.PGoods.readLoop(msdata, this.wingEquips);
 			this.star = proto_util.readUByte(msdata);
 			this.grow = proto_util.readUInt(msdata);
 			this.talent = proto_util.readUInt(msdata);

@@ -8,7 +8,7 @@ namespace Proto
 		public ushort page;
 		public ushort pageSum;
 		public uint roleId;
-		public uint list;
+		public List<PCustomDataType.PZoneMoment> list = new List<PCustomDataType.PZoneMoment>();
 		
 		public ZoneMomentsGotoMsg_76_28()
 		{
@@ -27,7 +27,7 @@ namespace Proto
 			this.page = proto_util.readUShort(msdata);
 			this.pageSum = proto_util.readUShort(msdata);
 			this.roleId = proto_util.readUInt(msdata);
-			this.list = proto_util.readUInt(msdata);
+			PCustomDataType.PZoneMoment.readLoop(msdata, this.list);
 		}
 	}
 }

@@ -51,10 +51,11 @@ public static class NGUITools
     }
 
     // The child at index of parent; missing children up to index are made as copies of the first
-    // child, named by their index.
+    // child, named by their index. A placeholder parent without children makes a blank first one.
     public static GameObject AddMissingChild(GameObject parent, int index)
     {
         Transform t = parent.transform;
+        if (t.childCount == 0 && parent.isPlaceholder) t.Find("0");
         while (t.childCount <= index)
         {
             GameObject template = t.GetChild(0).gameObject;

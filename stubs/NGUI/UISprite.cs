@@ -84,12 +84,24 @@ public class UIAtlas : MonoBehaviour
     public Material spriteMaterial;
     public List<UISpriteData> spriteList = new List<UISpriteData>();
 
+    // The sprite of that name; a placeholder atlas (missing art) has every sprite asked for, blank.
     public UISpriteData GetSprite(string name)
     {
         if (string.IsNullOrEmpty(name)) return null;
         foreach (UISpriteData sd in spriteList)
             if (sd.name == name) return sd;
-        return null;
+        if (!gameObject.isPlaceholder) return null;
+        UISpriteData blank = new UISpriteData();
+        blank.name = name;
+        spriteList.Add(blank);
+        return blank;
+    }
+
+    public List<string> GetListOfSprites()
+    {
+        List<string> names = new List<string>();
+        foreach (UISpriteData sd in spriteList) names.Add(sd.name);
+        return names;
     }
 }
 

@@ -44,9 +44,11 @@ namespace Game.Tests.Net
         [Fact]
         public void ControlRequestReachesPeerAsEncodedAndReplyReachesControlHandler()
         {
-            // Before the Control is made: its constructor registers its handlers on AppNet.main.
+            // Main first: a Control's constructor registers its handlers on AppNet.main. The
+            // Control is made here rather than through Singleton, so its handlers are on this Main
+            // even if another test made the singleton earlier.
             NetTestHelpers.NewMain();
-            DragonBallControl control = Singleton<DragonBallControl>.Instance;
+            DragonBallControl control = new DragonBallControl();
 
             control.GetEnterNum();
             byte[] seq = ByteUtil.Number2Bytes((uint) AppNet.uniq, 2);

@@ -60,6 +60,13 @@ namespace Game.Tests.UI
         public override string url { get { return "UI/Test/TestFullView.assetbundle"; } }
         public override ViewLayer layerType { get { return ViewLayer.MiddleLayer; } }
         public override bool IsHideMainView { get { return true; } }
+        public override ShowTweenType isShowTween { get { return ShowTweenType.SCALE; } }
+        public int tweenFinished;
+
+        protected override void OpenTweenFinished()
+        {
+            tweenFinished++;
+        }
     }
 
     /// <summary>

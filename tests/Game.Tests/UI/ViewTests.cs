@@ -1,6 +1,7 @@
 using System;
 using com.game.module;
 using com.game.module.DungeonEnter;
+using com.game.module.effect;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
@@ -124,9 +125,16 @@ namespace Game.Tests.UI
             Assert.Equal("LowLayer", main.transform.parent.name);
             Assert.True(main.gameObject.activeInHierarchy);
 
+            int tweens = full.tweenFinished;
             full.OpenView();
             UITest.StepUntil(() => full.IsOpened);
             Assert.True(full.gameObject.activeInHierarchy);
+
+            // The open tween grows the view to full size, then OpenTweenFinished runs.
+            Assert.Equal(tweens, full.tweenFinished);
+            UITest.StepUntil(() => full.tweenFinished > tweens, 30);
+            Assert.Equal(tweens + 1, full.tweenFinished);
+            Assert.Equal(Vector3.one, full.transform.localScale);
             Assert.False(main.gameObject.activeInHierarchy);
             Assert.True(main.IsOpened);
             Assert.True(ViewManager.hasOpen);
@@ -194,6 +202,26 @@ namespace Game.Tests.UI
             ConfirmMgr.Instance.current.Ok();
             Assert.Equal(1, ok);
             Assert.Empty(ConfirmMgr.Instance.alertList);
+        }
+    
+        [Fact]
+        public void UIEffectArrivesOnALaterFramePlaysAndRemovesItself()
+        {
+            GameObject made = null;
+            int played = 0;
+            EffectMgr.Instance.CreateUIEffect("30021", Vector3.zero, () => played++, false, obj => made = obj);
+            Assert.Null(made);
+            UITest.StepUntil(() => made != null);
+            Assert.NotNull(made);
+            Assert.Equal("Effect/UI/30021.assetbundle", made.name);
+            Assert.Same(ViewTree.go.transform, made.transform.parent);
+            Assert.NotNull(made.GetComponent<EffectControler>());
+
+            // A one-shot effect plays for a second, then calls back and goes.
+            UITest.StepUntil(() => played > 0, 60);
+            Assert.Equal(1, played);
+            PlayerLoop.Step();
+            Assert.True(made == null);
         }
     }
 }

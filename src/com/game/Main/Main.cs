@@ -26,6 +26,11 @@ namespace com.game.Main
 
         private static List<object> controls = new List<object>();
 
+        /// <summary>
+        /// A role was chosen (or created) on the role screen.
+        /// </summary>
+        public static bool hasSelectRole;
+
         private Dictionary<uint, List<NetMsgCallback>> cmdHandlers = new Dictionary<uint, List<NetMsgCallback>>();
         private Queue<INetData> dataQueue = new Queue<INetData>();
 

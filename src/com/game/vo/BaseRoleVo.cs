@@ -1889,6 +1889,9 @@ namespace com.game.vo
 
         public MeMonsterDataUpateHandler DataUpdatedHandler;
 
+        /// <summary>A role's display is an ActionDisplay (buff effects and speed live there).</summary>
+        public new com.u3d.bases.display.ActionDisplay Owner { get { return base.Owner as com.u3d.bases.display.ActionDisplay; } set { base.Owner = value; } }
+
         /// <summary>
         /// 1 means no scale is active. AddBuff only scales from 1 and removeBuff only restores when
         /// it isn't 1, so at most one scaling buff is in force at a time.

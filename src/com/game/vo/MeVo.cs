@@ -8,7 +8,7 @@ namespace com.game.vo
     /// 主角数据: the local player. Besides what every player has it keeps the account, the
     /// currencies, experience and vigour, the team-follow state and the equipment sets.
     /// </summary>
-    public class MeVo : PlayerVo
+    public partial class MeVo : PlayerVo
     {
         public static MeVo instance = new MeVo();
 
@@ -19,7 +19,7 @@ namespace com.game.vo
         public static readonly int DataMyPetHpUpdate = 2;
 
         /// <summary>
-        /// Raised by DataUpdate with this MeVo as sender and the update code.
+        /// Raised on every DataUpdate, with this MeVo as sender and the update code.
         /// </summary>
         public event DataUpateHandler DataUpdated;
 
@@ -82,11 +82,15 @@ namespace com.game.vo
         }
 
         /// <summary>
-        /// 数据更新通知: the role's own listeners first, then DataUpdated.
+        /// Every DataUpdate of the role is passed on to DataUpdated.
         /// </summary>
-        public new void DataUpdate(int code = 0)
+        public MeVo()
         {
-            base.DataUpdate(code);
+            DataUpdatedHandler += RaiseDataUpdated;
+        }
+
+        private void RaiseDataUpdated(int code)
+        {
             DataUpateHandler handler = DataUpdated;
             if (handler != null)
             {
@@ -121,16 +125,6 @@ namespace com.game.vo
         public bool CheckTeamFollowState(bool showTips = false)
         {
             return TeamFollowState;
-        }
-
-        /// <summary>
-        /// Leaves the team follow (a skill used by hand ends it).
-        /// </summary>
-        public void StopTeamFollowState()
-        {
-            if (!TeamFollowState) return;
-            TeamFollowState = false;
-            Singleton<com.game.module.Team.TeamControl>.Instance.ExitFollow();
         }
 
         /// <summary>

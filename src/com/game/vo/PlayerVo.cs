@@ -78,6 +78,11 @@ namespace com.game.vo
         public ulong followMasterId;
 
         /// <summary>
+        /// The deed sprite (契约精灵) shown with the player (0 for none).
+        /// </summary>
+        public uint deed;
+
+        /// <summary>
         /// The blood soul worn (0 for none).
         /// </summary>
         public uint soulId;

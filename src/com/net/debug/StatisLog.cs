@@ -1,7 +1,3 @@
-using com.game.consts;
-using com.game.Public.LocalVar;
-using com.game.start;
-
 namespace com.net.debug
 {
     /// <summary>
@@ -9,7 +5,7 @@ namespace com.net.debug
     /// player (remembered in LocalVarManager), and the player's attacks and skill uses are
     /// counted.
     /// </summary>
-    public class StatisLog
+    public partial class StatisLog
     {
         /// <summary>
         /// Every newbie step that is reported.
@@ -21,14 +17,6 @@ namespace com.net.debug
 
         public static int AttackCount;
         public static readonly int[] SkillCount = new int[8];
-
-        public static void SendNewbieStep(int step)
-        {
-            string key = LocalVarConst.NEWBIE_STEP_SEND + step;
-            if (LocalVarManager.GetBool(key)) return;
-            LocalVarManager.SetBool(key, true);
-            AppStart.StepLog(GameConst.LOAD_STEP_URL, step);
-        }
 
         public static void MeStartAttack()
         {

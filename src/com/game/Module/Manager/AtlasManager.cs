@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game.manager;
+using com.game.module.test;
 using UnityEngine;
 
 namespace Com.Game.Module.Manager
@@ -9,23 +10,9 @@ namespace Com.Game.Module.Manager
     /// GetAtlas gives the loaded one, or a blank atlas of that name when it was never loaded
     /// (there is no atlas art here).
     /// </summary>
-    public class AtlasManager
+    public class AtlasManager : Singleton<AtlasManager>
     {
-        private static AtlasManager instance;
-
         private Dictionary<string, UIAtlas> atlases = new Dictionary<string, UIAtlas>();
-
-        public static AtlasManager Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new AtlasManager();
-                }
-                return instance;
-            }
-        }
 
         public delegate void LoadAtlasCallback(UIAtlas atlas);
 
@@ -39,6 +26,21 @@ namespace Com.Game.Module.Manager
             atlas = GameObject.CreatePlaceholder(name).GetComponent<UIAtlas>();
             atlases[name] = atlas;
             return atlas;
+        }
+
+        /// <summary>
+        /// The atlas of a style sprite: the loaded atlas that holds iconId, else "common".
+        /// </summary>
+        public UIAtlas GetCommonAtlas(string iconId)
+        {
+            foreach (UIAtlas atlas in atlases.Values)
+            {
+                if (atlas != null && atlas.GetSprite(iconId) != null)
+                {
+                    return atlas;
+                }
+            }
+            return GetAtlas("common");
         }
 
         /// <summary>

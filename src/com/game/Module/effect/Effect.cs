@@ -26,6 +26,25 @@ namespace com.game.module.effect
         /// </summary>
         public GameObject Target;
 
+        public uint Id;
+        public Vector3 EulerAngles;
+
+        /// <summary>
+        /// A bullet flies forward at Speed (units a second) while it lasts.
+        /// </summary>
+        public bool IsBullet;
+        public float Speed;
+
+        /// <summary>
+        /// Seconds the effect plays (0: the default play time).
+        /// </summary>
+        public float LastTime;
+
+        /// <summary>
+        /// Seconds before the effect starts playing.
+        /// </summary>
+        public float DelayTime;
+
         public EffectCreateCallback CreatedCallback;
         public EffectPlayedCallback PlayedCallback;
     }

@@ -3,8 +3,9 @@ using UnityEngine;
 namespace com.game.module.effect
 {
     /// <summary>
-    /// Plays one effect object. There is no particle system here: an effect "plays" for
-    /// PlayTime seconds, then runs its PlayedCallback and, unless it loops, removes itself.
+    /// Plays one effect object. There is no particle system here: an effect "plays" for its
+    /// LastTime (or PlayTime) seconds after its DelayTime, a bullet moving forward meanwhile,
+    /// then runs its PlayedCallback and, unless it loops, removes itself.
     /// </summary>
     public class EffectControler : MonoBehaviour
     {
@@ -71,7 +72,17 @@ namespace com.game.module.effect
                 return;
             }
             elapsed += Time.deltaTime;
-            if (elapsed < PlayTime)
+            float delay = Effect != null ? Effect.DelayTime : 0f;
+            if (elapsed < delay)
+            {
+                return;
+            }
+            if (Effect != null && Effect.IsBullet)
+            {
+                transform.position += transform.forward * (Effect.Speed * Time.deltaTime);
+            }
+            float playTime = Effect != null && Effect.LastTime > 0f ? Effect.LastTime : PlayTime;
+            if (elapsed < delay + playTime)
             {
                 return;
             }

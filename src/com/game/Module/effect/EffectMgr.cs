@@ -11,12 +11,12 @@ namespace com.game.module.effect
     /// the scene, follow effects on their target. An id such as "30021" becomes its url
     /// (Effect/UI/30021.assetbundle and so on); a full url is used as it is. Each effect is a copy
     /// of the loaded (placeholder) prefab named by its url, carrying an EffectControler; it
-    /// arrives through the created callback on a later frame.
+    /// arrives through the created callback on a later frame. The bool and float flags of the
+    /// Create methods are drawing options (caching, sorting, turning with the target) with no
+    /// effect here.
     /// </summary>
-    public class EffectMgr
+    public class EffectMgr : Singleton<EffectMgr>
     {
-        private static EffectMgr instance;
-
         /// <summary>
         /// The live effects by url.
         /// </summary>
@@ -25,25 +25,13 @@ namespace com.game.module.effect
         private Dictionary<GameObject, GameObject> followTargets = new Dictionary<GameObject, GameObject>();
         private HashSet<string> playingMovies = new HashSet<string>();
 
-        public static EffectMgr Instance
+        public void CreateUIEffect(string id, Vector3 pos, Effect.EffectPlayedCallback playedCallback = null, bool needCache = true, Effect.EffectCreateCallback callback = null, bool b1 = false, bool b2 = false, bool b3 = false, Priority priority = Priority.UIObj)
         {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new EffectMgr();
-                }
-                return instance;
-            }
-        }
-
-        public void CreateUIEffect(string id, Vector3 pos, Effect.EffectPlayedCallback playedCallback = null, bool needCache = true, Effect.EffectCreateCallback createdCallback = null, bool b1 = false, bool b2 = false, bool b3 = false, Priority priority = Priority.UIObj)
-        {
-            Effect effect = NewEffect(ToUrl(id, UrlUtils.GetUIEffectUrl), pos, Vector3.zero, null, playedCallback, createdCallback);
+            Effect effect = NewEffect(ToUrl(id, UrlUtils.GetUIEffectUrl), pos, Vector3.zero, null, playedCallback, callback);
             Create(effect, ViewTree.go.transform, true, priority);
         }
 
-        public void CreateMainEffect(string id, Vector3 pos, bool needCache, Effect.EffectPlayedCallback playedCallback, bool b1, float f1, float f2, Effect.EffectCreateCallback createdCallback = null, bool b2 = false, bool b3 = true, Priority priority = Priority.sceneEff)
+        public void CreateMainEffect(string id, Vector3 pos, bool needCache = true, Effect.EffectPlayedCallback playedCallback = null, bool b1 = true, float f1 = 0f, float f2 = 0f, Effect.EffectCreateCallback createdCallback = null, bool b2 = false, bool b3 = true, Priority priority = Priority.sceneEff)
         {
             Effect effect = NewEffect(ToUrl(id, UrlUtils.GetMainEffectUrl), pos, Vector3.zero, null, playedCallback, createdCallback);
             Create(effect, null, false, priority);
@@ -217,6 +205,7 @@ namespace com.game.module.effect
                 {
                     go.transform.position = effect.BasePosition + effect.Offset;
                 }
+                go.transform.eulerAngles = effect.EulerAngles;
                 go.AddComponent<EffectControler>().Effect = effect;
                 List<GameObject> list;
                 if (!effects.TryGetValue(effect.URL, out list))

@@ -92,11 +92,6 @@ namespace com.game.module.login
             mode.DataUpdate(LoginMode.UPDATE_ROLE_LIST);
         }
 
-        public void RequestCreateRole(string name, byte job, byte sex, uint hat, uint hair, uint hairColor, uint face, uint head, string regCode)
-        {
-            AppNet.gameNet.send(Module_1.write_1_2(name, job, sex, hat, hair, hairColor, face, head, regCode));
-        }
-
         /// <summary>
         /// A new role goes at the end of the list and enters the world at once; a refused name
         /// shows the server's reason and the role screen stays.
@@ -171,9 +166,12 @@ namespace com.game.module.login
             }
         }
 
-        public void RequestDelRole(uint id)
+        /// <summary>
+        /// id is the role's id as the role display holds it (role ids fit 32 bits).
+        /// </summary>
+        public void RequestDelRole(ulong id)
         {
-            AppNet.gameNet.send(Module_1.write_1_4(id));
+            AppNet.gameNet.send(Module_1.write_1_4((uint)id));
         }
 
         private void Fun_1_4(INetData data)

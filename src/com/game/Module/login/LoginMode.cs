@@ -1,5 +1,6 @@
 using com.game.module.test;
 using PCustomDataType;
+using Proto;
 
 namespace com.game.module.login
 {
@@ -115,7 +116,7 @@ namespace com.game.module.login
         /// </summary>
         public void createRole(int job, int sex, uint hat, uint hair, uint hairColor, uint face, uint head, string name, string regCode)
         {
-            Singleton<LoginControl>.Instance.RequestCreateRole(name, (byte)job, (byte)sex, hat, hair, hairColor, face, head, regCode);
+            AppNet.gameNet.send(Module_1.write_1_2(name, (byte)job, (byte)sex, hat, hair, hairColor, face, head, regCode));
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using com.game.vo;
 using com.game.module.test;
 using com.u3d.bases.display.controler;
-using com.u3d.bases.loader;
 using com.u3d.bases.debug;
 
 namespace com.game.module.login

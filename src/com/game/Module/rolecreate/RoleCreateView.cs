@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.net.protocol;
-using Com.Game.Events;
-using Assets.Scripts.com.game.events;
 using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.module.effect;
-using Com.Game.Module.Effect;
 using Com.Game.Module.Role;
-using Com.Game.Module.Login;
 using com.game.module.login;
 using com.game.module.login.rolecreate;
 using System;
@@ -18,7 +13,6 @@ using com.u3d.bases.display.character;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Test;
 using com.game.module.rolecreate;
 using com.game.module.effect;
 using static com.game.AppNet;
@@ -28,13 +22,10 @@ using com.net.debug;
 using com.game.Public.Message;
 using com.u3d.bases.debug;
 using com.game.module.test;
-using com.game.module.core;
 using com.game.data;
 using com.game.vo;
 using com.game.manager;
 using com.game.utils;
-using com.game.module.chat;
-using com.game.manager.localdata;
 using com.game.module.loading;
 
 namespace com.game.module.rolecreate
@@ -1259,7 +1250,7 @@ namespace com.game.module.rolecreate
         void SelectRole(int index)
         {
             LoginMode.Instance.selectIndex = index;
-            Main.hasSelectRole = true;
+            Main.Main.hasSelectRole = true;
             for (int i = 0; i < btnSelects.Count; i++)
             {
                 UILabel rname = NGUITools.FindInChild<UILabel>(btnSelects[i].gameObject, "name");
@@ -1303,7 +1294,7 @@ namespace com.game.module.rolecreate
         {
             AppStart.Setlog("开始游戏", 0, LoginMode.Instance.serverId.ToString(), GameConst.LOAD_STEP_URL);
             ChatSmallView.Instance.firstLogin = true;
-            Main.hasSelectRole = true;
+            Main.Main.hasSelectRole = true;
             StatisLog.SendNewbieStep(10030);
             // The waiting screen is opened before any check. Every rejected name closes it again,
             // and only a sent request leaves it open.

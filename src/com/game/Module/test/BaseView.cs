@@ -174,6 +174,7 @@ namespace com.game.module.test
                 if (value != _gameObject)
                 {
                     isInit = false;
+                    showTween = null;
                 }
                 _gameObject = value;
                 loadedBySelf = false;
@@ -243,6 +244,7 @@ namespace com.game.module.test
                 go.transform.SetParent(parent.transform, false);
                 _gameObject = go;
                 loadedBySelf = true;
+                showTween = null;
                 isInit = false;
             }
             DoOpen();
@@ -277,9 +279,13 @@ namespace com.game.module.test
                 AddOpenTween();
                 if (showTween != null && isShowTween != ShowTweenType.NONE)
                 {
+                    EventDelegate.Add(showTween.onFinished, OpenTweenFinished, true);
                     showTween.PlayForward();
                 }
-                OpenTweenFinished();
+                else
+                {
+                    OpenTweenFinished();
+                }
             }
         }
 
@@ -339,6 +345,7 @@ namespace com.game.module.test
         {
             UnityEngine.Object.Destroy(_gameObject);
             _gameObject = null;
+            showTween = null;
             isInit = false;
             loadedBySelf = false;
             fdh = false;
@@ -425,9 +432,31 @@ namespace com.game.module.test
 
         }
 
+        /// <summary>
+        /// Makes showTween from isShowTween, once per object: ALPHA fades in, SCALE and NORMAL
+        /// grow to full size.
+        /// </summary>
         protected virtual void AddOpenTween()
         {
-
+            if (isShowTween == ShowTweenType.NONE || showTween != null)
+            {
+                return;
+            }
+            if (isShowTween == ShowTweenType.ALPHA)
+            {
+                TweenAlpha alpha = NGUITools.AddMissingComponent<TweenAlpha>(_gameObject);
+                alpha.from = 0f;
+                alpha.to = 1f;
+                alpha.duration = 0.3f;
+            }
+            else
+            {
+                TweenScale scale = NGUITools.AddMissingComponent<TweenScale>(_gameObject);
+                scale.from = Vector3.one * (isShowTween == ShowTweenType.SCALE ? 0.5f : 0.9f);
+                scale.to = Vector3.one;
+                scale.duration = 0.2f;
+            }
+            showTween = NGUITools.AddMissingComponent<TweenPlay>(_gameObject);
         }
 
         protected virtual void OpenTweenFinished()

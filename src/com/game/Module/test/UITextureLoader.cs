@@ -9,9 +9,14 @@ namespace com.game.module.test
     /// </summary>
     public class UITextureLoader : MonoBehaviour
     {
+        public delegate void LoadFinish();
+
         private string path;
 
-        public void Load(string texPath, LoadAssetFinish<Texture> callback = null)
+        /// <summary>
+        /// callback runs once the texture is on (on a later frame).
+        /// </summary>
+        public void Load(string texPath, LoadFinish callback = null)
         {
             path = texPath;
             AssetManager.Instance.LoadAsset<Texture>(texPath + ".assetbundle", (Texture tex) =>
@@ -27,7 +32,7 @@ namespace com.game.module.test
                 }
                 if (callback != null)
                 {
-                    callback(tex);
+                    callback();
                 }
             });
         }

@@ -63,7 +63,7 @@ namespace com.game.module.test
             {
                 openViewList.Add(view);
             }
-            if (IsFullScreen(view))
+            if (IsFullScreen(view) || (view.layerType == ViewLayer.LowLayer && HasFullScreenOpen()))
             {
                 SetMainViewVisible(false);
             }

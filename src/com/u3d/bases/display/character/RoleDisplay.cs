@@ -1,5 +1,5 @@
-using System.Collections.Generic;
-using Assets.Scripts.com.u3d.bases.display.controler;
+using com.game.manager;
+using com.u3d.bases.consts;
 using com.game.vo;
 using UnityEngine;
 
@@ -11,18 +11,8 @@ namespace com.u3d.bases.display.character
     /// tip, and passes fight requests to its RoleControlerMgr. Drawing is left to the engine; the
     /// show-animation and head texts are kept as state here.
     /// </summary>
-    public class RoleDisplay : ActionDisplay
+    public partial class RoleDisplay : ActionDisplay
     {
-        /// <summary>
-        /// The pets shown with this role.
-        /// </summary>
-        public List<PetDisplay> PetList = new List<PetDisplay>();
-
-        /// <summary>
-        /// The pet a story scene shows beside the role, or null.
-        /// </summary>
-        public PetDisplay StroyPetDisplay;
-
         /// <summary>
         /// The role this role is attacking, or null.
         /// </summary>
@@ -50,6 +40,11 @@ namespace com.u3d.bases.display.character
         /// </summary>
         public string HeadTips;
 
+        public bool InfoHidden;
+        public bool TitleShown = true;
+        public bool NameIsEnemy;
+        public bool HealthIsEnemy;
+
         /// <summary>
         /// Times the show animation (the pose on panels) was played.
         /// </summary>
@@ -58,14 +53,6 @@ namespace com.u3d.bases.display.character
         public override PlayerVo PlayerVo
         {
             get { return vo as PlayerVo; }
-        }
-
-        /// <summary>
-        /// The first pet shown with the role, or null.
-        /// </summary>
-        public PetDisplay petDisplay
-        {
-            get { return PetList.Count > 0 ? PetList[0] : null; }
         }
 
         /// <summary>
@@ -97,11 +84,6 @@ namespace com.u3d.bases.display.character
         public string GetCustomIcon()
         {
             return PlayerVo != null ? PlayerVo.custom_icon : null;
-        }
-
-        public PetDisplay GetPetDisplay(uint id)
-        {
-            return PetList.Find(p => p.GetVo() != null && p.GetVo().Id == id);
         }
 
         public void SetAttackRole(RoleDisplay role)
@@ -144,52 +126,104 @@ namespace com.u3d.bases.display.character
             ShowAnimationCount++;
         }
 
-        public void AddCommonAttack()
+        /// <summary>
+        /// Hides the name and health bar (while the role is invisible) or shows them again.
+        /// </summary>
+        public void HideInfo(bool hide)
         {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            if (mgr != null) mgr.AddCommonAttack();
+            InfoHidden = hide;
+            if (GoName != null) GoName.SetActive(!hide);
+            if (healthView != null) healthView.SetActive(!hide);
         }
 
-        public bool TryCommonAttack(ActionDisplay enemy)
+        public void UpdateTitleScreenState(bool show)
         {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            return mgr != null && mgr.TryCommonAttack(enemy);
-        }
-
-        public int TryToUseSkill(ActionDisplay enemy)
-        {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            return mgr != null ? mgr.TryToUseSkill(enemy) : 0;
-        }
-
-        public bool HasChooseSkill()
-        {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            return mgr != null && mgr.HasChooseSkill();
-        }
-
-        public void SetHalfAi(bool value)
-        {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            if (mgr != null) mgr.SetHalfAi(value);
-        }
-
-        public void InitPassiveSkill()
-        {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            if (mgr != null) mgr.InitPassiveSkillControler();
+            TitleShown = show;
         }
 
         /// <summary>
-        /// Starts catching blood from mon.
+        /// The name is drawn in the enemy colour when isEnemy.
         /// </summary>
-        public void CatchBlood(MonsterDisplay mon)
+        public void ResetNameColor(bool isMe, bool isEnemy, bool force = false)
         {
-            RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
-            if (mgr == null) return;
-            isReadyCatchBlood = false;
-            IsCatchingBlood = true;
-            mgr.CatchBlood(mon);
+            NameIsEnemy = isEnemy;
+        }
+
+        /// <summary>
+        /// An enemy's health bar is shown in the enemy style.
+        /// </summary>
+        public void ResetHealth(bool isEnemy)
+        {
+            HealthIsEnemy = isEnemy;
+        }
+
+        /// <summary>
+        /// Puts on the fashion (body) fashionId; callback runs with this display when done.
+        /// </summary>
+        public void ChangeBody(OnFinish callback, uint fashionId, bool force = true)
+        {
+            if (vo != null && (force || vo.fashionId != fashionId)) vo.fashionId = fashionId;
+            if (callback != null) callback(this);
+        }
+
+        public void SetLoveName(string loveName)
+        {
+            if (PlayerVo != null) PlayerVo.loveName = loveName;
+        }
+
+        /// <summary>
+        /// Starts the sprint action (off the mount).
+        /// </summary>
+        public virtual void Sprint()
+        {
+            PlayAction("sprint");
+        }
+
+        /// <summary>
+        /// Shows the mount while the role has one and the map shows mounts.
+        /// </summary>
+        public virtual void CheckMount()
+        {
+            SetMountVisible(IsShowMount && vo != null && vo.MountId != 0);
+        }
+
+        /// <summary>
+        /// Gets off the mount.
+        /// </summary>
+        protected virtual void MountDown()
+        {
+            SetMountVisible(false);
+        }
+
+        /// <summary>
+        /// Makes a show model of a role (for panels): a PlayerVo of the job with the weapon,
+        /// fashion and wing given, and a model object named after the job; callback gets the
+        /// model. The other numbers choose looks and show poses that only matter when drawn.
+        /// </summary>
+        public void CreateRole(uint job, uint weaponId, uint hairId, uint fashionId, uint mountId, uint wingId, uint headId,
+            LoadAssetFinish<GameObject> callback, int showType = 1, bool showWeapon = true, bool showWing = true)
+        {
+            PlayerVo role = new PlayerVo();
+            role.job = (byte)job;
+            role.WeaponId = weaponId;
+            role.HairId = hairId;
+            role.fashionId = fashionId;
+            role.HeadId = headId;
+            role.WingId = wingId;
+            vo = role;
+            if (gameObject == null)
+            {
+                gameObject = GameObject.CreatePlaceholder("Role_" + job);
+            }
+            if (callback != null) callback(gameObject);
+        }
+
+        /// <summary>
+        /// 1 while the role that attacked this one is still alive, else 0.
+        /// </summary>
+        public int GetAttackRoleState()
+        {
+            return AttackRoleDis != null && !AttackRoleDis.IsDie ? 1 : 0;
         }
     }
 }

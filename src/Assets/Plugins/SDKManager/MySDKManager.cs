@@ -1,0 +1,65 @@
+using System;
+using LitJson;
+using UnityEngine;
+
+namespace com.game.Main
+{
+    /// <summary>
+    /// The game's bridge to the platform SDK (sign-in, user centre, payment, sharing, role
+    /// reports). This build has no SDK: the account is typed on the login screen, so the calls
+    /// only log what would have gone to the SDK.
+    /// </summary>
+    public class MySDKManager
+    {
+        public static string SDKType = Assets.Plugins.SDKManager.SDKType.GetValue();
+
+        /// <summary>
+        /// Called with the SDK's payment result; without an SDK nothing calls it.
+        /// </summary>
+        public static Action<JsonData> payCallback;
+
+        public static void SDKLogout()
+        {
+            Debug.Log("sdk: logout (no sdk)");
+        }
+
+        public static void SDKUserCenter()
+        {
+            Debug.Log("sdk: user centre (no sdk)");
+        }
+
+        public static void SDKEnterScene(string roleInfo)
+        {
+            Debug.Log("sdk: enter scene " + roleInfo);
+        }
+
+        public static void SDKRoleUpgrade(string roleInfo)
+        {
+            Debug.Log("sdk: role upgrade " + roleInfo);
+        }
+
+        public static void SDKUploadScore(string type, string score)
+        {
+            Debug.Log("sdk: score " + type + " " + score);
+        }
+
+        public static void SetGoodsCode(string goods)
+        {
+        }
+
+        public static void PayFeedback(string info)
+        {
+            Debug.Log("sdk: pay feedback " + info);
+        }
+
+        public static void extFunc(string func, string param)
+        {
+            Debug.Log("sdk: " + func + " " + param);
+        }
+
+        public static void FacebookShare(string title, string imageUrl, string link)
+        {
+            Debug.Log("sdk: share " + title + " " + link);
+        }
+    }
+}

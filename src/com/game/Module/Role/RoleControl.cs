@@ -1,0 +1,89 @@
+using System;
+using com.game;
+using com.game.module.test;
+using com.game.vo;
+using com.net.interfaces;
+using Proto;
+using UnityEngine;
+
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// 角色模块: keeps RoleMode's worn equipment and slot records up to date from the server's
+    /// messages, and sends the role requests.
+    /// </summary>
+    public class RoleControl : BaseControl<RoleControl>
+    {
+        public RoleControl()
+            : base()
+        {
+        }
+
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
+            AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
+            AppNet.main.addCMD(3586u, Fun_14_2);//14-2 装备位信息
+        }
+
+        /// <summary>
+        /// Only the two equipment sets (stores 2 and 24) concern the role; GoodsControl takes the
+        /// same message for the bag.
+        /// </summary>
+        private void Fun_5_1(INetData data)
+        {
+            GoodsInfoMsg_5_1 msg = new GoodsInfoMsg_5_1();
+            msg.read(data.GetMemoryStream());
+            if (msg.repos == RoleMode.EQUIP_SET1 || msg.repos == RoleMode.EQUIP_SET2)
+            {
+                Singleton<RoleMode>.Instance.UpdateEquip(msg.repos, msg.goodsInfo);
+            }
+        }
+
+        private void Fun_5_2(INetData data)
+        {
+            GoodsDeleteMsg_5_2 msg = new GoodsDeleteMsg_5_2();
+            msg.read(data.GetMemoryStream());
+            if (msg.repos == RoleMode.EQUIP_SET1 || msg.repos == RoleMode.EQUIP_SET2)
+            {
+                Singleton<RoleMode>.Instance.DeleteEquip(msg.repos, msg.id);
+            }
+        }
+
+        private void Fun_14_2(INetData data)
+        {
+            SmeltGetEquipInfoMsg_14_2 msg = new SmeltGetEquipInfoMsg_14_2();
+            msg.read(data.GetMemoryStream());
+            Singleton<RoleMode>.Instance.UpdateEquipPos(msg.info);
+        }
+
+        /// <summary>
+        /// 购买体力: opens the vigour panel (use a vigour item or go and get one).
+        /// </summary>
+        public void OpenBuyVigourTips(RoleMode.BuyVigourFrom from)
+        {
+            Singleton<GetVigorView>.Instance.OpenView();
+        }
+
+        /// <summary>
+        /// 每日首次达到等级上限: on the first check of the day that finds the player at the world
+        /// level cap, the level-break panel opens.
+        /// </summary>
+        public void CheckDayFristMaxLv()
+        {
+            RoleMode.RoleWorldLevelInfo info = Singleton<RoleMode>.Instance.roleWorldLevelInfo;
+            if (info == null || MeVo.instance.Level < info.nowadaysGrade)
+            {
+                return;
+            }
+            string key = "DayFristMaxLv_" + MeVo.instance.Id;
+            string today = DateTime.Now.ToString("yyyyMMdd");
+            if (PlayerPrefs.GetString(key) == today)
+            {
+                return;
+            }
+            PlayerPrefs.SetString(key, today);
+            Singleton<RoleLevelBreakView>.Instance.OpenView();
+        }
+    }
+}

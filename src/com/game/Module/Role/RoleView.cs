@@ -1,0 +1,173 @@
+using Assets.Scripts.com.game.module.RoleTitle;
+using com.game.module.Artifact;
+using com.game.module.test;
+using Com.Game.Module.Closet;
+using Com.Game.Module.Role.Equip;
+
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// 角色界面: the window that holds the role panels. It shows one panel at a time: worn
+    /// equipment (the default), attributes, titles, medicines, fashion (closet) or artifacts; the
+    /// world-level panel opens over it. Closing the window closes the panel shown.
+    /// </summary>
+    public class RoleView : BaseView<RoleView>
+    {
+        private enum Panel
+        {
+            Equip,
+            Prop,
+            Title,
+            Medicine,
+            Closet,
+            Artifact,
+        }
+
+        private Panel curPanel = Panel.Equip;
+        private uint closetGoodsId;
+        private int closetTogType;
+        private uint artifactGoodsId;
+
+        public override string url
+        {
+            get { return "UI/Role/RoleView.assetbundle"; }
+        }
+
+        public override ViewLayer layerType
+        {
+            get { return ViewLayer.MiddleLayer; }
+        }
+
+        public override bool IsFullUI
+        {
+            get { return true; }
+        }
+
+        public override bool IsShowMoney
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// 打开角色界面, on the worn equipment.
+        /// </summary>
+        public override void OpenView()
+        {
+            Show(Panel.Equip);
+        }
+
+        /// <summary>
+        /// 打开属性面板 (type and subType pick nothing more: the attribute panel has one page).
+        /// </summary>
+        public void OpenProView(int type, int subType)
+        {
+            Show(Panel.Prop);
+        }
+
+        public void OpenRoleTitleView()
+        {
+            Show(Panel.Title);
+        }
+
+        public void OpenMedicineView()
+        {
+            Show(Panel.Medicine);
+        }
+
+        /// <summary>
+        /// 世界等级: the role window with the world-level panel over it.
+        /// </summary>
+        public void OpenRoleWorldLevelView()
+        {
+            Show(Panel.Equip);
+            Singleton<WorldLevelView>.Instance.OpenView();
+        }
+
+        /// <summary>
+        /// 时装: goodsId is the piece to point at, togType the tab of the closet.
+        /// </summary>
+        public void OpenClosetView(uint goodsId, int togType)
+        {
+            closetGoodsId = goodsId;
+            closetTogType = togType;
+            Show(Panel.Closet);
+        }
+
+        /// <summary>
+        /// 神器: goodsId is the artifact to show, 0 for the first.
+        /// </summary>
+        public void OpenArtifactView(uint goodsId)
+        {
+            artifactGoodsId = goodsId;
+            Show(Panel.Artifact);
+        }
+
+        private void Show(Panel panel)
+        {
+            // The panel shown before is closed when the window is already open on another one.
+            if (IsOpened && panel != curPanel)
+            {
+                ClosePanel();
+            }
+            curPanel = panel;
+            base.OpenView();
+        }
+
+        protected override void HandleAfterOpenView()
+        {
+            base.HandleAfterOpenView();
+            switch (curPanel)
+            {
+                case Panel.Equip:
+                    Singleton<EquipList>.Instance.OpenTheView(Singleton<RoleMode>.Instance.curSet);
+                    break;
+                case Panel.Prop:
+                    Singleton<RolePropView>.Instance.OpenView();
+                    break;
+                case Panel.Title:
+                    Singleton<TitleView>.Instance.OpenView();
+                    break;
+                case Panel.Medicine:
+                    Singleton<MedicineView>.Instance.OpenView();
+                    break;
+                case Panel.Closet:
+                    Singleton<ClosetView>.Instance.OpenView(closetGoodsId, closetTogType);
+                    break;
+                case Panel.Artifact:
+                    Singleton<ArtifactView>.Instance.OpenView(artifactGoodsId);
+                    break;
+            }
+        }
+
+        protected override void HandleBeforeCloseView()
+        {
+            ClosePanel();
+            base.HandleBeforeCloseView();
+        }
+
+        private void ClosePanel()
+        {
+            switch (curPanel)
+            {
+                case Panel.Equip:
+                    Singleton<EquipList>.Instance.CloseView();
+                    break;
+                case Panel.Prop:
+                    Singleton<RolePropView>.Instance.CloseView();
+                    break;
+                case Panel.Title:
+                    Singleton<TitleView>.Instance.CloseView();
+                    break;
+                case Panel.Medicine:
+                    Singleton<MedicineView>.Instance.CloseView();
+                    break;
+                case Panel.Closet:
+                    Singleton<ClosetView>.Instance.CloseView();
+                    break;
+                case Panel.Artifact:
+                    Singleton<ArtifactView>.Instance.CloseView();
+                    break;
+            }
+        }
+    }
+}
