@@ -952,7 +952,7 @@ public class ActionEventController : MonoBehaviour
         }
 
         RoleDisplay rd = display as RoleDisplay;
-        if (rd)
+        if (rd != null)
         {
             // Wing effects are hidden in state 11 (die).
             rd.IsShowWingEffect = !(curActionState == 11);

@@ -6,6 +6,7 @@ using com.game.vo;
 using com.u3d.bases.display.character;
 using UnityEngine;
 using XLua;
+using com.game.module.test;
 
 [Hotfix]
 public class KillOtherView : BaseView<KillOtherView>

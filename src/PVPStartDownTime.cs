@@ -5,6 +5,7 @@ using com.game;
 using com.game.module.effect;
 using com.game.vo;
 using UnityEngine;
+using com.game.module.battle;
 
 [Hotfix]
 public class PVPStartDownTime : BaseView<PVPStartDownTime>, BattleViewNode, IView

@@ -7,6 +7,7 @@ using XLua;
 [Hotfix(HotfixFlag.Stateless)]
 public class ActionMgr
 {
+    public const int STAND = 0, WALK = 1, UPJUMP = 114;
     /// <summary>
     /// Keyed by asset name. Replaced as a whole by initActData.
     /// </summary>

@@ -8,7 +8,6 @@ namespace Proto
 	/// </summary>
 	public class ChatContentMsg_10_1 : BaseProto
 	{
-		public ushort code;
 		public byte chatType;
 		public ulong senderId;
 		public string senderName = string.Empty;
@@ -40,7 +39,6 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUShort(msdata);
 			this.chatType = proto_util.readUByte(msdata);
 			this.senderId = proto_util.readULong(msdata);
 			this.senderName = proto_util.readString(msdata);

@@ -4,20 +4,20 @@ namespace Proto
 	using System.IO;
 
 	/// <summary>
-	/// A private chat line, sent to both the sender and the receiver (the answer to request 10-2).
+	/// A private chat line (the answer to request 10-2), sent to both sides, each seeing it from
+	/// its own end: roleId and the role fields are the partner, isSelf says I wrote the line.
 	/// </summary>
 	public class ChatPrivateMsg_10_2 : BaseProto
 	{
-		public ushort code;
-		public ulong senderId;
-		public string senderName = string.Empty;
-		public byte senderSex;
-		public byte senderJob;
-		public ushort senderLvl;
-		public byte senderVip;
-		public string senderCustomIcon = string.Empty;
+		public ulong roleId;
+		public string name = string.Empty;
+		public byte sex;
+		public byte job;
+		public ushort lvl;
+		public byte vip;
+		public string customIcon = string.Empty;
 		public byte turnLvl;
-		public ulong receiverId;
+		public bool isSelf;
 		public uint bubble;
 		public string content = string.Empty;
 		public string soundId = string.Empty;
@@ -38,16 +38,15 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUShort(msdata);
-			this.senderId = proto_util.readULong(msdata);
-			this.senderName = proto_util.readString(msdata);
-			this.senderSex = proto_util.readUByte(msdata);
-			this.senderJob = proto_util.readUByte(msdata);
-			this.senderLvl = proto_util.readUShort(msdata);
-			this.senderVip = proto_util.readUByte(msdata);
-			this.senderCustomIcon = proto_util.readString(msdata);
+			this.roleId = proto_util.readULong(msdata);
+			this.name = proto_util.readString(msdata);
+			this.sex = proto_util.readUByte(msdata);
+			this.job = proto_util.readUByte(msdata);
+			this.lvl = proto_util.readUShort(msdata);
+			this.vip = proto_util.readUByte(msdata);
+			this.customIcon = proto_util.readString(msdata);
 			this.turnLvl = proto_util.readUByte(msdata);
-			this.receiverId = proto_util.readULong(msdata);
+			this.isSelf = proto_util.readBool(msdata);
 			this.bubble = proto_util.readUInt(msdata);
 			this.content = proto_util.readString(msdata);
 			this.soundId = proto_util.readString(msdata);

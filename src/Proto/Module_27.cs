@@ -36,5 +36,23 @@ namespace Proto
 
             return ms;
         }
+
+        /// <summary>
+        /// Sends a red packet: type 1 world, 2 family; id of a packet held, 0 for a new one paid with
+        /// money (moneyType) shared into num parts, with a message.
+        /// </summary>
+        public static MemoryStream write_27_3(Byte type, UInt32 id, UInt32 money, UInt32 num, UInt32 moneyType, String content)
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 27);
+            proto_util.writeUByte(ms, 3);
+            proto_util.writeUByte(ms, type);
+            proto_util.writeUInt(ms, id);
+            proto_util.writeUInt(ms, money);
+            proto_util.writeUInt(ms, num);
+            proto_util.writeUInt(ms, moneyType);
+            proto_util.writeString(ms, content);
+            return ms;
+        }
     }
 }

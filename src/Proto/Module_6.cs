@@ -107,5 +107,14 @@ namespace Proto
 			proto_util.writeUInt(_stream, id);
 			return _stream;
 		}
+
+		public static MemoryStream write_6_31(byte id)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 6);
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, id);
+			return _stream;
+		}
 	}
 }

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
+    public Font trueTypeFont = new Font();
+
     public enum Effect
     {
         None,

@@ -140,6 +140,16 @@ namespace UnityEngine
         }
     }
 
+    public class Font : Object
+    {
+        /// <summary>
+        /// Nothing is drawn, so there is no glyph texture to fill.
+        /// </summary>
+        public void RequestCharactersInTexture(string characters, int size)
+        {
+        }
+    }
+
     public class Material : Object
     {
         private readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();

@@ -1570,7 +1570,7 @@ namespace com.game
                 if (model != null)
                 {
                     _mapGameObject = GameObject.Instantiate(model) as GameObject;
-                    GameScene.Instance.Enter(GameScene.SceneNodeType.Map, _mapGameObject);
+                    GameScene.Instance.Enter(GameScene.SceneNodeType.Map, _mapGameObject, true, Vector3.one);
                     mapLoaded = true;
                 }
             }, null, false, true, Priority.scene);

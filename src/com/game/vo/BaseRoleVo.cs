@@ -12,7 +12,6 @@ using PCustomDataType;
 using UnityEngine;
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;
-using com.game.manager.Map;
 using com.game.module.map;
 
 namespace com.game.vo

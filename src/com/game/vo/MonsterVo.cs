@@ -59,7 +59,7 @@ namespace com.game.vo
 			}
 		}
 
-		public void AddHatred(ActionDisplay attackDisplay, ulong value, bool attNow = false)
+		public void AddHatred(ActionDisplay attackDisplay, ulong value = 0, bool attNow = false)
 		{
 			// Damage from a pet (type 402) is credited to its master.
 			if (attackDisplay != null && attackDisplay.Type == 402)

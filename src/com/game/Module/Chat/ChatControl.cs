@@ -1,12 +1,7 @@
-using System.IO;
 using com.game;
-using com.game.consts;
 using com.game.module.test;
-using com.game.Public.Message;
-using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Friend;
-using PCustomDataType;
 using Proto;
 
 namespace Com.Game.Module.Chat
@@ -15,7 +10,7 @@ namespace Com.Game.Module.Chat
     /// Chat commands: public lines (10-1), private lines (10-2) and the role info asked for before
     /// a private chat (10-10).
     /// </summary>
-    public class ChatControl : BaseControl<ChatControl>
+    public partial class ChatControl : BaseControl<ChatControl>
     {
         protected override void NetListener()
         {
@@ -29,11 +24,6 @@ namespace Com.Game.Module.Chat
         {
             ChatContentMsg_10_1 msg = new ChatContentMsg_10_1();
             msg.read(data.GetMemoryStream());
-            if (msg.code != 0)
-            {
-                ErrorCodeManager.ShowError(msg.code);
-                return;
-            }
             ChatVo vo = ChatVoFactory.GetChatVo();
             vo.chatType = msg.chatType;
             vo.senderId = msg.senderId;
@@ -59,33 +49,22 @@ namespace Com.Game.Module.Chat
         {
             ChatPrivateMsg_10_2 msg = new ChatPrivateMsg_10_2();
             msg.read(data.GetMemoryStream());
-            if (msg.code != 0)
-            {
-                ErrorCodeManager.ShowError(msg.code);
-                return;
-            }
-            bool isSelf = msg.senderId == MeVo.instance.Id;
             PrivChatRecord record = new PrivChatRecord();
             record.time = (int)msg.time;
             record.content = msg.content;
             record.soundLen = msg.soundLen;
             record.bubble = msg.bubble;
-            record.isSelf = isSelf;
-            TalkVo partner = null;
-            if (!isSelf)
-            {
-                ChatVo vo = new ChatVo();
-                vo.senderId = msg.senderId;
-                vo.senderName = msg.senderName;
-                vo.senderSex = msg.senderSex;
-                vo.senderJob = msg.senderJob;
-                vo.senderLvl = msg.senderLvl;
-                vo.senderVip = msg.senderVip;
-                vo.senderCustomIcon = msg.senderCustomIcon;
-                vo.turnLvl = msg.turnLvl;
-                partner = new TalkVo(vo);
-            }
-            Singleton<PrivateChatMode>.Instance.AddPrivMsg(isSelf ? msg.receiverId : msg.senderId, partner, record);
+            record.isSelf = msg.isSelf;
+            ChatVo vo = new ChatVo();
+            vo.senderId = msg.roleId;
+            vo.senderName = msg.name;
+            vo.senderSex = msg.sex;
+            vo.senderJob = msg.job;
+            vo.senderLvl = msg.lvl;
+            vo.senderVip = msg.vip;
+            vo.senderCustomIcon = msg.customIcon;
+            vo.turnLvl = msg.turnLvl;
+            Singleton<PrivateChatMode>.Instance.AddPrivMsg(msg.roleId, new TalkVo(vo), record);
         }
 
         //聊天对象信息, 打开私聊
@@ -93,7 +72,7 @@ namespace Com.Game.Module.Chat
         {
             ChatBasicInfoReqMsg_10_10 msg = new ChatBasicInfoReqMsg_10_10();
             msg.read(data.GetMemoryStream());
-            Singleton<FriendView>.Instance.OpenView(msg);
+            Singleton<ChatMode>.Instance.SetChatRoleInfo(msg);
         }
 
         /// <summary>
@@ -109,20 +88,6 @@ namespace Com.Game.Module.Chat
             {
                 Singleton<ChatView>.Instance.OpenView();
             }
-        }
-
-        /// <summary>
-        /// Shows one of my equipment items in a channel as a link others can open.
-        /// </summary>
-        public void ReqShowEquip(uint goodsId, ChatType type)
-        {
-            PGoods goods = GoodsConst.GetEquipPGoodsInfoById(goodsId);
-            if (goods == null)
-            {
-                return;
-            }
-            string content = GoodsConst.GetEquipLinkName(goods.goodsId, MeVo.instance.Id, goodsId);
-            Singleton<ChatMode>.Instance.SendPublicMsg((byte)type, content);
         }
 
         /// <summary>

@@ -3,8 +3,6 @@ using System.IO;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.vo;
-using Com.Game.Module.Friend;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
@@ -34,15 +32,11 @@ namespace Com.Game.Module.Chat
 
         public const int MAX_MSG_COUNT = 50;
 
-        /// <summary>
-        /// Level from which the player may look at other players.
-        /// </summary>
-        public const int INTERACTIVE_LEVEL = 10;
-
         public readonly int UPDATE_MAIN_CHAT_CONTENT = 1;
         public readonly int UPDATE_BLOCK_LIST = 2;
         public readonly int UPDATE_PRAISE = 3;
         public readonly int UPDATE_PRAISE2 = 4;
+        public readonly int UPDATE_CHAT_ROLE_INFO = 5;
 
         /// <summary>
         /// The last line added.
@@ -163,15 +157,13 @@ namespace Com.Game.Module.Chat
         }
 
         /// <summary>
-        /// The channel tag text and its badge sprite ("" for none).
+        /// The channel tag text and its badge sprite; the tag is the whole mark, so the badge is
+        /// "" (none).
         /// </summary>
         public string[] GetChannalLangue(bool isSystem, ChatType type)
         {
-            if (isSystem)
-            {
-                return new string[] { LanguageManager.GetWord("ChatMode_System"), "chat_system" };
-            }
-            return new string[] { LanguageManager.GetWord("ChatMode_" + (int)type), "chat_" + (int)type };
+            string key = isSystem ? "ChatMode_System" : "ChatMode_" + (int)type;
+            return new string[] { LanguageManager.GetWord(key), string.Empty };
         }
 
         /// <summary>
@@ -275,19 +267,29 @@ namespace Com.Game.Module.Chat
         }
 
         /// <summary>
-        /// Whether the player is high enough to look at other players; tells them when not.
+        /// Whether other players can be looked at: only while linked to the server; tells the
+        /// player when not.
         /// </summary>
         public bool CheckCanInteractive(bool showTip)
         {
-            if (MeVo.instance.Level >= INTERACTIVE_LEVEL)
+            if (AppNet.main != null && AppNet.main.connected)
             {
                 return true;
             }
             if (showTip)
             {
-                MessageManager.Show(string.Format(LanguageManager.GetWord("ChatMode_Level"), INTERACTIVE_LEVEL));
+                MessageManager.Show(LanguageManager.GetWord("ChatMode_Offline"));
             }
             return false;
+        }
+
+        /// <summary>
+        /// The role info asked for by requestChatRoleInfo arrived: raised with the message as
+        /// UPDATE_CHAT_ROLE_INFO, on which the private chat with that role opens.
+        /// </summary>
+        public void SetChatRoleInfo(ChatBasicInfoReqMsg_10_10 msg)
+        {
+            DataUpdateWithParam(UPDATE_CHAT_ROLE_INFO, msg);
         }
 
         /// <summary>

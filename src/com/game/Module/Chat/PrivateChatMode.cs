@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.vo;
 using Com.Game.Module.Friend;
 using PCustomDataType;
 
@@ -225,7 +224,7 @@ namespace Com.Game.Module.Chat
                         .Append(record.isSelf ? 1 : 0).Append('\t').Append(record.content).Append('\n');
                 }
             }
-            string path = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "chatlog_" + MeVo.instance.Id + ".txt");
+            string path = System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "chatlog.txt");
             System.IO.File.WriteAllText(path, sb.ToString());
         }
 

@@ -10,9 +10,7 @@ using PCustomDataType;
 using com.game.manager;
 using com.game.Public.Confirm;
 
-using com.game.module.fight.vo;
 using com.game.module.DungeonEnter;
-using Com.Game.Module.Setting;
 using System.IO;
 using Assets.Scripts.com.game.module.DungeonEnter;
 

@@ -13,6 +13,7 @@ using com.game.module.map;
 using com.game.module.main;
 using com.net.debug;
 using Com.Game.Module.Role;
+using Message = com.game.Public.Message;
 
 
 namespace Com.Game.Module.Copy

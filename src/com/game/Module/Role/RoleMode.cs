@@ -6,6 +6,7 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using Com.Game.Module.Manager;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
@@ -415,7 +416,8 @@ namespace Com.Game.Module.Role
             if (vo.res_type == 2)
             {
                 lab.text = string.Empty;
-                sp.SetTitleIcon((long)vo.res_id);
+                sp.atlas = Singleton<AtlasManager>.Instance.GetAtlas("TitleIcon");
+                sp.spriteName = vo.res_id.ToString();
                 sp.MakePixelPerfect();
             }
             else

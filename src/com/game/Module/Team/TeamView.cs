@@ -1,3 +1,4 @@
+using PCustomDataType;
 using com.game;
 using com.game.Public.Message;
 using com.game.Public.SDK;

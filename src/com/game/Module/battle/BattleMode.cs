@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.game.module.test;
-using com.game.vo;
 
 namespace com.game.module.battle
 {
@@ -9,7 +8,7 @@ namespace com.game.module.battle
     /// top-left head shows, and the dropped goods waiting for their fly animation.
     /// Codes: UPDATE_MONSTER_HP (2) the selected monster changed, UPDATE_GOODS (5) goods were queued.
     /// </summary>
-    public class BattleMode : BaseMode<BattleMode>
+    public partial class BattleMode : BaseMode<BattleMode>
     {
         public const int UPDATE_MONSTER_HP = 2;
         public const int UPDATE_GOODS = 5;
@@ -28,8 +27,6 @@ namespace com.game.module.battle
         /// Kind of the monster shown at the top: 1, 2 and 4 hide the head, 3 shows it.
         /// </summary>
         public int MonsterType;
-
-        public MonsterVo curMonster;
 
         /// <summary>
         /// Dropped goods to fly, each "target,displayKey"; MainView empties it on UPDATE_GOODS.

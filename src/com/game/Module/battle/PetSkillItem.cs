@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using com.u3d.bases.display.character;
+using com.game.module.test;
 
 namespace com.game.module.battle
 {

@@ -34,6 +34,15 @@ namespace com.game.module.effect
             this.canPlay = canPlay;
         }
 
+        /// <summary>
+        /// A buff effect shows while the picture quality allows it: the local player's below
+        /// step 9 (always), anyone else's below step 4.
+        /// </summary>
+        public void UpdateBuffQuality(bool isMe)
+        {
+            gameObject.SetActive(isMe ? (int)Assets.Scripts.com.game.manager.QualityMgr.Q < 9 : (int)Assets.Scripts.com.game.manager.QualityMgr.Q < 4);
+        }
+
         public void Show()
         {
             gameObject.SetActive(true);

@@ -1008,7 +1008,7 @@ namespace com.u3d.bases.display
 		/// <summary>
 		/// 检测模型零件是否需要替换
 		/// </summary>
-		protected bool CheckReplacePart(bool modelR,bool textureR,string modelUrl,string textureUrl)
+		protected bool CheckReplacePart(bool modelR,bool textureR,string modelUrl,string textureUrl = null)
 		{
 			// True only when at least one part is a replacement and every replaced part's file
 			// exists. With no replacement it is false.

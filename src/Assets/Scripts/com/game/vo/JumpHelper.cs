@@ -15,6 +15,7 @@ namespace Assets.Scripts.com.game.vo
 	/// </summary>
 	public class JumpHelper
 	{
+		public const int UP = 1, DOWN = 2, COMPLETE = 3;
 		public JumpHelper(ActionDisplay display)
 		{
 			this.display = display;

@@ -1,3 +1,4 @@
+using com.game;
 using System.Collections.Generic;
 using UnityEngine;
 using com.game.module.core;

@@ -945,7 +945,7 @@ namespace com.u3d.bases.display.character
             MapMode.Instance.killer = null;
 		}
 
-		override protected void CheckMount()
+		public override void CheckMount()
 		{
 			if (ActionMgr.IsFishState(ActState))
 			{

@@ -102,7 +102,7 @@ namespace com.u3d.bases.display.character
             return mgr != null && mgr.HasChooseSkill();
         }
 
-        public void SetHalfAi(bool value)
+        public virtual void SetHalfAi(bool value)
         {
             RoleControlerMgr mgr = Mgr<RoleControlerMgr>();
             if (mgr != null) mgr.SetHalfAi(value);

@@ -310,7 +310,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
         /// Claims the battle view only on the event map: it closes the battle top view and shows
         /// the exit button. Returns false elsewhere.
         /// </summary>
-        public bool TryOpen(com.game.module.battle.BattleView battle)
+        public bool TryOpen(global::com.game.module.battle.BattleView battle)
         {
             if (MapParser.Instance.IsStarCraftMap)
             {

@@ -1,3 +1,4 @@
+using Proto;
 using Assets.Scripts.com.game.module.pubg;
 using com.game;
 using com.game.data;

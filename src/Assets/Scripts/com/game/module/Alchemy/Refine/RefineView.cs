@@ -1,3 +1,4 @@
+using PCustomDataType;
 using com.game.module.test;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ namespace Assets.Scripts.com.u3d.bases.display.character
     using Assets.Scripts.com.game.manager;
     using Assets.Scripts.com.game.utils;
     using Assets.Scripts.com.game.vo;
-    using com.game;
+    using global::com.game;
     using com.u3d.bases.display.character;
     using System;
     using UnityEngine;

@@ -11,6 +11,7 @@ using Com.Game.Module.Buff;
 using com.game;
 using com.game.vo;
 using com.game.module.Task;
+using Assets.Scripts.com.game.consts;
 
 namespace Assets.Scripts.com.u3d.bases.display.controler
 {

@@ -1,0 +1,91 @@
+using System.IO;
+using com.game;
+using com.game.module.test;
+using com.net.interfaces;
+using Proto;
+
+namespace Com.Game.Module.Copy
+{
+    /// <summary>
+    /// 副本控制. Hands the copy replies to CopyMode / CopyPointMode and opens the copy screens.
+    /// </summary>
+    public partial class CopyControl : BaseControl<CopyControl>
+    {
+        protected override void NetListener()
+        {
+            // cmd = module*256+sub
+            AppNet.main.addCMD(2050, Fun_8_2);   //8-2 关卡信息
+            AppNet.main.addCMD(2063, Fun_8_15);  //8-15 扫荡结果
+            AppNet.main.addCMD(2076, Fun_8_28);  //8-28 星级奖励
+            AppNet.main.addCMD(2111, Fun_8_63);  //8-63 次数更新
+            AppNet.main.addCMD(2117, Fun_8_69);  //8-69 经验副本次数
+            AppNet.main.addCMD(2118, Fun_8_70);  //8-70 经验副本进度
+            AppNet.main.addCMD(2121, Fun_8_73);  //8-73 经验副本结算
+        }
+
+        private void Fun_8_2(INetData data)
+        {
+            DungeonMapInfoMsg_8_2 msg = new DungeonMapInfoMsg_8_2();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyPointMode>.Instance.UpdatePointInfo(msg.info);
+        }
+
+        private void Fun_8_15(INetData data)
+        {
+            DungeonMopUpMsg_8_15 msg = new DungeonMopUpMsg_8_15();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyPointMode>.Instance.UpdateFastFight(msg);
+        }
+
+        private void Fun_8_28(INetData data)
+        {
+            DungeonAllstarsInfoMsg_8_28 msg = new DungeonAllstarsInfoMsg_8_28();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyMode>.Instance.UpdateAllstarsReward(msg);
+        }
+
+        private void Fun_8_63(INetData data)
+        {
+            DungeonBuyEnterCountMsg_8_63 msg = new DungeonBuyEnterCountMsg_8_63();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyPointMode>.Instance.UpdateEnterCount(msg);
+        }
+
+        private void Fun_8_69(INetData data)
+        {
+            DungeonExpDungeonInfoMsg_8_69 msg = new DungeonExpDungeonInfoMsg_8_69();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyMode>.Instance.UpdateExpCopyInfo(msg);
+        }
+
+        private void Fun_8_70(INetData data)
+        {
+            DungeonExpDungeonProgressMsg_8_70 msg = new DungeonExpDungeonProgressMsg_8_70();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyMode>.Instance.UpdateExpCopyProgress(msg);
+        }
+
+        private void Fun_8_73(INetData data)
+        {
+            DungeonExpDungeonResultMsg_8_73 msg = new DungeonExpDungeonResultMsg_8_73();
+            msg.read(data.GetMemoryStream());
+            Singleton<CopyMode>.Instance.UpdateExpCopySuccess(msg);
+        }
+
+        /// <summary>
+        /// 请求经验副本次数
+        /// </summary>
+        public void Request_8_69()
+        {
+            AppNet.gameNet.send(Module_8.write_8_69());
+        }
+
+        /// <summary>
+        /// 请求经验副本结算
+        /// </summary>
+        public void Request_8_73()
+        {
+            AppNet.gameNet.send(Module_8.write_8_73());
+        }
+    }
+}

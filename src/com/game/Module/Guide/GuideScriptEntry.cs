@@ -1,0 +1,6 @@
+namespace com.game.module.Guide
+{
+    public class GuideScriptEntry
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using com.game.module.test;
+namespace com.game.module.Guide
+{
+    public class GuideSkillOpen : Singleton<GuideSkillOpen>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using com.game.module.test;
+namespace com.game.module.Guide
+{
+    public class GuideView : BaseView<GuideView>
+    {
+    }
+}

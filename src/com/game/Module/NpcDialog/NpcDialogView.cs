@@ -1,0 +1,7 @@
+using com.game.module.test;
+namespace com.game.module.NpcDialog
+{
+    public class NpcDialogView : BaseView<NpcDialogView>
+    {
+    }
+}

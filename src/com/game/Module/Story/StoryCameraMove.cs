@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace Com.Game.Module.Story
+{
+    public class StoryCameraMove : MonoBehaviour
+    {
+    }
+}

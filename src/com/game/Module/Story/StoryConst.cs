@@ -1,0 +1,6 @@
+namespace Com.Game.Module.Story
+{
+    public class StoryConst
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using com.game.module.test;
+namespace Com.Game.Module.Story
+{
+    public class StoryView : BaseView<StoryView>
+    {
+    }
+}
