@@ -14,7 +14,6 @@ using com.game.data;
 using com.game.vo;
 using Com.Game.Module.CommonNewItemsAlert;
 using com.game.module.SurviveDungeon;
-using com.game.module.Open;
 using com.game.utils;
 using com.game.consts;
 using com.net.debug;
@@ -23,8 +22,6 @@ using com.game.cmd;
 using Com.Game.Module.Waiting;
 using com.u3d.bases.display.character;
 using com.u3d.bases.debug;
-using com.game.module.general;
-using com.game.module.bag;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class CollectControl : BaseControl<CollectControl>

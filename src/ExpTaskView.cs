@@ -92,7 +92,7 @@ public class ExpTaskView : BaseView<ExpTaskView>
         container.setGoods(900000u);
         // The shown reward is the table exp plus GetTaskExtraExp for this task type.
         ulong extraExp = TaskModel.GetTaskExtraExp(vo.type);
-        container.setItemCount(vo.SysTaskVo.exp + extraExp);
+        container.setItemCount((ulong)vo.SysTaskVo.exp + extraExp);
         container.updateGoodsSprite();
         btn_get.onClick = (o) =>
         {
@@ -186,9 +186,9 @@ public class ExpTaskView : BaseView<ExpTaskView>
         {
             SysItemVo itemvo = BaseDataMgr.instance.GetDataById<SysItemVo>(id);
             list[i].FindInChild<UILabel>("name").text = itemvo.name;
-            ItemContainer container = list[i].FindChild("icom").AddMissingComponent<ItemContainer>().initContainer();
-            container.setGoods((uint)itemvo.id);
-            container.updateGoodsSprite();
+            ItemContainer tipContainer = list[i].FindChild("icom").AddMissingComponent<ItemContainer>().initContainer();
+            tipContainer.setGoods((uint)itemvo.id);
+            tipContainer.updateGoodsSprite();
         }
         gri_tips.Reposition();
     }

@@ -6,18 +6,13 @@ using com.game.vo;
 using Proto;
 using System.IO;
 using UnityEngine;
-using com.game.Public.Muti;
-using com.game.module.org;
 using com.game.utils;
-using com.game.http;
 using com.game;
 using com.game.Public.Message;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.Waiting;
-using Assets.Scripts.com.game.module.Role.Wing;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.Role.Formation;
 
 /// <summary>
 ///  这是坐骑模块中的通信控制

@@ -30,7 +30,7 @@ public class OpenLevelLimitManager : MonoBehaviour
 		SysGuideLimitVo guideLimitVo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)id);
 		if (guideLimitVo != null && guideLimitVo.ID == id && playerLevel < guideLimitVo.lvl) {
 			state = true;
-			string tips = LanguageManager.GetWord ("OpenLevelLimitManager.levelLimit",(guideLimitVo.lvl+""));
+			string tips = string.Format(LanguageManager.GetWord ("OpenLevelLimitManager.levelLimit"),(guideLimitVo.lvl+""));
 			MessageManager.ShowError (tips);
 		} 
 		return state;
@@ -199,7 +199,7 @@ public class OpenLevelLimitManager : MonoBehaviour
 					// A level of "[]" falls back to 1. Otherwise the first parsed number is used,
 					// then mapped through GetShowLv.
 					int tempLv = taskInfo.level != "[]"?StringUtils.GetStringToInt (taskInfo.level) [0]:1;
-					int dd =Singleton<RebornMode>.Instance.GetShowLv (tempLv);
+					string dd =Singleton<RebornMode>.Instance.GetShowLv (tempLv);
 					string taskDes = TaskUtil.GetTaskTypeDesc ((TaskType)taskInfo.type,false,false);
 					string word = string.Format(LanguageManager.GetWord("OpenLevelLimitManager_100"),dd, taskDes,taskInfo.name);
                     MessageManager.ShowError(word);

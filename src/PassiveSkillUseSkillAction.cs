@@ -3,14 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.display.controller;
 using com.u3d.bases.debug;
-using com.u3d.bases.controller.process;
-using com.u3d.bases.loader;
 
-using Com.Game.Data;
 using MapParser = com.game.MapParser;
-using Com.Game.Manager;
 using com.game.module.test;
 using com.u3d.bases.controller;
 using Com.Game.Module.Role;

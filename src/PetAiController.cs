@@ -7,8 +7,6 @@ using PCustomDataType;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display.character;
-using com.game.vo.petVoPacket;
-using com.game.vo.NewShopping;
 using com.game.utils;
 using UnityEngine;
 using XLua;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.com.game.ui;
 using com.game.module.hud;
 using UnityEngine;
 
@@ -79,9 +80,11 @@ namespace com.game
                 item.transform.position = target.position + offset;
             }
             HudItem hud = item.AddComponent<HudItem>();
-            hud.target = target;
-            hud.offset = offset;
+            hud.type = type;
             hud.depth = depth;
+            MyUIFollowTarget follow = item.AddComponent<MyUIFollowTarget>();
+            follow.target = target;
+            follow.offset = offset;
             return item;
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.com.game.module.Camp;
 using Assets.Scripts.com.game.module.Task;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.autoroad;

@@ -3,7 +3,6 @@ using Proto;
 using System.Collections.Generic;
 using com.net;
 using com.net.interfaces;
-using com.game.Message;
 using com.game.vo;
 using com.game.module.map;
 using com.game.Public.Message;

@@ -8,10 +8,7 @@ using com.net.interfaces;
 using com.game;
 using Proto;
 using com.game.data;
-using com.game.module.manager;
 
-using Com.Game.Module.Bag;
-using Com.Game.Module.Soul;
 using com.game.consts;
 using com.game.utils;
 using PCustomDataType;

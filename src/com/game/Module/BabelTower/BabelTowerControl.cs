@@ -2,7 +2,6 @@ using Proto;
 using System.IO;
 using com.net.interfaces;
 using com.game.Public.Message;
-using com.game.Tips;
 using com.game.manager;
 using com.game.module.test;
 namespace com.game.module.BabelTower

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.core;
 using com.game;
 using com.game.module.map;
 using com.game.module.test;
@@ -16,7 +15,6 @@ using com.u3d.bases.display.character;
 using UnityEngine;
 using com.game.manager;
 using com.game.data;
-using com.game.module.DungeonPart;
 
 namespace Com.Game.Module.Buff
 {
@@ -93,7 +91,7 @@ namespace Com.Game.Module.Buff
 
                 BuffParm parms = new BuffParm();//宠物的进阶次数
                 parms.petEvolution = msg.petStar;
-                Singleton<BuffMode>.Instance.AddBuff(msg.buffId, (uint)msg.level, targetPet, false, myDisplay, 0UL, parms);
+                Singleton<BuffMode>.Instance.AddBuff(msg.buffId, (uint)msg.level, targetPet, false, myDisplay, 0u, parms);
             }
         }
 

@@ -8,8 +8,6 @@ using Proto;
 using com.game.consts;
 using com.game.data;
 using com.game.Public.Message;
-using Com.Game.Events;
-using com.game.basic.events;
 using Com.Game.Module.Guard;
 
 namespace Com.Game.Module.GratiaGiftShop

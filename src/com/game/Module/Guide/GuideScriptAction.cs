@@ -8,20 +8,17 @@ using Assets.Scripts.com.game.utils;
 using Assets.Scripts.com.game.utils.Tile;
 
 using com.game;
-using com.game.module.core;
 using com.game.module.Guide;
 using com.game.module.main;
-using com.game.module.Novice;
 using com.game.module.test;
 using com.game.sound;
 using com.u3d.bases.debug;
 
-using Com.Game.Conf;
-using Com.Game.Utils;
 
 using UnityEngine;
 using Com.Game.Module.Waiting;
 using Com.Game.Module.Role;
+using Com.Game.Module.Story;
 
 namespace com.game.module.Guide
 {
@@ -431,7 +428,7 @@ namespace com.game.module.Guide
                 case "Jump":
                     // The point attribute holds tile coordinates, which are converted to pixels
                     // before the jump.
-                    int[] tempPoint = this.node.GetValue("@point").ParsePoint();
+                    int[] tempPoint = GameUtils.ParsePoint(this.node.GetValue("@point"));
                     AppMap.Instance.me.JumpPoit(TileConstant.ToPiexls(tempPoint[0]), TileConstant.ToPiexls(tempPoint[1]));
                     break;
             }

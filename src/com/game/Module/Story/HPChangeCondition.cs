@@ -78,7 +78,7 @@ namespace Com.Game.Module.Story
             ulong curValue = 0;
             if (roleType == "monster")
             {
-                MonsterVo monster = Singleton<MonsterMgr>.Instance.GetMonsterWithConfigId(roleId);
+                MonsterVo monster = Singleton<MonsterMgr>.Instance.GetMonsterWithConfigId(Convert.ToUInt32(roleId));
                 if (monster == null)
                 {
                     return false;

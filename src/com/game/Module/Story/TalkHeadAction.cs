@@ -4,17 +4,13 @@
 using com.game;
 using com.game.module.test;
 using Com.Game.Module.Chat;
-using Com.Game.Push;
 using UnityEngine;
 using com.game.vo;
-using Com.Game.Module.Wife;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.game.module.effect;
 using Assets.Scripts.com.game.utils;
-using Com.Game.Config;
 using com.game.utils;
-using Com.Game.Public.TalkCache;
 
 namespace Com.Game.Module.Story
 {

@@ -5,7 +5,6 @@ using com.game.module.test;
 using com.game.Public.Message;
 using Com.Game.Module.Waiting;
 using com.net.interfaces;
-using Net;
 using Proto;
 
 namespace com.game.module.Synthesis

@@ -6,7 +6,6 @@ using com.game.Public.Message;
 using com.game.vo;
 using UnityEngine;
 using com.game.data;
-using Loader = Engine.Utility.UpdateManager;
 using com.game.utils;
 using com.game.module.fight;
 using com.u3d.bases.controller;

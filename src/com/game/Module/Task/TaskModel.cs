@@ -1,6 +1,5 @@
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.test;
 using com.game.vo;
 using Proto;
@@ -11,7 +10,6 @@ using System.Linq;
 using com.game.module.Guide;
 using com.game.module.map;
 using UnityEngine;
-using OpenLevelLimitManager = global::OpenLevelLimitManager;
 using com.game.module.main;
 using com.game.module.Experience;
 using com.game.utils;
@@ -1252,7 +1250,7 @@ namespace com.game.module.Task
             AppNet.gameNet.send(msdata);
         }
 
-        public void CommitTask(uint taskId, uint npcId, uint goodsId = 0)
+        public void CommitTask(uint taskId, uint npcId = 0, uint goodsId = 0)
         {
             MemoryStream msdata = Module_6.write_6_4(taskId, npcId, goodsId);
             AppNet.gameNet.send(msdata);

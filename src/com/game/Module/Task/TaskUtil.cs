@@ -11,19 +11,15 @@ using com.game.module.NpcDialog;
 using com.game.module.Alchemy;
 using com.game.module.Guide;
 using com.game.module.Mall;
-using com.game.module.General;
 using com.game.module.Experience;
 using com.game.module.effect;
 using com.game.module.main;
 using com.game.autoroad;
 using com.game.Public.Message;
-using com.game.Entities;
 
 using Com.Game.Module.CommonNewItemsAlert;
-using Com.Game.Module.PetHandbook;
 using Com.Game.Module.Role;
 using Com.Game.Module.Copy;
-using Com.Game.Module.GuideProduct;
 
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
@@ -1337,7 +1333,7 @@ namespace com.game.module.Task
                     MessageManager.Show(global::LanguageManager.GetWord("TaskNavigator_700"));
                     break;
                 case "sh":
-                    Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.HotSell, StoreShopConst.StoreType.Equip);
+                    Singleton<MallShopView>.Instance.OpenView(MallShopView.OpenType.HotSell, StoreShopConst.StoreType.SHOPTYPE_GERNAL);
                     break;
                 case "pfb":
 						Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Single);

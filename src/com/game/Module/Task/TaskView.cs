@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using com.game.basic;
 using com.game.Public.Confirm;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Guild;
 using com.game.module.test;
 using com.game.module.Experience;
 using com.game.module.Guide;

@@ -167,9 +167,21 @@ namespace com.game.module.Task
         /// <summary>
         /// 今日次数 of the task's type, as the server last sent it; null before that.
         /// </summary>
-        public PTaskCount taskCountInfo
+        public TaskCountInfo taskCountInfo
         {
-            get { return Singleton<TaskModel>.Instance.TaskLoopInfo.Find(i => i.type == (uint)type); }
+            get
+            {
+                PTaskCount count = Singleton<TaskModel>.Instance.TaskLoopInfo.Find(i => i.type == (uint)type);
+                if (count == null)
+                {
+                    return null;
+                }
+                TaskCountInfo info = new TaskCountInfo();
+                info.type = (int)count.type;
+                info.accept = (int)count.accept;
+                info.total = (int)count.total;
+                return info;
+            }
         }
 
         public static bool CheckIsZhiXian(int type)

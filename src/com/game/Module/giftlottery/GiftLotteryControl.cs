@@ -4,7 +4,6 @@ using com.game.manager;
 using Proto;
 using com.game.module.test;
 using System.IO;
-using com.game.module.Apprentice;
 using com.game.consts;
 using com.game.Public.Message;
 

@@ -3,20 +3,11 @@ using UnityEngine;
 namespace com.game.module.hud
 {
     /// <summary>
-    /// Keeps a hud item over the node it follows.
+    /// HudView's record of one item: the group it is in and the depth it draws at.
     /// </summary>
     public class HudItem : MonoBehaviour
     {
-        public Transform target;
-        public Vector3 offset;
+        public HudView.Type type;
         public int depth;
-
-        private void LateUpdate()
-        {
-            if (target != null)
-            {
-                transform.position = target.position + offset;
-            }
-        }
     }
 }

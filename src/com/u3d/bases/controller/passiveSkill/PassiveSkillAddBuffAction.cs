@@ -4,12 +4,9 @@ using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.game.vo;
 
-using com.u3d.bases.controller.process;
 using com.game.module.test;
 using com.game.module.fight.arpg;
-using com.u3d.bases.display.actionName;
 using User = Com.Game.Module.User;
-using Com.Game.Data;
 
 /// <summary>
 /// 被动技能-添加buff

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.u3d.bases.display.character;
+using com.u3d.bases.display.vo;
 using Com.Game.Module.Role;
 using com.game.module.fight.vo;
 using com.game.module.DropItem;

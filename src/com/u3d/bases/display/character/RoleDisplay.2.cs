@@ -78,6 +78,18 @@ namespace com.u3d.bases.display.character
             PetList.Add(DisplayCreater.CreatePet(petVo));
         }
 
+        /// <summary>
+        /// Finds the fight title (medal) sprite on the name plate, making the plate first.
+        /// </summary>
+        public void InitFightTitle()
+        {
+            InitGoName();
+            if (GoFightTitle == null && GoName != null)
+            {
+                GoFightTitle = NGUITools.FindInChild<UISprite>(GoName, "fightTitle");
+            }
+        }
+
         public void AddCommonAttack()
         {
             RoleControlerMgr mgr = Mgr<RoleControlerMgr>();

@@ -79,6 +79,8 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                 c.Reset();
             }
             hasSkillMoveTarget = false;
+            // A reused display may carry new data: the controllers set up again on the next Update.
+            inited = false;
         }
 
         #region 技能

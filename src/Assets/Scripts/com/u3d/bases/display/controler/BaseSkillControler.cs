@@ -247,6 +247,13 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                 CacheSkillGroup = vo.skill_group;
                 return USE_IN_CD;
             }
+            // A skill (not a normal attack, whose combo goes on during its action) that may not
+            // be interrupted holds the next one back until it ends.
+            if (currentDamage != null && currentDamage.skillVo.position != SkillConst.NORMAL_POSITION && !CanBeBreak())
+            {
+                CacheSkillGroup = vo.skill_group;
+                return USE_BUSY;
+            }
             DoUseSkill(vo, true);
             return USE_OK;
         }

@@ -14,25 +14,14 @@ using com.game.vo;
 using com.game.module.fight;
 using com.game.module.fight.arpg;
 using com.game.module.test;
-using com.u3d.bases.loader;
-using Com.Game.Utils;
 using com.game.Public.Message;
 using com.u3d.bases.controller;
 using com.game.Public.Confirm;
-using com.game.Public.Configs;
-using com.game.anglehit;
 using com.game.module.map;
-using com.game.Public.Utils;
 using Com.Game.Module.SystemSetting;
-using Com.Game.Tools;
 using com.u3d.bases.debug;
-using Assets.Scripts.com.game.module.fight.vo;
-using Assets.Scripts.com.game.module.fight;
 using com.game.sound;
-using com.push.pb_enum;
 using com.game.module.effect;
-using Room.Game.Proto.Room;
-using com.game.module.test.Debug;
 
 
 namespace Assets.Scripts.com.u3d.bases.display.controler

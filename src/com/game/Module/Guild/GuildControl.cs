@@ -1,0 +1,170 @@
+using com.game;
+using com.game.module.test;
+using com.net;
+using com.net.interfaces;
+using PCustomDataType;
+using Proto;
+using System.Collections.Generic;
+
+namespace Com.Game.Module.Guild
+{
+    /// <summary>
+    /// The guild replies (31_x) that GuildMode takes. GuildMode sends most guild requests itself;
+    /// the requests named here (31_74, 31_78..81, 31_84 and the storage exchange) have no
+    /// Module_31 builders in src/Proto yet, so they send nothing until those exist.
+    /// </summary>
+    public class GuildControl : BaseControl<GuildControl>
+    {
+        protected override void NetListener()
+        {
+            // Command id = 31 * 256 + message.
+            AppNet.main.addCMD(7942u, Fun_31_6);
+            AppNet.main.addCMD(7943u, Fun_31_7);
+            AppNet.main.addCMD(7944u, Fun_31_8);
+            AppNet.main.addCMD(7951u, Fun_31_15);
+            AppNet.main.addCMD(7974u, Fun_31_38);
+            AppNet.main.addCMD(7981u, Fun_31_45);
+            AppNet.main.addCMD(7982u, Fun_31_46);
+            AppNet.main.addCMD(7983u, Fun_31_47);
+            AppNet.main.addCMD(7984u, Fun_31_48);
+            AppNet.main.addCMD(7986u, Fun_31_50);
+            AppNet.main.addCMD(7987u, Fun_31_51);
+            AppNet.main.addCMD(7989u, Fun_31_53);
+            AppNet.main.addCMD(7992u, Fun_31_56);
+            AppNet.main.addCMD(7999u, Fun_31_63);
+        }
+
+        /// <summary>
+        /// Join settings: the fight power an applicant needs and whether applicants are accepted
+        /// automatically (1) or not (0).
+        /// </summary>
+        public void Request_31_74(uint needFight, byte autoAccept)
+        {
+        }
+
+        public void Request_31_78()
+        {
+        }
+
+        public void Request_31_79()
+        {
+        }
+
+        public void Request_31_80()
+        {
+        }
+
+        public void Request_31_81()
+        {
+        }
+
+        public void Request_31_84()
+        {
+        }
+
+        /// <summary>
+        /// Exchanges goods out of the guild storage: goods id and count pairs.
+        /// </summary>
+        public void GuildStorageExchange(List<PKeyValue> list)
+        {
+        }
+
+        private void Fun_31_6(INetData data)
+        {
+            GuildBasicInfoMsg_31_6 msg = new GuildBasicInfoMsg_31_6();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.SetGuildItem(msg);
+        }
+
+        private void Fun_31_7(INetData data)
+        {
+            GuildMemberListMsg_31_7 msg = new GuildMemberListMsg_31_7();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.SetGuildMembersList(msg);
+        }
+
+        private void Fun_31_8(INetData data)
+        {
+            GuildOtherListMsg_31_8 msg = new GuildOtherListMsg_31_8();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.SetOtherList(msg);
+        }
+
+        private void Fun_31_15(INetData data)
+        {
+            GuildLogMsg_31_15 msg = new GuildLogMsg_31_15();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.SetLogList(msg);
+        }
+
+        private void Fun_31_38(INetData data)
+        {
+            GuildDevotionInfoMsg_31_38 msg = new GuildDevotionInfoMsg_31_38();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateGuildDevotionInfo(msg);
+        }
+
+        private void Fun_31_45(INetData data)
+        {
+            GuildWelfareMsg_31_45 msg = new GuildWelfareMsg_31_45();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateGiftInfo(msg);
+        }
+
+        private void Fun_31_46(INetData data)
+        {
+            GuildGetGiftMsg_31_46 msg = new GuildGetGiftMsg_31_46();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateGetGift(msg);
+        }
+
+        private void Fun_31_47(INetData data)
+        {
+            GuildShakeInfoMsg_31_47 msg = new GuildShakeInfoMsg_31_47();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateLuckDice(msg);
+        }
+
+        private void Fun_31_48(INetData data)
+        {
+            GuildShakeMsg_31_48 msg = new GuildShakeMsg_31_48();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateGetLuckDice(msg);
+        }
+
+        private void Fun_31_50(INetData data)
+        {
+            GuildPresentBoxMsg_31_50 msg = new GuildPresentBoxMsg_31_50();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdatePresentBox(msg);
+        }
+
+        private void Fun_31_51(INetData data)
+        {
+            GuildStorageInfoMsg_31_51 msg = new GuildStorageInfoMsg_31_51();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateDepotItems(msg);
+        }
+
+        private void Fun_31_53(INetData data)
+        {
+            GuildBoxRoleMsg_31_53 msg = new GuildBoxRoleMsg_31_53();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateBoxRoleList(msg);
+        }
+
+        private void Fun_31_56(INetData data)
+        {
+            GuildRobberMapInfoMsg_31_56 msg = new GuildRobberMapInfoMsg_31_56();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateRobberInfo(msg);
+        }
+
+        private void Fun_31_63(INetData data)
+        {
+            GuildAnimalMsg_31_63 msg = new GuildAnimalMsg_31_63();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateAnimalInfo(msg);
+        }
+    }
+}
