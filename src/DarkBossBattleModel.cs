@@ -5,12 +5,11 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The dark boss battle: the players on the boss map, the belonger (the player who holds the
-/// boss) and the buffs the belonger carries. Codes raised: UPDATE_PK_MODE (with the role id as
-/// param), UPDATE_BELONGER, UPDATE_PLAYERS, UPDATE_BELONGER_BUFF.
+/// boss) and the buffs the belonger carries. Codes raised: UPDATE_BELONGER, UPDATE_PLAYERS,
+/// UPDATE_BELONGER_BUFF.
 /// </summary>
 public class DarkBossBattleModel : BaseMode<DarkBossBattleModel>
 {
-    public const int UPDATE_PK_MODE = 3;
     public const int UPDATE_BELONGER = 4;
     public const int UPDATE_PLAYERS = 5;
     public const int UPDATE_BELONGER_BUFF = 6;
@@ -18,7 +17,6 @@ public class DarkBossBattleModel : BaseMode<DarkBossBattleModel>
     private ulong belongerId;
     public List<ulong> battlePlayers = new List<ulong>();
     public List<PBuff> belongerBuffs = new List<PBuff>();
-    public GoodsRewardPopUpMsg_5_21 finishMsg;
 
     public ulong GetBelongerID()
     {
@@ -60,11 +58,6 @@ public class DarkBossBattleModel : BaseMode<DarkBossBattleModel>
         DataUpdate(UPDATE_PLAYERS);
     }
 
-    public void UpdatePKMode(ulong id)
-    {
-        DataUpdateWithParam(UPDATE_PK_MODE, id);
-    }
-
     /// <summary>
     /// The buffs of the dark boss activity, carried back as the belonger's attributes.
     /// </summary>
@@ -80,7 +73,6 @@ public class DarkBossBattleModel : BaseMode<DarkBossBattleModel>
     /// </summary>
     public void UpdateBattleFinish(GoodsRewardPopUpMsg_5_21 msg)
     {
-        finishMsg = msg;
         battlePlayers.Clear();
         UpdateBelonger(0);
     }

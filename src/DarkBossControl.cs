@@ -9,7 +9,6 @@ using com.game;
 using com.game.module.test;
 using com.u3d.bases.debug;
 using com.u3d.bases.display.character;
-using com.game.module.StarForceS4;
 using com.game.Public.Confirm;
 using Com.Game.Module.Copy;
 using com.game.module.map;
@@ -199,7 +198,7 @@ public class DarkBossControl : BaseControl<DarkBossControl>
         // when its callback runs. Any other result opens the reward view.
         if (vo.result == 1)
         {
-            SingletonForm<CopyFailView2>.Instance.OpenViewWithTips(5, () =>
+            Singleton<CopyFailView2>.Instance.OpenViewWithTips(5, () =>
             {
                 if (MapParser.Instance.IsDarkBoss)
                     Singleton<CopyMode>.Instance.ApplyQuitCopy(false, 0, 0, 0);

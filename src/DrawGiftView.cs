@@ -323,7 +323,7 @@ public class DrawGiftView : BaseView<DrawGiftView>
         GameObject itemContainer = FindChild("cards/" + card.name + "/kapai/item");
         ItemContainer item = itemContainer.GetComponent<ItemContainer>();
         item.setGoods(id1, 0, true);
-        item.setItemCount(count, itemCountType: 1);
+        item.setItemCount(count, color: 1);
         item.SetBind(awards.cardList[openCardList.Count].bind);
         item.updateGoodsSprite();
 
@@ -481,7 +481,7 @@ public class DrawGiftView : BaseView<DrawGiftView>
             temp = FindChild("cards/" + (i + 1) + "/kapai/item");
             ItemContainer item = NGUITools.AddMissingComponent<ItemContainer>(temp).initContainer();
             item.setGoods(cellItemId, 0, true);
-            item.setItemCount(cardCount, itemCountType: 1);
+            item.setItemCount(cardCount, color: 1);
             item.SetBind(awards.cardList[randomArr[i]].bind);
             item.updateGoodsSprite();
 

@@ -1,4 +1,3 @@
-using com.game.constant;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Experience;
@@ -11,8 +10,6 @@ using Com.Game.Module.OffHook;
 using Com.Game.Module.GoodsLimitsShop;
 using com.game.utils;
 using com.game.vo;
-using com.net.interify.recv;
-using QCBinding;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

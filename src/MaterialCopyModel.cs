@@ -9,6 +9,7 @@ using com.game.data;
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class MaterialCopyModel : BaseMode<MaterialCopyModel>
 {
+    public enum copyType { exp = 1, copy_money = 2 }  // SysDungeonMaterial.type (as MaterialView: 441 -> 1, 442 -> 2)
     /// <summary>
     /// 更新副本组集合
     /// </summary>

@@ -13,7 +13,6 @@ using com.game.utils;
 using com.game.module.map;
 using com.game.module.Experience;
 using com.game.vo;
-using Com.Game.Module.Mobile;
 using com.game;
 using com.game.module.Team;
 using com.game.module.Task;

@@ -6,7 +6,6 @@ using PCustomDataType;
 using com.game.module.test;
 using Proto;
 using com.game.Public.Message;
-using Com.Game.Module.Mobile;
 using com.game;
 using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game.module.map;

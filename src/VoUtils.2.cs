@@ -43,6 +43,16 @@ public static partial class VoUtils
     }
 
     /// <summary>
+    /// Equipment the smelt page would pick by default: its quality is at or below the collect
+    /// colour setting and it is not a wing (type 7).
+    /// </summary>
+    public static bool IsRubbishEquip(PGoods goods)
+    {
+        SysEquipVo vo = GetEquiptVo(goods);
+        return vo != null && vo.color <= (long)Com.Game.Module.SystemSetting.SystemSettingMode.Instance.CollectEquipColor && vo.type != 7;
+    }
+
+    /// <summary>
     /// A robot player (PVP robots, arena opponents) as a PlayerVo.
     /// </summary>
     public static PlayerVo ToPlayerVo(this PRobot robot)

@@ -97,6 +97,17 @@ public static partial class VoUtils
     // ---- attributes ----
 
     /// <summary>
+    /// A buff of the player's own list that the buff table marks to be shown (show): the
+    /// server-run buffs (experience potion, kill streak) that the global buff list shows and whose
+    /// expiry the server handles itself.
+    /// </summary>
+    public static bool IsGlobalBuff(PBuff buff)
+    {
+        SysBuffVo vo = BaseDataMgr.instance.GetSysBuffVo(buff.id, buff.lvl);
+        return vo != null && vo.show;
+    }
+
+    /// <summary>
     /// Percent attributes: rates, chances and bonuses, given in ten-thousandths.
     /// </summary>
     public static bool IsPercent(PropertyConst type)

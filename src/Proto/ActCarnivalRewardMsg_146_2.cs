@@ -5,7 +5,7 @@ namespace Proto
 
 	public class ActCarnivalRewardMsg_146_2 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint star;
 		public uint id;
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.star = proto_util.readUInt(msdata);
 			this.id = proto_util.readUInt(msdata);
 		}

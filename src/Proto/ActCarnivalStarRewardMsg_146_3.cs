@@ -5,7 +5,7 @@ namespace Proto
 
 	public class ActCarnivalStarRewardMsg_146_3 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint starId;
 		
 		public ActCarnivalStarRewardMsg_146_3()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.starId = proto_util.readUInt(msdata);
 		}
 	}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class CampfireBuyMsg_142_2 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		
 		public CampfireBuyMsg_142_2()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class CampfireQuizAnswerMsg_142_5 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint quizNo;
 		public byte answer;
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.quizNo = proto_util.readUInt(msdata);
 			this.answer = proto_util.readUByte(msdata);
 		}

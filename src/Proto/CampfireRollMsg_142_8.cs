@@ -5,7 +5,7 @@ namespace Proto
 
 	public class CampfireRollMsg_142_8 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public List<byte> rollNum = new List<byte>();
 		
 		public CampfireRollMsg_142_8()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			proto_util.readLoopUByte(msdata, this.rollNum);
 		}
 	}

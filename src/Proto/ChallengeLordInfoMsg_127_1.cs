@@ -6,7 +6,7 @@ namespace Proto
 	public class ChallengeLordInfoMsg_127_1 : BaseProto
 	{
 		public uint bossHp;
-		public uint code;
+		public ushort code;
 		public uint maxStimulateTimes;
 		public uint stimulateTimes;
 		public List<PCustomDataType.PChallengeLordRankRole> personalRanks = new List<PCustomDataType.PChallengeLordRankRole>();
@@ -30,7 +30,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.bossHp = proto_util.readUInt(msdata);
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.maxStimulateTimes = proto_util.readUInt(msdata);
 			this.stimulateTimes = proto_util.readUInt(msdata);
 			PCustomDataType.PChallengeLordRankRole.readLoop(msdata, this.personalRanks);

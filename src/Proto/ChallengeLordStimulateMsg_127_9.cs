@@ -5,7 +5,7 @@ namespace Proto
 
 	public class ChallengeLordStimulateMsg_127_9 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint stimulateTimes;
 		
 		public ChallengeLordStimulateMsg_127_9()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.stimulateTimes = proto_util.readUInt(msdata);
 		}
 	}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class DrawCardDrawMsg_147_2 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public int pos;
 		public uint times;
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.pos = proto_util.readInt(msdata);
 			this.times = proto_util.readUInt(msdata);
 		}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class DrawCardStartMsg_147_1 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public List<PCustomDataType.PGoodsSimple> goodsList = new List<PCustomDataType.PGoodsSimple>();
 		
 		public DrawCardStartMsg_147_1()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			PCustomDataType.PGoodsSimple.readLoop(msdata, this.goodsList);
 		}
 	}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GiftFbInviteFriendMsg_29_48 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public List<string> fbUidList = new List<string>();
 		
 		public GiftFbInviteFriendMsg_29_48()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			ushort fbUidListCount = proto_util.readUShort(msdata);
 			for (int i = 0; i < fbUidListCount; i++)
 			{

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GiftTeilTributeMsg_29_116 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public List<PCustomDataType.PGiftTeilTribute> list = new List<PCustomDataType.PGiftTeilTribute>();
 		public uint endTime;
 		
@@ -23,7 +23,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			PCustomDataType.PGiftTeilTribute.readLoop(msdata, this.list);
 			this.endTime = proto_util.readUInt(msdata);
 		}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class MonsterBookBreakThroughMsg_129_4 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		
 		public MonsterBookBreakThroughMsg_129_4()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 		}
 	}
 }

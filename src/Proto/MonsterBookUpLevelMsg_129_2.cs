@@ -5,7 +5,7 @@ namespace Proto
 
 	public class MonsterBookUpLevelMsg_129_2 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint exp;
 		public uint level;
 		public uint dailyExp;
@@ -24,7 +24,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.exp = proto_util.readUInt(msdata);
 			this.level = proto_util.readUInt(msdata);
 			this.dailyExp = proto_util.readUInt(msdata);

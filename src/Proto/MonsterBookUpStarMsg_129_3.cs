@@ -5,7 +5,7 @@ namespace Proto
 
 	public class MonsterBookUpStarMsg_129_3 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint isSucc;
 		public uint star;
 		public uint level;
@@ -24,7 +24,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.isSucc = proto_util.readUInt(msdata);
 			this.star = proto_util.readUInt(msdata);
 			this.level = proto_util.readUInt(msdata);

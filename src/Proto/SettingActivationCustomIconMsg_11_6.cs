@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SettingActivationCustomIconMsg_11_6 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public ushort customIconId;
 		
 		public SettingActivationCustomIconMsg_11_6()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.customIconId = proto_util.readUShort(msdata);
 		}
 	}

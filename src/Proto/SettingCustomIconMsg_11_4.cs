@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SettingCustomIconMsg_11_4 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public string customIcon = string.Empty;
 		
 		public SettingCustomIconMsg_11_4()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.customIcon = proto_util.readString(msdata);
 		}
 	}

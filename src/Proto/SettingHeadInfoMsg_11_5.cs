@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SettingHeadInfoMsg_11_5 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public List<PCustomDataType.PHeadActivation> activation = new List<PCustomDataType.PHeadActivation>();
 		
 		public SettingHeadInfoMsg_11_5()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			PCustomDataType.PHeadActivation.readLoop(msdata, this.activation);
 		}
 	}

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SkillExchangeSkillInfoMsg_13_37 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public uint exchangeKillInfo;
 		
 		public SkillExchangeSkillInfoMsg_13_37()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.exchangeKillInfo = proto_util.readUInt(msdata);
 		}
 	}

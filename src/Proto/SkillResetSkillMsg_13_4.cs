@@ -5,7 +5,7 @@ namespace Proto
 
 	public class SkillResetSkillMsg_13_4 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		
 		public SkillResetSkillMsg_13_4()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 		}
 	}
 }

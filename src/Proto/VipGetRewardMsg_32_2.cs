@@ -5,7 +5,7 @@ namespace Proto
 
 	public class VipGetRewardMsg_32_2 : BaseProto
 	{
-		public uint code;
+		public ushort code;
 		public byte vip;
 		
 		public VipGetRewardMsg_32_2()
@@ -22,7 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.code = proto_util.readUInt(msdata);
+			this.code = proto_util.readUShort(msdata);
 			this.vip = proto_util.readUByte(msdata);
 		}
 	}

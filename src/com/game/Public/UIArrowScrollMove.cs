@@ -1,5 +1,4 @@
 using UnityEngine;
-using Com.Game.Utils;
 
 namespace com.game.Public
 {

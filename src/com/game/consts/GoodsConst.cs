@@ -2871,6 +2871,7 @@ namespace com.game.consts
         RED = 7,
         DARKRED = 8,
         PINK = 9,
+        PURPLES = 5, ORANGESS = 6, REDS = 7, REDSS = 8, GOLD = 9,
     }
 
 

@@ -16,6 +16,7 @@ namespace com.game.consts
             SHOPTYPE_LIVENESS   = 8,//活跃商店
             SHOPTYPE_NPCSHOP    = 9,//NPC商店
             SHOPTYPE_CTD        = 10,//CTD商店
+            JJC = SHOPTYPE_ARENA, MJ = SHOPTYPE_WANGXIANTAI, JZ = SHOPTYPE_GUILD, HY = SHOPTYPE_LIVENESS, CTD = SHOPTYPE_CTD,//the names UIGuideConst uses for its UI_SHOP_* ids
         }
         /// <summary>
         /// 金钱类型

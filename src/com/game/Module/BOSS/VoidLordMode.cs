@@ -29,21 +29,11 @@ namespace Com.Game.Module.BOSS
 
         /// <summary>
         /// Asks for fresh attempt counts. The void lord request and reply are not among the
-        /// protocol messages in src/Proto, so nothing is sent until they exist; the cached
-        /// counts stay.
+        /// protocol messages in src/Proto, so nothing is sent until they exist; the reply is to
+        /// set info and raise UPDATE_START.
         /// </summary>
         public void GetInfo()
         {
-        }
-
-        /// <summary>
-        /// Stores the counts a reply carries and tells the views.
-        /// </summary>
-        public void UpdateInfo(int remainTimes, uint maxTimes)
-        {
-            info.remainTimes = remainTimes;
-            info.maxTimes = maxTimes;
-            DataUpdate(UPDATE_START);
         }
     }
 }

@@ -15,10 +15,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
 	/// <summary>
 	/// The common "new items" popup. Callers queue the goods they were given (addOneGoods and the
 	/// list forms), then call addComplete, which opens the popup with the queued goods sorted by
-	/// colour, highest first, and a countdown that closes it after about 6 s; a click on the mask
-	/// closes it at once. While a treasure effect plays (or a queued good is a treasure), the popup
-	/// waits: ShowAfterTrumpEffect tells the treasure view to open it afterwards. CallBack runs
-	/// once when the popup closes.
+	/// colour, highest first, and a countdown that closes it after 6 s; a click on the mask
+	/// closes it at once. While a treasure effect plays, the popup waits: ShowAfterTrumpEffect
+	/// tells the treasure view to open it afterwards. CallBack runs once when the popup closes.
 	/// </summary>
 	public class CommonNewItemsAlertView : BaseView<CommonNewItemsAlertView>
 	{
@@ -33,7 +32,6 @@ namespace Com.Game.Module.CommonNewItemsAlert
 		private List<ItemContainer> itemContainerList = new List<ItemContainer>();
 		private List<PKvt> needLoadItemDataList = new List<PKvt>();
 
-		private bool _hasTrumpItem;
 		private bool needOpenView;
 		private int autoCloseS;
 		private vp_Timer.Handle countDownHandle = new vp_Timer.Handle();
@@ -126,7 +124,6 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
 		private void resetGoods()
 		{
-			_hasTrumpItem = false;
 			needOpenView = false;
 			needLoadItemDataList.Clear();
 		}
@@ -159,9 +156,8 @@ namespace Com.Game.Module.CommonNewItemsAlert
 		}
 
 		/// <summary>
-		/// Queues one good. isTrump marks a treasure, whose effect is shown before this popup.
-		/// showAlone is accepted from the callers; every good is shown the same way here. An id
-		/// with no config row is logged and left out.
+		/// Queues one good. An id with no config row is logged and left out. isTrump and showAlone
+		/// are accepted from the callers; every good is shown the same way here.
 		/// </summary>
 		public void addOneGoods(uint tgoodsId, uint tcount, byte tbind = 0, bool isTrump = false, bool showAlone = false)
 		{
@@ -187,10 +183,6 @@ namespace Com.Game.Module.CommonNewItemsAlert
 				color = (uint)itemVo.color;
 			}
 			needOpenView = true;
-			if (isTrump)
-			{
-				_hasTrumpItem = true;
-			}
 			needLoadItemDataList.Add(new PKvt() { key = tgoodsId, val = tcount, type = color });
 		}
 
@@ -203,10 +195,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
 		{
 			this.tips = tips ?? string.Empty;
 			autoCloseS = 6;
-			if (_hasTrumpItem || Singleton<CommonGetTreasureView>.Instance.IsOpened)
+			if (Singleton<CommonGetTreasureView>.Instance.IsOpened)
 			{
 				ShowAfterTrumpEffect = true;
-				_hasTrumpItem = false;
 			}
 			else
 			{
@@ -215,7 +206,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
 		}
 
 		/// <summary>
-		/// Counts down once a second and closes the popup after 0.
+		/// Counts down once a second and closes the popup at 0.
 		/// </summary>
 		private void ChangeTime()
 		{
@@ -223,9 +214,9 @@ namespace Com.Game.Module.CommonNewItemsAlert
 			{
 				return;
 			}
+			autoCloseS--;
 			if (autoCloseS > 0)
 			{
-				autoCloseS--;
 				lab_downTime.text = autoCloseS + "秒后自动关闭";
 				vp_Timer.In(1, ChangeTime, countDownHandle);
 			}

@@ -1,18 +1,12 @@
 using UnityEngine;
 using com.game.module.test;
 using Com.Game.Copy;
-using Com.Game.Widget;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Role;
-using Com.Game.Manager;
 using com.game.vo;
-using Com.Game.Module.InterGroup;
 using Proto;
-using com.game.module.master;
 using com.u3d.bases.debug;
 using PCustomDataType;
-using com.game.module.core.consts;
-using Com.Game.Module.Also;
 
 namespace com.game.module.CrossTeamDuel
 {

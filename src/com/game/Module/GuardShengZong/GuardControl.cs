@@ -11,7 +11,6 @@ using Com.Game.Module.FiveRefine;
 using Assets.Scripts.com.game.module.Mall;
 using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game.vo;
-using Com.Game.Utils;
 namespace Com.Game.Module.GuardShengZong
 {
     /// <summary>

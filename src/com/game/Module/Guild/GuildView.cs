@@ -36,6 +36,7 @@ namespace Com.Game.Module.Guild
             IndexSalary = 9
 
         }
+        private Button m_btnClose;
         private UIToggle togInfo;
         public UIToggle togBenefit;
         private UIToggle togWeal;

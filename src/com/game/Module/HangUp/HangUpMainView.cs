@@ -10,6 +10,7 @@ using Com.Game.Module.Waiting;
 using Proto;
 using System.Collections.Generic;
 using UnityEngine;
+using com.game.module.Experience;
 
 namespace Com.Game.Module.HangUp
 {

@@ -10,8 +10,6 @@ namespace com.game.module.HpMpFlow
     /// </summary>
     public class HpMpFlowMode : BaseMode<HpMpFlowMode>
     {
-        public const int UPDATE_RECOVER = 1;
-
         // The rates outside / inside safe zones. Nothing in src sets them yet.
         public static float hpnosafe;
         public static float hpsafe;
@@ -21,19 +19,14 @@ namespace com.game.module.HpMpFlow
         private Dictionary<int, PBottle> recoverInfo = new Dictionary<int, PBottle>();
 
         /// <summary>
-        /// The pool of the given type, or null before one is known.
+        /// The pool of the given type, or null before one is known. No message in src/Proto
+        /// carries the pools yet.
         /// </summary>
         public PBottle GetRecoverInfo(int type)
         {
             PBottle bottle;
             recoverInfo.TryGetValue(type, out bottle);
             return bottle;
-        }
-
-        public void SetRecoverInfo(int type, PBottle bottle)
-        {
-            recoverInfo[type] = bottle;
-            DataUpdate(UPDATE_RECOVER);
         }
     }
 }

@@ -12,12 +12,12 @@ namespace com.game.module.LoginAward
     public class LoginAwardControl : BaseControl<LoginAwardControl>
     {
         /// <summary>
-        /// Called when the main view opens: asks for the sign-in info (29_3), whose reply decides
-        /// whether the sign-in view pops up.
+        /// Called when the main view opens: pops up the sign-in view when today's sign-in is
+        /// still open, which LoginAwardMode's sign-in info (29_3) tells. LoginAwardMode is not in
+        /// src yet, so nothing pops up until it exists.
         /// </summary>
         public void checkOpenView()
         {
-            AppNet.gameNet.send(Module_29.write_29_3());
         }
 
         /// <summary>

@@ -33,6 +33,7 @@ using com.game.module.Synthesis;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Copy;
 using Com.Game.Module.Waiting;
+using Com.Game.Module.SelectGift;
 using Com.Game.Module.Role;
 namespace Com.Game.Module.Role
 {

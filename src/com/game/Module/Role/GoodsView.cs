@@ -735,7 +735,7 @@ namespace Com.Game.Module.Role
                 maxpos = 120;
             }
 
-            GameUtils.CreateItemrenders(grid, goodLists, InitItemCallBack, gridGOTemplete
+            GameUtils.CreateItemrenders<BagItemView, PCustomDataType.PGoods>(grid, goodLists, InitItemCallBack, gridGOTemplete
                     , 10, maxpos, delegate
                     {
                         ExtendUtils._MoveTo(scrollView, Vector3.zero, 8); 

@@ -154,7 +154,8 @@ namespace com.game.module.Task
         {
             get
             {
-                string[] trace = TaskUtil.GetTraceInfo(this).Split('.');
+                string info = TaskUtil.GetTraceInfo(this);
+                string[] trace = info != null ? info.Split('.') : new string[0];
                 int npcId = 0;
                 if (trace.Length > 2)
                 {

@@ -49,13 +49,13 @@ namespace com.game.module.effect
         }
 
         /// <summary>
-        /// Plays again from the start.
+        /// Plays again from the start, shown unless active is false.
         /// </summary>
-        public void Reset()
+        public void Reset(bool active = true)
         {
             elapsed = 0f;
             played = false;
-            gameObject.SetActive(true);
+            gameObject.SetActive(active);
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace com.game.module.main
 			{
 			case "qd":
 				// Sign-in opens only if open check 16 passes, with its error message suppressed.
-				if (OpenLevelLimitManager.CheckOpenState(16, ignoreError: true))
+				if (OpenLevelLimitManager.CheckOpenState(16, false))
 				{
 					Singleton<LoginAwardView>.Instance.OpenView();
 				}

@@ -57,7 +57,7 @@ namespace com.game.module.main
             // Leaving the follow is asked of the server; the team mode hides the tip on its reply.
             btn_teamFollow.onClick = go => Singleton<TeamControl>.Instance.ExitFollow();
             // The switch turns the half-auto fight on or off; SetHalfAi calls UpdateAutoSystem.
-            NGUITools.AddMissingComponent<Button>(guaJi).onClick = go =>
+            FindInChild<Button>("guaji").onClick = go =>
             {
                 if (AppMap.Instance.me != null)
                 {
@@ -107,7 +107,8 @@ namespace com.game.module.main
 
         /// <summary>
         /// Shows the auto-road tip with the name of the map walked to; Update hides it once the
-        /// walk that follows has ended. isTask and taskVo say the walk is for a task.
+        /// walk that follows has ended. The tip names only the map: the target tile (x, y) and
+        /// the task the walk is for (isTask, taskVo) are accepted from the callers.
         /// </summary>
         public void ShowAutoRoad(uint mapId, uint x, uint y, bool isTask = false, TaskVo taskVo = null)
         {

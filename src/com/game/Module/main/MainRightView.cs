@@ -517,7 +517,7 @@ namespace com.game.module.main
         void SetTransBtn()
         {
             // Server time is used, so the window does not follow the device clock.
-            DateTime date = TimeUtil.GetTime(Com.Game.Module.SystemData.ServerTime.Instance.Timestamp);
+            DateTime date = TimeUtil.GetTime(com.game.module.SystemData.ServerTime.Instance.Timestamp);
             // Start is inclusive and end exclusive within one day; with a start of {20, 0} and an
             // end of {20, 30}, 20:00 and 20:29 show the button and 20:30 hides it. Start must be
             // earlier than end.

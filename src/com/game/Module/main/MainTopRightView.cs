@@ -1207,7 +1207,7 @@ namespace com.game.module.main
         /// <param name="top">是否是顶部图标</param>
         /// <param name="flyBtn"></param>
         /// <param name="rePosition">默认为true，如果为false就不会刷新按钮的位置</param>
-        public void UpdateButtonOpenStatus(bool top, Button flyBtn = null, bool rePosition = true)
+        public void UpdateButtonOpenStatus(bool top = true, Button flyBtn = null, bool rePosition = true)
         {
             if (gameObject == null)
             {

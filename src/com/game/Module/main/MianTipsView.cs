@@ -2,7 +2,6 @@ using Proto;
 using com.game.module.test;
 using com.game.vo;
 using com.game.data;
-using com.game.module.Cache;
 using com.game.module.Mall;
 using UnityEngine;
 using com.game.Public.LocalVar;

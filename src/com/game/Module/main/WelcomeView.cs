@@ -3,7 +3,6 @@ using Assets.Scripts.com.game.module.Task;
 using com.game.utils;
 using UnityEngine;
 using com.game.module.test;
-using com.StatisAction;
 using com.net;
 using vp_timer = global::vp_Timer;
 using System;
@@ -11,7 +10,7 @@ using com.game.sound;
 using com.game.vo;
 using com.net.debug;
 using com.game.manager;
-using com.game.Public.LocalSave;
+using com.game.module.effect;
 namespace com.game.module.main
 {
     /// <summary>

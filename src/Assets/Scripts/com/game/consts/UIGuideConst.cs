@@ -20,8 +20,6 @@ using Assets.Scripts.com.game.module.VIP;
 using Assets.Scripts.com.game.module.VoidInvasion;
 using Assets.Scripts.com.game.module.WaBao;
 using com.game.data;
-using com.game.module.chapter;
-using com.game.module.core;
 using com.game.module.GiftSevenDay;
 using com.game.module.Task;
 using com.game.module.Team;
@@ -37,7 +35,6 @@ using com.game.consts;
 using Com.Game.Module.SystemSetting;
 using com.game.module.main;
 using com.game.module.Mall;
-using com.game.module.Welfare;
 using Com.Game.Module.Role;
 using Com.Game.Module.BOSS;
 using Com.Game.Module.Arena;
@@ -46,7 +43,6 @@ using Com.Game.Module.Exchange;
 using Com.Game.Module.Friend;
 using Com.Game.Module.Guild;
 using Com.Game.Module.HangUp;
-using Com.Game.Utility;
 using com.game.module.test;
 using Com.Game.Module.Copy;
 using com.game.module.Achievement;
@@ -917,7 +913,7 @@ namespace Assets.Scripts.com.game.consts
 				{
 					id = UI_GIFT_VIP12;
 				}
-				global::com.game.module.test.Singleton<com.game.module.chapter.ChapterView>.Instance.OpenTheView(id);
+				global::com.game.module.test.Singleton<ChapterView>.Instance.OpenTheView(id);
 				break;
 			case 444:
 				// Three-way choice for item 100021. If dig positions are already listed, auto-dig.
@@ -1001,7 +997,7 @@ namespace Assets.Scripts.com.game.consts
 				}
 				else
 				{
-					global::com.game.Public.Message.MessageManager.Show(global::com.game.manager.LanguageManager.GetWord("UIGuideConst_500"), global::com.game.Public.Message.MessageManager.ShowType.NORMAL);
+					global::com.game.Public.Message.MessageManager.Show(global::LanguageManager.GetWord("UIGuideConst_500"), global::com.game.Public.Message.MessageManager.ShowType.NORMAL);
 				}
 				break;
 			case 528:
@@ -1097,7 +1093,7 @@ namespace Assets.Scripts.com.game.consts
 			case 414:
 				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(UI_SUBJOB, true))
 				{
-					global::com.game.module.test.Singleton<global::Com.Game.Module.Role.SkillMainView>.Instance.OpenView(414);
+					global::com.game.module.test.Singleton<global::SkillMainView>.Instance.OpenView(414);
 				}
 				break;
 			case 516:
@@ -1118,7 +1114,7 @@ namespace Assets.Scripts.com.game.consts
 				}
 				break;
 			case 162:
-				global::com.game.module.test.Singleton<Com.Game.Module.Role.SkillMainView>.Instance.OpenView(162);
+				global::com.game.module.test.Singleton<SkillMainView>.Instance.OpenView(162);
 				break;
 			case 477:
 				global::com.game.module.test.Singleton<Com.Game.Module.Role.GoodsView>.Instance.OpenViewByBagCategory(global::Com.Game.Module.Role.GoodsMode.BagCategory.Equip);
@@ -1132,11 +1128,11 @@ namespace Assets.Scripts.com.game.consts
 					// PlayerPrefs default of 0 for a missing key.
 					if (UnityEngine.PlayerPrefs.GetInt("zz" + global::com.game.vo.MeVo.instance.Id.ToString() + global::com.game.vo.MeVo.instance._changJobLevel.ToString()) != 1)
 					{
-						global::com.game.module.test.Singleton<global::Com.Game.Module.Role.ChangeJobView>.Instance.OpenView();
+						global::com.game.module.test.Singleton<global::ChangeJobView>.Instance.OpenView();
 					}
 					else
 					{
-						global::com.game.module.test.Singleton<global::Com.Game.Module.Role.ChangeJobTaskView>.Instance.OpenView();
+						global::com.game.module.test.Singleton<global::ChangeJobTaskView>.Instance.OpenView();
 					}
 				}
 				break;
@@ -1193,7 +1189,7 @@ namespace Assets.Scripts.com.game.consts
 				}
 				break;
 			case 10:
-				global::com.game.module.test.Singleton<com.game.module.chapter.ChapterView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<ChapterView>.Instance.OpenView();
 				break;
 			case 12:
 				// All three copy difficulties use 280 as the nav id and differ only in the
@@ -1215,15 +1211,15 @@ namespace Assets.Scripts.com.game.consts
 				}
 				break;
 			case 502:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.RankView>.Instance.OpenView(global::com.game.module.Experience.RankView.RankType.FightV);
+				global::com.game.module.test.Singleton<global::RankView>.Instance.OpenView(global::RankView.RankType.FightV);
 				break;
 			case 14:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.RankView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::RankView>.Instance.OpenView();
 				break;
 			case 425:
 				// Convert.ToUInt32 returns 0 for a null otherData, so this case never fails on
 				// null.
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(2, System.Convert.ToUInt32(otherData));
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(2, System.Convert.ToUInt32(otherData));
 				break;
 			case 73:
 				break;
@@ -1240,7 +1236,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Com.Game.Module.Arena.ArenaView>.Instance.OpenArenaMainView();
 				break;
 			case 21:
-				global::com.game.module.test.Singleton<global::com.game.module.core.CommonMode>.Instance.OpenPanel(140u, 0u, null, null);
+				global::com.game.module.test.Singleton<global::CommonMode>.Instance.OpenPanel(140, 0u, null, null);
 				break;
 			case 23:
 				break;
@@ -1251,7 +1247,7 @@ namespace Assets.Scripts.com.game.consts
 				// Passes false, then shows its own "level too low" notice on failure.
 				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(426, false))
 				{
-					global::com.game.module.test.Singleton<global::Com.Game.Module.Role.ChangeSubJobView>.Instance.OpenView();
+					global::com.game.module.test.Singleton<global::ChangeSubJobView>.Instance.OpenView();
 				}
 				else
 				{
@@ -1271,7 +1267,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::com.game.module.Mall.MallShopView>.Instance.OpenView(global::com.game.module.Mall.MallShopView.OpenType.Gift, global::com.game.consts.StoreShopConst.StoreType.JJC);
 				break;
 			case 43:
-				global::com.game.module.test.Singleton<global::com.game.module.Welfare.FristPayGiftView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::FristPayGiftView>.Instance.OpenView();
 				break;
 			case 405:
 				global::com.game.module.test.Singleton<global::Com.Game.Module.BOSS.DungeonBossView>.Instance.OpenView(UI_VOIDLORD, null);
@@ -1283,7 +1279,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<Com.Game.Module.Role.CopyMainView>.Instance.OpenNavView(53, global::Com.Game.Module.Copy.CopyType.Common);
 				break;
 			case 60:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.ExperienceView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::ExperienceView>.Instance.OpenView();
 				break;
 			case 65:
 				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(65, true))
@@ -1329,7 +1325,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.RedPacket.RedPacketView>.Instance.OpenView();
 				break;
 			case 427:
-				global::com.game.module.test.Singleton<global::Com.Game.Module.Activity.CarnivalControl>.Instance.RequestCarnivalInfo(1);
+				global::com.game.module.test.Singleton<global::CarnivalControl>.Instance.RequestCarnivalInfo(1);
 				break;
 			case 463:
 				// The sprite-deed entry depends on server age. Day 8 onward opens it through the
@@ -1350,7 +1346,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<Com.Game.Module.Chat.ChatView>.Instance.OpenLabaChatView();
 				break;
 			case 450:
-				global::com.game.module.test.Singleton<com.game.module.chapter.ChapterView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<ChapterView>.Instance.OpenView();
 				break;
 			case 85:
 				global::com.game.module.test.Singleton<global::com.game.module.Store.NPCShopView>.Instance.OpenView();
@@ -1359,7 +1355,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::com.game.module.ChangeName.ChangeNameControl>.Instance.OpenChangeMeNameView();
 				break;
 			case 400:
-				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.BabelTower.ChallengeTheLordsView>.Instance.OpenView(global::Assets.Scripts.com.game.module.BabelTower.ChallengeTheLordsView.SubType.PersonRank);
+				global::com.game.module.test.Singleton<global::ChallengeTheLordsView>.Instance.OpenView(global::ChallengeTheLordsView.SubType.PersonRank);
 				break;
 			case 97:
 				global::com.game.module.test.Singleton<global::Com.Game.Module.Exchange.ActExchangeView>.Instance.OpenView();
@@ -1368,7 +1364,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::com.game.module.marry.MarryOrderRoomView>.Instance.OpenView();
 				break;
 			case 445:
-				global::com.game.module.test.Singleton<global::com.game.module.Task.GuildTaskOverView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::GuildTaskOverView>.Instance.OpenView();
 				break;
 			case 112:
 				global::com.game.module.test.Singleton<global::com.game.module.marry.MarryWeddingsView>.Instance.OpenView();
@@ -1383,7 +1379,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Alchemy.AlchemyView>.Instance.OpenView();
 				break;
 			case 125:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(1, 1u);
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(1, 1u);
 				break;
 			case 418:
 				// Changes scene to map 42000 with no guild or level check. Cases 443 and 423
@@ -1443,7 +1439,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<Com.Game.Module.Guild.GuildDepotView>.Instance.OpenView();
 				break;
 			case 440:
-				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.GetPet.PetGetView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::PetGetView>.Instance.OpenView();
 				break;
 			case 107:
 				global::com.game.module.test.Singleton<global::com.game.module.IWantStrong.IWantStrongView>.Instance.OpenView();
@@ -1520,7 +1516,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.GodnessLight.GoddessLightView>.Instance.OpenView();
 				break;
 			case 464:
-				global::com.game.module.test.Singleton<global::Com.Game.Module.Role.ChangeJobView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::ChangeJobView>.Instance.OpenView();
 				break;
 			case 167:
 				global::com.game.module.test.Singleton<global::com.game.module.Task.TaskView>.Instance.OpenView(global::com.game.module.Task.TaskView.TaskTogView.taken);
@@ -1602,10 +1598,10 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.VoidInvasion.VanityInvasionView>.Instance.OpenView();
 				break;
 			case 437:
-				global::com.game.module.test.Singleton<global::Com.Game.Module.Pet.YuLingView>.Instance.InitOpenView(437);
+				global::com.game.module.test.Singleton<global::YuLingView>.Instance.InitOpenView(437);
 				break;
 			case 438:
-				global::com.game.module.test.Singleton<global::Com.Game.Module.Pet.YuLingView>.Instance.InitOpenView(438);
+				global::com.game.module.test.Singleton<global::YuLingView>.Instance.InitOpenView(438);
 				break;
 			case 404:
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.StarCraft.StarCraftView>.Instance.OpenView();
@@ -1643,7 +1639,7 @@ namespace Assets.Scripts.com.game.consts
 				}
 				else
 				{
-					global::com.game.Public.Message.MessageManager.Show(global::com.game.manager.LanguageManager.GetWord("UIGuideConst_400"), global::com.game.Public.Message.MessageManager.ShowType.NORMAL);
+					global::com.game.Public.Message.MessageManager.Show(global::LanguageManager.GetWord("UIGuideConst_400"), global::com.game.Public.Message.MessageManager.ShowType.NORMAL);
 				}
 				break;
 			case 282:
@@ -1667,10 +1663,10 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Com.Game.Module.Role.RoleView>.Instance.OpenView();
 				break;
 			case 287:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(1, 1u);
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(1, 1u);
 				break;
 			case 447:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(1, 2u);
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(1, 2u);
 				break;
 			case 298:
 				global::com.game.module.test.Singleton<global::Com.Game.Module.OffHook.OffHookQuickBuyView>.Instance.InitOpenView(100242u, 2);
@@ -1679,7 +1675,7 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Flower.FlowerLogView>.Instance.OpenView();
 				break;
 			case 501:
-				global::com.game.module.test.Singleton<global::com.game.module.IWantStrong.NewServerLimitGiftView>.Instance.OpenView();
+				global::com.game.module.test.Singleton<global::NewServerLimitGiftView>.Instance.OpenView();
 				break;
 			case 311:
 				global::com.game.module.test.Singleton<global::Com.Game.Module.Activity.HundredGiftView>.Instance.OpenView();
@@ -1699,10 +1695,10 @@ namespace Assets.Scripts.com.game.consts
 				global::com.game.module.test.Singleton<global::Com.Game.Module.GoodsLimitsShop.GoodsLimitsShopView>.Instance.OpenView();
 				break;
 			case 345:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(2, 1u);
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(2, 1u);
 				break;
 			case 346:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.MountView>.Instance.OpenView(2, 1u);
+				global::com.game.module.test.Singleton<global::MountView>.Instance.OpenView(2, 1u);
 				break;
 			case 431:
 			{
@@ -1721,16 +1717,16 @@ namespace Assets.Scripts.com.game.consts
 					// Views are closed only on the sub-view path. The plain open below leaves them
 					// as they are.
 					global::com.game.module.test.ViewManager.CloseAllView(false, null);
-					global::com.game.module.test.Singleton<global::com.game.module.Experience.ExperienceView>.Instance.OpenSubView(global::com.game.module.Experience.ExperienceView.SubViewType.DailyTask, dailyTaskId);
+					global::com.game.module.test.Singleton<global::ExperienceView>.Instance.OpenSubView(global::ExperienceView.SubViewType.DailyTask, dailyTaskId);
 				}
 				else
 				{
-					global::com.game.module.test.Singleton<global::com.game.module.Experience.ExperienceView>.Instance.OpenView();
+					global::com.game.module.test.Singleton<global::ExperienceView>.Instance.OpenView();
 				}
 				break;
 			}
 			case 432:
-				global::com.game.module.test.Singleton<global::com.game.module.Experience.ExperienceView>.Instance.OpenView(global::com.game.module.Experience.ExperienceViewType.RCHD, global::com.game.module.Experience.ExperienceView.SubViewType.LimitTask, null);
+				global::com.game.module.test.Singleton<global::ExperienceView>.Instance.OpenView(global::com.game.module.Experience.ExperienceViewType.RCHD, global::ExperienceView.SubViewType.LimitTask, null);
 				break;
 			case 402:
 				global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.BabelTower.BabelTowerView>.Instance.OpenView();
@@ -1784,7 +1780,7 @@ namespace Assets.Scripts.com.game.consts
 			case 409:
 				if (global::com.game.vo.MeVo.instance.Level >= global::com.game.manager.BaseDataMgr.instance.GetDataById<global::com.game.data.SysGuideLimitVo>(409u).lvl)
 				{
-					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.DragonBall.DragonBallView>.Instance.OpenView();
+					global::com.game.module.test.Singleton<global::DragonBallView>.Instance.OpenView();
 				}
 				else
 				{
@@ -1965,9 +1961,9 @@ namespace Assets.Scripts.com.game.consts
 				{
 					// The id is cast to uint for both the period check and the view, so the view
 					// opens on the page for that id.
-					if (!global::com.game.module.test.Singleton<global::com.game.module.Activity.NewYearActivityMode>.Instance.IsOutTime((uint)id))
+					if (!global::com.game.module.test.Singleton<global::Com.Game.Module.Activity.NewYearActivityMode>.Instance.IsOutTime((uint)id))
 					{
-						global::com.game.module.test.Singleton<global::com.game.module.Activity.NewYearActivityView>.Instance.OpenView((uint)id);
+						global::com.game.module.test.Singleton<global::NewYearActivityView>.Instance.OpenView((uint)id);
 					}
 					else
 					{
@@ -1991,7 +1987,7 @@ namespace Assets.Scripts.com.game.consts
 			case 546:
 				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(UI_STRONGER, true))
 				{
-					global::com.game.module.test.Singleton<global::com.game.module.Experience.ExperienceView>.Instance.OpenView(global::com.game.module.Experience.ExperienceViewType.STRONGER, global::com.game.module.Experience.ExperienceView.SubViewType.None, null);
+					global::com.game.module.test.Singleton<global::ExperienceView>.Instance.OpenView(global::com.game.module.Experience.ExperienceViewType.STRONGER, global::ExperienceView.SubViewType.None, null);
 				}
 				break;
 			case 561:

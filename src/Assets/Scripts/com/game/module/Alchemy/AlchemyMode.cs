@@ -118,7 +118,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
         /// <returns></returns>
         private bool CheckEquiptRefineShowQiPao(PCustomDataType.PEquipPos equipPos)
         {
-            uint nextStar = equipPos.refine + 1;
+            uint nextStar = (uint)(equipPos.refine + 1);
 
             return false;
         }
@@ -185,7 +185,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             {
                 return false;
             }
-            SysRefine vo = BaseDataMgr.instance.GetDataById<SysRefine>(equipPos.refine + 1, equipPos.pos);
+            SysRefine vo = BaseDataMgr.instance.GetDataById<SysRefine>((uint)(equipPos.refine + 1), equipPos.pos);
             if (vo == null)
             {
                 return false;

@@ -4,9 +4,7 @@ using com.game.module.test;
 using com.game.module.Experience;
 using Proto;
 using PCustomDataType;
-using com.game.basic;
 using com.game.manager;
-using Games.GlobeDefine;
 
 namespace Assets.Scripts.com.game.module.CActivity
 {

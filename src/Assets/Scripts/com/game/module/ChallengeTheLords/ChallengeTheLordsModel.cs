@@ -1,19 +1,13 @@
 using com.game.vo;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using Com.Game.Module.Guild;
-using com.game.module.core;
 using com.game.module.test;
 using Proto;
 using PCustomDataType;
-using com.game.module.ChallengeTheLords;
 using System.Collections.Generic;
-using Player;
 using com.game.data;
 using com.game.manager;
 using com.game.module.map;
-using Com.Game.Module.DrawDice;
-using Module;
-using com.u3d.bases.globalDelegate;
 namespace Assets.Scripts.com.game.module.ChallengeTheLords
 {
     class ChallengeTheLordsModel : BaseMode<ChallengeTheLordsModel>

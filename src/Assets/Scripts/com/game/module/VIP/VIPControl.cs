@@ -94,7 +94,7 @@ namespace Assets.Scripts.com.game.module.VIP
 				Singleton<VIPModel>.Instance.AddVipReward (msg.vip);
 				Singleton<VIPModel>.Instance.AddBuyVipHHHDClickRecord(msg.vip);
 			}
-			else com.game.Public.Message.ErrorCodeManager.ShowError (msg.code);
+			else global::com.game.Public.Message.ErrorCodeManager.ShowError (msg.code);
 		}
 
 

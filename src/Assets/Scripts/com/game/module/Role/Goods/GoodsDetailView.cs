@@ -963,7 +963,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             if (sp != null)
             {
                 string str = sp.guide_to;
-                List<int[]> items = StringUtils.GetArrayStringToInt2(str);
+                List<int[]> items = new List<int[]>(StringUtils.GetArrayStringToInt2(str));
                 foreach (int[] item in items)
                 {
                     if (item.Length < 2)

@@ -231,7 +231,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             if (vo != null)
             {
                 string value = vo.guide_to;
-                List<int[]> info = StringUtils.GetArrayStringToInt2(value);
+                List<int[]> info = new List<int[]>(StringUtils.GetArrayStringToInt2(value));
                 int len, i;
                 len = info.Count;
                 for (i = 0; i < len; i++)

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using com.game.consts;
+using com.game.module.test;
+using com.game.vo;
+using PCustomDataType;
+using UnityEngine;
+
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// 技能: the battle-side state the goods and skill modules share: the cooldown of eaten
+    /// recovery items (a potion is not eaten again within EAT_CD seconds), eating one from the
+    /// bag, the battle item selection the use-item panel saved, and the recheck raised when
+    /// goods or skills change (UPDATE_CHECK_STATE, on which the battle skill bar redraws).
+    /// </summary>
+    public class SkillMode : BaseMode<SkillMode>
+    {
+        public const int UPDATE_CHECK_STATE = 3;
+
+        /// <summary>
+        /// 吃药冷却(秒)
+        /// </summary>
+        public const float EAT_CD = 5f;
+
+        private Dictionary<uint, float> eatCDEnd = new Dictionary<uint, float>();
+
+        public bool IsUseEatCDByGoodsID(uint goodsId)
+        {
+            float end;
+            return eatCDEnd.TryGetValue(goodsId, out end) && Time.time < end;
+        }
+
+        public void SetUseEatCDByGoodsID(uint goodsId)
+        {
+            eatCDEnd[goodsId] = Time.time + EAT_CD;
+        }
+
+        /// <summary>
+        /// Eats one of goodsId from the bag (when one is held and HP / MP is not full): the use
+        /// is recorded so its reply can heal, sent, and the cooldown starts.
+        /// </summary>
+        public void UseRecoverItem(uint goodsId)
+        {
+            PGoods goods = Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(goodsId);
+            if (goods == null || !GoodsConst.CheckUseAutoEatGoods(goodsId))
+            {
+                return;
+            }
+            Singleton<GoodsControl>.Instance.CopyUseGoods(goods.id, goodsId);
+            Singleton<GoodsControl>.Instance.UseGoods(goods.id, string.Empty);
+            SetUseEatCDByGoodsID(goodsId);
+        }
+
+        /// <summary>
+        /// The battle items chosen in the use-item panel, "id,id" (saved per player).
+        /// </summary>
+        public string SelectItemList
+        {
+            get { return PlayerPrefs.GetString(MeVo.instance.Id + "SelectItem", string.Empty); }
+        }
+
+        /// <summary>
+        /// Goods or skills changed: views that show what can be used check again.
+        /// </summary>
+        public void ChangeCheckState()
+        {
+            DataUpdate(UPDATE_CHECK_STATE);
+        }
+    }
+}
