@@ -626,7 +626,7 @@ public class DragonBallBattleView : BaseView<DragonBallBattleView>, BattleViewNo
             if (successGoOnTimeLeft > 0)
                 lab_successGoOnTimeLeft.text = "继续挑战(" + (--successGoOnTimeLeft) + "秒)";
 
-            timeLeft = MapMode.EndTimestamp - SystemData.ServerTime.Instance.Timestamp;
+            timeLeft = MapMode.EndTimestamp - com.game.module.SystemData.ServerTime.Instance.Timestamp;
             // The clock only shows values from 0 to the map duration, so a server time before the
             // start or after the end leaves the last text.
             if (timeLeft >= 0 && timeLeft <= MapParser.Instance.MapVo.duration)

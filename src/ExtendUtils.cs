@@ -82,6 +82,25 @@ public static partial class ExtendUtils
         loader.Recycle();
         UnityEngine.Object.Destroy(loader);
     }
+
+    /// <summary>
+    /// The colour and config-string helpers of ColorConst and StringUtils, in the extension form
+    /// some callers use.
+    /// </summary>
+    public static string GreenText(this string str)
+    {
+        return com.game.consts.ColorConst.GreenText(str);
+    }
+
+    public static string RedText(this string str)
+    {
+        return com.game.consts.ColorConst.RedText(str);
+    }
+
+    public static int[][] GetArrayStringToInt2(this string str)
+    {
+        return com.game.utils.StringUtils.GetArrayStringToInt2(str);
+    }
 }
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.manager;
@@ -50,6 +51,26 @@ public static partial class VoUtils
     {
         SysEquipVo vo = GetEquiptVo(goods);
         return vo != null && vo.color <= (long)Com.Game.Module.SystemSetting.SystemSettingMode.Instance.CollectEquipColor && vo.type != 7;
+    }
+
+    /// <summary>
+    /// Adds every key's value of from to dic.
+    /// </summary>
+    public static void MergeAttr(Dictionary<uint, uint> from, Dictionary<uint, uint> dic)
+    {
+        if (from == null) return;
+        foreach (KeyValuePair<uint, uint> kv in from)
+        {
+            MergeAttrByKeyVal(kv.Key, kv.Value, dic);
+        }
+    }
+
+    /// <summary>
+    /// As GetAttr(ulong, PropertyConst) for a signed value.
+    /// </summary>
+    public static string GetAttr(int value, Assets.Scripts.com.game.consts.PropertyConst key)
+    {
+        return IsPercent(key) ? GetAttr((long)value) : value.ToString();
     }
 
     /// <summary>

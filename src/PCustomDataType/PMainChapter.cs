@@ -7,7 +7,16 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PMainChapter : BaseProto
 	{
+		/// <summary>
+		/// 目标id (SysChapterTargetVo.id)
+		/// </summary>
+		public ushort id;
+		/// <summary>
+		/// 0: not done, 1: done and claimable, 2: claimed
+		/// </summary>
 		public uint state;
+		public uint rate;
+		public uint max;
 		
 		public PMainChapter()
 		{
@@ -15,12 +24,18 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			id = proto_util.readUShort(msdata);
 			state = proto_util.readUInt(msdata);
+			rate = proto_util.readUInt(msdata);
+			max = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUShort(msdata, id);
 			proto_util.writeUInt(msdata, state);
+			proto_util.writeUInt(msdata, rate);
+			proto_util.writeUInt(msdata, max);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PMainChapter> p )

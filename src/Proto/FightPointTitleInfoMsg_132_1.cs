@@ -5,6 +5,7 @@ namespace Proto
 
 	public class FightPointTitleInfoMsg_132_1 : BaseProto
 	{
+		public uint fightPointTitle;
 		public uint mysteriousPlaceLayer;
 		
 		public FightPointTitleInfoMsg_132_1()
@@ -21,6 +22,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
+			this.fightPointTitle = proto_util.readUInt(msdata);
 			this.mysteriousPlaceLayer = proto_util.readUInt(msdata);
 		}
 	}

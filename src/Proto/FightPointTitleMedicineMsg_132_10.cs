@@ -5,6 +5,10 @@ namespace Proto
 
 	public class FightPointTitleMedicineMsg_132_10 : BaseProto
 	{
+		/// <summary>
+		/// key = medicine item id, val = times used
+		/// </summary>
+		public List<PCustomDataType.PKeyValue> medicineList = new List<PCustomDataType.PKeyValue>();
 		
 		public FightPointTitleMedicineMsg_132_10()
 		{
@@ -20,6 +24,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
+			PCustomDataType.PKeyValue.readLoop(msdata, this.medicineList);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GiftLoginActivityMsg_29_43 : BaseProto
 	{
-		public List<PCustomDataType.PResourceStar> info = new List<PCustomDataType.PResourceStar>();
+		public List<PCustomDataType.PLoginActivity> info = new List<PCustomDataType.PLoginActivity>();
 		
 		public GiftLoginActivityMsg_29_43()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			PCustomDataType.PResourceStar.readLoop(msdata, this.info);
+			PCustomDataType.PLoginActivity.readLoop(msdata, this.info);
 		}
 	}
 }

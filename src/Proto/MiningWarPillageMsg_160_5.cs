@@ -6,7 +6,7 @@ namespace Proto
 	public class MiningWarPillageMsg_160_5 : BaseProto
 	{
 		public ushort code;
-		public List<uint> vsInfo = new List<uint>();
+		public List<PCustomDataType.PRobot> vsInfo = new List<PCustomDataType.PRobot>();
 		public uint targetId;
 		
 		public MiningWarPillageMsg_160_5()
@@ -24,7 +24,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			proto_util.readLoopUInt(msdata, this.vsInfo);
+			PCustomDataType.PRobot.readLoop(msdata, this.vsInfo);
 			this.targetId = proto_util.readUInt(msdata);
 		}
 	}

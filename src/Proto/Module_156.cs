@@ -7,6 +7,11 @@ namespace Proto
     //生态环境
     public class Module_156
     {
+        public const uint ZorkDoorInfo_156_1 = 39937; // 156_1
+        public const uint ZorkDoorRank_156_2 = 39938; // 156_2
+        public const uint ZorkDoorResult_156_3 = 39939; // 156_3
+        public const uint ZorkDoorFocus_156_4 = 39940; // 156_4
+        public const uint ZorkDoorOccopyResult_156_5 = 39941; // 156_5
         public Module_156()
         {
 

@@ -6,7 +6,7 @@ namespace Proto
 	public class StarMazeRefreshExchangeMsg_74_5 : BaseProto
 	{
 		public ushort code;
-		public uint info;
+		public List<PCustomDataType.PKeyValue> info = new List<PCustomDataType.PKeyValue>();
 		
 		public StarMazeRefreshExchangeMsg_74_5()
 		{
@@ -23,7 +23,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			this.info = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.info);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public ushort code;
 		public uint expAddRate;
-		public uint info;
+		public PCustomDataType.PTeam info = new PCustomDataType.PTeam();
 		
 		public TeamViewInfoMsg_50_16()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUShort(msdata);
 			this.expAddRate = proto_util.readUInt(msdata);
-			this.info = proto_util.readUInt(msdata);
+			this.info.read(msdata);
 		}
 	}
 }

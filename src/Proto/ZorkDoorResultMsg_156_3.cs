@@ -5,7 +5,7 @@ namespace Proto
 
 	public class ZorkDoorResultMsg_156_3 : BaseProto
 	{
-		public uint rewards;
+		public List<PCustomDataType.PKeyValue> rewards = new List<PCustomDataType.PKeyValue>();
 		
 		public ZorkDoorResultMsg_156_3()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.rewards = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.rewards);
 		}
 	}
 }

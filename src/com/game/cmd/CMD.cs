@@ -332,6 +332,10 @@ namespace com.game.cmd
         public const uint CMD_8_41 = 2089;
         public const uint CMD_8_42 = 2090;
         public const uint CMD_8_43 = 2091;
+        public const uint C_INSCRIPTION_ENERGY = 2088; // 8_40
+        public const uint C_INSCRIPTION_RECORD_INFO = 2089; // 8_41
+        public const uint C_INSCRIPTION_CHALLENGE_RESULT = 2090; // 8_42
+        public const uint C_INSCRIPTION_GET_REWARD = 2091; // 8_43
         public const uint CMD_8_44 = 2092;
         public const uint CMD_8_45 = 2093;
         public const uint CMD_8_50 = 2098;

@@ -763,7 +763,7 @@ namespace com.game.consts
         /// Grades 1–5 share the first box. The last box is used only when ShowMaxBox is set and the
         /// grade is 9 or 10.
         /// </summary>
-        public static string GetTipsBox(int color, bool ShowMaxBox)
+        public static string GetTipsBox(int color, bool ShowMaxBox = false)
         {
             switch (color)
             {

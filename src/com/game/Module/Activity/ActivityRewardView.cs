@@ -47,7 +47,7 @@ namespace Com.Game.Module.Activity
 
             // One noGet entry per gift, keyed by list position, so statusList and giftList share
             // indexes.
-            giftList = BaseDataMgr.instance.GetGiftListByID(type);
+            giftList = BaseDataMgr.instance.GetGiftListByID((uint)type);
             for (int i = 0; i < giftList.Count; i++)
             {
                 statusList.Add(i, StatusReward.noGet);

@@ -1,4 +1,3 @@
-using Com.Game.Module.HuntTreasure;
 using com.net.interfaces;
 using Proto;
 using System.IO;

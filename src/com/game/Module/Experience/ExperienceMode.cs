@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using com.game.module.WorldLeader;
 using System.Linq;
-using com.game.modules.mainPlayer;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
 using Com.Game.Module.BOSS;
@@ -18,11 +17,9 @@ using Assets.Scripts.com.game.module.Task;
 using com.game.module.StarMaze;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Tips;
-using Com.Game.Constant;
 using com.game.autoroad;
 using Com.Game.Module.Activity;
 using com.game.module.main;
-using Com.Game.Module.Lang;
 using com.game.module.map;
 using com.game.module.Task;
 using Com.Game.Module.Copy;
@@ -115,7 +112,7 @@ namespace com.game.module.Experience
 
                 switch (code)
                 {
-                    case ActivityMode.UPDATE_CONFIG:
+                    case ActivityMode.CLOSE_FUN_CHANGED:
                         openedActivityList = null;
                         break;
 
@@ -479,10 +476,10 @@ namespace com.game.module.Experience
         public string GetActivityTime(SysCrontabActivity vo) {
 
             PActivityStatus status = GetPActivityStatus(vo.key);
-            int startHour = vo.start_hour;
-            int startMin = vo.start_min;
-            int endHour = vo.start_hour;
-            int endMin = vo.start_min;
+            int startHour = (int)vo.start_hour;
+            int startMin = (int)vo.start_min;
+            int endHour = (int)vo.start_hour;
+            int endMin = (int)vo.start_min;
 
             if (status != null && status.startTime != 0) {
                 DateTime time1 = TimeUtil.GetTime(status.startTime);
@@ -933,7 +930,7 @@ namespace com.game.module.Experience
                 // locked, nothing happens.
                 if (OpenLevelLimitManager.CheckOpenState((int)FunctionOpenConst.Family, true) && MeVo.instance.guildId != 0)
                 {
-                    Singleton<MapMode>.Instance.changeScene(StaticValue.GUILD_DRAGON_HALL_SCENE, true, 0, 0, 0, null, false, false, true);
+                    Singleton<MapMode>.Instance.changeScene(GuildMode.guildMapId, true, 0, 0, 0, null, false, false, true);
                 }
                 else if (MeVo.instance.guildId == 0)
                 {
@@ -941,7 +938,7 @@ namespace com.game.module.Experience
                 }
                 break;
 			case (int)FunctionOpenConst.FirePalace3:
-                Singleton<MapMode>.Instance.changeScene(StaticValue.GUILD_DRAGON_HALL_SCENE, true, 0, 0, 0, null, false, false, true);
+                Singleton<MapMode>.Instance.changeScene(GuildMode.guildMapId, true, 0, 0, 0, null, false, false, true);
                 break;
 			case (int)FunctionOpenConst.TrialTower:
                 if (MapParser.Instance.MapId == 37101)

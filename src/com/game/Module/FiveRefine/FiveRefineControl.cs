@@ -4,8 +4,8 @@ using com.game.Public.Message;
 using Proto;
 using System.Collections.Generic;
 using com.game.module.map;
-using com.game.data.manager;
 using com.game.data;
+using com.game.cmd;
 
 namespace Com.Game.Module.FiveRefine
 {

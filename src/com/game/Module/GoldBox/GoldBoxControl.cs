@@ -3,7 +3,6 @@ using Com.Game.Module.GoldBox;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;
-using com.u3d.simulate;
 using Object = System.Object;
 using Array = System.Array;
 using Enum = System.Enum;

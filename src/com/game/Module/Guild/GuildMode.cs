@@ -7,12 +7,10 @@ using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.core;
 using com.game.module.main;
 using com.game.module.Experience;
 using com.game.utils;
 using com.game.vo;
-using Game.Module.RoleStage;
 using com.game.Public.Message;
 using Proto;
 using com.game.module.test;
@@ -2116,7 +2114,7 @@ namespace Com.Game.Module.Guild
             IsMTaskOpened = state == 1;
             MTaskTime = com.game.module.SystemData.ServerTime.Instance.Timestamp + (int)time;
             DataUpdate(UPDATE_MTASK_INFO);
-            Singleton<ExperienceMode>.Instance.DataUpdateWithParam((int)ExperienceMode.UpdateType.BUTTON, new ExperienceActBtnUpdateEvent(188, IsMTaskMatch));
+            Singleton<ExperienceMode>.Instance.DataUpdateWithParam(ExperienceMode.UPDATE_EXPERIENCE_BTN_STATE, new ExperienceActBtnUpdateEvent(188, IsMTaskMatch));
         }
 
         internal void UpdateMTaskScore(uint score)

@@ -8,14 +8,12 @@ using PCustomDataType;
 
 using Proto;
 
-using Com.Game.Module.Interface;
 
 using com.game.module.Experience;
 using com.game.data;
 using com.game.manager;
 using com.game.module.SystemData;
 using com.game.Public.Message;
-using com.game.data.quest;
 using com.game.consts;
 using com.game.utils;
 using com.game.module.map;
@@ -25,11 +23,9 @@ using com.net;
 using com.net.interfaces;
 using com.game.module.test;
 using Com.Game.Module.Waiting;
-using Com.Game.Module.Reward;
 
 using Com.Game.Module.Role;
 
-using Assets.Scripts.com.game.Public.Message;
 using Assets.Scripts.com.game.utils.Tile;
 
 namespace com.game.module.StarMaze

@@ -264,7 +264,7 @@ namespace com.game.module.Team
 
         public void OnViewTeamInfo(TeamViewInfoMsg_50_16 msg)
         {
-            Singleton<TeamInfoView>.Instance.OpenView(msg.info, msg.expAddRate);
+            Singleton<TeamInfoView>.Instance.OpenView(msg.info, msg.expAddRate, false);
         }
 
         /// <summary>

@@ -1,18 +1,13 @@
-using Com.Game.Module.Trade;
 using UnityEngine;
 using Proto;
 using com.net;
 using System.IO;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.module.TipNotice;
 using com.game.module.Bag;
 using com.game.manager;
 using com.game.data;
 using com.net.interfaces;
-using com.game.module.UI;
-using com.game.module.Activity.Vo;
-using Com.Game.Module.Task;
     
 namespace com.game.module.Warehouse
 {

@@ -166,6 +166,11 @@ namespace com.game.module.test
 
         #region 状态
 
+        /// <summary>
+        /// The button the guide points at in this view, when the view sets one.
+        /// </summary>
+        public Button guideButton;
+
         public GameObject gameObject
         {
             get { return _gameObject; }

@@ -315,7 +315,7 @@ namespace com.u3d.bases.display.controler
                     {
                         // 检查npc是否有任务
                         ulong npcid = display.GetVo().Id;
-                        Singleton<NpcDialogModel>.Instance.SetCurNpc( (uint)npcid );
+                        Singleton<NpcDialogModel>.Instance.SetCurNpc( (uint)npcid, 0u, 200 );
                         (display as NpcDisplay).SetTaskInfo(0);
 
                         Singleton<NpcDialogView>.Instance.OpenView();

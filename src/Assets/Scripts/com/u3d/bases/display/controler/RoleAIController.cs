@@ -18,7 +18,7 @@ using com.u3d.bases.controller;
 using com.u3d.bases.debug;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using Com.Game.Module.Guide;
+using com.game.module.Guide;
 using UnityEngine;
 using Com.Game.Module.Role;
 using com.game.autoroad;

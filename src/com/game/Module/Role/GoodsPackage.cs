@@ -1,0 +1,22 @@
+namespace Com.Game.Module.Role
+{
+    /// <summary>
+    /// The item store (repos) a goods message is about. Numbers shared with GoodsConst keep its
+    /// values (bag 1, worn equipment 2, carried warehouse 3, wings 12, mounts 13, guard sprite 14);
+    /// the others are free numbers the server side uses alike.
+    /// </summary>
+    public enum GoodsPackage
+    {
+        REPOS_BODY = 1,
+        REPOS_EQUIP = 2,
+        REPOS_CHEST = 3,
+        REPOS_REPOSITORY = 9,
+        REPOS_WING_BODY = 12,
+        REPOS_MOUNT_BODY = 13,
+        REPOS_EQUIP_ELF = 14,
+        REPOS_WING = 19,
+        REPOS_EQUIP_RUNE = 20,
+        REPOS_DEL = 25,
+        REPOS_AUCTION = 26
+    }
+}
