@@ -237,7 +237,7 @@ public class ExpCopyView : BaseView<ExpCopyView>
             ConfirmMgr.Instance.ShowCommonAlert2("确定消耗1张经验魔窟挑战券，增加1次进入次数吗？\n（经验副本进入次数每日4点会重置）", "USE_EXPITEM", () =>
             {
                 PGoods pgood = Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId(100069);
-                Singleton<GoodsControl>.Instance.UseGoods(pgood.id, string.Empty);
+                Singleton<GoodsControl>.Instance.UseGoods(pgood.id);
             });
         }
         else

@@ -101,7 +101,7 @@ public class GetVigorView : BaseView<GetVigorView>
         // An id of 0 is taken as none held, so the get guide opens instead of using an item.
         if (vigorId != 0)
         {
-            Singleton<GoodsControl>.Instance.UseGoods(Singleton<GoodsMode>.Instance.GetIdByGoodsId(100006), string.Empty);
+            Singleton<GoodsControl>.Instance.UseGoods(Singleton<GoodsMode>.Instance.GetIdByGoodsId(100006));
         }
         else
         {

@@ -17,6 +17,7 @@ using com.game.module.Task;
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class OpenLevelLimitManager : MonoBehaviour
 {
+    public enum OpenLevelLimitType { RECYCLE = 560 }
     //开启状态字典
     public static Dictionary<int, bool> OpenDic = new Dictionary<int, bool>();
     //未开启状态字典

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Assets.Scripts.com.game.module.core;
 using Assets.Scripts.com.game.utils;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
-using com.game.module.vo;
 using com.game.utils;
 using UnityEngine;
 

@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public uint maxTimes;
 		public uint times;
-		public uint reward;
+		public List<PCustomDataType.PGoodsSimple> reward = new List<PCustomDataType.PGoodsSimple>();
 		
 		public DiggerJoinMysteryRewardMsg_67_7()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.maxTimes = proto_util.readUInt(msdata);
 			this.times = proto_util.readUInt(msdata);
-			this.reward = proto_util.readUInt(msdata);
+			PCustomDataType.PGoodsSimple.readLoop(msdata, this.reward);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Proto
 	public class SmeltDestroyMsg_14_5 : BaseProto
 	{
 		public ushort code;
-		public uint goods;
+		public List<PCustomDataType.PGoodsSimple> goods = new List<PCustomDataType.PGoodsSimple>();
 		
 		public SmeltDestroyMsg_14_5()
 		{
@@ -23,7 +23,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			this.goods = proto_util.readUInt(msdata);
+			PCustomDataType.PGoodsSimple.readLoop(msdata, this.goods);
 		}
 	}
 }

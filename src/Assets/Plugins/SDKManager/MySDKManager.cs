@@ -14,9 +14,26 @@ namespace com.game.Main
         public static string SDKType = Assets.Plugins.SDKManager.SDKType.GetValue();
 
         /// <summary>
-        /// Called with the SDK's payment result; without an SDK nothing calls it.
+        /// Called with the SDK's payment result (retCode "0" is paid); SDKPay here only ever
+        /// reports a purchase as not paid.
         /// </summary>
         public static Action<JsonData> payCallback;
+
+        /// <summary>
+        /// There is no store to take the money, so no purchase is paid: the answer to payCallback
+        /// is a failure code with nothing saved, and nothing is granted.
+        /// </summary>
+        public static void SDKPay(Assets.Plugins.SDKManager.SDKPayData data)
+        {
+            Debug.Log("sdk: pay " + data.productId + " " + data.amount + " not paid (no sdk)");
+            if (payCallback != null)
+            {
+                JsonData result = new JsonData();
+                result["retCode"] = "-1";
+                result["saveNum"] = "0";
+                payCallback(result);
+            }
+        }
 
         public static void SDKLogout()
         {

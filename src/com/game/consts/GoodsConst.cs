@@ -23,7 +23,7 @@ namespace com.game.consts
     /// Shared ids, slot numbers and quality lookups for items and equipment; every member is
     /// static. Grade arguments are raw colour grades 1–10 unless a method says otherwise.
     /// </summary>
-    public class GoodsConst
+    public partial class GoodsConst
     {
         public const int REPOS_BAG = 1;
 

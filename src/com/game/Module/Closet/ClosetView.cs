@@ -967,7 +967,7 @@ namespace Com.Game.Module.Closet
 				Singleton<ClosetMode>.Instance.activeId = goodsId;
 				if (goodsId != 0)
 				{
-					Singleton<GoodsControl>.Instance.UseGoods(goodsId, string.Empty);
+					Singleton<GoodsControl>.Instance.UseGoods(goodsId);
 				}
 			}
 		}

@@ -1,18 +1,13 @@
 using System;
 using com.game.consts;
 using com.game.data;
-using com.game.Manager;
 using com.game.manager;
-using Com.Game.Manager;
 using com.game.module;
-using com.game.module.element;
 using com.game.module.test;
 using com.game.module.fight.arpg;
 using com.game.module.Mall;
 using com.game.module.Task;
 using com.game.vo;
-using com.net.error;
-using com.net.MsgPool;
 using com.u3d.bases.display.character;
 using Com.Game.Module.CommonNewItemsAlert;
 using UnityEngine;
@@ -21,30 +16,11 @@ using com.game.module.effect;
 using Com.Game.Module.Guard;
 using Com.Game.Module.Manager;
 using Assets.Scripts.com.game.module;
-using Assets.Scripts.Com.Game.Module.Wing;
 using com.game.sound;
-using Assets.Scripts.Com.Game.Module.Cloth;
 using com.u3d.bases.display;
-using Assets.Scripts.Com.Game.Module.MountListItem;
 using com.u3d.bases.display.vo;
-using com.u3d.bases.effect;
 using Assets.Scripts.com.u3d.bases.display.character;
-using Assets.Scripts.com.u3d.bases.effect;
-using Com.Game.Module.BuffView;
 using com.game.module.TurnPlate;
-using com.u3d.bases.loader;
-using Com.Game.Module.MainIllu;
-using Com.Game.Module.HUD;
-
-using com.game.module.api;
-
-using PCustomDataType = com.net.MsgType.PCustomDataType;
-using PRACTICE_PLACE = com.net.MsgType.PRACTICE_PLACE;
-using PAnimatorObject = com.net.MsgType.PAnimatorObject;
-using PMagicweaponUpgradeLevel = com.net.MsgType.PMagicweaponUpgradeLevel;
-using PSCStartAutoFight = com.net.MsgType.PSCStartAutoFight;
-using PSCAutoFightChange = com.net.MsgType.PSCAutoFightChange;
-using PATTRIBUTE = com.net.MsgType.PATTRIBUTE;
 
 namespace com.game.module.GetTrumpEffectView
 {
@@ -124,6 +100,7 @@ namespace com.game.module.GetTrumpEffectView
         private UnitDisplay unitDisplay;
         Action callBack;
         Action guideCallBack;
+        public Action AfterCloseGuideDelegate;
         // End 2D 
 
         bool showDesc = false;
@@ -143,7 +120,7 @@ namespace com.game.module.GetTrumpEffectView
         {
 
             btn_mask = FindInChild<Button>("mask");
-            btn_mask.gameObject.AdaptGameObject();
+            GameUtils.AdaptGameObject(btn_mask.gameObject);
             // Both the full-screen mask and the button close the view. Each goes through
             // HandleBeforeCloseView.
             btn_mask.onClick = (go) => CloseView();
@@ -267,7 +244,7 @@ namespace com.game.module.GetTrumpEffectView
 
             NGUITools.SetLayer(guardDisplay.gameObject, LayerMask.NameToLayer("TopUI"));
 
-            guardDisplay.ChangeDirect(EnumDirection.Right);
+            guardDisplay.ChangeDirect(com.u3d.bases.consts.Directions.RIGHT);
 
             guardDisplay.PlayUIShow();
 

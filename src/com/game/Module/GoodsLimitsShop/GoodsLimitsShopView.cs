@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Com.Game.Data;
 using com.game.data;
 using com.game.manager;
 using com.game.module.test;
@@ -9,13 +8,8 @@ using com.game.module.Mall;
 using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.vo;
-using Com.Game.Language;
-using Com.Game.Manager;
-using Com.Game.Module.Mall;
 using Proto;
 using PCustomDataType;
-using Com.Game.Utils;
-using Com.Game.Module.GoodsLimitsShop;
 using Random = UnityEngine.Random;
 
 namespace Com.Game.Module.GoodsLimitsShop

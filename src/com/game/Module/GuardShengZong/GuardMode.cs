@@ -3,22 +3,17 @@ namespace Com.Game.Module.GuardShengZong
     using System;
     using System.Collections.Generic;
 
-    using Com.Game.Data;
 
     using com.game; 
     using com.game.data;
-    using com.game.module.core;
     using com.game.start;
     using com.game.module.test;
     using com.game.module.Team;
     using com.game.module.map;
-    using com.game.module.general;
-    using com.game.module.scene;
     using com.game.vo;
 	using com.u3d.bases.display.character;
     using UnityEngine;
     using Com.Game.Module.Copy;
-    using Com.Game.Module.ChiJi;
     using com.game.module.effect;
     using com.game.Public.Message;
     using PCustomDataType;

@@ -208,7 +208,7 @@ namespace com.game.module.Mall
             if (!string.IsNullOrEmpty(msg.order))
             {
                 // Feedback goes to the platform only when the order string is non-empty.
-                PlatformInterface.payFeedback(msg.order);
+                MySDKManager.PayFeedback(msg.order);
             }
         }
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.manager;
 using com.game.module.login;
-using Com.Game.Module.Mall;
-using com.game.module.Soul;
 using System.Collections.Generic;
 using Com.Game.Module.GoodsLimitsShop;
 

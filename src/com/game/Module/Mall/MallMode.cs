@@ -90,7 +90,7 @@ namespace com.game.module.Mall
             DataUpdate(UPDATE_FIRESTPAY_TIPS_INFO);
             if(firstPayMsg != null && firstPayMsg.hasPay)
             {
-                Singleton<FuncRecommendTip2View>.Instance.TryClose();
+                Singleton<FuncRecommendTip2View>.Instance.TryClose((int)FuncRecommendTip2View.FuncType.FirstPay);
             }
         }
 
@@ -810,8 +810,8 @@ namespace com.game.module.Mall
 
             // The server's order number and submit time must be set before the SDK call. The data
             // is then cleared, so a repeated 45_6 reply is logged and ignored.
-            _currentPayData.extInfo = msg.order;
-            _currentPayData.extInfo2 = msg.submitTime;
+            _currentPayData.extInfo = msg.order.ToString();
+            _currentPayData.extInfo2 = msg.submitTime.ToString();
             MySDKManager.SDKPay(_currentPayData);
 
             _currentPayData = null;

@@ -13,11 +13,8 @@ using com.game.module.SystemData;
 using Assets.Scripts.com.game.module.Preview;
 using Assets.Scripts.com.game.utils;
 using com.game.utils;
-using Com.Game.Utils;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.u3d.bases.display.character;
-using com.game.Manager;
-using Com.Game.Module.Role.Data;
 using Assets.Scripts.com.game.module.Auction;
 using PCustomDataType;
 

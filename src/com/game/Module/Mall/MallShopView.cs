@@ -555,6 +555,7 @@ namespace com.game.module.Mall
 
         public enum OpenType
         {
+            Default = 0,
             Gift = 1,
             HotSell = 2,
             BindDiamond = 3,

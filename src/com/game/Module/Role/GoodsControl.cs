@@ -410,7 +410,7 @@ namespace Com.Game.Module.Role
                 m_UseGoodsList[id] = goodid;
             }
         }
-        public void UseGoods(uint id, string name)
+        public void UseGoods(uint id, string name = "")
         {
             var data = Module_5.write_5_3(id, name);
             AppNet.gameNet.send(data);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.game;
 using com.game.consts;
 using com.game.module.test;
 using com.game.vo;
@@ -65,6 +66,39 @@ namespace Com.Game.Module.Role
         public void ChangeCheckState()
         {
             DataUpdate(UPDATE_CHECK_STATE);
+        }
+
+        /// <summary>
+        /// Whether other counts as an enemy of me under the fight mode: anyone but me, once me may
+        /// do damage (not PVE, or a map where every role fights: the same rule as
+        /// PlayerConst.CheckCanDamage).
+        /// </summary>
+        public bool CheckEmenyByFightMode(MeVo me, PlayerVo other)
+        {
+            if (other == null || other == me || other.Id == me.Id)
+            {
+                return false;
+            }
+            MapParser map = MapParser.Instance;
+            return me.FightMode != FightMode.PVE || map.Is3_10 || map.IsKingWarMap || map.IsSoloMap || map.isChallengeBattle;
+        }
+
+        /// <summary>
+        /// Damage to monsters not yet reported to the server on a synced map.
+        /// </summary>
+        public List<PMonHurt> monHurtList = new List<PMonHurt>();
+
+        /// <summary>
+        /// Reports the damage gathered since the last report (13_28), if any.
+        /// </summary>
+        public void SendMonHurt()
+        {
+            if (monHurtList.Count == 0)
+            {
+                return;
+            }
+            AppNet.gameNet.send(Proto.Module_13.write_13_28(monHurtList));
+            monHurtList = new List<PMonHurt>();
         }
     }
 }

@@ -271,7 +271,7 @@ namespace Com.Game.Module.Skill
             else
             {
                 curGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>((uint)Singleton<SkillDestoryModel>.Instance.level);
-                nextGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>(Singleton<SkillDestoryModel>.Instance.level + 1);
+                nextGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>((uint)(Singleton<SkillDestoryModel>.Instance.level + 1));
             }
             // The furnace counts as max level when no row exists for the next level.
             IsMax = nextGrow == null;

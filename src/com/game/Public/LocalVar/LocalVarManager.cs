@@ -92,7 +92,7 @@ namespace com.game.Public.LocalVar{
             }
 			PlayerPrefs.SetString(key, value);
 		}
-		public static String GetString(String key, String defaultValue){
+		public static String GetString(String key, String defaultValue = ""){
             key = MeVo.instance.Id + key;
             if (cache.ContainsKey(key))
             {

@@ -1,14 +1,8 @@
 using UnityEngine;
-using Com.Game.Utils;
-using Com.Game.Module.Guide;
 using com.game;
 using com.game.module;
 using com.game.manager;
 using com.game.data;
-using com.game.module.HuoYueDu;
-using com.game.module.VIP;
-using Com.Game.Module.Widget;
-using Com.Game.Widget;
 
 namespace com.game.Public.Rules {
     /// <summary>

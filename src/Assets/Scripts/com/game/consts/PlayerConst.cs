@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using com.game;
 using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.utils;
+using com.game.vo;
 using com.u3d.bases.display.character;
 
 namespace Assets.Scripts.com.game.consts
@@ -324,7 +326,7 @@ namespace Assets.Scripts.com.game.consts
                 attr[(PropertyConst)item.key] = (int)item.val;
             }
             // Always scored as the physical attack type.
-            return GoodsConst.CalcFightPoint(attr,AttType.phy);
+            return GoodsConst.CalcFightPoint(attr,AttType.phy, 0);
         }
 
         public static string GetSpecialPropertyByList(PCustomDataType.PKeyValue pk, List<PCustomDataType.PKeyValue> list)

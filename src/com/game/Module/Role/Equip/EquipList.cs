@@ -4,29 +4,19 @@ using UnityEngine;
 using com.game.module.core;
 using com.game.utils;
 using com.u3d.bases.display.character;
-using com.game.module.room;
 using com.game.vo;
 using com.game.module.test;
-using com.game.module.General;
 using com.game.module.Bag;
-using Com.Game.Module.Spirit.View;
-using Com.Game.Module.PetStrength.View;
-using com.game.module.Welfare;
 using Com.Game.Module.Friend;
-using Com.Game.Module.Pet.ModelPetAttribute;
 using Com.Game.Module.Guard;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.module.Tips;
-using Assets.Scripts.com.game.module.core;
 using com.game.data;
 using com.game.Public.UICommon;
-using com.game.utils.notice;
-using com.u3d.bases.loader;
 using com.game.consts;
 using Assets.Scripts.com.game.module.Blood;
 using Assets.Scripts.com.game.module.BloodRuin;
 using com.game.manager;
-using com.game.module.UI;
 using com.game.module.effect;
 using com.game.module.SystemData;
 using Assets.Scripts.com.game.module.effect;
@@ -1145,7 +1135,7 @@ namespace Com.Game.Module.Role.Equip
                 PCustomDataType.PEquipPos sEp = epList.Find(delegate (PCustomDataType.PEquipPos e) { return e.pos == cfg.pos; });
                 if (equipList.ContainsKey((int)cfg.pos))
                 {
-                    equipList[(int)cfg.pos].setGoods((int)pg.goodsId, pg.id, true);
+                    equipList[(int)cfg.pos].setGoods(pg.goodsId, pg.id, true);
                     equipList[(int)cfg.pos].SetBind((byte)pg.bind);
                     equipList[(int)cfg.pos].updateGoodsSprite();
                     UILabel label = equipList[(int)cfg.pos].FindInChild<UILabel>("stren");
@@ -1510,7 +1500,7 @@ namespace Com.Game.Module.Role.Equip
                 {
                     continue;
                 }
-                ic.setGoods((int)item.goodsId, item.id, true);
+                ic.setGoods(item.goodsId, item.id, true);
                 // GoodsInfo is set so OnEquipPosClick can read the slot position from the item.
                 ic.GoodsInfo = item;
                 ic.SetBind((byte)item.bind);

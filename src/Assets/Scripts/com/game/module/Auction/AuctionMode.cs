@@ -542,7 +542,7 @@ namespace Assets.Scripts.com.game.module.Auction
                 SysDrop drop = BaseDataMgr.instance.GetDataById<SysDrop>(uint.Parse(itemVo.other));
                 // Adds 100000 for each job after the first: job 1 adds 0 and job 3 adds 200000.
                 // itemVo.other must parse as a uint, or uint.Parse throws.
-                uint goodsId = drop.drop_list[0][0] + (MeVo.instance.job - 1) * 100000;
+                uint goodsId = (uint)(drop.drop_list[0][0] + (MeVo.instance.job - 1) * 100000);
                 SysEquipVo sysEquipVo = BaseDataMgr.instance.getEquipVo(goodsId);
 
                 if (sysEquipVo.grade == 10 && sysEquipVo.color == 9 && sysEquipVo.type == 1)

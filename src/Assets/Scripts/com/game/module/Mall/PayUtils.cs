@@ -14,7 +14,7 @@ using com.game.Public.LocalVar;
 using com.game.module.SystemData;
 using com.game.Main;
 using com.game.module.login;
-using com.game.module.DropGuide;
+using com.game;
 using com.game.start;
 using com.game.consts;
 using com.game.module.Mall;

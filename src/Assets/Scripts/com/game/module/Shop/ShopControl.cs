@@ -10,7 +10,7 @@ using com.game.consts;
 using com.game.vo;
 using com.game.Public.Message;
 using com.game.manager;
-using Com.Game.Module.Test;
+using com.game.cmd;
 
 namespace Assets.Scripts.com.game.module.Shop
 {
@@ -22,8 +22,8 @@ namespace Assets.Scripts.com.game.module.Shop
     {
         protected override void NetListener()
         {
-            AppNet.main.addCMD(ClientCMD._5_18, Fun_5_18);
-            AppNet.main.addCMD(ClientCMD._5_19, Fun_5_19);
+            AppNet.main.addCMD(CMD.CMD_5_18, Fun_5_18);
+            AppNet.main.addCMD(CMD.CMD_5_19, Fun_5_19);
         }
         private void Fun_5_18(INetData receiveData)
         {

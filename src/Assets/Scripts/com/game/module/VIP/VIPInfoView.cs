@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.game;
 using Proto;
-using MuGame;
 using UnityEngine;
 using com.game.data;
 using com.game.module.test;

@@ -10,8 +10,6 @@ using com.game.vo;
 using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
-using com.u3d.bases.loader;
-using com.u3d.bases.ui;
 using Assets.Scripts.com.game.module.effect;
 using System;
 using UnityEngine;

@@ -5,6 +5,7 @@ using UnityEngine;
 using com.game;
 using com.u3d.bases.display;
 using com.u3d.bases.display.controler;
+using com.u3d.bases.display.character;
 using Com.Game.Module.Role;
 using com.game.data;
 using com.game.utils;
