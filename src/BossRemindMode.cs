@@ -8,7 +8,6 @@ using com.game.manager;
 using com.game.data;
 using com.game.vo;
 using com.u3d.bases.debug;
-using Com.Game.Module.Core;
 using com.game.module.WorldLeader;
 using com.game.module.map;
 using Assets.Scripts.com.game.module.Blood;

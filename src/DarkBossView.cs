@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Assets.Scripts.com.game.module.Role.GiftBox;
 using Assets.Scripts.com.game.module.Tips;
-using com.game.Public.Money;
 using com.game.Public.Rules;
 using com.game.vo;
-using UI;
 using UnityEngine;
 
 using com.game.module.map;

@@ -7,7 +7,6 @@ using com.game.utils;
 using com.game.Public.Confirm;
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.Public.Ctrl;
 using com.game.vo;
 using PCustomDataType;
 using Com.Game.Module.Equip;

@@ -1,4 +1,3 @@
-using Com.Game.Module.LuaUI;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Confirm;

@@ -7,7 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace com.game.module
+namespace com.game.module.main
 {
 	/// <summary>
 	/// Portrait that shows either a job sprite or a custom picture chosen by eTag. Downloaded

@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.core;
 using com.game;
 using com.game.data;
 using com.game.manager;
@@ -8,7 +7,6 @@ using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
-using com.game.UI;
 using com.game.vo;
 using com.net;
 using Proto;

@@ -2,7 +2,6 @@ using Com.Game.Module.Role;
 using Com.Game.Module.Manager;
 using System;
 using System.Globalization;
-using Assets.Script.Common;
 using com.game.data;
 using com.game.manager;
 using com.game.module.main;

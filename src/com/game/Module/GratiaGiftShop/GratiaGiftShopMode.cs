@@ -7,17 +7,10 @@ using System.Collections.Generic;
 using com.game.Public.Confirm;
 using com.game.vo;
 using com.game.data;
-using com.game.PMath;
 using com.game.manager;
 using com.game.utils;
 using Com.Game.Module;
-using Com.Game.Utils;
-using Com.Game.Data;
-using Com.Game.Manager;
-using Com.Game.Module.Mall;
 using com.game.Public.Message;
-using Com.Game.Language;
-using Com.Game.Module.Launch;
 using XLua;
 namespace Com.Game.Module.GratiaGiftShop
 {

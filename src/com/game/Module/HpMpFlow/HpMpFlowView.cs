@@ -7,7 +7,6 @@ using UnityEngine;
 using Com.Game.Module.Role;
 using com.game.manager;
 using com.game.module.Mall;
-using Assets.Scripts.com.game.module.Backpack;
 using Com.Game.Module.SystemSetting;
 using Assets.Scripts.com.game.module.Role.Goods;
 

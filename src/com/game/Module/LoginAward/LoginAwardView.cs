@@ -8,15 +8,11 @@ using com.game.vo;
 using com.u3d.bases.display.character; 
 using com.game.manager;
 using com.game.utils;
-using Utils;
 using com.game.data; 
-using com.game.module.SceneUnit;
-using com.game.module.View;
 
 
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.effect;
-using Snapshot;
 using Assets.Scripts.com.game.utils;
 
 

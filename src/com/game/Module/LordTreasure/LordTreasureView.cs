@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.game.module.test;
 using UnityEngine;
-using com.game.GuideSequence.VO;
-using com.game.GuideSequence;
 using Proto;
 using com.game.utils;
 using com.game.consts;

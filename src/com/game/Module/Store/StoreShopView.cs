@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using PCustomDataType;
 using com.game.module.test;
-using com.game.module.manager;
 using com.game.manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
@@ -14,13 +13,9 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Guild;
 using com.game.consts;
-using Com.Game.Module.Tip;
-using com.game.Public.HudText;
-using com.game.module.Vehicle;
 using com.game.Public;
 using com.game.module.core;
 using com.game.module.Experience;
-using Com.Game.Universal;
 using com.game.module.CrossTeamDuel;
 
 namespace com.game.module.Store

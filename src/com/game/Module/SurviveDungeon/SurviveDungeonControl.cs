@@ -2,7 +2,6 @@ using System.IO;
 using com.game.consts;
 using com.game.module.test;
 using com.net.interfaces;
-using Net;
 using Proto;
 
 namespace com.game.module.SurviveDungeon

@@ -9,7 +9,7 @@ namespace Com.Game.Module.stronger {
         //线路
         uint ShowType = 1;
 
-        private com.game.module.HeadSpriteIcon headSprite;
+        private com.game.module.main.HeadSpriteIcon headSprite;
 
         private UILabel lab_rolelvl;
         private UILabel lab_roleName;
@@ -64,7 +64,7 @@ namespace Com.Game.Module.stronger {
         protected override void Init() {
             // Misc row 1052 supplies the rating bands used in UpdateRoleInfo.
             Client = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysMiscClient>(1052);
-            headSprite = this.FindChild("go_roleInfo/head").AddComponent<com.game.module.HeadSpriteIcon>();
+            headSprite = this.FindChild("go_roleInfo/head").AddComponent<com.game.module.main.HeadSpriteIcon>();
             lab_rolelvl = this.FindInChild<UILabel>("go_roleInfo/lab_lvl");
             lab_roleName = this.FindInChild<UILabel>("go_roleInfo/lab_name");
             lab_rolePower = this.FindInChild<UILabel>("go_roleInfo/lab_power");

@@ -5,7 +5,6 @@ using UnityEngine;
 using PCustomDataType;
 using Assets.Scripts.com.game.module.CActivity;
 using com.game.data;
-using Games.GlobeDefine;
 using com.game.manager;
 using Assets.Scripts.com.game.module.Mall;
 using Assets.Scripts.com.game.utils;

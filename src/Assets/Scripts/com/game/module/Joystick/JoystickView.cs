@@ -7,21 +7,12 @@ using UnityEngine;
 using com.game.vo;
 using com.game.consts;
 using com.game;
-using com.game.GlobalControl;
 using com.game.Public.Message;
 using com.game.module.core;
 using com.game.module.map;
-using com.game.module.effect.ExportScirpt;
-using Module.Log;
 using com.game.module.test;
-using com.game.module.role;
-using com.game.module.showhead;
 using com.game.module.fight;
-using com.game.module.skill;
 using com.game.data;
-using com.game.module.scene;
-using com.u3d.bases.expand;
-using Assets.Scripts.com.game.module.core;
 using Assets.Scripts.com.game.consts;
 
 
