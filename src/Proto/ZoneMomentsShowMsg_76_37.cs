@@ -9,11 +9,11 @@ namespace Proto
 		public ulong roleId;
 		public uint momentId;
 		public uint chatType;
-		public uint job;
+		public byte job;
 		public uint lvl;
-		public uint name;
-		public uint sex;
-		public uint turnLvl;
+		public string name;
+		public byte sex;
+		public byte turnLvl;
 		public uint vip;
 		
 		public ZoneMomentsShowMsg_76_37()
@@ -34,11 +34,11 @@ namespace Proto
 			this.roleId = proto_util.readULong(msdata);
 			this.momentId = proto_util.readUInt(msdata);
 			this.chatType = proto_util.readUInt(msdata);
-			this.job = proto_util.readUInt(msdata);
+			this.job = proto_util.readUByte(msdata);
 			this.lvl = proto_util.readUInt(msdata);
-			this.name = proto_util.readUInt(msdata);
-			this.sex = proto_util.readUInt(msdata);
-			this.turnLvl = proto_util.readUInt(msdata);
+			this.name = proto_util.readString(msdata);
+			this.sex = proto_util.readUByte(msdata);
+			this.turnLvl = proto_util.readUByte(msdata);
 			this.vip = proto_util.readUInt(msdata);
 		}
 	}

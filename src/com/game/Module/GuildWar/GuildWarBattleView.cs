@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cross;
 using com.game;
 using com.game.data;
 using com.game.manager;
@@ -12,14 +11,11 @@ using com.game.module.map;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using Phantom.Scripts.Modules.Main;
 using UnityEngine;
 using Proto;
 using System.Linq;
 using Com.Game.Module.Guild;
-using Com.Game.Module.Test;
 using PCustomDataType;
-using Logger = Phantom.Utils.Logger;
 using XLua;
 
 [Hotfix(HotfixFlag.Stateless)]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using com.game;
-using Com.Game.Module.Trump;
 using com.game.Public.Message;
 using com.game.module.test;
 using Proto;
@@ -11,8 +10,6 @@ using PCustomDataType;
 using com.game.manager;
 using com.game.vo;
 using com.game.module.core;
-using Com.Game.Public.Confirm;
-using Com.Game.Manager;
 using com.u3d.bases.display.character;
 
 namespace Com.Game.Module.Pet

@@ -52,6 +52,7 @@ namespace Com.Game.Module.Pet
         public const int UPDATE_CARD_INFO = 27;
         public const int UPDATE_CARD_COMBINE = 38;
         public const int UPDATE_CARD_CHANGE = 39;
+        public enum USE_UPDATE { ALL_HP = 100, HATCH = 101 }
 
         private bool _isShowTips;
         private bool _isShowAscensionTips;
