@@ -286,7 +286,7 @@ public class YuLingDZView : SimpleView
     /// <summary>
     /// 更新左边的灵玉信息
     /// </summary>
-    public void UpdateLeftBalls(ElemSoulInlayMsg_148_5 msg, bool state)
+    public void UpdateLeftBalls(ElemSoulInlayMsg_148_5 msg, bool state = true)
     {
         // groupId is 1-based; 0 or a value above the toggle count throws.
         LingZhuItem item = m_lingZhuItems[(int)msg.groupId - 1];

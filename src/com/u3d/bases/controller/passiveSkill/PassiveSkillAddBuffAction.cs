@@ -6,7 +6,6 @@ using com.game.vo;
 
 using com.game.module.test;
 using com.game.module.fight.arpg;
-using User = Com.Game.Module.User;
 
 /// <summary>
 /// 被动技能-添加buff

@@ -1,4 +1,5 @@
 using com.game.data;
+using com.game;
 using com.game.manager;
 using com.game.module.test;
 using Proto;
