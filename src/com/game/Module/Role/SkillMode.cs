@@ -89,6 +89,30 @@ namespace Com.Game.Module.Role
         public List<PMonHurt> monHurtList = new List<PMonHurt>();
 
         /// <summary>
+        /// Reports damage done by skills to the server on a synced map (13_12).
+        /// </summary>
+        public void SendHeroSkillDamageList(List<PHurt> damage)
+        {
+            AppNet.gameNet.send(Proto.Module_13.write_13_12(damage));
+        }
+
+        /// <summary>
+        /// Reports hp a role or pet won back by absorbing (13_15; type is a SkillAbsorbEnum).
+        /// </summary>
+        public void SendAbsorbHp(int type, ulong id, ulong addHp)
+        {
+            AppNet.gameNet.send(Proto.Module_13.write_13_15((byte)type, id, addHp));
+        }
+
+        /// <summary>
+        /// Takes mp from another role (13_19, operation 0: lower).
+        /// </summary>
+        public void SendChangeOtherMp(ulong roleId, ushort mp)
+        {
+            AppNet.gameNet.send(Proto.Module_13.write_13_19(roleId, 0, mp));
+        }
+
+        /// <summary>
         /// Reports the damage gathered since the last report (13_28), if any.
         /// </summary>
         public void SendMonHurt()
