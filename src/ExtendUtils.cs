@@ -101,6 +101,11 @@ public static partial class ExtendUtils
     {
         return com.game.utils.StringUtils.GetArrayStringToInt2(str);
     }
+
+    public static int[] GetStringToInt(this string str)
+    {
+        return com.game.utils.StringUtils.GetStringToInt(str);
+    }
 }
 
 /// <summary>
