@@ -153,7 +153,7 @@ public class AttachMagicView : BaseView<AttachMagicView>
             {
                 // The second set is gated by open check 530. When it is closed, the first tab is
                 // forced back on so one tab stays selected.
-                if (!OpenLevelLimitManager.CheckOpenState((uint)530, true))
+                if (!OpenLevelLimitManager.CheckOpenState(530, true))
                 {
                     tog_first.ForceSetValueTrue();
                     return;

@@ -287,7 +287,7 @@ public class BloodBossView : BaseView<BloodBossView>
                 TweenUtils.AddTweenScaleComponent(temp_, Vector3.one, Vector3.one*0.2f, 0.2f, true);
                 vp_Timer.In(0.2f, () => {ShowRemainTimes();  if(temp_!=null){GameObject.DestroyImmediate(temp_);} temp_=null;}); 
             }
-            else Singleton<GoodsControl>.Instance.UseGoodsMany(Singleton<GoodsMode>.Instance.GetIdByGoodsId(ticketsId));
+            else Singleton<GoodsControl>.Instance.UseGoodsMany(Singleton<GoodsMode>.Instance.GetIdByGoodsId(ticketsId), 1);
             listen = false;
         }
         UpdateAddHHHD();
@@ -308,7 +308,7 @@ public class BloodBossView : BaseView<BloodBossView>
         // A ticket in the bag is used directly. Without one, the purchase dialog opens.
         if (ticketsId != 0 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(ticketsId) > 0)
         {
-            Singleton<GoodsControl>.Instance.UseGoodsMany(Singleton<GoodsMode>.Instance.GetIdByGoodsId(ticketsId));
+            Singleton<GoodsControl>.Instance.UseGoodsMany(Singleton<GoodsMode>.Instance.GetIdByGoodsId(ticketsId), 1);
         }
         else
         {

@@ -161,7 +161,7 @@ public class BloodEquipEvolveView : BaseView<BloodEquipEvolveView>
         {
             // When the bag holds fewer than the required count, the guide view opens for that item
             // instead of sending the request.
-            int count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(targetCfg.item[0]);
+            int count = (int)Singleton<GoodsMode>.Instance.getGoodsCountInBag(targetCfg.item[0]);
             if (count >= targetCfg.item[1])
             {
                 Singleton<BloodControl>.Instance.Request_14_54(pos);

@@ -13,6 +13,16 @@ public class CMessageModel : BaseMode<CMessageModel>
     public const int UPDATE_MAINICON_IN = 251;
     public const int UPDATE_MAINICON_OUT = 252;
 
+    /// <summary>
+    /// The main icon group codes under the names some views compare them by: the group coming in
+    /// (UPDATE_MAINICON_IN) and going out (UPDATE_MAINICON_OUT).
+    /// </summary>
+    public enum DATAUPDATED
+    {
+        SHOW_ADD_FRIEND_NAVER_VIEW = UPDATE_MAINICON_IN,
+        SHOW_DELETE_FRIEND_NAVER_VIEW = UPDATE_MAINICON_OUT,
+    }
+
     public void TriggerModelInUI()
     {
         DataUpdate(CMessageModel.UPDATE_MODELINUI);

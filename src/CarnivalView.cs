@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.manager;
-using com.game.module.Arena.RuleDes;
 using PCustomDataType;
 using System;
 using System.Collections.Generic;
@@ -10,9 +9,6 @@ using UnityEngine;
 using com.game.module.test;
 using com.game.utils;
 using com.game.vo;
-using com.game.module.Shop;
-using com.game.module.Pet;
-using com.game.module.Arena;
 using com.game.Public.Message;
 using Proto;
 using XLua;

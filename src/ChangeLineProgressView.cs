@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.game;
 using com.game.module.test;
-using SPacket;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class ChangeLineProgressView : BaseView<ChangeLineProgressView>
@@ -56,7 +55,7 @@ public class ChangeLineProgressView : BaseView<ChangeLineProgressView>
         {
             // Any state other than Idle, such as moving, closes the view and empties the bar, so
             // the callback does not run.
-            if(AppMap.Instance.me.ActionEventController.curActionState != CharActionState.Idle)
+            if(AppMap.Instance.me.ActionEventController.curActionState != EntityCtrlState.Idle)
             {
                 this.CloseView();
                 m_slider.value = 0;

@@ -392,7 +392,7 @@ public class ChapterView : BaseView<ChapterView>
         {
             // Task mode shows the privileges of the next level. UpdateVIpDescribe falls back to
             // the current level when vip + 1 has no row.
-            UpdateVIpDescribe(MeVo.instance.vip + 1);
+            UpdateVIpDescribe(MeVo.instance.vip + 1u);
             go_changeHhhd.SetActive(showTips);
         }
         else
@@ -606,7 +606,9 @@ public class ChapterView : BaseView<ChapterView>
         List<GameObject> objList = VoUtils.GetGameObjList(grid_reward, cost.Count / 2);
         for (int i = 0; i < objList.Count; i++)
         {
-            NGUITools.AddMissingComponent<ItemContainer>(objList[i]).initContainer().setGoods((uint)cost[i * 2], 0).setItemCount((uint)cost[i * 2 + 1]).updateGoodsSprite();
+            ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(objList[i]).initContainer().setGoods((uint)cost[i * 2], 0);
+            ic.setItemCount((uint)cost[i * 2 + 1]);
+            ic.updateGoodsSprite();
         }
         grid_reward.Reposition();
     }

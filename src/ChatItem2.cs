@@ -8,7 +8,7 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
-using Com.Game.Module.Team;
+using com.game.module.Team;
 using Com.Game.Module.TeamCopy;
 using UnityEngine;
 using com.game.module.test;
@@ -17,8 +17,6 @@ using com.game.module.main;
 using com.game.Public.Confirm;
 using com.game.sound;
 using Assets.Scripts.com.game.utils;
-using com.game.sound.vo;
-using com.game.Public.UI;
 using com.game.module.effect;
 
 /// <summary>

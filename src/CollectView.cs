@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using com.net;
 using com.game.cmd;
+using com.game;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;

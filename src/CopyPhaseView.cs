@@ -67,7 +67,7 @@ public class CopyPhaseView : BaseView<CopyPhaseView>
         if (sender != Singleton<RobberTreasureBattleMode>.Instance)
             return;
 
-        if ((Action_1_CS)code == Action_1_CS.RespDungeonForenotice)
+        if (code == RobberTreasureBattleMode.UpdateMapDungeonForenoticeInfo)
         {
             MapDungeonForenoticeMsg_4_63 msg = parma as MapDungeonForenoticeMsg_4_63;
             OpenTheView(msg.mapId, msg.phase);
@@ -76,7 +76,7 @@ public class CopyPhaseView : BaseView<CopyPhaseView>
 
     public void OpenTheView(uint mapId, int phase)
     {
-        SysCopyNotice cn = BaseDataMgr.instance.getCopyNoticVo(mapId, phase);
+        SysCopyNotice cn = BaseDataMgr.instance.getCopyNoticVo(mapId, (uint)phase);
         // If no notice is configured for this map and phase, nothing is shown.
         if (cn != null)
         {

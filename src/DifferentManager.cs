@@ -6,18 +6,7 @@ using com.game.manager;
 using System;
 using UnityEngine;
 using Assets.Plugins;
-using Assets.Scripts.Common.Components;
-using Assets.Scripts.Common.DataMgr;
-using Assets.Scripts.Common.GameEvent;
-using Assets.Scripts.Game.Module.Mounts;
-using Assets.Scripts.Game.Module.Wing;
-using Assets.Scripts.Game.Module.Equip;
-using com.game.basic;
-using Assets.Scripts.Game.Module.Trumps;
-using Assets.Scripts.Game.Util;
-using Assets.Scripts.Game.Module.DayActivity;
-using Assets.Scripts.Game.Module.KaifuActivity;
-using Assets.Scripts.Game.Module.Login;
+using SDKManager = Assets.Plugins.SDKManager;
 
 [XLua.HotfixAttribute(XLua.HotfixFlag.Stateless)]
 public class DifferentManager

@@ -4,6 +4,7 @@ using UnityEngine;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
+using com.game.module.test;
 
 /// <summary>
 /// Lists every entry of one drop table; dropID is set through OpenView(uint).

@@ -1624,6 +1624,16 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
     private EffectControler TipsEffect;
 
     /// <summary>
+    /// Called after Destroy on a private instance: the tips effect went with the object, so its
+    /// reference and colour are forgotten and a later open builds it again.
+    /// </summary>
+    public void DestoryHelp()
+    {
+        TipsEffect = null;
+        curEquipColor = -1;
+    }
+
+    /// <summary>
     /// isSource is reset only here, not in ClearData, so it survives a reopen while open.
     /// </summary>
     protected override void HandleBeforeCloseView()

@@ -102,6 +102,11 @@ public static partial class ExtendUtils
         return com.game.utils.StringUtils.GetArrayStringToInt2(str);
     }
 
+    public static int[][][] GetArrayStringToInt3(this string str)
+    {
+        return com.game.utils.StringUtils.GetArrayStringToInt3(str);
+    }
+
     public static int[] GetStringToInt(this string str)
     {
         return com.game.utils.StringUtils.GetStringToInt(str);

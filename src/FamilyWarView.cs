@@ -12,7 +12,6 @@ using com.game.module.effect;
 using com.game.vo;
 using com.game.manager;
 using com.game.consts;
-using com.game.module.role;
 using com.game.data;
 
 /// <summary>

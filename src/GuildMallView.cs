@@ -1,7 +1,6 @@
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.consts;
 using com.game.data;
-using com.game.locale;
 using com.game.manager;
 using com.game.module.Mall;
 using com.game.module.main;

@@ -14,7 +14,6 @@ using com.game.vo;
 using System;
 using com.game.utils;
 using XLua;
-using Com.Game.Manager;
 
 /// <summary>
 /// Member list panel of the guild screen: six sortable columns, an online count, and buttons for
@@ -136,9 +135,9 @@ public class GuildMenberView : SimpleView
 				break;
 			case SortType.Job:
 				if(isUp)
-					members.Sort((a,b) => a.position - b.position);
+					members.Sort((a,b) => (int)(a.position - b.position));
 				else
-					members.Sort((a,b) => b.position - a.position);
+					members.Sort((a,b) => (int)(b.position - a.position));
 				break;
 			case SortType.Title:
 				if(isUp)

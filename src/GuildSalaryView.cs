@@ -317,7 +317,7 @@ public class GuildSalaryView : SimpleView
         lab_mine.text = "[d29547]个人活跃度:" + (posVo.personal > GuildMode.Instance.perActivity ? "[db0606]" : "[129F31]") + posVo.personal.ToString();
         var value = GuildMode.Instance.GetGuildItem(MeVo.instance.guildId).other.activeValue;
         lab_guild.text = "[d29547]家族活跃度:" + (posVo.family > value ? "[db0606]" : "[129F31]") + posVo.family;
-        var dt = BaseDataMgr.instance.GetDataById<SysDrop>(posVo.reward);
+        var dt = BaseDataMgr.instance.GetDataById<SysDrop>((uint)posVo.reward);
         ItemContainer ic = item.AddMissingComponent<ItemContainer>().initContainer();
         // Only the first entry of the drop list is shown as the reward.
         ic.setGoods((uint)dt.drop_list[0][0], 0, true);

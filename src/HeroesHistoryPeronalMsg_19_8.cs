@@ -1,4 +1,4 @@
-using System.IO;using System;using System.Collections;using System.Collections.Generic;using System.Net;using System.Net.Sockets;using System.Text;using System.Xml.Serialization;using System.Xml; using ProtoBuf;using System.Threading;using AOSNetwork; namespace Proto {
+using System.IO;using System;using System.Collections;using System.Collections.Generic;using System.Net;using System.Net.Sockets;using System.Text;using System.Xml.Serialization;using System.Xml; using System.Threading; namespace Proto {
 
     /**
      *个人挑战记录

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.game.module.test;
-using Debug = AppDebug;
  
 
 /// <summary>

@@ -75,7 +75,7 @@ public class IllustratedPromoteView : BaseView<IllustratedPromoteView>
     public void CheckExpState()
     {
         // An entry that is not owned counts as level 0, so the level-1 row is looked up.
-        ushort lvl = 0;
+        uint lvl = 0;
         if (Singleton<IllustratedBooksView>.Instance.m_curItem.m_isOwner)
         {
             lvl = Singleton<IllustratedBooksView>.Instance.m_curItem.bookInfo.level;

@@ -169,7 +169,7 @@ public class ItemContainer : Button
     /// <summary>
     /// 设置物品(goodsId) 和 装备id
     /// </summary>
-    public void setGoods(uint goodsId, uint id = 0, bool showEffect = true)
+    public ItemContainer setGoods(uint goodsId, uint id = 0, bool showEffect = true)
     {
         // Previous goods state is wiped first, so equip markers and effects from the last item
         // cannot leak into this one.
@@ -222,6 +222,7 @@ public class ItemContainer : Button
             _popupRule = PopupRule.A_AutoRule;
             TipsManager.Instance.openTipsByGoodsId(_goodsId, this, _popupRule);
         }
+        return this;
     }
     public PopupRule PopupRole
     {

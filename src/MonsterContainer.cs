@@ -1,7 +1,7 @@
 using Com.Game.Module.Tips;
 using com.game.module.test;
 using UnityEngine;
-using RoleType = com.game.module.core.RoleType;
+using RoleType = global::RoleType;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.data;
@@ -27,7 +27,7 @@ public class MonsterContainer : Button
     {
         if (!isInit)
         {
-            GameObject bgObj = FindChild("background");
+            GameObject bgObj = this.FindChild("background");
             if (bgObj == null)
             {
                 bgObj = new GameObject("background");
@@ -43,7 +43,7 @@ public class MonsterContainer : Button
             bgSprite.depth = 88;
             bgSprite.SetDimensions(88, 88);
 
-            GameObject iconObj = FindChild("icon");
+            GameObject iconObj = this.FindChild("icon");
             if (iconObj == null)
             {
                 iconObj = new GameObject("icon");

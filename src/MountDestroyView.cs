@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using transform = FastBuilder.transform;
 using com.game.manager;
 using com.game.data;
 using com.game.utils;
@@ -9,7 +8,6 @@ using com.game.consts;
 using com.game.Public.Message;
 using Com.Game.Module.Role;
 using com.game;
-using MsgType = com.game.protocol.MsgType;
 using com.u3d.bases.display.character;
 using com.u3d.bases.display;
 using com.game.module.Role;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Proto;
 using com.game.module.test;
+using Com.Game.Module.Role;
 using XLua;
 
 /// <summary>

@@ -9,6 +9,15 @@ using XLua;
 
 [Hotfix]
 public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
+    /// <summary>
+    /// New-server limited gift types that views name (the type of a gift row; the mount level
+    /// gift, type 5, is passed as a plain number).
+    /// </summary>
+    public enum NewServerActivityGiftType : byte
+    {
+        NewServerActivityGiftTypeWingLvlGift = 6,
+    }
+
     public NewServerActivityMode()
     {
 	}

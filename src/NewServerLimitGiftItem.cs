@@ -146,7 +146,7 @@ class NewServerLimitGiftItem : MonoBehaviour
         {
             // Only the first entry of diam is shown as the price.
             btn_get.FindInChild<UILabel>("lab_price").text = priceVo.diam[0].ToString();
-            btn_get.FindInChild<UISprite>("sp_").SetItemIcon((long)VoUtils.GetMoneyIcon(priceVo.money));
+            btn_get.FindInChild<UISprite>("sp_").SetItemIcon((long)VoUtils.GetMoneyIcon((uint)priceVo.money));
         }
         else
         {

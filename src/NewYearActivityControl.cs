@@ -6,6 +6,7 @@ using com.net.interfaces;
 using com.game.vo;
 using com.game.Public.Message;
 using XLua;
+using Com.Game.Module.Activity;
 using com.game.data;
 using com.game.manager;
 using com.game;

@@ -4,9 +4,11 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.module.SystemData;
 using com.game.Public;
+using Message = com.game.Public.Message;
 using com.game.vo;
 using UnityEngine;
 using XLua;
+using Com.Game.Module.Activity;
 
 /// <summary>
 /// Hub panel for the New Year event. The left list shows each open sub-activity and the right side

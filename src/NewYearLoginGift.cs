@@ -6,6 +6,7 @@ using com.game.utils;
 using UnityEngine;
 using PCustomDataType;
 using XLua;
+using Com.Game.Module.Activity;
 using com.game.module.SystemData;
 using com.game.Public.Rules;
 

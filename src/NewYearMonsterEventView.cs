@@ -7,8 +7,10 @@ using com.game.manager;
 using com.game.module.effect;
 using com.game.module.test;
 using com.game.Public;
+using Message = com.game.Public.Message;
 using UnityEngine;
 using XLua;
+using Com.Game.Module.Activity;
 
 /// <summary>
 /// Random-event picker during the monster fight. The player has 10 seconds to choose, after which

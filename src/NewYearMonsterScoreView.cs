@@ -2,6 +2,7 @@ using com.game.module.test;
 using com.game.Public.Message;
 using UnityEngine;
 using XLua;
+using Com.Game.Module.Activity;
 
 /// <summary>
 /// Shows the damage total for the current monster round.

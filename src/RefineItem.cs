@@ -112,7 +112,7 @@ public class RefineItem
 
             // Integer division by 10 picks the frame. Refine 1-9 gives star 0, and refine 25 gives
             // star 2, "frame_item_p1".
-            this.SetQualityIcon(data.refine / 10);
+            this.SetQualityIcon((uint)(data.refine / 10));
         }
 
         // Shown even at refine 0, as "+0".

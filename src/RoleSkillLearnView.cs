@@ -8,12 +8,9 @@ using com.game.module.effect;
 using com.game.module.test;
 using com.game.vo;
 using com.game.Public.Message;
-using com.game.Public.Miscs;
-using com.game.UI;
 using com.game.utils;
 using Assets.Scripts.com.game.module.Role.Goods;
 
-using Com.Game.Manager;
 using Com.Game.Module.Role;
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.game.module.test;
 
 [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
 public class TowerCopyWinRewardView : com.game.module.test.BaseView<TowerCopyWinRewardView>

@@ -85,6 +85,16 @@ public static partial class VoUtils
         vo._changJobLevel = robot.turnLvl;
         vo.custom_icon = robot.customIcon;
         vo.FightPoint = robot.fightpoint;
+        vo.setAttrByPBase(robot.attr);
         return vo;
+    }
+
+    /// <summary>
+    /// A robot opponent enters the fight at full HP and MP, whatever its sheet carried.
+    /// </summary>
+    public static void SetRobotAttr(PBaseAttr attr)
+    {
+        attr.hpCur = attr.hpFull;
+        attr.mpCur = attr.mpFull;
     }
 }

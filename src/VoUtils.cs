@@ -153,6 +153,11 @@ public static partial class VoUtils
         return GetAttr(value, (uint)key);
     }
 
+    public static string GetAttr(ulong value, ulong key)
+    {
+        return GetAttr(value, (uint)key);
+    }
+
     public static string GetRoleAttr(int id)
     {
         string name;
@@ -349,7 +354,7 @@ public static partial class VoUtils
     /// <summary>
     /// Shows need in green when have covers it, else in red.
     /// </summary>
-    public static void SetLabelColorByEnough(UILabel label, long need, long have)
+    public static void SetLabelColorByEnough(this UILabel label, long need, long have)
     {
         if (label == null) return;
         label.color = have >= need ? com.game.utils.ColorUtils.colors[1] : com.game.utils.ColorUtils.colors[5];
@@ -390,11 +395,16 @@ public static partial class VoUtils
     /// <summary>
     /// Counts from 100000 in 万 (ten thousands): 123456 gives "12万"; smaller as they are.
     /// </summary>
-    public static string GetStringValue(ulong value)
+    public static string GetStringValue(this ulong value)
     {
         if (value >= 100000000UL) return (value / 100000000UL) + "亿";
         if (value >= 100000UL) return (value / 10000UL) + "万";
         return value.ToString();
+    }
+
+    public static string GetStringValue(this uint value)
+    {
+        return GetStringValue((ulong)value);
     }
 
     public static string GetStringValue(long value)

@@ -5,6 +5,7 @@ using com.game.module.test;
 using com.game.Public.UICommon;
 using com.u3d.bases.display.character;
 using com.game.utils;
+using com.game;
 using com.game.vo;
 using Com.Game.Module.Role;
 using UnityEngine;
@@ -171,7 +172,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
         else
         {
             LabDesc.text = string.Empty;
-            bool hasWing = Singleton<WingMode>.Instance.winginfo.wingList.FindAll(i => i == curSeclectGoodsId).Count != 0;
+            bool hasWing = Singleton<WingMode>.Instance.wingList.FindAll(i => i == curSeclectGoodsId).Count != 0;
             btn_equip.label.text = hasWing ? (curSeclectGoodsId == MeVo.instance.WingId ? "已穿戴" : "穿戴") : "兑换";
 
             if (hasWing) btn_equip.onClick = (obj) => Singleton<WingControl>.Instance.request9(curSeclectGoodsId);
@@ -225,7 +226,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
         OrderBg.spriteName = spr;
 
         // Find returns 0 when the id is absent, so a wing id of 0 always counts as not owned.
-        bool hasWing = Singleton<WingMode>.Instance.winginfo.wingList.Find(i => i == curSeclectGoodsId) != 0;
+        bool hasWing = Singleton<WingMode>.Instance.wingList.Find(i => i == curSeclectGoodsId) != 0;
 
         WingAttr();
         UpdateButton();
@@ -329,7 +330,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
     {
         List<SysWingSuitVo> vos = wingSuitList.FindAll(i => i.level == wingVo.level);
         SysWingSuitVo fvo = new SysWingSuitVo();
-        var cur = Singleton<WingMode>.Instance.winginfo.wingList.FindAll(i => i / 1000 == winginfo.grade).Count;
+        var cur = Singleton<WingMode>.Instance.wingList.FindAll(i => i / 1000 == winginfo.grade).Count;
         for (int i = 0; i < vos.Count; i++)
         {
             if (vos[i].count > cur)
@@ -356,7 +357,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
         }
 
         // The denominator is the required count of the last entry for this tier.
-        suitAttrName.text = VoUtils.GetChineseNum((int)fvo.level) + "阶收藏属性(" + Singleton<WingMode>.Instance.winginfo.wingList.FindAll(j => j / 1000 == fvo.level).Count + "/" + vos[vos.Count - 1].count + ")";
+        suitAttrName.text = VoUtils.GetChineseNum((int)fvo.level) + "阶收藏属性(" + Singleton<WingMode>.Instance.wingList.FindAll(j => j / 1000 == fvo.level).Count + "/" + vos[vos.Count - 1].count + ")";
         return attrs;
     }
 
@@ -539,7 +540,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
         NGUITools.FindInChild<UISprite>(go, "icon").SetItemIcon((long)vo.icon);
         NGUITools.FindInChild<UISprite>(go, "bg").spriteName = UIUtils.getItemFrameBorder((int)vo.qlty);
         NGUITools.FindInChild<UISprite>(go, "diban").spriteName = UIUtils.getItemFrameBg((int)vo.qlty);
-        bool hasWing = Singleton<WingMode>.Instance.winginfo.wingList.FindAll(i => i == vo.id).Count != 0;
+        bool hasWing = Singleton<WingMode>.Instance.wingList.FindAll(i => i == vo.id).Count != 0;
         NGUITools.FindInChild<UISprite>(go, "icon").IsGray = !hasWing;
         NGUITools.FindInChild<UISprite>(go, "diban").IsGray = !hasWing;
         NGUITools.FindInChild<UISprite>(go, "bg").IsGray = !hasWing;

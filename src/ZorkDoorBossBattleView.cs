@@ -171,7 +171,7 @@ public class ZorkDoorBossBattleView : BaseView<ZorkDoorBossBattleView>, BattleVi
         // the last visit.
         Singleton<ZorkDoorBossMode>.Instance.rankList = null;
         ChangeBelongerActive(false);
-        AppMap.Instance.SetHeadTipsByRoleId(null, belongId);
+        AppMap.Instance.SetHeadTipsByRoleId(null, belongId, true);
     }
 
     public override void Update()
@@ -181,7 +181,7 @@ public class ZorkDoorBossBattleView : BaseView<ZorkDoorBossBattleView>, BattleVi
         // the label.
         if (lastBelongId !=0)
         {            
-            AppMap.Instance.SetHeadTipsByRoleId(null, lastBelongId);            
+            AppMap.Instance.SetHeadTipsByRoleId(null, lastBelongId, true);            
             lastBelongId = 0;
         }
         if (needUpdateBelong)

@@ -13,7 +13,7 @@ namespace PCustomDataType
 		public byte sex;
 		public byte turnLvl;
 		public uint lvl;
-		public uint roleName;
+		public string roleName = string.Empty;
 		public uint score;
 		public uint guildId;
 		public string guildName = string.Empty;
@@ -32,7 +32,7 @@ namespace PCustomDataType
 			sex = proto_util.readUByte(msdata);
 			turnLvl = proto_util.readUByte(msdata);
 			lvl = proto_util.readUInt(msdata);
-			roleName = proto_util.readUInt(msdata);
+			roleName = proto_util.readString(msdata);
 			score = proto_util.readUInt(msdata);
 			guildId = proto_util.readUInt(msdata);
 			guildName = proto_util.readString(msdata);
@@ -48,7 +48,7 @@ namespace PCustomDataType
 			proto_util.writeUByte(msdata, sex);
 			proto_util.writeUByte(msdata, turnLvl);
 			proto_util.writeUInt(msdata, lvl);
-			proto_util.writeUInt(msdata, roleName);
+			proto_util.writeString(msdata, roleName);
 			proto_util.writeUInt(msdata, score);
 			proto_util.writeUInt(msdata, guildId);
 			proto_util.writeString(msdata, guildName);

@@ -9,7 +9,7 @@ namespace PCustomDataType
 	{
 		public uint isWin;
 		public uint roleId;
-		public uint roleName;
+		public string roleName = string.Empty;
 		public uint score;
 		
 		public PChallengeLordSnatchLog()
@@ -20,7 +20,7 @@ namespace PCustomDataType
 		{
 			isWin = proto_util.readUInt(msdata);
 			roleId = proto_util.readUInt(msdata);
-			roleName = proto_util.readUInt(msdata);
+			roleName = proto_util.readString(msdata);
 			score = proto_util.readUInt(msdata);
 		}
 		
@@ -28,7 +28,7 @@ namespace PCustomDataType
 		{
 			proto_util.writeUInt(msdata, isWin);
 			proto_util.writeUInt(msdata, roleId);
-			proto_util.writeUInt(msdata, roleName);
+			proto_util.writeString(msdata, roleName);
 			proto_util.writeUInt(msdata, score);
 		}
 		

@@ -7,6 +7,7 @@ namespace PCustomDataType
 	[System.Serializable]
 	public class PGiftTeilTribute : BaseProto
 	{
+		public uint id;
 		
 		public PGiftTeilTribute()
 		{
@@ -14,10 +15,12 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			id = proto_util.readUInt(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUInt(msdata, id);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PGiftTeilTribute> p )

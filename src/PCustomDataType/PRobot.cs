@@ -13,7 +13,7 @@ namespace PCustomDataType
 		public byte sex;
 		public byte turnLvl;
 		public string name = string.Empty;
-		public uint attr;
+		public PBaseAttr attr = new PBaseAttr();
 		public uint teamId;
 		
 		public PRobot()
@@ -28,7 +28,7 @@ namespace PCustomDataType
 			sex = proto_util.readUByte(msdata);
 			turnLvl = proto_util.readUByte(msdata);
 			name = proto_util.readString(msdata);
-			attr = proto_util.readUInt(msdata);
+			attr.read(msdata);
 			teamId = proto_util.readUInt(msdata);
 		}
 		
@@ -40,7 +40,7 @@ namespace PCustomDataType
 			proto_util.writeUByte(msdata, sex);
 			proto_util.writeUByte(msdata, turnLvl);
 			proto_util.writeString(msdata, name);
-			proto_util.writeUInt(msdata, attr);
+			attr.write(msdata);
 			proto_util.writeUInt(msdata, teamId);
 		}
 		

@@ -10,11 +10,11 @@ namespace PCustomDataType
 		public string name = string.Empty;
 		public uint fightpoint;
 		public uint popularity;
-		public uint customIcon;
-		public uint job;
+		public string customIcon = string.Empty;
+		public byte job;
 		public uint roleId;
-		public uint sex;
-		public uint turnLvl;
+		public byte sex;
+		public byte turnLvl;
 		
 		public PRoleChallenge()
 		{
@@ -25,11 +25,11 @@ namespace PCustomDataType
 			name = proto_util.readString(msdata);
 			fightpoint = proto_util.readUInt(msdata);
 			popularity = proto_util.readUInt(msdata);
-			customIcon = proto_util.readUInt(msdata);
-			job = proto_util.readUInt(msdata);
+			customIcon = proto_util.readString(msdata);
+			job = proto_util.readUByte(msdata);
 			roleId = proto_util.readUInt(msdata);
-			sex = proto_util.readUInt(msdata);
-			turnLvl = proto_util.readUInt(msdata);
+			sex = proto_util.readUByte(msdata);
+			turnLvl = proto_util.readUByte(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
@@ -37,11 +37,11 @@ namespace PCustomDataType
 			proto_util.writeString(msdata, name);
 			proto_util.writeUInt(msdata, fightpoint);
 			proto_util.writeUInt(msdata, popularity);
-			proto_util.writeUInt(msdata, customIcon);
-			proto_util.writeUInt(msdata, job);
+			proto_util.writeString(msdata, customIcon);
+			proto_util.writeUByte(msdata, job);
 			proto_util.writeUInt(msdata, roleId);
-			proto_util.writeUInt(msdata, sex);
-			proto_util.writeUInt(msdata, turnLvl);
+			proto_util.writeUByte(msdata, sex);
+			proto_util.writeUByte(msdata, turnLvl);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PRoleChallenge> p )

@@ -11,6 +11,11 @@ namespace PCustomDataType
 		public int lvl;
 		public uint mapId;
 		public int memberNum;
+		public int memberSum;
+		public string customIcon = string.Empty;
+		public byte job;
+		public byte sex;
+		public byte turnLvl;
 		public uint id;
 		
 		public PTeamSnapshot()
@@ -23,6 +28,11 @@ namespace PCustomDataType
 			lvl = proto_util.readInt(msdata);
 			mapId = proto_util.readUInt(msdata);
 			memberNum = proto_util.readInt(msdata);
+			memberSum = proto_util.readInt(msdata);
+			customIcon = proto_util.readString(msdata);
+			job = proto_util.readUByte(msdata);
+			sex = proto_util.readUByte(msdata);
+			turnLvl = proto_util.readUByte(msdata);
 			id = proto_util.readUInt(msdata);
 		}
 		
@@ -32,6 +42,11 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, (uint)lvl);
 			proto_util.writeUInt(msdata, mapId);
 			proto_util.writeUInt(msdata, (uint)memberNum);
+			proto_util.writeUInt(msdata, (uint)memberSum);
+			proto_util.writeString(msdata, customIcon);
+			proto_util.writeUByte(msdata, job);
+			proto_util.writeUByte(msdata, sex);
+			proto_util.writeUByte(msdata, turnLvl);
 			proto_util.writeUInt(msdata, id);
 		}
 		

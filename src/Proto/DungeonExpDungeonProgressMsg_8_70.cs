@@ -5,6 +5,12 @@ namespace Proto
 
 	public class DungeonExpDungeonProgressMsg_8_70 : BaseProto
 	{
+		public ushort killMon;
+		/// <summary>
+		/// Experience bonus in hundredths of a percent (2550 = 25.5%).
+		/// </summary>
+		public uint expRate;
+		public ulong totalExp;
 		
 		public DungeonExpDungeonProgressMsg_8_70()
 		{
@@ -20,6 +26,9 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
+			this.killMon = proto_util.readUShort(msdata);
+			this.expRate = proto_util.readUInt(msdata);
+			this.totalExp = proto_util.readULong(msdata);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public ushort code;
 		public uint fishingStatus;
-		public uint rewardList;
+		public List<PCustomDataType.PKeyValue> rewardList = new List<PCustomDataType.PKeyValue>();
 		
 		public FishingGoAnglingMsg_143_1()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUShort(msdata);
 			this.fishingStatus = proto_util.readUInt(msdata);
-			this.rewardList = proto_util.readUInt(msdata);
+			PCustomDataType.PKeyValue.readLoop(msdata, this.rewardList);
 		}
 	}
 }

@@ -9,6 +9,8 @@ namespace Proto
 		public string name = string.Empty;
 		public uint lvl;
 		public byte job;
+		public uint flower;
+		public uint charm;
 		
 		public FlowerRoleFlowerInfoMsg_52_4()
 		{
@@ -28,6 +30,8 @@ namespace Proto
 			this.name = proto_util.readString(msdata);
 			this.lvl = proto_util.readUInt(msdata);
 			this.job = proto_util.readUByte(msdata);
+			this.flower = proto_util.readUInt(msdata);
+			this.charm = proto_util.readUInt(msdata);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Proto
 
 	public class GiftActStateMsg_29_118 : BaseProto
 	{
-		public uint actState;
+		public List<PCustomDataType.PActState> actState = new List<PCustomDataType.PActState>();
 		
 		public GiftActStateMsg_29_118()
 		{
@@ -21,7 +21,7 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			this.actState = proto_util.readUInt(msdata);
+			PCustomDataType.PActState.readLoop(msdata, this.actState);
 		}
 	}
 }

@@ -27,5 +27,38 @@ namespace Proto
 			proto_util.writeUByte(_stream, 9);
 			return _stream;
 		}
+
+		public static MemoryStream write_127_2()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 127);
+			proto_util.writeUByte(_stream, 2);
+			return _stream;
+		}
+
+		public static MemoryStream write_127_3(ulong roleId)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 127);
+			proto_util.writeUByte(_stream, 3);
+			proto_util.writeULong(_stream, roleId);
+			return _stream;
+		}
+
+		public static MemoryStream write_127_13()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 127);
+			proto_util.writeUByte(_stream, 13);
+			return _stream;
+		}
+
+		public static MemoryStream write_127_14()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 127);
+			proto_util.writeUByte(_stream, 14);
+			return _stream;
+		}
 	}
 }

@@ -5,7 +5,10 @@ namespace Proto
 
 	public class PubgInfoMsg_130_1 : BaseProto
 	{
-		public List<uint> finalWinner = new List<uint>();
+		public uint round;
+		public int endTime;
+		public uint myTotalScore;
+		public List<PCustomDataType.PRoleSurfaceInfo> finalWinner = new List<PCustomDataType.PRoleSurfaceInfo>();
 		
 		public PubgInfoMsg_130_1()
 		{
@@ -21,7 +24,10 @@ namespace Proto
 
 		public void read(MemoryStream msdata)
 		{
-			proto_util.readLoopUInt(msdata, this.finalWinner);
+			this.round = proto_util.readUInt(msdata);
+			this.endTime = proto_util.readInt(msdata);
+			this.myTotalScore = proto_util.readUInt(msdata);
+			PCustomDataType.PRoleSurfaceInfo.readLoop(msdata, this.finalWinner);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Proto
 		public int endTime;
 		public List<PCustomDataType.PBattleRank> battleRanks = new List<PCustomDataType.PBattleRank>();
 		public uint myRank;
-		public List<uint> finalWinner = new List<uint>();
+		public List<PCustomDataType.PRoleSurfaceInfo> finalWinner = new List<PCustomDataType.PRoleSurfaceInfo>();
 		
 		public StarCraftInfoMsg_131_1()
 		{
@@ -29,7 +29,7 @@ namespace Proto
 			this.endTime = proto_util.readInt(msdata);
 			PCustomDataType.PBattleRank.readLoop(msdata, this.battleRanks);
 			this.myRank = proto_util.readUInt(msdata);
-			proto_util.readLoopUInt(msdata, this.finalWinner);
+			PCustomDataType.PRoleSurfaceInfo.readLoop(msdata, this.finalWinner);
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for xLua (Tencent's Lua bridge): the hotfix and export attributes, and the registration
-// and Lua-stack calls that the generated wrap in src/XLua makes. This build has no Lua state: the
-// game's own Lua driver (MyXLua) is not in src, so nothing here ever runs Lua.
+// and Lua-stack calls that the generated wrap in src/XLua makes, and tables for the game's own Lua
+// driver (MyXLua). This build has no Lua state and loads no script, so nothing here ever runs Lua.
 using System;
 using System.Collections.Generic;
 
@@ -52,14 +52,41 @@ namespace XLua
     }
 
     /// <summary>
-    /// A Lua table. Nothing fills one while no Lua runs.
+    /// A Lua table: keys and values. No Lua runs, so only C# code (the game's MyXLua and DataUtil)
+    /// fills one.
     /// </summary>
     public class LuaTable
     {
+        private readonly Dictionary<object, object> values = new Dictionary<object, object>();
+
+        public void Set(object key, object value)
+        {
+            values[key] = value;
+        }
+
+        /// <summary>
+        /// The value under key, or the type's default when the key is not in the table.
+        /// </summary>
+        public T Get<T>(object key)
+        {
+            object value;
+            if (values.TryGetValue(key, out value)) return (T)value;
+            return default(T);
+        }
     }
 
     public class LuaEnv
     {
+        private readonly LuaTable global = new LuaTable();
+
+        /// <summary>
+        /// The Lua globals. No script is loaded, so the table holds only what C# sets.
+        /// </summary>
+        public LuaTable Global
+        {
+            get { return global; }
+        }
+
         public LuaTable NewTable()
         {
             return new LuaTable();

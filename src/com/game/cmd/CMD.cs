@@ -2271,6 +2271,8 @@ namespace com.game.cmd
         /* SoulRouting=143 元神璀璨*/
         public const uint CMD_143_1 = 36609;
         public const uint CMD_143_2 = 36610;
+        public const uint FISHGOANGLING = 36609; // 143_1
+        public const uint FISHHOOK = 36610; // 143_2
 
         /*CrossRecharge=144 跨服充值*/
         public const uint CMD_144_1 = 36865;

@@ -16,6 +16,9 @@ namespace com.game.consts
             SHOPTYPE_LIVENESS   = 8,//活跃商店
             SHOPTYPE_NPCSHOP    = 9,//NPC商店
             SHOPTYPE_CTD        = 10,//CTD商店
+            Gift                = 11,//mall gift page (GitRechargeView)
+            OrdinaryShop        = 12,//mall gift page opened from the main screen
+            STORE_TYPE_SERVER   = 13,//mall hot-sell page opened from the top function bar
             JJC = SHOPTYPE_ARENA, MJ = SHOPTYPE_WANGXIANTAI, JZ = SHOPTYPE_GUILD, HY = SHOPTYPE_LIVENESS, CTD = SHOPTYPE_CTD,//the names UIGuideConst uses for its UI_SHOP_* ids
         }
         /// <summary>

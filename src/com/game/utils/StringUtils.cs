@@ -135,6 +135,21 @@ namespace com.game.utils
         }
 
         /// <summary>
+        /// Three levels: "[[[101,2]],[[102,5],[103,1]]]" gives one int[][] per top-level entry,
+        /// each read as GetArrayStringToInt2 reads it.
+        /// </summary>
+        public static int[][][] GetArrayStringToInt3(string str)
+        {
+            List<string> parts = SplitTop(str);
+            int[][][] result = new int[parts.Count][][];
+            for (int i = 0; i < parts.Count; i++)
+            {
+                result[i] = GetArrayStringToInt2(parts[i]);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// A url read from the update list, with its %xx escapes turned back into characters.
         /// </summary>
         public static string GetDecodeUrl(string url)

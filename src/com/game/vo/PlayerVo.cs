@@ -97,6 +97,38 @@ namespace com.game.vo
         /// </summary>
         public List<PetVo> PetList = new List<PetVo>();
 
+        public PlayerVo()
+        {
+        }
+
+        /// <summary>
+        /// A player built from its surface info (name, job and look), as a winner's model is shown.
+        /// </summary>
+        public PlayerVo(PCustomDataType.PRoleSurfaceInfo info)
+        {
+            Id = info.id;
+            Name = info.name;
+            job = info.job;
+            sex = info.sex;
+            _changJobLevel = info.turnLvl;
+            fashionId = info.fashion;
+            HeadId = info.head;
+            HairId = info.hair;
+            HatId = info.hat;
+            GlassesId = info.glasses;
+            WingId = info.wing;
+            WeaponId = info.weapon;
+        }
+
+        /// <summary>
+        /// A player looked at by another: its id and its attributes with their look.
+        /// </summary>
+        public PlayerVo(PCustomDataType.PRoleAttr attr)
+        {
+            Id = attr.id;
+            setAttrByPOtherDefAttr(attr.attr);
+        }
+
         public ulong fightPoint
         {
             get { return FightPoint; }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using com.game.data;
 using com.game.module.test;
 using com.game.module.SystemData;
-using Assets.Scripts.Com.Game.Module.Pay;
-using Assets.Scripts.Com.Game.Module.Pay.PayControl;
 using Com.Game.Module.BOSS;
 using Com.Game.Module.Guild.GuildBoss;
 using com.game.manager;

@@ -6,7 +6,6 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using System;
-using com.game.module.reward;
 using PCustomDataType;
 
 namespace Com.Game.Module.Arena

@@ -256,9 +256,9 @@ namespace Com.Game.Module.Arena
 		private void ShowSeasonTime ()
 		{
 			// A season time at or before the server time shows as ended.
-			if (Singleton<ArenaMode>.Instance.myArenaVo.seasonTime > SystemData.ServerTime.Instance.Timestamp)
+			if (Singleton<ArenaMode>.Instance.myArenaVo.seasonTime > com.game.module.SystemData.ServerTime.Instance.Timestamp)
 			{
-				EndTime.text = TimeUtil.GetTimeDdHhmmss2((int)Singleton<ArenaMode>.Instance.myArenaVo.seasonTime - SystemData.ServerTime.Instance.Timestamp);
+				EndTime.text = TimeUtil.GetTimeDdHhmmss2((int)Singleton<ArenaMode>.Instance.myArenaVo.seasonTime - com.game.module.SystemData.ServerTime.Instance.Timestamp);
 			}
 			else
 			{

@@ -5,8 +5,6 @@ using UnityEngine;
 using com.game;
 using com.game.manager;
 using com.game.module.test;
-using com.net.server;
-using Com.Game.Module.Core;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.Blood;
 using Assets.Scripts.com.game.Public;
@@ -15,15 +13,11 @@ using Assets.Scripts.com.game.module.effect;
 using com.game.utils;
 using Assets.Scripts.com.game.utils;
 using com.game.sound;
-using Assets.Scripts.com.game.Public.Message;
 using com.game.Public.Message;
 using com.game.vo;
 using Assets.Scripts.com.game;
 using com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
-using com.game.module.General;
-using Com.Game.UI.UiTool;
-using Assets.Scripts.com.game.module.Arena;
 using com.game.data;
 namespace com.game.module.Artifact
 {

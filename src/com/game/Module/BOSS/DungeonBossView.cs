@@ -1,4 +1,3 @@
-using Assets.Scripts.com.game.module.OpenLevelLimit;
 using Com.Game.Module.Guild.GuildBoss;
 using com.game.Public.Message;
 using com.game.consts;
@@ -12,14 +11,10 @@ using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Chat;
 using Com.Game.Module.Dungeon;
-using Com.Game.Module.Guild.mode;
-using Com.Game.Network.SocketClient;
-using Com.Game.Utils;
 using Proto;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Com.Game.Module.Confirm;
 using PCustomDataType;
 
 namespace Com.Game.Module.BOSS

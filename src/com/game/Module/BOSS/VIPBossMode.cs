@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.com.game.module.VIP;
 using PCustomDataType;
+using com.game.vo;
 
 namespace Com.Game.Module.BOSS
 {

@@ -7,10 +7,7 @@ using Com.Game.Module.Role;
 using UnityEngine;
 using com.game.manager;
 using com.game.Public.Confirm;
-using Com.Game.Datas;
-using Com.Game.Module.Boss;
 using com.game.data;
-using com.game.module.fighting;
 using com.game.module.map;
 using com.game.module.WorldLeader;
 using com.game.module.effect;
@@ -24,7 +21,6 @@ using Com.Game.Module.SystemSetting;
 using com.game.module.core;
 using com.u3d.bases.loader;
 using com.game.module.SystemData;
-using Com.Game.Module.Base;
 
 namespace Com.Game.Module.BOSS
 {
@@ -148,7 +144,7 @@ namespace Com.Game.Module.BOSS
             }
             else
             {
-                Singleton<ConfirmView3>.Instance.InitOpenView(Singleton<WorldLeaderMode>.Instance.bossInfo.remain, (uint)BasicConst.NUM1038, 8);
+                Singleton<ConfirmView3>.Instance.InitOpenView(Singleton<WorldLeaderMode>.Instance.bossInfo.remain, (uint)BasicConst.NUM1038, 8, null);
             }
             
         }

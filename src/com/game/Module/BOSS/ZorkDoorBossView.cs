@@ -111,7 +111,7 @@ namespace Com.Game.Module.BOSS
             }
 
             UpdateTime();
-            tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor));
+            tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor, 0));
         }
         public override void Update()
         {
@@ -148,7 +148,7 @@ namespace Com.Game.Module.BOSS
             // Asks for fresh info on every open. The reply raises `UPDATE_INFO`, which builds the
             // grid.
             Singleton<ZorkDoorBossControl>.Instance.Send_156_1();
-            tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor));
+            tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor, 0));
         }
 
         public override void RegisterUpdateHandler()
@@ -178,7 +178,7 @@ namespace Com.Game.Module.BOSS
             {
                 // Only code 0 from `BossRemindMode` refreshes the follow flag.
                 if(code==0)
-                tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor));
+                tog.FindChild("flag").SetActive_EX(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor, 0));
 
             }
             

@@ -99,7 +99,7 @@ namespace Com.Game.Module.Closet
 		private void OnOff(GameObject go)
 		{
 			UpdateData(0,false);
-			Singleton<ClosetView>.Instance.PreWear(0);//off
+			Singleton<ClosetView>.Instance.PreWear(0, false);//off
 			// The shared selection is cleared only when the removed part belongs to the currently
 			// shown type.
 			if(Singleton<ClosetView>.Instance.curType == type)

@@ -249,7 +249,7 @@ namespace com.game.module.Community
             // near the end of the list.
             if (scView.verticalScrollBar.value >= 0.98f)
             {
-                CommunityMode.Instance.GetNextZoneMomentsPage();
+                CommunityMode.Instance.GetNextZoneMomentsPage(0);
             }
         }
 

@@ -1,9 +1,7 @@
 using System;
-using Com.Game.Data;
 using Com.Game.Module.Chat;
 using com.game.Public.Confirm;
 using com.game.data;
-using com.game.module.general;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
@@ -120,7 +118,7 @@ namespace com.game.module.Community
         private void OnShare(GameObject go)
         {
             string gg = "你要在哪个聊天频道分享?";
-            ConfirmMgr.Instance.ShowCommonAlert(gg, ConfirmType.SELECT_ONE,
+            ConfirmMgr.Instance.ShowCommonAlert(gg, ConfirmCommands.SELECT_ONE,
                     () =>
                     {
                         Singleton<CommunityControl>.Instance.Share(ChatType.World, zoneMoment.id);
@@ -166,7 +164,7 @@ namespace com.game.module.Community
         private void OnDel(GameObject go)
         {
             string text = "要删除该动态吗？";
-            ConfirmMgr.Instance.ShowCommonAlert(text, ConfirmType.OK_CANCEL,
+            ConfirmMgr.Instance.ShowCommonAlert(text, ConfirmCommands.OK_CANCEL,
                 () =>
                 {
                     Singleton<CommunityControl>.Instance.DelMoments(zoneMoment.id);

@@ -1,4 +1,3 @@
-using Assets.Script.Common;
 using com.game.utils;
 using Com.Game.Module.Manager;
 using com.game.module.main;

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.com.game.data.bean;
 using Assets.Scripts.com.game.module.Friend;
-using Assets.Scripts.com.game.module.test;
 using com.game;
-using Com.Game.Events;
 using com.game.module;
 using com.game.module.main;
 using com.game.module.Mail;
 using com.game.module.test;
-using com.game.module.View;
 using UnityEngine;
-using Com.Game.Manager;
 using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.Public.Rules;
@@ -22,8 +17,8 @@ using Com.Game.Module.Chat;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
-using Com.Game.Utils;
 using Proto;
+using SystemData = com.game.module.SystemData;
 
 namespace Com.Game.Module.Friend
 {

@@ -12,11 +12,9 @@ using com.game.module.test;
 using com.game.module.SystemData;
 using com.game.consts;
 using com.game.module.effect;
-using com.game.module.GongGao;
 using com.game.Public.Hud;
 using com.game.module.Mail;
 using com.game.module.Role;
-using Com.Game.Module.Main;
 
 namespace com.game.module.GitCornucopia
 {

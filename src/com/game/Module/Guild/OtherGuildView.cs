@@ -71,7 +71,7 @@ namespace Com.Game.Module.Guild
 
         public override void OpenView()
         {
-            Singleton<GuildMode>.Instance.GetOtherGuildInfo(1);
+            Singleton<GuildMode>.Instance.GetOtherGuildInfo(1, false);
             base.OpenView();
         }
 

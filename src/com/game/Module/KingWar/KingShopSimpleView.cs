@@ -102,7 +102,7 @@ namespace Com.Game.Module.KingWar {
 			};
 			FindInChild<Button>("itemInfo/btn_refresh").onClick = o => {
 				var vo = BaseDataMgr.instance.GetDataById<SysPriceVo>(3415u);
-				var time = KingWarMode.Instance.RefreshShopTime;
+				int time = KingWarMode.Instance.RefreshShopTime;
 				// The refresh price is taken from row 3415's diam list, indexed by refreshes so
 				// far and clamped to the last entry. For example, with 5 entries and 7 refreshes
 				// it uses diam[4].

@@ -214,7 +214,7 @@ namespace Com.Game.Module.KingWar
 
             // Shows the next rank's challenge, so data for nobility + 1 must exist. For example,
             // rank 3 reads entry 4 and uses sprite "jw_04".
-            SysKing kingVo = BaseDataMgr.instance.GetDataById<SysKing>(KingWarMode.Instance.nobility + 1);
+            SysKing kingVo = BaseDataMgr.instance.GetDataById<SysKing>((uint)(KingWarMode.Instance.nobility + 1));
 
 
             title_icon.spriteName = "jw_0" + kingVo.id;

@@ -128,7 +128,7 @@ namespace com.game.module.Mail
         {
             gongGaoinfo = info;
             // A time of 0 leaves the time label blank.
-            setMailTitleAndTime(0, info.title);
+            setMailTitleAndTime(0, LanguageManager.GetWord("MailNotice_" + info.title));
             setGongGaoState();
             giftObj.gameObject.SetActive(false);
         }

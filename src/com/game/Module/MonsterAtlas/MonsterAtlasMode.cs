@@ -22,6 +22,17 @@ namespace Com.Game.Module.MonsterAtlas
 		public const byte UPDATE_REMOVE = 3;
 		public const byte UPDATE_ACTION = 4;
 
+		/// <summary>
+		/// The same codes under the names the atlas views compare against; POWER has no sender yet.
+		/// </summary>
+		public enum DataUpateCode
+		{
+			ATLASLIST = UPDATE_AllDATAINFO,
+			UPDATEATLASLIST = UPDATE_UPLVL,
+			ACTIONATLAS = UPDATE_ACTION,
+			POWER = 5,
+		}
+
 		public ulong Power;
 		public uint essence;
 		public uint generateEssence;

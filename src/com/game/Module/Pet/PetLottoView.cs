@@ -13,6 +13,7 @@ using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.module.effect;
 using com.game.module.Role;
+using Com.Game.Module.Role;
 
 namespace Com.Game.Module.Pet
 {

@@ -53,6 +53,13 @@ namespace Com.Game.Module.Pet
         public const int UPDATE_CARD_COMBINE = 38;
         public const int UPDATE_CARD_CHANGE = 39;
         public enum USE_UPDATE { ALL_HP = 100, HATCH = 101 }
+        /// <summary>
+        /// The hatch codes under the names the main screen tests: the hatched pet was taken back
+        /// (21_16, the hatch slot empties), the hatch info arrived (21_15), the first pet arrived.
+        /// </summary>
+        public const int DATA_SYN_14 = (int)USE_UPDATE.HATCH;
+        public const int DATA_RSP_15 = UPDATE_HATCH_INFO;
+        public const int DATA_RSP_16 = UPDATE_GET_FIRST;
 
         private bool _isShowTips;
         private bool _isShowAscensionTips;

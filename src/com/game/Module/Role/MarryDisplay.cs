@@ -7,7 +7,6 @@ namespace Com.Game.Module.Role
     using com.u3d.bases.controller;
     using com.u3d.bases.display;
     using com.u3d.bases.display.character;
-    using com.u3d.bases.entity;
     using com.u3d.bases.loader.resloader;
     using Proto;
     using UnityEngine;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using com.game;
 using com.game.consts;
+using com.game.data;
+using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using PCustomDataType;
@@ -81,6 +83,50 @@ namespace Com.Game.Module.Role
             }
             MapParser map = MapParser.Instance;
             return me.FightMode != FightMode.PVE || map.Is3_10 || map.IsKingWarMap || map.IsSoloMap || map.isChallengeBattle;
+        }
+
+        /// <summary>
+        /// The player's current kill streak, which SeqKillView shows; null while there is none.
+        /// </summary>
+        public SeqKillData SeqKill;
+
+        /// <summary>
+        /// Fight point of the learned skills: the sum of their extra_fight_point.
+        /// </summary>
+        public uint GetNomalSkillFightPoint()
+        {
+            return GetSkillsFightPoint(Singleton<RoleSkillModel>.Instance.MySkills);
+        }
+
+        /// <summary>
+        /// Fight point of the refined skills, summed the same way.
+        /// </summary>
+        public uint GetRefineSkillFightPoint()
+        {
+            return GetSkillsFightPoint(MeVo.instance.refineSkills);
+        }
+
+        private uint GetSkillsFightPoint(List<uint> ids)
+        {
+            uint point = 0;
+            foreach (uint id in ids)
+            {
+                SysSkillBaseVo vo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(id);
+                if (vo != null)
+                {
+                    point += vo.extra_fight_point;
+                }
+            }
+            return point;
+        }
+
+        /// <summary>
+        /// A crystal shield ran out on a synced map: the skills that can be used are checked
+        /// again.
+        /// </summary>
+        public void RemoveCrystalShield()
+        {
+            ChangeCheckState();
         }
 
         /// <summary>

@@ -908,6 +908,8 @@ namespace Com.Game.Module.SystemSetting
             return listNum;
         }
 
+        // The type RequestMy_instance sends when the caller gives none.
+        public const uint MY_INSTANCE_TYPE_1 = 1;
         public uint m_type = 0;
 
         //查询自身信息

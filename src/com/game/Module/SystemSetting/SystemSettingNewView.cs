@@ -1,17 +1,12 @@
 using com.game.module.test;
 using Com.Game.Module.Role;
 using com.game.Public.Confirm;
-using Com.Game.Utils;
-using Com.Game.Config;
 using com.game;
 using com.game.consts;
 using com.game.manager;
-using com.game.module.Main;
-using com.game.module.SystemSetting;
 using com.game.start;
 using com.game.vo;
 using UnityEngine;
-using com.game.module.HookHelper;
 using com.game.module.LoginAward;
 namespace Com.Game.Module.SystemSetting
 {

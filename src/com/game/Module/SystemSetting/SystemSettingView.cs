@@ -5,7 +5,7 @@ using com.game.consts;
 using com.game.module.login;
 using com.game.module.test;
 using com.game.vo;
-using com.u3d.bases.debug;using Com.Game.Module.UI;
+using com.u3d.bases.debug;
 using Assets.Scripts.com.game.module.SystemSetting;
 using com.game;
 using com.game.start;

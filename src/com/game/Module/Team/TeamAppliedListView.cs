@@ -119,7 +119,7 @@ namespace com.game.module.Team
                     item.FindInChild<UILabel>("lvl").text = data.lvl + "级";
                     //玩家头像
                     UISprite icon = item.FindInChild<UISprite>("item/head");
-                    icon.SetHeadIcon(string.Empty, (int)data.job, data.sex, (int)data.turnLvl, true);
+                    icon.SetHeadIcon(string.Empty, data.job, data.sex, data.turnLvl, true);
                     //职业图标
                     UISprite jobIcon = item.FindInChild<UISprite>("jobIcon");
                     // A job outside 1 to 3 leaves whatever sprite a reused row showed before.

@@ -1,7 +1,6 @@
 using PCustomDataType;
 using com.game;
 using com.game.Public.Message;
-using com.game.Public.SDK;
 using com.game.vo;
 using UnityEngine;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using com.game.manager;
 using com.game.utils;
 using com.game.data;
 using com.game.module.test;
-using Module.SystemSetting.Enum.InfoList;
 using Com.Game.Module.TeamCopy;
 
 namespace com.game.module.Team

@@ -40,6 +40,14 @@ namespace Com.Game.Module.TeamCopy
         public const byte UPDATE_TEAM_LIST = 12;
         public const int UPDATE_CHANGECOPY = 0x12;
         public const int UPDATE_TeamDungeonQuitFlag = 30;
+
+        /// <summary>
+        /// Event ids under the names the dungeon hub compares against.
+        /// </summary>
+        public enum DataUpdateCode
+        {
+            TEAMCOPY_UPDATE = UPDATE_TEAMCOPY_INFO,
+        }
         public const byte MATCH_TYPE_SINGLE = 1;
         public const byte MATCH_TYPE_MULTI = 2;
         public const byte CHANNEL_WORLD = 1;

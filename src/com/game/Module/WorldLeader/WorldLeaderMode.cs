@@ -28,6 +28,9 @@ namespace com.game.module.WorldLeader
         public const int UPDATE_LOG = 3;
         public const int UPDATE_TIMES = 4;
         public const int UPDATE_OWNERINFO = 5;
+        // The names WorldLeaderView reads the whole boss list (1) and the attempt counts (4) by.
+        public const int UPDATE_ALLBOSS = UPDATE_INFO;
+        public const int UPDATE_USEINFO = UPDATE_TIMES;
         private bool hasRemainTimes;
         public PlayerVo falseOwner;
         private uint goodsId;

@@ -51,7 +51,7 @@ namespace com.game.module.main
 					int[][] arrayStringToInt = StringUtils.GetArrayStringToInt2(taskVo.SysTaskVo.req);
 					SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)arrayStringToInt[0][0]);
 					ItemContainer itemContainer = icon.AddMissingComponent<ItemContainer>().initContainer();
-					itemContainer.setGoods((uint)dataById.id, 0u, isShowName: true);
+					itemContainer.setGoods((uint)dataById.id, 0u, true);
 					itemContainer.updateGoodsSprite();
 					itemContainer.labelNumber.text = taskVo.Num + "/" + taskVo.Sum;
 					PKeyValue pKeyValue = Singleton<TaskModel>.Instance.guildTrapsTime.Find((PKeyValue o) => o.key == taskVo.trackId);

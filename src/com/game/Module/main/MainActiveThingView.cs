@@ -111,7 +111,7 @@ namespace com.game.module.main
 				btn_FirstDayLabel.text = string.Format(LanguageManager.GetWord("MainActiveThingView_1300"), firstdaydiamcost);
 				name.text = BaseDataMgr.instance.GetDataById<SysItemVo>(100039u).name;
 				ItemContainer itemContainer = itemcontainer.AddMissingComponent<ItemContainer>().initContainer();
-				itemContainer.setGoods(100039u, 0u, isShowName: true);
+				itemContainer.setGoods(100039u, 0u, showEffect: true);
 				itemContainer.updateGoodsSprite();
 				itemcontainer.SetActive(value: true);
 				// Sends the discount purchase request for item 100039 and closes at once without

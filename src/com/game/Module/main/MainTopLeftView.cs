@@ -11,7 +11,6 @@ using com.game.data;
 using Com.Game.Module.Pet;
 using com.game.consts;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.Com.Game.Module.Test;
 using Com.Game.Module.Chat;
 using com.game.module.fight.arpg;
 using Com.Game.Module.Friend;

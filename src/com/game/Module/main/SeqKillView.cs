@@ -5,7 +5,6 @@ using com.game.utils;
 using UnityEngine;
 using Com.Game.Module.Buff;
 using com.game.manager;
-using com.game.open;
 using com.game.module.Mall;
 using com.game.Public.Message;
 using com.net.debug;
@@ -13,16 +12,13 @@ using com.net;
 using Com.Game.Module.Story;
 using System.Collections.Generic;
 using Com.Game.Module.Role;
-using Velnovik.PathFinding;
 using com.game.module.core;
 using com.game.module.Task;
 using com.game.data;
 using com.game.vo;
-using Com.Game.Message;
 using com.game.module.map;
 
 using vp_timer = global::vp_Timer;
-using Assets.Scripts.Blood.ui;
 using com.game;
 
 namespace com.game.module.main

@@ -122,9 +122,11 @@ namespace com.game.module.map
         /// runs once the new scene has loaded. Nothing is sent while another change is under way
         /// (unless it is older than CHANGE_SCENE_TIMEOUT) or when the player is already on mapId
         /// and force is false. isSilent: no caller passes true. showEnterEffect: the enter effect
-        /// plays before the scene loads. Returns true when the request was sent.
+        /// plays before the scene loads. enterCallFunction: only PUBGOverView passes it (false),
+        /// right after setting changeMapFunc, which runs after the change either way. Returns true
+        /// when the request was sent.
         /// </summary>
-        public bool changeScene(uint mapId, bool isBornPlace = true, float targetX = 0f, float targetY = 0f, uint npcId = 0, EventDelegate.Callback callback = null, bool force = false, bool isSilent = false, bool showEnterEffect = false)
+        public bool changeScene(uint mapId, bool isBornPlace = true, float targetX = 0f, float targetY = 0f, uint npcId = 0, EventDelegate.Callback callback = null, bool force = false, bool isSilent = false, bool showEnterEffect = false, bool enterCallFunction = true)
         {
             if (IsChangingScene && Time.realtimeSinceStartup - changeSceneTime < CHANGE_SCENE_TIMEOUT)
             {

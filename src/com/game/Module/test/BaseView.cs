@@ -171,6 +171,12 @@ namespace com.game.module.test
         /// </summary>
         public Button guideButton;
 
+        /// <summary>
+        /// Set by a guided view: false while the guided action is pending, true once it has really
+        /// been done (the guide may then move on).
+        /// </summary>
+        public bool IsGuideClose;
+
         public GameObject gameObject
         {
             get { return _gameObject; }

@@ -7,7 +7,7 @@ using com.game.utils;
 using com.u3d.bases.display.character;
 using com.game.module.map;
 using com.game.module.login;
-using com.game.vo.NightMare;
+using com.game.module.SystemData;
 using Com.Game.Module.Manager;
 using Com.Game.Module.Role;
 namespace com.game.module.test

@@ -28,6 +28,9 @@ namespace Assets.Scripts.com.game.consts
         //寻宝
         public const uint DIGGER_BOX = 980002;
         public const uint GoldTree = 980001; // 摇金树
+        // Storm sky spirit: immune to hit stagger. No source gives its row id; this one is free in
+        // the 98xxxx range of the special monsters above.
+        public const int FengTianling = 980003;
 
         public static string GetTypeName(MonsterElementType type)
         {

@@ -86,7 +86,7 @@ namespace com.u3d.bases.display.character
             return PlayerVo != null ? PlayerVo.custom_icon : null;
         }
 
-        public void SetAttackRole(RoleDisplay role)
+        public void SetAttackRole(RoleDisplay role = null)
         {
             AttackRoleDis = role;
         }

@@ -1,5 +1,6 @@
 using com.game.data;
 using com.game.manager;
+using com.game.module.SystemData;
 using PCustomDataType;
 using UnityEngine;
 
@@ -39,6 +40,17 @@ namespace Assets.Scripts.com.game.module.Auction
         public void setIconGray(bool gray)
         {
             isGray = gray;
+        }
+
+        /// <summary>
+        /// Seconds until the lot's endTime on server time, 0 once it has passed; the list views
+        /// refresh it once a second through UpdateLeftTime.
+        /// </summary>
+        public long leftTime;
+
+        public void UpdateLeftTime()
+        {
+            leftTime = data == null ? 0 : System.Math.Max(0L, (long)data.endTime - ServerTime.Instance.Timestamp);
         }
     }
 }

@@ -4,7 +4,7 @@ using com.game.consts;
 using com.game.manager;
 using com.game.module.test;
 using com.game.utils;
-using PCustomDataType = Proto.PCustomDataType;
+using PCustomDataType;
 
 
 namespace Assets.Scripts.com.game.module.Auction

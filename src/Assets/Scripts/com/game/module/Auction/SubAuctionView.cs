@@ -627,7 +627,7 @@ namespace Assets.Scripts.com.game.module.Auction
                 }
                 go.SetActive(true);
                 var vo = go.AddMissingComponent<AuctionItemView>();
-                vo.initItem(ShowAttention ? AuctionMode.ItemType.Mine : AuctionMode.ItemType.Buy, i);
+                vo.initItem(ShowAttention ? AuctionMode.ItemType.myAuction : AuctionMode.ItemType.auction, i);
                 // Rows are keyed by grid index; UpdateAuctionItemlist looks them up by the same
                 // index.
                 dicList[i] = vo;

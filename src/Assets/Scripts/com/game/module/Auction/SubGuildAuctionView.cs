@@ -194,7 +194,7 @@ namespace Assets.Scripts.com.game.module.Auction
         public override void DataUpdated(object sender, int code)
         {
             // CODE_8 from AuctionMode triggers a refetch of the currently selected auction type.
-            if (sender == AuctionMode.Instance && code == AuctionMode.CODE_8)
+            if (sender == AuctionMode.Instance && code == AuctionMode.UPDATE_BUY_SUCCESS)
             {
                 GuildAuctionControl.Instance.GetAuctionItemsInfo(m_auctionType);
             }

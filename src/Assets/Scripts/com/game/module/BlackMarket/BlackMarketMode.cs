@@ -85,7 +85,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                 PCustomDataType.PBlackMarket blackMarket = posInfo.Find(i => i.pos == msg.pos);
 
                 // The reward popup shows the offer's whole bundle count num.
-                Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addOneGoods(blackMarket.goodsId, blackMarket.num);
+                Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addOneGoods(blackMarket.goodsId, (uint)blackMarket.num);
                 Singleton<Com.Game.Module.CommonNewItemsAlert.CommonNewItemsAlertView>.Instance.addComplete();
             }
         }

@@ -5,7 +5,6 @@ using com.game.Public.Message;
 using com.game.manager;
 using com.game.module.effect;
 using com.game.module.test;
-using com.game.module.unionCopy;
 using com.game.vo;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
@@ -802,7 +801,7 @@ namespace Assets.Scripts.com.game.module.Blood
                     if (Singleton<BloodMode>.Instance.sendingSpecialUse)
                     {
                         Singleton<BloodMode>.Instance.sendingSpecialUse = false;
-                        Singleton<global::com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.ShowSoul(Singleton<BloodMode>.Instance.curBlood.soul);
+                        Singleton<global::com.game.module.GetTrumpEffectView.CommonGetTreasureView>.Instance.ShowSoul(Singleton<BloodMode>.Instance.curBlood.soul, 0);
                         UpdateInfo();
                     }
                     else

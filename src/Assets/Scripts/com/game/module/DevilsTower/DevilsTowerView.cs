@@ -7,22 +7,14 @@ using Proto;
 using UnityEngine;
 using com.game.module.map;
 using Assets.Scripts.com.game.utils;
-using Assets.Scripts.com.game.data;
 using com.game.module.SystemData;
 using com.game.utils;
 using com.game.module.effect;
-using com.game.manager.task;
 using com.game.consts;
 using com.game.vo;
 using com.game.Public.Message;
-using Assets.Scripts.com.game.module.activity;
-using Assets.Scripts.com.game.module.main_page;
 using Assets.Scripts.com.game.vo;
 using Assets.Scripts.com.game.consts;
-using Assets.Scripts.com.game.module.arena;
-using Assets.Scripts.com.game.service;
-using Assets.Scripts.com.game.Public.Message;
-using Assets.Scripts.com.game.@public;
 
 namespace Assets.Scripts.com.game.module.DevilsTower
 {

@@ -3,6 +3,7 @@ using com.game.data;
 using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.cmd;
 using com.net.interfaces;
 using Proto;
 

@@ -7,7 +7,6 @@ using com.game.manager;
 using com.game.module.Bag;
 using Com.Game.Module.Chat;
 using com.game.module.core;
-using com.game.module.GuildWar;
 using com.game.module.test;
 using com.game.Public.Confirm;
 using com.game.Public.Message;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
-using Com.Game.Config;
 using UnityEngine;
 using com.game.data;
 using com.game.manager;
@@ -118,7 +117,7 @@ namespace Assets.Scripts.com.game.module.RoleTitle
                 //提升头衔
                 if(getBreakthroughMaxTitleId(Singleton<RoleTitleMode>.Instance.currentTitleVo) != 0)
                 {
-                    Singleton<RoleTitleView>.Instance.OpenTitleView();
+                    Singleton<Com.Game.Module.Role.RoleView>.Instance.OpenRoleTitleView();
                 }
                 else
                 {

@@ -10,20 +10,22 @@ namespace Assets.Scripts.com.game.module.effect
         private int layer;
         private bool layerChanged;
         private int layerStep = 1;
+        private bool ignoreChlidren;
  
         void Update()
         {
             if (layerChanged)
             {
                 layerChanged = false;
-                NGUITools.SetLayer(gameObject, layer);
+                if (ignoreChlidren) gameObject.layer = layer; else NGUITools.SetLayer(gameObject, layer);
             }
             AdjustRQ();
         }
  
-        public void AddLayer( UIWidget target, string layer = "NGUI", bool on = true, int add = 1, bool fouce = false)
+        public void AddLayer( UIWidget target, string layer = "NGUI", bool on = true, int add = 1, bool fouce = false, bool ignoreChlidren = false)
         {
             int intLayer = LayerMask.NameToLayer(layer);
+            this.ignoreChlidren = ignoreChlidren;
             AddIntLayer(target, intLayer, on, add, fouce);
         }
  

@@ -11,18 +11,14 @@ using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game.utils;
 using com.game.Public.Confirm;
 using com.game.module.test;
-using Com.Game.module.SpriteAnimation;
 using com.game.module.effect;
 using Com.Game.Module.Tips;
-using Com.Game.Module.Role.Item;
 using Com.Game.Module.Manager;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.consts;
-using Com.Game.Module.Welfare;
-using Com.Game.Module.Bag;
 using com.game.module.fight.vo;
 using System.Linq;
-using Assets.Scripts.com.game.module.Equip;
+using com.game.consts;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Polish
 {

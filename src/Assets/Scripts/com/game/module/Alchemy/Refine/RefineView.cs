@@ -2,7 +2,7 @@ using PCustomDataType;
 using com.game.module.test;
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.com.game.module.mall;
+using Assets.Scripts.com.game.module.effect;
 using Assets.Scripts.com.game.utils;
 using com.game.consts;
 using com.game.data;
@@ -17,20 +17,15 @@ using com.game.module.Mall;
 using com.game.module.Role;
 using Com.Game.Module.Role;
 using Com.Game.Module.Tips;
-using Commons;
 using UnityEngine;
 using com.game.module.GameSetting;
 using com.u3d.bases.display.controler;
-using Com.Game.Module.Lang;
-using com.evbebex;
 using com.game.module.core;
 using Proto;
-using Com.Game.Utils;
 using com.game.sound;
 using com.game.start;
 using com.game.module.fight.arpg;
 using com.game.module.fight.vo;
-using com.game.general;
 using com.game.module.effect;
 using Assets.Scripts.com.game.module.Alchemy.Refine;
 using Assets.Scripts.com.game.module.Role.Goods;
@@ -39,7 +34,6 @@ using com.game.Public.Message;
 using com.game.Public.Confirm;
 using com.game.manager;
 using com.game.module.test;
-using Assets.Scripts.com.game.module.mall;
 using Assets.Scripts.com.game.consts;
 
 namespace Assets.Scripts.com.game.module.Alchemy.Refine
@@ -940,7 +934,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 		{
 			IsGuideClose = false;
 			if (curEquip == null) return false;
-			if (!GoodsConst.isGoldEnough(Singleton<RefineMode>.Instance.GetCostMoney(curEquipPos.refine + 1))) return false;
+			if (!GoodsConst.isGoldEnough(Singleton<RefineMode>.Instance.GetCostMoney((uint)(curEquipPos.refine + 1)))) return false;
 
 			if (isStopAutoMyjz)
 			{
@@ -1067,7 +1061,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 		{
 			if (curEquip == null) return;
 
-			needCosts = Singleton<RefineMode>.Instance.GetItemCost(curEquipPos.refine + 1);
+			needCosts = Singleton<RefineMode>.Instance.GetItemCost((uint)(curEquipPos.refine + 1));
 
 			SysEquipVo equip = BaseDataMgr.instance.GetDataById<SysEquipVo>(curEquip.goodsId);
 

@@ -587,7 +587,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                     materials[i].button.onClick = (GameObject o) =>
                     {
                         uint id_ = GetEquipid();
-                        int num_ = Singleton<SynthesisMode>.Instance.GetMaterial(curMainEquipVo);
+                        int num_ = Singleton<SynthesisMode>.Instance.GetMaterial(curMainEquipVo, null);
                         if (num_ <= 0)
                         {
                             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(id_);

@@ -18,7 +18,6 @@ using com.game;
 using Assets.Scripts.com.game.Public;
 using com.game.utils;
 using Assets.Scripts.com.game.consts;
-using com.game.Public.UnitDisplay;
 using Com.Game.Module.Role;
 using Com.Game.Module.Waiting;
 using Assets.Scripts.com.game.module.Role.Goods;
@@ -319,7 +318,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             btn_buyGiftWing.onClick = (GameObject o) =>
             {
                 CloseView();
-                Singleton<NewServerLimitGiftView>.Instance.OpenViewToType((uint)NewServerActivityMode.NewServerActivityGiftType.NewServerActivityGiftTypeWingLvlGift);
+                Singleton<NewServerLimitGiftView>.Instance.OpenViewToType((byte)NewServerActivityMode.NewServerActivityGiftType.NewServerActivityGiftTypeWingLvlGift);
             };
             effectWidget = FindInChild<TweenPosition>("advanced/btn_upLvlTips/effect");
 
@@ -961,11 +960,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                     // overwrite oldStar.
                     if (oldStar != Singleton<WingMode>.Instance.jinjiemsg.star)
                     {
-                        ShowStarEffect(Singleton<WingMode>.Instance.jinjiemsg.star);
+                        ShowStarEffect((byte)Singleton<WingMode>.Instance.jinjiemsg.star);
                         WingAttr();
                     }
                     ZfValue(true);
-                    UpdateStar(Singleton<WingMode>.Instance.jinjiemsg.star);
+                    UpdateStar((int)Singleton<WingMode>.Instance.jinjiemsg.star);
                     UpdateGoodsNum();
                 }
                 else if (code == Singleton<WingMode>.Instance.UPDATE_CODE_3) //刷新属性
@@ -1088,7 +1087,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             winginfo = Singleton<WingMode>.Instance.winginfo;
             // The gift button shows only while that gift is unbought, the server has been open 7
             // days or fewer, and the grade is below 4.
-            btn_buyGiftWing.SetActive(!Singleton<NewServerActivityMode>.Instance.IsBuyedWithGiftType((uint)NewServerActivityMode.NewServerActivityGiftType.NewServerActivityGiftTypeWingLvlGift) && Singleton<LoginMode>.Instance.serverOpenedDay <= 7 && winginfo.grade < 4);
+            btn_buyGiftWing.SetActive(!Singleton<NewServerActivityMode>.Instance.IsBuyedWithGiftType((byte)NewServerActivityMode.NewServerActivityGiftType.NewServerActivityGiftTypeWingLvlGift) && Singleton<LoginMode>.Instance.serverOpenedDay <= 7 && winginfo.grade < 4);
             wingnow = WingMode.CurSysGrow;
 
             if (Singleton<WingMode>.Instance.IsMax)
@@ -1506,7 +1505,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 slider.value = value;
             }
             lastStar = winginfo.star;
-            int index = Singleton<WingMode>.Instance.winginfo.wingList.Count;
+            int index = Singleton<WingMode>.Instance.wingList.Count;
             if (index > 0)
             {
                 SysItemVo Svo = BaseDataMgr.instance.GetDataById<SysItemVo>(100303);

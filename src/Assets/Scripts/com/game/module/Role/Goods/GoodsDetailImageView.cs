@@ -164,7 +164,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             {
                 role = DisplayCreater.CloneMe(modParent.transform, Vector3.zero, spin,
                                     200, 125,
-                                    LayerMask.NameToLayer("TopUI"), 345, bg: bg);
+                                    LayerMask.NameToLayer("TopUI"), 345, widget: bg);
                 role.PlayShowAnimation();
             }
             // Zero ids are skipped, so the piece already on the model stays.
