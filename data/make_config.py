@@ -2,7 +2,8 @@
 # Turns data/config.txt into src/Assets/Resources/config.bytes, the blob SysDataRead.Read parses:
 # every table Read reads, in Read's order, each as its name (u16 length + UTF-8), a u16 row count
 # and the rows. Integers are big-endian. Tables missing from config.txt get no rows.
-# data/mapdata.txt, the values MapRead.Read reads, goes as it is into Resources/mapdata.bytes.
+# data/mapdata.txt, the values MapRead.Read reads, goes as it is into Resources/mapdata.bytes, and
+# data/actiondata.txt, the values ActionMgr.initActData reads, into Resources/actiondata.bytes.
 # usage: python3 data/make_config.py
 import os
 import re
@@ -74,10 +75,11 @@ def main():
         f.write(blob)
     print('%s: %d tables, %d rows' % (out, len(order), sum(len(r) for r in tables.values())))
 
-    with open(os.path.join(ROOT, 'data', 'mapdata.txt'), encoding='utf-8') as f:
-        blob = b''.join(values(line) for line in f if not line.strip().startswith('#'))
-    with open(os.path.join(ROOT, 'src', 'Assets', 'Resources', 'mapdata.bytes'), 'wb') as f:
-        f.write(blob)
+    for name in ('mapdata', 'actiondata'):
+        with open(os.path.join(ROOT, 'data', name + '.txt'), encoding='utf-8') as f:
+            blob = b''.join(values(line) for line in f if not line.strip().startswith('#'))
+        with open(os.path.join(ROOT, 'src', 'Assets', 'Resources', name + '.bytes'), 'wb') as f:
+            f.write(blob)
 
 
 if __name__ == '__main__':

@@ -80,7 +80,8 @@ public static partial class ExtendUtils
         GFLoader loader = grid != null ? grid.GetComponent<GFLoader>() : null;
         if (loader == null) return;
         loader.Recycle();
-        UnityEngine.Object.Destroy(loader);
+        // At once, so a filler built again in the same frame is a new one.
+        UnityEngine.Object.DestroyImmediate(loader);
     }
 
     /// <summary>

@@ -313,6 +313,57 @@ namespace Proto
 			return _stream;
 		}
 
+		public static MemoryStream write_31_74(uint needFight, byte autoAccept)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 74);
+			proto_util.writeUInt(_stream, needFight);
+			proto_util.writeUByte(_stream, autoAccept);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_75(uint time)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 75);
+			proto_util.writeUInt(_stream, time);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_78()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 78);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_79()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 79);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_80()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 80);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_81()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 81);
+			return _stream;
+		}
+
 		public static MemoryStream write_31_82()
 		{
 			MemoryStream _stream = new MemoryStream();
@@ -327,6 +378,14 @@ namespace Proto
 			proto_util.writeUByte(_stream, 31);
 			proto_util.writeUByte(_stream, 83);
 			proto_util.writeUByte(_stream, type);
+			return _stream;
+		}
+
+		public static MemoryStream write_31_84()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 84);
 			return _stream;
 		}
 	}

@@ -49,8 +49,13 @@ namespace UnityEngine
             return m_Children.Count;
         }
 
+        // In a placeholder the missing children up to index are made blank.
         public Transform GetChild(int index)
         {
+            if (index >= m_Children.Count && index >= 0 && m_GameObject.m_Placeholder)
+            {
+                while (m_Children.Count <= index) Find("child" + m_Children.Count);
+            }
             if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
             return m_Children[index];
         }

@@ -43,11 +43,12 @@ namespace com.game
         }
 
         /// <summary>
-        /// True once the hud root exists (made by the first item).
+        /// The hud has no prefab to wait for: its root is made by the first item, so it is ready
+        /// at once.
         /// </summary>
         public bool IsLoaded
         {
-            get { return root != null; }
+            get { return true; }
         }
 
         private GameObject GetGroup(Type type)

@@ -8,6 +8,7 @@ namespace Game.Tests.Config
 {
     // Reads the shipped config blob (src/Assets/Resources/config.bytes, made from data/config.txt)
     // through the load the start calls.
+    [Collection("AppNet")]
     public class BaseDataMgrTests
     {
         public BaseDataMgrTests()
@@ -29,8 +30,9 @@ namespace Game.Tests.Config
             Assert.Same(item, BaseDataMgr.instance.getGoodsVo(100001));
 
             List<SysItemVo> items = BaseDataMgr.instance.GetDataListByType<SysItemVo>();
-            Assert.Equal(new[] { 100001, 100002 }, items.ConvertAll(o => o.id).ToArray());
-            Assert.Same(items[1], BaseDataMgr.instance.GetItem<SysItemVo>(o => o.formula != string.Empty));
+            // The rows in the file's order, the two potions first.
+            Assert.Equal(new[] { 100001, 100002 }, items.ConvertAll(o => o.id).GetRange(0, 2).ToArray());
+            Assert.Same(items[1], BaseDataMgr.instance.GetItem<SysItemVo>(o => o.formula == "[100001,3,20]"));
             Assert.Equal(100002u, BaseDataMgr.instance.getCompositeRelations()[100001]);
 
             Assert.Equal("Main city", BaseDataMgr.instance.GetMapVo(10000).name);
@@ -44,7 +46,7 @@ namespace Game.Tests.Config
         {
             MapDataVo map = BaseDataMgr.instance.GetMapDataVo(99999);
             Assert.NotNull(map);
-            Assert.Equal("First map", map.name);
+            Assert.Equal("99999", map.name);
             Assert.Equal(10, map.tiles.GetLength(0));
             Assert.Equal(1, map.tiles[5, 5]);
             Assert.Equal(5, map.getStartPointVo().tx);

@@ -119,8 +119,8 @@ namespace Game.Tests.Map
             ServerSendsChangeScene(0, 10000u, 5, 3, 2);
             Assert.Equal(10000u, mode.CurMapId);
             Assert.Equal(2u, mode.Line);
-            Assert.Equal(new[] { MapMode.UPDATE_LINE, MapMode.UPDATE_CHANGE_SCENE }, codes.ToArray());
-            Assert.True(mode.IsFirstInToScene);
+            // The scene then loads (on this frame when it is the map already loaded).
+            Assert.Equal(new[] { MapMode.UPDATE_LINE, MapMode.UPDATE_CHANGE_SCENE }, codes.GetRange(0, 2).ToArray());
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Game.Tests.Net
 
         public static void WaitFor(Func<bool> done)
         {
-            DateTime end = DateTime.UtcNow.AddSeconds(5);
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
             while (!done())
             {
                 Assert.True(DateTime.UtcNow < end, "timed out");

@@ -16,6 +16,8 @@ namespace Game.Tests.UI
         public ViewTests()
         {
             PlayerLoop.Reset();
+            // Alerts an earlier test left waiting go.
+            ConfirmMgr.Instance.alertList.Clear();
         }
 
         public void Dispose()

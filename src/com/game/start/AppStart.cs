@@ -18,8 +18,8 @@ namespace com.game.start
     }
 
     /// <summary>
-    /// The scene's MonoBehaviour that starts the game: settings, config, network, the Controls,
-    /// then the login view.
+    /// The scene's MonoBehaviour that starts the game: settings, config and the models' action data,
+    /// network, the Controls, then the login view.
     /// </summary>
     public class AppStart : MonoBehaviour
     {
@@ -66,6 +66,7 @@ namespace com.game.start
         void Start()
         {
             BaseDataMgr.instance.Init();
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             Debug.Log("config loaded");
 
             AppNet.gameNet = NetFactory.newSocket();

@@ -138,6 +138,11 @@ namespace Com.Game.Module.Chat
             {
                 list.RemoveAt(0);
             }
+            if (vo.chatType == (byte)ChatType.Laba)
+            {
+                // A horn line also scrolls across the main view's horn panel.
+                LabaView.INSTANCE.AddLabaMsg(vo);
+            }
             smallChatVo = vo;
             DataUpdate(UPDATE_MAIN_CHAT_CONTENT);
         }

@@ -97,6 +97,11 @@ namespace Com.Game.Module.Chat
 
         protected override void HandleBeforeCloseView()
         {
+            // The horn is only for the open that asked for it: the next plain open is on the world.
+            if (isLaba)
+            {
+                curChatType = ChatType.World;
+            }
             isLaba = false;
             PopState = false;
         }

@@ -16,11 +16,11 @@ namespace com.game.module.GiftSevenDay
 
         protected override void NetListener()
         {
-            AppNet.main.addCMD(0x1DFF, Fun_29_63);//7487
-            AppNet.main.addCMD(0x1E00, Fun_29_64);//7488
-            AppNet.main.addCMD(0x1E01, Fun_29_65);//7489
-            AppNet.main.addCMD(0x1E02, Fun_29_66);//7490
-            AppNet.main.addCMD(0x1E03, Fun_29_67);//7491
+            AppNet.main.addCMD(0x1D3F, Fun_29_63);//7487
+            AppNet.main.addCMD(0x1D40, Fun_29_64);//7488
+            AppNet.main.addCMD(0x1D41, Fun_29_65);//7489
+            AppNet.main.addCMD(0x1D42, Fun_29_66);//7490
+            AppNet.main.addCMD(0x1D43, Fun_29_67);//7491
         }
 
         private void Fun_29_67(INetData receiveData)

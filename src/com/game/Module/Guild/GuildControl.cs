@@ -1,4 +1,6 @@
 using com.game;
+using com.game.Public.Message;
+using com.game.vo;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;
@@ -10,17 +12,28 @@ namespace Com.Game.Module.Guild
 {
     /// <summary>
     /// The guild replies (31_x) that GuildMode takes. GuildMode sends most guild requests itself;
-    /// the requests named here (31_74, 31_78..81, 31_84 and the storage exchange) have no
-    /// Module_31 builders in src/Proto yet, so they send nothing until those exist.
+    /// the Control sends the join settings (31_74), the activity, salary, leadership-claim and
+    /// upgrade requests (31_78..81, 31_84). The storage exchange has no Module_31 builder yet,
+    /// so it sends nothing until one exists.
     /// </summary>
     public class GuildControl : BaseControl<GuildControl>
     {
+        /// <summary>
+        /// The guild data's timers and cooldowns start with the Control, on the start path.
+        /// </summary>
+        public GuildControl()
+        {
+            Singleton<GuildMode>.Instance.Init();
+        }
+
         protected override void NetListener()
         {
             // Command id = 31 * 256 + message.
+            AppNet.main.addCMD(7937u, Fun_31_1);
             AppNet.main.addCMD(7942u, Fun_31_6);
             AppNet.main.addCMD(7943u, Fun_31_7);
             AppNet.main.addCMD(7944u, Fun_31_8);
+            AppNet.main.addCMD(7947u, Fun_31_11);
             AppNet.main.addCMD(7951u, Fun_31_15);
             AppNet.main.addCMD(7974u, Fun_31_38);
             AppNet.main.addCMD(7981u, Fun_31_45);
@@ -40,26 +53,32 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public void Request_31_74(uint needFight, byte autoAccept)
         {
+            AppNet.gameNet.send(Module_31.write_31_74(needFight, autoAccept));
         }
 
         public void Request_31_78()
         {
+            AppNet.gameNet.send(Module_31.write_31_78());
         }
 
         public void Request_31_79()
         {
+            AppNet.gameNet.send(Module_31.write_31_79());
         }
 
         public void Request_31_80()
         {
+            AppNet.gameNet.send(Module_31.write_31_80());
         }
 
         public void Request_31_81()
         {
+            AppNet.gameNet.send(Module_31.write_31_81());
         }
 
         public void Request_31_84()
         {
+            AppNet.gameNet.send(Module_31.write_31_84());
         }
 
         /// <summary>
@@ -67,6 +86,36 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public void GuildStorageExchange(List<PKeyValue> list)
         {
+        }
+
+        /// <summary>
+        /// The guild is made: the player leads it, and the screens that follow the player's guild
+        /// (join screen, guild hall) hear of the change.
+        /// </summary>
+        private void Fun_31_1(INetData data)
+        {
+            GuildCreateMsg_31_1 msg = new GuildCreateMsg_31_1();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.guildId = msg.guildId;
+            MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
+            Singleton<GuildMode>.Instance.NotifyGuildIdChanged();
+        }
+
+        private void Fun_31_11(INetData data)
+        {
+            GuildApplyMsg_31_11 msg = new GuildApplyMsg_31_11();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.GuildApplySucc(msg.guildId);
         }
 
         private void Fun_31_6(INetData data)

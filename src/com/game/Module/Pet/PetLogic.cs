@@ -95,6 +95,8 @@ namespace Com.Game.Module.Pet
                 pPet.skills.Add(skill);
             }
             pPet.name = pet.name;
+            vo.Id = pet.id;
+            vo.PetId = pet.petId;
             vo.MasterVo = master;
 
             vo.pPet = pPet;

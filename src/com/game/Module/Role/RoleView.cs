@@ -102,6 +102,18 @@ namespace Com.Game.Module.Role
             Show(Panel.Artifact);
         }
 
+        /// <summary>
+        /// The panels without a prefab of their own are children of this window.
+        /// </summary>
+        protected override void Init()
+        {
+            Singleton<RolePropView>.Instance.gameObject = FindChild("prop");
+            Singleton<TitleView>.Instance.gameObject = FindChild("title");
+            Singleton<MedicineView>.Instance.gameObject = FindChild("medicine");
+            Singleton<ClosetView>.Instance.gameObject = FindChild("closet");
+            Singleton<ArtifactView>.Instance.gameObject = FindChild("artifact");
+        }
+
         private void Show(Panel panel)
         {
             // The panel shown before is closed when the window is already open on another one.

@@ -44,6 +44,8 @@ namespace com.game.module.map
             entryX = x;
             entryY = y;
             MeVo.instance.mapId = mapId;
+            // The scene's nodes (map, players, NPCs, monsters, pets) the map loads into.
+            GameScene.Instance.Init();
             MapParser.Instance.LoadMap(mapId, 1, SceneLoaded);
         }
 
@@ -65,6 +67,7 @@ namespace com.game.module.map
             if (Singleton<MapMode>.Instance.IsFirstInToScene)
             {
                 AppFacde.instance.InitAfterIntoScene();
+                Debug.Log("the modules' first requests sent");
             }
             loadMapOk = true;
             Singleton<MainView>.Instance.OpenView();

@@ -265,6 +265,9 @@ namespace com.game.module.test
         {
             wantOpen = false;
             bool wasOpened = _isOpened;
+            // Shown before the first Init, so a view that hides itself there until its data
+            // arrives stays hidden.
+            _gameObject.SetActive(true);
             if (!isInit)
             {
                 isInit = true;
@@ -273,7 +276,6 @@ namespace com.game.module.test
                 AfterInit();
                 DisposeLangText();
             }
-            _gameObject.SetActive(true);
             _isOpened = true;
             if (!wasOpened)
             {

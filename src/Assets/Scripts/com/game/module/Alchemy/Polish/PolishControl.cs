@@ -62,7 +62,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 ErrorCodeManager.ShowError(_data.code);
                 return;
             }
-            Singleton<AttachMagicMode>.Instance.UpdateInfo();
+            Singleton<PolishMode>.Instance.UpdateInfo(_data);
 		}
 
         public void Request_14_12(uint id)

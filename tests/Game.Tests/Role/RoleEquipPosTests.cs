@@ -35,8 +35,8 @@ namespace Game.Tests.Role
         public void EquipPosFrameUpdatesRoleModeAndRaisesUpdateEquip()
         {
             com.game.Main.Main main = NetTestHelpers.NewMain();
-            // RoleControl registers its handlers on AppNet.main when it is first created.
-            Singleton<RoleControl>.Instance.ToString();
+            // RoleControl's handlers on this Main (the singleton may come from an earlier test).
+            RoleServer.Listen<RoleControl>();
             RoleMode mode = Singleton<RoleMode>.Instance;
             List<int> codes = new List<int>();
             DataUpateHandler handler = (sender, code) => codes.Add(code);

@@ -28,6 +28,7 @@ namespace Game.Tests.Login
             PlayerLoop.Reset();
             NetSocket.crypto = 0;
             BaseDataMgr.instance.Init();
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             com.game.Main.Main main = NetTestHelpers.NewMain();
             AppNet.gameNet = NetFactory.newSocket();
             // LoginControl registers its handlers on the Main current when it is made; one made
@@ -39,6 +40,8 @@ namespace Game.Tests.Login
                 typeof(LoginControl).GetMethod("NetListener", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
             }
             MessageManager.messages.Clear();
+            // The view outlives a test while the clock starts again with each: its last try goes.
+            typeof(LoginView).GetField("startConnectTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Singleton<LoginView>.Instance, 0f);
 
             // The server LoginView restores: the stand-in on this test's port.
             PlayerPrefs.SetString("UserServer", "1");
@@ -69,12 +72,18 @@ namespace Game.Tests.Login
             NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return done(); });
         }
 
+        // The role view shows itself once its icons have loaded.
+        private static bool RoleViewShown()
+        {
+            return Singleton<RoleCreateView>.Instance.IsOpened && Singleton<RoleCreateView>.Instance.gameObject.activeSelf;
+        }
+
         private static void PressLogin(string account)
         {
             LoginView view = Singleton<LoginView>.Instance;
             view.OpenView();
             StepUntil(() => view.IsOpened);
-            // LoginView connects only once 8 s have passed since the last try (from the start).
+            // LoginView connects only once 8 s have passed since its last try (from the start).
             PlayerLoop.Step(8.5f);
             view.FindInChild<UIInput>("denglu/inp_account").value = account;
             UICamera.Click(view.FindChild("denglu/btn_daanniu2"));
@@ -84,7 +93,7 @@ namespace Game.Tests.Login
         public void LoginShowsTheAccountsRolesAndEnteringTakesTheChosenOne()
         {
             PressLogin("player1");
-            StepUntil(() => Singleton<RoleCreateView>.Instance.IsOpened);
+            StepUntil(RoleViewShown);
 
             LoginMode mode = Singleton<LoginMode>.Instance;
             Assert.Equal("player1", mode.userName);
@@ -106,7 +115,7 @@ namespace Game.Tests.Login
         public void ANewAccountCreatesARoleAndTakenOrEmptyNamesAreRefusedByTheServer()
         {
             PressLogin("newbie");
-            StepUntil(() => Singleton<RoleCreateView>.Instance.IsOpened);
+            StepUntil(RoleViewShown);
             Assert.Empty(Singleton<LoginMode>.Instance.LoginInfos);
 
             // Create mode: a taken name comes back with the server's code 10.

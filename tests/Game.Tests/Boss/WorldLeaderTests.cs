@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.module.WorldLeader;
+using Game.Tests.Copy;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Boss
+{
+    // The field (world) bosses as the program joins them: the boss hub opened on its field-boss
+    // tab (as the main screen's function button opens it) asks for the boss list, WorldLeaderControl
+    // hands it to WorldLeaderMode, the tab lists the bosses and its challenge button goes to the
+    // boss's map. Answered by the server stand-in from boss.script.
+    [Collection("AppNet")]
+    public class WorldLeaderTests : IDisposable
+    {
+        private PveSession session = new PveSession("../Boss/boss.script");
+        private WorldLeaderMode mode;
+        private MapMode map;
+
+        public WorldLeaderTests()
+        {
+            PveSession.Fresh<MapControl>();
+            PveSession.Fresh<WorldLeaderControl>();
+            mode = PveSession.Fresh<WorldLeaderMode>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+        }
+
+        public void Dispose()
+        {
+            map.Clear();
+            session.Dispose();
+        }
+
+        // A widget of the hub's field-boss tab ("wild"), once it is shown.
+        private static T Widget<T>(string parent, string name) where T : Component
+        {
+            return Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), w => w.name == name && w.transform.parent.name == parent && w.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void BossListShowsTheFieldBossesAndChallengeGoesToTheBossMap()
+        {
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WILDBOSS);
+            session.StepUntil(() => mode.bossInfo.maxTimes == 5 && Widget<UILabel>("right", "lab_num") != null);
+
+            Assert.Equal(3, mode.bossInfo.remainTimes);
+            Assert.True(mode.HasRemainTimes);
+            Assert.Equal("首领疲劳:3/5", Widget<UILabel>("right", "lab_num").text);
+            // The row of the boss (named by its level + 10000) shows its name and level, in red
+            // while the player (no role data here: level 0) is below it.
+            Assert.Equal("[DB0606]Stone giant  1级", Widget<UILabel>("10001", "lab_name").text);
+
+            Button challenge = Widget<Button>("right", "btn_button");
+            Assert.True(challenge.isEnabled);
+            challenge.onClick(challenge.gameObject);
+            session.StepUntil(() => map.CurMapId == 30001);
+        }
+
+        [Fact]
+        public void RefusedAttemptPurchaseKeepsTheCountsAndAnAcceptedOneUpdatesThem()
+        {
+            Singleton<WorldLeaderControl>.Instance.Requeset_135_1();
+            session.StepUntil(() => mode.bossInfo.maxTimes == 5);
+            List<int> codes = new List<int>();
+            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            mode.dataUpdated += handler;
+            try
+            {
+                // The refused answer (code 5) arrives first and changes nothing.
+                Singleton<WorldLeaderControl>.Instance.Requeset_135_7(9);
+                Singleton<WorldLeaderControl>.Instance.Requeset_135_7(1);
+                session.StepUntil(() => codes.Count > 0);
+            }
+            finally
+            {
+                mode.dataUpdated -= handler;
+            }
+            Assert.Equal(new List<int> { WorldLeaderMode.UPDATE_TIMES }, codes);
+            Assert.Equal(4, mode.bossInfo.remainTimes);
+            Assert.Equal(3, mode.bossInfo.remain);
+        }
+    }
+}

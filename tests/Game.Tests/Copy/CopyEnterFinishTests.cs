@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using com.game;
+using com.game.manager;
+using com.game.Public.Message;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Copy;
+using PCustomDataType;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Copy
+{
+    // Entering and finishing a story copy as the program joins them: the copy screen (CopyView,
+    // CopyPointView) asks for the stages' info, its fight button changes the map; killing the boss
+    // brings the copy reward to AwardControl, the award screen opens and claiming leaves the copy.
+    // Answered by the server stand-in from copy.script.
+    [Collection("AppNet")]
+    public class CopyEnterFinishTests : IDisposable
+    {
+        private PveSession session = new PveSession("../Copy/copy.script");
+        private MapMode map;
+
+        public CopyEnterFinishTests()
+        {
+            PveSession.Fresh<MapControl>();
+            PveSession.Fresh<CopyControl>();
+            PveSession.Fresh<AwardControl>();
+            PveSession.Fresh<CopyPointMode>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+        }
+
+        public void Dispose()
+        {
+            map.Clear();
+            session.Dispose();
+        }
+
+        private void EnterMap(uint mapId)
+        {
+            map.changeScene(mapId);
+            session.StepUntil(() => map.CurMapId == mapId);
+            map.ChangeSceneOver();
+        }
+
+        [Fact]
+        public void CopyScreenShowsTheStagesAndItsFightButtonEntersTheCopy()
+        {
+            EnterMap(10000);
+            Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Common);
+            CopyPointMode mode = Singleton<CopyPointMode>.Instance;
+            session.StepUntil(() => Singleton<CopyPointView>.Instance.IsOpened && mode.NormalRemainTimes == 6);
+
+            GameObject row = Singleton<CopyPointView>.Instance.gameObject.FindChild("CopydetailViews/Grid/20101");
+            Assert.Equal("Wolf den", row.FindInChild<UILabel>("name").text);
+            Assert.Equal(1, mode.GetStarNum(20101));
+            Assert.True(row.FindChild("star/1/star1").activeSelf);
+            Assert.False(row.FindChild("star/2/star1").activeSelf);
+
+            Button fight = row.FindInChild<Button>("btn");
+            fight.onClick(fight.gameObject);
+            // In the city the fight button first asks whether to leave the map.
+            session.PressConfirmOk();
+            session.StepUntil(() => map.CurMapId == 20101);
+            Assert.Equal(20101u, MeVo.instance.mapId);
+        }
+
+        [Fact]
+        public void KillingTheBossBringsTheAwardScreenAndClaimingItLeavesTheCopy()
+        {
+            EnterMap(20101);
+            AwardControl control = Singleton<AwardControl>.Instance;
+            map.MonsterDeath(2010101, 0, 5, 5, new List<PGoodsSimple>(), new List<PKeyValue64>());
+            session.StepUntil(() => !control.CanInterrupt);
+
+            AwardVo award = Singleton<AwardMode>.Instance.award;
+            Assert.Equal(20101u, award.copyId);
+            Assert.Equal(3, award.grade);
+            Assert.True(award.isFirstPass);
+            Assert.Equal(600u, award.gold);   // 500 dropped + 100 of the copy's reward row
+            Assert.Equal(200u, award.exp);
+            PGoodsSimple potion = Assert.Single(award.dropList);
+            Assert.Equal(100001u, potion.id);
+            Assert.Equal(2u, potion.count);
+            Assert.Equal(3, Singleton<CopyPointMode>.Instance.GetStarNum(20101));
+            // The award screen waits for the player's win action.
+            Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
+
+            control.winActionPlayOver();
+            session.StepUntil(() => Singleton<CopyAwardView>.Instance.IsOpened);
+            Button ok = Singleton<CopyAwardView>.Instance.gameObject.FindInChild<Button>("win/bottom/btn_close");
+            ok.onClick(ok.gameObject);
+            session.StepUntil(() => map.CurMapId == 10000);
+            Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
+            Assert.True(control.CanInterrupt);
+        }
+
+        [Fact]
+        public void SweepNeedsAThreeStarStageAndResetNeedsTheEntriesUsedUp()
+        {
+            Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Common);
+            session.StepUntil(() => Singleton<CopyPointView>.Instance.IsOpened && Singleton<CopyPointMode>.Instance.NormalRemainTimes == 6);
+            GameObject screen = Singleton<CopyPointView>.Instance.gameObject;
+
+            // The only stage has one star: nothing to sweep, so the reset shows instead, with the
+            // VIP allowance (2) of resets left.
+            Assert.False(screen.FindChild("remain/btn_saodang").activeSelf);
+            Assert.True(screen.FindChild("remain/btn_reset").activeSelf);
+            Assert.Equal("2", screen.FindInChild<UILabel>("remain/reset").text);
+
+            // The stage still has entries left today: no reset.
+            Button reset = screen.FindInChild<Button>("remain/btn_reset");
+            reset.onClick(reset.gameObject);
+            Assert.Equal(LanguageManager.GetWord("CopyPointView_3500"), MessageManager.messages[MessageManager.messages.Count - 1]);
+            // A sweep asked for anyway is refused on the screen.
+            Button sweep = screen.FindInChild<Button>("remain/btn_saodang");
+            sweep.onClick(sweep.gameObject);
+            Assert.Equal(LanguageManager.GetWord("CopyPointView_3200"), MessageManager.messages[MessageManager.messages.Count - 1]);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Alchemy.Polish;
+using com.game;
+using com.game.module.test;
+using Com.Game.Module.Role;
+using PCustomDataType;
+using Proto;
+using Xunit;
+
+namespace Game.Tests.Items
+{
+    // Polishing (rerolling a worn piece's stats) through PolishControl / PolishMode against
+    // polish.script; the worn piece arrives through RoleControl as at the start.
+    [Collection("AppNet")]
+    public class PolishTests : IDisposable
+    {
+        private ItemsTest test = new ItemsTest("polish.script", typeof(RoleControl), typeof(PolishControl));
+        private List<int> codes = new List<int>();
+        private DataUpateHandler handler;
+
+        public PolishTests()
+        {
+            Singleton<RoleMode>.Instance.equipList.Clear();
+            AppNet.gameNet.send(Module_5.write_5_1(2));
+            test.StepUntil(() => Singleton<RoleMode>.Instance.getEquipById(701) != null);
+            handler = (sender, code) => codes.Add(code);
+            Singleton<PolishMode>.Instance.dataUpdated += handler;
+        }
+
+        public void Dispose()
+        {
+            Singleton<PolishMode>.Instance.dataUpdated -= handler;
+            test.Dispose();
+        }
+
+        [Fact]
+        public void RerollKeepsTheNewStatsPendingBesideTheKeptOnes()
+        {
+            Singleton<PolishControl>.Instance.Request_14_11(701, new List<uint>());
+            test.StepUntil(() => codes.Count > 0);
+
+            Assert.Equal(new List<int> { PolishMode.UPDATE_INFO }, codes);
+            PEquip equip = Singleton<RoleMode>.Instance.getEquipById(701).equip[0];
+            Assert.Equal(new uint[] { 12, 13 }, equip.polishingAttrs.ConvertAll(p => p.attrId).ToArray());
+            Assert.Equal(55u, equip.polishingAttrs[0].attrVal);
+            Assert.Equal(40u, Assert.Single(equip.polishAttrs).attrVal);
+        }
+
+        [Fact]
+        public void RefusedRerollShowsTheErrorAndChangesNothing()
+        {
+            Singleton<PolishControl>.Instance.Request_14_11(799, new List<uint> { 1 });
+            test.StepUntil(() => test.LastMessage != null);
+
+            Assert.Equal("This equipment is not worn", test.LastMessage);
+            Assert.Empty(codes);
+            Assert.Empty(Singleton<RoleMode>.Instance.getEquipById(701).equip[0].polishingAttrs);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using Assets.Scripts.com.game.module.pubg;
+using com.game.module.map;
+using com.game.module.test;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.PvP
+{
+    // Joining a battle-royale round as the program joins it: the event lobby (PUBGView) asks
+    // PUBGControl for the event info (130_1) when it opens, PUBGMode keeps it and the lobby shows
+    // the round and the player's score; its go button enters the round's map (config SysPubgVo).
+    [Collection("AppNet")]
+    public class PubgTests : IDisposable
+    {
+        private PvpSession session;
+
+        private void Start(string script)
+        {
+            session = new PvpSession(script);
+            PvpSession.Fresh<MapControl>();
+            PvpSession.Fresh<PUBGControl>();
+            PvpSession.Fresh<PUBGMode>();
+            PvpSession.Fresh<PUBGView>();
+            Singleton<MapMode>.Instance.Clear();
+        }
+
+        public void Dispose()
+        {
+            Singleton<MapMode>.Instance.Clear();
+            session.Dispose();
+        }
+
+        private GameObject OpenLobby()
+        {
+            Singleton<PUBGView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<PUBGMode>.Instance.info != null && Singleton<PUBGView>.Instance.IsOpened);
+            PlayerLoop.Step();
+            return Singleton<PUBGView>.Instance.gameObject;
+        }
+
+        private static void PressGo(GameObject lobby)
+        {
+            Button go = lobby.FindInChild<Button>("btn_go");
+            go.onClick(go.gameObject);
+        }
+
+        [Fact]
+        public void LobbyShowsTheRunningRoundAndItsGoButtonEntersTheRoundsMap()
+        {
+            Start("pvp.script");
+            GameObject lobby = OpenLobby();
+            Assert.Equal("[925d3c]进行中：[129f31]第二战", lobby.FindInChild<UILabel>("now").text);
+            Assert.Equal("虚位以待", lobby.FindInChild<UILabel>("left/nameTop").text);
+
+            PressGo(lobby);
+            session.StepUntil(() => Singleton<MapMode>.Instance.CurMapId == 31301);
+        }
+
+        [Fact]
+        public void GoBetweenRoundsSaysTheEventIsNotOpen()
+        {
+            Start("lords_closed.script");
+            GameObject lobby = OpenLobby();
+            PressGo(lobby);
+            Assert.Equal("活动未开启", session.LastMessage);
+        }
+    }
+}

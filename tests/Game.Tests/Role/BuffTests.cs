@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Buff;
+using Xunit;
+
+namespace Game.Tests.Role
+{
+    [Collection("AppNet")]
+    public class BuffTests : IDisposable
+    {
+        private RoleServer client = new RoleServer();
+
+        public BuffTests()
+        {
+            RoleServer.Listen<BuffControl>();
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+        }
+
+        /// <summary>
+        /// The buff list asked for on entering the world (3_2) becomes the role's buffs; a timed
+        /// buff's seconds are kept in milliseconds, and BuffMode raises UPDATE_ME_BUFF.
+        /// </summary>
+        [Fact]
+        public void OwnBuffListBecomesTheRolesBuffs()
+        {
+            BuffMode mode = Singleton<BuffMode>.Instance;
+            List<int> codes = new List<int>();
+            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            mode.dataUpdated += handler;
+            try
+            {
+                Singleton<BuffControl>.Instance.RequestBuffList();
+                client.StepUntil(() => codes.Contains(mode.UPDATE_ME_BUFF));
+            }
+            finally
+            {
+                mode.dataUpdated -= handler;
+            }
+
+            Assert.Equal(3001u, Assert.Single(MeVo.instance.Buffer).pBuff.id);
+            Assert.Equal(30000u, MeVo.instance.Buffer[0].pBuff.val);
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.RoleTitle;
+using com.game.module.test;
+using Com.Game.Module.Role;
+using com.game.Public.Message;
+using PCustomDataType;
+using Xunit;
+
+namespace Game.Tests.Role
+{
+    [Collection("AppNet")]
+    public class RoleTitleTests : IDisposable
+    {
+        private RoleServer client = new RoleServer();
+
+        public RoleTitleTests()
+        {
+            RoleServer.Listen<RoleTitleControl>();
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+        }
+
+        /// <summary>
+        /// Opening the role window on its title panel asks for the held title (132_1); the panel's
+        /// upgrade button sends 132_2 and the answer moves RoleTitleMode to the next title, raising
+        /// UPDATE_TITLE_UP, and the panel shows its grade.
+        /// </summary>
+        [Fact]
+        public void UpgradePressedInTitleViewMovesToTheNextTitle()
+        {
+            RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
+            mode.currentTitle = 0;
+            TitleView view = Singleton<TitleView>.Instance;
+            Singleton<RoleView>.Instance.OpenRoleTitleView();
+            client.StepUntil(() => mode.currentTitle == 103);
+            Assert.True(view.IsOpened);
+            Assert.Equal(104u, mode.nextTitleVo.title);
+
+            List<int> codes = new List<int>();
+            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            mode.dataUpdated += handler;
+            try
+            {
+                UICamera.Click(view.FindChild("bottom/bottomMain/btn_upgrade"));
+                client.StepUntil(() => codes.Count > 0);
+            }
+            finally
+            {
+                mode.dataUpdated -= handler;
+            }
+
+            Assert.Equal(new List<int> { RoleTitleMode.UPDATE_TITLE_UP }, codes);
+            Assert.Equal(104u, mode.currentTitle);
+            Assert.Equal(4u, mode.currentRank);
+            Assert.Equal(4u, view.ViewRank);
+        }
+
+        /// <summary>
+        /// A refused medicine use (132_11) shows the error code's text and asks for nothing more.
+        /// </summary>
+        [Fact]
+        public void RefusedMedicineUseShowsTheErrorText()
+        {
+            PKeyValue medicine = new PKeyValue();
+            medicine.key = 100001;
+            medicine.val = 1;
+            Singleton<RoleTitleControl>.Instance.Send_132_11(new List<PKeyValue> { medicine });
+            client.StepUntil(() => MessageManager.messages.Contains("Title: not enough medicine"));
+        }
+    }
+}

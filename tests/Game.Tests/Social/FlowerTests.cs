@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Flower;
+using com.game.module.test;
+using com.game.Public.Message;
+using Xunit;
+
+namespace Game.Tests.Social
+{
+    // FlowerControl is internal to the game: reached through Internal.
+    [Collection("AppNet")]
+    public class FlowerTests : IDisposable
+    {
+        private SocialServer server = new SocialServer();
+        private object control;
+
+        public FlowerTests()
+        {
+            com.game.manager.BaseDataMgr.instance.Init();
+            control = Internal.New("Assets.Scripts.com.game.module.Flower.FlowerControl");
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+        }
+
+        /// <summary>
+        /// Sending a rose to Bo (52-3) succeeds: the "sent" message shows, FlowerMode tells its
+        /// views, and the server's flower history is asked for again (52-8).
+        /// </summary>
+        [Fact]
+        public void SentRoseShowsTheSentMessageAndRefreshesTheHistory()
+        {
+            FlowerMode mode = Singleton<FlowerMode>.Instance;
+            List<int> codes = new List<int>();
+            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            mode.dataUpdated += handler;
+            try
+            {
+                Internal.Call(control, "request3", 2002ul, true, (byte) FlowerType.one, 1u, "for you");
+                server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_8));
+            }
+            finally
+            {
+                mode.dataUpdated -= handler;
+            }
+            Assert.Equal(new[] { mode.UPDATE_CODE_3, mode.UPDATE_CODE_8 }, codes.ToArray());
+            Assert.Equal("FlowerControl_100", MessageManager.messages[0]);
+        }
+
+        /// <summary>
+        /// A send the server refuses (code 1208) shows its error text and changes nothing.
+        /// </summary>
+        [Fact]
+        public void RefusedSendShowsTheErrorText()
+        {
+            Internal.Call(control, "request3", 3003ul, false, (byte) FlowerType.two, 1u, string.Empty);
+            server.StepUntil(() => MessageManager.messages.Count >= 1);
+            Assert.Equal("Not enough diamonds to send flowers", MessageManager.messages[0]);
+        }
+    }
+}

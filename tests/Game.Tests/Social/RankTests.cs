@@ -1,0 +1,54 @@
+using System;
+using com.game.module.test;
+using com.game.Public.Message;
+using Xunit;
+
+namespace Game.Tests.Social
+{
+    [Collection("AppNet")]
+    public class RankTests : IDisposable
+    {
+        private SocialServer server = new SocialServer();
+        private RankControl control;
+
+        public RankTests()
+        {
+            com.game.manager.BaseDataMgr.instance.Init();
+            Singleton<RankModel>.Instance.ClearRankDic();
+            control = new RankControl();
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            Singleton<RankModel>.Instance.ClearRankDic();
+        }
+
+        /// <summary>
+        /// Opening the leaderboard asks for the fight-power board of every job (20-1, id 30100);
+        /// the reply is kept in RankModel and the view shows my place on it.
+        /// </summary>
+        [Fact]
+        public void OpeningTheRankViewAsksForTheBoardAndShowsMyPlace()
+        {
+            RankView view = Singleton<RankView>.Instance;
+            view.OpenView();
+            server.StepUntil(() => Singleton<RankModel>.Instance.HasData(30100));
+
+            Assert.Equal(3, Singleton<RankModel>.Instance.GetMyPos(30100));
+            Assert.Equal("Bo", Singleton<RankModel>.Instance.GetRankData(30100, 0).name);
+            Assert.Equal("我的排名:3", view.FindInChild<UILabel>("go_rankInfo/go_selfInfo/lab_self_rank").text);
+        }
+
+        /// <summary>
+        /// A like already given today (20-3) is refused with code 1202, shown from the error table.
+        /// </summary>
+        [Fact]
+        public void LikingTheTopPlayersTwiceIsRefused()
+        {
+            control.DoRankWorkShip();
+            server.StepUntil(() => MessageManager.messages.Count >= 1);
+            Assert.Equal("You have already liked the top players today", MessageManager.messages[0]);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using com.game.manager;
+using com.game.Public.Message;
+using Game.Tests.Trade;
+using Proto;
+using Xunit;
+
+namespace Game.Tests.Welfare
+{
+    // Seven-day goals: the goals info the server sends on connecting (29_63) and the answer to a
+    // day-reward claim (29_66) reach GiftSevenDayControl's handlers, which hand them to
+    // GiftSevenDayMode. Both classes are internal to the game, so they are reached by name.
+    [Collection("AppNet")]
+    public class SevenDayGiftTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Welfare/sevenday.script");
+        private Type controlType = typeof(MessageManager).Assembly.GetType("com.game.module.GiftSevenDay.GiftSevenDayControl");
+        private Type modeType = typeof(MessageManager).Assembly.GetType("com.game.module.GiftSevenDay.GiftSevenDayMode");
+        private object control;
+        private object mode;
+
+        public SevenDayGiftTests()
+        {
+            BaseDataMgr.instance.Init();
+            ServerSession.Fresh(modeType);
+            ServerSession.Fresh(controlType);
+            control = Instance(controlType);
+            mode = Instance(modeType);
+            session.StepUntil(() => Info != null);
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+        }
+
+        private static object Instance(Type type)
+        {
+            return typeof(com.game.module.test.Singleton<>).MakeGenericType(type).GetProperty("Instance").GetValue(null);
+        }
+
+        private GiftSevenDayAchieveMsg_29_63 Info
+        {
+            get { return (GiftSevenDayAchieveMsg_29_63) modeType.GetProperty("Info").GetValue(mode); }
+        }
+
+        private void ClaimDay(byte day)
+        {
+            controlType.GetMethod("GetDailyReward").Invoke(control, new object[] { day });
+        }
+
+        [Fact]
+        public void InfoSentOnConnectingReachesTheModeAndAClaimedDayIsMarkedClaimed()
+        {
+            Assert.Equal(2, Info.openDays);
+            Assert.Equal(1u, Info.dailyReward[0].state);
+
+            ClaimDay(1);
+            session.StepUntil(() => Info.dailyReward[0].state == 2);
+            Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void RefusedClaimShowsTheErrorAndLeavesTheDayAsItWas()
+        {
+            ClaimDay(2);
+            session.StepUntil(() => session.Shown.Count > 0);
+
+            Assert.Equal(new[] { "This day's reward is not reached yet" }, session.Shown);
+            Assert.Equal(0u, Info.dailyReward[1].state);
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using com.game.manager;
+using com.game.module.LoginAward;
+using com.game.module.test;
+using Com.Game.Module.Activity;
+using Game.Tests.Trade;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Welfare
+{
+    /// <summary>
+    /// The activity view opened on its sign-in page (LoginAwardView), which asks for the sign info
+    /// (29_3) when it opens; the server stand-in answers from a script of this folder, where today
+    /// is day 3 and day 1 is signed. codes holds LoginAwardMode's updates.
+    /// </summary>
+    internal sealed class SignInPage : IDisposable
+    {
+        public ServerSession session;
+        public LoginAwardMode mode;
+        public LoginAwardView view;
+        public List<int> codes = new List<int>();
+
+        public SignInPage(string script)
+        {
+            session = new ServerSession(script);
+            BaseDataMgr.instance.Init();
+            mode = ServerSession.Fresh<LoginAwardMode>();
+            ServerSession.Fresh<LoginAwardControl>();
+            ServerSession.Fresh<ActivityView>();
+            view = ServerSession.Fresh<LoginAwardView>();
+            mode.dataUpdated += OnUpdate;
+
+            Singleton<ActivityView>.Instance.OpenView(ActivityView.ActivityType.Award);
+            // The sign-in page opens and asks for the info; its grid is laid out as the prefab's
+            // (7 days a line) before the answer fills it.
+            session.StepUntil(() => view.IsOpened);
+            view.FindInChild<UIGrid>("content/grid").maxPerLine = 7;
+            codes.Clear();
+            session.StepUntil(() => codes.Contains(mode.UPDATE_SIGN));
+            session.Step(5);
+        }
+
+        private void OnUpdate(object sender, int code)
+        {
+            codes.Add(code);
+        }
+
+        public void Dispose()
+        {
+            mode.dataUpdated -= OnUpdate;
+            session.Dispose();
+        }
+    }
+
+    // The daily sign-in: pressing today's cell of the sign-in page signs it (29_4) and a good
+    // reply asks for the info again; LoginAwardControl hands both replies to LoginAwardMode.
+    [Collection("AppNet")]
+    public class SignInTests : IDisposable
+    {
+        private SignInPage page = new SignInPage("../Welfare/welfare.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void TodaysCellPressedSignsItAndTheInfoIsAskedAgain()
+        {
+            LoginAwardMode mode = page.mode;
+            Assert.Equal(3, mode.SignDay);
+            Assert.True(mode.IsSigned(1));
+            Assert.False(mode.IsSigned(3));
+            Assert.Equal("[925d3c]当前签到天数:[402d27]1天", page.view.FindInChild<UILabel>("lab_dayDesc").text);
+            Assert.True(page.view.FindChild("content/grid/00/getTag").activeSelf);
+            Assert.False(page.view.FindChild("content/grid/02/getTag").activeSelf);
+
+            page.codes.Clear();
+            UICamera.Click(page.view.FindChild("content/grid/02"));
+            page.session.StepUntil(() => page.codes.Contains(mode.UPDATE_SIGN));
+
+            Assert.Equal(new List<int> { mode.UPDATE_GETSIGNREAWARD, mode.UPDATE_SIGN }, page.codes);
+            Assert.Empty(page.session.Shown);
+        }
+    }
+
+    // A sign the server refuses (signrefused.script answers 29_4 with code 2901): its error is
+    // shown and the info is not asked again.
+    [Collection("AppNet")]
+    public class SignInRefusedTests : IDisposable
+    {
+        private SignInPage page = new SignInPage("../Welfare/signrefused.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void RefusedSignShowsTheErrorAndAsksNothingMore()
+        {
+            page.codes.Clear();
+            UICamera.Click(page.view.FindChild("content/grid/02"));
+            page.session.StepUntil(() => page.session.Shown.Count > 0);
+            page.session.Step(5);
+
+            Assert.Equal(new[] { "This day cannot be signed" }, page.session.Shown);
+            Assert.Empty(page.codes);
+            Assert.False(page.mode.IsSigned(3));
+        }
+    }
+}
