@@ -4,9 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// Extension helpers for views: a null-safe SetActive, scroll-view reset and move, and the grid
-/// filler (GFLoader) that makes one item a data row from a template.
+/// filler (GFLoader) that makes one item a data row from a template. The GameObject and Component
+/// extensions views use to find and set up their widgets take '/'-separated paths relative to
+/// the object; no path means the object itself.
 /// </summary>
-public static partial class ExtendUtils
+public static class ExtendUtils
 {
     /// <summary>
     /// Sets the active flag only when go exists and the flag differs.
@@ -111,6 +113,78 @@ public static partial class ExtendUtils
     public static int[] GetStringToInt(this string str)
     {
         return com.game.utils.StringUtils.GetStringToInt(str);
+    }
+
+    public static T FindInChild<T>(this GameObject go, string path = null) where T : Component
+    {
+        return NGUITools.FindInChild<T>(go, path);
+    }
+
+    public static T FindInChild<T>(this Component comp, string path = null) where T : Component
+    {
+        return comp != null ? NGUITools.FindInChild<T>(comp.gameObject, path) : null;
+    }
+
+    public static GameObject FindChild(this GameObject go, string path)
+    {
+        return NGUITools.FindChild(go, path);
+    }
+
+    public static GameObject FindChild(this Component comp, string path)
+    {
+        return comp != null ? NGUITools.FindChild(comp.gameObject, path) : null;
+    }
+
+    /// <summary>
+    /// Shows or hides the component's GameObject.
+    /// </summary>
+    public static void SetActive(this Component comp, bool vis)
+    {
+        NGUITools.SetActive(comp, vis);
+    }
+
+    public static bool GetActive(this GameObject go)
+    {
+        return NGUITools.GetActive(go);
+    }
+
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        return NGUITools.AddMissingComponent<T>(go);
+    }
+
+    public static T AddMissingComponent<T>(this Component comp) where T : Component
+    {
+        return NGUITools.AddMissingComponent<T>(comp.gameObject);
+    }
+
+    public static void RemoveComponent<T>(this GameObject go) where T : Component
+    {
+        NGUITools.RemoveComponent<T>(go);
+    }
+
+    public static List<GameObject> GetChildren(this GameObject go)
+    {
+        return NGUITools.GetChildren(go);
+    }
+
+    public static GameObject AddMissingChild(this GameObject go, int index)
+    {
+        return NGUITools.AddMissingChild(go, index);
+    }
+
+    public static void SetLayer(this GameObject go, int layer)
+    {
+        NGUITools.SetLayer(go, layer);
+    }
+
+    /// <summary>
+    /// Extension form of GameUtils.CreateItemrenders: fills the grid with one T per data row.
+    /// </summary>
+    public static void CreateItemrenders<T, K>(this UIGrid grid, List<K> dataList, Action<T, K, int> InitCallBack, GameObject itemTemplete = null, int asynCount = int.MaxValue,
+        int minCount = 0, Action OnCreateComplete = null, int interval = 1, bool immediately = true) where T : ItemRender
+    {
+        Assets.Scripts.com.game.utils.GameUtils.CreateItemrenders<T, K>(grid, dataList, InitCallBack, itemTemplete, asynCount, minCount, OnCreateComplete, interval, immediately);
     }
 }
 

@@ -1,4 +1,5 @@
 using System;
+using com.u3d.bases.display;
 using UnityEngine;
 
 namespace com.game
@@ -8,7 +9,7 @@ namespace com.game
     /// MeTransform) unless stopMove is set, can be sent to a point, zoomed and shaken; nothing is
     /// drawn here, so moves and zooms take effect at once.
     /// </summary>
-    public partial class MyCamera
+    public class MyCamera
     {
         private static MyCamera _instance;
 
@@ -119,6 +120,18 @@ namespace com.game
                 return;
             }
             MoveTo(meTransform.position);
+        }
+
+        /// <summary>
+        /// Follows display (null: stays where it is) at speed.
+        /// </summary>
+        public void SetFollowDisplay(BaseDisplay display, int speed)
+        {
+            if (display == null)
+            {
+                return;
+            }
+            MeTransform = display.transform;
         }
 
         private void MoveTo(Vector3 target)

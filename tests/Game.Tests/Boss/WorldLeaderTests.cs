@@ -5,7 +5,7 @@ using com.game;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.WorldLeader;
-using Game.Tests.Copy;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -18,15 +18,15 @@ namespace Game.Tests.Boss
     [Collection("AppNet")]
     public class WorldLeaderTests : IDisposable
     {
-        private PveSession session = new PveSession("../Boss/boss.script");
+        private ServerSession session = new ServerSession("../Boss/boss.script");
         private WorldLeaderMode mode;
         private MapMode map;
 
         public WorldLeaderTests()
         {
-            PveSession.Fresh<MapControl>();
-            PveSession.Fresh<WorldLeaderControl>();
-            mode = PveSession.Fresh<WorldLeaderMode>();
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<WorldLeaderControl>();
+            mode = ServerSession.Fresh<WorldLeaderMode>();
             map = Singleton<MapMode>.Instance;
             map.Clear();
         }
@@ -67,20 +67,11 @@ namespace Game.Tests.Boss
         {
             Singleton<WorldLeaderControl>.Instance.Requeset_135_1();
             session.StepUntil(() => mode.bossInfo.maxTimes == 5);
-            List<int> codes = new List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
-            mode.dataUpdated += handler;
-            try
-            {
-                // The refused answer (code 5) arrives first and changes nothing.
-                Singleton<WorldLeaderControl>.Instance.Requeset_135_7(9);
-                Singleton<WorldLeaderControl>.Instance.Requeset_135_7(1);
-                session.StepUntil(() => codes.Count > 0);
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            List<int> codes = session.Record(mode);
+            // The refused answer (code 5) arrives first and changes nothing.
+            Singleton<WorldLeaderControl>.Instance.Requeset_135_7(9);
+            Singleton<WorldLeaderControl>.Instance.Requeset_135_7(1);
+            session.StepUntil(() => codes.Count > 0);
             Assert.Equal(new List<int> { WorldLeaderMode.UPDATE_TIMES }, codes);
             Assert.Equal(4, mode.bossInfo.remainTimes);
             Assert.Equal(3, mode.bossInfo.remain);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
+using Game.Tests.Net;
 using PCustomDataType;
 using Proto;
 using Xunit;
@@ -12,7 +13,7 @@ namespace Game.Tests.Companions
     [Collection("AppNet")]
     public class IllustratedHandbookTests : IDisposable
     {
-        private CompanionsServer server = new CompanionsServer();
+        private ServerSession server = new ServerSession("../Companions/companions.script");
         private IllustratedHandbookControl control;
 
         public IllustratedHandbookTests()
@@ -40,7 +41,7 @@ namespace Game.Tests.Companions
             try
             {
                 control.GetMonsterBooksInfo(1);
-                CompanionsServer.StepUntil(() => album != null);
+                server.StepUntil(() => album != null);
             }
             finally
             {
@@ -69,7 +70,7 @@ namespace Game.Tests.Companions
                 PGoods better = new PGoods { id = 812, goodsId = 129102 };
                 mode.CheckIsBetterBook(worse);
                 mode.CheckIsBetterBook(better);
-                CompanionsServer.StepUntil(() => codes.Contains(MonsterBookPutOnMode.UPDATE_BETTER_BOOK));
+                server.StepUntil(() => codes.Contains(MonsterBookPutOnMode.UPDATE_BETTER_BOOK));
                 Assert.Equal(new List<PGoods> { better }, mode.betterCards);
                 Assert.True(mode.ShowTips);
             }

@@ -6,6 +6,7 @@ using com.net;
 using com.game.module.test;
 using com.game.Public.Message;
 using Com.Game.Module.MonsterAtlas;
+using Game.Tests.Net;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
@@ -18,30 +19,24 @@ namespace Game.Tests.Companions
     [Collection("AppNet")]
     public class MonsterAtlasTests : IDisposable
     {
-        private CompanionsServer server = new CompanionsServer();
+        private ServerSession server = new ServerSession("../Companions/companions.script");
         private MonsterAtlasControl control;
         private MonsterAtlasMode mode = Singleton<MonsterAtlasMode>.Instance;
-        private List<int> codes = new List<int>();
+        private List<int> codes;
 
         public MonsterAtlasTests()
         {
             control = new MonsterAtlasControl();
             mode.Atlaslist = new List<PHandbook>();
-            mode.dataUpdated += Record;
+            codes = server.Record(mode);
             // The start asks for the atlas after entering the scene (InitAfterIntoScene).
             control.Send_159_1();
-            CompanionsServer.StepUntil(() => mode.Atlaslist.Count == 2);
+            server.StepUntil(() => mode.Atlaslist.Count == 2);
         }
 
         public void Dispose()
         {
-            mode.dataUpdated -= Record;
             server.Dispose();
-        }
-
-        private void Record(object sender, int code)
-        {
-            codes.Add(code);
         }
 
         [Fact]
@@ -52,7 +47,7 @@ namespace Game.Tests.Companions
             Assert.Equal(new List<uint> { 159001, 159002 }, mode.AtlasGoodsIdlist);
 
             control.Send_159_2(7001);
-            CompanionsServer.StepUntil(() => codes.Contains(MonsterAtlasMode.UPDATE_UPLVL));
+            server.StepUntil(() => codes.Contains(MonsterAtlasMode.UPDATE_UPLVL));
             Assert.Equal(300u, mode.essence);
             Assert.Equal(2, mode.Atlaslist.Find(o => o.id == 7001).lvl);
             Assert.Equal(230ul, mode.Power);
@@ -63,14 +58,14 @@ namespace Game.Tests.Companions
         {
             int shown = MessageManager.messages.Count;
             control.Send_159_2(7002);
-            CompanionsServer.StepUntil(() => MessageManager.messages.Count > shown);
+            server.StepUntil(() => MessageManager.messages.Count > shown);
             Assert.Equal("Not enough atlas essence", MessageManager.messages[MessageManager.messages.Count - 1]);
             Assert.Equal(1, mode.Atlaslist.Find(o => o.id == 7002).lvl);
             Assert.Equal(500u, mode.essence);
 
             mode.selectId.Add(7002);
             control.Send_159_3(new List<uint>(mode.selectId));
-            CompanionsServer.StepUntil(() => codes.Contains(MonsterAtlasMode.UPDATE_REMOVE));
+            server.StepUntil(() => codes.Contains(MonsterAtlasMode.UPDATE_REMOVE));
             Assert.Equal(650u, mode.essence);
             Assert.Empty(mode.selectId);
             Assert.Equal("获得150图鉴精华", MessageManager.messages[MessageManager.messages.Count - 1]);

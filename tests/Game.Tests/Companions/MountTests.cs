@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Companions
@@ -12,29 +13,23 @@ namespace Game.Tests.Companions
     [Collection("AppNet")]
     public class MountTests : IDisposable
     {
-        private CompanionsServer server = new CompanionsServer();
+        private ServerSession server = new ServerSession("../Companions/companions.script");
         private MountControl control;
         private MountMode mode = Singleton<MountMode>.Instance;
-        private List<int> codes = new List<int>();
+        private List<int> codes;
 
         public MountTests()
         {
             control = new MountControl();
             mode.m_CurMountInfo = null;
-            mode.dataUpdated += Record;
+            codes = server.Record(mode);
             control.request1();
-            CompanionsServer.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
         }
 
         public void Dispose()
         {
-            mode.dataUpdated -= Record;
             server.Dispose();
-        }
-
-        private void Record(object sender, int code)
-        {
-            codes.Add(code);
         }
 
         [Fact]
@@ -45,11 +40,11 @@ namespace Game.Tests.Companions
             Assert.Equal(new List<uint> { 6801 }, MeVo.instance.mountSkillList);
 
             control.request2(6801, 0);
-            CompanionsServer.StepUntil(() => codes.Contains(mode.UPDATE_CODE_2));
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_2));
             Assert.Equal(40, mode.m_CurMountInfo.exp);
 
             control.request5(6801);
-            CompanionsServer.StepUntil(() => codes.Contains(mode.UPDATE_CODE_5));
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_5));
             Assert.Equal(6801u, mode.m_CurMountInfo.inUse);
         }
 
@@ -58,7 +53,7 @@ namespace Game.Tests.Companions
         {
             int shown = MessageManager.messages.Count;
             control.request5(6802);
-            CompanionsServer.StepUntil(() => MessageManager.messages.Count > shown);
+            server.StepUntil(() => MessageManager.messages.Count > shown);
             Assert.Equal("This mount is not unlocked", MessageManager.messages[MessageManager.messages.Count - 1]);
             Assert.Equal(0u, mode.m_CurMountInfo.inUse);
             Assert.DoesNotContain(mode.UPDATE_CODE_5, codes);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
 
@@ -12,30 +13,24 @@ namespace Game.Tests.Companions
     [Collection("AppNet")]
     public class YuLingTests : IDisposable
     {
-        private CompanionsServer server = new CompanionsServer();
+        private ServerSession server = new ServerSession("../Companions/companions.script");
         private YuLingControl control;
         private YuLingModel mode = Singleton<YuLingModel>.Instance;
-        private List<int> codes = new List<int>();
+        private List<int> codes;
 
         public YuLingTests()
         {
             control = new YuLingControl();
             mode.YuLingLevel = 1;
             mode.m_pearList = new List<PPearlInlay>();
-            mode.dataUpdated += Record;
+            codes = server.Record(mode);
             mode.dataUpdatedWithParam += RecordWithParam;
         }
 
         public void Dispose()
         {
-            mode.dataUpdated -= Record;
             mode.dataUpdatedWithParam -= RecordWithParam;
             server.Dispose();
-        }
-
-        private void Record(object sender, int code)
-        {
-            codes.Add(code);
         }
 
         private void RecordWithParam(object sender, int code, object param)
@@ -47,7 +42,7 @@ namespace Game.Tests.Companions
         public void LevelUpRaisesTheJadeLevel()
         {
             control.YuLingUpgrade();
-            CompanionsServer.StepUntil(() => codes.Contains(YuLingModel.Update_Level));
+            server.StepUntil(() => codes.Contains(YuLingModel.Update_Level));
             Assert.Equal(2u, mode.YuLingLevel);
         }
 
@@ -55,14 +50,14 @@ namespace Game.Tests.Companions
         public void InlaidJadeFillsItsGroupSlotAndRemovingItEmptiesTheGroup()
         {
             control.UseCard(1, 60001, 1);
-            CompanionsServer.StepUntil(() => codes.Contains(YuLingModel.Update_AddCard));
+            server.StepUntil(() => codes.Contains(YuLingModel.Update_AddCard));
             PPearlInlay group = mode.m_pearList.Find(o => o.type == 1);
             Assert.Single(group.inlayList);
             Assert.Equal(1u, group.inlayList[0].key);
             Assert.Equal(60001u, group.inlayList[0].val);
 
             control.PickUpInfo(1, 1);
-            CompanionsServer.StepUntil(() => codes.Contains(YuLingModel.Update_RemoveCard));
+            server.StepUntil(() => codes.Contains(YuLingModel.Update_RemoveCard));
             Assert.Empty(mode.m_pearList);
         }
 
@@ -71,7 +66,7 @@ namespace Game.Tests.Companions
         {
             int shown = MessageManager.messages.Count;
             control.UseCard(2, 60002, 1);
-            CompanionsServer.StepUntil(() => MessageManager.messages.Count > shown);
+            server.StepUntil(() => MessageManager.messages.Count > shown);
             Assert.Equal("This jade slot is locked", MessageManager.messages[MessageManager.messages.Count - 1]);
             Assert.Empty(mode.m_pearList);
             Assert.DoesNotContain(YuLingModel.Update_AddCard, codes);

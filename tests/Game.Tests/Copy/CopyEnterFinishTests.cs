@@ -7,6 +7,7 @@ using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Copy;
+using Game.Tests.Net;
 using PCustomDataType;
 using UnityEngine;
 using Xunit;
@@ -20,15 +21,15 @@ namespace Game.Tests.Copy
     [Collection("AppNet")]
     public class CopyEnterFinishTests : IDisposable
     {
-        private PveSession session = new PveSession("../Copy/copy.script");
+        private ServerSession session = new ServerSession("../Copy/copy.script");
         private MapMode map;
 
         public CopyEnterFinishTests()
         {
-            PveSession.Fresh<MapControl>();
-            PveSession.Fresh<CopyControl>();
-            PveSession.Fresh<AwardControl>();
-            PveSession.Fresh<CopyPointMode>();
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<CopyControl>();
+            ServerSession.Fresh<AwardControl>();
+            ServerSession.Fresh<CopyPointMode>();
             map = Singleton<MapMode>.Instance;
             map.Clear();
         }

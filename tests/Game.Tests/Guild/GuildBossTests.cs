@@ -8,7 +8,6 @@ using com.game.Public.Message;
 using com.net;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Guild.GuildBoss;
-using Game.Tests.Login;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -49,22 +48,21 @@ namespace Game.Tests.Guild
         [Fact]
         public void BossInfoAskedAtStartReachesGuildBossModeAndRefusedCheerShowsItsError()
         {
-            using (GameServerProcess server = new GameServerProcess("../Guild/guild.script"))
+            using (ServerSession session = new ServerSession("../Guild/guild.script"))
             {
-                Connect(server.Port);
                 // Made here rather than through Singleton, so its handlers are on this Main.
                 GuildBossControl control = new GuildBossControl();
                 GuildBossMode mode = Singleton<GuildBossMode>.Instance;
                 mode.bossId = 0;
                 control.send_161_1();
-                NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return mode.bossId != 0; });
+                session.StepUntil(() => mode.bossId != 0);
                 Assert.Equal(16101u, mode.bossId);
                 Assert.Equal((byte)GuildBossState.Opening, mode.state);
                 Assert.Equal(5, mode.myFamilyMember);
 
                 int shown = MessageManager.messages.Count;
                 control.send_161_4();
-                NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return GuildJoinTests.ShownSince(shown, "Your guild has cheered its most today"); });
+                session.StepUntil(() => GuildJoinTests.ShownSince(shown, "Your guild has cheered its most today"));
             }
         }
 

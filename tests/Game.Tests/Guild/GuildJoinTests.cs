@@ -1,12 +1,9 @@
 using System;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
-using com.net;
 using Com.Game.Module.Guild;
-using Game.Tests.Login;
 using Game.Tests.Net;
 using Game.Tests.UI;
 using UnityEngine;
@@ -19,17 +16,10 @@ namespace Game.Tests.Guild
     [Collection("AppNet")]
     public class GuildJoinTests : IDisposable
     {
-        private GameServerProcess server = new GameServerProcess("../Guild/guild.script");
+        private ServerSession session = new ServerSession("../Guild/guild.script");
 
         public GuildJoinTests()
         {
-            PlayerLoop.Reset();
-            BaseDataMgr.instance.Init();
-            NetSocket.crypto = 0;
-            NetTestHelpers.NewMain();
-            AppNet.gameNet = NetFactory.newSocket();
-            AppNet.gameNet.connect("127.0.0.1", server.Port);
-            NetTestHelpers.WaitFor(() => AppNet.gameNet.GetNetStatus() == "linked");
             // Made here rather than through Singleton, so its handlers are on this Main.
             new GuildControl();
             MeVo.instance.guildId = 0;
@@ -39,19 +29,10 @@ namespace Game.Tests.Guild
 
         public void Dispose()
         {
-            UITest.CloseAllAndReset();
-            AppNet.gameNet.close();
-            AppNet.gameNet = null;
-            AppNet.main = null;
+            session.Dispose();
             Singleton<GuildMode>.Instance.Clear();
             MeVo.instance.guildId = 0;
             MeVo.instance.guildPosition = 0;
-            server.Dispose();
-        }
-
-        private static void StepUntil(Func<bool> done)
-        {
-            NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return done(); });
         }
 
         /// <summary>
@@ -63,11 +44,11 @@ namespace Game.Tests.Guild
             return MessageManager.messages.Count > from && MessageManager.messages.IndexOf(msg, from) >= 0;
         }
 
-        private static GuildJoinView OpenJoinViewWithList()
+        private GuildJoinView OpenJoinViewWithList()
         {
             GuildJoinView view = Singleton<GuildJoinView>.Instance;
             view.OpenView();
-            StepUntil(() => view.IsOpened && Singleton<GuildMode>.Instance.GuildOtherList != null);
+            session.StepUntil(() => view.IsOpened && Singleton<GuildMode>.Instance.GuildOtherList != null);
             PlayerLoop.Step();
             return view;
         }
@@ -84,14 +65,14 @@ namespace Game.Tests.Guild
             Assert.Equal("加入", apply.label.text);
 
             UICamera.Click(apply.gameObject);
-            StepUntil(() => Singleton<GuildMode>.Instance.IsInApplyCD(7));
+            session.StepUntil(() => Singleton<GuildMode>.Instance.IsInApplyCD(7));
             Assert.True(Singleton<GuildMode>.Instance.GuildOtherList.list[0].isApply);
             Assert.Equal("已申请", apply.label.text);
             Assert.False(apply.isEnabled);
         }
 
         /// <summary>The join screen with its create panel open and the name typed in.</summary>
-        private static GuildCrateView OpenCreateView(GuildJoinView join, string name)
+        private GuildCrateView OpenCreateView(GuildJoinView join, string name)
         {
             // In the prefab, the create panel's four choice grids each hold a template entry and
             // its name input holds its label.
@@ -102,7 +83,7 @@ namespace Game.Tests.Guild
             join.FindInChild<UILabel>("create/inp_zongpaimingcheng/label");
             UICamera.Click(join.FindChild("btn_create"));
             GuildCrateView create = Singleton<GuildCrateView>.Instance;
-            StepUntil(() => create.IsOpened);
+            session.StepUntil(() => create.IsOpened);
             create.FindInChild<UIInput>("inp_zongpaimingcheng").value = name;
             return create;
         }
@@ -117,7 +98,7 @@ namespace Game.Tests.Guild
             UICamera.Click(create.FindChild("btn_create"));
 
             GuildView hall = Singleton<GuildView>.Instance;
-            StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null);
+            session.StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null);
             PlayerLoop.Step();
             Assert.Equal(9u, MeVo.instance.guildId);
             Assert.Equal((byte)GuildPosition.LEADER, MeVo.instance.guildPosition);
@@ -133,13 +114,13 @@ namespace Game.Tests.Guild
             GuildJoinView join = OpenJoinViewWithList();
             int shown = MessageManager.messages.Count;
             Singleton<GuildMode>.Instance.JoinGuild(8);
-            StepUntil(() => ShownSince(shown, "This guild is full"));
+            session.StepUntil(() => ShownSince(shown, "This guild is full"));
             Assert.False(Singleton<GuildMode>.Instance.IsInApplyCD(8));
 
             GuildCrateView create = OpenCreateView(join, "Taken");
             shown = MessageManager.messages.Count;
             UICamera.Click(create.FindChild("btn_create"));
-            StepUntil(() => ShownSince(shown, "This guild name is already taken"));
+            session.StepUntil(() => ShownSince(shown, "This guild name is already taken"));
             Assert.Equal(0u, MeVo.instance.guildId);
             Assert.True(join.IsOpened);
             Assert.True(create.IsOpened);
@@ -161,7 +142,7 @@ namespace Game.Tests.Guild
 
             // A create sent above would be answered (guild 9) before this apply's answer.
             Singleton<GuildMode>.Instance.JoinGuild(7);
-            StepUntil(() => Singleton<GuildMode>.Instance.IsInApplyCD(7));
+            session.StepUntil(() => Singleton<GuildMode>.Instance.IsInApplyCD(7));
             Assert.Equal(0u, MeVo.instance.guildId);
         }
     }

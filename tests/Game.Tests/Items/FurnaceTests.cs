@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.module.test;
 using Com.Game.Module.Skill;
+using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
 
@@ -12,17 +13,17 @@ namespace Game.Tests.Items
     [Collection("AppNet")]
     public class FurnaceTests : IDisposable
     {
-        private ItemsTest test = new ItemsTest("furnace.script", typeof(SkillDestoryControl));
+        private ServerSession test = new ServerSession("../Items/furnace.script");
         private SkillDestoryModel model = Singleton<SkillDestoryModel>.Instance;
-        private List<int> codes = new List<int>();
-        private DataUpateHandler handler;
+        private List<int> codes;
 
         public FurnaceTests()
         {
+            // The control's handlers on this test's Main.
+            ServerSession.Listen<SkillDestoryControl>();
             model.level = 0;
             model.IsFurnace = false;
-            handler = (sender, code) => codes.Add(code);
-            model.dataUpdated += handler;
+            codes = test.Record(model);
             Singleton<SkillDestoryControl>.Instance.Sen_164_1();
             test.StepUntil(() => codes.Contains(model.UPDATE_INFO));
             codes.Clear();
@@ -30,7 +31,6 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
-            model.dataUpdated -= handler;
             test.Dispose();
         }
 

@@ -3,6 +3,7 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.Role;
+using Game.Tests.Net;
 using Game.Tests.UI;
 using PCustomDataType;
 using UnityEngine;
@@ -14,11 +15,13 @@ namespace Game.Tests.Items
     [Collection("AppNet")]
     public class GoodsTests : IDisposable
     {
-        private ItemsTest test = new ItemsTest("goods.script", typeof(GoodsControl));
+        private ServerSession test = new ServerSession("../Items/goods.script");
         private GoodsMode mode = Singleton<GoodsMode>.Instance;
 
         public GoodsTests()
         {
+            // The control's handlers on this test's Main.
+            ServerSession.Listen<GoodsControl>();
             MeVo.instance.Level = 20;
             uint before = mode.goodsUpdate;
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
@@ -69,24 +72,15 @@ namespace Game.Tests.Items
         [Fact]
         public void OpeningBagSlotsRaisesTheCapacityAndARefusalLeavesIt()
         {
-            System.Collections.Generic.List<int> codes = new System.Collections.Generic.List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            System.Collections.Generic.List<int> codes = test.Record(mode);
             mode.capacity = GoodsMode.CapacityStart;
-            mode.dataUpdated += handler;
-            try
-            {
-                Singleton<GoodsControl>.Instance.OpenBagItem(50);
-                test.StepUntil(() => test.LastMessage != null);
-                Assert.Equal("No more bag slots can be opened", test.LastMessage);
-                Assert.Equal(55, mode.capacity);
+            Singleton<GoodsControl>.Instance.OpenBagItem(50);
+            test.StepUntil(() => test.LastMessage != null);
+            Assert.Equal("No more bag slots can be opened", test.LastMessage);
+            Assert.Equal(55, mode.capacity);
 
-                Singleton<GoodsControl>.Instance.OpenBagItem(5);
-                test.StepUntil(() => codes.Contains(mode.UPDATE_BAG_COUNT));
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            Singleton<GoodsControl>.Instance.OpenBagItem(5);
+            test.StepUntil(() => codes.Contains(mode.UPDATE_BAG_COUNT));
             Assert.Equal(60, mode.capacity);
             Assert.Equal(120u, Singleton<GoodsControl>.Instance.bagCD);
         }

@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game;
 using com.game.module.test;
 using Com.Game.Module.Role;
+using Game.Tests.Net;
 using PCustomDataType;
 using Proto;
 using Xunit;
@@ -15,22 +16,22 @@ namespace Game.Tests.Items
     [Collection("AppNet")]
     public class PolishTests : IDisposable
     {
-        private ItemsTest test = new ItemsTest("polish.script", typeof(RoleControl), typeof(PolishControl));
-        private List<int> codes = new List<int>();
-        private DataUpateHandler handler;
+        private ServerSession test = new ServerSession("../Items/polish.script");
+        private List<int> codes;
 
         public PolishTests()
         {
+            // The controls' handlers on this test's Main.
+            ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<PolishControl>();
             Singleton<RoleMode>.Instance.equipList.Clear();
             AppNet.gameNet.send(Module_5.write_5_1(2));
             test.StepUntil(() => Singleton<RoleMode>.Instance.getEquipById(701) != null);
-            handler = (sender, code) => codes.Add(code);
-            Singleton<PolishMode>.Instance.dataUpdated += handler;
+            codes = test.Record(Singleton<PolishMode>.Instance);
         }
 
         public void Dispose()
         {
-            Singleton<PolishMode>.Instance.dataUpdated -= handler;
             test.Dispose();
         }
 

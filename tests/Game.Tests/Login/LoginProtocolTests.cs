@@ -17,33 +17,18 @@ namespace Game.Tests.Login
     [Collection("AppNet")]
     public class LoginProtocolTests : IDisposable
     {
-        private GameServerProcess server = new GameServerProcess("login.script");
-        private com.game.Main.Main main;
-
-        public LoginProtocolTests()
-        {
-            PlayerLoop.Reset();
-            NetSocket.crypto = 0;
-            main = NetTestHelpers.NewMain();
-            AppNet.gameNet = NetFactory.newSocket();
-            AppNet.gameNet.connect("127.0.0.1", server.Port);
-            NetTestHelpers.WaitFor(() => AppNet.gameNet.GetNetStatus() == "linked");
-        }
+        private ServerSession session = new ServerSession("login.script", false);
 
         public void Dispose()
         {
-            AppNet.gameNet.close();
-            AppNet.gameNet = null;
-            AppNet.main = null;
-            PlayerLoop.Reset();
-            server.Dispose();
+            session.Dispose();
         }
 
         private T Answer<T>(uint cmd, Func<INetData, T> read) where T : class
         {
             T answer = null;
-            main.addCMD(cmd, data => answer = read(data));
-            NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return answer != null; });
+            session.Main.addCMD(cmd, data => answer = read(data));
+            session.StepUntil(() => answer != null);
             return answer;
         }
 

@@ -54,8 +54,7 @@ namespace Game.Tests.Map
             AppNet.gameNet = socket;
             // MapControl registers its handlers on the Main it is created with: a fresh one for
             // each test.
-            typeof(Singleton<MapControl>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            MapControl control = Singleton<MapControl>.Instance;
+            MapControl control = ServerSession.Fresh<MapControl>();
             mode = Singleton<MapMode>.Instance;
             mode.Clear();
             mode.dataUpdated += OnData;

@@ -1,6 +1,7 @@
 using System;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using com.game.module.test;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +13,13 @@ namespace Game.Tests.PvP
     [Collection("AppNet")]
     public class LootLogTests : IDisposable
     {
-        private PvpSession session = new PvpSession();
+        private ServerSession session = new ServerSession("../PvP/pvp.script");
 
         public LootLogTests()
         {
-            PvpSession.Fresh<LootControl>();
-            PvpSession.Fresh<LootModel>();
-            PvpSession.Fresh<ChallengeTheLordsLogView>();
+            ServerSession.Fresh<LootControl>();
+            ServerSession.Fresh<LootModel>();
+            ServerSession.Fresh<ChallengeTheLordsLogView>();
         }
 
         public void Dispose()

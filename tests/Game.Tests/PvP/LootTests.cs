@@ -1,6 +1,7 @@
 using System;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using com.game.module.test;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +13,13 @@ namespace Game.Tests.PvP
     [Collection("AppNet")]
     public class LootTests : IDisposable
     {
-        private PvpSession session = new PvpSession();
+        private ServerSession session = new ServerSession("../PvP/pvp.script");
         private LootModel model;
 
         public LootTests()
         {
-            PvpSession.Fresh<LootControl>();
-            PvpSession.Fresh<LootView>();
+            ServerSession.Fresh<LootControl>();
+            ServerSession.Fresh<LootView>();
             model = Singleton<LootModel>.Instance;
             model.Clear();
         }

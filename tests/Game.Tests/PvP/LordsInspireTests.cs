@@ -1,7 +1,7 @@
 using System;
-using System.Reflection;
 using Assets.Scripts.com.game.module.ChallengeTheLords;
 using com.game.module.test;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +14,7 @@ namespace Game.Tests.PvP
     [Collection("AppNet")]
     public class LordsInspireTests : IDisposable
     {
-        private PvpSession session;
+        private ServerSession session;
         // The lords Control, Model and battle panel are internal classes of the game.
         private object control;
         private object model;
@@ -22,27 +22,24 @@ namespace Game.Tests.PvP
 
         private void Start(string script)
         {
-            session = new PvpSession(script);
+            session = new ServerSession("../PvP/" + script);
             control = Fresh("ChallengeTheLordsControl");
             model = Fresh("ChallengeTheLordsModel");
             panel = (IView) Fresh("ChallengeLordsBattleView");
             // A battle panel has no prefab of its own: the battle screen gives it its object.
             panel.GetType().GetProperty("gameObject").SetValue(panel, UnityEngine.Object.Instantiate(GameObject.CreatePlaceholder("ChallengeLordsBattleView")));
-            PvpSession.Fresh<InspireView>();
-            PvpSession.Fresh<ChallengeTheLordsView>();
+            ServerSession.Fresh<InspireView>();
+            ServerSession.Fresh<ChallengeTheLordsView>();
         }
 
         private static object Fresh(string name)
         {
-            Type type = typeof(InspireView).Assembly.GetType("Assets.Scripts.com.game.module.ChallengeTheLords." + name);
-            Type singleton = typeof(Singleton<>).MakeGenericType(type);
-            singleton.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return singleton.GetProperty("Instance").GetValue(null);
+            return Internal.Fresh("Assets.Scripts.com.game.module.ChallengeTheLords." + name);
         }
 
         private uint ModelCount(string field)
         {
-            return (uint) model.GetType().GetField(field).GetValue(model);
+            return (uint) Internal.Get(model, field);
         }
 
         public void Dispose()
@@ -80,7 +77,7 @@ namespace Game.Tests.PvP
             Start("lords_closed.script");
             Singleton<ChallengeTheLordsView>.Instance.OpenView(ChallengeTheLordsView.SubType.PersonRank);
             session.StepUntil(() => Singleton<ChallengeTheLordsView>.Instance.IsOpened);
-            control.GetType().GetMethod("GetRankInfo").Invoke(control, new object[] { 1u });
+            Internal.Call(control, "GetRankInfo", 1u);
             session.StepUntil(() => session.LastMessage != null);
             Assert.Equal("The lords event is not open", session.LastMessage);
             Assert.False(Singleton<ChallengeTheLordsView>.Instance.IsOpened);

@@ -2,6 +2,7 @@ using System;
 using Assets.Scripts.com.game.module.pubg;
 using com.game.module.map;
 using com.game.module.test;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -13,15 +14,15 @@ namespace Game.Tests.PvP
     [Collection("AppNet")]
     public class PubgTests : IDisposable
     {
-        private PvpSession session;
+        private ServerSession session;
 
         private void Start(string script)
         {
-            session = new PvpSession(script);
-            PvpSession.Fresh<MapControl>();
-            PvpSession.Fresh<PUBGControl>();
-            PvpSession.Fresh<PUBGMode>();
-            PvpSession.Fresh<PUBGView>();
+            session = new ServerSession("../PvP/" + script);
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<PUBGControl>();
+            ServerSession.Fresh<PUBGMode>();
+            ServerSession.Fresh<PUBGView>();
             Singleton<MapMode>.Instance.Clear();
         }
 

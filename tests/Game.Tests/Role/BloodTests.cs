@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Blood;
 using com.game.module.test;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -9,11 +10,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class BloodTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public BloodTests()
         {
-            RoleServer.Listen<BloodControl>();
+            ServerSession.Listen<BloodControl>();
         }
 
         public void Dispose()
@@ -33,18 +34,9 @@ namespace Game.Tests.Role
             client.StepUntil(() => mode.curBlood != null && mode.curBlood.level == 1);
             Assert.Equal(2u, mode.nextBlood.level);
 
-            List<int> codes = new List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
-            mode.dataUpdated += handler;
-            try
-            {
-                Singleton<BloodControl>.Instance.SendUpLevel();
-                client.StepUntil(() => mode.curBlood.level == 2);
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            List<int> codes = client.Record(mode);
+            Singleton<BloodControl>.Instance.SendUpLevel();
+            client.StepUntil(() => mode.curBlood.level == 2);
 
             Assert.Contains(BloodMode.UPLEVEL, codes);
             Assert.Equal(3u, mode.nextBlood.level);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Buff;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -10,11 +11,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class BuffTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public BuffTests()
         {
-            RoleServer.Listen<BuffControl>();
+            ServerSession.Listen<BuffControl>();
         }
 
         public void Dispose()
@@ -30,18 +31,9 @@ namespace Game.Tests.Role
         public void OwnBuffListBecomesTheRolesBuffs()
         {
             BuffMode mode = Singleton<BuffMode>.Instance;
-            List<int> codes = new List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
-            mode.dataUpdated += handler;
-            try
-            {
-                Singleton<BuffControl>.Instance.RequestBuffList();
-                client.StepUntil(() => codes.Contains(mode.UPDATE_ME_BUFF));
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            List<int> codes = client.Record(mode);
+            Singleton<BuffControl>.Instance.RequestBuffList();
+            client.StepUntil(() => codes.Contains(mode.UPDATE_ME_BUFF));
 
             Assert.Equal(3001u, Assert.Single(MeVo.instance.Buffer).pBuff.id);
             Assert.Equal(30000u, MeVo.instance.Buffer[0].pBuff.val);

@@ -36,7 +36,7 @@ namespace Game.Tests.Role
         {
             com.game.Main.Main main = NetTestHelpers.NewMain();
             // RoleControl's handlers on this Main (the singleton may come from an earlier test).
-            RoleServer.Listen<RoleControl>();
+            ServerSession.Listen<RoleControl>();
             RoleMode mode = Singleton<RoleMode>.Instance;
             List<int> codes = new List<int>();
             DataUpateHandler handler = (sender, code) => codes.Add(code);

@@ -2,6 +2,7 @@ using System;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -9,11 +10,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class RoleHeadIconTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public RoleHeadIconTests()
         {
-            RoleServer.Listen<RoleHeadIconControl>();
+            ServerSession.Listen<RoleHeadIconControl>();
             // The list asked for on entering the world (11_5); each answer is a new list.
             object before = RoleHeadIconModel.Instance.GetHeadIconInfo();
             RoleHeadIconControl.Instance.RequestCustomHeadIconList();

@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.RoleTitle;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
 
@@ -12,11 +13,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class RoleTitleTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public RoleTitleTests()
         {
-            RoleServer.Listen<RoleTitleControl>();
+            ServerSession.Listen<RoleTitleControl>();
         }
 
         public void Dispose()
@@ -40,18 +41,9 @@ namespace Game.Tests.Role
             Assert.True(view.IsOpened);
             Assert.Equal(104u, mode.nextTitleVo.title);
 
-            List<int> codes = new List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
-            mode.dataUpdated += handler;
-            try
-            {
-                UICamera.Click(view.FindChild("bottom/bottomMain/btn_upgrade"));
-                client.StepUntil(() => codes.Count > 0);
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            List<int> codes = client.Record(mode);
+            UICamera.Click(view.FindChild("bottom/bottomMain/btn_upgrade"));
+            client.StepUntil(() => codes.Count > 0);
 
             Assert.Equal(new List<int> { RoleTitleMode.UPDATE_TITLE_UP }, codes);
             Assert.Equal(104u, mode.currentTitle);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -9,11 +10,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class SkillTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public SkillTests()
         {
-            RoleServer.Listen<RoleSkillViewControl>();
+            ServerSession.Listen<RoleSkillViewControl>();
         }
 
         public void Dispose()

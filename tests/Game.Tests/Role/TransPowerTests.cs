@@ -1,6 +1,7 @@
 using System;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -8,11 +9,11 @@ namespace Game.Tests.Role
     [Collection("AppNet")]
     public class TransPowerTests : IDisposable
     {
-        private RoleServer client = new RoleServer();
+        private ServerSession client = new ServerSession("../Role/role.script");
 
         public TransPowerTests()
         {
-            RoleServer.Listen<TransPowerControl>();
+            ServerSession.Listen<TransPowerControl>();
         }
 
         public void Dispose()

@@ -1,5 +1,6 @@
 using System;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Proto;
 using Xunit;
 
@@ -9,13 +10,12 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class CommunityTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private object control;
         private object mode = Internal.Instance("com.game.module.Community.CommunityMode");
 
         public CommunityTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             control = Internal.New("com.game.module.Community.CommunityControl");
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Flower;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -11,12 +12,11 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class FlowerTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private object control;
 
         public FlowerTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             control = Internal.New("Assets.Scripts.com.game.module.Flower.FlowerControl");
         }
 
@@ -33,18 +33,9 @@ namespace Game.Tests.Social
         public void SentRoseShowsTheSentMessageAndRefreshesTheHistory()
         {
             FlowerMode mode = Singleton<FlowerMode>.Instance;
-            List<int> codes = new List<int>();
-            DataUpateHandler handler = (sender, code) => codes.Add(code);
-            mode.dataUpdated += handler;
-            try
-            {
-                Internal.Call(control, "request3", 2002ul, true, (byte) FlowerType.one, 1u, "for you");
-                server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_8));
-            }
-            finally
-            {
-                mode.dataUpdated -= handler;
-            }
+            List<int> codes = server.Record(mode);
+            Internal.Call(control, "request3", 2002ul, true, (byte) FlowerType.one, 1u, "for you");
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_8));
             Assert.Equal(new[] { mode.UPDATE_CODE_3, mode.UPDATE_CODE_8 }, codes.ToArray());
             Assert.Equal("FlowerControl_100", MessageManager.messages[0]);
         }

@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.Friend;
 using com.game.module.test;
 using com.game.Public.Message;
 using Com.Game.Module.Friend;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -11,13 +12,12 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class FriendTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private FriendMode mode = Singleton<FriendMode>.Instance;
         private FriendControl control;
 
         public FriendTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             mode.Clear();
             control = new FriendControl();
         }

@@ -2,6 +2,7 @@ using System;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Chat;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,7 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class HornTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script", false);
 
         public HornTests()
         {

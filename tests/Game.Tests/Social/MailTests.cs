@@ -1,6 +1,7 @@
 using System;
 using com.game.module.Mail;
 using com.game.module.test;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -8,7 +9,7 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class MailTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script", false);
 
         public MailTests()
         {

@@ -2,6 +2,7 @@ using System;
 using com.game.module.marry;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -9,12 +10,11 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class MarryTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private MarryControl control;
 
         public MarryTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             control = new MarryControl();
         }
 

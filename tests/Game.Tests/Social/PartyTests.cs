@@ -1,4 +1,5 @@
 using System;
+using Game.Tests.Net;
 using Proto;
 using Xunit;
 
@@ -8,12 +9,7 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class PartyTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
-
-        public PartyTests()
-        {
-            com.game.manager.BaseDataMgr.instance.Init();
-        }
+        private ServerSession server = new ServerSession("../Social/social.script");
 
         public void Dispose()
         {

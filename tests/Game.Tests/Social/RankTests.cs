@@ -1,6 +1,7 @@
 using System;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -8,12 +9,11 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class RankTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private RankControl control;
 
         public RankTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             Singleton<RankModel>.Instance.ClearRankDic();
             control = new RankControl();
         }

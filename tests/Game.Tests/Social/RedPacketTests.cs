@@ -2,6 +2,7 @@ using System;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -10,13 +11,12 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class RedPacketTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private RedPacketMode mode = Singleton<RedPacketMode>.Instance;
         private RedPacketControl control;
 
         public RedPacketTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             mode.lastTakeMoney = 0;
             control = new RedPacketControl();
         }

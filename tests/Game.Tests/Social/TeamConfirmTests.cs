@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -10,12 +11,11 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class TeamConfirmTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private TeamConfirmControl control;
 
         public TeamConfirmTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             control = new TeamConfirmControl();
             // The ready check shows on the wild map the team gathers on.
             MapParser.Instance.IsWildMap = true;

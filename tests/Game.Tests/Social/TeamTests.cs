@@ -1,6 +1,7 @@
 using System;
 using com.game.module.test;
 using com.game.Public.Message;
+using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
 
@@ -10,13 +11,12 @@ namespace Game.Tests.Social
     [Collection("AppNet")]
     public class TeamTests : IDisposable
     {
-        private SocialServer server = new SocialServer();
+        private ServerSession server = new ServerSession("../Social/social.script");
         private object control;
         private object mode = Internal.Instance("com.game.module.Team.TeamMode");
 
         public TeamTests()
         {
-            com.game.manager.BaseDataMgr.instance.Init();
             control = Internal.New("com.game.module.Team.TeamControl");
         }
 

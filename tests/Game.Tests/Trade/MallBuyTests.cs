@@ -3,6 +3,7 @@ using com.game.manager;
 using com.game.module.test;
 using com.game.module.Mall;
 using com.game.vo;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -21,20 +22,18 @@ namespace Game.Tests.Trade
 
         public MallBuyTests()
         {
-            BaseDataMgr.instance.Init();
             mode = ServerSession.Fresh<MallMode>();
             ServerSession.Fresh<MallControl>();
             ServerSession.Fresh<MallShopView>();
-            ServerSession.Fresh(typeof(MallMode).Assembly.GetType("com.game.module.Mall.MallView"));
+            Internal.Fresh("com.game.module.Mall.MallView");
             dialog = ServerSession.Fresh<MallPuyView>();
             MeVo.instance.diamond = 100;
 
             MallShopView.Instance.OpenView(MallShopView.OpenType.Gift);
             // The goods list opens with the mall and asks for page 1. Its row template's item slot
             // is set up as the prefab holds it before the answer builds the rows from it.
-            Type listType = typeof(MallMode).Assembly.GetType("com.game.module.Mall.MallView");
-            object list = typeof(Singleton<>).MakeGenericType(listType).GetProperty("Instance").GetValue(null);
-            session.StepUntil(() => (bool) listType.GetProperty("IsOpened").GetValue(list));
+            object list = Internal.Instance("com.game.module.Mall.MallView");
+            session.StepUntil(() => (bool) Internal.Get(list, "IsOpened"));
             Assert.False(mode.limit.ContainsKey(1));
             MallShopView.Instance.FindChild("mall/scrollView/1/item").GetComponent<ItemContainer>().initContainer();
             session.StepUntil(() => dialog.IsOpened && dialog.plGoods != null);

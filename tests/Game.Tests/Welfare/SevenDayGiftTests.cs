@@ -1,8 +1,7 @@
 using System;
-using System.Reflection;
 using com.game.manager;
 using com.game.Public.Message;
-using Game.Tests.Trade;
+using Game.Tests.Net;
 using Proto;
 using Xunit;
 
@@ -22,7 +21,6 @@ namespace Game.Tests.Welfare
 
         public SevenDayGiftTests()
         {
-            BaseDataMgr.instance.Init();
             ServerSession.Fresh(modeType);
             ServerSession.Fresh(controlType);
             control = Instance(controlType);
@@ -37,17 +35,17 @@ namespace Game.Tests.Welfare
 
         private static object Instance(Type type)
         {
-            return typeof(com.game.module.test.Singleton<>).MakeGenericType(type).GetProperty("Instance").GetValue(null);
+            return Internal.Instance(type.FullName);
         }
 
         private GiftSevenDayAchieveMsg_29_63 Info
         {
-            get { return (GiftSevenDayAchieveMsg_29_63) modeType.GetProperty("Info").GetValue(mode); }
+            get { return (GiftSevenDayAchieveMsg_29_63) Internal.Get(mode, "Info"); }
         }
 
         private void ClaimDay(byte day)
         {
-            controlType.GetMethod("GetDailyReward").Invoke(control, new object[] { day });
+            Internal.Call(control, "GetDailyReward", day);
         }
 
         [Fact]

@@ -4,7 +4,7 @@ using com.game.manager;
 using com.game.module.LoginAward;
 using com.game.module.test;
 using Com.Game.Module.Activity;
-using Game.Tests.Trade;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +25,6 @@ namespace Game.Tests.Welfare
         public SignInPage(string script)
         {
             session = new ServerSession(script);
-            BaseDataMgr.instance.Init();
             mode = ServerSession.Fresh<LoginAwardMode>();
             ServerSession.Fresh<LoginAwardControl>();
             ServerSession.Fresh<ActivityView>();

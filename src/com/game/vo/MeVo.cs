@@ -8,7 +8,7 @@ namespace com.game.vo
     /// 主角数据: the local player. Besides what every player has it keeps the account, the
     /// currencies, experience and vigour, the team-follow state and the equipment sets.
     /// </summary>
-    public partial class MeVo : PlayerVo
+    public class MeVo : PlayerVo
     {
         public static MeVo instance = new MeVo();
 
@@ -125,6 +125,17 @@ namespace com.game.vo
         public bool CheckTeamFollowState(bool showTips = false)
         {
             return TeamFollowState;
+        }
+
+        /// <summary>
+        /// Leaves the team follow (a skill used by hand ends it), which the team control ends on
+        /// the server.
+        /// </summary>
+        public void StopTeamFollowState()
+        {
+            if (!TeamFollowState) return;
+            TeamFollowState = false;
+            Singleton<com.game.module.Team.TeamControl>.Instance.ExitFollow();
         }
 
         /// <summary>

@@ -1,3 +1,7 @@
+using com.game.consts;
+using com.game.Public.LocalVar;
+using com.game.start;
+
 namespace com.net.debug
 {
     /// <summary>
@@ -5,7 +9,7 @@ namespace com.net.debug
     /// player (remembered in LocalVarManager), and the player's attacks and skill uses are
     /// counted.
     /// </summary>
-    public partial class StatisLog
+    public class StatisLog
     {
         /// <summary>
         /// Every newbie step that is reported.
@@ -26,6 +30,17 @@ namespace com.net.debug
         public static void MeStartSkill(int index)
         {
             if (index >= 0 && index < SkillCount.Length) SkillCount[index]++;
+        }
+
+        /// <summary>
+        /// The report of a newbie step, through the start's step log.
+        /// </summary>
+        public static void SendNewbieStep(int step)
+        {
+            string key = LocalVarConst.NEWBIE_STEP_SEND + step;
+            if (LocalVarManager.GetBool(key)) return;
+            LocalVarManager.SetBool(key, true);
+            AppStart.StepLog(GameConst.LOAD_STEP_URL, step);
         }
     }
 }

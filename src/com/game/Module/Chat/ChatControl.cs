@@ -1,7 +1,10 @@
 using com.game;
+using com.game.consts;
 using com.game.module.test;
+using com.game.vo;
 using com.net.interfaces;
 using Com.Game.Module.Friend;
+using PCustomDataType;
 using Proto;
 
 namespace Com.Game.Module.Chat
@@ -10,7 +13,7 @@ namespace Com.Game.Module.Chat
     /// Chat commands: public lines (10-1), private lines (10-2) and the role info asked for before
     /// a private chat (10-10).
     /// </summary>
-    public partial class ChatControl : BaseControl<ChatControl>
+    public class ChatControl : BaseControl<ChatControl>
     {
         protected override void NetListener()
         {
@@ -97,6 +100,20 @@ namespace Com.Game.Module.Chat
         public void ReqParise(ulong roleId, byte type, uint goodsId)
         {
             Singleton<ChatMode>.Instance.Praise(type, goodsId, false);
+        }
+
+        /// <summary>
+        /// Shows one of my equipment items in a channel as a link others can open.
+        /// </summary>
+        public void ReqShowEquip(uint goodsId, ChatType type)
+        {
+            PGoods goods = GoodsConst.GetEquipPGoodsInfoById(goodsId);
+            if (goods == null)
+            {
+                return;
+            }
+            string content = GoodsConst.GetEquipLinkName(goods.goodsId, MeVo.instance.Id, goodsId);
+            Singleton<ChatMode>.Instance.SendPublicMsg((byte)type, content);
         }
     }
 }

@@ -3,8 +3,10 @@ using System.IO;
 using com.game;
 using com.game.data;
 using com.game.manager;
+using com.game.module.Task;
 using com.game.module.test;
 using com.game.utils;
+using com.game.vo;
 using PCustomDataType;
 using Proto;
 
@@ -16,7 +18,7 @@ namespace Com.Game.Module.Copy
     /// difficulty (8_63), the stars of each stage and the chapter star rewards claimed. Chapters,
     /// difficulty groups and stages come from the dungeon tree config (chapter -> group -> stage).
     /// </summary>
-    public partial class CopyPointMode : BaseMode<CopyPointMode>
+    public class CopyPointMode : BaseMode<CopyPointMode>
     {
         public readonly int UPDATE_COPY_INFO = 1;          //单个关卡次数更新
         public readonly int UPDATE_COPYS_INFO = 2;         //关卡信息更新
@@ -370,5 +372,44 @@ namespace Com.Game.Module.Copy
         }
 
         #endregion
+
+        public bool takePreTask(uint mapId)
+        {
+            SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(mapId);
+            return mapVo == null || mapVo.pre_taskid == 0 || Singleton<TaskModel>.Instance.IsDoneTask((uint)mapVo.pre_taskid);
+        }
+
+        public bool lvEnough(uint mapId)
+        {
+            SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(mapId);
+            return mapVo == null || MeVo.instance.Level >= mapVo.lvl;
+        }
+
+        /// <summary>
+        /// Cleared, or its task, level and previous stages allow it.
+        /// </summary>
+        public bool IsOpendCopy(uint mapId)
+        {
+            if (GetStarNum(mapId) > 0)
+            {
+                return true;
+            }
+            if (!takePreTask(mapId) || !lvEnough(mapId))
+            {
+                return false;
+            }
+            SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(mapId);
+            if (mapVo != null)
+            {
+                foreach (string pre in StringUtils.GetValueListFromString(mapVo.pre_mapid, ','))
+                {
+                    if (!string.IsNullOrEmpty(pre) && GetStarNum(uint.Parse(pre)) <= 0)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.game.module.test;
+using com.game.vo;
 
 namespace com.game.module.battle
 {
@@ -8,7 +9,7 @@ namespace com.game.module.battle
     /// top-left head shows, and the dropped goods waiting for their fly animation.
     /// Codes: UPDATE_MONSTER_HP (2) the selected monster changed, UPDATE_GOODS (5) goods were queued.
     /// </summary>
-    public partial class BattleMode : BaseMode<BattleMode>
+    public class BattleMode : BaseMode<BattleMode>
     {
         public const int UPDATE_MONSTER_HP = 2;
         public const int UPDATE_GOODS = 5;
@@ -32,5 +33,10 @@ namespace com.game.module.battle
         /// Dropped goods to fly, each "target,displayKey"; MainView empties it on UPDATE_GOODS.
         /// </summary>
         public Queue<string> GoodsQueue = new Queue<string>();
+
+        /// <summary>
+        /// The monster whose head the top-left view shows (MonsterType 3).
+        /// </summary>
+        public MonsterVo curMonster;
     }
 }

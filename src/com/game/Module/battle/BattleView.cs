@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Copy;
 
 namespace com.game.module.battle
@@ -14,7 +15,7 @@ namespace com.game.module.battle
     /// (time bar), the dropped-item counter, the skill guide text, the half-auto status and the
     /// player's pet hp. Stop is set once the copy is cleared, so skill buttons stop working.
     /// </summary>
-    public partial class BattleView : BaseView<BattleView>
+    public class BattleView : BaseView<BattleView>
     {
         private List<BattleViewNode> nodes;
 
@@ -198,6 +199,17 @@ namespace com.game.module.battle
             if (halfAiStatus != null)
             {
                 halfAiStatus.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// The player's own pet hp bar.
+        /// </summary>
+        public void UpdatePetHp(PetVo petVo)
+        {
+            if (petHp != null && petVo != null && petVo.Hp > 0)
+            {
+                petHp.value = (float)petVo.CurHp / petVo.Hp;
             }
         }
     }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using com.game.data;
 using com.game.module.test;
+using com.game.vo;
 using PCustomDataType;
 using Proto;
 
@@ -15,7 +17,7 @@ namespace com.game.module.map
     /// views of the old scene close), UPDATE_CHANGE_SCENE_OVER once the new scene is loaded,
     /// UPDATE_ENEMY_LOCAL when the enemy's place is known, UPDATE_LINE when the line changes.
     /// </summary>
-    public partial class MapMode : BaseMode<MapMode>
+    public class MapMode : BaseMode<MapMode>
     {
         public const int UPDATE_CHANGE_SCENE = 40000;
         public const int UPDATE_CHANGE_SCENE_OVER = 40010;
@@ -293,6 +295,35 @@ namespace com.game.module.map
             m_EnemyLocal = null;
             waitMonList.Clear();
             killer = null;
+        }
+
+        /// <summary>
+        /// Gives a monster the base attributes of its row in the monster table (hp, attack,
+        /// defence, hit, dodge, crit, flex); false when the monster has no row.
+        /// </summary>
+        public bool GetMonsterBaseAttr(MonsterVo vo)
+        {
+            if (vo == null)
+            {
+                return false;
+            }
+            SysMonsterVo sys = vo.SysMonsterVO;
+            if (sys == null)
+            {
+                return false;
+            }
+            vo.Hp = sys.hp;
+            vo.AttPMin = (uint)sys.att_p_min;
+            vo.AttPMax = (uint)sys.att_p_max;
+            vo.AttMMin = (uint)sys.att_m_min;
+            vo.AttMMax = (uint)sys.att_m_max;
+            vo.DefP = (uint)sys.def_p;
+            vo.DefM = (uint)sys.def_m;
+            vo.Hit = (uint)sys.hit;
+            vo.Dodge = (uint)sys.dodge;
+            vo.Crit = (uint)sys.crit;
+            vo.Flex = (uint)sys.flex;
+            return true;
         }
     }
 

@@ -2,11 +2,13 @@ using System;
 using System.Reflection;
 using com.game;
 
-namespace Game.Tests.Social
+namespace Game.Tests.Net
 {
     /// <summary>
     /// Reaches the game's classes declared without an access modifier (internal to the game's
-    /// assembly, as the team module's are): their singleton, methods, fields and properties.
+    /// assembly, as the team, pet and wing modules' are): their singleton, methods, fields and
+    /// properties. (Game.csproj's InternalsVisibleTo takes no effect while Directory.Build.props
+    /// turns GenerateAssemblyInfo off.)
     /// </summary>
     internal static class Internal
     {
@@ -22,6 +24,13 @@ namespace Game.Tests.Social
         {
             Type singleton = typeof(com.game.module.test.Singleton<>).MakeGenericType(Type(name));
             return singleton.GetProperty("Instance").GetValue(null);
+        }
+
+        /// <summary>A new Singleton&lt;name&gt;.Instance (see ServerSession.Fresh).</summary>
+        public static object Fresh(string name)
+        {
+            ServerSession.Fresh(Type(name));
+            return Instance(name);
         }
 
         /// <summary>A new object of the type (a control made this way registers its handlers on AppNet.main).</summary>

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using com.game;
+using com.game.manager;
+using com.game.module.test;
+using com.game.Public.Message;
+using com.net;
+using Game.Tests.Login;
+using UnityEngine;
+
+namespace Game.Tests.Net
+{
+    /// <summary>
+    /// One test's client joined to the server stand-in as the start joins them: the player loop
+    /// reset, the config loaded (if asked), a fresh Main as AppNet.main and AppNet.gameNet linked
+    /// to the stand-in running a script of tests/Game.Tests (a path from the Login folder,
+    /// e.g. "../Trade/trade.script").
+    /// </summary>
+    internal sealed class ServerSession : IDisposable
+    {
+        private GameServerProcess server;
+        private int firstMessage;
+        private List<string> shown = new List<string>();
+        private int thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+        private List<Action> unhook = new List<Action>();
+
+        public com.game.Main.Main Main { get; private set; }
+
+        public ServerSession(string script, bool config = true)
+        {
+            Application.logMessageReceived += OnLog;
+            server = new GameServerProcess(script);
+            PlayerLoop.Reset();
+            NetSocket.crypto = 0;
+            MessageManager.messages.Clear();
+            firstMessage = MessageManager.messages.Count;
+            if (config)
+            {
+                BaseDataMgr.instance.Init();
+            }
+            Main = NetTestHelpers.NewMain();
+            AppNet.gameNet = NetFactory.newSocket();
+            AppNet.gameNet.connect("127.0.0.1", server.Port);
+            NetTestHelpers.WaitFor(() => AppNet.gameNet.GetNetStatus() == "linked");
+        }
+
+        /// <summary>
+        /// A new T in Singleton&lt;T&gt;: a Control registers its handlers on this session's Main,
+        /// a Mode or View starts empty.
+        /// </summary>
+        public static T Fresh<T>() where T : new()
+        {
+            Fresh(typeof(T));
+            return Singleton<T>.Instance;
+        }
+
+        /// <summary>
+        /// Empties Singleton&lt;type&gt; (for a type the tests cannot name, e.g. an internal view).
+        /// </summary>
+        public static void Fresh(Type type)
+        {
+            typeof(Singleton<>).MakeGenericType(type).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>
+        /// Puts the handlers of the Control singleton T on the current AppNet.main exactly once:
+        /// T may have been made in an earlier test, its handlers then sit on that test's Main.
+        /// </summary>
+        public static T Listen<T>() where T : new()
+        {
+            com.game.Main.Main current = AppNet.main;
+            AppNet.main = new GameObject("Earlier").AddComponent<com.game.Main.Main>();
+            Singleton<T>.Instance.ToString();
+            AppNet.main = current;
+            typeof(T).GetMethod("NetListener", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Singleton<T>.Instance, null);
+            return Singleton<T>.Instance;
+        }
+
+        /// <summary>
+        /// The update codes mode raises (its dataUpdated) from now until the session ends.
+        /// </summary>
+        public List<int> Record<T>(BaseMode<T> mode) where T : new()
+        {
+            List<int> codes = new List<int>();
+            DataUpateHandler handler = (sender, code) => codes.Add(code);
+            mode.dataUpdated += handler;
+            unhook.Add(() => mode.dataUpdated -= handler);
+            return codes;
+        }
+
+        /// <summary>
+        /// Steps frames (received frames are dispatched in them) until done().
+        /// </summary>
+        public void StepUntil(Func<bool> done)
+        {
+            NetTestHelpers.WaitFor(() => { PlayerLoop.Step(); return done(); });
+        }
+
+        /// <summary>
+        /// Steps n frames.
+        /// </summary>
+        public void Step(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                PlayerLoop.Step();
+            }
+        }
+
+        /// <summary>
+        /// The messages (MessageManager: toasts and errors) shown on this test's thread since the
+        /// session began. They are read off the log, as MessageManager's own list is shared with
+        /// the tests running beside.
+        /// </summary>
+        public List<string> Shown
+        {
+            get { lock (shown) { return new List<string>(shown); } }
+        }
+
+        /// <summary>
+        /// The last message shown since the session began (null: none).
+        /// </summary>
+        public string LastMessage
+        {
+            get { return MessageCount == 0 ? null : MessageManager.messages[MessageManager.messages.Count - 1]; }
+        }
+
+        public int MessageCount
+        {
+            get { return MessageManager.messages.Count - firstMessage; }
+        }
+
+        /// <summary>
+        /// Presses OK on the confirm dialog (ConfirmMgr) once it has opened.
+        /// </summary>
+        public void PressConfirmOk()
+        {
+            Button ok = null;
+            StepUntil(() =>
+            {
+                ok = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "btn_ok" && b.transform.parent.name == "tanchuang1" && b.gameObject.activeInHierarchy);
+                return ok != null;
+            });
+            ok.onClick(ok.gameObject);
+        }
+
+        private void OnLog(string message, string stackTrace, LogType type)
+        {
+            if (System.Threading.Thread.CurrentThread.ManagedThreadId != thread)
+            {
+                return;
+            }
+            foreach (string prefix in new[] { "[Message] ", "[Error] " })
+            {
+                if (message.StartsWith(prefix))
+                {
+                    lock (shown) { shown.Add(message.Substring(prefix.Length)); }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            unhook.ForEach(a => a());
+            // Views still open are closed first: some send a request on closing.
+            Game.Tests.UI.UITest.CloseAllAndReset();
+            AppNet.gameNet.close();
+            AppNet.gameNet = null;
+            AppNet.main = null;
+            server.Dispose();
+        }
+    }
+}

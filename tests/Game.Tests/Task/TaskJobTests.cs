@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using com.game.data;
+using com.game.manager;
+using com.game.module.Task;
+using com.game.module.test;
+using Game.Tests.Net;
+using Xunit;
+
+namespace Game.Tests.Task
+{
+    /// <summary>
+    /// The quest jobs against the server stand-in (task.script): TaskModel asks for the task list
+    /// (6_1) and sends accept (6_2), commit (6_4) and give up (6_3) as the task views do; the
+    /// replies reach TaskControl's handlers and update TaskModel.
+    /// </summary>
+    [Collection("AppNet")]
+    public class TaskJobTests : IDisposable
+    {
+        private const uint MainTaskId = 110001;
+        private const uint NextMainTaskId = 110002;
+        private const uint BranchTaskId = 101001;
+        private const uint NextBranchTaskId = 101002;
+
+        private ServerSession session = new ServerSession("../Task/task.script");
+        private TaskModel model;
+        private List<int> codes = new List<int>();
+
+        public TaskJobTests()
+        {
+            BaseDataMgr.instance.Init();
+            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
+            tasks[MainTaskId] = NewTask(MainTaskId, (int)TaskType.Main);
+            tasks[NextMainTaskId] = NewTask(NextMainTaskId, (int)TaskType.Main);
+            tasks[BranchTaskId] = NewTask(BranchTaskId, (int)TaskType.ZhiXian);
+            tasks[NextBranchTaskId] = NewTask(NextBranchTaskId, (int)TaskType.ZhiXian);
+            model = ServerSession.Fresh<TaskModel>();
+            ServerSession.Fresh<TaskControl>();
+            model.dataUpdated += OnUpdate;
+            model.GetTaskInfo();
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAllTask));
+            codes.Clear();
+        }
+
+        public void Dispose()
+        {
+            model.dataUpdated -= OnUpdate;
+            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
+            tasks.Remove(MainTaskId);
+            tasks.Remove(NextMainTaskId);
+            tasks.Remove(BranchTaskId);
+            tasks.Remove(NextBranchTaskId);
+            ServerSession.Fresh<TaskModel>();
+            ServerSession.Fresh<TaskControl>();
+            com.game.MapParser.Instance.MapId = 0;
+            session.Dispose();
+        }
+
+        private void OnUpdate(object sender, int code)
+        {
+            codes.Add(code);
+        }
+
+        private static SysTask NewTask(uint id, int type)
+        {
+            SysTask task = new SysTask();
+            task.unikey = id;
+            task.taskId = (int)id;
+            task.type = type;
+            task.subType = 1;
+            task.level = "[1]";
+            task.trace_accept = "n.10000.100001";
+            task.trace_uncom = "m.10000.20001";
+            task.trace_com = "n.10000.100001";
+            return task;
+        }
+
+        /// <summary>
+        /// A commit comes in the world, on the main map with the main screen open (its function
+        /// unlocks are checked on a commit).
+        /// </summary>
+        private void OpenMainScreen()
+        {
+            com.game.MapParser.Instance.MapId = 10000;
+            Singleton<com.game.module.main.MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void AcceptedBranchTaskIsMarkedAcceptedThenGivenUpIsRemoved()
+        {
+            Assert.Equal(TaskStatu.StatuUnAccept, model.GetTaskVoById(BranchTaskId).Statu);
+
+            model.AccetpTask(BranchTaskId, 100001);
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAddTask));
+            TaskVo branch = model.GetTaskVoById(BranchTaskId);
+            Assert.Equal(TaskStatu.StatuAccepted, branch.Statu);
+            Assert.False(branch.CanCommit);
+            Assert.Equal(2u, branch.star);
+
+            model.GiveUpTask(BranchTaskId);
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateGiveUp));
+            Assert.Null(model.GetTaskVoById(BranchTaskId));
+            Assert.NotNull(model.GetTaskVoById(MainTaskId));
+        }
+
+        [Fact]
+        public void CommittedMainTaskIsDoneAndReplacedByItsSuccessor()
+        {
+            OpenMainScreen();
+            TaskVo main = model.GetTaskVoByType(TaskType.Main);
+            Assert.Equal(MainTaskId, main.TaskId);
+            Assert.True(main.CanCommit);
+
+            model.CommitTask(MainTaskId, 100001);
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAllTask));
+            TaskVo next = model.GetTaskVoByType(TaskType.Main);
+            Assert.Equal(NextMainTaskId, next.TaskId);
+            Assert.Equal(TaskStatu.StatuUnAccept, next.Statu);
+            Assert.Null(model.GetTaskVoById(MainTaskId));
+            Assert.True(Singleton<TaskControl>.Instance.IsFinishEfffectPlaying);
+        }
+
+        /// <summary>
+        /// A committed task other than the main one queues the visible task of its config type;
+        /// TaskControl accepts it at once (6_2 at npc 0) and the accepted task joins the list.
+        /// </summary>
+        [Fact]
+        public void CommittedBranchTaskAcceptsTheNextVisibleBranchTask()
+        {
+            OpenMainScreen();
+            model.AccetpTask(BranchTaskId, 100001);
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAddTask));
+            codes.Clear();
+
+            model.CommitTask(BranchTaskId);
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAddTask));
+            Assert.Null(model.GetTaskVoById(BranchTaskId));
+            TaskVo next = model.GetTaskVoById(NextBranchTaskId);
+            Assert.Equal(TaskStatu.StatuAccepted, next.Statu);
+            Assert.Equal(1u, next.star);
+            Assert.Equal(MainTaskId, model.GetTaskVoByType(TaskType.Main).TaskId);
+        }
+    }
+}
