@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public ushort code;
 		public uint isSelf;
-		public uint fromName;
+		public string fromName;
 		public uint fromId;
 		
 		public TeamApplyLeaderMsg_50_33()
@@ -26,7 +26,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUShort(msdata);
 			this.isSelf = proto_util.readUInt(msdata);
-			this.fromName = proto_util.readUInt(msdata);
+			this.fromName = proto_util.readString(msdata);
 			this.fromId = proto_util.readUInt(msdata);
 		}
 	}

@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public ushort code;
 		public uint isSelf;
-		public uint newLeader;
+		public string newLeader;
 		
 		public TeamTransferLeaderMsg_50_32()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.code = proto_util.readUShort(msdata);
 			this.isSelf = proto_util.readUInt(msdata);
-			this.newLeader = proto_util.readUInt(msdata);
+			this.newLeader = proto_util.readString(msdata);
 		}
 	}
 }

@@ -76,5 +76,18 @@ namespace Game.Tests.Boss
             Assert.Equal(4, mode.bossInfo.remainTimes);
             Assert.Equal(3, mode.bossInfo.remain);
         }
+    
+        [Fact]
+        public void DamageRankingOnTheBossMapIsKept()
+        {
+            // Asked for by the boss map's battle panel (WorldLeaderBattleView) when it opens.
+            List<int> codes = session.Record(mode);
+            Singleton<WorldLeaderControl>.Instance.Requiest_135_3(30001);
+            session.StepUntil(() => codes.Contains(2));
+            Assert.Equal(12345u, mode.battleInfo.myDamage);
+            Assert.Equal(2u, mode.battleInfo.myRank);
+            Assert.Equal("Bo", mode.battleInfo.ranks[0].name);
+            Assert.Equal(20000u, mode.battleInfo.ranks[0].extra[0]);
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace Game.Tests.Copy
         {
             com.game.Main.Main main = NetTestHelpers.NewMain();
             // CopyControl registers its handlers on AppNet.main when it is first created.
-            Singleton<CopyControl>.Instance.ToString();
+            ServerSession.Fresh<CopyControl>();
             CopyPointMode mode = Singleton<CopyPointMode>.Instance;
             List<int> codes = new List<int>();
             DataUpateHandler handler = (sender, code) => codes.Add(code);

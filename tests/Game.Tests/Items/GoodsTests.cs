@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Com.Game.Module.SelectGift;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
@@ -67,6 +69,89 @@ namespace Game.Tests.Items
 
             Assert.Equal("This item cannot be used now", test.LastMessage);
             Assert.Equal(1u, mode.getGoodsCountInBag(100002));
+        }
+
+        private GoodsSellView OpenSell(uint id)
+        {
+            Singleton<GoodsView>.Instance.currentGoods = mode.GetPGoodsById(id);
+            GoodsSellView view = Singleton<GoodsSellView>.Instance;
+            view.OpenView();
+            test.StepUntil(() => view.IsOpened && view.gameObject != null);
+            return view;
+        }
+
+        [Fact]
+        public void SellPressedInTheSellViewSellsTheChosenCountAndTheRestStays()
+        {
+            GoodsSellView view = OpenSell(501);
+            UICamera.Click(view.FindChild("btn_plus"));
+            Assert.Equal("20", view.FindInChild<UILabel>("lab_price").text);
+
+            UICamera.Click(view.FindChild("btn_sell"));
+            test.StepUntil(() => test.MessageCount > 0);
+
+            Assert.Equal(LanguageManager.GetWord("GoodsControl_200"), test.LastMessage);
+            Assert.Equal(3u, mode.getGoodsCountInBag(100001));
+            Assert.True(view.IsOpened);
+            Assert.Equal("2", view.FindInChild<UILabel>("lab_count").text);
+        }
+
+        [Fact]
+        public void RefusedSaleShowsTheErrorAndKeepsTheStack()
+        {
+            GoodsSellView view = OpenSell(502);
+            UICamera.Click(view.FindChild("btn_sell"));
+            test.StepUntil(() => test.MessageCount > 0);
+
+            Assert.Equal("This item cannot be sold", test.LastMessage);
+            Assert.Equal(1u, mode.getGoodsCountInBag(100002));
+        }
+
+        // Uses the choose-one gift as the detail view's use button does; its choices open.
+        private List<ItemContainer> OpenGiftChoices(SelectGiftView view)
+        {
+            mode.UseGoods(mode.GetPGoodsById(503), 1, false, 0, null, () => { });
+            test.StepUntil(() => view.IsOpened && view.gameObject != null);
+            Assert.Equal("Choice chest", view.FindInChild<UILabel>("title").text);
+            List<ItemContainer> choices = new List<ItemContainer>();
+            foreach (Transform child in view.FindChild("grid").transform)
+            {
+                if (child.gameObject.activeSelf && child.GetComponent<ItemContainer>() != null)
+                {
+                    choices.Add(child.GetComponent<ItemContainer>());
+                }
+            }
+            return choices;
+        }
+
+        [Fact]
+        public void ChoosingFromTheGiftOpensItWithTheChoiceAndClosesTheChoices()
+        {
+            SelectGiftView view = Singleton<SelectGiftView>.Instance;
+            List<ItemContainer> choices = OpenGiftChoices(view);
+            Assert.Equal(new uint[] { 100001, 100002 }, choices.ConvertAll(c => c.GoodsId).ToArray());
+
+            UICamera.Click(choices[0].gameObject);
+            UICamera.Click(view.FindChild("btn_ok"));
+            test.StepUntil(() => mode.GetPGoodsById(503) == null);
+
+            Assert.False(view.IsOpened);
+        }
+
+        [Fact]
+        public void RefusedChoiceShowsTheErrorAndTheChoicesStayOpen()
+        {
+            SelectGiftView view = Singleton<SelectGiftView>.Instance;
+            List<ItemContainer> choices = OpenGiftChoices(view);
+            UICamera.Click(view.FindChild("btn_ok"));
+            UICamera.Click(choices[1].gameObject);
+            UICamera.Click(view.FindChild("btn_ok"));
+            test.StepUntil(() => test.MessageCount > 0);
+
+            Assert.Equal("This choice is no longer offered", test.LastMessage);
+            Assert.Equal(1, test.MessageCount);
+            Assert.True(view.IsOpened);
+            Assert.NotNull(mode.GetPGoodsById(503));
         }
 
         [Fact]

@@ -49,6 +49,18 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void SaveKeepsTheRerolledStats()
+        {
+            Singleton<PolishControl>.Instance.Request_14_12(701);
+            test.StepUntil(() => codes.Count > 0 && Singleton<RoleMode>.Instance.getEquipById(701).equip[0].polishAttrs.Count == 2);
+
+            Assert.Equal(new List<int> { PolishMode.UPDATE_SAVE }, codes);
+            PEquip equip = Singleton<RoleMode>.Instance.getEquipById(701).equip[0];
+            Assert.Equal(new uint[] { 55, 20 }, equip.polishAttrs.ConvertAll(p => p.attrVal).ToArray());
+            Assert.Empty(equip.polishingAttrs);
+        }
+
+        [Fact]
         public void RefusedRerollShowsTheErrorAndChangesNothing()
         {
             Singleton<PolishControl>.Instance.Request_14_11(799, new List<uint> { 1 });

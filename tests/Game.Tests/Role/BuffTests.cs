@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Buff;
@@ -37,6 +38,23 @@ namespace Game.Tests.Role
 
             Assert.Equal(3001u, Assert.Single(MeVo.instance.Buffer).pBuff.id);
             Assert.Equal(30000u, MeVo.instance.Buffer[0].pBuff.val);
+        }
+
+        /// <summary>
+        /// The main view's buff corner (GlobalBuffView) counts the role's shown buffs when the
+        /// list comes in.
+        /// </summary>
+        [Fact]
+        public void MainViewBuffCornerCountsTheRolesBuffs()
+        {
+            // The main view binds the corner to its "topleft/globalBuff" child and opens it.
+            GlobalBuffView corner = ServerSession.Fresh<GlobalBuffView>();
+            corner.gameObject = UnityEngine.GameObject.CreatePlaceholder("globalBuff");
+            corner.OpenView();
+            client.StepUntil(() => corner.IsOpened);
+
+            Singleton<BuffControl>.Instance.RequestBuffList();
+            client.StepUntil(() => corner.FindChild("buffIcon/value").GetComponent<UILabel>().text == "1");
         }
     }
 }

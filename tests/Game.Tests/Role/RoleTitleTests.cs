@@ -63,5 +63,26 @@ namespace Game.Tests.Role
             Singleton<RoleTitleControl>.Instance.Send_132_11(new List<PKeyValue> { medicine });
             client.StepUntil(() => MessageManager.messages.Contains("Title: not enough medicine"));
         }
+
+        /// <summary>
+        /// A medicine use the server takes (132_11, what the medicine panel's use button sends)
+        /// asks for the medicines used again (132_10): RoleTitleMode counts the use and raises
+        /// UPDATE_USE_ITEM and UPDATE_MEDICINE.
+        /// </summary>
+        [Fact]
+        public void MedicineUseIsCounted()
+        {
+            RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
+            mode.MedicineList = new List<PKeyValue>();
+            List<int> codes = client.Record(mode);
+            PKeyValue medicine = new PKeyValue();
+            medicine.key = 100002;
+            medicine.val = 1;
+            Singleton<RoleTitleControl>.Instance.Send_132_11(new List<PKeyValue> { medicine });
+            client.StepUntil(() => codes.Contains(RoleTitleMode.UPDATE_MEDICINE));
+
+            Assert.Equal(new List<int> { RoleTitleMode.UPDATE_USE_ITEM, RoleTitleMode.UPDATE_MEDICINE }, codes);
+            Assert.Equal(1u, mode.MedicineList.Find(m => m.key == 100002).val);
+        }
     }
 }

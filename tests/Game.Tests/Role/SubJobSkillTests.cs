@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using com.game.module.test;
 using com.game.Public.Message;
 using Game.Tests.Net;
+using PCustomDataType;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -43,6 +45,79 @@ namespace Game.Tests.Role
             Singleton<SubJobSkillControl>.Instance.StudySkill(9);
             client.StepUntil(() => MessageManager.messages.Contains("Life profession: no such profession"));
             Assert.Equal(0u, Singleton<SubJobSkillModel>.Instance.SubJobId);
+        }
+
+        /// <summary>
+        /// With the life skills in (141_1), a level-up of the gathering skill (141_3, what the
+        /// life skill panel's upgrade button sends) sets its new level in SubJobSkillModel and
+        /// opens the upgrade window showing it (the level unlocks nothing new).
+        /// </summary>
+        [Fact]
+        public void LevelledUpLifeSkillOpensTheUpgradeWindow()
+        {
+            SubJobSkillModel model = ServerSession.Fresh<SubJobSkillModel>();
+            Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
+            client.StepUntil(() => model.CollectSkill != null);
+            Assert.Equal(1u, model.CollectSkill.level);
+
+            SubSkillUpgradeView view = Singleton<SubSkillUpgradeView>.Instance;
+            Singleton<SubJobSkillControl>.Instance.UpgradeSkill(2, 1);
+            client.StepUntil(() => view.IsOpened);
+
+            Assert.Equal(2u, model.CollectSkill.level);
+            Assert.Equal(1u, model.ProductSkill.level);
+            Assert.Equal("2", view.FindChild("lab_level").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>
+        /// A refused level-up shows the error code's text and leaves the skill's level as it was.
+        /// </summary>
+        [Fact]
+        public void RefusedLevelUpShowsTheErrorText()
+        {
+            SubJobSkillModel model = ServerSession.Fresh<SubJobSkillModel>();
+            Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
+            client.StepUntil(() => model.ProductSkill != null);
+
+            Singleton<SubJobSkillControl>.Instance.UpgradeSkill(2, 2);
+            client.StepUntil(() => client.Shown.Contains("Life skill: not enough experience"));
+            Assert.Equal(1u, model.ProductSkill.level);
+            Assert.False(Singleton<SubSkillUpgradeView>.Instance.IsOpened);
+        }
+
+        /// <summary>
+        /// A random making (141_4, what the making panel's button sends) answers the skill's new
+        /// exp, which SubJobSkillMakeModel passes to the making view.
+        /// </summary>
+        [Fact]
+        public void RandomMakingGivesTheSkillItsNewExp()
+        {
+            ServerSession.Listen<SubJobSkillMakeControl>();
+            object exp = null;
+            ServerSession.Fresh<SubJobSkillMakeModel>().dataUpdatedWithParam += (sender, code, param) =>
+            {
+                if (code == SubJobSkillMakeModel.UpdateMyRandomProductRes)
+                {
+                    exp = ((Proto.SubjobRandomProductMsg_141_4)param).skillExp;
+                }
+            };
+            PKeyValue potions = new PKeyValue();
+            potions.key = 100001;
+            potions.val = 2;
+            Singleton<SubJobSkillMakeControl>.Instance.RandomProduct(2, new List<PKeyValue> { potions });
+            client.StepUntil(() => exp != null);
+            Assert.Equal(45u, exp);
+        }
+
+        /// <summary>
+        /// A refused fixed making (141_5) shows the error code's text.
+        /// </summary>
+        [Fact]
+        public void RefusedMakingShowsTheErrorText()
+        {
+            ServerSession.Listen<SubJobSkillMakeControl>();
+            Singleton<SubJobSkillMakeControl>.Instance.FixedProduct(3, 30001, new List<uint>(), 1);
+            client.StepUntil(() => client.Shown.Contains("Life skill: not enough materials"));
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using com.game.Public.Message;
+using com.game.vo;
 using Game.Tests.Net;
 using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -12,11 +14,12 @@ namespace Game.Tests.Social
     {
         private ServerSession server = new ServerSession("../Social/social.script");
         private object control;
-        private object mode = Internal.Instance("com.game.module.Community.CommunityMode");
+        private object mode = Internal.Fresh("com.game.module.Community.CommunityMode");
 
         public CommunityTests()
         {
-            control = Internal.New("com.game.module.Community.CommunityControl");
+            // Singleton<CommunityControl> (the views call it) with its handlers on this session's Main.
+            control = typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Community.CommunityControl")).Invoke(null, null);
         }
 
         public void Dispose()
@@ -55,6 +58,97 @@ namespace Game.Tests.Social
             Internal.Call(control, "ZoneLike", 3003ul);
             server.StepUntil(() => MessageManager.messages.Count >= 1);
             Assert.Equal("You have liked this space today already", MessageManager.messages[0]);
+        }
+
+        /// <summary>
+        /// On my own space (76-1) the signature editor opens on my signature; saving a new one
+        /// (76-4) sends it trimmed and the space keeps what the server took. Words not allowed
+        /// are refused with code 1211 and the signature stays.
+        /// </summary>
+        [Fact]
+        public void SavedSignatureIsKeptAndOneWithWordsNotAllowedIsRefused()
+        {
+            MeVo.instance.Id = 1001;
+            Internal.Call(control, "GetInfo", 1001ul);
+            server.StepUntil(() => Info != null && Info.roleId == 1001);
+            object edit = Internal.Fresh("com.game.module.Community.CommunitySetDescView");
+            Internal.Call(edit, "OpenView", Info.note);
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(edit, "IsOpened"));
+            UIInput input = ((GameObject) Internal.Call(edit, "FindChild", "input")).GetComponent<UIInput>();
+            Assert.Equal("Hi", input.value);
+
+            input.value = "  Glad to be here ";
+            ((GameObject) Internal.Call(edit, "FindChild", "btn_ok")).GetComponent<Button>().onClick(null);
+            Assert.False((bool) Internal.Get(edit, "IsOpened"));
+            server.StepUntil(() => Info.note == "Glad to be here");
+
+            Internal.Call(control, "SetNote", "bad words");
+            server.StepUntil(() => server.Shown.Count >= 1);
+            Assert.Equal("The signature has words that are not allowed", server.Shown[0]);
+            Assert.Equal("Glad to be here", Info.note);
+        }
+
+        /// <summary>
+        /// Opening my own space asks for my friends' circle (76-21); a moment written in its post
+        /// form and sent (76-22) comes first in the circle and the form closes. An empty one is
+        /// not sent.
+        /// </summary>
+        /// <summary>The community view, with its parts, opened on a player's space.</summary>
+        private object OpenSpace(ulong roleId)
+        {
+            MeVo.instance.Id = 1001;
+            foreach (string name in new[] { "CommunityView", "CommunityDynamicsView", "CommunityLiuYanView", "CommunityTipsView", "CommunityReplyView", "CommunityInteractiveView" })
+            {
+                Internal.Fresh("com.game.module.Community." + name);
+            }
+            object view = Internal.Instance("com.game.module.Community.CommunityView");
+            Internal.Call(view, "OpenView", roleId, false);
+            return view;
+        }
+
+        [Fact]
+        public void MomentPostedFromMySpaceComesFirstInTheCircleAndAnEmptyOneIsNotSent()
+        {
+            OpenSpace(1001);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            server.StepUntil(() => moments() != null && moments().list.Count == 1);
+            Assert.Equal("Nice day", moments().list[0].content);
+
+            object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(dynamics, "FindChild", path);
+            child("top_def/btn_dongtai").GetComponent<Button>().onClick(null);
+            Assert.True(child("send").activeSelf);
+            child("top_send/btn_send").GetComponent<Button>().onClick(null);
+            Assert.Equal("随便写点什么吧...", server.Shown[server.Shown.Count - 1]);
+
+            child("send/desc").GetComponent<UIInput>().value = "First post";
+            child("top_send/btn_send").GetComponent<Button>().onClick(null);
+            server.StepUntil(() => moments().list.Count == 2);
+            Assert.Equal("First post", moments().list[0].content);
+            Assert.Equal("Nice day", moments().list[1].content);
+            Assert.False(child("send").activeSelf);
+        }
+
+        /// <summary>
+        /// On Bo's space the follow button follows him (76-32) and turns into "unfollow". Following
+        /// one more player past the limit is refused with code 1213.
+        /// </summary>
+        [Fact]
+        public void FollowPressedOnASpaceFollowsItsOwnerAndPastTheLimitIsRefused()
+        {
+            object view = OpenSpace(2002);
+            server.StepUntil(() => Info != null && Info.roleId == 2002);
+            Button follow = ((GameObject) Internal.Call(view, "FindChild", "btn_follow")).GetComponent<Button>();
+            server.Step(1);
+            Assert.Equal("关注", follow.label.text);
+
+            follow.onClick(follow.gameObject);
+            server.StepUntil(() => Info.isFollow == 1);
+            Assert.Equal("取消关注", follow.label.text);
+
+            Internal.Call(control, "SetFollow", 3003ul);
+            server.StepUntil(() => server.Shown.Count >= 1);
+            Assert.Equal("You follow too many players already", server.Shown[0]);
         }
     }
 }

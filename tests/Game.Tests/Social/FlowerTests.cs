@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Flower;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.vo;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -17,7 +19,8 @@ namespace Game.Tests.Social
 
         public FlowerTests()
         {
-            control = Internal.New("Assets.Scripts.com.game.module.Flower.FlowerControl");
+            // Singleton<FlowerControl> (the view calls it) with its handlers on this session's Main.
+            control = typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("Assets.Scripts.com.game.module.Flower.FlowerControl")).Invoke(null, null);
         }
 
         public void Dispose()
@@ -49,6 +52,32 @@ namespace Game.Tests.Social
             Internal.Call(control, "request3", 3003ul, false, (byte) FlowerType.two, 1u, string.Empty);
             server.StepUntil(() => MessageManager.messages.Count >= 1);
             Assert.Equal("Not enough diamonds to send flowers", MessageManager.messages[0]);
+        }
+
+        /// <summary>
+        /// The flower view opens on Bo once his flower info arrives (52-4) and offers the four
+        /// kinds of flower; with no rose in the bag, pressing the rose's button and confirming
+        /// the price sends one rose paid in diamonds (52-3). The view does not open on myself.
+        /// </summary>
+        [Fact]
+        public void RoseSentFromTheFlowerViewIsPaidInDiamondsWithNoneInTheBag()
+        {
+            MeVo.instance.Id = 1001;
+            object view = Internal.Fresh("Assets.Scripts.com.game.module.Flower.FlowerView");
+            Assert.False((bool) Internal.Call(view, "OpenView", 1001ul));
+            Assert.Equal("FlowerView_200", server.Shown[0]);
+
+            Assert.True((bool) Internal.Call(view, "OpenView", 2002ul));
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(view, "FindChild", path);
+            Assert.Equal("Bo", child("left/name").GetComponent<UILabel>().text);
+            Assert.Equal("Rose", child("bottom/1/txt/title").GetComponent<UILabel>().text);
+            Assert.Equal("Rotten egg", child("bottom/4/txt/title").GetComponent<UILabel>().text);
+
+            GameObject send = child("bottom/1/btn_ok");
+            send.GetComponent<Button>().onClick(send);
+            server.PressConfirmOk();
+            server.StepUntil(() => server.Shown.Contains("FlowerControl_100"));
         }
     }
 }

@@ -34,7 +34,9 @@ namespace Game.Tests.Social
         [Fact]
         public void HornLineSentFromTheChatIsBroadcastOnTheHornPanel()
         {
-            // The main view builds the horn panel on its "LabaView" child.
+            // The main view builds the horn panel on its "LabaView" child (a new panel: one left
+            // from an earlier test may still be in the middle of showing a line).
+            LabaView.INSTANCE = new LabaView();
             LabaView.INSTANCE.buildView(GameObject.CreatePlaceholder("LabaView"));
             new ChatControl().OpenChatUI(true);
             ChatView view = Singleton<ChatView>.Instance;

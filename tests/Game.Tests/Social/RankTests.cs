@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using com.game.Public.Message;
 using Game.Tests.Net;
@@ -25,15 +26,17 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Opening the leaderboard asks for the fight-power board of every job (20-1, id 30100);
-        /// the reply is kept in RankModel and the view shows my place on it.
+        /// Opening the leaderboard (as the game's links do, by guide id 14) asks for the
+        /// fight-power board of every job (20-1, id 30100); the reply is kept in RankModel and the
+        /// view shows my place on it.
         /// </summary>
         [Fact]
         public void OpeningTheRankViewAsksForTheBoardAndShowsMyPlace()
         {
             RankView view = Singleton<RankView>.Instance;
-            view.OpenView();
+            UIGuideConst.openByUIGuideID(14);
             server.StepUntil(() => Singleton<RankModel>.Instance.HasData(30100));
+            Assert.True(view.IsOpened);
 
             Assert.Equal(3, Singleton<RankModel>.Instance.GetMyPos(30100));
             Assert.Equal("Bo", Singleton<RankModel>.Instance.GetRankData(30100, 0).name);

@@ -1,8 +1,15 @@
 using System;
+using System.Collections;
+using System.IO;
+using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.vo;
+using com.net;
 using Game.Tests.Net;
 using PCustomDataType;
+using Proto;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -13,11 +20,18 @@ namespace Game.Tests.Social
     {
         private ServerSession server = new ServerSession("../Social/social.script");
         private object control;
-        private object mode = Internal.Instance("com.game.module.Team.TeamMode");
+        private object mode = Internal.Fresh("com.game.module.Team.TeamMode");
 
         public TeamTests()
         {
-            control = Internal.New("com.game.module.Team.TeamControl");
+            MeVo.instance.Id = 1001;
+            // The views keep their rows from an earlier test's (destroyed) objects otherwise.
+            foreach (string view in new[] { "TeamInfoView", "TeamSelectView", "TeamAppliedListView", "TeamBeInviteView" })
+            {
+                Internal.Fresh("com.game.module.Team." + view);
+            }
+            // Singleton<TeamControl> (the views call it) with its handlers on this session's Main.
+            control = typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Team.TeamControl")).Invoke(null, null);
         }
 
         public void Dispose()
@@ -61,6 +75,232 @@ namespace Game.Tests.Social
             server.StepUntil(() => MessageManager.messages.Count >= 1);
             Assert.Equal("You are already in a team", MessageManager.messages[0]);
             Assert.False((bool) Internal.Get(mode, "isCreateTram"));
+            Assert.Null(MyTeam);
+        }
+
+        private static void Press(object view, string path)
+        {
+            ((GameObject) Internal.Call(view, "FindChild", path)).GetComponent<Button>().onClick(null);
+        }
+
+        /// <summary>Makes a team as CreateTeam does and waits for its info view.</summary>
+        private object CreateTeamAndOpenItsView(uint mapId)
+        {
+            Internal.Call(control, "CreateTeam", mapId, false);
+            server.StepUntil(() => MyTeam != null);
+            object info = Internal.Instance("com.game.module.Team.TeamInfoView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
+            Assert.True((bool) Internal.Get(info, "IsOpened"));
+            return info;
+        }
+
+        /// <summary>
+        /// The leader opens the applicants list from the team view (50-9 asked), sees Cy and takes
+        /// him on (50-7): Cy leaves the list and the new team info has him in it.
+        /// </summary>
+        [Fact]
+        public void LeaderTakesAnApplicantOnFromTheApplicantsList()
+        {
+            object info = CreateTeamAndOpenItsView(10000u);
+            Press(info, "left/btn_list");
+            object applied = Internal.Instance("com.game.module.Team.TeamAppliedListView");
+            server.StepUntil(() => Internal.Get(mode, "ApplyList") != null);
+            GameObject row = ((GameObject) Internal.Call(applied, "FindChild", "teamlist/grid/0"));
+            Assert.True(row.activeSelf);
+            Assert.Equal("Cy", row.FindInChild<UILabel>("name").text);
+
+            row.FindInChild<Button>("btn_agree").onClick(null);
+            server.StepUntil(() => MyTeam.list.Count == 2);
+            Assert.Empty((IList) Internal.Get(mode, "ApplyList"));
+            Assert.False(row.activeSelf);
+            Assert.Equal("Cy", MyTeam.list[1].name);
+        }
+
+        /// <summary>
+        /// The leader opens the menu on Di's slot in the team view: kicking him (50-10) leaves me
+        /// alone in the team.
+        /// </summary>
+        [Fact]
+        public void LeaderKicksAMemberFromTheMemberMenu()
+        {
+            object info = CreateTeamAndOpenItsView(10002u);
+            GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
+            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+            Assert.True(((GameObject) Internal.Call(info, "FindChild", "social/Grid/btn_quit")).activeSelf);
+
+            Press(info, "social/Grid/btn_quit");
+            server.StepUntil(() => MyTeam.list.Count == 1);
+            Assert.Equal(1001ul, MyTeam.list[0].id);
+            Assert.True((bool) Internal.Call(mode, "IsLeader"));
+        }
+
+        /// <summary>
+        /// Handing the lead to Di from his menu (50-32): the server names the new leader and the
+        /// new team info has Di leading, so I am no longer the leader.
+        /// </summary>
+        [Fact]
+        public void LeaderHandsTheLeadToAMember()
+        {
+            object info = CreateTeamAndOpenItsView(10002u);
+            GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
+            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+            Assert.True(((GameObject) Internal.Call(info, "FindChild", "social/Grid/btn_change")).activeSelf);
+
+            Press(info, "social/Grid/btn_change");
+            server.StepUntil(() => !(bool) Internal.Call(mode, "IsLeader"));
+            Assert.Contains("已转移队长给Di", server.Shown);
+            Assert.Equal(1000000004ul, MyTeam.list.Find(m => m.pos == 1).id);
+        }
+
+        /// <summary>
+        /// Di asks me, the leader, for the lead (pushed, 50-33): the prompt names him, and agreeing
+        /// (50-34) hands him the lead.
+        /// </summary>
+        [Fact]
+        public void LeaderAgreesToAMembersRequestToLead()
+        {
+            CreateTeamAndOpenItsView(10002u);
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 50);
+            proto_util.writeUByte(ms, 33);
+            proto_util.writeUShort(ms, 0);             // code
+            proto_util.writeUInt(ms, 0);               // isSelf: another member asks
+            proto_util.writeString(ms, "Di");
+            proto_util.writeUInt(ms, 1000000004);
+            byte[] bytes = ms.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            AppNet.main.PushData(frame);
+            UILabel prompt = null;
+            server.StepUntil(() => (prompt = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "label" && l.transform.parent.name == "tanchuang1" && l.gameObject.activeInHierarchy)) != null);
+            Assert.Equal("Di申请成为队长，是否同意？", prompt.text);
+
+            server.PressConfirmOk();
+            server.StepUntil(() => !(bool) Internal.Call(mode, "IsLeader"));
+            Assert.Contains("队长转移成功", server.Shown);
+        }
+
+        /// <summary>
+        /// The leader calls the members to follow from the team view (50-24): the call is
+        /// confirmed and the follow state (50-23) turns on.
+        /// </summary>
+        [Fact]
+        public void LeaderCallsTheMembersToFollow()
+        {
+            MeVo.instance.TeamFollowState = false;
+            object info = CreateTeamAndOpenItsView(10002u);
+            Press(info, "left/btn_cf");
+            server.StepUntil(() => MeVo.instance.TeamFollowState);
+            Assert.Contains("TeamControl_300", server.Shown);
+            Assert.Contains("TeamMode_500", server.Shown);
+            MeVo.instance.TeamFollowState = false;
+        }
+
+        /// <summary>
+        /// With no team, the team picker lists the teams (50-15): joining Bo's from its row
+        /// (50-6) makes his team mine, and the picker gives way to the team's info view.
+        /// </summary>
+        [Fact]
+        public void JoiningATeamFromTheTeamListMakesItMine()
+        {
+            object select = Internal.Instance("com.game.module.Team.TeamSelectView");
+            Internal.Call(select, "OpenView", false, 0u);
+            GameObject row = null;
+            server.StepUntil(() => (row = (GameObject) Internal.Call(select, "FindChild", "teamlist/grid/0")).activeSelf);
+            Assert.Equal("Bo", row.FindInChild<UILabel>("name").text);
+            Assert.Equal("的队伍(1/4)", row.FindInChild<UILabel>("Num").text);
+
+            row.FindInChild<Button>("btn_join").onClick(null);
+            server.StepUntil(() => MyTeam != null);
+            Assert.Equal(90u, MyTeam.teamId);
+            Game.Tests.UI.UITest.StepUntil(() => !(bool) Internal.Get(select, "IsOpened"));
+            Assert.False((bool) Internal.Get(select, "IsOpened"));
+            Assert.True((bool) Internal.Get(Internal.Instance("com.game.module.Team.TeamInfoView"), "IsOpened"));
+        }
+
+        /// <summary>
+        /// The leader's auto-join tick in the team view starts as the team has it; unticking it
+        /// (50-12) turns it off for the team.
+        /// </summary>
+        [Fact]
+        public void UntickingAutoJoinInTheTeamViewTurnsItOff()
+        {
+            object info = CreateTeamAndOpenItsView(10000u);
+            UIToggle auto = ((GameObject) Internal.Call(info, "FindChild", "auto")).GetComponent<UIToggle>();
+            Assert.True(auto.value);
+
+            auto.value = false;
+            server.StepUntil(() => !MyTeam.autoJoin);
+        }
+
+        /// <summary>A 50-4 invite as the server pushes it: Bo asks me (1001) into team 88 or 89.</summary>
+        private static NetData Invite(uint teamId)
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 50);
+            proto_util.writeUByte(ms, 4);
+            proto_util.writeUInt(ms, 10000);   // mapId
+            proto_util.writeString(ms, "Bo");
+            proto_util.writeUInt(ms, 30);      // lvl
+            proto_util.writeString(ms, string.Empty);
+            proto_util.writeUByte(ms, 2);      // job
+            proto_util.writeUInt(ms, 2002);    // roleId
+            proto_util.writeUByte(ms, 1);      // sex
+            proto_util.writeUByte(ms, 0);      // turnLvl
+            proto_util.writeUInt(ms, teamId);
+            proto_util.writeUShort(ms, 0);     // code
+            proto_util.writeUInt(ms, 4);       // channel
+            proto_util.writeULong(ms, 1001);   // invitedId
+            proto_util.writeUInt(ms, 5000);    // fight
+            proto_util.writeUInt(ms, 100);     // maxLvl
+            proto_util.writeUInt(ms, 1);       // minLvl
+            proto_util.writeUInt(ms, 1);       // teamMemberNum
+            proto_util.writeUInt(ms, 0);       // bubble
+            proto_util.writeUInt(ms, 0);       // vip
+            byte[] bytes = ms.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            return frame;
+        }
+
+        /// <summary>
+        /// Bo's invite (pushed, 50-4) waits in the invites view; taking it (50-5) closes the view
+        /// and makes Bo's team mine, Bo leading.
+        /// </summary>
+        [Fact]
+        public void TakingAnInviteFromTheInvitesViewJoinsThatTeam()
+        {
+            AppNet.main.PushData(Invite(88));
+            server.Step(1);
+            Assert.Single((IList) Internal.Get(mode, "InviteList"));
+            // Nothing in the game opens this view (its opener is not in the source): opened here.
+            object invites = Internal.Instance("com.game.module.Team.TeamBeInviteView");
+            Internal.Call(invites, "OpenView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(invites, "IsOpened"));
+            GameObject row = ((GameObject) Internal.Call(invites, "FindChild", "teamlist/grid/0"));
+            Assert.Equal("Bo", row.FindInChild<UILabel>("name").text);
+            Assert.Equal("Main city", row.FindInChild<UILabel>("target").text);
+
+            row.FindInChild<Button>("btn_agree").onClick(null);
+            Assert.False((bool) Internal.Get(invites, "IsOpened"));
+            server.StepUntil(() => MyTeam != null);
+            Assert.Equal(88u, MyTeam.teamId);
+            Assert.Equal("Bo", MyTeam.list.Find(m => m.pos == 1).name);
+            Assert.False((bool) Internal.Call(mode, "IsLeader"));
+            Assert.Contains("TeamMode_200", server.Shown);
+        }
+
+        /// <summary>
+        /// A full team (1209) refuses both a taken invite and an application; no team follows.
+        /// </summary>
+        [Fact]
+        public void AFullTeamRefusesAnInviteTakenAndAnApplication()
+        {
+            Internal.Call(control, "AgreeInvite", 89u, 10000u);
+            server.StepUntil(() => server.Shown.Count >= 1);
+            Internal.Call(control, "ApplyTeam", 89u);
+            server.StepUntil(() => server.Shown.Count >= 2);
+            Assert.Equal(new[] { "The team is full", "The team is full" }, server.Shown.ToArray());
             Assert.Null(MyTeam);
         }
     }

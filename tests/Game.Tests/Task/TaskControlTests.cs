@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using com.game;
-using com.game.data;
 using com.game.manager;
 using com.game.module.Task;
 using com.game.module.test;
@@ -24,36 +23,16 @@ namespace Game.Tests.Task
         public TaskControlTests()
         {
             PlayerLoop.Reset();
+            // The two tasks the frames name are SysTask rows of data/config.txt: a main task
+            // talked in at npc 100001 of map 10000, and a branch (支线) task.
             BaseDataMgr.instance.Init();
-            // The two tasks the frames name: a main task talked in at npc 100001 of map 10000, and
-            // a branch (支线) task.
-            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
-            tasks[MainTaskId] = NewTask(MainTaskId, (int)TaskType.Main);
-            tasks[BranchTaskId] = NewTask(BranchTaskId, (int)TaskType.ZhiXian);
         }
 
         public void Dispose()
         {
-            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
-            tasks.Remove(MainTaskId);
-            tasks.Remove(BranchTaskId);
             Singleton<TaskModel>.Instance.TaskList.Clear();
             AppNet.main = null;
             PlayerLoop.Reset();
-        }
-
-        private static SysTask NewTask(uint id, int type)
-        {
-            SysTask task = new SysTask();
-            task.unikey = id;
-            task.taskId = (int)id;
-            task.type = type;
-            task.subType = 1;
-            task.level = "[1]";
-            task.trace_accept = "n.10000.100001";
-            task.trace_uncom = "m.10000.20001";
-            task.trace_com = "n.10000.100001";
-            return task;
         }
 
         private static NetData Frame(MemoryStream body)

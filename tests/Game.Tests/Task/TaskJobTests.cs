@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.game.data;
-using com.game.manager;
 using com.game.module.Task;
 using com.game.module.test;
 using Game.Tests.Net;
@@ -12,7 +10,8 @@ namespace Game.Tests.Task
     /// <summary>
     /// The quest jobs against the server stand-in (task.script): TaskModel asks for the task list
     /// (6_1) and sends accept (6_2), commit (6_4) and give up (6_3) as the task views do; the
-    /// replies reach TaskControl's handlers and update TaskModel.
+    /// replies reach TaskControl's handlers and update TaskModel. The quests are the SysTask rows
+    /// of data/config.txt.
     /// </summary>
     [Collection("AppNet")]
     public class TaskJobTests : IDisposable
@@ -28,12 +27,6 @@ namespace Game.Tests.Task
 
         public TaskJobTests()
         {
-            BaseDataMgr.instance.Init();
-            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
-            tasks[MainTaskId] = NewTask(MainTaskId, (int)TaskType.Main);
-            tasks[NextMainTaskId] = NewTask(NextMainTaskId, (int)TaskType.Main);
-            tasks[BranchTaskId] = NewTask(BranchTaskId, (int)TaskType.ZhiXian);
-            tasks[NextBranchTaskId] = NewTask(NextBranchTaskId, (int)TaskType.ZhiXian);
             model = ServerSession.Fresh<TaskModel>();
             ServerSession.Fresh<TaskControl>();
             model.dataUpdated += OnUpdate;
@@ -45,11 +38,6 @@ namespace Game.Tests.Task
         public void Dispose()
         {
             model.dataUpdated -= OnUpdate;
-            Dictionary<uint, object> tasks = BaseDataMgr.instance.GetDicByType<SysTask>();
-            tasks.Remove(MainTaskId);
-            tasks.Remove(NextMainTaskId);
-            tasks.Remove(BranchTaskId);
-            tasks.Remove(NextBranchTaskId);
             ServerSession.Fresh<TaskModel>();
             ServerSession.Fresh<TaskControl>();
             com.game.MapParser.Instance.MapId = 0;
@@ -59,20 +47,6 @@ namespace Game.Tests.Task
         private void OnUpdate(object sender, int code)
         {
             codes.Add(code);
-        }
-
-        private static SysTask NewTask(uint id, int type)
-        {
-            SysTask task = new SysTask();
-            task.unikey = id;
-            task.taskId = (int)id;
-            task.type = type;
-            task.subType = 1;
-            task.level = "[1]";
-            task.trace_accept = "n.10000.100001";
-            task.trace_uncom = "m.10000.20001";
-            task.trace_com = "n.10000.100001";
-            return task;
         }
 
         /// <summary>
@@ -113,7 +87,7 @@ namespace Game.Tests.Task
             Assert.True(main.CanCommit);
 
             model.CommitTask(MainTaskId, 100001);
-            session.StepUntil(() => codes.Contains(TaskModel.UpdateAllTask));
+            session.StepUntil(() => model.GetTaskVoById(MainTaskId) == null);
             TaskVo next = model.GetTaskVoByType(TaskType.Main);
             Assert.Equal(NextMainTaskId, next.TaskId);
             Assert.Equal(TaskStatu.StatuUnAccept, next.Statu);

@@ -111,3 +111,34 @@ namespace Game.Tests.Welfare
         }
     }
 }
+
+namespace Game.Tests.Welfare
+{
+    // The sign-in page's milestone bar (milestone.script: 2 days signed): pressing the reached
+    // 2-day milestone claims it (29_4 option 2) and a good reply asks for the info again.
+    [Collection("AppNet")]
+    public class SignMilestoneTests : IDisposable
+    {
+        private SignInPage page = new SignInPage("../Welfare/milestone.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void ReachedMilestonePressedIsClaimedAndTheInfoIsAskedAgain()
+        {
+            Transform milestone = page.view.FindChild("go_dayAward/grid_dayAward").transform.GetChild(1);
+            Assert.Equal("2", milestone.name);
+            Assert.True(page.mode.ShowTips);
+
+            page.codes.Clear();
+            milestone.GetComponent<Button>().onClick(milestone.gameObject);
+            page.session.StepUntil(() => page.codes.Contains(page.mode.UPDATE_SIGN));
+
+            Assert.Equal(new List<int> { page.mode.UPDATE_GETSIGNREAWARD, page.mode.UPDATE_SIGN }, page.codes);
+            Assert.Empty(page.session.Shown);
+        }
+    }
+}

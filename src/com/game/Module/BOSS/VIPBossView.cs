@@ -16,11 +16,14 @@ namespace Com.Game.Module.BOSS
     public class VIPBossView : BaseView<VIPBossView>
     {
         private UIGrid grid;
+        private GameObject template;
         private List<SysBossFight> bossList = new List<SysBossFight>();
 
         protected override void Init()
         {
             grid = FindInChild<UIGrid>("scrollview/grid");
+            // The list's template row, the grid's first child.
+            template = grid.gameObject.FindChild("0");
         }
 
         /// <summary>
@@ -57,7 +60,7 @@ namespace Com.Game.Module.BOSS
                 return;
             }
             bossList = Singleton<VIPBossMode>.Instance.GetVipBossList();
-            List<GameObject> rows = VoUtils.GetGameObjList(grid, bossList.Count);
+            List<GameObject> rows = VoUtils.GetGameObjList(grid, template, bossList.Count);
             for (int i = 0; i < rows.Count; i++)
             {
                 SysBossFight vo = bossList[i];

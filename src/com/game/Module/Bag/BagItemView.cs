@@ -70,6 +70,8 @@ namespace com.game.module.Bag
                 return;
             }
             item.setGoods(goods.goodsId, goods.id);
+            // The slot's own stack: a warehouse stack is in no bag list setGoods could find it in.
+            item.GoodsInfo = goods;
             item.setItemCount(goods.count, true);
             item.updateGoodsSprite();
             compareType = GoodsConst.IsEquip(goods.goodsId) ? GoodsConst.CompareOnBodyEquipt(goods) : EquipCompare.None;

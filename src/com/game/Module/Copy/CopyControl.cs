@@ -15,6 +15,7 @@ namespace Com.Game.Module.Copy
         {
             // cmd = module*256+sub
             AppNet.main.addCMD(2050, Fun_8_2);   //8-2 关卡信息
+            AppNet.main.addCMD(2051, Fun_8_3);   //8-3 分组信息
             AppNet.main.addCMD(2063, Fun_8_15);  //8-15 扫荡结果
             AppNet.main.addCMD(2076, Fun_8_28);  //8-28 星级奖励
             AppNet.main.addCMD(2111, Fun_8_63);  //8-63 次数更新
@@ -28,6 +29,16 @@ namespace Com.Game.Module.Copy
             DungeonMapInfoMsg_8_2 msg = new DungeonMapInfoMsg_8_2();
             msg.read(data.GetMemoryStream());
             Singleton<CopyPointMode>.Instance.UpdatePointInfo(msg.info);
+        }
+
+        /// <summary>
+        /// Every group's info: the material copies keep it by their type.
+        /// </summary>
+        private void Fun_8_3(INetData data)
+        {
+            DungeonGroupInfoMsg_8_3 msg = new DungeonGroupInfoMsg_8_3();
+            msg.read(data.GetMemoryStream());
+            Singleton<MaterialCopyModel>.Instance.UpdateMaterialInfo(msg);
         }
 
         private void Fun_8_15(INetData data)
@@ -49,6 +60,7 @@ namespace Com.Game.Module.Copy
             DungeonBuyEnterCountMsg_8_63 msg = new DungeonBuyEnterCountMsg_8_63();
             msg.read(data.GetMemoryStream());
             Singleton<CopyPointMode>.Instance.UpdateEnterCount(msg);
+            Singleton<MaterialCopyModel>.Instance.UpdateCopyCountInfo(msg);
         }
 
         private void Fun_8_69(INetData data)

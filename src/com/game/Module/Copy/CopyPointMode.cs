@@ -58,7 +58,7 @@ namespace Com.Game.Module.Copy
         /// </summary>
         public void ApplyCopyInfo(uint mapId)
         {
-            AppNet.gameNet.send(Module_8.write_8_82(mapId));
+            AppNet.gameNet.send(Module_8.write_8_3(mapId));
         }
 
         public void DungeonMapInfo()

@@ -111,7 +111,23 @@ namespace com.game.module.battle
             OpenTopView();
             foreach (BattleViewNode node in Nodes)
             {
+                GiveObject(node);
                 node.TryOpen(this);
+            }
+        }
+
+        /// <summary>
+        /// The battle screens are parts of this view (they have no prefab of their own and use
+        /// their object in TryOpen): a screen without an object gets this view's child named
+        /// after its class, as MainView gives this view its "BattleView" child.
+        /// </summary>
+        private void GiveObject(BattleViewNode node)
+        {
+            IView view = node as IView;
+            PropertyInfo property = node.GetType().GetProperty("gameObject", typeof(GameObject));
+            if (view != null && view.gameObject == null && property != null && property.CanWrite)
+            {
+                property.SetValue(node, FindChild(node.GetType().Name), null);
             }
         }
 

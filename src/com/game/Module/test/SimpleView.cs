@@ -4,8 +4,9 @@ namespace com.game.module.test
 {
     /// <summary>
     /// A panel built on an object that already exists inside another view. buildView attaches it
-    /// and runs Init once; Show activates the object and subscribes (OnRegiest), Hide unsubscribes
-    /// (OnRemove) and deactivates it. Instances are made with new and kept by their parent.
+    /// and runs Init once an object; Show activates the object and subscribes (OnRegiest), Hide
+    /// unsubscribes (OnRemove) and deactivates it. Instances are made with new and kept by their
+    /// parent.
     /// </summary>
     public class SimpleView
     {
@@ -43,6 +44,12 @@ namespace com.game.module.test
 
         public void buildView(GameObject go)
         {
+            // Built again on another object (its parent view's object was made anew), the panel
+            // finds its widgets there again.
+            if (go != view)
+            {
+                isInit = false;
+            }
             view = go;
             isBuild = true;
             if (!isInit)

@@ -21,6 +21,7 @@ namespace Assets.Scripts.com.game.module.CActivity
         {
             // Command id = module * 256 + message: 29 * 256 + 102 = 7526, 45 * 256 + 33 = 11553.
             AppNet.main.addCMD(7526u, Fun_29_102);
+            AppNet.main.addCMD(7528u, Fun_29_104);
             AppNet.main.addCMD(11553u, this.Fun_45_33);
             AppNet.main.addCMD(11554u, this.Fun_45_34);
             AppNet.main.addCMD(7435u, Fun_29_11);

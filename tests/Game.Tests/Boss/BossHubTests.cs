@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.map;
+using com.game.module.test;
+using Com.Game.Module.BOSS;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Boss
+{
+    // The boss hub (DungeonBossView) opened as the main screen's boss button opens it: its VIP tab
+    // asks for the VIP bosses' attempts (VIPBossControl -> VIPBossMode), lists them and its enter
+    // buttons go to the boss map; the hub's drop log (BossRemindControl -> BossRemindMode) shows
+    // who got what. Answered by the server stand-in from boss.script.
+    [Collection("AppNet")]
+    public class BossHubTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Boss/boss.script");
+        private MapMode map;
+
+        public BossHubTests()
+        {
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<VIPBossControl>();
+            ServerSession.Fresh<VIPBossMode>();
+            ServerSession.Fresh<BossRemindControl>();
+            ServerSession.Fresh<BossRemindMode>();
+            ServerSession.Fresh<BloodBossControl>();
+            ServerSession.Fresh<BloodBossModel>();
+            ServerSession.Fresh<ZorkDoorBossControl>();
+            ServerSession.Fresh<ZorkDoorBossMode>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+        }
+
+        public void Dispose()
+        {
+            map.Clear();
+            session.Dispose();
+        }
+
+        // The row of the VIP tab's list showing this boss.
+        private GameObject VipRow(string name)
+        {
+            return Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "name" && l.text == name && l.gameObject.activeInHierarchy).transform.parent.gameObject;
+        }
+
+        private void OpenVipTab()
+        {
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_VIPBOSS);
+            session.StepUntil(() => Singleton<VIPBossView>.Instance.IsOpened && Singleton<VIPBossMode>.Instance.ShowTips);
+        }
+
+        [Fact]
+        public void VipTabListsTheBossesWithTheirAttemptsAndEntersTheBossMap()
+        {
+            OpenVipTab();
+            GameObject ember = VipRow("Ember lord");
+            Assert.Equal("VIP0", ember.FindInChild<UILabel>("vip").text);
+            Assert.Equal("剩余次数:2", ember.FindInChild<UILabel>("times").text);
+            Assert.Equal("剩余次数:1", VipRow("Frost lord").FindInChild<UILabel>("times").text);
+
+            Button enter = ember.FindInChild<Button>("btn_enter");
+            enter.onClick(enter.gameObject);
+            session.StepUntil(() => map.CurMapId == 30801);
+        }
+
+        [Fact]
+        public void ABossAboveThePlayersVipLevelIsNotEntered()
+        {
+            OpenVipTab();
+            Button enter = VipRow("Frost lord").FindInChild<Button>("btn_enter");
+            enter.onClick(enter.gameObject);
+            session.Step(5);
+            Assert.Equal("VIP等级不足", session.LastMessage);
+            Assert.Equal(10000u, map.CurMapId);
+        }
+
+        [Fact]
+        public void DropLogShowsWhoGotWhatFromWhichBoss()
+        {
+            OpenVipTab();
+            session.StepUntil(() => Singleton<BossRemindMode>.Instance.logList.Count == 1);
+            GameObject hub = (GameObject)Internal.Get(Internal.Instance("Com.Game.Module.BOSS.DungeonBossView"), "gameObject");
+            Button log = hub.FindInChild<Button>("btn_log");
+            log.onClick(log.gameObject);
+
+            GameObject row = hub.FindChild("log/scrollview/scrollView/grid/0");
+            Assert.True(hub.FindChild("log").activeSelf);
+            Assert.Contains("1001[925d3c]击杀了[0d71a8]Stone giant[925d3c]掉落了", row.FindInChild<UILabel>("desc").text);
+            Assert.Contains("Small potion", row.FindInChild<UILabel>("desc").text);
+            Assert.StartsWith("野外首领  ", row.FindInChild<UILabel>("time").text);
+        }
+    
+        // The abyss bosses' info is asked for on entering the scene (as the start does); the tab
+        // shows it when opened.
+        private void OpenAbyssTab()
+        {
+            Singleton<BloodBossControl>.Instance.RequestBloodBossInfo();
+            session.StepUntil(() => Singleton<BloodBossModel>.Instance.GetRemainTimes() == 2);
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_BLOOD_BOSS);
+            session.StepUntil(() => Singleton<BloodBossView>.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void AbyssBossTabListsTheBossesAndItsChallengeEntersTheChosenOnesMap()
+        {
+            OpenAbyssTab();
+            BloodBossView view = Singleton<BloodBossView>.Instance;
+
+            Assert.Equal("[fff5df]剩余次数:2", view.FindInChild<UILabel>("go_info/go_tickets/lab_num").text);
+            GameObject fiend = view.FindChild("go_copy/sv_/grid_/3040001");
+            Assert.Equal("[ffffff]Abyss fiend  0级", fiend.FindInChild<UILabel>("lab_lv").text);
+            Assert.Equal("[DB0606]Abyss tyrant  99级", view.FindChild("go_copy/sv_/grid_/3040002").FindInChild<UILabel>("lab_lv").text);
+            // The boss the player can fight is chosen at once.
+            Assert.Equal("< Abyss fiend >", view.FindInChild<UILabel>("go_info/go_title/lab_title").text);
+
+            Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
+            challenge.onClick(challenge.gameObject);
+            session.StepUntil(() => map.CurMapId == 30401);
+        }
+
+        [Fact]
+        public void AnAbyssBossAboveThePlayersLevelIsNotChallenged()
+        {
+            OpenAbyssTab();
+            BloodBossView view = Singleton<BloodBossView>.Instance;
+            GameObject tyrant = view.FindChild("go_copy/sv_/grid_/3040002");
+            tyrant.GetComponent<Button>().onClick(tyrant);
+            Assert.Equal("< Abyss tyrant >", view.FindInChild<UILabel>("go_info/go_title/lab_title").text);
+
+            Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
+            challenge.onClick(challenge.gameObject);
+            session.Step(5);
+            Assert.Equal("等级不满足要求", session.LastMessage);
+            Assert.Equal(10000u, map.CurMapId);
+        }
+
+        [Fact]
+        public void ZorkDoorTabShowsTheOpenGatesAndEntersOneAfterTheWarning()
+        {
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_ZORK_DOOR);
+            ZorkDoorBossView view = Singleton<ZorkDoorBossView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+            // The placeholder prefab has no gate row; the gate list gets the first one, as its
+            // prefab has, before the door's info arrives.
+            view.FindChild("grid/0");
+            session.StepUntil(() => Singleton<ZorkDoorBossMode>.Instance.aliveMaps.Count == 1);
+
+            Assert.Equal("已开启", view.FindInChild<UILabel>("lab_time").text);
+            GameObject gate = view.FindChild("grid/0");
+            Assert.Equal("Gate of flame", gate.FindInChild<UILabel>("lab_1").text);
+            Assert.False(gate.FindChild("btn/suo").activeSelf);
+
+            Button enter = gate.FindInChild<Button>("btn");
+            enter.onClick(enter.gameObject);
+            session.PressConfirmOk();
+            session.StepUntil(() => map.CurMapId == 30601);
+        }
+    
+        [Fact]
+        public void ZorkDoorFollowButtonFollowsItsGatesAndAgainUnfollowsThem()
+        {
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_ZORK_DOOR);
+            ZorkDoorBossView view = Singleton<ZorkDoorBossView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+            Button follow = view.FindInChild<Button>("follow");
+            GameObject flag = follow.gameObject.FindChild("flag");
+            Assert.False(flag.activeSelf);
+
+            follow.onClick(follow.gameObject);
+            session.StepUntil(() => flag.activeSelf);
+            follow.onClick(follow.gameObject);
+            session.StepUntil(() => !flag.activeSelf);
+        }
+    }
+}

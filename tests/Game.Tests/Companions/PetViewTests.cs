@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Role.Goods;
+using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Pet;
+using com.game.module.test;
+using com.game.vo;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Companions
+{
+    // The pet view (PetView, internal: reached through Internal): its release and rename dialogs
+    // and its lotto page (PetLottoView), answered by the server stand-in from petviews.script. The
+    // view asks for the pet list as it opens and opens only once the player has a pet (the main
+    // view's pet head opens it on its advance page). The dialogs are opened as the advance page
+    // would open them; that page (PetAdvanceView) is missing from the source.
+    [Collection("AppNet")]
+    public class PetViewTests : IDisposable
+    {
+        private ServerSession server = new ServerSession("../Companions/petviews.script");
+        private object mode = Internal.Fresh("Com.Game.Module.Pet.PetMode");
+        private object view;
+        private List<int> codes = new List<int>();
+        private DataUpateHandler record;
+        private int shownBefore;
+
+        public PetViewTests()
+        {
+            Internal.Fresh("Com.Game.Module.Pet.PetControl");
+            view = Internal.Fresh("Com.Game.Module.Pet.PetView");
+            ServerSession.Fresh<PetLottoView>();
+            ServerSession.Fresh<CommonNewItemsAlertView>();
+            ServerSession.Fresh<GoodsGuideToGetView>();
+            record = (sender, code) => codes.Add(code);
+            mode.GetType().GetEvent("dataUpdated").AddEventHandler(mode, record);
+        }
+
+        public void Dispose()
+        {
+            mode.GetType().GetEvent("dataUpdated").RemoveEventHandler(mode, record);
+            server.Dispose();
+        }
+
+        private List<PetVo> Pets
+        {
+            get { return (List<PetVo>) Internal.Get(mode, "AllPets"); }
+        }
+
+        // page: PetView.OpenType (0 the advance page, 1 the lotto page).
+        private void OpenPetView(int page = 0)
+        {
+            Internal.Call(view, "OpenView", Enum.ToObject(Internal.Type("Com.Game.Module.Pet.PetView+OpenType"), page), 0, false);
+        }
+
+        // Opens the view as the player does: the first press finds no pet yet, the list arrives,
+        // the second press opens it.
+        private void OpenWithPets(int page = 0)
+        {
+            OpenPetView(page);
+            server.StepUntil(() => Pets.Count == 2);
+            OpenPetView(page);
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
+            shownBefore = server.Shown.Count;
+        }
+
+        // The messages shown since the view opened.
+        private List<string> Shown
+        {
+            get { return server.Shown.GetRange(shownBefore, server.Shown.Count - shownBefore); }
+        }
+
+        [Fact]
+        public void OpeningWithNoPetYetAsksForTheListAndStaysClosed()
+        {
+            OpenPetView();
+            server.StepUntil(() => Pets.Count == 2);
+            Assert.Equal(new List<string> { "PetView_100" }, server.Shown);
+            Assert.False((bool) Internal.Get(view, "IsOpened"));
+        }
+
+        [Fact]
+        public void ReleaseDialogReleasesARestingPetButNotOneInTheLineupNorTheLast()
+        {
+            OpenWithPets();
+            PetReleaseView release = (PetReleaseView) Internal.Get(view, "petReleaseView");
+            release.OpenView(Pets[0]);
+            UICamera.Click(release.FindChild("btn_go"));
+            Assert.Equal(new List<string> { "PetReleaseView_100" }, Shown);
+
+            release.OpenView(Pets[1]);
+            UICamera.Click(release.FindChild("btn_go"));
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_RELEASED));
+            Assert.Equal(new List<ulong> { 90001 }, Pets.ConvertAll(p => p.Id));
+            Assert.False(release.FindChild("btn_go").activeInHierarchy);
+
+            release.OpenView(Pets[0]);
+            UICamera.Click(release.FindChild("btn_go"));
+            Assert.Equal(new List<string> { "PetReleaseView_100", "PetReleaseView_200" }, Shown);
+        }
+
+        [Fact]
+        public void RenameDialogSendsTheNameTypedAndRefusesAnEmptyOne()
+        {
+            OpenWithPets();
+            PetChangeNameView rename = (PetChangeNameView) Internal.Get(view, "petChangeNameView");
+            rename.OpenView(Pets[1]);
+            UICamera.Click(rename.FindChild("btn_change"));
+            Assert.Equal(new List<string> { "不能为空" }, Shown);
+
+            rename.FindInChild<UIInput>("input").value = "Blaze";
+            UICamera.Click(rename.FindChild("btn_change"));
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_RENAME));
+            Assert.Equal("Blaze", Pets[1].pPet.name);
+        }
+
+        [Fact]
+        public void LottoPageShowsTheDrawInfoAndTheFreeDrawGivesItsCard()
+        {
+            OpenWithPets(1);
+            PetLottoView lotto = Singleton<PetLottoView>.Instance;
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_LOTTO_INFO));
+            Assert.Equal("[e9c984]再购买[129f31]10[e9c984]次必定获得", lotto.FindInChild<UILabel>("times").text);
+            Assert.Equal("免费", lotto.FindInChild<UILabel>("time").text);
+
+            // The request goes after the 2.5 s draw animation.
+            UICamera.Click(lotto.FindChild("btn_one"));
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_LOTTO));
+            Assert.Equal("[e9c984]再购买[129f31]9[e9c984]次必定获得", lotto.FindInChild<UILabel>("times").text);
+            Assert.NotEqual("免费", lotto.FindInChild<UILabel>("time").text);
+            Assert.True(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void TenDrawWithoutTheDiamondsOpensTheGuideAndDrawsNothing()
+        {
+            MeVo.instance.diamond = 0;
+            OpenWithPets(1);
+            PetLottoView lotto = Singleton<PetLottoView>.Instance;
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_LOTTO_INFO));
+
+            UICamera.Click(lotto.FindChild("btn_ten"));
+            server.StepUntil(() => Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            server.Step(90);
+            Assert.DoesNotContain(PetMode_UPDATE_LOTTO, codes);
+        }
+
+        private const int PetMode_UPDATE_LOTTO_INFO = 21;
+        private const int PetMode_UPDATE_LOTTO = 22;
+        private const int PetMode_UPDATE_RELEASED = 8;
+        private const int PetMode_UPDATE_RENAME = 9;
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using com.game.module.map;
+using com.game.module.test;
+using Com.Game.Module.Copy;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Copy
+{
+    // The material copies as the program joins them: the material screen (opened on the mount
+    // realm, 441, as the guide opens it) asks for every group's info, CopyControl hands the 8_3
+    // reply to MaterialCopyModel, the screen shows the entries left on the floor chosen and its
+    // button enters the floor's map. Answered by the server stand-in from copy.script.
+    [Collection("AppNet")]
+    public class MaterialCopyTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Copy/copy.script");
+        private MapMode map;
+        private MaterialCopyView view;
+
+        public MaterialCopyTests()
+        {
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<CopyControl>();
+            ServerSession.Fresh<MaterialCopyModel>();
+            view = ServerSession.Fresh<MaterialCopyView>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+        }
+
+        public void Dispose()
+        {
+            map.Clear();
+            session.Dispose();
+        }
+
+        private void OpenOnTheFirstFloor()
+        {
+            view.OpenView(441);
+            session.StepUntil(() => view.m_curInfo != null);
+            Assert.Equal(26101u, view.m_curMapId.map);
+        }
+
+        [Fact]
+        public void MaterialScreenShowsTheEntriesLeftAndItsButtonEntersTheFloor()
+        {
+            OpenOnTheFirstFloor();
+            Assert.Equal("2", view.FindInChild<UILabel>("enter_num/score_need").text);
+            Button go = view.FindInChild<Button>("btn_go");
+            Assert.Equal("挑战", go.label.text);
+
+            go.onClick(go.gameObject);
+            session.StepUntil(() => map.CurMapId == 26101);
+        }
+
+        [Fact]
+        public void AFloorAboveThePlayersLevelIsNotEntered()
+        {
+            OpenOnTheFirstFloor();
+            // The second floor's tab (the grid's second row) picks it.
+            view.FindInChild<UIGrid>("lvlTog/grid").transform.GetChild(1).GetComponent<UIToggle>().value = true;
+            Assert.Equal(26102u, view.m_curMapId.map);
+            Button go = view.FindInChild<Button>("btn_go");
+            go.onClick(go.gameObject);
+            session.Step(5);
+            Assert.Equal("等级不足", session.LastMessage);
+            Assert.Equal(10000u, map.CurMapId);
+        }
+    }
+}

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using com.game;
+using com.game.module.test;
+using com.game.vo;
+using com.game.module.Role.Equip;
+using Com.Game.Module.Equip;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using Game.Tests.UI;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Items
+{
+    // Wearing and taking off equipment from the equipment tips view (EquiptTipsView ->
+    // Equip1Control -> 5_6 / 5_7) against equip.script; the bag and the worn set arrive through
+    // GoodsControl and RoleControl as at the start.
+    [Collection("AppNet")]
+    public class EquipTests : IDisposable
+    {
+        private ServerSession test = new ServerSession("../Items/equip.script");
+        private GoodsMode goods = Singleton<GoodsMode>.Instance;
+        private RoleMode role = Singleton<RoleMode>.Instance;
+
+        public EquipTests()
+        {
+            // The controls' handlers on this test's Main (the role's first: a bag listener left
+            // by another test may throw in GoodsControl's handler of the same frame).
+            ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Listen<Equip1Control>();
+            MeVo.instance.job = 1;
+            MeVo.instance.Level = 20;
+            MeVo.instance.FightPoint = 1000;
+            role.curSet = RoleMode.EQUIP_SET1;
+            role.equipList.Clear();
+            AppNet.gameNet.send(Module_5.write_5_1(1));
+            AppNet.gameNet.send(Module_5.write_5_1(2));
+            test.StepUntil(() => goods.GoodsDic.ContainsKey(803) && role.getEquipById(802) != null);
+        }
+
+        public void Dispose()
+        {
+            test.Dispose();
+            // The next tests find a bag without these stacks.
+            ServerSession.Fresh<GoodsMode>();
+        }
+
+        private EquiptTipsView OpenTips(uint id)
+        {
+            EquiptTipsView view = Singleton<EquiptTipsView>.Instance;
+            view.OpenViewByVo(goods.GetPGoodsById(id), EquiptTipsState.BagShow);
+            UITest.StepUntil(() => view.IsOpened);
+            Assert.True(view.IsOpened);
+            return view;
+        }
+
+        [Fact]
+        public void WearPressedInTheTipsMovesTheSwordFromTheBagIntoTheWeaponSlot()
+        {
+            EquiptTipsView view = OpenTips(801);
+            Assert.True(view.btn_equip.gameObject.activeSelf);
+            Assert.False(view.btn_unDress.gameObject.activeSelf);
+
+            UICamera.Click(view.btn_equip.gameObject);
+            test.StepUntil(() => role.getEquipById(801) != null);
+
+            Assert.Equal(101000101u, role.getEquipByPos(1, RoleMode.EQUIP_SET1).goodsId);
+            Assert.False(view.IsOpened);
+        }
+
+        [Fact]
+        public void TakeOffPressedInTheTipsPutsTheArmourBackInTheBag()
+        {
+            EquiptTipsView view = OpenTips(802);
+            Assert.True(view.btn_unDress.gameObject.activeSelf);
+
+            UICamera.Click(view.btn_unDress.gameObject);
+            test.StepUntil(() => goods.GetPGoodsById(802).pos == 3);
+
+            Assert.Null(role.getEquipById(802));
+            Assert.Contains(LanguageManager.GetWord("ClosetControl_100"), test.Shown);
+        }
+
+        [Fact]
+        public void AppraisePressedInTheTipsAsksToConfirmAndBindsTheBlade()
+        {
+            EquiptTipsView view = OpenTips(804);
+            Assert.Equal("鉴定", view.btn_equip.FindInChild<UILabel>("label").text);
+            List<int> codes = test.Record(Singleton<Equip1Mode>.Instance);
+
+            UICamera.Click(view.btn_equip.gameObject);
+            test.PressConfirmOk();
+            test.StepUntil(() => goods.GetPGoodsById(804).bind == 1);
+
+            Assert.Equal(new List<int> { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_APPRAISE }, codes);
+            Assert.Null(role.getEquipById(804));
+        }
+
+        [Fact]
+        public void SalvageTakesThePieceFromTheBagAndTheRecycleValueArrives()
+        {
+            Equip1Mode mode = Singleton<Equip1Mode>.Instance;
+            List<int> codes = test.Record(mode);
+            Singleton<Equip1Control>.Instance.EquipDestroy(new List<PCustomDataType.PKeyValue> { new PCustomDataType.PKeyValue { key = 803, val = 1 } });
+            test.StepUntil(() => !goods.GoodsDic.ContainsKey(803));
+            Assert.Equal(mode.UPDATE_EQUIP_DESTORY, codes[0]);
+
+            Singleton<Equip1Control>.Instance.Request_14_59();
+            test.StepUntil(() => codes.Contains(mode.UPDATE_EQUIP_COLLECT));
+            Assert.Equal(250u, mode.equipCollectV);
+        }
+
+        [Fact]
+        public void TheBetterPiecesInTheBagAreOfferedAndWornFromTheOffer()
+        {
+            // A second after the bag arrives, its pieces that beat the worn set are offered, the
+            // strongest first; the helmet (level 90) is not.
+            EquipPutOnView offer = Singleton<EquipPutOnView>.Instance;
+            test.StepUntil(() => offer.IsOpened && offer.gameObject != null && Singleton<EquipPutOnMode>.Instance.tipsEquipList.Count == 2);
+            Assert.Equal(801u, offer.curGoods.id);
+
+            UICamera.Click(offer.FindChild("btn_puton"));
+            test.StepUntil(() => role.getEquipById(801) != null);
+
+            Assert.Equal(804u, offer.curGoods.id);
+            UICamera.Click(offer.FindChild("btn_close"));
+            Assert.False(offer.IsOpened);
+        }
+
+        [Fact]
+        public void RefusedWearShowsTheErrorAndLeavesTheHelmetInTheBag()
+        {
+            List<int> codes = test.Record(Singleton<Equip1Mode>.Instance);
+            Singleton<Equip1Control>.Instance.requestTakeOnEquip(goods.GetPGoodsById(803), goods.GOODS_REPOS, role.curSet);
+            test.StepUntil(() => codes.Count > 0);
+
+            Assert.Equal("Your level is too low for this equipment", test.LastMessage);
+            Assert.Equal(new List<int> { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_SUCC }, codes);
+            Assert.True(goods.GoodsDic.ContainsKey(803));
+        }
+    }
+}

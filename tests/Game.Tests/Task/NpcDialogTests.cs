@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using com.game.module.NpcDialog;
+using com.game.module.Task;
+using com.game.module.test;
+using Game.Tests.Net;
+using NewTaskOrNpc;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Task
+{
+    /// <summary>
+    /// Talking to a quest npc against the server stand-in, as a click on an npc does
+    /// (ClickEventHandler, type 200): NpcDialogModel.SetCurNpc, then NpcDialogView opens and
+    /// shows the npc's task in NewTaskView; its task button acts on the task and closes both.
+    /// The task list is loaded and the main screen open first.
+    /// </summary>
+    public abstract class NpcDialogSession : IDisposable
+    {
+        internal ServerSession session;
+        protected TaskModel model;
+
+        protected NpcDialogSession(string script)
+        {
+            session = new ServerSession("../Task/" + script);
+            model = ServerSession.Fresh<TaskModel>();
+            ServerSession.Fresh<TaskControl>();
+            ServerSession.Fresh<NpcDialogModel>();
+            ServerSession.Fresh<NpcDialogView>();
+            ServerSession.Fresh<NewTaskView>();
+            List<int> codes = session.Record(model);
+            model.GetTaskInfo();
+            session.StepUntil(() => codes.Contains(TaskModel.UpdateAllTask));
+            com.game.MapParser.Instance.MapId = 10000;
+            Singleton<com.game.module.main.MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+        }
+
+        public void Dispose()
+        {
+            ServerSession.Fresh<TaskModel>();
+            ServerSession.Fresh<TaskControl>();
+            com.game.MapParser.Instance.MapId = 0;
+            session.Dispose();
+        }
+
+        protected void TalkTo(uint npcId)
+        {
+            Singleton<NpcDialogModel>.Instance.SetCurNpc(npcId, 0u, 200);
+            Singleton<NpcDialogView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<NewTaskView>.Instance.IsOpened);
+        }
+
+        protected static void PressTaskButton()
+        {
+            Button button = Singleton<NewTaskView>.Instance.FindInChild<Button>("anchor/task/btn_task");
+            button.onClick(button.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// The done main quest 110001 waits at npc 100001 (task.script): its dialog hands it in.
+    /// </summary>
+    [Collection("AppNet")]
+    public class NpcDialogTests : NpcDialogSession
+    {
+        private const uint MainTaskId = 110001;
+
+        public NpcDialogTests() : base("task.script")
+        {
+        }
+
+        [Fact]
+        public void TalkingToTheQuestNpcCommitsTheDoneMainQuest()
+        {
+            TalkTo(100001);
+            Assert.Equal(MainTaskId, Singleton<NpcDialogModel>.Instance.CurrentTaskVo.TaskId);
+            Assert.Equal("Test main quest", Singleton<NewTaskView>.Instance.FindInChild<UILabel>("anchor/bg/title_bg/title").text);
+            Assert.True(Singleton<NewTaskView>.Instance.FindChild("anchor/task").activeSelf);
+
+            PressTaskButton();
+            Assert.False(Singleton<NpcDialogView>.Instance.IsOpened);
+            session.StepUntil(() => model.GetTaskVoById(MainTaskId) == null);
+            Assert.Equal(110002u, model.GetTaskVoByType(TaskType.Main).TaskId);
+        }
+    }
+
+    /// <summary>
+    /// A quest done by talking (subType 5, task_talk.script): its npc's dialog offers the talk,
+    /// and the button sends the talk (6_10) instead of a commit; the server's progress (6_5)
+    /// makes the quest ready to hand in.
+    /// </summary>
+    [Collection("AppNet")]
+    public class NpcTalkTests : NpcDialogSession
+    {
+        private const uint TalkTaskId = 101005;
+
+        public NpcTalkTests() : base("task_talk.script")
+        {
+        }
+
+        [Fact]
+        public void TalkingToTheTalkQuestsNpcMakesItReadyToHandIn()
+        {
+            Assert.False(model.GetTaskVoById(TalkTaskId).CanCommit);
+            TalkTo(100002);
+            Assert.Equal(TalkTaskId, Singleton<NpcDialogModel>.Instance.CurrentTaskVo.TaskId);
+
+            PressTaskButton();
+            session.StepUntil(() => model.GetTaskVoById(TalkTaskId).CanCommit);
+            Assert.Equal(TaskStatu.StatuFinished, model.GetTaskVoById(TalkTaskId).Statu);
+            Assert.Equal(1u, model.GetTaskVoById(TalkTaskId).Num);
+        }
+    }
+}

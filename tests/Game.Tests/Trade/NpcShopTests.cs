@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using com.game.vo;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Trade
+{
+    // The NPC shop (ShopView, opened by talking to the shop NPC): opening asks for the goods
+    // (5_18) and lists them; goods are bought (5_19) through ShopMode.AutoBuyByID, as the potion
+    // auto-buy does. ShopControl hands the replies to ShopMode (all internal to the game).
+    // Answers come from trade.script.
+    [Collection("AppNet")]
+    public class NpcShopTests : IDisposable
+    {
+        private const string Module = "Assets.Scripts.com.game.module.Shop.";
+
+        private ServerSession session = new ServerSession("../Trade/trade.script");
+        private object mode;
+        private object view;
+        private uint gold = MeVo.instance.gold;
+
+        public NpcShopTests()
+        {
+            mode = Internal.Fresh(Module + "ShopMode");
+            Internal.Fresh(Module + "ShopControl");
+            view = Internal.Fresh(Module + "ShopView");
+            Internal.Call(view, "OpenView");
+            session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Internal.Get(mode, "Infos") != null);
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+            MeVo.instance.gold = gold;
+        }
+
+        private string Label(string path)
+        {
+            GameObject root = (GameObject)Internal.Get(view, "gameObject");
+            return root.transform.Find("duihuan/StoreView/mainView/right/goodsListContainer/grid/" + path).GetComponent<UILabel>().text;
+        }
+
+        private void Buy(uint goodsId, ushort num)
+        {
+            Internal.Call(mode, "AutoBuyByID", goodsId, num);
+        }
+
+        [Fact]
+        public void ShopListsItsGoodsAndABuyIsAnswered()
+        {
+            Assert.Equal(2, ((IList)Internal.Get(mode, "Infos")).Count);
+            Assert.Contains("Small potion", Label("0/mz"));
+            Assert.Equal("10", Label("0/price"));
+            Assert.Contains("Large potion", Label("1/mz"));
+            Assert.Equal("50", Label("1/price"));
+
+            MeVo.instance.gold = 100;
+            Internal.Set(mode, "ShopBuyIndex", -1);
+            Buy(100001, 1);
+            session.StepUntil(() => (int)Internal.Get(mode, "ShopBuyIndex") == 0);
+            Assert.Equal(new[] { "ShopControl_100" }, session.Shown);
+        }
+
+        [Fact]
+        public void BuyIsCutToWhatTheGoldPaysForAndNothingIsSentWhenItPaysForNone()
+        {
+            MeVo.instance.gold = 20;
+            Buy(100002, 3);
+            session.Step(30);
+            Assert.Empty(session.Shown);
+
+            // 120 gold pays for two of the three 50-gold potions: the stand-in takes two only.
+            MeVo.instance.gold = 120;
+            Buy(100002, 3);
+            session.StepUntil(() => session.Shown.Count > 0);
+            Assert.Equal(new[] { "ShopControl_100" }, session.Shown);
+            Assert.Equal(1, (int)Internal.Get(mode, "ShopBuyIndex"));
+        }
+    }
+}

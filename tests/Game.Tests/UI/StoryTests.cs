@@ -1,0 +1,59 @@
+using System;
+using com.game.module.map;
+using com.game.module.test;
+using Com.Game.Module.Story;
+using Game.Tests.Net;
+using Xunit;
+
+namespace Game.Tests.UI
+{
+    /// <summary>
+    /// A cutscene as a guide step, a trap or a wedding starts it (StoryControl.PlayStory): the
+    /// story Resources/Xml/Story/lords_intro.xml opens the story view, slides the black bars in
+    /// and shows its subtitle over the hidden main screen; the bars' skip button ends the story at once.
+    /// </summary>
+    [Collection("AppNet")]
+    public class StoryTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../PvP/pvp.script");
+
+        public StoryTests()
+        {
+            ServerSession.Fresh<StoryControl>();
+            ServerSession.Fresh<StoryMode>();
+            ServerSession.Fresh<StoryView>();
+            ServerSession.Fresh<BlackSlideStoryView>();
+            com.game.MapParser.Instance.MapId = 10000;
+            Singleton<com.game.module.main.MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<com.game.module.main.MainView>.Instance.IsOpened);
+            // The player's display, as entering a scene makes it (the main screen hides with it).
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
+            ServerSession.Fresh<MapControl>().CreateMe(() => { });
+        }
+
+        public void Dispose()
+        {
+            MapMode.InStory = false;
+            com.game.AppMap.Instance.me = null;
+            com.game.MapParser.Instance.MapId = 0;
+            session.Dispose();
+        }
+
+        [Fact]
+        public void StoryShowsItsSubtitleAndSkipEndsIt()
+        {
+            bool ended = false;
+            Singleton<StoryControl>.Instance.PlayStory("lords_intro", () => ended = true);
+            session.StepUntil(() => Singleton<BlackSlideStoryView>.Instance.IsOpened && Singleton<StoryView>.Instance.IsOpened && Singleton<StoryView>.Instance.SubtitleWindow.activeSelf);
+            Assert.Equal("The lords gather at the gate", Singleton<StoryView>.Instance.SubtitleText.text);
+            Assert.True(MapMode.InStory);
+
+            Button skip = Singleton<BlackSlideStoryView>.Instance.FindInChild<Button>("skip");
+            skip.onClick(skip.gameObject);
+            session.StepUntil(() => ended);
+            Assert.False(MapMode.InStory);
+            Assert.Null(StoryActionMgr.Instance.CurAction);
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using com.game.module.cardReward;
+using com.game.module.test;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Welfare
+{
+    // The card draw, started as GoodsMode starts it when a card-draw gift is used: the view opens
+    // and the draw is asked for (147_1); once the four prizes are shown and shuffled, pressing a
+    // card turns it (147_2) and the finish button ends the draw (147_3), which closes the view.
+    [Collection("AppNet")]
+    public class CardRewardTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Welfare/welfare.script");
+        private CardRewardMode mode;
+        private CardRewardView view;
+
+        public CardRewardTests()
+        {
+            mode = ServerSession.Fresh<CardRewardMode>();
+            ServerSession.Fresh<CardRewardControl>();
+            view = ServerSession.Fresh<CardRewardView>();
+            view.OpenView();
+            Singleton<CardRewardControl>.Instance.Request147_1(77);
+            mode.goodsId = 77;
+            // The prizes are shown, turned over and shuffled before the cards can be pressed.
+            session.StepUntil(() => view.IsOpened && Back(3).onClick != null);
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+        }
+
+        private UIWidgetContainer Back(int card)
+        {
+            return view.FindInChild<UIWidgetContainer>("cards/" + (card - 1) + "/back/bg");
+        }
+
+        [Fact]
+        public void PressedCardShowsTheFirstPrizeAndFinishingClosesTheView()
+        {
+            Assert.Equal(4, mode.goodsList.Count);
+
+            Back(2).onClick(Back(2).gameObject);
+            session.StepUntil(() => mode.curGet.times == 1);
+            session.Step(30);
+
+            Assert.Equal("Small potion", view.FindInChild<UILabel>("cards/1/front/name").text);
+            // The cards not turned show the next card's price.
+            Assert.Equal("10", view.FindInChild<UILabel>("cards/0/back/price").text);
+            GameObject finish = view.FindChild("btn_over");
+            Assert.True(finish.activeSelf);
+
+            finish.GetComponent<Button>().onClick(finish);
+            session.StepUntil(() => !view.IsOpened);
+            Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void RefusedCardShowsTheErrorAndCannotBePressedAgain()
+        {
+            Back(3).onClick(Back(3).gameObject);
+            session.StepUntil(() => session.Shown.Count > 0);
+
+            Assert.Equal(new[] { "Not enough diamonds to turn this card" }, session.Shown);
+            Assert.Null(Back(3).onClick);
+            Assert.False(view.FindChild("btn_over").activeSelf);
+        }
+    }
+}
