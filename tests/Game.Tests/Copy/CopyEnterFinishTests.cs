@@ -16,7 +16,8 @@ namespace Game.Tests.Copy
 {
     // Entering and finishing a story copy as the program joins them: the copy screen (CopyView,
     // CopyPointView) asks for the stages' info, its fight button changes the map; killing the boss
-    // brings the copy reward to AwardControl, the award screen opens and claiming leaves the copy.
+    // brings the copy reward to AwardControl, the award screen opens and claiming leaves the copy;
+    // dying there opens the fail screen, whose exit leaves it too.
     // Answered by the server stand-in from copy.script.
     [Collection("AppNet")]
     public class CopyEnterFinishTests : IDisposable
@@ -120,6 +121,22 @@ namespace Game.Tests.Copy
             Button sweep = screen.FindInChild<Button>("remain/btn_saodang");
             sweep.onClick(sweep.gameObject);
             Assert.Equal(LanguageManager.GetWord("CopyPointView_3200"), MessageManager.messages[MessageManager.messages.Count - 1]);
+        }
+    
+        [Fact]
+        public void DyingInTheCopyOpensTheFailScreenAndItsExitLeavesTheCopy()
+        {
+            EnterMap(20101);
+            // What the player's display does when the player dies in a copy.
+            Singleton<CopyControl>.Instance.OpenCopyFailView(2);
+            CopyFailView fail = Singleton<CopyFailView>.Instance;
+            session.StepUntil(() => fail.IsOpened);
+            Assert.Equal(2, fail.type);
+
+            Button exit = fail.FindInChild<Button>("panel/button_exit");
+            exit.onClick(exit.gameObject);
+            session.StepUntil(() => map.CurMapId == 10000);
+            Assert.False(fail.IsOpened);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using com.game.manager;
 using com.game.Public.Message;
 using Game.Tests.Net;
@@ -7,9 +8,10 @@ using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // Seven-day goals: the goals info the server sends on connecting (29_63) and the answer to a
-    // day-reward claim (29_66) reach GiftSevenDayControl's handlers, which hand them to
-    // GiftSevenDayMode. Both classes are internal to the game, so they are reached by name.
+    // Seven-day goals: the goals info the server sends on connecting (29_63) and the answers to a
+    // day-reward claim (29_66) and a goal-reward claim (29_64) reach GiftSevenDayControl's
+    // handlers, which hand them to GiftSevenDayMode. Both classes are internal to the game, so
+    // they are reached by name.
     [Collection("AppNet")]
     public class SevenDayGiftTests : IDisposable
     {
@@ -67,6 +69,27 @@ namespace Game.Tests.Welfare
 
             Assert.Equal(new[] { "This day's reward is not reached yet" }, session.Shown);
             Assert.Equal(0u, Info.dailyReward[1].state);
+        }
+
+        [Fact]
+        public void DoneGoalTakenMovesItToTheDoneGoals()
+        {
+            Internal.Call(control, "GetReward", (ushort) 5001);
+            session.StepUntil(() => Info.list[0].doneList.Count == 1);
+
+            Assert.Equal(new List<uint> { 5002 }, Info.list[0].doList);
+            Assert.Equal(new List<uint> { 5001 }, Info.list[0].doneList);
+            Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void RefusedGoalRewardShowsTheErrorAndTheGoalStaysToTake()
+        {
+            Internal.Call(control, "GetReward", (ushort) 5002);
+            session.StepUntil(() => session.Shown.Count > 0);
+
+            Assert.Equal(new[] { "This goal's reward is already taken" }, session.Shown);
+            Assert.Equal(new List<uint> { 5001, 5002 }, Info.list[0].doList);
         }
     }
 }
