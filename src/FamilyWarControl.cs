@@ -5,9 +5,8 @@ using com.net.interfaces;
 using Proto;
 
 /// <summary>
-/// The clan war: passes the 55_x replies to FamilyWarModel. The clan-war requests have no
-/// Module_55 builders in src/Proto yet, so the Request_55_x methods send nothing until they
-/// exist.
+/// The clan war: sends the 55_x requests (bare, Module_55) and passes the 55_x replies to
+/// FamilyWarModel.
 /// </summary>
 public class FamilyWarControl : BaseControl<FamilyWarControl>
 {
@@ -36,30 +35,37 @@ public class FamilyWarControl : BaseControl<FamilyWarControl>
 
     public void Request_55_1()
     {
+        AppNet.gameNet.send(Module_55.write_55_1());
     }
 
     public void Request_55_2()
     {
+        AppNet.gameNet.send(Module_55.write_55_2());
     }
 
     public void Request_55_6()
     {
+        AppNet.gameNet.send(Module_55.write_55_6());
     }
 
     public void Request_55_7()
     {
+        AppNet.gameNet.send(Module_55.write_55_7());
     }
 
     public void Request_55_8()
     {
+        AppNet.gameNet.send(Module_55.write_55_8());
     }
 
     public void Request_55_10()
     {
+        AppNet.gameNet.send(Module_55.write_55_10());
     }
 
     public void Request_55_12()
     {
+        AppNet.gameNet.send(Module_55.write_55_12());
     }
 
     private void Fun_55_1(INetData data)

@@ -112,6 +112,11 @@ namespace com.net
                     // What NetData holds is the command and the body: the frame from offset 8.
                     NetData data = new NetData(frame.Length - 8);
                     System.Array.Copy(frame, 8, data.GetBuffer(), 0, frame.Length - 8);
+                    if (socket != s)
+                    {
+                        // Closed meanwhile: AppNet.main may already be the next link's.
+                        break;
+                    }
                     AppNet.main.PushData(data);
                 }
                 Lost(s, null);

@@ -43,6 +43,8 @@ namespace Game.Tests.Companions
 
         private void OpenView(WingViewType page = WingViewType.Wing)
         {
+            // The wait below is for the view's own 51_1, not one asked for before.
+            codes.Clear();
             Internal.Call(view, "OpenView", page, 1);
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
         }

@@ -98,7 +98,10 @@ namespace Game.Tests.Guild
             UICamera.Click(create.FindChild("btn_create"));
 
             GuildView hall = Singleton<GuildView>.Instance;
-            session.StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null);
+            // The info page draws the guild on the answer to its own 31_6, which may come after
+            // the hall's.
+            session.StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null
+                && hall.FindInChild<UILabel>("main/left/guild_info/grid/0/left/labelLeft").text != string.Empty);
             PlayerLoop.Step();
             Assert.Equal(9u, MeVo.instance.guildId);
             Assert.Equal((byte)GuildPosition.LEADER, MeVo.instance.guildPosition);

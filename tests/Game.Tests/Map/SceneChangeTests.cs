@@ -151,6 +151,11 @@ namespace Game.Tests.Map
             mode.changeScene(10000u);
             ServerSendsChangeScene(0, 10000u, 0, 0, 1);
             mode.ChangeSceneOver();
+            // The main view, loaded on a later frame, ends the change again when it opens.
+            for (int i = 0; i < 3; i++)
+            {
+                PlayerLoop.Step();
+            }
             codes.Clear();
 
             Assert.True(mode.changeScene(99999u));

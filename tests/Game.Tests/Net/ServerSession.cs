@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using com.game;
 using com.game.manager;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.net;
@@ -30,6 +31,7 @@ namespace Game.Tests.Net
         public ServerSession(string script, bool config = true)
         {
             Application.logMessageReceived += OnLog;
+            HideMainSkills();
             server = new GameServerProcess(script);
             PlayerLoop.Reset();
             NetSocket.crypto = 0;
@@ -69,12 +71,36 @@ namespace Game.Tests.Net
         /// </summary>
         public static T Listen<T>() where T : new()
         {
-            com.game.Main.Main current = AppNet.main;
-            AppNet.main = new GameObject("Earlier").AddComponent<com.game.Main.Main>();
-            Singleton<T>.Instance.ToString();
-            AppNet.main = current;
+            // AppNet.main stays this session's Main throughout: the frames the socket's thread
+            // pushes meanwhile (the server's "on connect" ones) must not land on another Main.
+            if (!Made(typeof(T)))
+            {
+                // A new one registers its handlers on AppNet.main as it is made.
+                return Singleton<T>.Instance;
+            }
             typeof(T).GetMethod("NetListener", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Singleton<T>.Instance, null);
             return Singleton<T>.Instance;
+        }
+
+        /// <summary>
+        /// Whether Singleton&lt;type&gt; holds an instance.
+        /// </summary>
+        private static bool Made(Type type)
+        {
+            return typeof(Singleton<>).MakeGenericType(type).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) != null;
+        }
+
+        /// <summary>
+        /// The main view's skill buttons stay subscribed to the modes (skill, role, map, pet...)
+        /// when the view closes (the game never closes it): hidden, so no later test's update
+        /// reaches the buttons of a main view an earlier test opened.
+        /// </summary>
+        private static void HideMainSkills()
+        {
+            if (Made(typeof(MainView)))
+            {
+                Singleton<MainView>.Instance.skillView.Hide();
+            }
         }
 
         /// <summary>
@@ -164,6 +190,7 @@ namespace Game.Tests.Net
         {
             Application.logMessageReceived -= OnLog;
             unhook.ForEach(a => a());
+            HideMainSkills();
             // Views still open are closed first: some send a request on closing.
             Game.Tests.UI.UITest.CloseAllAndReset();
             AppNet.gameNet.close();

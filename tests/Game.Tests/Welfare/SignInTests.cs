@@ -36,8 +36,9 @@ namespace Game.Tests.Welfare
             // (7 days a line) before the answer fills it.
             session.StepUntil(() => view.IsOpened);
             view.FindInChild<UIGrid>("content/grid").maxPerLine = 7;
-            codes.Clear();
-            session.StepUntil(() => codes.Contains(mode.UPDATE_SIGN));
+            // The info is asked twice as the page opens (by ActivityView and by the page itself):
+            // both answers are in before a test begins, the page's own after the layout above.
+            session.StepUntil(() => codes.FindAll(c => c == mode.UPDATE_SIGN).Count == 2);
             session.Step(5);
         }
 

@@ -203,28 +203,23 @@ namespace com.game.module.map
         }
 
         /// <summary>
-        /// MapParser has loaded the map: the player stands on its tile, the camera follows it, on
-        /// the first entry of the session the modules send their first requests
-        /// (AppFacde.InitAfterIntoScene), and the main view opens; the change ends with it.
+        /// MapParser has loaded the map: the player stands on its tile, the camera follows it, and
+        /// the main view opens; the change ends when it is open (at once if it already was).
         /// </summary>
         private void SceneLoaded(uint mapId)
         {
             TestLog("7");
             InitMePos();
             InitMyCamera();
-            if (Singleton<MapMode>.Instance.IsFirstInToScene)
-            {
-                AppFacde.instance.InitAfterIntoScene();
-                Debug.Log("the modules' first requests sent");
-            }
             loadMapOk = true;
-            Singleton<MainView>.Instance.OpenView();
-            TryCallLoadMapOk();
+            Singleton<MainView>.Instance.OpenView(false);
         }
 
         /// <summary>
-        /// Ends the scene change once (the main view calls it when it is open): the loading view
-        /// closes and MapMode raises the change's end.
+        /// Ends the scene change once (the main view calls it when it is open): on the first entry
+        /// of the session the modules send their first requests (AppFacde.InitAfterIntoScene), whose
+        /// replies may need the main view's widgets; the loading view closes and MapMode raises the
+        /// change's end.
         /// </summary>
         public void TryCallLoadMapOk()
         {
@@ -233,6 +228,11 @@ namespace com.game.module.map
                 return;
             }
             loadMapOk = false;
+            if (Singleton<MapMode>.Instance.IsFirstInToScene)
+            {
+                AppFacde.instance.InitAfterIntoScene();
+                Debug.Log("the modules' first requests sent");
+            }
             if (StartLoadingView.Instance.IsOpened)
             {
                 StartLoadingView.Instance.CloseView();
