@@ -58,6 +58,8 @@ namespace Game.Tests.Welfare
         public void WarriorsTierIsTakenFromItsRow()
         {
             Transform grid = page.view.FindChild("list/sv_/grid_").transform;
+            // One entry an activity the server sent, filled as their replies come.
+            page.session.StepUntil(() => grid.childCount == 2);
             Assert.Equal("488", grid.GetChild(0).name);
             Assert.Equal("487", grid.GetChild(1).name);
             Assert.True(page.mode.ShowTip(488));
