@@ -44,6 +44,15 @@ namespace Game.Tests.Boss
             Assert.Equal(0u, Bosses()[0].focus);
         }
 
+        [Fact]
+        public void DropLogAnsweredIsKept()
+        {
+            Internal.Call(control, "Request_133_2");
+            session.StepUntil(() => ((List<PBossLog>)Internal.Get(mode, "dropLog")).Count > 0);
+            List<PBossLog> log = (List<PBossLog>)Internal.Get(mode, "dropLog");
+            Assert.Equal(100001u, Assert.Single(log).goodsId);
+        }
+
         private List<PBossSimple> Bosses()
         {
             return (List<PBossSimple>)Internal.Get(mode, "bossInfo");

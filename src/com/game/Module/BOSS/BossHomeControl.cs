@@ -14,6 +14,7 @@ namespace Com.Game.Module.BOSS
             // Each command number equals 133 * 256 plus the suffix of its handler, e.g. 34051 =
             // 34048 + 3.
             AppNet.main.addCMD(34049, Func_133_1);
+            AppNet.main.addCMD(34050, Func_133_2);
             AppNet.main.addCMD(34051, Func_133_3);
             AppNet.main.addCMD(34052, Func_133_4);
             AppNet.main.addCMD(34053, Func_133_5);
