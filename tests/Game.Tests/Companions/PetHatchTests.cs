@@ -39,9 +39,6 @@ namespace Game.Tests.Companions
         public void Dispose()
         {
             mode.GetType().GetEvent("dataUpdated").RemoveEventHandler(mode, record);
-            // The main view's skill buttons (shown on field maps) stay subscribed to the modes
-            // when the view closes; hidden here, so later tests' updates don't reach them.
-            Singleton<MainView>.Instance.skillView.Hide();
             server.Dispose();
             MapParser.Instance.MapId = 0;
             MapParser.Instance.IsWildMap = false;

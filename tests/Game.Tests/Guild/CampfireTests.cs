@@ -34,9 +34,6 @@ namespace Game.Tests.Guild
 
         public void Dispose()
         {
-            // The main screen's skill panel keeps its listeners while shown (the game never closes
-            // the main screen): it is hidden, so no later test's bag or skill update reaches it.
-            Singleton<MainView>.Instance.skillView.Hide();
             session.Dispose();
             com.game.MapParser.Instance.MapId = 0;
         }

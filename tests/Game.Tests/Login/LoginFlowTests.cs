@@ -31,14 +31,7 @@ namespace Game.Tests.Login
             ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             com.game.Main.Main main = NetTestHelpers.NewMain();
             AppNet.gameNet = NetFactory.newSocket();
-            // LoginControl registers its handlers on the Main current when it is made; one made
-            // before (by an earlier test) registers again on this test's Main.
-            int controls = com.game.Main.Main.Controls.Count;
-            LoginControl control = Singleton<LoginControl>.Instance;
-            if (com.game.Main.Main.Controls.Count == controls)
-            {
-                typeof(LoginControl).GetMethod("NetListener", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
-            }
+            ServerSession.Listen<LoginControl>();
             MessageManager.messages.Clear();
             // The view outlives a test while the clock starts again with each: its last try goes.
             typeof(LoginView).GetField("startConnectTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Singleton<LoginView>.Instance, 0f);
