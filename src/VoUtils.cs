@@ -512,10 +512,15 @@ public static class VoUtils
     }
 
     /// <summary>
-    /// Kind of goods, from its SysItemVo type (0 when the goods is not in the table).
+    /// Kind of goods: Equip for an equipment id (GoodsMode keeps those in EquipDic), else its
+    /// SysItemVo type (0 when the goods is not in the table).
     /// </summary>
     public static GoodsMode.GoodsType GetGoodsType(PGoods goods)
     {
+        if (goods != null && GoodsConst.IsEquip(goods.goodsId))
+        {
+            return GoodsMode.GoodsType.Equip;
+        }
         SysItemVo vo = goods != null ? BaseDataMgr.instance.getGoodsVo(goods.goodsId) : null;
         return (GoodsMode.GoodsType)(vo != null ? vo.type : 0);
     }

@@ -163,8 +163,10 @@ namespace com.game
 			Singleton<HpMpFlowControl>.Instance.ToString();
 			Singleton<GiftLotteryControl>.Instance.ToString();
 			Singleton<NewServerActivityControl>.Instance.ToString();
+			Singleton<NewYearActivityControl>.Instance.ToString();
 			Singleton<ChallengeLordsBattleControl>.Instance.ToString();
 			Singleton<BabelTowerControl>.Instance.ToString();
+			Singleton<MysteriousPlacesControl>.Instance.ToString();
 			Singleton<PUBGControl>.Instance.ToString();
 			Singleton<GuildWarControl>.Instance.ToString();
 			Singleton<RoleSkillViewControl>.Instance.ToString();

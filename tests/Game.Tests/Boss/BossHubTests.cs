@@ -28,6 +28,7 @@ namespace Game.Tests.Boss
             ServerSession.Fresh<VIPBossMode>();
             ServerSession.Fresh<BossRemindControl>();
             ServerSession.Fresh<BossRemindMode>();
+            ServerSession.Fresh<BossResurgenceRemindSettingView>();
             ServerSession.Fresh<BloodBossControl>();
             ServerSession.Fresh<BloodBossModel>();
             ServerSession.Fresh<ZorkDoorBossControl>();
@@ -140,6 +141,29 @@ namespace Game.Tests.Boss
             session.Step(5);
             Assert.Equal("等级不满足要求", session.LastMessage);
             Assert.Equal(10000u, map.CurMapId);
+        }
+
+        [Fact]
+        public void AbyssReminderSettingsFollowTheBossTickedAndLockTheOneAboveThePlayersLevel()
+        {
+            OpenAbyssTab();
+            Button setting = Singleton<BloodBossView>.Instance.FindInChild<Button>("go_setting");
+            setting.onClick(setting.gameObject);
+            BossResurgenceRemindSettingView settings = Singleton<BossResurgenceRemindSettingView>.Instance;
+            session.StepUntil(() => settings.IsOpened);
+
+            GameObject tyrant = settings.FindChild("go_root/list/sv_/grid_").transform.Find("3040002").gameObject;
+            Assert.False(tyrant.FindChild("btn_").activeSelf);
+            Assert.StartsWith("[af0000]需要等级达到99级", tyrant.FindInChild<UILabel>("lab_desc").text);
+            GameObject fiend = settings.FindChild("go_root/list/sv_/grid_").transform.Find("3040001").gameObject;
+            Assert.Equal("[402d27]Abyss fiend", fiend.FindInChild<UILabel>("lab_name").text);
+            Button tick = fiend.FindInChild<Button>("btn_");
+            tick.onClick(tick.gameObject);
+
+            Button ok = settings.FindInChild<Button>("btn_ok");
+            ok.onClick(ok.gameObject);
+            session.StepUntil(() => Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.BloodBoss, 3040001));
+            Assert.False(settings.IsOpened);
         }
 
         [Fact]

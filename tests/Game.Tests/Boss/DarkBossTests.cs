@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
+using com.game.module.Experience;
+using com.game.module.map;
 using com.game.module.test;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Boss
 {
     // The dark bosses as the program joins them (AppFacde.InitAfterIntoScene asks for their info
-    // and the assists count): DarkBossControl hands the replies to DarkBossModel. The dark boss
-    // tab's boss list needs row templates and a 3D preview that the placeholder prefab lacks, so
-    // the tests stop at the model. Answered by the server stand-in from boss.script.
+    // and the assists count): DarkBossControl hands the replies to DarkBossModel; the boss hub's
+    // dark boss tab lists the floor's bosses with the attempts left (of the day's liveness entry)
+    // and its challenge button enters the boss's hall. Answered by the server stand-in from
+    // boss.script.
     [Collection("AppNet")]
     public class DarkBossTests : IDisposable
     {
@@ -39,6 +44,44 @@ namespace Game.Tests.Boss
             Assert.True(mode.ShowTips);
             Assert.Equal(3050001u, Assert.Single(mode.DarkBossInfo).bossId);
             Assert.Equal(80000u, mode.DarkBossInfo[0].hp);
+        }
+
+        [Fact]
+        public void DarkBossTabListsTheFloorsBossAndItsChallengeEntersTheHall()
+        {
+            // What the start asks for on entering the scene: the day's liveness and the bosses.
+            Internal.Fresh("com.game.module.Experience.ExperienceControl");
+            Internal.Call(Internal.Instance("com.game.module.Experience.ExperienceControl"), "GetInfo");
+            Singleton<DarkBossControl>.Instance.CheckRedPointNeed();
+            session.StepUntil(() => mode.RemanTimes == 3 && Singleton<ExperienceMode>.Instance.Infos.ContainsKey(497));
+            ServerSession.Fresh<MapControl>();
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+
+            // The hub opened on its VIP tab, then its dark boss tab pressed; the placeholder prefab
+            // gets the first row of the boss list, as its prefab has.
+            ServerSession.Fresh<DarkBossView>();
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_VIPBOSS);
+            object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
+            session.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            GameObject hubObject = (GameObject)Internal.Get(hub, "gameObject");
+            hubObject.FindChild("DarkBossView/list/scrollview/grid/0");
+            hubObject.FindInChild<UIToggle>("function/DarkBoss").value = true;
+            DarkBossView view = Singleton<DarkBossView>.Instance;
+            session.StepUntil(() => view.IsOpened && view.FindInChild<UILabel>("add/lab_count").text == "剩余次数：3/3");
+
+            GameObject row = view.FindChild("list/scrollview/grid/0");
+            Assert.Equal("[ffffff]Shadow warden  0级", row.FindInChild<UILabel>("lab_name").text);
+            Assert.Equal("3阶", row.FindInChild<UILabel>("lab_jieshu").text);
+
+            Button challenge = view.FindInChild<Button>("right/btn_button");
+            challenge.onClick(challenge.gameObject);
+            session.StepUntil(() => map.CurMapId == 30501);
+            Internal.Call(hub, "CloseView");
+            map.Clear();
         }
 
         [Fact]

@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
+using com.game;
 using com.game.manager;
+using com.game.module.map;
 using com.game.module.test;
+using Com.Game.Module.CommonNewItemsAlert;
+using Com.Game.Module.Equip;
 using Com.Game.Module.Role;
+using com.game.vo;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -31,6 +37,7 @@ namespace Game.Tests.Companions
             view = ServerSession.Fresh<MountView>();
             Internal.Fresh("MountAdvanceView");
             ServerSession.Fresh<MountApperanceView>();
+            ServerSession.Fresh<MountEquipView>();
             ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<GoodsControl>();
             ServerSession.Fresh<GoodsGuideToGetView>();
@@ -48,6 +55,13 @@ namespace Game.Tests.Companions
             prefab.transform.Find("advanced/new/attr/advance/attr/0");
             prefab.transform.Find("advanced/new/attr/grow/attr/grid/0");
             prefab.transform.Find("advanced/skill/0");
+            // The appearance page: its three mount groups (named by the rank they hold; both
+            // mounts here are in group 0) with the template cell, one row of each attribute grid.
+            prefab.transform.Find("appearance/right/mount/0/grid/0");
+            prefab.transform.Find("appearance/right/mount/1");
+            prefab.transform.Find("appearance/right/mount/2");
+            prefab.transform.Find("appearance/panel/attrMy/Grid/0");
+            prefab.transform.Find("appearance/panel/attrAll/Grid/0");
             view.OpenView(0, 1);
             // The view asks for the mount info again as it opens.
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
@@ -60,6 +74,7 @@ namespace Game.Tests.Companions
 
         public void Dispose()
         {
+            AppMap.Instance.me = null;
             server.Dispose();
         }
 
@@ -86,6 +101,109 @@ namespace Game.Tests.Companions
             Assert.Equal("40/400", Text("advanced/new/attr/advance/zhi/txt"));
             Assert.Equal(1u, mode.m_CurMountInfo.breakThrough);
             Assert.True(view.gameObject.transform.Find("advanced/new/attr/advance/break").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BreakthroughPressedWithTheStoneRaisesTheRankAndGivesItsSkill()
+        {
+            // A breakthrough reloads the player's passive skills: the player's display is made
+            // first, as entering a scene makes it.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            ServerSession.Fresh<MapControl>().CreateMe(() => { });
+            Press("advanced/new/attr/advance/jinjie/btn_use");
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_2));
+
+            Press("advanced/new/attr/advance/break/btn_use");
+            // The new mount info follows the breakthrough.
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_13) && codes.FindAll(c => c == mode.UPDATE_CODE_1).Count == 2);
+            Assert.Equal("Fourth rank", Text("advanced/new/attr/advance/zhi/lvl"));
+            Assert.False(view.gameObject.transform.Find("advanced/new/attr/advance/break").gameObject.activeSelf);
+            Assert.Equal(new List<uint> { 6801 }, MeVo.instance.mountSkillList);
+        }
+
+        [Fact]
+        public void AppearancePageWearsTheOwnedMountPicked()
+        {
+            Press("toggles/ckb_appearance");
+            Assert.True(Singleton<MountApperanceView>.Instance.IsOpened);
+            // The mount in use is picked first; both mounts owned give the two-mount collection.
+            Assert.Equal("已穿戴", Text("appearance/left/btn_equip/label"));
+            Assert.Equal("收藏属性(2/2)", Text("appearance/panel/attrAll/attrtitle"));
+
+            Press("appearance/right/mount/0/grid/6802");
+            Assert.Equal("Ironhoof", Text("appearance/left/name/name"));
+            Assert.Equal("穿戴", Text("appearance/left/btn_equip/label"));
+            Press("appearance/left/btn_equip");
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_5));
+            Assert.Equal(6802u, mode.m_CurMountInfo.inUse);
+            Assert.Equal("已穿戴", Text("appearance/left/btn_equip/label"));
+        }
+
+        // The gear page's forge button (btn_equip) or dismantle button (btn_destroy) closes the
+        // mount view and opens the wing piece forge screen on that tab: forging grade 1
+        // position 1, its replies going to WingControl (internal) and WingMode, or dismantling
+        // through Equip1Control and Equip1Mode.
+        private WingEquipForgeView OpenForge(List<int> wingCodes, string button = "btn_equip")
+        {
+            Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Wing.WingControl");
+            WingMode wing = ServerSession.Fresh<WingMode>();
+            wing.dataUpdated += (sender, code) => wingCodes.Add(code);
+            ServerSession.Listen<Equip1Control>();
+            ServerSession.Fresh<Equip1Mode>();
+            ServerSession.Fresh<CommonNewItemsAlertView>();
+            ServerSession.Fresh<WingEquipDestoryView>();
+            WingEquipForgeView forge = ServerSession.Fresh<WingEquipForgeView>();
+            Press("toggles/ckb_equip");
+            Press("equip/" + button);
+            server.StepUntil(() => forge.IsOpened);
+            Assert.False(view.IsOpened);
+            return forge;
+        }
+
+        [Fact]
+        public void DismantleTabBreaksThePickedPiece()
+        {
+            OpenForge(new List<int>(), "btn_destroy");
+            WingEquipDestoryView dismantle = Singleton<WingEquipDestoryView>.Instance;
+            Assert.True(dismantle.IsOpened);
+            Assert.Equal("0/1", dismantle.FindInChild<UILabel>("num").text);
+
+            UICamera.Click(dismantle.FindChild("equip/grid/0"));
+            Assert.Equal("1/1", dismantle.FindInChild<UILabel>("num").text);
+            UICamera.Click(dismantle.FindChild("btn_destroy"));
+            server.StepUntil(() => Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+            Assert.Equal("0/0", dismantle.FindInChild<UILabel>("num").text);
+            Assert.Empty(Singleton<GoodsMode>.Instance.GetAllWingEquips());
+        }
+
+        [Fact]
+        public void ForgeOpenedFromTheGearPageUsesAForgeStone()
+        {
+            List<int> wingCodes = new List<int>();
+            WingEquipForgeView forge = OpenForge(wingCodes);
+            Assert.Equal("2/1", forge.FindInChild<UILabel>("forge/left/lowItem/num").text);
+            Assert.Equal("Dawn plume", forge.FindInChild<UILabel>("forge/left/equip/0/label").text);
+            Assert.Equal("70%", forge.FindInChild<UILabel>("forge/left/equip/0/rate").text);
+
+            UICamera.Click(forge.FindChild("forge/left/btn_equip"));
+            server.StepUntil(() => wingCodes.Contains(Singleton<WingMode>.Instance.UPDATE_CODE_14));
+            Assert.Equal("1/1", forge.FindInChild<UILabel>("forge/left/lowItem/num").text);
+        }
+
+        [Fact]
+        public void FineForgeWithoutTheDiamondsIsRefusedWithItsError()
+        {
+            List<int> wingCodes = new List<int>();
+            WingEquipForgeView forge = OpenForge(wingCodes);
+            forge.FindInChild<UIToggle>("forge/left/use_hight").value = true;
+            Assert.Equal("0/1", forge.FindInChild<UILabel>("forge/left/lowItem/num").text);
+            Assert.Equal("Storm plume", forge.FindInChild<UILabel>("forge/left/equip/1/label").text);
+
+            UICamera.Click(forge.FindChild("forge/left/btn_equip"));
+            server.StepUntil(() => wingCodes.Contains(Singleton<WingMode>.Instance.UPDATE_CODE_14));
+            Assert.Contains("Not enough diamonds to buy the forge stones", server.Shown);
+            Assert.Equal(2u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100311));
         }
 
         [Fact]

@@ -9,8 +9,8 @@ namespace Game.Tests.Guild
 {
     // The king war window (KingWarView, opened from the main view's top right): opening asks for
     // the rulers (155_1), the task bingo (155_4) and the shop (155_12); the king tab's worship
-    // button sends 155_3, the shop tab's buy button 155_13. KingWarControl hands the replies to
-    // KingWarMode. Answers come from guild.script.
+    // button sends 155_3, the shop tab's buy button 155_13 and its refresh button 155_16.
+    // KingWarControl hands the replies to KingWarMode. Answers come from guild.script.
     [Collection("AppNet")]
     public class KingWarTests : IDisposable
     {
@@ -91,6 +91,18 @@ namespace Game.Tests.Guild
             session.StepUntil(() => mode.items[0].count == 2);
 
             Assert.Equal("1/2", view.FindInChild<UILabel>("KingShopView/itemInfo/num/input").text);
+        }
+
+        [Fact]
+        public void ShopRefreshConfirmedIsAnsweredAndCounted()
+        {
+            Open(KingWarView.KingWarEnum.shop);
+            view.FindInChild<UIToggle>("KingShopView/mall/scrollView/grid/0").value = true;
+            UICamera.Click(view.FindChild("KingShopView/itemInfo/btn_refresh"));
+            session.PressConfirmOk();
+            session.StepUntil(() => mode.RefreshShopTime == 1);
+
+            Assert.Equal(new[] { "刷新成功" }, session.Shown);
         }
     }
 }

@@ -36,6 +36,9 @@ namespace Game.Tests.Items
             MeVo.instance.FightPoint = 1000;
             role.curSet = RoleMode.EQUIP_SET1;
             role.equipList.Clear();
+            // No better-equipment offer left over from another test's bag.
+            ServerSession.Fresh<EquipPutOnMode>();
+            ServerSession.Fresh<EquipPutOnView>();
             AppNet.gameNet.send(Module_5.write_5_1(1));
             AppNet.gameNet.send(Module_5.write_5_1(2));
             test.StepUntil(() => goods.GoodsDic.ContainsKey(803) && role.getEquipById(802) != null);
@@ -139,6 +142,55 @@ namespace Game.Tests.Items
 
             Assert.Equal("Your level is too low for this equipment", test.LastMessage);
             Assert.Equal(new List<int> { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_SUCC }, codes);
+            Assert.True(goods.GoodsDic.ContainsKey(803));
+        }
+
+        // The bag view opened on its recycle tab (as the rubbish tip opens it), normal page.
+        private EquipDestory_NormalView OpenSalvage()
+        {
+            GoodsView bag = ServerSession.Fresh<GoodsView>();
+            // No rubbish tip on a main view to close (the main view is not open here).
+            goods.isShowCleanTip = false;
+            bag.OpenViewWithParam(GoodsView.BagSubPageType.Destroy, 520);
+            EquipDestory_NormalView view = Singleton<EquipDestory_NormalView>.Instance;
+            test.StepUntil(() => view.IsOpened);
+            return view;
+        }
+
+        // The names of the salvage list's cells (a cell is named by the stack it shows).
+        private static List<string> Cells(EquipDestory_NormalView view)
+        {
+            List<string> names = new List<string>();
+            foreach (Transform cell in view.FindChild("list/sv_/grid_").transform)
+            {
+                names.Add(cell.name);
+            }
+            return names;
+        }
+
+        [Fact]
+        public void SalvagePressedOnTheRecycleTabTakesTheChosenHelmetFromTheList()
+        {
+            EquipDestory_NormalView view = OpenSalvage();
+            Transform helmet = view.FindChild("list/sv_/grid_/803").transform;
+            helmet.GetComponent<ItemContainer>().onClick(helmet.gameObject);
+            Assert.True(helmet.Find("go_flag").gameObject.activeSelf);
+
+            UICamera.Click(view.FindChild("go_collectInfo/btn_collect"));
+            test.StepUntil(() => !Cells(view).Contains("803"));
+
+            Assert.False(goods.GoodsDic.ContainsKey(803));
+            Assert.Contains("801", Cells(view));
+        }
+
+        [Fact]
+        public void SalvageWithNothingChosenSaysSoAndSendsNothing()
+        {
+            EquipDestory_NormalView view = OpenSalvage();
+            UICamera.Click(view.FindChild("go_collectInfo/btn_collect"));
+            test.Step(10);
+
+            Assert.Equal(new[] { LanguageManager.GetWord("EquipDestroyView_300") }, test.Shown);
             Assert.True(goods.GoodsDic.ContainsKey(803));
         }
     }

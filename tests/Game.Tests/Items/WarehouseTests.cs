@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.game;
+using com.game.module.Bag;
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using Com.Game.Module.Role;
@@ -95,6 +96,40 @@ namespace Game.Tests.Items
             Assert.Equal("This item cannot be stored", test.LastMessage);
             Assert.True(goods.GoodsDic.ContainsKey(903));
             Assert.False(stored.ContainsKey(903));
+        }
+
+        // The warehouse page's slot pos once the page has made it (it makes its cells a few a
+        // frame; asking the placeholder by name would make a blank one).
+        private BagItemView WarehouseSlot(int pos)
+        {
+            BagItemView slot = null;
+            test.StepUntil(() =>
+            {
+                foreach (Transform cell in view.transform.Find("left/content/grid"))
+                {
+                    BagItemView item = cell.GetComponent<BagItemView>();
+                    if (item != null && item.pos == pos)
+                    {
+                        slot = item;
+                    }
+                }
+                return slot != null;
+            });
+            return slot;
+        }
+
+        [Fact]
+        public void PressingALockedSlotOpensTheSlotsUpToItWithTheKeys()
+        {
+            BagItemView slot = WarehouseSlot(22);
+            Assert.True(slot.isLock);
+
+            UICamera.Click(slot.gameObject);
+            test.PressConfirmOk();
+            test.StepUntil(() => !slot.isLock);
+
+            Assert.Equal(22, Internal.Get(Internal.Instance("com.game.module.Warehouse.WarehouseMode"), "capacity"));
+            Assert.True(WarehouseSlot(23).isLock);
         }
     }
 }

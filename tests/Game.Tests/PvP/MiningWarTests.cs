@@ -68,5 +68,20 @@ namespace Game.Tests.PvP
             Assert.Equal(3u, model.info.digRemainTimes);
             Assert.True(Singleton<MiningWarView>.Instance.IsOpened);
         }
+    
+        [Fact]
+        public void HiringRaisesTheMinersLevelShownOnTheView()
+        {
+            GameObject view = Open("miningwar_hire.script");
+            Assert.Equal("Skilled miner", view.FindInChild<UILabel>("lvl").text);
+            Assert.Equal("50/200", view.FindInChild<UILabel>("slider/value").text);
+
+            Button hire = view.FindInChild<Button>("btn_employ");
+            hire.onClick(hire.gameObject);
+            session.StepUntil(() => model.info.minerLevel == 3);
+            session.Step(1);
+            Assert.Equal("Expert miner", view.FindInChild<UILabel>("lvl").text);
+            Assert.Equal("0/300", view.FindInChild<UILabel>("slider/value").text);
+        }
     }
 }

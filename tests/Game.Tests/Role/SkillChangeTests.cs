@@ -75,5 +75,16 @@ namespace Game.Tests.Role
             client.StepUntil(() => codes.Contains(RoleSkillSettingMode.UPDATE_SKILL_POS));
             Assert.Equal(new List<uint> { 1103, 1101 }, setting.msg13_1.onUse);
         }
+
+        /// <summary>
+        /// A slot move the server refuses (13_6 with a code other than 1329) shows the error
+        /// code's text.
+        /// </summary>
+        [Fact]
+        public void RefusedSlotMoveShowsTheErrorText()
+        {
+            Singleton<RoleSkillSettingMode>.Instance.MoveSkill(1102, 4);
+            client.StepUntil(() => client.Shown.Contains("Skill: that battle slot is not open yet"));
+        }
     }
 }

@@ -150,5 +150,30 @@ namespace Game.Tests.Social
             server.StepUntil(() => server.Shown.Count >= 1);
             Assert.Equal("You follow too many players already", server.Shown[0]);
         }
-    }
+    
+        /// <summary>
+        /// On my own space the settings button opens the settings; saved as a woman in city 21
+        /// (76-13, 76-14), the space keeps what the server took and shows the woman's sign. A
+        /// birthday that is not a number is not sent.
+        /// </summary>
+        [Fact]
+        public void SettingsSavedFromMySpaceAreKeptAndShown()
+        {
+            object view = OpenSpace(1001);
+            server.StepUntil(() => Info != null && Info.roleId == 1001);
+            ((GameObject) Internal.Call(view, "FindChild", "btn_setting")).GetComponent<Button>().onClick(null);
+            object settings = Internal.Instance("com.game.module.Community.CommunitySettingView");
+            server.StepUntil(() => (bool) Internal.Get(settings, "IsOpened"));
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(settings, "FindChild", path);
+            child("sex/man").GetComponent<UIToggle>().value = false;
+            child("city").GetComponent<UIInput>().value = "21";
+            child("birthday").GetComponent<UIInput>().value = "soon";
+            child("btn_ok").GetComponent<Button>().onClick(null);
+            Assert.False((bool) Internal.Get(settings, "IsOpened"));
+
+            server.StepUntil(() => Info.sex == 2 && Info.city == 21);
+            Assert.Equal("image_female_1", ((GameObject) Internal.Call(view, "FindChild", "sex/Sprite")).GetComponent<UISprite>().spriteName);
+            Assert.Equal(0u, Info.birthday);
+        }
+}
 }

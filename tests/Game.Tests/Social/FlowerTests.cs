@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Assets.Scripts.com.game.module.Flower;
+using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using com.net;
 using Game.Tests.Net;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +82,59 @@ namespace Game.Tests.Social
             send.GetComponent<Button>().onClick(send);
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("FlowerControl_100"));
+        }
+
+        /// <summary>
+        /// A flower shower (pushed, 52-9: 99 roses holding three potions) opens the falling-flower
+        /// view; with as many potions as flowers every flower caught holds one: the first shown
+        /// turns into the potion and the catch is claimed from the server (52-10).
+        /// </summary>
+        [Fact]
+        public void FlowerCaughtInAShowerTurnsIntoItsPotionAndIsClaimed()
+        {
+            MeVo.instance.mapId = 10000;
+            FlowerMode mode = Singleton<FlowerMode>.Instance;
+            List<int> codes = server.Record(mode);
+            object view = Internal.Instance("Assets.Scripts.com.game.module.Flower.FlowerDropView");
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 52);
+            proto_util.writeUByte(ms, 9);
+            proto_util.writeUInt(ms, (uint) FlowerType.three);
+            proto_util.writeUShort(ms, 1);
+            proto_util.writeUInt(ms, 3);               // three potions
+            proto_util.writeUInt(ms, 100001);
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeUInt(ms, 55);              // effect id
+            byte[] bytes = ms.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            AppNet.main.PushData(frame);
+
+            // The shower effect lasts as long as its prefab's animation and closes the view when
+            // done; a placeholder has none, so it is given the shower's 12 s here.
+            com.game.module.effect.EffectControler shower = null;
+            server.StepUntil(() => (shower = (com.game.module.effect.EffectControler) Internal.Get(view, "effectControler")) != null);
+            shower.Effect.LastTime = 12f;
+            // The first flower shows 2 s after the view opens.
+            GameObject flower = null;
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && (flower = ActiveChild((GameObject) Internal.Call(view, "FindChild", "flower"))) != null);
+            flower.GetComponent<UIWidgetContainer>().onClick(flower);
+            Assert.Equal("100001", NGUITools.FindInChild<UISprite>(flower, "itemIcon").spriteName);
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_10));
+            Assert.Contains("FlowerDropView_100", server.Shown);
+            Internal.Call(view, "CloseView");
+        }
+
+        private static GameObject ActiveChild(GameObject parent)
+        {
+            foreach (Transform child in parent.transform)
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    return child.gameObject;
+                }
+            }
+            return null;
         }
     }
 }

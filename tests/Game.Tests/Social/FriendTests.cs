@@ -105,6 +105,102 @@ namespace Game.Tests.Social
             panel.Hide();
         }
 
+        /// <summary>
+        /// On entering the scene FriendControl is made (InitAfterIntoScene) before the
+        /// announcements are asked for (10-54); the server sends my friend lists and requests with
+        /// them, so they are there before the friend view ever closes.
+        /// </summary>
+        [Fact]
+        public void FriendListsArriveWithTheAnnouncementsAskedOnEnteringTheScene()
+        {
+            Singleton<com.game.module.Mail.MailMode>.Instance.GetGongGaoInfo();
+            server.StepUntil(() => mode.friendsList.Count == 1 && mode.applyList.Count == 1);
+            Assert.Equal("Bo", mode.findFriend(2002).name);
+            Assert.Equal("Cy", mode.findApplyList(3003).name);
+        }
+
+        /// <summary>
+        /// A name searched from the friend view (7-5) lists the player found; the add button on his
+        /// row asks him to be a friend (7-2). A one-letter name is not searched, and a name nobody
+        /// has is refused with code 1214.
+        /// </summary>
+        [Fact]
+        public void PlayerFoundBySearchIsAskedToBeAFriend()
+        {
+            object view = OpenFriendView();
+            UIInput input = Child(view, "friend/left/txt_found").GetComponent<UIInput>();
+            // The prefab's search box has its label (the view reads it on each edit); a
+            // placeholder's has none until asked for.
+            input.label = Child(view, "friend/left/txt_found/label").GetComponent<UILabel>();
+            Button search = Child(view, "friend/left/btn_search").GetComponent<Button>();
+            input.value = "D";
+            search.onClick(search.gameObject);
+            Assert.Equal("FriendRecommendListView_400", server.Shown[0]);
+
+            input.value = "Dan";
+            search.onClick(search.gameObject);
+            server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
+            Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
+            NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").onClick(null);
+            server.StepUntil(() => server.Shown.Contains("FriendControl_Ask"));
+
+            control.SendRequestForSearchRole("Nobody");
+            server.StepUntil(() => server.Shown.Contains("No player has that name"));
+        }
+
+        /// <summary>
+        /// The friend selected in the friend view, deleted with the confirmed delete button (7-4),
+        /// leaves the friend list and his row is hidden.
+        /// </summary>
+        [Fact]
+        public void FriendDeletedFromTheFriendViewLeavesTheList()
+        {
+            object view = OpenFriendView();
+            server.StepUntil(() => Child(view, "friend/right").activeSelf);
+            Assert.Equal("Bo", Child(view, "friend/right/name").GetComponent<UILabel>().text);
+
+            Button delete = Child(view, "friend/right/btn_friend_delete").GetComponent<Button>();
+            delete.onClick(delete.gameObject);
+            // The OK button of the delete prompt waits 3 s.
+            server.Step(100);
+            server.PressConfirmOk();
+            server.StepUntil(() => mode.friendsList.Count == 0);
+            Assert.False(Row(view, "2002").activeSelf);
+        }
+
+        /// <summary>
+        /// Bo has stamina for me: the view's claim-all button (7-24, every friend) takes it, and
+        /// the button turns off with nothing left to claim.
+        /// </summary>
+        [Fact]
+        public void ClaimAllTakesTheStaminaFriendsGave()
+        {
+            object view = OpenFriendView();
+            Button claim = Child(view, "friend/left/btn_Get").GetComponent<Button>();
+            Assert.True(claim.isEnabled);
+            claim.onClick(claim.gameObject);
+            server.StepUntil(() => mode.findFriend(2002).vigourStatus == 0);
+            Assert.False(claim.isEnabled);
+        }
+
+        /// <summary>
+        /// The friend view opened once the friend info has arrived, with Bo's row shown.
+        /// </summary>
+        private object OpenFriendView()
+        {
+            control.SendRequestForFriendInfo();
+            server.StepUntil(() => mode.friendsList.Count == 1);
+            object view = Internal.Instance("Com.Game.Module.Friend.FriendView");
+            Internal.Call(view, "OpenView");
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && Row(view, "2002") != null && Row(view, "2002").activeSelf);
+            return view;
+        }
+
+        private static GameObject Child(object view, string path)
+        {
+            return (GameObject) Internal.Call(view, "FindChild", path);
+        }
+
         private static GameObject Row(object view, string name)
         {
             GameObject grid = (GameObject) Internal.Call(view, "FindChild", "friend/left/ScrollView/Grid");

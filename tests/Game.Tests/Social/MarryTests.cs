@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using com.game;
+using com.game.module.map;
 using com.game.module.marry;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using com.net;
 using Game.Tests.Net;
+using Proto;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -104,5 +109,185 @@ namespace Game.Tests.Social
             Assert.Equal("You have no such item to feed the ring", server.Shown[0]);
             Assert.Equal((ushort) 3, mode.ringInfo.level);
         }
-    }
+    
+        /// <summary>
+        /// The marriage view opened on its wishing-tree tab shows the tree (its exp to the next
+        /// level from the tree rows); a wish made there (152-32) asks the couple's question, and
+        /// the answer pressed (152-34) grows the tree, which the tab shows.
+        /// </summary>
+        [Fact]
+        public void WishAnsweredTogetherGrowsTheWishingTree()
+        {
+            MarryMode mode = ServerSession.Fresh<MarryMode>();
+            ServerSession.Fresh<MarryView>();
+            ServerSession.Fresh<MarryWishView>();
+            ServerSession.Fresh<MarryQuestionView>();
+            Singleton<MarryView>.Instance.OpenTheView(MarryView.OpenType.wish);
+            MarryWishView wish = Singleton<MarryWishView>.Instance;
+            server.StepUntil(() => wish.IsOpened && mode.info.days == 3);
+            Assert.Equal("0/100", wish.FindInChild<UILabel>("grow/txt").text);
+
+            wish.FindInChild<Button>("btn_wish").onClick(null);
+            MarryQuestionView question = Singleton<MarryQuestionView>.Instance;
+            server.StepUntil(() => question.IsOpened);
+            Assert.Equal("Where did we first meet?", question.FindInChild<UILabel>("tip").text);
+
+            question.FindInChild<Button>("btn_A").onClick(null);
+            Assert.False(question.IsOpened);
+            server.StepUntil(() => mode.wishInfo.exp == 30);
+            Assert.Equal("30/100", wish.FindInChild<UILabel>("grow/txt").text);
+            Assert.Equal("2", wish.FindInChild<UILabel>("times").text);
+            Singleton<MarryView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// On the wishing-tree tab, buying wish times (152-31) shows the wishes and my one buy used;
+        /// the tree's level-up button (152-33) takes it to level 2.
+        /// </summary>
+        [Fact]
+        public void WishTimesBoughtAndTheTreeLevelledUpOnTheWishingTreeTab()
+        {
+            MarryMode mode = ServerSession.Fresh<MarryMode>();
+            ServerSession.Fresh<MarryView>();
+            ServerSession.Fresh<MarryWishView>();
+            Singleton<MarryView>.Instance.OpenTheView(MarryView.OpenType.wish);
+            MarryWishView wish = Singleton<MarryWishView>.Instance;
+            server.StepUntil(() => wish.IsOpened && mode.info.days == 3);
+            Assert.Equal("1/1", wish.FindInChild<UILabel>("myTimes").text);
+
+            wish.FindInChild<Button>("btn_buy").onClick(null);
+            server.StepUntil(() => mode.wishInfo.count == 3);
+            Assert.Equal("3", wish.FindInChild<UILabel>("times").text);
+            Assert.Equal("0/1", wish.FindInChild<UILabel>("myTimes").text);
+
+            wish.FindInChild<Button>("btn_get").onClick(null);
+            server.StepUntil(() => mode.wishInfo.lvl == 2);
+            Assert.Equal("LV.2", wish.FindInChild<UILabel>("lvl").text);
+            Singleton<MarryView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// On the marriage view's crystal-box tab, buying the box for my partner (confirmed,
+        /// 152-37) shows her box bought (152-36); the first-buy reward taken (152-39) turns its
+        /// button off.
+        /// </summary>
+        [Fact]
+        public void CrystalBoxBoughtForMyPartnerAndItsFirstBuyRewardTaken()
+        {
+            MarryMode mode = ServerSession.Fresh<MarryMode>();
+            ServerSession.Fresh<MarryView>();
+            ServerSession.Fresh<MarryBoxView>();
+            Singleton<MarryView>.Instance.OpenTheView(MarryView.OpenType.box);
+            MarryBoxView box = Singleton<MarryBoxView>.Instance;
+            server.StepUntil(() => box.IsOpened && mode.info.days == 3);
+            Assert.Equal("520", box.FindInChild<UILabel>("price/price").text);
+            Assert.Equal("未购买", box.FindInChild<UILabel>("loveTime").text);
+
+            box.FindInChild<Button>("btn_buy").onClick(null);
+            server.PressConfirmOk();
+            server.StepUntil(() => mode.boxInfo.otherFatalism != 0);
+            Assert.EndsWith("天", box.FindInChild<UILabel>("loveTime").text);
+
+            Button first = box.FindInChild<Button>("btn_getBuy");
+            Assert.True(first.isEnabled);
+            first.onClick(null);
+            server.StepUntil(() => !first.isEnabled);
+            Singleton<MarryView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// Married, the marriage menu's first button divorces: the agreed divorce (152-6), its price
+        /// confirmed, is refused with code 6120 as my partner is offline, and the forced divorce
+        /// then offered, confirmed, is sent.
+        /// </summary>
+        [Fact]
+        public void DivorceRefusedWhileThePartnerIsOfflineIsForced()
+        {
+            MarryMode mode = ServerSession.Fresh<MarryMode>();
+            ServerSession.Fresh<MarryTalkView>();
+            control.Request_152_1();
+            server.StepUntil(() => mode.info.days == 3);
+            MarryTalkView menu = Singleton<MarryTalkView>.Instance;
+            menu.OpenView();
+            server.StepUntil(() => menu.IsOpened);
+            Button divorce = menu.FindInChild<Button>("GameObject/func/0");
+            Assert.Equal("离婚", divorce.label.text);
+
+            divorce.onClick(null);
+            server.PressConfirmOk();
+            server.StepUntil(() => server.Shown.Contains("Your partner is not online"));
+            server.PressConfirmOk();
+            server.StepUntil(() => server.Shown.Contains("已向对方发送离婚"));
+        }
+
+        /// <summary>
+        /// In Bo's team, his proposal (pushed, 152-8) opens the proposal view naming him; agreeing
+        /// (152-7) turns it to the ring vow: an empty vow is not sent, the vow taken (152-25) is on
+        /// the ring; one with words not allowed is refused with code 1215.
+        /// </summary>
+        [Fact]
+        public void ProposalFromTheTeamLeaderIsAgreedAndTheRingVowGiven()
+        {
+            MarryMode mode = ServerSession.Fresh<MarryMode>();
+            ServerSession.Fresh<MarryPrayView>();
+            object team = typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Team.TeamControl")).Invoke(null, null);
+            object teamMode = Internal.Fresh("com.game.module.Team.TeamMode");
+            Internal.Call(team, "AgreeInvite", 88u, 10000u);
+            server.StepUntil(() => Internal.Get(teamMode, "MyTeamInfo") != null);
+
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 152);
+            proto_util.writeUByte(ms, 8);
+            proto_util.writeUByte(ms, 1);              // a proposal
+            proto_util.writeULong(ms, 2002);
+            proto_util.writeString(ms, "Bo");
+            proto_util.writeUByte(ms, 0);
+            proto_util.writeString(ms, string.Empty);
+            byte[] bytes = ms.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            AppNet.main.PushData(frame);
+            MarryPrayView view = Singleton<MarryPrayView>.Instance;
+            server.StepUntil(() => view.IsOpened);
+            Assert.Equal("Bo向你求婚，并送上求婚戒指。", view.FindInChild<UILabel>("marry/tips").text);
+            Button send = view.FindInChild<Button>("btn_send");
+            Assert.Equal("同意", send.label.text);
+
+            send.onClick(null);
+            Assert.True(view.FindChild("barrage").activeSelf);
+            send.onClick(null);
+            Assert.Equal("誓言不能为空", server.Shown[server.Shown.Count - 1]);
+            view.FindInChild<UIInput>("barrage/input").value = "Forever yours";
+            send.onClick(null);
+            Assert.False(view.IsOpened);
+            server.StepUntil(() => mode.ringInfo.oathA == "Forever yours");
+
+            control.Request_152_25("bad words");
+            server.StepUntil(() => server.Shown.Contains("The vow has words that are not allowed"));
+        }
+
+        /// <summary>
+        /// The marriage menu asks for the wedding feast going on as it opens (152-40); its feast
+        /// button then takes me to the feast's wedding hall (4-1 97152).
+        /// </summary>
+        [Fact]
+        public void FeastButtonOfTheMarriageMenuTakesMeToTheWeddingHall()
+        {
+            ServerSession.Fresh<MapControl>();
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            map.changeScene(10000);
+            server.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+            ServerSession.Fresh<MarryTalkView>();
+            MarryTalkView menu = Singleton<MarryTalkView>.Instance;
+            menu.OpenView();
+            server.StepUntil(() => menu.IsOpened && (uint) Internal.Get(menu, "mapid") == 97152);
+
+            menu.FindInChild<Button>("GameObject/func/2").onClick(null);
+            Assert.False(menu.IsOpened);
+            server.StepUntil(() => map.CurMapId == 97152);
+            map.Clear();
+        }
+}
 }

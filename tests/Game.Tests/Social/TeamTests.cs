@@ -117,6 +117,46 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// A free slot of my team's view opens the invite list on my friends who may join (50-13):
+        /// Bo's row invites him (50-4), and the server answers that he is in a team already (1216).
+        /// </summary>
+        [Fact]
+        public void FriendInvitedFromTheTeamViewIsInATeamAlready()
+        {
+            Com.Game.Module.Friend.FriendControl friends = ServerSession.Listen<Com.Game.Module.Friend.FriendControl>();
+            friends.SendRequestForFriendInfo();
+            server.StepUntil(() => Singleton<Com.Game.Module.Friend.FriendMode>.Instance.friendsList.Count == 1);
+            object invite = Internal.Fresh("com.game.module.Team.TeamInviteView");
+            object info = CreateTeamAndOpenItsView(10000u);
+
+            Press(info, "addList/0");
+            GameObject row = null;
+            server.StepUntil(() => (bool) Internal.Get(invite, "IsOpened") && (row = (GameObject) Internal.Call(invite, "FindChild", "teamlist/grid/0")).activeSelf && row.FindInChild<UILabel>("name").text == "Bo");
+            row.FindInChild<Button>("btn_inv").onClick(null);
+            Assert.Contains("TeamCopyMode_1100", server.Shown);
+            server.StepUntil(() => server.Shown.Contains("That player is in a team already"));
+            Singleton<Com.Game.Module.Friend.FriendMode>.Instance.Clear();
+        }
+
+        /// <summary>
+        /// The leader's clear button in the applicants list (50-8) empties it and hides Cy's row.
+        /// </summary>
+        [Fact]
+        public void LeaderClearsTheApplicantsList()
+        {
+            object info = CreateTeamAndOpenItsView(10000u);
+            Press(info, "left/btn_list");
+            object applied = Internal.Instance("com.game.module.Team.TeamAppliedListView");
+            server.StepUntil(() => Internal.Get(mode, "ApplyList") != null);
+            GameObject row = ((GameObject) Internal.Call(applied, "FindChild", "teamlist/grid/0"));
+            Assert.True(row.activeSelf);
+
+            Press(applied, "btn_clear");
+            server.StepUntil(() => ((IList) Internal.Get(mode, "ApplyList")).Count == 0);
+            Assert.False(row.activeSelf);
+        }
+
+        /// <summary>
         /// The leader opens the menu on Di's slot in the team view: kicking him (50-10) leaves me
         /// alone in the team.
         /// </summary>
@@ -194,6 +234,28 @@ namespace Game.Tests.Social
             Assert.Contains("TeamControl_300", server.Shown);
             Assert.Contains("TeamMode_500", server.Shown);
             MeVo.instance.TeamFollowState = false;
+        }
+
+        /// <summary>
+        /// A member of Bo's team follows him from the team view (50-26): the follow state (50-23)
+        /// turns on with the member's message; stopping from the same view (50-27) turns it off.
+        /// </summary>
+        [Fact]
+        public void MemberFollowsTheLeaderFromTheTeamViewAndStops()
+        {
+            MeVo.instance.TeamFollowState = false;
+            Internal.Call(control, "ApplyTeam", 90u);
+            server.StepUntil(() => MyTeam != null);
+            object info = Internal.Instance("com.game.module.Team.TeamInfoView");
+            Internal.Call(info, "OpenView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
+
+            Press(info, "left/btn_cf");
+            server.StepUntil(() => MeVo.instance.TeamFollowState);
+            Assert.Contains("TeamMode_600", server.Shown);
+            Press(info, "left/btn_rmcf");
+            server.StepUntil(() => !MeVo.instance.TeamFollowState);
+            Assert.Contains("TeamMode_800", server.Shown);
         }
 
         /// <summary>

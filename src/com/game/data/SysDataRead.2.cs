@@ -3181,6 +3181,19 @@ namespace com.game.data
                 currMap.Add(obj.unikey, obj);
             }
 
+            // The daily exp/gold dungeons' table (their maps and levels by difficulty), read after
+            // the 240 above.
+            fileName = proto_util.readString(stream);
+            currMap = new Dictionary<uint, object>();
+            ret.Add(fileName, currMap);
+            count = proto_util.readUShort(stream);
+            for (int i = 0; i < count; i++)
+            {
+                SysDailyActivityDungeonVo obj = new SysDailyActivityDungeonVo();
+                ReadSysDailyActivityDungeonVo(obj, stream);
+                currMap.Add(obj.unikey, obj);
+            }
+
             // Reached only when all 240 tables have parsed without an exception. Nothing checks
             // that the stream is at its end, so any bytes after the last table are ignored.
             return ret;

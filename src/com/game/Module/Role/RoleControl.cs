@@ -1,5 +1,7 @@
 using System;
+using Assets.Scripts.com.game.module.Blood;
 using com.game;
+using com.game.consts;
 using com.game.module.test;
 using com.game.vo;
 using com.net.interfaces;
@@ -27,8 +29,8 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// Only the two equipment sets (stores 2 and 24) concern the role; GoodsControl takes the
-        /// same message for the bag.
+        /// Only the two equipment sets (stores 2 and 24) and the worn blood equipment (store 23)
+        /// concern the role; GoodsControl takes the same message for the bag.
         /// </summary>
         private void Fun_5_1(INetData data)
         {
@@ -37,6 +39,10 @@ namespace Com.Game.Module.Role
             if (msg.repos == RoleMode.EQUIP_SET1 || msg.repos == RoleMode.EQUIP_SET2)
             {
                 Singleton<RoleMode>.Instance.UpdateEquip(msg.repos, msg.goodsInfo);
+            }
+            else if (msg.repos == GoodsConst.REPOS_BLOOD)
+            {
+                Singleton<BloodMode>.Instance.UpdateEquipsInfo(msg.goodsInfo, msg.repos);
             }
         }
 
@@ -47,6 +53,10 @@ namespace Com.Game.Module.Role
             if (msg.repos == RoleMode.EQUIP_SET1 || msg.repos == RoleMode.EQUIP_SET2)
             {
                 Singleton<RoleMode>.Instance.DeleteEquip(msg.repos, msg.id);
+            }
+            else if (msg.repos == GoodsConst.REPOS_BLOOD)
+            {
+                Singleton<BloodMode>.Instance.DelectEquip(msg.repos, msg.id);
             }
         }
 

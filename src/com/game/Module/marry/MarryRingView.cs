@@ -553,6 +553,7 @@ namespace com.game.module.marry
 
         public override void CloseView()
         {
+            if (attrgridsprites != null)
             foreach (var sprite in attrgridsprites)
             {
                 sprite.SetActive(false);

@@ -11,8 +11,9 @@ namespace Assets.Scripts.com.game.module.Auction
 {
     /// <summary>
     /// The auction house. The replies that have message classes (buy / bid 71_5, trade records
-    /// 71_8, focus notice 71_40) go to AuctionMode. The auction requests have no Module_71
-    /// builders in src/Proto yet, so the request methods send nothing until those exist.
+    /// 71_8, focus notice 71_40) go to AuctionMode, and their two requests go out through
+    /// Module_71. The other auction requests have no reply message in src/Proto, so those
+    /// methods send nothing.
     /// </summary>
     public class AuctionControl : BaseControl<AuctionControl>
     {
@@ -51,10 +52,15 @@ namespace Assets.Scripts.com.game.module.Auction
 
         public void GetAuctionRecord()
         {
+            AppNet.gameNet.send(Module_71.write_71_8());
         }
 
+        /// <summary>
+        /// Buys a listing outright (isFixedPrice 1) or bids on it (0).
+        /// </summary>
         public void Buy(uint id, byte isFixedPrice)
         {
+            AppNet.gameNet.send(Module_71.write_71_5(id, isFixedPrice));
         }
 
         public void Sell(uint id, uint num)

@@ -63,6 +63,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 return;
             }
             Singleton<PolishMode>.Instance.UpdateInfo(_data);
+            Singleton<AttachMagicMode>.Instance.UpdateInfo();
 		}
 
         public void Request_14_12(uint id)

@@ -1,0 +1,80 @@
+using System;
+using Assets.Scripts.com.game.consts;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Guild;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Guild
+{
+    // The guild hall of a player who leads guild 9 (guildhall.script): its info page asks for the
+    // guild's log (31_15) and lists it a day a group, newest first; the benefit tab asks for the
+    // welfare (31_45), and the gift view (guide 130) asks for the members a box may be granted to
+    // (31_53) and lists them. GuildControl hands the replies to GuildMode.
+    [Collection("AppNet")]
+    public class GuildHallTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Guild/guildhall.script");
+        private GuildMode mode;
+        private GuildView hall;
+
+        public GuildHallTests()
+        {
+            mode = ServerSession.Fresh<GuildMode>();
+            ServerSession.Fresh<GuildControl>();
+            hall = ServerSession.Fresh<GuildView>();
+            MeVo.instance.guildId = 9;
+            MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
+            GuildPrefab.Shape(hall.url, "main/log/scrollview/grid/item",
+                "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item");
+            hall.OpenView();
+            session.StepUntil(() => hall.IsOpened && mode.GetGuildItem(9) != null && mode.LogData != null);
+            PlayerLoop.Step();
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+            MeVo.instance.guildId = 0;
+            MeVo.instance.guildPosition = 0;
+        }
+
+        private string Label(GameObject root, string path)
+        {
+            return root.transform.Find(path).GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void InfoPageListsTheGuildsLogADayAGroupNewestFirst()
+        {
+            // The first group is the log grid's first row, the next a clone of it.
+            Assert.Equal("公会升到3级", Label(hall.gameObject, "main/log/scrollview/grid/item/content/0/0"));
+            Assert.Equal("公会升到2级", Label(hall.gameObject, "main/log/scrollview/grid/1/content/0/0"));
+        }
+
+        [Fact]
+        public void BenefitTabAsksForTheWelfareAndTheGiftViewListsTheMembersToGrantTo()
+        {
+            hall.togBenefit.value = true;
+            session.StepUntil(() => mode.GiftInfo != null);
+            Assert.Equal(3u, mode.GiftInfo.boxCount);
+            Assert.Equal(5u, mode.GiftInfo.boxCountMax);
+
+            GuildGiftView gift = ServerSession.Fresh<GuildGiftView>();
+            GuildPrefab.Shape(gift.url, "memberlist/ScrolView/grid/item");
+            UIGuideConst.openByUIGuideID(130);
+            session.StepUntil(() => gift.IsOpened && mode.GetGuildMembers(1) != null);
+            PlayerLoop.Step();
+
+            Transform grid = gift.FindChild("memberlist/ScrolView/grid").transform;
+            Assert.Equal("Ann", Label(grid.gameObject, "item_0000/fmlname"));
+            Assert.Equal("40", Label(grid.gameObject, "item_0000/level"));
+            Assert.Equal("900", Label(grid.gameObject, "item_0000/hiscontri"));
+            Assert.Equal("Bo", Label(grid.gameObject, "item_0001/fmlname"));
+            // One page of one: no "more" row.
+            Assert.False(gift.FindChild("memberlist/ScrolView/grid/z").activeSelf);
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using Assets.Scripts.com.game.module.Alchemy.Polish;
+using com.game;
+using com.game.manager;
+using com.game.module.test;
+using com.game.vo;
+using Assets.Scripts.com.game.module.Role.Goods;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Items
+{
+    // The workshop's enchant tab (AttachMagicView, opened as the guide opens it) polishing a stat
+    // of the worn sword (PolishControl 14_11) against attachmagic.script.
+    [Collection("AppNet")]
+    public class AttachMagicTests : IDisposable
+    {
+        private ServerSession test = new ServerSession("../Items/attachmagic.script");
+        private AttachMagicView view;
+
+        public AttachMagicTests()
+        {
+            ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Listen<PolishControl>();
+            ServerSession.Fresh<GoodsMode>();
+            ServerSession.Fresh<GoodsGuideToGetView>();
+            MeVo.instance.Level = 20;
+            Singleton<RoleMode>.Instance.curSet = RoleMode.EQUIP_SET1;
+            Singleton<RoleMode>.Instance.equipList.Clear();
+            AppNet.gameNet.send(Module_5.write_5_1(2));
+            test.StepUntil(() => Singleton<RoleMode>.Instance.getEquipById(711) != null);
+        }
+
+        public void Dispose()
+        {
+            test.Dispose();
+            Singleton<RoleMode>.Instance.equipList.Clear();
+            ServerSession.Fresh<GoodsMode>();
+        }
+
+        private UILabel OpenEnchantTab()
+        {
+            // The hub (internal to the game) as the guide opens it on the enchant tab.
+            object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
+            // The prefab's slot list has its first cell (the template of the ten).
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>((string)Internal.Get(hub, "url"), p => prefab = p);
+            test.StepUntil(() => prefab != null);
+            prefab.transform.Find("attachMagic/left/scrollview/grid/0");
+            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
+            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "AttachMagic"));
+            view = Singleton<AttachMagicView>.Instance;
+            test.StepUntil(() => view.IsOpened);
+            return view.FindInChild<UILabel>("pos/0/label");
+        }
+
+        [Fact]
+        public void PolishPressedOnTheEnchantTabShowsTheRerolledStat()
+        {
+            AppNet.gameNet.send(Module_5.write_5_1(1));
+            test.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100001) == 5);
+            UILabel stat = OpenEnchantTab();
+            Assert.Contains(":40(MAX:100)", stat.text);
+
+            Button polish = view.FindInChild<Button>("btn_polish");
+            Assert.True(polish.gameObject.activeSelf);
+            polish.onClick(polish.gameObject);
+            test.StepUntil(() => stat.text.Contains(":90"));
+
+            Assert.Equal(90u, Singleton<RoleMode>.Instance.getEquipById(711).equip[0].polishAttrs[0].attrVal);
+        }
+
+        [Fact]
+        public void TooFewStonesOpenTheGuideToGetThemAndNothingIsPolished()
+        {
+            UILabel stat = OpenEnchantTab();
+            Button polish = view.FindInChild<Button>("btn_polish");
+            polish.onClick(polish.gameObject);
+            test.Step(10);
+
+            Assert.True(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            Assert.Contains(":40(MAX:100)", stat.text);
+        }
+    }
+}

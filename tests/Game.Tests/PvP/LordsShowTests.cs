@@ -1,0 +1,60 @@
+using System;
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.vo;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.PvP
+{
+    /// <summary>
+    /// The lords challenge's preview as the program joins it: the main screen's challenge button
+    /// opens ChallengeShowView, which asks for the lords info (127_1); with the event not running
+    /// it shows the next opening time (config SysCrontabActivity 108), and its button opens the
+    /// rank screen.
+    /// </summary>
+    [Collection("AppNet")]
+    public class LordsShowTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../PvP/pvp.script");
+
+        public LordsShowTests()
+        {
+            Internal.Fresh("Assets.Scripts.com.game.module.ChallengeTheLords.ChallengeTheLordsControl");
+            Internal.Fresh("Assets.Scripts.com.game.module.ChallengeTheLords.ChallengeTheLordsModel");
+            ServerSession.Fresh<ChallengeShowView>();
+            ServerSession.Fresh<ChallengeTheLordsView>();
+            // The role the start chose (job 1, sex 1), whose model the preview shows.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+        }
+
+        public void Dispose()
+        {
+            MapParser.Instance.MapId = 0;
+            session.Dispose();
+            ServerSession.Fresh<ChallengeShowView>();
+            ServerSession.Fresh<ChallengeTheLordsView>();
+        }
+
+        [Fact]
+        public void ChallengeButtonShowsTheNextOpeningAndOpensTheRanks()
+        {
+            Button challenge = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_challenge");
+            challenge.onClick(challenge.gameObject);
+            ChallengeShowView show = Singleton<ChallengeShowView>.Instance;
+            session.StepUntil(() => show.IsOpened);
+            session.StepUntil(() => show.FindInChild<UILabel>("time").text == "下次开启时间：每天  20:05");
+
+            Button open = show.FindInChild<Button>("btn");
+            open.onClick(open.gameObject);
+            Assert.False(show.IsOpened);
+            session.StepUntil(() => Singleton<ChallengeTheLordsView>.Instance.IsOpened);
+        }
+    }
+}
