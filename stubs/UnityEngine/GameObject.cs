@@ -177,7 +177,7 @@ namespace UnityEngine
             }
         }
 
-        // In a placeholder, a missing component asked for is added blank.
+        // In a placeholder, a missing component asked for (on it or in its children) is added blank.
         private Component AddMissing(Type type)
         {
             if (!m_Placeholder || m_Destroyed) return null;
@@ -237,18 +237,18 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            object c = FindInChildren(typeof(T), includeInactive);
+            object c = FindInChildren(typeof(T), includeInactive) ?? AddMissing(typeof(T));
             return c == null ? default(T) : (T)c;
         }
 
         public Component GetComponentInChildren(Type type)
         {
-            return FindInChildren(type, false);
+            return FindInChildren(type, false) ?? AddMissing(type);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            return FindInChildren(type, includeInactive);
+            return FindInChildren(type, includeInactive) ?? AddMissing(type);
         }
 
         private Component FindInChildren(Type type, bool includeInactive)

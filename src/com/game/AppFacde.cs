@@ -162,6 +162,7 @@ namespace com.game
 			Singleton<CommunityControl>.Instance.ToString();
 			Singleton<HpMpFlowControl>.Instance.ToString();
 			Singleton<GiftLotteryControl>.Instance.ToString();
+			Singleton<ForgeControl>.Instance.ToString();
 			Singleton<NewServerActivityControl>.Instance.ToString();
 			Singleton<NewYearActivityControl>.Instance.ToString();
 			Singleton<ChallengeLordsBattleControl>.Instance.ToString();

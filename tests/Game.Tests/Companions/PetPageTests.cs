@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Pet;
+using Com.Game.Module.Role;
 using com.game;
 using com.game.manager;
 using com.game.module.map;
@@ -16,7 +18,8 @@ namespace Game.Tests.Companions
     // The card page (PetCardView) picks its first card and lists the spare pets it can devour; a
     // ticked pet adds its exp to the bar and the up button devours it into the card (21_25). The
     // lineup page (PetEmbattleView) opens the change-leader screen (PetChangeLeaderView), whose
-    // button puts a pet at the lead (21_2). Answers come from petpages.script.
+    // button puts a pet at the lead (21_2), and its magic skill panel activates the pets' magic
+    // skill with a spirit seal from the bag (21_21). Answers come from petpages.script.
     [Collection("AppNet")]
     public class PetPageTests : IDisposable
     {
@@ -70,6 +73,17 @@ namespace Game.Tests.Companions
         private static string Label(Transform slot, string path)
         {
             return slot.Find(path).GetComponent<UILabel>().text;
+        }
+
+        private object OpenLineup()
+        {
+            // The prefab's lineup page: the template cells of its five slots, of its pet list and
+            // of the magic skill panel's present and next attributes.
+            prefab.transform.Find("embattle/grid/0");
+            prefab.transform.Find("embattle/petList/scrollview/grid/0");
+            prefab.transform.Find("embattle/magicSkillView/panel/prop/now/0");
+            prefab.transform.Find("embattle/magicSkillView/panel/prop/next/0");
+            return Open(2, "Com.Game.Module.Pet.PetEmbattleView");
         }
 
         private object OpenCards()
@@ -129,7 +143,7 @@ namespace Game.Tests.Companions
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
-            object lineup = Open(2, "Com.Game.Module.Pet.PetEmbattleView");
+            object lineup = OpenLineup();
             PetChangeLeaderView leader = ServerSession.Fresh<PetChangeLeaderView>();
             // The change-leader prefab's template slot.
             GameObject leaderPrefab = null;
@@ -152,6 +166,34 @@ namespace Game.Tests.Companions
             Assert.Equal(1u, Pets.Find(p => p.Id == 90002).pPet.fightState);
         }
 
+        [Fact]
+        public void MagicSkillIsActivatedWithTheSealAndItsNextLevelAsksForCrystals()
+        {
+            ServerSession.Fresh<GoodsMode>();
+            ServerSession.Fresh<GoodsControl>();
+            GoodsGuideToGetView guide = ServerSession.Fresh<GoodsGuideToGetView>();
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+            server.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(301002) == 1);
+            object lineup = OpenLineup();
+            UICamera.Click(Find(lineup, "mlbd"));
+            Assert.True(Find(lineup, "magicSkillView").activeSelf);
+            Assert.Equal("激活属性", Find(lineup, "magicSkillView/panel/prop").GetComponent<UILabel>().text);
+            Assert.Equal("Spirit rush Lv.0", Find(lineup, "mlbdLvl").GetComponent<UILabel>().text);
+
+            UICamera.Click(Find(lineup, "magicSkillView/panel/btn_use"));
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_MAGIC));
+            Assert.Equal("Spirit rush Lv.1", Find(lineup, "mlbdLvl").GetComponent<UILabel>().text);
+            Assert.Equal("下级属性", Find(lineup, "magicSkillView/panel/prop").GetComponent<UILabel>().text);
+            Assert.Equal("0/200", Find(lineup, "magicSkillView/panel/exp/txt").GetComponent<UILabel>().text);
+
+            // Level 1 is raised with crystals, and the bag has none: the guide opens instead.
+            UICamera.Click(Find(lineup, "magicSkillView/panel/btn_use"));
+            server.StepUntil(() => guide.IsOpened);
+            server.Step(10);
+            Assert.Single(codes.FindAll(c => c == PetMode_UPDATE_MAGIC));
+        }
+
+        private const int PetMode_UPDATE_MAGIC = 20;
         private const int PetMode_UPDATE_CARD_COMBINE = 38;
         private const int PetMode_UPDATE_FORMATION = (int) PetModeEvent.Event_EmbattlePetsChange;
     }

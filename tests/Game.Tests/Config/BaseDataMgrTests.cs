@@ -77,8 +77,7 @@ namespace Game.Tests.Config
             Assert.Null(BaseDataMgr.instance.GetDataById<SysVipDroitVo>(3, 14));
             Assert.Null(BaseDataMgr.instance.GetErrorCodeVo(65000));
             Assert.Null(BaseDataMgr.instance.GetDropItems(1));
-            Assert.Empty(BaseDataMgr.instance.GetDataListByType<SysSuit>());
-            Assert.Null(BaseDataMgr.instance.GetItem<SysSuit>(o => true));
+            Assert.Null(BaseDataMgr.instance.GetItem<SysSuit>(o => o.goods1 == 999999));
         }
     }
 }

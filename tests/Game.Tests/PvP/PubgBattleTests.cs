@@ -14,7 +14,7 @@ namespace Game.Tests.PvP
     /// <summary>
     /// The battle-royale round's screen as the program joins it: on the event's map BattleView
     /// opens PUBGBattleView, which shows the round's battle info (130_2) and its updates (130_3)
-    /// as PUBGMode keeps them. Nothing in src opens BattleView itself, so the test opens it as
+    /// as PUBGMode keeps them, and the poison's warning when the second safe zone comes (130_6). Nothing in src opens BattleView itself, so the test opens it as
     /// its opener would (see BattlePanelTests).
     /// </summary>
     [Collection("AppNet")]
@@ -43,7 +43,7 @@ namespace Game.Tests.PvP
         }
 
         [Fact]
-        public void RoundScreenShowsTheBattleInfoAndItsUpdates()
+        public void RoundScreenShowsTheBattleInfoItsUpdatesAndThePoison()
         {
             MapParser.Instance.MapId = 31301;
             MapParser.Instance.IsPUBGMap = true;
@@ -53,12 +53,14 @@ namespace Game.Tests.PvP
 
             List<int> codes = session.Record(Singleton<PUBGMode>.Instance);
             Singleton<PUBGControl>.Instance.request1();
-            session.StepUntil(() => codes.FindAll(c => c == PUBGMode.UPDATE_BATTLE_INFO).Count == 2);
+            session.StepUntil(() => codes.Contains(PUBGMode.UPDATE_POISON_START));
             Assert.Equal("2", battle.FindInChild<UILabel>("container/panel/task/down/kill").text);
             Assert.Equal("20", battle.FindInChild<UILabel>("container/panel/task/down/name").text);
             Assert.Equal("4", battle.FindInChild<UILabel>("container/panel/task/top/rank").text);
             Assert.Equal("150", battle.FindInChild<UILabel>("container/panel/task/top/score").text);
             Assert.Equal("当前积分:150", battle.FindInChild<UILabel>("container/panel/rank/score").text);
+            Assert.True(battle.FindChild("desc").activeSelf);
+            Assert.Equal("热血高校周围出现了毒雾，接触毒雾将快速扣除生命！", battle.FindInChild<UILabel>("desc/desc").text);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using com.game.Public.Message;
 using com.game.vo;
 using Game.Tests.Net;
+using PCustomDataType;
 using Proto;
 using UnityEngine;
 using Xunit;
@@ -174,6 +176,145 @@ namespace Game.Tests.Social
             server.StepUntil(() => Info.sex == 2 && Info.city == 21);
             Assert.Equal("image_female_1", ((GameObject) Internal.Call(view, "FindChild", "sex/Sprite")).GetComponent<UISprite>().spriteName);
             Assert.Equal(0u, Info.birthday);
+        }
+
+        /// <summary>
+        /// On Bo's space (of my server) a message typed in the guestbook and sent (76-6) is left
+        /// in his guestbook: the new message (it carries only its id) comes first in the list
+        /// kept. An empty message is not sent.
+        /// </summary>
+        [Fact]
+        public void MessageLeftInBosGuestbookComesFirst()
+        {
+            MeVo.instance.servId = 1;
+            OpenSpace(2002);
+            server.StepUntil(() => Info != null && Info.roleId == 2002);
+            object guestbook = Internal.Instance("com.game.module.Community.CommunityLiuYanView");
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(guestbook, "FindChild", path);
+            Button send = child("btn_send").GetComponent<Button>();
+            send.onClick(null);
+            child("input").GetComponent<UIInput>().value = "Nice space";
+            send.onClick(null);
+
+            Func<List<PZoneMessage>> messages = () => (List<PZoneMessage>) Internal.Get(mode, "messagelist");
+            server.StepUntil(() => messages().Count > 0 && messages()[0].id == 501);
+            Assert.Equal(string.Empty, child("input").GetComponent<UIInput>().value);
+            server.Step(10);
+            Assert.Single(messages());
+        }
+
+        /// <summary>
+        /// In my friends' circle Bo's moment has its row; its heart likes it (76-24): I am among
+        /// its likes and the row counts one like.
+        /// </summary>
+        [Fact]
+        public void MomentLikedFromItsRowCountsMyLike()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            Assert.Equal("[FFFFFF]Nice day", row.FindInChild<UILabel>("base/desc/desc").text);
+
+            row.FindInChild<UIWidgetContainer>("bodys/xin").onClick(null);
+            server.StepUntil(() => moments().list[0].likeNum == 1);
+            Assert.Equal(1001ul, moments().list[0].like[0].id);
+            Assert.Equal("1", row.FindInChild<UILabel>("bodys/xin/count").text);
+        }
+
+        /// <summary>
+        /// My moment posted (76-22) comes first in the circle; the delete button of its row,
+        /// confirmed, deletes it (76-23) and Bo's moment is left.
+        /// </summary>
+        [Fact]
+        public void MyMomentDeletedFromItsRowLeavesTheCircle()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            Internal.Call(control, "AddZoneComment", "First post", new List<string>());
+            server.StepUntil(() => moments().list.Count == 2);
+            Assert.Equal(12u, moments().list[0].id);
+
+            row.FindInChild<UIWidgetContainer>("bodys/del").onClick(null);
+            server.PressConfirmOk();
+            server.StepUntil(() => moments().list.Count == 1);
+            Assert.Equal(11u, moments().list[0].id);
+        }
+
+        /// <summary>
+        /// The report button of Bo's moment opens the report; with no reason picked nothing is
+        /// sent, with the second reason it is reported (76-30) and the thanks are shown.
+        /// </summary>
+        [Fact]
+        public void MomentReportedFromItsRowWithAReason()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            row.FindInChild<UIWidgetContainer>("bodys/report").onClick(null);
+            object report = Internal.Instance("com.game.module.Community.CommunityReportView");
+            server.StepUntil(() => (bool) Internal.Get(report, "IsOpened"));
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(report, "FindChild", path);
+            child("btn_ok").GetComponent<Button>().onClick(null);
+            Assert.True((bool) Internal.Get(report, "IsOpened"));
+
+            child("reason/2").GetComponent<UIToggle>().value = true;
+            child("input").GetComponent<UIInput>().value = "spam";
+            child("btn_ok").GetComponent<Button>().onClick(null);
+            Assert.False((bool) Internal.Get(report, "IsOpened"));
+            server.StepUntil(() => server.Shown.Contains("CommunityControl_100"));
+        }
+
+        /// <summary>
+        /// The forward button of Bo's moment opens the forward dialog; sent with my words (76-31),
+        /// my forward comes first in the circle.
+        /// </summary>
+        [Fact]
+        public void MomentForwardedFromItsRowComesFirst()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            row.FindInChild<UIWidgetContainer>("bodys/zhuan").onClick(null);
+            object forward = Internal.Instance("com.game.module.Community.CommunityForwardView");
+            server.StepUntil(() => (bool) Internal.Get(forward, "IsOpened"));
+            ((GameObject) Internal.Call(forward, "FindChild", "desc")).GetComponent<UIInput>().value = "Look at this";
+            ((GameObject) Internal.Call(forward, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            server.StepUntil(() => moments().list.Count == 2);
+            Assert.Equal("Look at this", moments().list[0].content);
+        }
+
+        /// <summary>
+        /// The comment button of Bo's moment turns the circle into the reply panel; my comment
+        /// sent from it (76-25) is on the moment and the circle comes back.
+        /// </summary>
+        [Fact]
+        public void MomentCommentedFromItsRowCountsTheComment()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            row.FindInChild<UIWidgetContainer>("bodys/liuyan").onClick(null);
+            object reply = Internal.Instance("com.game.module.Community.CommunityReplyView");
+            object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");
+            Func<object, GameObject> objectOf = view => (GameObject) Internal.Get(view, "gameObject");
+            Assert.False(objectOf(dynamics).activeSelf);
+            Assert.Equal("Bo", ((GameObject) Internal.Call(reply, "FindChild", "title")).GetComponent<UILabel>().text);
+
+            ((GameObject) Internal.Call(reply, "FindChild", "input")).GetComponent<UIInput>().value = "Well said";
+            ((GameObject) Internal.Call(reply, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            server.StepUntil(() => moments().list[0].commentNum == 1);
+            Assert.Equal(1001ul, moments().list[0].comments[0].roleName[0].id);
+            Assert.True(objectOf(dynamics).activeSelf);
+        }
+
+        /// <summary>My space opened on my friends' circle, whose first row is Bo's moment.</summary>
+        private GameObject OpenCircleOnBosMoment()
+        {
+            // The prefab's moment list holds one template row (the view clones it for more); a
+            // placeholder has none.
+            Game.Tests.Guild.GuildPrefab.Shape("UI/Community/CommunityView.assetbundle", "dongtai/dynamics/panel/0");
+            OpenSpace(1001);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");
+            GameObject row = null;
+            server.StepUntil(() => moments() != null && moments().list.Count == 1 && (row = (GameObject) Internal.Call(dynamics, "FindChild", "dynamics/panel/0")).activeSelf);
+            return row;
         }
 }
 }

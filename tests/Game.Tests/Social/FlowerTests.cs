@@ -125,6 +125,27 @@ namespace Game.Tests.Social
             Internal.Call(view, "CloseView");
         }
 
+        /// <summary>
+        /// Flowers falling from the sky for me (pushed, 52-14: three) fall one after another on
+        /// the screen, a flower effect every 0.2 s.
+        /// </summary>
+        [Fact]
+        public void SkyFlowersFallOneAfterAnother()
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 52);
+            proto_util.writeUByte(ms, 14);
+            proto_util.writeUInt(ms, 3);
+            byte[] bytes = ms.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            AppNet.main.PushData(frame);
+
+            Func<int> falling = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<com.game.module.effect.EffectControler>(), e => e.gameObject.name == "Effect/UI/20079.assetbundle").Length;
+            server.StepUntil(() => falling() == 1);
+            server.StepUntil(() => falling() == 3);
+        }
+
         private static GameObject ActiveChild(GameObject parent)
         {
             foreach (Transform child in parent.transform)

@@ -221,6 +221,39 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// The wedding view's go button lets only the leader of a team of two of different sex
+        /// propose: with Di in my team, the same sex shows the hint; of different sex it opens the
+        /// proposal on her, which sent (152-5) and agreed (152-9) opens the ring vow.
+        /// </summary>
+        [Fact]
+        public void LeaderProposesToHisTeammateAndSheAgrees()
+        {
+            ServerSession.Fresh<MarryGoView>();
+            ServerSession.Fresh<MarryPrayView>();
+            object team = typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Team.TeamControl")).Invoke(null, null);
+            object teamMode = Internal.Fresh("com.game.module.Team.TeamMode");
+            MeVo.instance.Id = 1001;
+            Internal.Call(team, "CreateTeam", 10002u, false);
+            server.StepUntil(() => Internal.Get(teamMode, "MyTeamInfo") != null);
+            MarryGoView go = Singleton<MarryGoView>.Instance;
+            go.OpenView();
+            server.StepUntil(() => go.IsOpened);
+            MeVo.instance.sex = 1;
+            go.FindInChild<Button>("go/btn_go").onClick(null);
+            Assert.Equal("异性单身双方组队，队长可发起求婚", server.Shown[server.Shown.Count - 1]);
+
+            MeVo.instance.sex = 2;
+            go.FindInChild<Button>("go/btn_go").onClick(null);
+            MarryPrayView view = Singleton<MarryPrayView>.Instance;
+            server.StepUntil(() => view.IsOpened);
+            Assert.Equal("你是否向Di发起求婚呢？", view.FindInChild<UILabel>("marry/tips").text);
+            view.FindInChild<Button>("btn_send").onClick(null);
+            Assert.False(view.IsOpened);
+            server.StepUntil(() => view.IsOpened && view.FindChild("barrage").activeSelf);
+            view.CloseView();
+        }
+
+        /// <summary>
         /// In Bo's team, his proposal (pushed, 152-8) opens the proposal view naming him; agreeing
         /// (152-7) turns it to the ring vow: an empty vow is not sent, the vow taken (152-25) is on
         /// the ring; one with words not allowed is refused with code 1215.

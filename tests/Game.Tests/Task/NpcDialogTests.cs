@@ -113,4 +113,29 @@ namespace Game.Tests.Task
             Assert.Equal(1u, model.GetTaskVoById(TalkTaskId).Num);
         }
     }
+    /// <summary>
+    /// An npc with no task shows its functions (NpcFunctionView, config SysNpcVo and
+    /// SysGuideLimitVo): the gatekeeper 100003 has one, which the open dialog runs at once; it
+    /// closes the dialog and asks for the scene change to map 19001 (4_1).
+    /// </summary>
+    [Collection("AppNet")]
+    public class NpcFunctionTests : NpcDialogSession
+    {
+        public NpcFunctionTests() : base("npc_function.script")
+        {
+            ServerSession.Fresh<com.game.module.map.MapControl>();
+            Singleton<com.game.module.map.MapMode>.Instance.Clear();
+        }
+
+        [Fact]
+        public void TalkingToAFunctionNpcRunsItsFunction()
+        {
+            Singleton<NpcDialogModel>.Instance.SetCurNpc(100003, 0u, 200);
+            Singleton<NpcDialogView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<com.game.module.map.MapMode>.Instance.CurMapId == 19001);
+            Assert.Null(Singleton<NpcDialogModel>.Instance.CurrentTaskVo);
+            Assert.False(Singleton<NpcDialogView>.Instance.IsOpened);
+            Singleton<com.game.module.map.MapMode>.Instance.Clear();
+        }
+    }
 }

@@ -77,6 +77,9 @@ namespace Game.Tests.Welfare
         [Fact]
         public void WeddingRewardIsTakenFromItsPanel()
         {
+            // The wedding's entry is made as its reply comes.
+            Transform grid = page.view.FindChild("list/sv_/grid_").transform;
+            page.session.StepUntil(() => grid.childCount == 2);
             GameObject entry = page.view.FindChild("list/sv_/grid_/487");
             entry.GetComponent<Button>().onClick(entry);
             page.session.StepUntil(() => Singleton<NewServerCelebration_WeddingView>.Instance.IsOpened);

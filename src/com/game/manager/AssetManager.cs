@@ -158,7 +158,8 @@ namespace com.game.manager
 
         /// <summary>
         /// Answers the loads requested before this frame; loads requested by a callback answer on
-        /// the frame after.
+        /// the frame after. Each load answers on its own, as the engine's loads do: one callback's
+        /// error is logged and the others still get their assets.
         /// </summary>
         internal void DeliverPending()
         {
@@ -170,7 +171,14 @@ namespace com.game.manager
             pending = new List<Action>();
             foreach (Action load in loads)
             {
-                load();
+                try
+                {
+                    load();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }

@@ -585,6 +585,7 @@ namespace Com.Game.Module.Activity
                 // adding a duplicate. Ids missing from this message keep their earlier entries.
                 Singleton<ActivityMode>.Instance.loginActivityList[siger.id] = siger;
             }
+            Singleton<ActivityMode>.Instance.DataUpdate(ActivityMode.UPDATE_LOGIN_LIMIT_TIME);
         }
         /// <summary>
         /// 登录活动领取

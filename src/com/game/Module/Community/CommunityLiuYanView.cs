@@ -4,7 +4,8 @@ using UnityEngine;
 namespace com.game.module.Community
 {
 	/// <summary>
-	/// The guestbook panel inside the community view: leaving a message in the space shown.
+	/// The guestbook panel inside the community view: leaving a message in the space shown (the
+	/// space info's owner).
 	/// Messages can be left only in a space of my server.
 	/// </summary>
 	class CommunityLiuYanView : BaseView<CommunityLiuYanView>
@@ -46,7 +47,7 @@ namespace com.game.module.Community
 			{
 				return;
 			}
-			Singleton<CommunityControl>.Instance.AddZoneMessage(Singleton<CommunityMode>.Instance.RoleId, 0, content);
+			Singleton<CommunityControl>.Instance.AddZoneMessage(Singleton<CommunityMode>.Instance.Info.roleId, 0, content);
 			input.value = string.Empty;
 		}
 	}
