@@ -41,7 +41,16 @@ namespace Game.Tests.Items
             ServerSession.Fresh<EquipPutOnView>();
             AppNet.gameNet.send(Module_5.write_5_1(1));
             AppNet.gameNet.send(Module_5.write_5_1(2));
-            test.StepUntil(() => goods.GoodsDic.ContainsKey(803) && role.getEquipById(802) != null);
+            // A frame is stepped only as a reply waits: the bag's better-piece check runs a second
+            // of frames after the bag came, on the fight points asked for then (5_33).
+            NetTestHelpers.WaitFor(() =>
+            {
+                if (test.Main.GetDataPackNum() > 0)
+                {
+                    PlayerLoop.Step();
+                }
+                return goods.GoodsDic.ContainsKey(803) && role.getEquipById(802) != null && goods.m_EquipFight.ContainsKey(801);
+            });
         }
 
         public void Dispose()

@@ -76,6 +76,23 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void AutoRefineGoesOnToTheNextSlotUntilTheServerRefuses()
+        {
+            MeVo.instance.magicCrystal = 50;
+            MeVo.instance.gold = 1000;
+            Transform refine = OpenRefineTab();
+
+            Button auto = refine.Find("right/btns/btn_zidong_jinglian").GetComponent<Button>();
+            auto.onClick(auto.gameObject);
+            Assert.Equal("取消", auto.label.text);
+            test.StepUntil(() => test.LastMessage == "This equipment cannot be refined further");
+
+            Assert.Equal("+1", refine.Find("left/equips/1/lvl").GetComponent<UILabel>().text);
+            Assert.Equal("头盔", refine.Find("right/equip_info/title/name").GetComponent<UILabel>().text);
+            Assert.False((bool)Internal.Get(view, "m_isAuto"));
+        }
+
+        [Fact]
         public void TooFewCrystalsOpenTheGuideToGetThemAndNothingIsRefined()
         {
             MeVo.instance.magicCrystal = 5;

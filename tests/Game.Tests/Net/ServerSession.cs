@@ -193,6 +193,9 @@ namespace Game.Tests.Net
             HideMainSkills();
             // Views still open are closed first: some send a request on closing.
             Game.Tests.UI.UITest.CloseAllAndReset();
+            // The team a test made goes with it: a later test's main view (its team panel) and
+            // map finds the player alone.
+            Internal.Fresh("com.game.module.Team.TeamMode");
             AppNet.gameNet.close();
             AppNet.gameNet = null;
             AppNet.main = null;

@@ -26,7 +26,9 @@ namespace Game.Tests.Welfare
 
         private T Open<T>(string entry) where T : BaseView<T>, new()
         {
-            GameObject go = page.view.FindChild("list/sv_/grid_/" + entry);
+            // An activity's entry is listed once its reply (on connecting) has come.
+            GameObject go = null;
+            page.session.StepUntil(() => (go = page.view.FindChild("list/sv_/grid_/" + entry)) != null);
             go.GetComponent<Button>().onClick(go);
             page.session.StepUntil(() => Singleton<T>.Instance.IsOpened);
             return Singleton<T>.Instance;

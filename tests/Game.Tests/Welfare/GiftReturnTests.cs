@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Game.Tests.Net;

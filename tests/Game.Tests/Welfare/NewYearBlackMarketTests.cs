@@ -21,7 +21,9 @@ namespace Game.Tests.Welfare
         public NewYearBlackMarketTests()
         {
             market = Singleton<NewYear_BlackMarketView>.Instance;
-            GameObject entry = page.view.FindChild("list/sv_/grid_/474");
+            // The market's entry is listed once its end time (29_114, on connecting) has come.
+            GameObject entry = null;
+            page.session.StepUntil(() => (entry = page.view.FindChild("list/sv_/grid_/474")) != null);
             entry.GetComponent<Button>().onClick(entry);
             page.session.StepUntil(() => market.IsOpened);
             goods = market.FindChild("list/sv_/grid_").transform;

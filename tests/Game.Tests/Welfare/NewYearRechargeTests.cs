@@ -22,7 +22,9 @@ namespace Game.Tests.Welfare
         [Fact]
         public void ReachedTierIsTakenFromItsRow()
         {
-            GameObject entry = page.view.FindChild("list/sv_/grid_/473");
+            // The recharge entry is listed once its rewards (29_14, on connecting) have come.
+            GameObject entry = null;
+            page.session.StepUntil(() => (entry = page.view.FindChild("list/sv_/grid_/473")) != null);
             entry.GetComponent<Button>().onClick(entry);
             NewYear_PayAwardView rewards = Singleton<NewYear_PayAwardView>.Instance;
             page.session.StepUntil(() => rewards.IsOpened);

@@ -749,7 +749,7 @@ namespace com.game.module.Team
                     }
                     else if (Singleton<SystemSettingMode>.Instance.sysAutoDecline)
                     {
-                        Singleton<TeamControl>.Instance.TeamRejectInvite(msg.teamId, msg.mapId);
+                        Singleton<TeamControl>.Instance.TeamRejectInvite(msg.teamId, msg.roleId);
                     }
                     else
                     {

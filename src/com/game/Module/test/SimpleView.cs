@@ -21,9 +21,12 @@ namespace com.game.module.test
         public bool isBuild;
 
         /// <summary>
-        /// Init has run.
+        /// Shown or hidden once: taken into use. Until then a panel that fills its rows once
+        /// (ActivityRewardView) uses it as its own flag.
         /// </summary>
         public bool isInit;
+
+        private bool initDone;
 
         private bool registered;
 
@@ -48,14 +51,14 @@ namespace com.game.module.test
             // finds its widgets there again.
             if (go != view)
             {
-                isInit = false;
+                initDone = false;
             }
             view = go;
             isBuild = true;
-            if (!isInit)
+            if (!initDone)
             {
                 Init();
-                isInit = true;
+                initDone = true;
             }
         }
 
@@ -66,6 +69,7 @@ namespace com.game.module.test
                 return;
             }
             view.SetActive(true);
+            isInit = true;
             if (!registered)
             {
                 registered = true;
@@ -75,6 +79,7 @@ namespace com.game.module.test
 
         public virtual void Hide()
         {
+            isInit = true;
             if (registered)
             {
                 registered = false;

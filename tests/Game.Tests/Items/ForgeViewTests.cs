@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using com.game;
+using com.game.manager;
+using com.game.module.test;
+using com.game.vo;
+using Assets.Scripts.com.game.module.Role.Goods;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Items
+{
+    // The workshop hub's forge tab (NewForgeView, opened as the guide opens the hub) against
+    // forgeview.script: suit 1's weapon and helmet rows, the slot records arriving through
+    // RoleMode's request as at the start.
+    [Collection("AppNet")]
+    public class ForgeViewTests : IDisposable
+    {
+        private ServerSession test = new ServerSession("../Items/forgeview.script");
+        private NewForgeView view;
+
+        public ForgeViewTests()
+        {
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Fresh<GoodsMode>();
+            List<int> forge = test.Record(ServerSession.Fresh<ForgeMode>());
+            ServerSession.Listen<ForgeControl>();
+            Singleton<RoleMode>.Instance.SGetEquipPosList();
+            test.StepUntil(() => forge.Count > 0);
+            MeVo.instance.Level = 20;
+            Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
+            view = ServerSession.Fresh<NewForgeView>();
+            ServerSession.Fresh<GoodsGuideToGetView>();
+        }
+
+        public void Dispose()
+        {
+            test.Dispose();
+            ServerSession.Fresh<GoodsMode>();
+            ServerSession.Fresh<ForgeMode>();
+        }
+
+        private Transform OpenForgeTab()
+        {
+            object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
+            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
+            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "Forge"));
+            test.StepUntil(() => view.IsOpened);
+            // The weapon slot is chosen a frame after the tab opens.
+            test.Step(2);
+            return view.transform;
+        }
+
+        [Fact]
+        public void ForgePressedForgesTheWeaponAndMovesOnToTheHelmet()
+        {
+            AppNet.gameNet.send(Module_5.write_5_1(1));
+            test.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100001) == 5);
+            Transform forge = OpenForgeTab();
+            UILabel title = forge.Find("go_info/title/lab_title").GetComponent<UILabel>();
+            Assert.Equal("1阶【Brave】武器", title.text);
+
+            Button press = view.FindInChild<Button>("btn_forge");
+            press.onClick(press.gameObject);
+            test.StepUntil(() => title.text == "1阶【Brave】头盔");
+
+            Assert.NotNull(forge.Find("go_Pos/1011"));
+        }
+
+        [Fact]
+        public void TooFewMaterialsOpenTheGuideToGetThemAndNothingIsForged()
+        {
+            Transform forge = OpenForgeTab();
+            Button press = view.FindInChild<Button>("btn_forge");
+            press.onClick(press.gameObject);
+            test.Step(10);
+
+            Assert.True(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            Assert.NotNull(forge.Find("go_Pos/1001"));
+        }
+    }
+}
