@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.map;
 using com.game.module.test;
+using Com.Game.Module.Activity;
 using Com.Game.Module.BOSS;
 using Game.Tests.Net;
 using UnityEngine;
@@ -14,7 +15,8 @@ namespace Game.Tests.Boss
     // The boss hub (DungeonBossView) opened as the main screen's boss button opens it: its VIP tab
     // asks for the VIP bosses' attempts (VIPBossControl -> VIPBossMode), lists them and its enter
     // buttons go to the boss map; the hub's drop log (BossRemindControl -> BossRemindMode) shows
-    // who got what. Answered by the server stand-in from boss.script.
+    // who got what; the abyss tab's add button buys an attempt through the purchase panel
+    // (ConfirmView3, 136_4). Answered by the server stand-in from boss.script.
     [Collection("AppNet")]
     public class BossHubTests : IDisposable
     {
@@ -125,6 +127,25 @@ namespace Game.Tests.Boss
             Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
             challenge.onClick(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30401);
+        }
+
+        [Fact]
+        public void RefusedAbyssAttemptPurchaseShowsTheError()
+        {
+            List<int> codes = session.Record(ServerSession.Fresh<ActivityMode>());
+            ServerSession.Fresh<ActivityControl>();
+            ConfirmView3 panel = ServerSession.Fresh<ConfirmView3>();
+            OpenAbyssTab();
+            // No ticket in the bag: the add button opens the purchase panel on misc row 1041.
+            Button add = Singleton<BloodBossView>.Instance.FindInChild<Button>("go_info/go_tickets/btn_add");
+            add.onClick(add.gameObject);
+            session.StepUntil(() => panel.IsOpened);
+            Assert.Equal("[925d3c](今日还可购买[129F31]3[-]次)", panel.FindInChild<UILabel>("go_goods/lab_desc1").text);
+
+            panel.FindInChild<Button>("btns/btn_confirm").onClick(panel.FindChild("btns/btn_confirm"));
+            session.StepUntil(() => session.Shown.Count > 0);
+            Assert.Equal(new[] { "No purchases of this left today" }, session.Shown);
+            Assert.DoesNotContain(ActivityMode.UPDATE_TICKESTS_BUYSUCC, codes);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using com.game;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.WorldLeader;
+using Com.Game.Module.Activity;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -14,7 +15,9 @@ namespace Game.Tests.Boss
     // The field (world) bosses as the program joins them: the boss hub opened on its field-boss
     // tab (as the main screen's function button opens it) asks for the boss list, WorldLeaderControl
     // hands it to WorldLeaderMode, the tab lists the bosses and its challenge button goes to the
-    // boss's map. Answered by the server stand-in from boss.script.
+    // boss's map; its add button, with no attempt item in the bag, opens the purchase panel on misc
+    // row 1038 (ConfirmView3), whose confirm buys an attempt (136_4). Answered by the server
+    // stand-in from boss.script.
     [Collection("AppNet")]
     public class WorldLeaderTests : IDisposable
     {
@@ -88,6 +91,29 @@ namespace Game.Tests.Boss
             Assert.Equal(2u, mode.battleInfo.myRank);
             Assert.Equal("Bo", mode.battleInfo.ranks[0].name);
             Assert.Equal(20000u, mode.battleInfo.ranks[0].extra[0]);
+        }
+
+        [Fact]
+        public void AddButtonBuysAnAttemptThroughThePurchasePanel()
+        {
+            List<int> codes = session.Record(ServerSession.Fresh<ActivityMode>());
+            ServerSession.Fresh<ActivityControl>();
+            ConfirmView3 panel = ServerSession.Fresh<ConfirmView3>();
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WILDBOSS);
+            session.StepUntil(() => mode.bossInfo.maxTimes == 5 && Widget<UILabel>("right", "lab_num") != null);
+
+            Button add = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "add_btn" && b.gameObject.activeInHierarchy);
+            add.onClick(add.gameObject);
+            session.StepUntil(() => panel.IsOpened);
+            // Four buys made of five: the next costs the last price, 50 small potions, for a large
+            // potion (the attempt item).
+            Assert.Equal("[925d3c]是否消耗        [db0606]50[-]Small potion购买Large potion", panel.FindInChild<UILabel>("go_goods/lab_desc").text);
+            Assert.Equal("[925d3c](今日还可购买[129F31]1[-]次)", panel.FindInChild<UILabel>("go_goods/lab_desc1").text);
+
+            panel.FindInChild<Button>("btns/btn_confirm").onClick(panel.FindChild("btns/btn_confirm"));
+            session.StepUntil(() => codes.Contains(ActivityMode.UPDATE_TICKESTS_BUYSUCC));
+            Assert.False(panel.IsOpened);
+            Assert.Empty(session.Shown);
         }
     }
 }

@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.DungeonTeam;
+using com.game;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Dungeon;
 using Com.Game.Module.TeamCopy;
 using Game.Tests.Net;
+using PCustomDataType;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +17,9 @@ namespace Game.Tests.Copy
     // The team dungeons as the program joins them: the dungeon hub (opened through its guide id,
     // 62) opens on its team tab (DungeonTeamView), which lists the dungeons of the config
     // (DungeonTeamMode); pressing one shows its details, and its match button matches into the
-    // chosen difficulty's map (TeamCopyMode, 49_2). Entering without a team is refused. Answered by
-    // the server stand-in from dungeonteam.script.
+    // chosen difficulty's map (TeamCopyMode, 49_2). Entering without a team is refused; the leader
+    // of a full team enters through the ready check (TeamConfirmControl, 49_5). Answered by the
+    // server stand-in from dungeonteam.script.
     [Collection("AppNet")]
     public class DungeonTeamTests : IDisposable
     {
@@ -40,7 +45,29 @@ namespace Game.Tests.Copy
         public void Dispose()
         {
             Singleton<DungeonView>.Instance.CloseView();
+            Singleton<DungeonTeamConfirmView>.Instance.CloseView();
+            MapParser.Instance.IsWildMap = false;
             session.Dispose();
+        }
+
+        // As the team info (50_2) leaves it: I (1001) lead a full team of four players.
+        private void LeadAFullTeam()
+        {
+            MeVo.instance.Id = 1001;
+            PTeam team = new PTeam();
+            for (uint i = 1; i <= 4; i++)
+            {
+                PTeamMember m = new PTeamMember();
+                m.id = i == 1 ? 1001ul : 2000000000ul + i;
+                m.pos = i;
+                team.list.Add(m);
+            }
+            Internal.Set(Internal.Instance("com.game.module.Team.TeamMode"), "<MyTeamInfo>k__BackingField", team);
+            // The team gathers on a wild map.
+            MapParser.Instance.IsWildMap = true;
+            ServerSession.Fresh<TeamConfirmControl>();
+            ServerSession.Fresh<TeamConfirmModel>();
+            ServerSession.Fresh<DungeonTeamConfirmView>();
         }
 
         [Fact]
@@ -65,6 +92,45 @@ namespace Game.Tests.Copy
             enter.onClick(enter.gameObject);
             Assert.Equal("请先组队", session.LastMessage);
             Assert.False(match.isMatching);
+        }
+
+        [Fact]
+        public void LeaderOfAFullTeamEntersThroughTheReadyCheck()
+        {
+            LeadAFullTeam();
+            Button enter = view.FindInChild<Button>("btn_enter");
+            enter.onClick(enter.gameObject);
+
+            DungeonTeamConfirmView check = Singleton<DungeonTeamConfirmView>.Instance;
+            session.StepUntil(() => check.IsOpened);
+            Assert.True(Singleton<TeamConfirmControl>.Instance.m_isConfirm);
+            List<PTeamMember> members = Singleton<TeamConfirmModel>.Instance.msg.members;
+            Assert.Equal(99501u, Singleton<TeamConfirmModel>.Instance.msg.mapId);
+            Assert.Equal("Bo", members[1].name);
+            Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void DungeonNotEveryMemberMayEnterIsRefused()
+        {
+            LeadAFullTeam();
+            int level = MeVo.instance.Level;
+            MeVo.instance.Level = 99;
+            try
+            {
+                // The hard crypt (99502, level 99).
+                view.FindInChild<UIToggle>("diff/1").value = true;
+                Button enter = view.FindInChild<Button>("btn_enter");
+                enter.onClick(enter.gameObject);
+                session.StepUntil(() => session.Shown.Count > 0);
+            }
+            finally
+            {
+                MeVo.instance.Level = level;
+            }
+
+            Assert.Equal(new[] { "Not every member of the team may enter this dungeon" }, session.Shown);
+            Assert.False(Singleton<DungeonTeamConfirmView>.Instance.IsOpened);
         }
     }
 }

@@ -28,6 +28,9 @@ namespace Game.Tests.Items
             tips = ServerSession.Fresh<EquipStarGetTipsView>();
             Singleton<RoleMode>.Instance.equipList.Clear();
             Singleton<RoleMode>.Instance.equipList2.Clear();
+            // The hero as the login leaves it: job and sex pick the role row of the bag's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             AppNet.gameNet.send(Module_5.write_5_1(2));
             test.StepUntil(() => Singleton<RoleMode>.Instance.getEquipById(751) != null);
         }

@@ -24,6 +24,9 @@ namespace Game.Tests.Items
             mode = ServerSession.Fresh<GoodsMode>();
             ServerSession.Listen<GoodsControl>();
             MeVo.instance.Level = 20;
+            // The hero as the login leaves it: job and sex pick the role row of the bag's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             session.StepUntil(() => mode.GetPGoodsById(601) != null);
         }

@@ -25,6 +25,9 @@ namespace Game.Tests.Items
             // The control's handlers on this test's Main.
             ServerSession.Listen<GoodsControl>();
             MeVo.instance.Level = 20;
+            // The hero as the login leaves it: job and sex pick the role row of the bag's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             uint before = mode.goodsUpdate;
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             test.StepUntil(() => mode.goodsUpdate != before);

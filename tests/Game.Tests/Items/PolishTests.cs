@@ -33,6 +33,8 @@ namespace Game.Tests.Items
         public void Dispose()
         {
             test.Dispose();
+            // The next tests find no worn piece without an equipment row.
+            Singleton<RoleMode>.Instance.equipList.Clear();
         }
 
         [Fact]

@@ -30,6 +30,9 @@ namespace Game.Tests.Items
             ServerSession.Fresh<GoodsView>();
             ServerSession.Fresh<GoodsGuideToGetView>();
             MeVo.instance.Level = 20;
+            // The hero as the login leaves it: job and sex pick the role row of the bag's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
         }
 
         public void Dispose()

@@ -191,6 +191,12 @@ namespace Game.Tests.Net
             Application.logMessageReceived -= OnLog;
             unhook.ForEach(a => a());
             HideMainSkills();
+            // Loads still on their way are answered while this test's scene stands: one the reset
+            // strands keeps its view loading, and the view would not open in a later test.
+            for (int i = 0; i < 10 && ((List<Action>)Internal.Get(AssetManager.Instance, "pending")).Count > 0; i++)
+            {
+                PlayerLoop.Step();
+            }
             // Views still open are closed first: some send a request on closing.
             Game.Tests.UI.UITest.CloseAllAndReset();
             // The team a test made goes with it: a later test's main view (its team panel) and

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using com.game.module.test;
 using com.game.Public.Message;
+using Com.Game.Module.Chat;
 using com.game.vo;
 using Game.Tests.Net;
 using PCustomDataType;
@@ -301,6 +303,64 @@ namespace Game.Tests.Social
             server.StepUntil(() => moments().list[0].commentNum == 1);
             Assert.Equal(1001ul, moments().list[0].comments[0].roleName[0].id);
             Assert.True(objectOf(dynamics).activeSelf);
+        }
+
+        /// <summary>
+        /// The share button of Bo's moment asks for a channel; the world channel (its first button)
+        /// shares it (76-37): my world line links to the moment and I am told it is shared. In the
+        /// guild channel it is refused with code 1217.
+        /// </summary>
+        [Fact]
+        public void MomentSharedFromItsRowInTheWorldChannelAndRefusedInTheGuildOne()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            Singleton<ChatMode>.Instance.Clear();
+            row.FindInChild<Button>("bodys/btn_share").onClick(null);
+            server.PressConfirmOk();
+            List<ChatVo> world = Singleton<ChatMode>.Instance.GetChatList(ChatType.World);
+            server.StepUntil(() => world.Count == 1);
+            Assert.Contains("[url=ZoneMoment#1001#11]", world[0].content);
+            Assert.Equal("Hero", world[0].senderName);
+            Assert.Contains("LoveControl_200", server.Shown);
+
+            row.FindInChild<Button>("bodys/btn_share").onClick(null);
+            Button guild = null;
+            server.StepUntil(() => (guild = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "btn_cancel" && b.transform.parent.name == "tanchuang1" && b.gameObject.activeInHierarchy)) != null);
+            guild.onClick(guild.gameObject);
+            server.StepUntil(() => server.Shown.Contains("You are in no guild"));
+            Assert.Single(world);
+        }
+
+        /// <summary>
+        /// In the reply panel of Bo's moment a link to Cy's comment ("11#Cy", clicked through
+        /// CommunityURLOnClick) makes my words an answer to it (76-26): the moment has my answer
+        /// to Cy and the circle comes back. An answer to a comment gone meanwhile is refused with
+        /// code 1218.
+        /// </summary>
+        [Fact]
+        public void CommentAnsweredFromItsLinkInTheReplyPanel()
+        {
+            GameObject row = OpenCircleOnBosMoment();
+            row.FindInChild<UIWidgetContainer>("bodys/liuyan").onClick(null);
+            object reply = Internal.Instance("com.game.module.Community.CommunityReplyView");
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(reply, "FindChild", path);
+            // The comment link as the panel's prefab holds it: a label carrying CommunityURLOnClick.
+            GameObject link = child("comment");
+            link.AddComponent(Internal.Type("CommunityURLOnClick"));
+            link.GetComponent<UILabel>().text = "[url=11#Cy]Cy[/url]";
+            link.SendMessage("OnClick");
+            Assert.Equal("Cy", child("title").GetComponent<UILabel>().text);
+
+            child("input").GetComponent<UIInput>().value = "Thanks Cy";
+            child("btn_send").GetComponent<Button>().onClick(null);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            server.StepUntil(() => moments().list[0].commentNum == 1);
+            Assert.Equal(3003ul, moments().list[0].comments[0].roleName[1].id);
+            Assert.True(((GameObject) Internal.Get(Internal.Instance("com.game.module.Community.CommunityDynamicsView"), "gameObject")).activeSelf);
+
+            Internal.Call(control, "RepZoneRepComment", 11u, "Too late");
+            server.StepUntil(() => server.Shown.Contains("That comment is gone"));
+            Assert.Single(moments().list[0].comments);
         }
 
         /// <summary>My space opened on my friends' circle, whose first row is Bo's moment.</summary>

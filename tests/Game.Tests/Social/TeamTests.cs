@@ -295,6 +295,40 @@ namespace Game.Tests.Social
             server.StepUntil(() => !MyTeam.autoJoin);
         }
 
+        /// <summary>
+        /// The leader's target button opens the map picker; the wolf den (level 10) picked from
+        /// it becomes the team's target from level 10 (50-11) and the button shows it. The dragon
+        /// lair (level 40, above my level 12) is refused and nothing is sent.
+        /// </summary>
+        [Fact]
+        public void LeaderPicksTheTeamsTargetFromTheMapPicker()
+        {
+            object info = CreateTeamAndOpenItsView(10000u);
+            // The prefab keeps the picker closed (a placeholder's children start shown).
+            ((GameObject) Internal.Call(info, "FindChild", "superMapList")).SetActive(false);
+            Press(info, "btn_target");
+            GameObject grid = (GameObject) Internal.Call(info, "FindChild", "superMapList/superMapList/grid");
+            Assert.True(grid.activeInHierarchy);
+            Func<string, UIToggle> row = name =>
+            {
+                foreach (Transform child in grid.transform)
+                {
+                    if (child.gameObject.activeSelf && child.gameObject.FindInChild<UILabel>("name").text == name)
+                        return child.GetComponent<UIToggle>();
+                }
+                return null;
+            };
+
+            row("Dragon raid").value = true;
+            Assert.Contains("TeamInfoView_1500", server.Shown);
+            row("Wolf hunt").value = true;
+            Assert.False(grid.activeInHierarchy);
+            server.StepUntil(() => MyTeam.mapId == 18101);
+            Assert.Equal(10, MyTeam.minLvl);
+            Assert.Equal(1050, MyTeam.maxLvl);
+            Assert.Equal("Wolf den", ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
+        }
+
         /// <summary>A 50-4 invite as the server pushes it: Bo asks me (1001) into team 88 or 89.</summary>
         private static NetData Invite(uint teamId)
         {

@@ -27,8 +27,8 @@ namespace Game.Tests.Welfare
         private T Open<T>(string entry) where T : BaseView<T>, new()
         {
             // An activity's entry is listed once its reply (on connecting) has come.
-            GameObject go = null;
-            page.session.StepUntil(() => (go = page.view.FindChild("list/sv_/grid_/" + entry)) != null);
+            page.session.StepUntil(() => !page.mode.IsOutTime(uint.Parse(entry)));
+            GameObject go = page.view.FindChild("list/sv_/grid_/" + entry);
             go.GetComponent<Button>().onClick(go);
             page.session.StepUntil(() => Singleton<T>.Instance.IsOpened);
             return Singleton<T>.Instance;

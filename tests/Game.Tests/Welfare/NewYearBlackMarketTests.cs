@@ -22,8 +22,8 @@ namespace Game.Tests.Welfare
         {
             market = Singleton<NewYear_BlackMarketView>.Instance;
             // The market's entry is listed once its end time (29_114, on connecting) has come.
-            GameObject entry = null;
-            page.session.StepUntil(() => (entry = page.view.FindChild("list/sv_/grid_/474")) != null);
+            page.session.StepUntil(() => !page.mode.IsOutTime(474));
+            GameObject entry = page.view.FindChild("list/sv_/grid_/474");
             entry.GetComponent<Button>().onClick(entry);
             page.session.StepUntil(() => market.IsOpened);
             goods = market.FindChild("list/sv_/grid_").transform;

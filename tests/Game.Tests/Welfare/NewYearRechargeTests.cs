@@ -23,8 +23,8 @@ namespace Game.Tests.Welfare
         public void ReachedTierIsTakenFromItsRow()
         {
             // The recharge entry is listed once its rewards (29_14, on connecting) have come.
-            GameObject entry = null;
-            page.session.StepUntil(() => (entry = page.view.FindChild("list/sv_/grid_/473")) != null);
+            page.session.StepUntil(() => !page.mode.IsOutTime(473));
+            GameObject entry = page.view.FindChild("list/sv_/grid_/473");
             entry.GetComponent<Button>().onClick(entry);
             NewYear_PayAwardView rewards = Singleton<NewYear_PayAwardView>.Instance;
             page.session.StepUntil(() => rewards.IsOpened);
