@@ -58,6 +58,49 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void RankTabPressedAsksForTheRankAndShowsTheReply()
+        {
+            Internal.Call(mode, "UpdateMsg_55_10", new Proto.GuildWarRankMsg_55_10());
+            UILabel myRank = view.FindInChild<UILabel>("go_child/view/FamilyWarGuildRankInfoView/go_mine/lab_myRank");
+
+            UICamera.Click(view.FindInChild<Button>("go_funcs/btn_RankInfo").gameObject);
+            Assert.Equal("[e9c984]本家族排名:[-]未上榜", myRank.text);
+            session.StepUntil(() => mode.GetGuildRank() == 3);
+
+            Assert.Equal("本周排行", view.FindInChild<UILabel>("go_child/view/title").text);
+            Assert.Equal("[e9c984]本家族排名:[-]3", myRank.text);
+            Assert.Equal("[e9c984]本周家族积分:[-]120",
+                view.FindInChild<UILabel>("go_child/view/FamilyWarGuildRankInfoView/go_mine/lab_myScore").text);
+        }
+
+        [Fact]
+        public void AreaTabShowsNoAreaUntilTheSignUpReplyNamesIt()
+        {
+            UILabel myArea = view.FindInChild<UILabel>("go_child/view/FamilyWarGuildAreaInfoView/go_mine/lab_myArea");
+
+            UICamera.Click(view.FindInChild<Button>("go_funcs/btn_AreaInfo").gameObject);
+            Assert.Equal("第1轮战区信息", view.FindInChild<UILabel>("go_child/view/title").text);
+            Assert.Equal("[e9c984]本家族战区:[-]暂无", myArea.text);
+
+            UICamera.Click(Apply.gameObject);
+            session.StepUntil(() => mode.CanJoin());
+
+            Assert.Equal("[e9c984]本家族战区:[-]A", myArea.text);
+        }
+
+        [Fact]
+        public void AwardTabListsTheTurnsClanRewardsByPlace()
+        {
+            UICamera.Click(view.FindInChild<Button>("go_funcs/btn_AwardInfo").gameObject);
+
+            Assert.Equal("奖励", view.FindInChild<UILabel>("go_child/view/title").text);
+            Transform grid = view.FindInChild<UIGrid>("go_child/view/FamilyWarGuildAwardView/list/sv_/grid_").transform;
+            Assert.Equal(2, grid.childCount);
+            Assert.Equal("[925d3c]第1名", grid.GetChild(0).gameObject.FindInChild<UILabel>("lab_desc").text);
+            Assert.Equal("[925d3c]第2名", grid.GetChild(1).gameObject.FindInChild<UILabel>("lab_desc").text);
+        }
+
+        [Fact]
         public void EnterPressedWhileOnTheWarMapIsRefusedBeforeSending()
         {
             Proto.GuildWarStateMsg_55_1 fight = new Proto.GuildWarStateMsg_55_1();

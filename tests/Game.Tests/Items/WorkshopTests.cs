@@ -82,6 +82,31 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void SuitBonusButtonShowsTheNextSuitFromTheTotalLevel()
+        {
+            ServerSession.Listen<RoleControl>();
+            Singleton<RoleMode>.Instance.equipPos.Clear();
+            MeVo.instance.Level = 20;
+            Singleton<RoleMode>.Instance.SGetEquipPosList();
+            test.StepUntil(() => Singleton<RoleMode>.Instance.equipPos.Count == 10);
+            Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Strengthen.StrengthenControl");
+            object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
+            Internal.Call(hub, "OpenView");
+            object strengthen = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.Strengthen.StrengthenView");
+            test.StepUntil(() => (bool)Internal.Get(strengthen, "IsOpened"));
+            Transform view = ((GameObject)Internal.Get(strengthen, "gameObject")).transform;
+
+            // Total level 0 is below the one suit row (level 10): no current suit, the next is grade 1.
+            Transform popup = view.Find("equipList/JinJieView");
+            Assert.False(popup.gameObject.activeSelf);
+            UICamera.Click(view.Find("equipList/btn_jinjie").gameObject);
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.False(popup.Find("cur").gameObject.activeSelf);
+            Assert.Equal("jj_1", popup.Find("next/num").GetComponent<UILabel>().text);
+            Assert.Equal("[d2ceb3]强化总等级: [ffdb7a]0/10", popup.Find("cur2Next").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
         public void RefineReplyGivesTheModeTheSlotsNewStar()
         {
             object control = Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Refine.RefineControl");
