@@ -101,6 +101,23 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void PersonalAwardTabListsTheTiersAndKillRewardsFromConfig()
+        {
+            UICamera.Click(view.FindInChild<Button>("go_funcs/btn_AwardInfo").gameObject);
+            UICamera.Click(view.FindInChild<Button>("go_child/view/go_funcs/btn_2").gameObject);
+
+            GameObject award = view.FindChild("go_child/view/FamilyWarPersonAwardView");
+            Assert.Equal(1, award.FindInChild<UIGrid>("list/sv_/tab_/go_join/grid_").transform.childCount);
+            Transform tiers = award.FindInChild<UIGrid>("list/sv_/tab_/go_fight/list/grid_fight").transform;
+            Assert.Equal(2, tiers.childCount);
+            Assert.Equal(2, tiers.GetChild(0).gameObject.FindInChild<UIGrid>("list/grid2_").transform.childCount);
+            Transform kills = award.FindInChild<UIGrid>("list/sv_/tab_/go_kill/list/grid_fight").transform;
+            Assert.Equal(2, kills.childCount);
+            Assert.Equal("[925d3c]累计击杀10人", kills.GetChild(0).gameObject.FindInChild<UILabel>("lab_desc").text);
+            Assert.Equal("[925d3c]累计击杀20人", kills.GetChild(1).gameObject.FindInChild<UILabel>("lab_desc").text);
+        }
+
+        [Fact]
         public void EnterPressedWhileOnTheWarMapIsRefusedBeforeSending()
         {
             Proto.GuildWarStateMsg_55_1 fight = new Proto.GuildWarStateMsg_55_1();

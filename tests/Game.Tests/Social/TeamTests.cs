@@ -387,6 +387,27 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// With auto-decline on (set as the settings view does, through its setter) Bo's invite
+        /// (pushed, 50-4) is declined at once (50-22 naming team 88 and Bo) and not stored.
+        /// </summary>
+        [Fact]
+        public void AnInviteIsDeclinedAtOnceWithAutoDeclineOn()
+        {
+            Com.Game.Module.SystemSetting.SystemSettingMode settings = Singleton<Com.Game.Module.SystemSetting.SystemSettingMode>.Instance;
+            settings.sysAutoDecline = true;
+            try
+            {
+                AppNet.main.PushData(Invite(88));
+                server.StepUntil(() => server.Shown.Contains("2002TeamControl_400"));
+                Assert.Empty((IList) Internal.Get(mode, "InviteList"));
+            }
+            finally
+            {
+                settings.sysAutoDecline = false;
+            }
+        }
+
+        /// <summary>
         /// A full team (1209) refuses both a taken invite and an application; no team follows.
         /// </summary>
         [Fact]
