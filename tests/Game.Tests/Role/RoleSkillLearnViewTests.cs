@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using com.game;
+using com.game.manager;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.vo;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Role
+{
+    // The skill screen's learning tab (RoleSkillLearnView) opened as the program opens it: the skill
+    // screen on panel 162 turns its learning toggle on. Answers come from skillchange.script.
+    [Collection("AppNet")]
+    public class RoleSkillLearnViewTests : IDisposable
+    {
+        private ServerSession client = new ServerSession("../Role/skillchange.script");
+        private RoleSkillModel model;
+
+        public RoleSkillLearnViewTests()
+        {
+            ServerSession.Listen<RoleSkillViewControl>();
+            model = ServerSession.Fresh<RoleSkillModel>();
+            model.MySkills = new List<uint> { 1101, 1102 };
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            MeVo.instance.Level = 10;
+            ServerSession.Fresh<MapControl>().CreateMe(() => { });
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>(Singleton<SkillMainView>.Instance.url, p => prefab = p);
+            client.StepUntil(() => prefab != null);
+            // The prefab's learning tab: the top row's three skill slots (positions 1-3) and the
+            // first row of the level effect list.
+            for (int i = 0; i < 3; i++)
+            {
+                prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
+            }
+            prefab.transform.Find("RoleSkill/right/scrollview/0/lab_upgradeTips");
+        }
+
+        public void Dispose()
+        {
+            AppMap.Instance.me = null;
+            client.Dispose();
+        }
+
+        /// <summary>
+        /// The top row shows the job's skills (1102 learned and selected, 1103 not yet); pressing
+        /// 1103's slot and then the upgrade button learns it (13_3) and its slot shows it learned.
+        /// </summary>
+        [Fact]
+        public void PressedSkillIsLearnedAndItsRowShowsIt()
+        {
+            SkillMainView main = Singleton<SkillMainView>.Instance;
+            RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
+            main.OpenView(162);
+            client.StepUntil(() => view.IsOpened);
+            Assert.Equal("Whirlwind", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/name").text);
+            Assert.Equal("Charge", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/name").text);
+            Assert.Equal("Whirlwind", view.FindInChild<UILabel>("right/lab_skillName").text);
+
+            view.FindInChild<Button>("left/scrollview/line/go_top/2").onClick(null);
+            Assert.Equal("Charge", view.FindInChild<UILabel>("right/lab_skillName").text);
+            Assert.Equal("Lv.0/1", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text);
+            view.FindInChild<Button>("right/btn_upgrade").onClick(null);
+            client.StepUntil(() => model.MySkills.Contains(1103));
+            client.StepUntil(() => view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text == "Lv.1/1");
+        }
+    }
+}
