@@ -254,7 +254,7 @@ namespace com.game.data
     {
         /// <summary>
         /// Parses the packed configuration blob into one map per table, collected under the table
-        /// name stored in the blob. The layout is purely positional: exactly 240 tables follow one
+        /// name stored in the blob. The layout is purely positional: exactly 241 tables follow one
         /// another in the order below, and each is a name string, a ushort record count, then that
         /// many records. The record type for each table comes from its position in this method,
         /// never from the name it reads. The blob must therefore list its tables in this same
@@ -3194,7 +3194,7 @@ namespace com.game.data
                 currMap.Add(obj.unikey, obj);
             }
 
-            // Reached only when all 240 tables have parsed without an exception. Nothing checks
+            // Reached only when all 241 tables have parsed without an exception. Nothing checks
             // that the stream is at its end, so any bytes after the last table are ignored.
             return ret;
         }
