@@ -165,6 +165,7 @@ namespace com.game
 			Singleton<ForgeControl>.Instance.ToString();
 			Singleton<NewServerActivityControl>.Instance.ToString();
 			Singleton<NewYearActivityControl>.Instance.ToString();
+			Singleton<SpriteDeedControl>.Instance.ToString();
 			Singleton<ChallengeLordsBattleControl>.Instance.ToString();
 			Singleton<BabelTowerControl>.Instance.ToString();
 			Singleton<MysteriousPlacesControl>.Instance.ToString();

@@ -196,6 +196,38 @@ namespace Game.Tests.Social
             return view;
         }
 
+        /// <summary>
+        /// The block tab lists Dan from my black list (7-1 carries it after my friends) in place of my friends; his row's remove
+        /// button unblocks him, and the server's new friend list leaves the tab empty.
+        /// </summary>
+        [Fact]
+        public void BlockTabListsTheBlockedPlayerAndRemoveUnblocksHim()
+        {
+            control.SendRequestForFriendInfo();
+            server.StepUntil(() => mode.blacksList.Count == 1);
+            object view = Internal.Instance("Com.Game.Module.Friend.FriendView");
+            Internal.Call(view, "OpenView");
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && Row(view, "2002") != null && Row(view, "2002").activeSelf);
+
+            // The three list tabs are one radio group, as in the real prefab.
+            foreach (string tab in new[] { "ckb_friend", "ckb_recent", "ckb_shield" })
+            {
+                Child(view, "friend/func/" + tab).GetComponent<UIToggle>().group = 7;
+            }
+            Child(view, "friend/func/ckb_shield").GetComponent<UIToggle>().value = true;
+            server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
+            Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
+            Assert.True(Row(view, "2002") == null || !Row(view, "2002").activeSelf);
+
+            Button remove = NGUITools.FindInChild<Button>(Row(view, "4004"), "btn_unBind");
+            remove.onClick(remove.gameObject);
+            server.StepUntil(() => mode.blacksList.Count == 0);
+            server.Step(2);
+            Assert.Contains(LanguageManager.GetWord("ChatMode_RemoveBlock"), server.Shown);
+            Assert.False(Row(view, "4004").activeSelf);
+            Assert.Equal(1, mode.friendsList.Count);
+        }
+
         private static GameObject Child(object view, string path)
         {
             return (GameObject) Internal.Call(view, "FindChild", path);

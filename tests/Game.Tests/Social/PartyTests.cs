@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
@@ -18,10 +20,14 @@ namespace Game.Tests.Social
     public class PartyTests : IDisposable
     {
         private ServerSession server = new ServerSession("../Social/social.script");
+        private List<int> codes;
 
         public void Dispose()
         {
             server.Dispose();
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
         }
 
         /// <summary>
@@ -41,19 +47,57 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Once the ball has started (pushed, 94-1) the party view (guide 230) lets me in: its
-        /// enter button takes me to the ballroom (4-1 97103).
+        /// Once the ball has started (pushed, 94-1) the party view (guide 230) lets me in from the
+        /// main city: its enter button asks for the ballroom (4-1 97103) and the server's answer
+        /// takes me there. The ballroom is a party map: the main view opens again on it with its
+        /// quit button and without its top-right buttons.
         /// </summary>
         [Fact]
         public void StartedBallIsEnteredFromThePartyView()
         {
+            EnterBallroom();
+            Assert.Equal(97103u, MeVo.instance.mapId);
+            Assert.True(MapParser.Instance.IsPartyMap);
+            Assert.True(Singleton<MainView>.Instance.IsOpened);
+            Assert.True(Singleton<MainView>.Instance.FindChild("quit").activeSelf);
+            Assert.False(Singleton<MainTopRightView>.Instance.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The main view's quit button leaves the ballroom (8-4): the server puts me back in the
+        /// main city, where the main view has no quit button.
+        /// </summary>
+        [Fact]
+        public void BallroomIsLeftByTheMainViewsQuitButton()
+        {
+            EnterBallroom();
+            codes.Clear();
+            Button quit = Singleton<MainView>.Instance.FindInChild<Button>("quit/btn_exit");
+            quit.onClick(quit.gameObject);
+            server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
+            Assert.Equal(10000u, MeVo.instance.mapId);
+            Assert.False(Singleton<MainView>.Instance.FindChild("quit").activeSelf);
+        }
+
+        /// <summary>
+        /// In the main city as the start leaves it, the ball starts and its enter button (shut
+        /// until then) takes me into the ballroom.
+        /// </summary>
+        private void EnterBallroom()
+        {
             ServerSession.Fresh<MapControl>();
             MapMode map = Singleton<MapMode>.Instance;
             map.Clear();
+            codes = server.Record(map);
+            // The role the start chose (job 1, sex 1), whose display the scene makes.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            AppMap.Instance.me = null;
             map.changeScene(10000);
-            server.StepUntil(() => map.CurMapId == 10000);
-            map.ChangeSceneOver();
+            server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
+            Assert.False(Singleton<MainView>.Instance.FindChild("quit").activeSelf);
             typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Party.PartyControl")).Invoke(null, null);
+            Internal.Fresh("com.game.module.Party.PartyMode");
             object view = Internal.Fresh("com.game.module.Party.PartyView");
             // The view shows my role in its ball dress with my weapon (one of the wardrobe): the
             // show model's default weapon (no weapon) is not looked up, as it has no sex to look
@@ -76,9 +120,9 @@ namespace Game.Tests.Social
             AppNet.main.PushData(frame);
             server.StepUntil(() => enter.isEnabled);
 
+            codes.Clear();
             enter.onClick(enter.gameObject);
-            server.StepUntil(() => map.CurMapId == 97103);
-            map.Clear();
+            server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
         }
     }
 }

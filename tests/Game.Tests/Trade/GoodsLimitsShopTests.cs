@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using com.game;
+using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.GoodsLimitsShop;
@@ -13,8 +15,10 @@ namespace Game.Tests.Trade
     // The limited discount shop (GoodsLimitsShopView, opened from the mall or the main view's top
     // right): opening asks for the shop (5_40) and fills its slots; a slot's buy button asks to
     // confirm and then buys the slot (5_41), after which the shop is asked for again.
-    // GoodsLimitsShopControl hands the replies to GoodsLimitsShopMode. Answers come from
-    // limitshop.script.
+    // GoodsLimitsShopControl hands the replies to GoodsLimitsShopMode. The shop's first sight in a
+    // cycle pops it up by itself when the player stands in the main city (10000) on a half-safe
+    // tile (MapParser.isHalf_Safe; data/mapdata.txt marks the one under the city's born point).
+    // Answers come from limitshop.script.
     [Collection("AppNet")]
     public class GoodsLimitsShopTests : IDisposable
     {
@@ -30,21 +34,50 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<GoodsLimitsShopControl>();
             view = ServerSession.Fresh<GoodsLimitsShopView>();
             codes = session.Record(mode);
-            // A new cycle of the shop (its first sight makes it pop up by itself, but only in the
-            // main city): the player stands on another map.
+            // A new cycle of the shop: its first sight makes it pop up by itself, but only in the
+            // main city.
             PlayerPrefs.SetInt(MeVo.instance.Id + "firstLimitShop", 0);
             mapId = MeVo.instance.mapId;
-            MeVo.instance.mapId = 99999;
             // The prefab's slots "1" to "3".
             GuildPrefab.Shape(view.url, "Items/1", "Items/2", "Items/3");
-            view.OpenView();
-            session.StepUntil(() => view.IsOpened && codes.Count == 1);
         }
 
         public void Dispose()
         {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
+            AppMap.Instance.me = null;
             MeVo.instance.mapId = mapId;
+            // No pop-up left pending for later tests' main view.
+            ServerSession.Fresh<GoodsLimitsShopMode>();
+        }
+
+        /// <summary>Opens the shop from the mall, the player standing on another map.</summary>
+        private void OpenShop()
+        {
+            MeVo.instance.mapId = 99999;
+            view.OpenView();
+            session.StepUntil(() => view.IsOpened && codes.Count == 1);
+        }
+
+        /// <summary>
+        /// The server puts the player in the main city (4_1), on the born point or on tile (x, y);
+        /// then the shop's info is asked for, as the main view's top right part does when it opens.
+        /// </summary>
+        private void EnterCityAndAskForTheShop(uint x, uint y)
+        {
+            ServerSession.Fresh<MapControl>();
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            List<int> changes = session.Record(map);
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            AppMap.Instance.me = null;
+            MapParser.Instance.MapId = 0;
+            map.changeScene(10000, x == 0 && y == 0, x, y);
+            session.StepUntil(() => changes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
+            Singleton<GoodsLimitsShopControl>.Instance.Sen_5_40();
         }
 
         private GameObject Slot(int n)
@@ -61,6 +94,7 @@ namespace Game.Tests.Trade
         [Fact]
         public void SlotsShowTheOffersAndOneBoughtIsAnsweredAndTheShopAskedForAgain()
         {
+            OpenShop();
             Assert.True(mode.IsOpen);
             Assert.Equal("[FFFFFF]Small potion", Slot(1).FindInChild<UILabel>("ItemName").text);
             Assert.Equal("20", Slot(1).FindInChild<UILabel>("price/old_price").text);
@@ -77,6 +111,7 @@ namespace Game.Tests.Trade
         [Fact]
         public void SoldOutSlotCannotBeBoughtAndARefusedBuyShowsItsError()
         {
+            OpenShop();
             Assert.False(Slot(2).FindInChild<Button>("btn_get").isEnabled);
             Assert.True(Slot(2).FindChild("buy").activeSelf);
             Assert.False(Slot(3).FindChild("buy").activeSelf);
@@ -86,6 +121,27 @@ namespace Game.Tests.Trade
 
             Assert.Equal(new[] { "Not enough diamonds for this offer" }, session.Shown);
             Assert.Equal(new[] { mode.UPDATE_LIMITSHOP }, codes);
+        }
+
+        [Fact]
+        public void InTheMainCityTheShopPopsUpByItselfWhereThePlayerStands()
+        {
+            EnterCityAndAskForTheShop(0, 0);
+            session.StepUntil(() => view.IsOpened);
+
+            Assert.False(mode.canShow);
+        }
+
+        [Fact]
+        public void OffTheHalfSafeTileTheShopDoesNotPopUp()
+        {
+            EnterCityAndAskForTheShop(4, 5);
+            session.StepUntil(() => codes.Contains(mode.UPDATE_LIMITSHOP));
+            session.Step(5);
+
+            Assert.True(mode.IsOpen);
+            Assert.False(view.IsOpened);
+            Assert.True(mode.canShow);
         }
     }
 }

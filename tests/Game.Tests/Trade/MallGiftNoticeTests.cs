@@ -6,7 +6,8 @@ using Xunit;
 namespace Game.Tests.Trade
 {
     // A friend's gift from the mall: the server pushes the notice (15_4), which MallControl shows
-    // as a message naming the giver. Answers come from mallnotice.script.
+    // as a message naming the giver (the word MallControl_100 of language.txt). Answers come from
+    // mallnotice.script.
     [Collection("AppNet")]
     public class MallGiftNoticeTests : IDisposable
     {
@@ -28,7 +29,7 @@ namespace Game.Tests.Trade
         {
             session.StepUntil(() => session.Shown.Count == 1);
 
-            Assert.Equal(string.Format(LanguageManager.GetWord("MallControl_100"), "[00cc2d]", 5001), session.Shown[0]);
+            Assert.Equal("[00cc2d]5001[-]赠送了你一份礼物", session.Shown[0]);
         }
     }
 }

@@ -63,6 +63,8 @@ namespace com.game.module.main
 
 		public void OpenView(Type type, bool isAutoClose = false)
 		{
+			this.type = type;
+			base.OpenView();
 		}
 
 		protected override void Init()

@@ -92,6 +92,8 @@ namespace com.game.module.map
             entryX = x;
             entryY = y;
             MeVo.instance.mapId = mapId;
+            // The main view opens again on the new map (SceneLoaded): its parts are set by map kind.
+            Singleton<MainView>.Instance.CloseView();
             // The scene's nodes (map, players, NPCs, monsters, pets) the map loads into.
             GameScene.Instance.Init();
             MapParser.Instance.LoadMap(mapId, 1, SceneLoaded);

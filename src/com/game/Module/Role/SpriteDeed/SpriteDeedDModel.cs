@@ -35,9 +35,12 @@ namespace Com.Game.Module.Role
             get { return deedSpriteId; }
         }
 
+        /// <summary>
+        /// True before the activity's end (out) time: the main view lists the deed button then.
+        /// </summary>
         public bool IsActivityOutTime
         {
-            get { return ServerTime.Instance.Timestamp >= activityEndTime; }
+            get { return ServerTime.Instance.Timestamp < activityEndTime; }
         }
 
         public uint GetSpriteOutTime()

@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Tips;
+using com.game;
+using com.game.manager;
+using com.game.module.Experience;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.module.Tips;
+using com.game.vo;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Welfare
+{
+    // The events screen (ExperienceView) opened as the main view's events button opens it, on the
+    // liveness and find-back info asked on entering the world (events.script, 53_1, 118_1): the
+    // daily tab's rows come from the daily activities (config.txt) with the tries the server
+    // counts; a row's go button opens its activity's view, and the timetable button opens the
+    // weekly timetable (WeekView) with its slots (config.txt). A timed activity starting (53_8)
+    // pops up its start notice (ActivitysShowView) on a wild map, whose go jumps to the activity.
+    [Collection("AppNet")]
+    public class EventsScreenTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Welfare/events.script");
+        private ExperienceView view;
+        private int level = MeVo.instance.Level;
+        private byte job = MeVo.instance.job;
+        private byte sex = MeVo.instance.sex;
+
+        public EventsScreenTests()
+        {
+            MeVo.instance.Level = 30;
+            ExperienceMode mode = ServerSession.Fresh<ExperienceMode>();
+            object control = Internal.Fresh("com.game.module.Experience.ExperienceControl");
+            Internal.Fresh("Assets.Scripts.com.game.module.Week.WeekView");
+            view = ServerSession.Fresh<ExperienceView>();
+            ServerSession.Fresh<GoldMinerView>();
+            ServerSession.Fresh<ActivityTipsView>();
+            // As on entering the world.
+            Internal.Call(control, "RewardFindInfoMsgs");
+            Internal.Call(control, "GetInfo");
+            session.StepUntil(() => mode.Infos.ContainsKey(549) && mode.GetFindBackList() != null);
+            GameObject prefab = Prefab(view.url, session);
+            // The timetable's row template: a time cell and one cell a weekday.
+            for (int i = 0; i < 8; i++)
+            {
+                prefab.transform.Find("week/items/Grid/item/" + i);
+            }
+        }
+
+        public void Dispose()
+        {
+            MeVo.instance.Level = level;
+            MeVo.instance.job = job;
+            MeVo.instance.sex = sex;
+            AppMap.Instance.me = null;
+            Singleton<MapMode>.Instance.Clear();
+            session.Dispose();
+        }
+
+        /// <summary>
+        /// Loads the view's prefab and gives it what the real prefab carries for the activity
+        /// rows: the list's grid, empty (rows are looked up there by name before a copy is made),
+        /// and the row template: a plain row (no ExperienceItem yet: the view adds and inits one on
+        /// each copy) with its widget and click container, and the children ExperienceItem.Init
+        /// looks up.
+        /// </summary>
+        internal static GameObject Prefab(string url, ServerSession session)
+        {
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>(url, p => prefab = p);
+            session.StepUntil(() => prefab != null);
+            GameObject grid = new GameObject("Grid");
+            grid.AddComponent<UIGrid>();
+            grid.transform.parent = prefab.transform.Find("activitys/list/right");
+            GameObject row = new GameObject("temp_act");
+            row.AddComponent<UISprite>();
+            row.AddComponent<UIWidgetContainer>();
+            foreach (string part in new string[] { "times", "title", "r_jb", "l_jb", "v0", "v1", "lvl", "countdowntime", "join", "add", "item" })
+            {
+                GameObject.CreatePlaceholder(part).transform.parent = row.transform;
+            }
+            row.transform.parent = prefab.transform.Find("activitys");
+            return prefab;
+        }
+
+        internal static Transform Row(ExperienceView view, string name)
+        {
+            return view.FindChild("activitys/list/right/Grid/" + name).transform;
+        }
+
+        [Fact]
+        public void DailyRowsShowTheirTriesAndAGoOpensTheActivity()
+        {
+            // As the main view's events button does.
+            ViewManager.CloseAllView(false);
+            view.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => view.IsOpened);
+
+            Transform gold = Row(view, "549");
+            Assert.Equal("Gold rush", gold.Find("title").GetComponent<UILabel>().text);
+            Assert.Contains("3/5", gold.Find("v0").GetComponent<UILabel>().text);
+            Assert.True(gold.Find("join").gameObject.activeSelf);
+            // The first row is selected: its tips show beside the list.
+            Assert.True(Singleton<ActivityTipsView>.Instance.IsOpened);
+
+            // Below its level the row offers no go button, only the level it opens at.
+            Transform abyss = Row(view, "9120");
+            Assert.False(abyss.Find("join").gameObject.activeSelf);
+            Assert.Equal("60级开启", abyss.Find("lvl").GetComponent<UILabel>().text);
+
+            gold.Find("join").GetComponent<Button>().onClick(gold.Find("join").gameObject);
+            session.StepUntil(() => Singleton<GoldMinerView>.Instance.IsOpened);
+            Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void TimetableButtonShowsTheWeeksSlots()
+        {
+            view.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => view.IsOpened);
+
+            Button week = view.FindInChild<Button>("activitys/btn_week");
+            week.onClick(week.gameObject);
+            Transform rows = view.FindChild("week/items/Grid").transform;
+            session.StepUntil(() => rows.childCount == 2);
+
+            Assert.Equal("[402d27]0天12小时0分", rows.GetChild(0).Find("0/Label").GetComponent<UILabel>().text);
+            Assert.Contains("Clan war", rows.GetChild(0).Find("3/Label").GetComponent<UILabel>().text);
+            Assert.Contains("Lords challenge", rows.GetChild(1).Find("7/Label").GetComponent<UILabel>().text);
+            Assert.True(view.FindChild("week").activeSelf);
+        }
+
+        // Enters a map as the scene change does (4_1 answered by events.script), with the hero
+        // the change puts on the map as login sets it, and asks for the activity times (53_8: the
+        // server sends them as activities start; here asked with the client's own request).
+        private ActivitysShowView EnterAndStartGoldRush(uint mapId)
+        {
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            ServerSession.Fresh<MapControl>();
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            ActivitysShowView notice = ServerSession.Fresh<ActivitysShowView>();
+            // No map loaded yet, as after login (an earlier test may have left one).
+            MapParser.Instance.ResetMap();
+            map.changeScene(mapId);
+            session.StepUntil(() => map.CurMapId == mapId);
+            map.ChangeSceneOver();
+            session.StepUntil(() => !MapParser.Instance.IsChange);
+            Internal.Call(Internal.Instance("com.game.module.Experience.ExperienceControl"), "Request53_8");
+            session.StepUntil(() => Singleton<ExperienceMode>.Instance.ShowList.ContainsKey(9103));
+            return notice;
+        }
+
+        /// <summary>
+        /// A timed activity starting while the player is on a wild map pops up its start notice;
+        /// the notice's go opens the activity's view and tells the main view's timed button it was
+        /// seen (187).
+        /// </summary>
+        [Fact]
+        public void StartNoticeOnAWildMapGoesToTheActivity()
+        {
+            LimitActFastModel fast = ServerSession.Fresh<LimitActFastModel>();
+            List<int> codes = session.Record(fast);
+            ActivitysShowView notice = EnterAndStartGoldRush(99401);
+            session.StepUntil(() => notice.IsOpened);
+            Assert.Equal("Gold rush活动已开启", notice.FindInChild<UILabel>("anchor/desc").text);
+
+            Button go = notice.FindInChild<Button>("anchor/btn_use");
+            go.onClick(go.gameObject);
+            session.StepUntil(() => Singleton<GoldMinerView>.Instance.IsOpened);
+            Assert.True(fast.clicked);
+            Assert.Contains(187, codes);
+            Assert.False(notice.IsOpened);
+        }
+
+        /// <summary>
+        /// In the main city the start notice does not pop up: the activity is only put aside.
+        /// </summary>
+        [Fact]
+        public void StartNoticeStaysAsideInTheCity()
+        {
+            ActivitysShowView notice = EnterAndStartGoldRush(10000);
+            session.Step(5);
+            Assert.False(notice.IsOpened);
+            Assert.Equal(9103u, Singleton<ExperienceMode>.Instance.ChangeMapShowActivitId);
+        }
+    }
+}
