@@ -23,9 +23,24 @@ namespace Com.Game.Module.Role
 
         protected override void NetListener()
         {
+            AppNet.main.addCMD(769u, Fun_3_1);//3-1 角色信息
             AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
             AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
             AppNet.main.addCMD(3586u, Fun_14_2);//14-2 装备位信息
+        }
+
+        /// <summary>
+        /// The role's own attributes (HP and MP with their maxima, fight point, defences) and its
+        /// partner, pushed by the server.
+        /// </summary>
+        private void Fun_3_1(INetData data)
+        {
+            RoleInfoMsg_3_1 msg = new RoleInfoMsg_3_1();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.setAttrByPOtherDefAttr(msg.role.attr);
+            MeVo.instance.loveId = msg.role.loveId;
+            MeVo.instance.loveName = msg.role.loveName;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_ROLE_ATTR);
         }
 
         /// <summary>
