@@ -134,6 +134,8 @@ namespace com.game.Main
                 }
                 Dispatch(data);
             }
+            // The map's displays (players, monsters, ...) move and act once a frame.
+            AppMap.Instance.Render(Time.deltaTime);
         }
 
         private void Dispatch(INetData data)
