@@ -89,7 +89,22 @@ namespace UnityEngine
             get { return State(name); }
         }
 
+        // On a placeholder model every clip asked for is there: a blank clip of one second.
         private AnimationState State(string name)
+        {
+            AnimationState s = Find(name);
+            if (s == null && name != null && m_GameObject != null && m_GameObject.m_Placeholder)
+            {
+                AnimationClip blank = new AnimationClip();
+                blank.name = name;
+                blank.length = 1f;
+                AddClip(blank, name);
+                s = Find(name);
+            }
+            return s;
+        }
+
+        private AnimationState Find(string name)
         {
             foreach (AnimationState s in m_States)
             {
@@ -100,7 +115,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            AnimationState s = State(newName);
+            AnimationState s = Find(newName);
             if (s == null)
             {
                 s = new AnimationState();

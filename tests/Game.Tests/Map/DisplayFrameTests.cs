@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Scripts.com.game.utils.Tile;
 using com.game;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
+using com.u3d.bases.consts;
 using com.u3d.bases.display.character;
 using Game.Tests.Net;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -20,10 +26,14 @@ namespace Game.Tests.Map
 
         public DisplayFrameTests()
         {
-            // The models' action data, as the start loads it.
-            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
+            // The models' action data: the hero's role turns from idle to run when its state
+            // becomes running (1) and back when it becomes idle (0).
+            ActionMgr.initActData(WalkActionData());
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
+            // Alive, as the role info (3_1) makes the player before the scene: a dead display
+            // neither jumps nor walks.
+            MeVo.instance.CurHp = 100;
             ServerSession.Fresh<MapControl>();
             MapMode map = Singleton<MapMode>.Instance;
             map.Clear();
@@ -33,8 +43,6 @@ namespace Game.Tests.Map
             client.StepUntil(() => map.CurMapId == 10000u);
             map.ChangeSceneOver();
             client.StepUntil(() => !MapParser.Instance.IsChange && AppMap.Instance.me != null);
-            // Alive, as the role info (3_1) makes the player: a dead display does not jump.
-            MeVo.instance.CurHp = 100;
         }
 
         public void Dispose()
@@ -63,6 +71,63 @@ namespace Game.Tests.Map
             float high = me.Position.y;
             client.StepUntil(() => !me.IsJumping);
             Assert.True(me.Position.y < high);
+        }
+
+        /// <summary>
+        /// The walk AutoRoad gives (MoveToTile): over Main's frames the player's display runs
+        /// along the path a tile at a time, arrives at the target tile and stands idle there.
+        /// </summary>
+        [Fact]
+        public void PlayerWalksToATileOverTheFrames()
+        {
+            MeDisplay me = AppMap.Instance.me;
+            int startTx = TileConstant.ToTile(me.Position.x);
+            int ty = TileConstant.ToTile(me.Position.y);
+            // An open view (the city's side panels, once open) stops a walk below level 60
+            // (MeAIController.CheckViewOpen): the game's walks close them first, as AutoWabao does.
+            client.StepUntil(() => Singleton<MainRightView>.Instance.IsOpened);
+            ViewManager.CloseAllView();
+            bool arrived = false;
+            Assert.True(me.MoveToTile((ushort)(startTx + 3), (ushort)ty, delegate { arrived = true; }));
+
+            List<int> tiles = new List<int>();
+            client.StepUntil(delegate
+            {
+                int tx = TileConstant.ToTile(me.Position.x);
+                if (tiles.Count == 0 || tiles[tiles.Count - 1] != tx)
+                {
+                    tiles.Add(tx);
+                }
+                return arrived;
+            });
+            Assert.Equal(new List<int> { startTx, startTx + 1, startTx + 2, startTx + 3 }, tiles);
+            Assert.Equal(ty, TileConstant.ToTile(me.Position.y));
+            client.Step(2);
+            Assert.Equal(ActionState.IDEL, me.ActState);
+        }
+
+        // Action data as ActionMgr.initActData reads it: no functions, one role with its states
+        // and each state's changes (compare type, state, action).
+        internal static byte[] WalkActionData()
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUShort(ms, 0);
+            proto_util.writeUShort(ms, 1);
+            proto_util.writeString(ms, "100001");
+            proto_util.writeUShort(ms, 2);
+            WriteState(ms, "idel", ActionState.RUN, "run");
+            WriteState(ms, "run", ActionState.IDEL, "idel");
+            return ms.ToArray();
+        }
+
+        private static void WriteState(MemoryStream ms, string name, int changeState, string changeAction)
+        {
+            proto_util.writeString(ms, name);
+            proto_util.writeUShort(ms, 0);
+            proto_util.writeUShort(ms, 1);
+            proto_util.writeUByte(ms, (byte)EqualsType.Equals);
+            proto_util.writeUInt(ms, (uint)changeState);
+            proto_util.writeString(ms, changeAction);
         }
     }
 }
