@@ -26,9 +26,8 @@ namespace Game.Tests.Map
 
         public DisplayFrameTests()
         {
-            // The models' action data: the hero's role turns from idle to run when its state
-            // becomes running (1) and back when it becomes idle (0).
-            ActionMgr.initActData(WalkActionData());
+            // The models' action data, as the start loads it (its idle turns to run on walking).
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             // Alive, as the role info (3_1) makes the player before the scene: a dead display
@@ -104,30 +103,6 @@ namespace Game.Tests.Map
             Assert.Equal(ty, TileConstant.ToTile(me.Position.y));
             client.Step(2);
             Assert.Equal(ActionState.IDEL, me.ActState);
-        }
-
-        // Action data as ActionMgr.initActData reads it: no functions, one role with its states
-        // and each state's changes (compare type, state, action).
-        internal static byte[] WalkActionData()
-        {
-            MemoryStream ms = new MemoryStream();
-            proto_util.writeUShort(ms, 0);
-            proto_util.writeUShort(ms, 1);
-            proto_util.writeString(ms, "100001");
-            proto_util.writeUShort(ms, 2);
-            WriteState(ms, "idel", ActionState.RUN, "run");
-            WriteState(ms, "run", ActionState.IDEL, "idel");
-            return ms.ToArray();
-        }
-
-        private static void WriteState(MemoryStream ms, string name, int changeState, string changeAction)
-        {
-            proto_util.writeString(ms, name);
-            proto_util.writeUShort(ms, 0);
-            proto_util.writeUShort(ms, 1);
-            proto_util.writeUByte(ms, (byte)EqualsType.Equals);
-            proto_util.writeUInt(ms, (uint)changeState);
-            proto_util.writeString(ms, changeAction);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Game.Tests.Welfare
         public DiggerTests()
         {
             // The hero's action data, with its turn from idle to run (the walk).
-            ActionMgr.initActData(Game.Tests.Map.DisplayFrameTests.WalkActionData());
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerControl");
             ServerSession.Listen<RoleControl>();
             ServerSession.Fresh<TransPowerMode>();
