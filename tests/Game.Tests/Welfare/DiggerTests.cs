@@ -16,8 +16,9 @@ namespace Game.Tests.Welfare
 {
     // Digging for treasure: with the dig sites the server sent (67_1), using the low dig item
     // (DiggerModle.AutoWabao, as the bag's use button calls it) walks the player to its site on
-    // the map; on arrival the main screen's dig button (MianTipsView) shows. Answers come from
-    // digger.script.
+    // the map; on arrival the main screen's dig button (MianTipsView) shows, and pressing it digs
+    // (67_2): the result wheel (DiggerView) opens with the reward among the item's show items.
+    // Answers come from digger.script.
     [Collection("AppNet")]
     public class DiggerTests : IDisposable
     {
@@ -30,6 +31,7 @@ namespace Game.Tests.Welfare
             // The hero's action data, with its turn from idle to run (the walk).
             ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerControl");
+            Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerView");
             ServerSession.Listen<RoleControl>();
             ServerSession.Fresh<TransPowerMode>();
             ServerSession.Fresh<MianTipsView>();
@@ -72,6 +74,21 @@ namespace Game.Tests.Welfare
             Assert.Equal(7, TileConstant.ToTile(me.Position.x));
             Assert.Equal(5, TileConstant.ToTile(me.Position.y));
             Assert.True((bool)Internal.Get(mode, "ShowTips"));
+
+            // The reward (3 large potions) and the 17 show items of the item's SysDigger row fill
+            // the wheel's 18 slots, shuffled; pos is the reward's slot.
+            object view = Internal.Instance("Assets.Scripts.com.game.module.WaBao.DiggerView");
+            dig.onClick(dig.gameObject);
+            server.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
+            List<PCustomDataType.PDiggerTreasure> result = (List<PCustomDataType.PDiggerTreasure>)Internal.Get(mode, "listDiggerResult");
+            int pos = (int)Internal.Get(mode, "pos");
+            Assert.Equal(18, result.Count);
+            Assert.Equal(100002u, result[pos].id);
+            Assert.Equal(3u, result[pos].num);
+            ItemContainer slot = ((List<ItemContainer>)Internal.Get(view, "goodsList"))[pos];
+            Assert.Equal(100002u, slot.GoodsId);
+            Assert.Equal("Large potion", NGUITools.FindInChild<UILabel>(slot.gameObject, "name").text);
+            Assert.False((bool)Internal.Get(mode, "ShowTips"));
         }
     }
 }
