@@ -7,6 +7,7 @@ using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display.character;
+using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -17,7 +18,8 @@ namespace Game.Tests.Welfare
     // Digging for treasure: with the dig sites the server sent (67_1), using the low dig item
     // (DiggerModle.AutoWabao, as the bag's use button calls it) walks the player to its site on
     // the map; on arrival the main screen's dig button (MianTipsView) shows, and pressing it digs
-    // (67_2): the result wheel (DiggerView) opens with the reward among the item's show items.
+    // (67_2): the result wheel (DiggerView) opens with the reward among the item's show items;
+    // closing it claims the reward (67_4), whose reply shows it in the new items pop-up.
     // Answers come from digger.script.
     [Collection("AppNet")]
     public class DiggerTests : IDisposable
@@ -89,6 +91,16 @@ namespace Game.Tests.Welfare
             Assert.Equal(100002u, slot.GoodsId);
             Assert.Equal("Large potion", NGUITools.FindInChild<UILabel>(slot.gameObject, "name").text);
             Assert.False((bool)Internal.Get(mode, "ShowTips"));
+
+            // Closing the wheel (its close button) claims the reward (67_4); the reply shows the
+            // 3 large potions in the new items pop-up.
+            ServerSession.Fresh<CommonNewItemsAlertView>();
+            Button close = NGUITools.FindInChild<Button>((GameObject)Internal.Get(view, "gameObject"), "btn_close");
+            close.onClick(close.gameObject);
+            server.StepUntil(() => Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
+            PCustomDataType.PKvt shown = ((List<PCustomDataType.PKvt>)Internal.Get(Singleton<CommonNewItemsAlertView>.Instance, "needLoadItemDataList"))[0];
+            Assert.Equal(100002u, shown.key);
+            Assert.Equal(3u, shown.val);
         }
     }
 }
