@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game;
 using com.game.module.main;
@@ -10,7 +9,6 @@ using com.game.vo;
 using com.u3d.bases.consts;
 using com.u3d.bases.display.character;
 using Game.Tests.Net;
-using Proto;
 using UnityEngine;
 using Xunit;
 
