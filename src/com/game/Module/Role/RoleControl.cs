@@ -2,6 +2,7 @@ using System;
 using Assets.Scripts.com.game.module.Blood;
 using com.game;
 using com.game.consts;
+using com.game.module.Task;
 using com.game.module.test;
 using com.game.vo;
 using com.net.interfaces;
@@ -11,8 +12,8 @@ using UnityEngine;
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// 角色模块: keeps RoleMode's worn equipment and slot records up to date from the server's
-    /// messages, and sends the role requests.
+    /// 角色模块: keeps the hero's attributes, money and level and RoleMode's worn equipment and
+    /// slot records up to date from the server's messages, and sends the role requests.
     /// </summary>
     public class RoleControl : BaseControl<RoleControl>
     {
@@ -24,6 +25,8 @@ namespace Com.Game.Module.Role
         protected override void NetListener()
         {
             AppNet.main.addCMD(769u, Fun_3_1);//3-1 角色信息
+            AppNet.main.addCMD(772u, Fun_3_4);//3-4 财富
+            AppNet.main.addCMD(778u, Fun_3_10);//3-10 升级
             AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
             AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
             AppNet.main.addCMD(3586u, Fun_14_2);//14-2 装备位信息
@@ -41,6 +44,45 @@ namespace Com.Game.Module.Role
             MeVo.instance.loveId = msg.role.loveId;
             MeVo.instance.loveName = msg.role.loveName;
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_ROLE_ATTR);
+        }
+
+        /// <summary>
+        /// The hero's money, pushed on entering the world and after each change: the views showing
+        /// it refresh on UPDATE_FORTUNE.
+        /// </summary>
+        private void Fun_3_4(INetData data)
+        {
+            RoleFortuneMsg_3_4 msg = new RoleFortuneMsg_3_4();
+            msg.read(data.GetMemoryStream());
+            MeVo.instance.gold = msg.gold;
+            MeVo.instance.diamond = msg.diamond;
+            MeVo.instance.bindingDiamond = msg.bindingDiamond;
+            MeVo.instance.valuableGold = msg.valuableGold;
+            MeVo.instance.magicCrystal = msg.magicCrystal;
+            MeVo.instance.arenaCoin = msg.arenaCoin;
+            MeVo.instance.justice = msg.justice;
+            MeVo.instance.medal = msg.medal;
+            MeVo.instance.expedition = msg.expedition;
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_FORTUNE);
+        }
+
+        /// <summary>
+        /// A level-up: RoleMode keeps the level before and after it. The features closed below the
+        /// new level are checked again (TaskModel's NotifyTaskChanged clears the closed ids and
+        /// has the main view re-check its buttons) before PLAYER_UPGRADE_INFO is raised.
+        /// </summary>
+        private void Fun_3_10(INetData data)
+        {
+            RoleUpgradeMsg_3_10 msg = new RoleUpgradeMsg_3_10();
+            msg.read(data.GetMemoryStream());
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            mode.oldLevel = MeVo.instance.Level;
+            mode.newLevel = msg.level;
+            MeVo.instance.Level = msg.level;
+            MeVo.instance.exp = msg.exp;
+            MeVo.instance.expFull = msg.expFull;
+            Singleton<TaskModel>.Instance.NotifyTaskChanged();
+            mode.DataUpdate(mode.PLAYER_UPGRADE_INFO);
         }
 
         /// <summary>
