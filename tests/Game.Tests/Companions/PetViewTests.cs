@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Pet;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Game.Tests.Net;
@@ -28,6 +29,7 @@ namespace Game.Tests.Companions
 
         public PetViewTests()
         {
+            ServerSession.Listen<RoleControl>();
             Internal.Fresh("Com.Game.Module.Pet.PetControl");
             view = Internal.Fresh("Com.Game.Module.Pet.PetView");
             ServerSession.Fresh<PetLottoView>();
@@ -135,7 +137,7 @@ namespace Game.Tests.Companions
         [Fact]
         public void TenDrawWithoutTheDiamondsOpensTheGuideAndDrawsNothing()
         {
-            MeVo.instance.diamond = 0;
+            server.PushMoney(0, 0);
             OpenWithPets(1);
             PetLottoView lotto = Singleton<PetLottoView>.Instance;
             server.StepUntil(() => codes.Contains(PetMode_UPDATE_LOTTO_INFO));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
-using com.game.vo;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -25,6 +24,7 @@ namespace Game.Tests.Companions
 
         public WingPieceTests()
         {
+            ServerSession.Listen<RoleControl>();
             mode = ServerSession.Fresh<WingMode>();
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Wing.WingControl");
             view = Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Wing.WingView");
@@ -33,7 +33,7 @@ namespace Game.Tests.Companions
             ServerSession.Fresh<GoodsGuideToGetView>();
             ServerSession.Fresh<OtherEquipTipsView>();
             codes = server.Record(mode);
-            MeVo.instance.Level = 10;
+            server.PushLevel(10);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             server.StepUntil(() => Singleton<GoodsMode>.Instance.GetAllWingEquips().Count == 2);
             Internal.Call(view, "OpenView", WingViewType.Wing, 1);

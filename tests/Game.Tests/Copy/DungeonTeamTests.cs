@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Dungeon;
@@ -29,6 +30,7 @@ namespace Game.Tests.Copy
 
         public DungeonTeamTests()
         {
+            ServerSession.Listen<RoleControl>();
             ServerSession.Fresh<DungeonTeamMode>();
             ServerSession.Fresh<TeamCopyControl>();
             match = ServerSession.Fresh<TeamCopyMode>();
@@ -115,7 +117,7 @@ namespace Game.Tests.Copy
         {
             LeadAFullTeam();
             int level = MeVo.instance.Level;
-            MeVo.instance.Level = 99;
+            session.PushLevel(99);
             try
             {
                 // The hard crypt (99502, level 99).

@@ -3,7 +3,6 @@ using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game;
 using com.game.manager;
 using com.game.module.test;
-using com.game.vo;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -28,7 +27,7 @@ namespace Game.Tests.Items
             ServerSession.Listen<PolishControl>();
             ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<GoodsGuideToGetView>();
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             Singleton<RoleMode>.Instance.curSet = RoleMode.EQUIP_SET1;
             Singleton<RoleMode>.Instance.equipList.Clear();
             AppNet.gameNet.send(Module_5.write_5_1(2));

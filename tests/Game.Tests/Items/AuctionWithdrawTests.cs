@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
-using com.game.vo;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
@@ -22,7 +21,8 @@ namespace Game.Tests.Items
         public AuctionWithdrawTests()
         {
             ServerSession.Listen<GoodsControl>();
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            test.PushLevel(20);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             test.StepUntil(() => mode.GetPGoodsById(742) != null);
             tips = Internal.Fresh("Assets.Scripts.com.game.module.Auction.AuctionSellTipsView");

@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
-using com.game.vo;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -21,7 +20,8 @@ namespace Game.Tests.Items
         {
             ServerSession.Listen<GoodsControl>();
             ServerSession.Fresh<DrawGiftView>();
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            test.PushLevel(20);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             test.StepUntil(() => mode.GetPGoodsById(732) != null);
         }

@@ -33,7 +33,7 @@ namespace Game.Tests.Items
             ServerSession.Fresh<GoodsGuideToGetView>();
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
             view = Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Strengthen.EquipSynthesisView");
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             MeVo.instance.job = 1;
             Singleton<RoleMode>.Instance.curSet = RoleMode.EQUIP_SET1;
             Singleton<RoleMode>.Instance.equipList.Clear();

@@ -32,7 +32,7 @@ namespace Game.Tests.Items
             ServerSession.Listen<GoodsControl>();
             ServerSession.Listen<Equip1Control>();
             MeVo.instance.job = 1;
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             MeVo.instance.FightPoint = 1000;
             role.curSet = RoleMode.EQUIP_SET1;
             role.equipList.Clear();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.game;
 using com.game.manager;
 using com.game.module.test;
-using com.game.vo;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -30,7 +29,8 @@ namespace Game.Tests.Items
             ServerSession.Listen<ForgeControl>();
             Singleton<RoleMode>.Instance.SGetEquipPosList();
             test.StepUntil(() => forge.Count > 0);
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            test.PushLevel(20);
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
             view = ServerSession.Fresh<NewForgeView>();
             ServerSession.Fresh<GoodsGuideToGetView>();

@@ -23,7 +23,8 @@ namespace Game.Tests.Items
             session = new ServerSession(script);
             mode = ServerSession.Fresh<GoodsMode>();
             ServerSession.Listen<GoodsControl>();
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(20);
             // The hero as the login leaves it: job and sex pick the role row of the bag's model.
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;

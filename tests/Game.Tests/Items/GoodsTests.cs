@@ -24,7 +24,8 @@ namespace Game.Tests.Items
         {
             // The control's handlers on this test's Main.
             ServerSession.Listen<GoodsControl>();
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            test.PushLevel(20);
             // The hero as the login leaves it: job and sex pick the role row of the bag's model.
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;

@@ -29,7 +29,8 @@ namespace Game.Tests.Items
             view = Internal.Fresh("com.game.module.Synthesis.SynthesisView");
             ServerSession.Fresh<GoodsView>();
             ServerSession.Fresh<GoodsGuideToGetView>();
-            MeVo.instance.Level = 20;
+            ServerSession.Listen<RoleControl>();
+            test.PushLevel(20);
             // The hero as the login leaves it: job and sex pick the role row of the bag's model.
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.game;
 using com.game.module.test;
 using com.game.Public.Message;
-using com.game.vo;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
@@ -59,7 +58,7 @@ namespace Game.Tests.Items
             ServerSession.Listen<GoodsControl>();
             ServerSession.Fresh<GoodsMode>();
             Singleton<RoleMode>.Instance.equipPos.Clear();
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             AppNet.gameNet.send(Module_5.write_5_1(1));
             AppNet.gameNet.send(Module_5.write_5_1(2));
             Singleton<RoleMode>.Instance.SGetEquipPosList();
@@ -86,7 +85,7 @@ namespace Game.Tests.Items
         {
             ServerSession.Listen<RoleControl>();
             Singleton<RoleMode>.Instance.equipPos.Clear();
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             Singleton<RoleMode>.Instance.SGetEquipPosList();
             test.StepUntil(() => Singleton<RoleMode>.Instance.equipPos.Count == 10);
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Strengthen.StrengthenControl");

@@ -2,7 +2,6 @@ using System;
 using com.game;
 using com.game.manager;
 using com.game.module.test;
-using com.game.vo;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -27,7 +26,7 @@ namespace Game.Tests.Items
             test.StepUntil(() => Singleton<RoleMode>.Instance.equipPos.Count == 10);
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Refine.RefineControl");
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Refine.RefineMode");
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             // A new hub and refine tab (the tab keeps its slot ring and its busy flag otherwise).
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
             Internal.Fresh("Assets.Scripts.com.game.module.Alchemy.Refine.RefineView");
@@ -62,8 +61,7 @@ namespace Game.Tests.Items
         [Fact]
         public void RefinePressedRaisesTheWeaponSlotAndMovesOnToTheLowestSlot()
         {
-            MeVo.instance.magicCrystal = 50;
-            MeVo.instance.gold = 1000;
+            test.PushMoney(1000, 0, 50);
             Transform refine = OpenRefineTab();
             Assert.Equal("武器", refine.Find("right/equip_info/title/name").GetComponent<UILabel>().text);
             Assert.Equal("0星", refine.Find("right/equip_info/title/level").GetComponent<UILabel>().text);
@@ -78,8 +76,7 @@ namespace Game.Tests.Items
         [Fact]
         public void AutoRefineGoesOnToTheNextSlotUntilTheServerRefuses()
         {
-            MeVo.instance.magicCrystal = 50;
-            MeVo.instance.gold = 1000;
+            test.PushMoney(1000, 0, 50);
             Transform refine = OpenRefineTab();
 
             Button auto = refine.Find("right/btns/btn_zidong_jinglian").GetComponent<Button>();
@@ -95,8 +92,7 @@ namespace Game.Tests.Items
         [Fact]
         public void TooFewCrystalsOpenTheGuideToGetThemAndNothingIsRefined()
         {
-            MeVo.instance.magicCrystal = 5;
-            MeVo.instance.gold = 1000;
+            test.PushMoney(1000, 0, 5);
             Transform refine = OpenRefineTab();
 
             UICamera.Click(refine.Find("right/btns/btn_jinglian").gameObject);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using com.game;
 using com.game.manager;
@@ -8,6 +9,7 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.net;
 using Game.Tests.Login;
+using Proto;
 using UnityEngine;
 
 namespace Game.Tests.Net
@@ -113,6 +115,46 @@ namespace Game.Tests.Net
             mode.dataUpdated += handler;
             unhook.Add(() => mode.dataUpdated -= handler);
             return codes;
+        }
+
+        /// <summary>
+        /// The server's push of the hero's money (3_4: gold, diamonds, magic crystals, no other
+        /// currency), dispatched as a received frame in the next step: RoleControl, listening on
+        /// this session, puts it on MeVo.
+        /// </summary>
+        public void PushMoney(uint gold, uint diamond, uint magicCrystal = 0)
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 3);
+            proto_util.writeUByte(ms, 4);
+            foreach (uint value in new uint[] { gold, diamond, 0, 0, magicCrystal, 0, 0, 0, 0 })
+            {
+                proto_util.writeUInt(ms, value);
+            }
+            Push(ms);
+        }
+
+        /// <summary>
+        /// The server's push of a level-up to level (3_10), as PushMoney.
+        /// </summary>
+        public void PushLevel(int level)
+        {
+            MemoryStream ms = new MemoryStream();
+            proto_util.writeUByte(ms, 3);
+            proto_util.writeUByte(ms, 10);
+            proto_util.writeUInt(ms, (uint)level);
+            proto_util.writeULong(ms, 0);
+            proto_util.writeULong(ms, 1000);
+            Push(ms);
+        }
+
+        private void Push(MemoryStream body)
+        {
+            byte[] bytes = body.ToArray();
+            NetData frame = new NetData(bytes.Length);
+            bytes.CopyTo(frame.GetBuffer(), 0);
+            Main.PushData(frame);
+            StepUntil(() => Main.GetDataPackNum() == 0);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.Achievement;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.Public.Message;
 using Game.Tests.Net;
@@ -103,8 +104,8 @@ namespace Game.Tests.Role
         [Fact]
         public void ReachedAchievementPopsUpItsMessage()
         {
-            // Pop-ups come from the level the achievements open at (SysGuideLimitVo 226: 1).
-            com.game.vo.MeVo.instance.Level = 10;
+            // Pop-ups come from the level the achievements open at: the level is pushed first.
+            ServerSession.Listen<RoleControl>();
             object mode = Internal.Fresh("com.game.module.Achievement.AchievementMode");
             Internal.Fresh("com.game.module.Achievement.AchievementControl");
             List<AchievementMessageView> popups = (List<AchievementMessageView>)Internal.Get(mode, "messageList");

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using com.game;
+using Com.Game.Module.Activity;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
-using com.net;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
-using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +27,12 @@ namespace Game.Tests.Role
         public FortuneTests()
         {
             ServerSession.Listen<RoleControl>();
+            ActivityMode activity = ServerSession.Fresh<ActivityMode>();
+            ServerSession.Fresh<ActivityControl>();
             RoleMode mode = Singleton<RoleMode>.Instance;
             List<int> codes = server.Record(mode);
-            server.StepUntil(() => codes.Contains(mode.UPDATE_FORTUNE) && codes.Contains(mode.PLAYER_UPGRADE_INFO));
+            server.StepUntil(() => codes.Contains(mode.UPDATE_FORTUNE) && codes.Contains(mode.PLAYER_UPGRADE_INFO)
+                && activity.Status != null && activity.LevelGiftList != null);
             // The main screen as the start opens it, its top right's buttons checked at level 10
             // (a new one: an earlier test's may wait on a re-check its session cut short).
             global::OpenLevelLimitManager.ClearDicData();
@@ -57,14 +58,6 @@ namespace Game.Tests.Role
             return topLeft.FindInChild<UILabel>(path).text;
         }
 
-        private static void Push(MemoryStream body)
-        {
-            byte[] bytes = body.ToArray();
-            NetData frame = new NetData(bytes.Length);
-            bytes.CopyTo(frame.GetBuffer(), 0);
-            AppNet.main.PushData(frame);
-        }
-
         [Fact]
         public void PushedMoneyShowsOnTheMainScreenAndAPushedChangeRefreshesIt()
         {
@@ -74,16 +67,8 @@ namespace Game.Tests.Role
             Assert.Equal("20", Shown("money/lingshi_bd/value"));
 
             // 10 diamonds spent.
-            MemoryStream ms = new MemoryStream();
-            proto_util.writeUByte(ms, 3);
-            proto_util.writeUByte(ms, 4);
-            foreach (uint value in new uint[] { 5000, 90, 20, 1234567, 50, 0, 0, 0, 0 })
-            {
-                proto_util.writeUInt(ms, value);
-            }
-            Push(ms);
-            server.StepUntil(() => Shown("money/lingshi/value") == "90");
-            Assert.Equal(90u, MeVo.instance.diamond);
+            server.PushMoney(5000, 90, 50);
+            Assert.Equal("90", Shown("money/lingshi/value"));
         }
 
         [Fact]
@@ -93,13 +78,7 @@ namespace Game.Tests.Role
             Assert.Equal("10", Shown("juese/level"));
             Assert.False(ruin.activeSelf);
 
-            MemoryStream ms = new MemoryStream();
-            proto_util.writeUByte(ms, 3);
-            proto_util.writeUByte(ms, 10);
-            proto_util.writeUInt(ms, 20);
-            proto_util.writeULong(ms, 0);
-            proto_util.writeULong(ms, 2000);
-            Push(ms);
+            server.PushLevel(20);
             server.StepUntil(() => ruin.activeSelf);
 
             Assert.Equal("20", Shown("juese/level"));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using com.game;
 using com.game.manager;
 using com.game.module.map;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Game.Tests.Net;
@@ -21,12 +22,13 @@ namespace Game.Tests.Role
 
         public RoleSkillLearnViewTests()
         {
+            ServerSession.Listen<RoleControl>();
             ServerSession.Listen<RoleSkillViewControl>();
             model = ServerSession.Fresh<RoleSkillModel>();
             model.MySkills = new List<uint> { 1101, 1102 };
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
-            MeVo.instance.Level = 10;
+            client.PushLevel(10);
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
             GameObject prefab = null;
             AssetManager.Instance.LoadAsset<GameObject>(Singleton<SkillMainView>.Instance.url, p => prefab = p);

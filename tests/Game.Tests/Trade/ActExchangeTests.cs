@@ -1,4 +1,5 @@
 using System;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Exchange;
@@ -22,6 +23,7 @@ namespace Game.Tests.Trade
 
         public ActExchangeTests()
         {
+            ServerSession.Listen<RoleControl>();
             mode = ServerSession.Fresh<ExchangeMode>();
             ServerSession.Fresh<ExchangeControl>();
             view = Internal.Fresh("Com.Game.Module.Exchange.ActExchangeView");
@@ -58,7 +60,7 @@ namespace Game.Tests.Trade
         [Fact]
         public void ExchangeIsListedAndOneConfirmedIsTakenAndCounted()
         {
-            MeVo.instance.gold = 100;
+            session.PushMoney(100, 0);
             Open();
             Assert.Equal("30", Row("num0").text);
             Assert.Equal("1", Row("numdest").text);
@@ -76,7 +78,7 @@ namespace Game.Tests.Trade
         public void RefusedExchangeShowsItsErrorAndOneBeyondTheGoldIsGreyedOut()
         {
             // Two for 60 of 100 gold: the stand-in refuses more than one.
-            MeVo.instance.gold = 100;
+            session.PushMoney(100, 0);
             Open();
             UICamera.Click(Item("btn_next").gameObject);
             Assert.Equal("2", Item("inp_exchnum").GetComponent<UIInput>().value);
@@ -88,7 +90,7 @@ namespace Game.Tests.Trade
             Assert.Equal(5, mode.ActExchanges[0].count);
 
             // Three cost 90, more than the 50 gold left.
-            MeVo.instance.gold = 50;
+            session.PushMoney(50, 0);
             UICamera.Click(Item("btn_next").gameObject);
             Assert.Equal(Color.gray, Exchange.label.color);
             Assert.Equal(Color.red, Row("num0").color);

@@ -19,8 +19,8 @@ namespace Game.Tests.Trade
     // (MainActiveThingView) unless the discount goods list asked for at the start (15_10) names
     // the card (100039). Its buy button sends the discount buy (15_11) and closes the pop-up;
     // MallControl hands the answer to MallMode, which marks the card bought and queues the card
-    // in the bag for use (GoodsMindUseView). No message in src raises the level-up, so the tests
-    // raise it as its handler would. Answers come from levelcard*.script.
+    // in the bag for use (GoodsMindUseView). The level-ups are pushed as the server pushes them
+    // (3_10, through RoleControl). Answers come from levelcard*.script.
     [Collection("AppNet")]
     public class LevelCardTests : IDisposable
     {
@@ -38,7 +38,8 @@ namespace Game.Tests.Trade
             ServerSession.Listen<GoodsControl>();
             ServerSession.Fresh<GoodsMindUseView>();
             popup = ServerSession.Fresh<MainActiveThingView>();
-            MeVo.instance.Level = 58;
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(58);
             ActivityMode activity = ServerSession.Fresh<ActivityMode>();
             ServerSession.Fresh<ActivityControl>();
             List<int> codes = session.Record(activity);
@@ -64,8 +65,7 @@ namespace Game.Tests.Trade
 
         private void LevelUpTo(int level)
         {
-            MeVo.instance.Level = level;
-            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.PLAYER_UPGRADE_INFO);
+            session.PushLevel(level);
             session.Step(2);
         }
 

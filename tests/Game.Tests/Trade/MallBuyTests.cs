@@ -1,8 +1,8 @@
 using System;
 using com.game.manager;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.module.Mall;
-using com.game.vo;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -22,12 +22,13 @@ namespace Game.Tests.Trade
 
         public MallBuyTests()
         {
+            ServerSession.Listen<RoleControl>();
             mode = ServerSession.Fresh<MallMode>();
             ServerSession.Fresh<MallControl>();
             ServerSession.Fresh<MallShopView>();
             Internal.Fresh("com.game.module.Mall.MallView");
             dialog = ServerSession.Fresh<MallPuyView>();
-            MeVo.instance.diamond = 100;
+            session.PushMoney(0, 100);
 
             MallShopView.Instance.OpenView(MallShopView.OpenType.Gift);
             // The goods list opens with the mall and asks for page 1. Its row template's item slot
@@ -81,13 +82,13 @@ namespace Game.Tests.Trade
             Assert.Equal("[25a750]1/1", LimitShown);
 
             // 20 diamonds for a 30-diamond pack: nothing goes out.
-            MeVo.instance.diamond = 20;
+            session.PushMoney(0, 20);
             UICamera.Click(dialog.btnBuy.gameObject);
             session.Step(30);
             Assert.Empty(session.Shown);
 
             // Enough now: the stand-in refuses it as sold out.
-            MeVo.instance.diamond = 100;
+            session.PushMoney(0, 100);
             UICamera.Click(dialog.btnBuy.gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.module.Mall;
 using com.game.vo;
@@ -24,12 +25,13 @@ namespace Game.Tests.Trade
 
         public MallGiftTests()
         {
+            ServerSession.Listen<RoleControl>();
             mode = ServerSession.Fresh<MallMode>();
             ServerSession.Fresh<MallControl>();
             ServerSession.Fresh<MallShopView>();
             Internal.Fresh("com.game.module.Mall.MallView");
             dialog = ServerSession.Fresh<MallPuyView>();
-            MeVo.instance.diamond = 100;
+            session.PushMoney(0, 100);
             MeVo.instance.vip = 8;
             MeVo.instance.FightPoint = 30000;
             // The gift panel lists the friends known when the dialog is built, one row each from

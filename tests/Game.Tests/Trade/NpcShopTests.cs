@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Com.Game.Module.Role;
 using com.game.vo;
 using Game.Tests.Net;
 using UnityEngine;
@@ -23,6 +24,7 @@ namespace Game.Tests.Trade
 
         public NpcShopTests()
         {
+            ServerSession.Listen<RoleControl>();
             mode = Internal.Fresh(Module + "ShopMode");
             Internal.Fresh(Module + "ShopControl");
             view = Internal.Fresh(Module + "ShopView");
@@ -56,7 +58,7 @@ namespace Game.Tests.Trade
             Assert.Contains("Large potion", Label("1/mz"));
             Assert.Equal("50", Label("1/price"));
 
-            MeVo.instance.gold = 100;
+            session.PushMoney(100, 0);
             Internal.Set(mode, "ShopBuyIndex", -1);
             Buy(100001, 1);
             session.StepUntil(() => (int)Internal.Get(mode, "ShopBuyIndex") == 0);
@@ -66,13 +68,13 @@ namespace Game.Tests.Trade
         [Fact]
         public void BuyIsCutToWhatTheGoldPaysForAndNothingIsSentWhenItPaysForNone()
         {
-            MeVo.instance.gold = 20;
+            session.PushMoney(20, 0);
             Buy(100002, 3);
             session.Step(30);
             Assert.Empty(session.Shown);
 
             // 120 gold pays for two of the three 50-gold potions: the stand-in takes two only.
-            MeVo.instance.gold = 120;
+            session.PushMoney(120, 0);
             Buy(100002, 3);
             session.StepUntil(() => session.Shown.Count > 0);
             Assert.Equal(new[] { "ShopControl_100" }, session.Shown);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Activity;
@@ -23,7 +24,8 @@ namespace Game.Tests.Welfare
 
         public BuyTimesTests()
         {
-            MeVo.instance.diamond = 100;
+            ServerSession.Listen<RoleControl>();
+            session.PushMoney(0, 100);
             codes = session.Record(ServerSession.Fresh<ActivityMode>());
             ServerSession.Fresh<ActivityControl>();
             view = ServerSession.Fresh<ConfirmView3>();

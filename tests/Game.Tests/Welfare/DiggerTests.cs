@@ -37,9 +37,9 @@ namespace Game.Tests.Welfare
             ServerSession.Listen<RoleControl>();
             ServerSession.Fresh<TransPowerMode>();
             ServerSession.Fresh<MianTipsView>();
-            // The role on the main city's map (level 15, where the dig button shows), as logging
-            // in and entering the scene make it.
-            MeVo.instance.Level = 15;
+            // The role at level 15, where the dig button shows (pushed as the server pushes it), on
+            // the main city's map as entering the scene makes it.
+            server.PushLevel(15);
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             MeVo.instance.mapId = 10000;

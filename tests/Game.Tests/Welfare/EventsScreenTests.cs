@@ -5,6 +5,7 @@ using com.game;
 using com.game.manager;
 using com.game.module.Experience;
 using com.game.module.map;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.module.Tips;
 using com.game.vo;
@@ -31,7 +32,8 @@ namespace Game.Tests.Welfare
 
         public EventsScreenTests()
         {
-            MeVo.instance.Level = 30;
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(30);
             ExperienceMode mode = ServerSession.Fresh<ExperienceMode>();
             object control = Internal.Fresh("com.game.module.Experience.ExperienceControl");
             Internal.Fresh("Assets.Scripts.com.game.module.Week.WeekView");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Activity;
@@ -24,6 +25,7 @@ namespace Game.Tests.Welfare
 
         public HundredGiftTests()
         {
+            ServerSession.Listen<RoleControl>();
             MeVo.instance.job = 1;
             mode = ServerSession.Fresh<ActivityMode>();
             ServerSession.Fresh<ActivityControl>();
@@ -44,7 +46,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void OfferShownAndBoughtWhenConfirmedLeavesNoOffer()
         {
-            MeVo.instance.diamond = 100;
+            session.PushMoney(0, 100);
             Assert.Equal("Hundredfold", view.FindInChild<UILabel>("neikuang/down").text);
             Assert.Equal("50", view.FindInChild<UILabel>("neikuang/left").text);
 
@@ -61,7 +63,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void TooFewDiamondsSendsThePlayerToTheMallAndBuysNothing()
         {
-            MeVo.instance.diamond = 10;
+            session.PushMoney(0, 10);
 
             view.FindInChild<Button>("btn_pay").onClick(null);
             session.PressConfirmOk();

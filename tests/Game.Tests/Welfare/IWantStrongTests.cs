@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Game.Tests.Net;
@@ -20,11 +21,12 @@ namespace Game.Tests.Welfare
 
         public IWantStrongTests()
         {
-            MeVo.instance.Level = 10;
             NewServerActivityMode mode = ServerSession.Fresh<NewServerActivityMode>();
             ServerSession.Fresh<NewServerActivityControl>();
             // The packs' screen stays open while the packs on sale last (29_139, nsa_more.script).
             session.StepUntil(() => mode.HasBuyedGiftTypeList() != null);
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(10);
             ServerSession.Fresh<NewServerLimitGiftView>();
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Com.Game.Module.Role;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Activity;
@@ -23,7 +24,8 @@ namespace Game.Tests.Welfare
 
         public LevelGiftTests()
         {
-            MeVo.instance.Level = 2;
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(2);
             mode = ServerSession.Fresh<ActivityMode>();
             ServerSession.Fresh<ActivityControl>();
             ServerSession.Fresh<ActivityView>();

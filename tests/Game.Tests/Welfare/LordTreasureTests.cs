@@ -1,5 +1,6 @@
 using System;
 using com.game.vo;
+using Com.Game.Module.Role;
 using Com.Game.Module.LordTreasure;
 using Game.Tests.Net;
 using UnityEngine;
@@ -20,13 +21,14 @@ namespace Game.Tests.Welfare
 
         public TreasureSlot(string script)
         {
-            // Fewer diamonds than a spin costs: the spin is asked for and the server's answer
-            // turns the reels.
-            MeVo.instance.diamond = 0;
             session = new ServerSession(script);
             mode = ServerSession.Fresh<LordTreasureMode>();
             ServerSession.Fresh<LordTreasureControl>();
             session.StepUntil(() => mode.infoList.Count == 1);
+            // Fewer diamonds than a spin costs: the spin is asked for and the server's answer
+            // turns the reels.
+            ServerSession.Listen<RoleControl>();
+            session.PushMoney(0, 0);
             view = ServerSession.Fresh<LordTreasureView>();
             view.OpenView();
             session.StepUntil(() => view.IsOpened && mode.StorageList.Count == 2);
