@@ -136,11 +136,11 @@ namespace Game.Tests.Guild
             GuildCrateView create = OpenCreateView(join, "A");
             int shown = MessageManager.messages.Count;
             UICamera.Click(create.FindChild("btn_create"));
-            Assert.True(ShownSince(shown, "Guild.NameLengthInvalid"));
+            Assert.True(ShownSince(shown, "公会名称长度不合适，请重新输入"));
             UIInput name = create.FindInChild<UIInput>("inp_zongpaimingcheng");
             name.value = "Red Fox";
             UICamera.Click(create.FindChild("btn_create"));
-            Assert.True(ShownSince(shown, "GuildView_1000"));
+            Assert.True(ShownSince(shown, "公会名称含有敏感词，请重新输入"));
             Assert.Equal(string.Empty, name.label.text);
 
             // A create sent above would be answered (guild 9) before this apply's answer.

@@ -260,7 +260,7 @@ namespace Game.Tests.Social
             child("input").GetComponent<UIInput>().value = "spam";
             child("btn_ok").GetComponent<Button>().onClick(null);
             Assert.False((bool) Internal.Get(report, "IsOpened"));
-            server.StepUntil(() => server.Shown.Contains("CommunityControl_100"));
+            server.StepUntil(() => server.Shown.Contains("举报成功"));
         }
 
         /// <summary>

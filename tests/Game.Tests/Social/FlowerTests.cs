@@ -44,7 +44,7 @@ namespace Game.Tests.Social
             Internal.Call(control, "request3", 2002ul, true, (byte) FlowerType.one, 1u, "for you");
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_8));
             Assert.Equal(new[] { mode.UPDATE_CODE_3, mode.UPDATE_CODE_8 }, codes.ToArray());
-            Assert.Equal("FlowerControl_100", MessageManager.messages[0]);
+            Assert.Equal("赠送成功", MessageManager.messages[0]);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Game.Tests.Social
             MeVo.instance.Id = 1001;
             object view = Internal.Fresh("Assets.Scripts.com.game.module.Flower.FlowerView");
             Assert.False((bool) Internal.Call(view, "OpenView", 1001ul));
-            Assert.Equal("FlowerView_200", server.Shown[0]);
+            Assert.Equal("不能给自己送花", server.Shown[0]);
 
             Assert.True((bool) Internal.Call(view, "OpenView", 2002ul));
             server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
@@ -81,7 +81,7 @@ namespace Game.Tests.Social
             GameObject send = child("bottom/1/btn_ok");
             send.GetComponent<Button>().onClick(send);
             server.PressConfirmOk();
-            server.StepUntil(() => server.Shown.Contains("FlowerControl_100"));
+            server.StepUntil(() => server.Shown.Contains("赠送成功"));
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Game.Tests.Social
             flower.GetComponent<UIWidgetContainer>().onClick(flower);
             Assert.Equal("100001", NGUITools.FindInChild<UISprite>(flower, "itemIcon").spriteName);
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_10));
-            Assert.Contains("FlowerDropView_100", server.Shown);
+            Assert.Contains("获得了Small potion", server.Shown);
             Internal.Call(view, "CloseView");
         }
 

@@ -40,8 +40,8 @@ namespace Game.Tests.Social
             server.StepUntil(() => mode.friendsList.Count == 1 && mode.applyList.Count == 1);
             Assert.Equal("Bo", mode.findFriend(2002).name);
             Assert.Equal("Cy", mode.findApplyList(3003).name);
-            Assert.Equal("FriendMode_Friend", mode.GetRelationStr(2002));
-            Assert.Equal("FriendMode_Stranger", mode.GetRelationStr(3003));
+            Assert.Equal("好友", mode.GetRelationStr(2002));
+            Assert.Equal("陌生人", mode.GetRelationStr(3003));
 
             control.ReplyFriendAskInfo(3003, true);
             server.StepUntil(() => mode.friendsList.Count == 2);
@@ -62,7 +62,7 @@ namespace Game.Tests.Social
 
             control.SendFriendAskInfo(4004);
             server.StepUntil(() => MessageManager.messages.Count == 2);
-            Assert.Equal("FriendControl_Ask", MessageManager.messages[1]);
+            Assert.Equal("好友申请已发送", MessageManager.messages[1]);
         }
 
         /// <summary>
@@ -135,14 +135,14 @@ namespace Game.Tests.Social
             Button search = Child(view, "friend/left/btn_search").GetComponent<Button>();
             input.value = "D";
             search.onClick(search.gameObject);
-            Assert.Equal("FriendRecommendListView_400", server.Shown[0]);
+            Assert.Equal("请至少输入两个字", server.Shown[0]);
 
             input.value = "Dan";
             search.onClick(search.gameObject);
             server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
             Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
             NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").onClick(null);
-            server.StepUntil(() => server.Shown.Contains("FriendControl_Ask"));
+            server.StepUntil(() => server.Shown.Contains("好友申请已发送"));
 
             control.SendRequestForSearchRole("Nobody");
             server.StepUntil(() => server.Shown.Contains("No player has that name"));

@@ -83,7 +83,7 @@ namespace Game.Tests.Social
             deliver.FindInChild<UIInput>("money").value = "5";
             deliver.FindInChild<UIInput>("num").value = "6";
             UICamera.Click(deliver.FindChild("btn_send"));
-            Assert.Equal("DeliverView_Invalid", MessageManager.messages[MessageManager.messages.Count - 1]);
+            Assert.Equal("请输入正确的金额和个数", MessageManager.messages[MessageManager.messages.Count - 1]);
             Assert.True(deliver.IsOpened);
 
             deliver.FindInChild<UIInput>("money").value = "100";

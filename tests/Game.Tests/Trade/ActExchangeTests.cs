@@ -68,7 +68,7 @@ namespace Game.Tests.Trade
             session.PressConfirmOk();
             session.StepUntil(() => mode.DoActExchangeId == 3);
 
-            Assert.Equal(new[] { "ExchangeControl_100" }, session.Shown);
+            Assert.Equal(new[] { "兑换成功" }, session.Shown);
             Assert.Equal(4, mode.ActExchanges[0].count);
         }
 

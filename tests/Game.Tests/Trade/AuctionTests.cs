@@ -56,7 +56,7 @@ namespace Game.Tests.Trade
                 session.StepUntil(() => mode.curBuyAuction != null && codes.Contains(GuildAuctionControl.CODE_162_1));
 
                 Assert.Equal(42u, mode.curBuyAuction.id);
-                Assert.Equal(new[] { "AuctionControl_200" }, session.Shown);
+                Assert.Equal(new[] { "成功购买" }, session.Shown);
             }
             finally
             {
