@@ -12,7 +12,8 @@ namespace Game.Tests.Guild
     // The guild hall of a player who leads guild 9 (guildhall.script): its info page asks for the
     // guild's log (31_15) and lists it a day a group, newest first; the benefit tab asks for the
     // welfare (31_45), and the gift view (guide 130) asks for the members a box may be granted to
-    // (31_53) and lists them. GuildControl hands the replies to GuildMode.
+    // (31_53) and lists them; the guild skill page (guide 71) asks for the guild's skills (31_36).
+    // GuildControl hands the replies to GuildMode.
     [Collection("AppNet")]
     public class GuildHallTests : IDisposable
     {
@@ -75,6 +76,16 @@ namespace Game.Tests.Guild
             Assert.Equal("Bo", Label(grid.gameObject, "item_0001/fmlname"));
             // One page of one: no "more" row.
             Assert.False(gift.FindChild("memberlist/ScrolView/grid/z").activeSelf);
+        }
+
+        [Fact]
+        public void SkillPageAsksForTheGuildsSkillsKeptInSkillGroupOrder()
+        {
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_GUILD_SKILL);
+            session.StepUntil(() => mode.GuildSkills != null);
+
+            Assert.True(Singleton<GuildSkillView>.Instance.IsOpened);
+            Assert.Equal(new uint[] { 70001, 71001 }, mode.GuildSkills);
         }
     }
 }

@@ -11,8 +11,9 @@ using Xunit;
 
 namespace Game.Tests.Guild
 {
-    // The join screen against the server stand-in (guild.script): the guild list, applying to a
-    // guild and making one, through GuildJoinView, GuildMode and GuildControl.
+    // The join screen against the server stand-in (guild.script): the guild list, searching a
+    // guild by its id, applying to a guild and making one, through GuildJoinView, GuildMode and
+    // GuildControl.
     [Collection("AppNet")]
     public class GuildJoinTests : IDisposable
     {
@@ -69,6 +70,24 @@ namespace Game.Tests.Guild
             Assert.True(Singleton<GuildMode>.Instance.GuildOtherList.list[0].isApply);
             Assert.Equal("已申请", apply.label.text);
             Assert.False(apply.isEnabled);
+        }
+
+        /// <summary>
+        /// The find button with a guild's id typed in asks for it (31_20); the list then shows
+        /// the guild found alone.
+        /// </summary>
+        [Fact]
+        public void FindPressedWithAGuildsIdListsThatGuildAlone()
+        {
+            GuildJoinView view = OpenJoinViewWithList();
+            view.FindInChild<UIInput>("search/inp_zongpaimingcheng").value = "12";
+            UICamera.Click(view.FindChild("search/btn_ss"));
+            session.StepUntil(() => Singleton<GuildMode>.Instance.findGuild != null);
+            PlayerLoop.Step();
+
+            Assert.Equal("Owls", view.FindInChild<UILabel>("guildlist/ScrolView/grid/item_0000/fmlname").text);
+            Assert.Equal("5/30", view.FindInChild<UILabel>("guildlist/ScrolView/grid/item_0000/num").text);
+            Assert.Equal("Night owls", view.FindInChild<UILabel>("menxun/content").text);
         }
 
         /// <summary>The join screen with its create panel open and the name typed in.</summary>

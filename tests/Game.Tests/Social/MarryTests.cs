@@ -301,10 +301,12 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// The marriage menu asks for the wedding feast going on as it opens (152-40); its feast
-        /// button then takes me to the feast's wedding hall (4-1 97152).
+        /// button then takes me to the feast's wedding hall (4-1 97152), where the ritual is ready
+        /// (152-20): the confirm's OK starts it (152-21) and the answer says the invitation went
+        /// to my partner.
         /// </summary>
         [Fact]
-        public void FeastButtonOfTheMarriageMenuTakesMeToTheWeddingHall()
+        public void FeastButtonOfTheMarriageMenuTakesMeToTheWeddingHallAndItsRitualIsStarted()
         {
             ServerSession.Fresh<MapControl>();
             MapMode map = Singleton<MapMode>.Instance;
@@ -320,6 +322,8 @@ namespace Game.Tests.Social
             menu.FindInChild<Button>("GameObject/func/2").onClick(null);
             Assert.False(menu.IsOpened);
             server.StepUntil(() => map.CurMapId == 97152);
+            server.PressConfirmOk();
+            server.StepUntil(() => server.Shown.Contains("已向对方发送开始婚宴邀请"));
             map.Clear();
         }
 }

@@ -35,6 +35,8 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7944u, Fun_31_8);
             AppNet.main.addCMD(7947u, Fun_31_11);
             AppNet.main.addCMD(7951u, Fun_31_15);
+            AppNet.main.addCMD(7956u, Fun_31_20);
+            AppNet.main.addCMD(7972u, Fun_31_36);
             AppNet.main.addCMD(7974u, Fun_31_38);
             AppNet.main.addCMD(7981u, Fun_31_45);
             AppNet.main.addCMD(7982u, Fun_31_46);
@@ -144,6 +146,25 @@ namespace Com.Game.Module.Guild
             GuildLogMsg_31_15 msg = new GuildLogMsg_31_15();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.SetLogList(msg);
+        }
+
+        private void Fun_31_20(INetData data)
+        {
+            GuildFindMsg_31_20 msg = new GuildFindMsg_31_20();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.SetFindGuild(msg.guild);
+        }
+
+        private void Fun_31_36(INetData data)
+        {
+            GuildSkillInfoMsg_31_36 msg = new GuildSkillInfoMsg_31_36();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateGuildSkill(msg.list);
         }
 
         private void Fun_31_38(INetData data)

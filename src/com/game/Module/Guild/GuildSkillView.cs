@@ -3,7 +3,7 @@ using com.game.module.test;
 namespace Com.Game.Module.Guild
 {
     /// <summary>
-    /// The guild skill screen.
+    /// The guild skill screen: it asks for the guild's skills (31_36) as it opens.
     /// </summary>
     public class GuildSkillView : BaseView<GuildSkillView>
     {
@@ -15,6 +15,12 @@ namespace Com.Game.Module.Guild
         public override ViewLayer layerType
         {
             get { return ViewLayer.MiddleLayer; }
+        }
+
+        protected override void HandleAfterOpenView()
+        {
+            base.HandleAfterOpenView();
+            Singleton<GuildMode>.Instance.RequestSkillInfo();
         }
     }
 }

@@ -1,6 +1,7 @@
 using com.game;
 using com.game.consts;
 using com.game.module.test;
+using com.game.Public.Message;
 using com.net;
 using com.net.interfaces;
 using PCustomDataType;
@@ -11,7 +12,7 @@ namespace Assets.Scripts.com.game.module.Blood
 {
     /// <summary>
     /// Sends the bloodline, blood soul, talent and blood equipment requests and passes each
-    /// 137_x reply to BloodMode.
+    /// 137_x reply and the blood equipment's 14_x replies to BloodMode.
     /// </summary>
     public class BloodControl : BaseControl<BloodControl>
     {
@@ -26,6 +27,13 @@ namespace Assets.Scripts.com.game.module.Blood
             AppNet.main.addCMD(35078u, Fun_137_6);
             AppNet.main.addCMD(35079u, Fun_137_7);
             AppNet.main.addCMD(35080u, Fun_137_8);
+            AppNet.main.addCMD(35086u, Fun_137_14);
+            // Blood equipment: command id = 14 * 256 + message.
+            AppNet.main.addCMD(3637u, Fun_14_53);
+            AppNet.main.addCMD(3638u, Fun_14_54);
+            AppNet.main.addCMD(3639u, Fun_14_55);
+            AppNet.main.addCMD(3641u, Fun_14_57);
+            AppNet.main.addCMD(3642u, Fun_14_58);
         }
 
         public void SendInfo()
@@ -166,6 +174,68 @@ namespace Assets.Scripts.com.game.module.Blood
             BloodTalentExpMsg_137_8 msg = new BloodTalentExpMsg_137_8();
             msg.read(data.GetMemoryStream());
             Singleton<BloodMode>.Instance.UpdateTalentExp(msg);
+        }
+
+        private void Fun_137_14(INetData data)
+        {
+            BloodClipMsg_137_14 msg = new BloodClipMsg_137_14();
+            msg.read(data.GetMemoryStream());
+            Singleton<BloodMode>.Instance.UpdateMsg_137_14(msg.clip);
+        }
+
+        private void Fun_14_53(INetData data)
+        {
+            SmeltBloodEquipStrenMsg_14_53 msg = new SmeltBloodEquipStrenMsg_14_53();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<BloodMode>.Instance.UpdateMsg_14_53(msg.pos, msg.lv);
+        }
+
+        private void Fun_14_54(INetData data)
+        {
+            SmeltBloodEquipEvolveMsg_14_54 msg = new SmeltBloodEquipEvolveMsg_14_54();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<BloodMode>.Instance.UpdateMsg_14_54(msg.pos, msg.lv);
+        }
+
+        private void Fun_14_55(INetData data)
+        {
+            SmeltBloodEquipPosMsg_14_55 msg = new SmeltBloodEquipPosMsg_14_55();
+            msg.read(data.GetMemoryStream());
+            Singleton<BloodMode>.Instance.UpdateMsg_14_55(msg.list);
+        }
+
+        private void Fun_14_57(INetData data)
+        {
+            SmeltBloodEquipResolveMsg_14_57 msg = new SmeltBloodEquipResolveMsg_14_57();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<BloodMode>.Instance.UpdateMsg_14_57();
+        }
+
+        private void Fun_14_58(INetData data)
+        {
+            SmeltBloodEquipCompoundMsg_14_58 msg = new SmeltBloodEquipCompoundMsg_14_58();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<BloodMode>.Instance.UpdateMsg_14_58();
         }
     }
 }
