@@ -33,20 +33,40 @@ namespace Game.Tests.Role
         public void ActivatedPortraitBecomesActive()
         {
             Assert.Equal(2u, RoleHeadIconModel.Instance.GetHeadIconInfo(2).isActivation);
+            RoleHeadSelectView view = OpenOnPortrait("2");
+            Assert.True(view.FindChild("go_root/go_state/go_state_0/btn_fire").activeInHierarchy);
+            // The activate button sends this after moving the effect the view made on opening
+            // (RoleHeadSelectView.OnFireBtnClick). That effect is never made here: CreateEffect
+            // first asks the placeholder prefab for a child of the effect's name ("40015"), which
+            // the placeholder makes, and returns. So the press throws: the request is sent as the
+            // press's timer sends it.
             RoleHeadIconControl.Instance.RequestFireCustomHeadIcon(2);
             client.StepUntil(() => RoleHeadIconModel.Instance.GetHeadIconInfo(2).isActivation == 1);
         }
 
         /// <summary>
-        /// The use button of the portrait view sends the entry's print (11_4); the answer makes it
-        /// the role's portrait.
+        /// The portrait view opened as the attribute panel's head button opens it, on portrait id.
+        /// </summary>
+        private RoleHeadSelectView OpenOnPortrait(string id)
+        {
+            RoleHeadSelectView view = ServerSession.Fresh<RoleHeadSelectView>();
+            view.OpenView();
+            client.StepUntil(() => view.IsOpened);
+            UICamera.Click(view.FindChild("go_root/go_list/sv_list/grid_list/" + id));
+            return view;
+        }
+
+        /// <summary>
+        /// The use button of the portrait view on the active portrait 1 sends its print (11_4); the
+        /// answer makes it the role's portrait.
         /// </summary>
         [Fact]
         public void UsedPortraitBecomesTheRolesPortrait()
         {
             MeVo.instance.custom_icon = string.Empty;
-            RoleHeadIconControl.Instance.RequestUseCustomHeadIcon(RoleHeadIconModel.Instance.GetHeadIconInfo(2).print);
-            client.StepUntil(() => MeVo.instance.custom_icon == "1005");
+            RoleHeadSelectView view = OpenOnPortrait("1");
+            UICamera.Click(view.FindChild("go_root/go_state/go_state_1/btn_use"));
+            client.StepUntil(() => MeVo.instance.custom_icon == "1001");
         }
 
         /// <summary>
@@ -55,6 +75,8 @@ namespace Game.Tests.Role
         [Fact]
         public void ActivatingALockedPortraitIsRefused()
         {
+            // The view's activate button is disabled on a locked portrait
+            // (RoleHeadSelectView.ShowState): the request is sent as the button would send it.
             RoleHeadIconControl.Instance.RequestFireCustomHeadIcon(3);
             client.StepUntil(() => MessageManager.messages.Contains("Portrait: still locked"));
             Assert.Equal(0u, RoleHeadIconModel.Instance.GetHeadIconInfo(3).isActivation);

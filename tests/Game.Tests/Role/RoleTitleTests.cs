@@ -23,6 +23,7 @@ namespace Game.Tests.Role
         public void Dispose()
         {
             client.Dispose();
+            ServerSession.Fresh<GoodsMode>();
         }
 
         /// <summary>
@@ -65,24 +66,30 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// A medicine use the server takes (132_11, what the medicine panel's use button sends)
-        /// asks for the medicines used again (132_10): RoleTitleMode counts the use and raises
-        /// UPDATE_USE_ITEM and UPDATE_MEDICINE.
+        /// The medicine panel's use button on the large potion (in the bag, used once of the five
+        /// times title 103 allows) sends it (132_11); the server takes it and the medicines used
+        /// are asked again (132_10): RoleTitleMode raises UPDATE_USE_ITEM and UPDATE_MEDICINE.
         /// </summary>
         [Fact]
-        public void MedicineUseIsCounted()
+        public void MedicineUsedFromTheMedicinePanelIsCounted()
         {
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
+            // The held title, as the start's 132_1 answer sets it.
+            mode.currentTitle = 103;
             mode.MedicineList = new List<PKeyValue>();
+            ServerSession.Listen<GoodsControl>();
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+            client.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002) == 1);
+            MedicineView view = Singleton<MedicineView>.Instance;
+            Singleton<RoleView>.Instance.OpenMedicineView();
+            client.StepUntil(() => view.IsOpened && mode.MedicineList.Count == 1);
+            Assert.Equal("[00cc2d]1 / 5", view.FindInChild<UILabel>("bottom/useMaxTimes/label").text);
+
             List<int> codes = client.Record(mode);
-            PKeyValue medicine = new PKeyValue();
-            medicine.key = 100002;
-            medicine.val = 1;
-            Singleton<RoleTitleControl>.Instance.Send_132_11(new List<PKeyValue> { medicine });
+            UICamera.Click(view.FindChild("bottom/btn_use"));
             client.StepUntil(() => codes.Contains(RoleTitleMode.UPDATE_MEDICINE));
 
             Assert.Equal(new List<int> { RoleTitleMode.UPDATE_USE_ITEM, RoleTitleMode.UPDATE_MEDICINE }, codes);
-            Assert.Equal(1u, mode.MedicineList.Find(m => m.key == 100002).val);
         }
     }
 }

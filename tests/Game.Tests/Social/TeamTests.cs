@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
@@ -37,6 +38,7 @@ namespace Game.Tests.Social
         public void Dispose()
         {
             server.Dispose();
+            MapParser.Instance.MapId = 0;
         }
 
         private PTeam MyTeam
@@ -45,22 +47,40 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Creating a team on the main city (50-1) makes it: the team info (50-2) becomes my team
-        /// and the team info view opens on it; leaving (50-3) takes the team away again.
+        /// The main view's team tab, pressed with no team, opens the team list; its create button
+        /// makes a team on the main city I am on (50-1, the list's leading "all" destination): the
+        /// team info (50-2) becomes my team, the main view's team panel shows me in its first row
+        /// and the team info view opens. Its quit button (50-3) takes the team away again.
         /// </summary>
         [Fact]
-        public void CreatedTeamBecomesMyTeamAndLeavingClearsIt()
+        public void TeamCreatedFromTheMainViewsTeamTabAndLeftFromItsView()
         {
-            Internal.Call(control, "CreateTeam", 10000u, false);
-            server.StepUntil(() => MyTeam != null);
-            Assert.True((bool) Internal.Get(mode, "isCreateTram"));
-            Assert.Equal(77u, MyTeam.teamId);
-            Assert.Equal("Hero", Assert.Single(MyTeam.list).name);
-            object select = Internal.Instance("com.game.module.Team.TeamInfoView");
+            MapParser.Instance.MapId = 10000;
+            // The main view made by an earlier test is gone: its team panel starts afresh with the
+            // new one, as at the start.
+            Internal.Fresh("com.game.module.main.MainTeam");
+            Singleton<MainView>.Instance.OpenView();
+            server.StepUntil(() => Singleton<MainView>.Instance.IsOpened);
+            GameObject tab = Singleton<MainLeftView>.Instance.FindChild("task/panel/btnTeam");
+            if (!tab.GetComponent<UIToggle>().value)
+            {
+                UICamera.Click(tab);
+            }
+            // The tab acts on a press while it is on.
+            UICamera.Press(tab, true);
+            UICamera.Press(tab, false);
+            object select = Internal.Instance("com.game.module.Team.TeamSelectView");
             Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(select, "IsOpened"));
-            Assert.True((bool) Internal.Get(select, "IsOpened"));
 
-            Internal.Call(control, "QuitTeam");
+            UICamera.Click((GameObject) Internal.Call(select, "FindChild", "btn_create"));
+            server.StepUntil(() => MyTeam != null);
+            Assert.Equal(77u, MyTeam.teamId);
+            object info = Internal.Instance("com.game.module.Team.TeamInfoView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
+            object panel = Internal.Instance("com.game.module.main.MainTeam");
+            Assert.Equal("Hero", ((GameObject) Internal.Call(panel, "FindChild", "members/0/info/name")).GetComponent<UILabel>().text);
+
+            Press(info, "btn_quit");
             server.StepUntil(() => MyTeam == null);
         }
 
@@ -71,7 +91,7 @@ namespace Game.Tests.Social
         public void CreatingATeamWhileInOneIsRefused()
         {
             Internal.Set(mode, "isCreateTram", false);
-            Internal.Call(control, "CreateTeam", 10001u, false);
+            PressCreate(10001u);
             server.StepUntil(() => MessageManager.messages.Count >= 1);
             Assert.Equal("You are already in a team", MessageManager.messages[0]);
             Assert.False((bool) Internal.Get(mode, "isCreateTram"));
@@ -83,10 +103,22 @@ namespace Game.Tests.Social
             ((GameObject) Internal.Call(view, "FindChild", path)).GetComponent<Button>().onClick(null);
         }
 
-        /// <summary>Makes a team as CreateTeam does and waits for its info view.</summary>
+        /// <summary>
+        /// The team list's create button pressed on map mapId: it makes the team on the map I am on.
+        /// </summary>
+        private void PressCreate(uint mapId)
+        {
+            MapParser.Instance.MapId = mapId;
+            object select = Internal.Instance("com.game.module.Team.TeamSelectView");
+            Internal.Call(select, "OpenView", false, 0u);
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(select, "IsOpened"));
+            Press(select, "btn_create");
+        }
+
+        /// <summary>Makes a team from the team list's create button and waits for its info view.</summary>
         private object CreateTeamAndOpenItsView(uint mapId)
         {
-            Internal.Call(control, "CreateTeam", mapId, false);
+            PressCreate(mapId);
             server.StepUntil(() => MyTeam != null);
             object info = Internal.Instance("com.game.module.Team.TeamInfoView");
             Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));

@@ -157,7 +157,7 @@ namespace com.game.module.Team
         {
             UpdateMapList(Singleton<TeamMode>.Instance.GetTeampTypeList());
             Btn_diban.SetActive(this.ShowMask);
-            // Asks with id 0, since no destination has been picked yet.
+            // Asks with id 0 whichever destination UpdateMapList picked.
             Singleton<TeamControl>.Instance.GetTeamList(0);
         }
         #endregion
@@ -235,16 +235,14 @@ namespace com.game.module.Team
                     dic.Add(mapVo.mapId, tog);
                 }
             }
-            // Switching the toggle on runs its handler, which sets curMap and asks for that list.
-            // InitMapId is cleared so a later pass does not select it again.
-            if (InitMapId != 0)
+            // Switching the toggle on runs its handler, which sets curMap and asks for that list;
+            // InitMapId 0 picks the leading entry (mapId 0). InitMapId is cleared so a later pass
+            // does not select it again.
+            if (dic.ContainsKey(InitMapId))
             {
-                if (dic.ContainsKey(InitMapId))
-                {
-                    dic[InitMapId].value = true;
-                }
-                InitMapId = 0;
+                dic[InitMapId].value = true;
             }
+            InitMapId = 0;
             targetlistGrid.Reposition();
         }
         private void UpdateTeamList(List<PTeamSnapshot> list)
