@@ -76,7 +76,7 @@ namespace Game.Tests.Companions
         {
             OpenPetView();
             server.StepUntil(() => Pets.Count == 2);
-            Assert.Equal(new List<string> { "PetView_100" }, server.Shown);
+            Assert.Equal(new List<string> { "你还没有宠物" }, server.Shown);
             Assert.False((bool) Internal.Get(view, "IsOpened"));
         }
 
@@ -87,7 +87,7 @@ namespace Game.Tests.Companions
             PetReleaseView release = (PetReleaseView) Internal.Get(view, "petReleaseView");
             release.OpenView(Pets[0]);
             UICamera.Click(release.FindChild("btn_go"));
-            Assert.Equal(new List<string> { "PetReleaseView_100" }, Shown);
+            Assert.Equal(new List<string> { "出战中的宠物不能放生" }, Shown);
 
             release.OpenView(Pets[1]);
             UICamera.Click(release.FindChild("btn_go"));
@@ -97,7 +97,7 @@ namespace Game.Tests.Companions
 
             release.OpenView(Pets[0]);
             UICamera.Click(release.FindChild("btn_go"));
-            Assert.Equal(new List<string> { "PetReleaseView_100", "PetReleaseView_200" }, Shown);
+            Assert.Equal(new List<string> { "出战中的宠物不能放生", "只剩一只宠物，不能放生" }, Shown);
         }
 
         [Fact]

@@ -95,7 +95,7 @@ namespace Game.Tests.Companions
         {
             UICamera.Click(Picked[1].gameObject);
             UICamera.Click(Find("advanced/go_bag/btn_equip"));
-            server.StepUntil(() => server.Shown.Contains("WingControl_500"));
+            server.StepUntil(() => server.Shown.Contains("不满足穿戴条件"));
             Assert.Empty(mode.winginfo.wingEquips);
             Assert.Equal(2, Singleton<GoodsMode>.Instance.GetAllWingEquips().Count);
         }

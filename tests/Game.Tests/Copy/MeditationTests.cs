@@ -51,14 +51,14 @@ namespace Game.Tests.Copy
 
             Button stop = Press("big/btnStop");
             session.StepUntil(() => (bool)Internal.Get(mode, "IsOnMeditation"));
-            Assert.Equal(LanguageManager.GetWord("MeditationView_100"), stop.label.text);
+            Assert.Equal("停止打坐", stop.label.text);
         }
 
         [Fact]
         public void FreeClaimGivesTheRewardAndARefusedGoldClaimShowsItsError()
         {
             Press("big/btnFree");
-            session.StepUntil(() => session.LastMessage == LanguageManager.GetWord("MeditationControl_100"));
+            session.StepUntil(() => session.LastMessage == "获得经验500，灵气20");
 
             Press("big/btnGold");
             session.PressConfirmOk();

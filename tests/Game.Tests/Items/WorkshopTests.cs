@@ -175,7 +175,7 @@ namespace Game.Tests.Items
             Internal.Call(control, "OnSynthetise", (ushort)2001, (ushort)1, true);
             Internal.Call(control, "OnSynthetise", (ushort)2002, (ushort)1, true);
             test.StepUntil(() => test.LastMessage != null);
-            Assert.Equal(LanguageManager.GetWord("SynthesisControl_100"), test.LastMessage);
+            Assert.Equal("合成失败", test.LastMessage);
             Assert.Equal(1, test.MessageCount);
         }
 

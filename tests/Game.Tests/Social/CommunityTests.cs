@@ -321,7 +321,7 @@ namespace Game.Tests.Social
             server.StepUntil(() => world.Count == 1);
             Assert.Contains("[url=ZoneMoment#1001#11]", world[0].content);
             Assert.Equal("Hero", world[0].senderName);
-            Assert.Contains("LoveControl_200", server.Shown);
+            Assert.Contains("分享成功", server.Shown);
 
             row.FindInChild<Button>("bodys/btn_share").onClick(null);
             Button guild = null;

@@ -42,7 +42,7 @@ namespace Game.Tests.Social
             MailView view = Singleton<MailView>.Instance;
             view.OpenView();
             Game.Tests.UI.UITest.StepUntil(() => view.IsOpened);
-            Assert.Equal("MailNotice_7\nMailNotice_8", view.FindInChild<UILabel>("notice/label").text);
+            Assert.Equal("系统公告\n活动公告", view.FindInChild<UILabel>("notice/label").text);
             Assert.False(mode.IsOpenFirstGongGao);
             Assert.False(mode.ShowTips);
         }

@@ -133,7 +133,7 @@ namespace Game.Tests.Social
             GameObject row = null;
             server.StepUntil(() => (bool) Internal.Get(invite, "IsOpened") && (row = (GameObject) Internal.Call(invite, "FindChild", "teamlist/grid/0")).activeSelf && row.FindInChild<UILabel>("name").text == "Bo");
             row.FindInChild<Button>("btn_inv").onClick(null);
-            Assert.Contains("TeamCopyMode_1100", server.Shown);
+            Assert.Contains("组队邀请已发出", server.Shown);
             server.StepUntil(() => server.Shown.Contains("That player is in a team already"));
             Singleton<Com.Game.Module.Friend.FriendMode>.Instance.Clear();
         }
@@ -231,8 +231,8 @@ namespace Game.Tests.Social
             object info = CreateTeamAndOpenItsView(10002u);
             Press(info, "left/btn_cf");
             server.StepUntil(() => MeVo.instance.TeamFollowState);
-            Assert.Contains("TeamControl_300", server.Shown);
-            Assert.Contains("TeamMode_500", server.Shown);
+            Assert.Contains("已发出召唤", server.Shown);
+            Assert.Contains("队员开始跟随你", server.Shown);
             MeVo.instance.TeamFollowState = false;
         }
 
@@ -252,10 +252,10 @@ namespace Game.Tests.Social
 
             Press(info, "left/btn_cf");
             server.StepUntil(() => MeVo.instance.TeamFollowState);
-            Assert.Contains("TeamMode_600", server.Shown);
+            Assert.Contains("你开始跟随队长", server.Shown);
             Press(info, "left/btn_rmcf");
             server.StepUntil(() => !MeVo.instance.TeamFollowState);
-            Assert.Contains("TeamMode_800", server.Shown);
+            Assert.Contains("你已取消跟随队长", server.Shown);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace Game.Tests.Social
             };
 
             row("Dragon raid").value = true;
-            Assert.Contains("TeamInfoView_1500", server.Shown);
+            Assert.Contains("队员等级不足，不能选择该目标", server.Shown);
             row("Wolf hunt").value = true;
             Assert.False(grid.activeInHierarchy);
             server.StepUntil(() => MyTeam.mapId == 18101);
@@ -383,7 +383,7 @@ namespace Game.Tests.Social
             Assert.Equal(88u, MyTeam.teamId);
             Assert.Equal("Bo", MyTeam.list.Find(m => m.pos == 1).name);
             Assert.False((bool) Internal.Call(mode, "IsLeader"));
-            Assert.Contains("TeamMode_200", server.Shown);
+            Assert.Contains("你加入了Bo的队伍", server.Shown);
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Game.Tests.Social
             try
             {
                 AppNet.main.PushData(Invite(88));
-                server.StepUntil(() => server.Shown.Contains("2002TeamControl_400"));
+                server.StepUntil(() => server.Shown.Contains("2002拒绝了你的组队邀请"));
                 Assert.Empty((IList) Internal.Get(mode, "InviteList"));
             }
             finally

@@ -64,7 +64,7 @@ namespace Game.Tests.Trade
             UICamera.Click(Buy.gameObject);
             session.Step(30);
 
-            Assert.Equal(new[] { "PayView_1900" }, session.Shown);
+            Assert.Equal(new[] { "调试模式不能充值" }, session.Shown);
             Assert.Null(mode.CurBuyItemInfo);
             Assert.Equal(0u, mode.list[1].isPayed);
             Assert.Equal(2u, mode.list[1].remainTimes);

@@ -77,7 +77,7 @@ namespace Game.Tests.Trade
             Assert.Equal("Lily", Gift.FindInChild<UILabel>("friend/label").text);
             session.StepUntil(() => mode.GetLimitGoods(1, 7).giveMax == 4);
 
-            Assert.Equal(new[] { "MallControl_200" }, session.Shown);
+            Assert.Equal(new[] { "赠送成功" }, session.Shown);
             Assert.False(Gift.activeSelf);
         }
 
@@ -92,7 +92,7 @@ namespace Game.Tests.Trade
             UICamera.Click(dialog.btnGift.gameObject);
             UICamera.Click(Gift.FindChild("btn_buy"));
             session.Step(30);
-            Assert.Equal(new[] { "MallPuyView_300", "MallGiftView_200" }, session.Shown);
+            Assert.Equal(new[] { "当前不能赠送", "请选择要赠送的好友" }, session.Shown);
 
             GiveTo("1");
             session.StepUntil(() => session.Shown.Count > 2);

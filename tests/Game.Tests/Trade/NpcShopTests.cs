@@ -60,7 +60,7 @@ namespace Game.Tests.Trade
             Internal.Set(mode, "ShopBuyIndex", -1);
             Buy(100001, 1);
             session.StepUntil(() => (int)Internal.Get(mode, "ShopBuyIndex") == 0);
-            Assert.Equal(new[] { "ShopControl_100" }, session.Shown);
+            Assert.Equal(new[] { "购买成功" }, session.Shown);
         }
 
         [Fact]
@@ -75,7 +75,7 @@ namespace Game.Tests.Trade
             MeVo.instance.gold = 120;
             Buy(100002, 3);
             session.StepUntil(() => session.Shown.Count > 0);
-            Assert.Equal(new[] { "ShopControl_100" }, session.Shown);
+            Assert.Equal(new[] { "购买成功" }, session.Shown);
             Assert.Equal(1, (int)Internal.Get(mode, "ShopBuyIndex"));
         }
     }
