@@ -6,6 +6,7 @@ using com.game.manager;
 using com.game.module.login;
 using com.game.module.rolecreate;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using com.game.Public.Message;
 using com.game.vo;
 using com.net;
@@ -17,7 +18,7 @@ namespace Game.Tests.Login
 {
     // The login path as a player goes it: LoginView (server restored from PlayerPrefs, account
     // typed, login pressed) -> connect -> account login (1_1) -> RoleCreateView with the role list
-    // -> create (1_2) / choose (1_3), answered by the server stand-in from login.script.
+    // -> create (1_2) / choose (1_3) / delete (1_4), answered by the server stand-in from login.script.
     [Collection("AppNet")]
     public class LoginFlowTests : IDisposable
     {
@@ -105,30 +106,58 @@ namespace Game.Tests.Login
         }
 
         [Fact]
-        public void ANewAccountCreatesARoleAndTakenOrEmptyNamesAreRefusedByTheServer()
+        public void ANewAccountCreatesARoleAndTakenOrEmptyNamesAreRefused()
         {
             PressLogin("newbie");
             StepUntil(RoleViewShown);
             Assert.Empty(Singleton<LoginMode>.Instance.LoginInfos);
 
-            // Create mode: a taken name comes back with the server's code 10.
+            // Create mode: an empty name is stopped by the view itself, which says so in the box.
             RoleCreateView view = Singleton<RoleCreateView>.Instance;
-            view.FindInChild<UIInput>("view/create/bottom/inp_name").value = "Hero";
-            UICamera.Click(view.FindChild("view/anchor/btn_enter"));
+            UIInput input = view.FindInChild<UIInput>("view/create/bottom/inp_name");
+            GameObject enter = view.FindChild("view/anchor/btn_enter");
+            input.value = string.Empty;
+            UICamera.Click(enter);
+            Assert.Equal(LanguageManager.GetWord("RoleCreateView_600"), input.label.text);
+
+            // A taken name comes back with the server's code 10; the server's code 11 for an
+            // empty name never came, so the empty one was not sent.
+            input.value = "Hero";
+            UICamera.Click(enter);
             string taken = BaseDataMgr.instance.GetErrorCodeVo(10).desc;
             StepUntil(() => MessageManager.messages.Contains(taken));
+            Assert.DoesNotContain(BaseDataMgr.instance.GetErrorCodeVo(11).desc, MessageManager.messages);
             Assert.True(view.IsOpened);
 
-            // An empty name sent to the server comes back with code 11.
-            int shown = MessageManager.messages.Count;
-            Singleton<LoginMode>.Instance.createRole(1, 1, 0, 0, 0, 0, 0, string.Empty, string.Empty);
-            StepUntil(() => MessageManager.messages.Count > shown);
-            Assert.Empty(Singleton<LoginMode>.Instance.LoginInfos);
-
             // A free name makes the role, which enters the world at once.
-            Singleton<LoginMode>.Instance.createRole(1, 1, 0, 0, 0, 0, 0, "Someone", string.Empty);
+            input.value = "Someone";
+            UICamera.Click(enter);
             StepUntil(() => Singleton<LoginMode>.Instance.LoginInfos.Length == 1);
             Assert.Equal(1002u, Singleton<LoginMode>.Instance.LoginInfos[0].id);
+        }
+
+        [Fact]
+        public void ASecondRoleIsDeletedThroughTheDialogAndTheLastOneIsKept()
+        {
+            PressLogin("twins");
+            StepUntil(RoleViewShown);
+            LoginMode mode = Singleton<LoginMode>.Instance;
+            RoleCreateView view = Singleton<RoleCreateView>.Instance;
+            GameObject delete = view.FindChild("view/select/TR/btn_del");
+
+            // Alt (the second slot) chosen, deleted and confirmed (the dialog's OK waits 3 s): 1_4.
+            UICamera.Click(view.FindChild("view/select/anchor/role/ScrollView/Grid/1"));
+            UICamera.Click(delete);
+            ConfirmView dialog = ConfirmMgr.Instance.alertList[0];
+            StepUntil(() => dialog.gameObject != null && dialog.gameObject.FindInChild<Button>("tanchuang1/btn_ok").isEnabled);
+            UICamera.Click(dialog.gameObject.FindChild("tanchuang1/btn_ok"));
+            StepUntil(() => mode.LoginInfos.Length == 1);
+            Assert.Equal("Hero", mode.LoginInfos[0].name);
+
+            // The last role: the view's own rule refuses, with no dialog.
+            UICamera.Click(delete);
+            Assert.Contains(LanguageManager.GetWord("RoleCreateView_Del_Condition_RoleNum"), MessageManager.messages);
+            Assert.Empty(ConfirmMgr.Instance.alertList);
         }
 
         [Fact]
