@@ -1,20 +1,23 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.manager;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;
 using Com.Game.Module.SystemSetting;
 using Game.Tests.Net;
+using Game.Tests.UI;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.World
 {
     /// <summary>
-    /// The scene's player cap set through SystemSettingControl is kept by SystemSettingMode and
-    /// saved to the server (11_2) only when it changes; the peer reads what reaches the socket.
+    /// The scene's player cap set in the settings window is kept by SystemSettingMode and saved
+    /// to the server (11_2) as the window closes; the peer reads what reaches the socket.
     /// </summary>
     [Collection("AppNet")]
     public class SystemSettingTests : IDisposable
@@ -27,6 +30,8 @@ namespace Game.Tests.World
         {
             PlayerLoop.Reset();
             NetSocket.crypto = 0;
+            BaseDataMgr.instance.Init();
+            NetTestHelpers.NewMain();
             listener.Start();
             socket = NetFactory.newSocket();
             AppNet.gameNet = socket;
@@ -39,38 +44,50 @@ namespace Game.Tests.World
 
         public void Dispose()
         {
+            UITest.CloseAllAndReset();
             socket.close();
             peer.Close();
             listener.Stop();
             AppNet.gameNet = null;
+            AppNet.main = null;
             ServerSession.Fresh<SystemSettingMode>();
             ServerSession.Fresh<SystemSettingControl>();
-            PlayerLoop.Reset();
         }
 
-        /// <summary>An 11_2 frame as it reaches the peer: key 1 (player cap) and the value.</summary>
-        private static byte[] SaveFrame(byte value)
+        /// <summary>
+        /// The value of the first 11_2 frame for key 1 (the player cap) the peer reads: a frame is
+        /// its u16 length, then checksum (4), sequence (2), command (2), u32 key and u32 value.
+        /// </summary>
+        private uint SavedCap()
         {
-            byte[] seq = ByteUtil.Number2Bytes((uint) AppNet.uniq, 2);
-            return new byte[] { 0, 16, 0, 0, 0, 0, seq[0], seq[1], 11, 2, 0, 0, 0, 1, 0, 0, 0, value };
+            while (true)
+            {
+                byte[] length = NetTestHelpers.Read(peer, 2);
+                byte[] frame = NetTestHelpers.Read(peer, length[0] << 8 | length[1]);
+                if (frame[6] == 11 && frame[7] == 2 && frame[11] == 1)
+                {
+                    return (uint) (frame[12] << 24 | frame[13] << 16 | frame[14] << 8 | frame[15]);
+                }
+            }
         }
 
         [Fact]
-        public void PlayerCapIsSavedOnlyWhenItChanges()
+        public void PlayerCapSetInTheSettingsWindowIsSavedAsItCloses()
         {
-            SystemSettingControl control = Singleton<SystemSettingControl>.Instance;
-            SystemSettingMode mode = Singleton<SystemSettingMode>.Instance;
+            // The window as the game opens it (UIGuideConst 559), then its window tab pressed.
+            UIGuideConst.openByUIGuideID(559);
+            SystemSettingNewView window = Singleton<SystemSettingNewView>.Instance;
+            UITest.StepUntil(() => window.IsOpened);
+            UICamera.Click(window.FindChild("tab/tog_window"));
+            SystemSettingView view = Singleton<SystemSettingView>.Instance;
+            Assert.True(view.IsOpened);
 
-            control.SetMaxPlayerNum(20);
-            Assert.Equal(SaveFrame(20), NetTestHelpers.Read(peer, 18));
-            Assert.Equal(20u, mode.sysMaxPlayerNumInScene);
-            Assert.Equal(20u, mode.GetSystemSetting(SystemSettingMode.SettingType.maxPlayerNumInScene));
+            // 0.4 of the slider's 50 players.
+            view.FindInChild<UISlider>("window/sldPlayer").value = 0.4f;
+            UICamera.Click(window.FindChild("btn_close"));
 
-            // The same cap again sends nothing: the next frame on the wire is the later change.
-            control.SetMaxPlayerNum(20);
-            control.SetMaxPlayerNum(35);
-            Assert.Equal(SaveFrame(35), NetTestHelpers.Read(peer, 18));
-            Assert.Equal(35u, mode.sysMaxPlayerNumInScene);
+            Assert.Equal(20u, SavedCap());
+            Assert.Equal(20u, Singleton<SystemSettingMode>.Instance.sysMaxPlayerNumInScene);
         }
     }
 }
