@@ -71,7 +71,11 @@ namespace Game.Tests.Guild
             Assert.Equal(new[] { "不能进行膜拜" }, session.Shown);
             Assert.Equal(0, mode.isWorship);
 
-            KingWarControl.Instance.Send_155_13(KingWarView.KINGSHOPTYPE, 2, 100001, 1);
+            // The shop tab opens on its last row, the large potion (one left), sold out at the server.
+            UICamera.Click(view.FindChild("toggles/ckb_shop"));
+            session.Step(2);
+            Assert.Equal("1/1", view.FindInChild<UILabel>("KingShopView/itemInfo/num/input").text);
+            UICamera.Click(view.FindChild("KingShopView/btn_buy"));
             session.StepUntil(() => session.Shown.Count > 1);
             Assert.Equal("King shop: this goods is sold out", session.Shown[1]);
             Assert.Equal(0, mode.count);
