@@ -75,6 +75,9 @@ namespace Game.Tests.Role
             Internal.Call(control, "GetInfo");
             client.StepUntil(() => Achievements() != null);
 
+            // No press reaches this claim: the overview shows a row's claim button only while its
+            // achievement can be claimed (AchievementOverview.InitSysAchievementVo,
+            // btnGet.SetActive(isDo)) and its claim-all sends only those; the send is made directly.
             Internal.Call(control, "GetReward", 3702u);
             client.StepUntil(() => client.Shown.Contains("Achievement: not reached yet"));
             Assert.Equal(new List<uint> { 3701 }, Achievements()[0].doList);

@@ -20,6 +20,8 @@ namespace Game.Tests.Social
         {
             mode.Clear();
             control = new FriendControl();
+            // A new friend view: the last search of an earlier test's (its 3 s wait) goes with it.
+            Internal.Fresh("Com.Game.Module.Friend.FriendView");
         }
 
         public void Dispose()
@@ -29,20 +31,26 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Asking for the friend info (as the friend view does on closing) fills the friend list
-        /// and the friend requests; accepting a request takes it off the list and the server's
+        /// The friend view asks for the friend info as its close button closes it: the friend list
+        /// and the friend requests fill; accepting a request takes it off the list and the server's
         /// new friend list has the new friend.
         /// </summary>
         [Fact]
         public void FriendInfoFillsTheListsAndAnAcceptedRequestBecomesAFriend()
         {
-            control.SendRequestForFriendInfo();
+            object view = Internal.Instance("Com.Game.Module.Friend.FriendView");
+            Internal.Call(view, "OpenView");
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
+            UICamera.Click(Child(view, "btn_close"));
             server.StepUntil(() => mode.friendsList.Count == 1 && mode.applyList.Count == 1);
             Assert.Equal("Bo", mode.findFriend(2002).name);
             Assert.Equal("Cy", mode.findApplyList(3003).name);
             Assert.Equal("FriendMode_Friend", mode.GetRelationStr(2002));
             Assert.Equal("FriendMode_Stranger", mode.GetRelationStr(3003));
 
+            // No press reaches the answer: the view's accept button sits in its request panel,
+            // hidden as the view is made (FriendView.Init: NGUITools.SetActive(FriendTipsPanel,
+            // false)) and shown by nothing, and no view lists the requests; it is sent directly.
             control.ReplyFriendAskInfo(3003, true);
             server.StepUntil(() => mode.friendsList.Count == 2);
             Assert.Empty(mode.applyList);
@@ -50,19 +58,17 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Asking a friend to be a friend again is refused with code 1201, shown from the error
-        /// table; a request the server takes shows the "request sent" message.
+        /// A friend found by a search from the friend view and asked to be a friend again (his
+        /// row's add button, 7-2) is refused with code 1201, shown from the error table.
         /// </summary>
         [Fact]
         public void AskingAFriendAgainIsRefusedWithItsErrorText()
         {
-            control.SendFriendAskInfo(2002);
-            server.StepUntil(() => MessageManager.messages.Count >= 1);
-            Assert.Equal("This player is already your friend", MessageManager.messages[0]);
-
-            control.SendFriendAskInfo(4004);
-            server.StepUntil(() => MessageManager.messages.Count == 2);
-            Assert.Equal("FriendControl_Ask", MessageManager.messages[1]);
+            object view = OpenFriendView();
+            Search(view, "Bo");
+            server.StepUntil(() => mode.findSearchResult(2002) != null);
+            NGUITools.FindInChild<Button>(Row(view, "2002"), "btn").onClick(null);
+            server.StepUntil(() => server.Shown.Contains("This player is already your friend"));
         }
 
         /// <summary>
@@ -85,7 +91,8 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// The revenge panel asks for the players who attacked me (7-8) when shown and lists
-        /// them; a deleted entry (7-9) leaves the list and its row is hidden.
+        /// them; an entry deleted with its row's button, confirmed (7-9), leaves the list and its
+        /// row is hidden.
         /// </summary>
         [Fact]
         public void RevengePanelListsMyAttackersAndADeletedOneLeaves()
@@ -99,7 +106,9 @@ namespace Game.Tests.Social
             Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(row, "name").text);
             Assert.Equal("7", NGUITools.FindInChild<UILabel>(row, "value").text);
 
-            control.RequestDeleteRevenge(4004);
+            Button delete = NGUITools.FindInChild<Button>(row, "btn");
+            delete.onClick(delete.gameObject);
+            server.PressConfirmOk();
             server.StepUntil(() => mode.revengeList.Count == 0);
             Assert.False(row.activeSelf);
             panel.Hide();
@@ -128,24 +137,31 @@ namespace Game.Tests.Social
         public void PlayerFoundBySearchIsAskedToBeAFriend()
         {
             object view = OpenFriendView();
+            Search(view, "D");
+            Assert.Equal(LanguageManager.GetWord("FriendRecommendListView_400"), server.Shown[0]);
+            Search(view, "Nobody");
+            server.StepUntil(() => server.Shown.Contains("No player has that name"));
+
+            // The view searches at most once in 3 s.
+            PlayerLoop.Step(3f);
+            Search(view, "Dan");
+            server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
+            Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
+            NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").onClick(null);
+            server.StepUntil(() => server.Shown.Contains(LanguageManager.GetWord("FriendControl_Ask")));
+        }
+
+        /// <summary>
+        /// The name typed into the friend view's search box and its search button pressed.
+        /// </summary>
+        private static void Search(object view, string name)
+        {
             UIInput input = Child(view, "friend/left/txt_found").GetComponent<UIInput>();
             // The prefab's search box has its label (the view reads it on each edit); a
             // placeholder's has none until asked for.
             input.label = Child(view, "friend/left/txt_found/label").GetComponent<UILabel>();
-            Button search = Child(view, "friend/left/btn_search").GetComponent<Button>();
-            input.value = "D";
-            search.onClick(search.gameObject);
-            Assert.Equal("FriendRecommendListView_400", server.Shown[0]);
-
-            input.value = "Dan";
-            search.onClick(search.gameObject);
-            server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
-            Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
-            NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").onClick(null);
-            server.StepUntil(() => server.Shown.Contains("FriendControl_Ask"));
-
-            control.SendRequestForSearchRole("Nobody");
-            server.StepUntil(() => server.Shown.Contains("No player has that name"));
+            input.value = name;
+            UICamera.Click(Child(view, "friend/left/btn_search"));
         }
 
         /// <summary>
@@ -184,11 +200,12 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// The friend view opened once the friend info has arrived, with Bo's row shown.
+        /// The friend view opened once the friend info has arrived (with the announcements asked
+        /// on entering the scene), with Bo's row shown.
         /// </summary>
         private object OpenFriendView()
         {
-            control.SendRequestForFriendInfo();
+            Singleton<com.game.module.Mail.MailMode>.Instance.GetGongGaoInfo();
             server.StepUntil(() => mode.friendsList.Count == 1);
             object view = Internal.Instance("Com.Game.Module.Friend.FriendView");
             Internal.Call(view, "OpenView");
@@ -197,17 +214,15 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// The block tab lists Dan from my black list (7-1 carries it after my friends) in place of my friends; his row's remove
+        /// The block tab lists Dan from my black list (7-1 carries it after my friends, with the
+        /// announcements asked on entering the scene) in place of my friends; his row's remove
         /// button unblocks him, and the server's new friend list leaves the tab empty.
         /// </summary>
         [Fact]
         public void BlockTabListsTheBlockedPlayerAndRemoveUnblocksHim()
         {
-            control.SendRequestForFriendInfo();
-            server.StepUntil(() => mode.blacksList.Count == 1);
-            object view = Internal.Instance("Com.Game.Module.Friend.FriendView");
-            Internal.Call(view, "OpenView");
-            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && Row(view, "2002") != null && Row(view, "2002").activeSelf);
+            object view = OpenFriendView();
+            Assert.Equal(1, mode.blacksList.Count);
 
             // The three list tabs are one radio group, as in the real prefab.
             foreach (string tab in new[] { "ckb_friend", "ckb_recent", "ckb_shield" })
