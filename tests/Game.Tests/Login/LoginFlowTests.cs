@@ -148,16 +148,17 @@ namespace Game.Tests.Login
             // Alt (the second slot) chosen, deleted and confirmed (the dialog's OK waits 3 s): 1_4.
             UICamera.Click(view.FindChild("view/select/anchor/role/ScrollView/Grid/1"));
             UICamera.Click(delete);
-            ConfirmView dialog = ConfirmMgr.Instance.alertList[0];
+            ConfirmView dialog = ConfirmMgr.Instance.current;
             StepUntil(() => dialog.gameObject != null && dialog.gameObject.FindInChild<Button>("tanchuang1/btn_ok").isEnabled);
             UICamera.Click(dialog.gameObject.FindChild("tanchuang1/btn_ok"));
             StepUntil(() => mode.LoginInfos.Length == 1);
             Assert.Equal("Hero", mode.LoginInfos[0].name);
 
             // The last role: the view's own rule refuses, with no dialog.
+            int dialogs = ConfirmMgr.Instance.alertList.Count;
             UICamera.Click(delete);
             Assert.Contains(LanguageManager.GetWord("RoleCreateView_Del_Condition_RoleNum"), MessageManager.messages);
-            Assert.Empty(ConfirmMgr.Instance.alertList);
+            Assert.Equal(dialogs, ConfirmMgr.Instance.alertList.Count);
         }
 
         [Fact]
