@@ -45,8 +45,8 @@ namespace Game.Tests.Social
             server.StepUntil(() => mode.friendsList.Count == 1 && mode.applyList.Count == 1);
             Assert.Equal("Bo", mode.findFriend(2002).name);
             Assert.Equal("Cy", mode.findApplyList(3003).name);
-            Assert.Equal("FriendMode_Friend", mode.GetRelationStr(2002));
-            Assert.Equal("FriendMode_Stranger", mode.GetRelationStr(3003));
+            Assert.Equal("好友", mode.GetRelationStr(2002));
+            Assert.Equal("陌生人", mode.GetRelationStr(3003));
 
             // No press reaches the answer: the view's accept button sits in its request panel,
             // hidden as the view is made (FriendView.Init: NGUITools.SetActive(FriendTipsPanel,
