@@ -60,6 +60,22 @@ namespace Game.Tests.Task
             session.StepUntil(() => Singleton<com.game.module.main.MainView>.Instance.IsOpened);
         }
 
+        /// <summary>
+        /// The main screen's task tab, pressed while selected, opens the task view on its taken tab.
+        /// </summary>
+        [Fact]
+        public void SelectedTaskTabPressedOpensTheTaskView()
+        {
+            ServerSession.Fresh<TaskView>();
+            OpenMainScreen();
+            session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
+            UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
+            tab.value = true;
+            tab.onPress(tab.gameObject, true);
+            session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
+            Singleton<TaskView>.Instance.CloseView();
+        }
+
         [Fact]
         public void AcceptedBranchTaskIsMarkedAcceptedThenGivenUpIsRemoved()
         {

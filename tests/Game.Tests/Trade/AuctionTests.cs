@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Auction;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Functions;
 using Game.Tests.Net;
@@ -10,7 +12,8 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The auction house (AuctionControl, its requests built by Module_71): a guild lot's buy-out
+    // The auction house (AuctionControl, its requests built by Module_71): the main screen's
+    // auction button opens it on its buy tab (SubAuctionView); a guild lot's buy-out
     // button (SubGuildAuctionView) buys it outright (71_5), after which the guild tab asks for the
     // lots again; the trade records (AuctionRecordView, opened from the sell tab) ask for the
     // records (71_8) and list the sales and buys. Answers come from auction.script.
@@ -32,7 +35,23 @@ namespace Game.Tests.Trade
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             session.Dispose();
+        }
+
+        [Fact]
+        public void MainScreenAuctionButtonOpensTheHouseOnItsBuyTab()
+        {
+            object house = Internal.Fresh(Module + "AuctionView");
+            object buy = Internal.Fresh(Module + "SubAuctionView");
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+
+            Button auction = Singleton<MainTopRightView>.Instance.btnAuction;
+            auction.onClick(auction.gameObject);
+            session.StepUntil(() => (bool)Internal.Get(buy, "IsOpened"));
+            Internal.Call(house, "CloseView");
         }
 
         [Fact]

@@ -223,7 +223,7 @@ namespace com.game.module.Task
 		public void OpenView(TaskTogView type = TaskTogView.taken)
         {   
             togType = type;
-            OpenView();
+            base.OpenView();
 		}
 
 		/// <summary>

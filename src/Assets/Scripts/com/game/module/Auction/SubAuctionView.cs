@@ -148,7 +148,7 @@ namespace Assets.Scripts.com.game.module.Auction
             // Type 100 opens the player's own bids; focusId goes to GetSellItemInfo.
             ShowAttention = (curType == 100);
             this.focusId = focusId;
-            OpenView();
+            base.OpenView();
         }
         private int startCount;
         private int UpdateCount;
