@@ -84,6 +84,9 @@ namespace Game.Tests.World
             session.StepUntil(() => session.Shown.Contains("The server is full"));
             Assert.False(Singleton<MapMode>.Instance.IsChangingScene);
             Assert.Equal(10000u, MapParser.Instance.MapId);
+            // The main screen's map block stays, for another travel.
+            Assert.True(Singleton<MainLeftView>.Instance.IsOpened);
+            Assert.True(Singleton<MainLeftView>.Instance.FindChild("map").activeInHierarchy);
         }
     }
 }

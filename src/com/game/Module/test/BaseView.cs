@@ -117,11 +117,12 @@ namespace com.game.module.test
         }
 
         /// <summary>
-        /// true: ViewManager.CloseAllView closes this view; false: it stays open.
+        /// true: ViewManager.CloseAllView closes this view; false: it stays open. A view whose object
+        /// its parent assigned (a part of that view, like the main view's panels) closes with it.
         /// </summary>
         public virtual bool IsCloseCantrol
         {
-            get { return true; }
+            get { return loadedBySelf; }
         }
 
         /// <summary>
