@@ -1,8 +1,10 @@
 using System;
 using com.game;
 using com.game.module.main;
+using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
+using Com.Game.Module.SystemSetting;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -30,6 +32,11 @@ namespace Game.Tests.PvP
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             MapParser.Instance.MapId = 10000;
+            // The player's display the start makes on entering the scene, and its display limit
+            // (no settings asked: 0).
+            AppMap.Instance.me = null;
+            Singleton<MapControl>.Instance.CreateMe(() => { });
+            ServerSession.Fresh<SystemSettingMode>();
             Singleton<MainView>.Instance.OpenView();
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
         }
@@ -38,6 +45,7 @@ namespace Game.Tests.PvP
         {
             MapParser.Instance.MapId = 0;
             session.Dispose();
+            AppMap.Instance.me = null;
             ServerSession.Fresh<ChallengeShowView>();
             ServerSession.Fresh<ChallengeTheLordsView>();
         }
@@ -50,6 +58,8 @@ namespace Game.Tests.PvP
             ChallengeShowView show = Singleton<ChallengeShowView>.Instance;
             session.StepUntil(() => show.IsOpened);
             session.StepUntil(() => show.FindInChild<UILabel>("time").text == "下次开启时间：每天  20:05");
+            // The map sorts its players, the preview's model among them (AppMap.Render, every 2 s).
+            AppMap.Instance.PopSort();
 
             Button open = show.FindInChild<Button>("btn");
             open.onClick(open.gameObject);

@@ -15,7 +15,7 @@ namespace com.u3d.bases.display.character
     /// tip, and passes fight requests to its RoleControlerMgr. Drawing is left to the engine; the
     /// show-animation and head texts are kept as state here.
     /// </summary>
-    public class RoleDisplay : ActionDisplay
+    public class RoleDisplay : ActionDisplay, System.IComparable<RoleDisplay>
     {
         /// <summary>
         /// The role this role is attacking, or null.
@@ -73,6 +73,16 @@ namespace com.u3d.bases.display.character
         public bool IsMyRobot
         {
             get { return IsRobot && PlayerVo.MasterId == MeVo.instance.Id; }
+        }
+
+        /// <summary>
+        /// The order of AppMap.PopSort, which shows the players up to the display limit: the
+        /// nearer to the local player, the earlier.
+        /// </summary>
+        public int CompareTo(RoleDisplay other)
+        {
+            Vector3 mePos = com.game.AppMap.Instance.me != null ? com.game.AppMap.Instance.me.Position : Vector3.zero;
+            return Vector3.Distance(Position, mePos).CompareTo(Vector3.Distance(other.Position, mePos));
         }
 
         public int GetJob()
