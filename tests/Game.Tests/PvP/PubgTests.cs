@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.com.game.module.pubg;
+using com.game;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -15,6 +18,7 @@ namespace Game.Tests.PvP
     public class PubgTests : IDisposable
     {
         private ServerSession session;
+        private List<int> codes;
 
         private void Start(string script)
         {
@@ -24,12 +28,15 @@ namespace Game.Tests.PvP
             ServerSession.Fresh<PUBGMode>();
             ServerSession.Fresh<PUBGView>();
             Singleton<MapMode>.Instance.Clear();
+            codes = session.Record(Singleton<MapMode>.Instance);
         }
 
         public void Dispose()
         {
             Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
+            AppMap.Instance.me = null;
         }
 
         private GameObject OpenLobby()
@@ -54,8 +61,12 @@ namespace Game.Tests.PvP
             Assert.Equal("[925d3c]进行中：[129f31]第二战", lobby.FindInChild<UILabel>("now").text);
             Assert.Equal("虚位以待", lobby.FindInChild<UILabel>("left/nameTop").text);
 
+            // The role the start chose (job 1, sex 1), whose display the round's scene makes.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             PressGo(lobby);
-            session.StepUntil(() => Singleton<MapMode>.Instance.CurMapId == 31301);
+            session.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
+            Assert.Equal(31301u, MapParser.Instance.MapId);
         }
 
         [Fact]
