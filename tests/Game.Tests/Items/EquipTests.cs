@@ -63,7 +63,8 @@ namespace Game.Tests.Items
         private EquiptTipsView OpenTips(uint id)
         {
             EquiptTipsView view = Singleton<EquiptTipsView>.Instance;
-            view.OpenViewByVo(goods.GetPGoodsById(id), EquiptTipsState.BagShow);
+            // A worn piece is the role's, not the bag's.
+            view.OpenViewByVo(goods.GetPGoodsById(id) ?? role.getEquipById(id), EquiptTipsState.BagShow);
             UITest.StepUntil(() => view.IsOpened);
             Assert.True(view.IsOpened);
             return view;
@@ -80,6 +81,8 @@ namespace Game.Tests.Items
             test.StepUntil(() => role.getEquipById(801) != null);
 
             Assert.Equal(101000101u, role.getEquipByPos(1, RoleMode.EQUIP_SET1).goodsId);
+            // Worn, it is no longer the bag's.
+            Assert.Null(goods.GetPGoodsById(801));
             Assert.False(view.IsOpened);
         }
 
@@ -90,8 +93,9 @@ namespace Game.Tests.Items
             Assert.True(view.btn_unDress.gameObject.activeSelf);
 
             UICamera.Click(view.btn_unDress.gameObject);
-            test.StepUntil(() => goods.GetPGoodsById(802).pos == 3);
+            test.StepUntil(() => goods.GetPGoodsById(802) != null);
 
+            Assert.Equal(3, goods.GetPGoodsById(802).pos);
             Assert.Null(role.getEquipById(802));
             Assert.Contains(LanguageManager.GetWord("ClosetControl_100"), test.Shown);
         }

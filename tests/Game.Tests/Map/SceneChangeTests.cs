@@ -136,6 +136,10 @@ namespace Game.Tests.Map
             Assert.Equal(1, called);
             Assert.Equal(1, opened);
             Assert.False(mode.IsChangingScene);
+            // The first entry ends on the next frame: the main view, which ends the change as it
+            // opens, still reads it as the first.
+            Assert.True(mode.IsFirstInToScene);
+            PlayerLoop.Step();
             Assert.False(mode.IsFirstInToScene);
 
             // Already on 10000: nothing is sent unless forced.

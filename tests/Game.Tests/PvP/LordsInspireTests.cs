@@ -16,14 +16,13 @@ namespace Game.Tests.PvP
     {
         private ServerSession session;
         // The lords Control, Model and battle panel are internal classes of the game.
-        private object control;
         private object model;
         private IView panel;
 
         private void Start(string script)
         {
             session = new ServerSession("../PvP/" + script);
-            control = Fresh("ChallengeTheLordsControl");
+            Fresh("ChallengeTheLordsControl");
             model = Fresh("ChallengeTheLordsModel");
             panel = (IView) Fresh("ChallengeLordsBattleView");
             // A battle panel has no prefab of its own: the battle screen gives it its object.
@@ -77,7 +76,6 @@ namespace Game.Tests.PvP
             Start("lords_closed.script");
             Singleton<ChallengeTheLordsView>.Instance.OpenView(ChallengeTheLordsView.SubType.PersonRank);
             session.StepUntil(() => Singleton<ChallengeTheLordsView>.Instance.IsOpened);
-            Internal.Call(control, "GetRankInfo", 1u);
             session.StepUntil(() => session.LastMessage != null);
             Assert.Equal("The lords event is not open", session.LastMessage);
             Assert.False(Singleton<ChallengeTheLordsView>.Instance.IsOpened);

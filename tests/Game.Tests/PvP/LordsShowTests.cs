@@ -13,7 +13,7 @@ namespace Game.Tests.PvP
     /// The lords challenge's preview as the program joins it: the main screen's challenge button
     /// opens ChallengeShowView, which asks for the lords info (127_1); with the event not running
     /// it shows the next opening time (config SysCrontabActivity 108), and its button opens the
-    /// rank screen.
+    /// rank screen on its personal rank page (ChallengeSoloRankView).
     /// </summary>
     [Collection("AppNet")]
     public class LordsShowTests : IDisposable
@@ -26,6 +26,7 @@ namespace Game.Tests.PvP
             Internal.Fresh("Assets.Scripts.com.game.module.ChallengeTheLords.ChallengeTheLordsModel");
             ServerSession.Fresh<ChallengeShowView>();
             ServerSession.Fresh<ChallengeTheLordsView>();
+            ServerSession.Fresh<ChallengeSoloRankView>();
             // The role the start chose (job 1, sex 1), whose model the preview shows.
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
@@ -54,7 +55,15 @@ namespace Game.Tests.PvP
             Button open = show.FindInChild<Button>("btn");
             open.onClick(open.gameObject);
             Assert.False(show.IsOpened);
-            session.StepUntil(() => Singleton<ChallengeTheLordsView>.Instance.IsOpened);
+            // The rank screen opens on its personal rank page, which shows the ranks the screen
+            // asks for.
+            ChallengeSoloRankView page = Singleton<ChallengeSoloRankView>.Instance;
+            session.StepUntil(() => page.IsOpened && page.FindChild("list/sv_/grid_").transform.childCount == 2);
+            Assert.True(Singleton<ChallengeTheLordsView>.Instance.IsOpened);
+            Assert.Equal("[ffe3a1]Ann", page.FindInChild<UILabel>("list/sv_/grid_/0/name").text);
+            Assert.Equal("icon_LVone", page.FindInChild<UISprite>("list/sv_/grid_/0/sp_rank").spriteName);
+            Assert.Equal("[ffe3a1]Bob", page.FindInChild<UILabel>("list/sv_/grid_/1/name").text);
+            Assert.Equal("900", page.FindInChild<UILabel>("list/sv_/grid_/1/score").text);
         }
     }
 }

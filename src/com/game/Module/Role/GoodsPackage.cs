@@ -1,14 +1,16 @@
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// The item store (repos) a goods message is about. Numbers shared with GoodsConst keep its
-    /// values (bag 1, worn equipment 2, carried warehouse 3, wings 12, mounts 13, guard sprite 14);
-    /// the others are free numbers the server side uses alike.
+    /// The item store (repos) a goods message is about. Numbers shared with GoodsConst and
+    /// GoodsMode keep their values (bag 1, carried warehouse 3, the bag's equipment column 6,
+    /// wings 12, mounts 13, guard sprite 14); the others are free numbers the server side uses
+    /// alike. The worn sets (2 and 24) are no bag store: RoleControl takes them, and GoodsMode
+    /// deletes nothing of theirs.
     /// </summary>
     public enum GoodsPackage
     {
         REPOS_BODY = 1,
-        REPOS_EQUIP = 2,
+        REPOS_EQUIP = 6,
         REPOS_CHEST = 3,
         REPOS_REPOSITORY = 9,
         REPOS_WING_BODY = 12,

@@ -206,7 +206,9 @@ namespace com.game.module.map
 
         /// <summary>
         /// MapParser has loaded the map: the player stands on its tile, the camera follows it, and
-        /// the main view opens; the change ends when it is open (at once if it already was).
+        /// the main view opens; the change ends when it is open (at once if it already was). The
+        /// scene entered starts a round of the auto pop-up panels, in which the main view queues
+        /// its own as it opens.
         /// </summary>
         private void SceneLoaded(uint mapId)
         {
@@ -214,6 +216,7 @@ namespace com.game.module.map
             InitMePos();
             InitMyCamera();
             loadMapOk = true;
+            Singleton<AutoPopPanelControl>.Instance.Begin();
             Singleton<MainView>.Instance.OpenView(false);
         }
 

@@ -66,10 +66,13 @@ namespace com.game.module.map
         public uint Line = 1;
 
         /// <summary>
-        /// True from the first scene-change answer of the session until the scene after it is
-        /// entered: InitAfterIntoScene runs on that first entry only.
+        /// True from the first scene-change answer of the session until the frame after its scene
+        /// is entered: InitAfterIntoScene runs, and the main view queues its pop-ups, on that first
+        /// entry only.
         /// </summary>
         public bool IsFirstInToScene = true;
+
+        private readonly vp_Timer.Handle firstEntryEnd = new vp_Timer.Handle();
 
         /// <summary>
         /// True from the request until the new scene is loaded.
@@ -175,7 +178,8 @@ namespace com.game.module.map
 
         /// <summary>
         /// The new scene is loaded: the change ends, the callbacks waiting for it run once and
-        /// UPDATE_CHANGE_SCENE_OVER is raised.
+        /// UPDATE_CHANGE_SCENE_OVER is raised. The first entry ends after this frame: the main
+        /// view, which ends the change as it opens, still reads it as the first entry then.
         /// </summary>
         public void ChangeSceneOver()
         {
@@ -186,7 +190,10 @@ namespace com.game.module.map
             changeSceneCallback = null;
             changeMapFunc = null;
             DataUpdate(UPDATE_CHANGE_SCENE_OVER);
-            IsFirstInToScene = false;
+            if (IsFirstInToScene)
+            {
+                vp_Timer.In(0f, () => IsFirstInToScene = false, firstEntryEnd);
+            }
             if (callback != null)
             {
                 callback();
@@ -289,6 +296,7 @@ namespace com.game.module.map
             CurMapId = 0;
             Line = 1;
             IsFirstInToScene = true;
+            firstEntryEnd.Cancel();
             IsChangingScene = false;
             changeSceneCallback = null;
             changeMapFunc = null;
