@@ -279,6 +279,7 @@ namespace com.game
 			Singleton<VoidLordMode>.Instance.GetInfo();
 			Singleton<BingoControl>.Instance.RequsetBingoInfo();
 			Singleton<RoleHeadIconControl>.Instance.RequestCustomHeadIconList();
+			Singleton<SystemSettingMode>.Instance.GetAllSystemSetting();
 			Singleton<BloodBossControl>.Instance.RequestBloodBossInfo();
 			Singleton<WorldLeaderControl>.Instance.Requeset_135_1();
 			Singleton<KingWarControl>.Instance.Send_155_1();

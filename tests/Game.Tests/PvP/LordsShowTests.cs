@@ -32,8 +32,8 @@ namespace Game.Tests.PvP
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             MapParser.Instance.MapId = 10000;
-            // The player's display the start makes on entering the scene, and its display limit
-            // (no settings asked: 0).
+            // The player's display the start makes on entering the scene, and a display limit of
+            // 0 (no settings read), below the players' count, so PopSort sorts them.
             AppMap.Instance.me = null;
             Singleton<MapControl>.Instance.CreateMe(() => { });
             ServerSession.Fresh<SystemSettingMode>();

@@ -50,8 +50,8 @@ namespace Game.Tests.World
             listener.Stop();
             AppNet.gameNet = null;
             AppNet.main = null;
-            ServerSession.Fresh<SystemSettingMode>();
-            ServerSession.Fresh<SystemSettingControl>();
+            ServerSession.Fresh(typeof(SystemSettingMode));
+            ServerSession.Fresh(typeof(SystemSettingControl));
         }
 
         /// <summary>

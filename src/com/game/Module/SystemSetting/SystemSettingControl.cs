@@ -1,13 +1,31 @@
+using com.game;
 using com.game.module.test;
+using com.net.interfaces;
+using Proto;
 
 namespace Com.Game.Module.SystemSetting
 {
     /// <summary>
     /// The system settings' control. Settings are kept and saved to the server (11_2) by
-    /// SystemSettingMode.
+    /// SystemSettingMode; the role's saved settings (11_1) come back here.
     /// </summary>
     public class SystemSettingControl : BaseControl<SystemSettingControl>
     {
+        protected override void NetListener()
+        {
+            AppNet.main.addCMD(2817u, Fun_11_1);
+        }
+
+        /// <summary>
+        /// The role's saved settings, keys and values, go to SystemSettingMode.
+        /// </summary>
+        private void Fun_11_1(INetData data)
+        {
+            SettingAllMsg_11_1 msg = new SettingAllMsg_11_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<SystemSettingMode>.Instance.OnSettingAll(msg.list1, msg.list2);
+        }
+
         /// <summary>
         /// Sets how many other players the scene shows at most, and saves it when it changed.
         /// </summary>

@@ -9,6 +9,7 @@ using com.game.module.rolecreate;
 using com.game.Public.Message;
 using com.game.vo;
 using com.net.interfaces;
+using Com.Game.Module.SystemSetting;
 using Com.Game.Module.Waiting;
 using PCustomDataType;
 using Proto;
@@ -128,9 +129,10 @@ namespace com.game.module.login
         }
 
         /// <summary>
-        /// The chosen role is in the world: MeVo takes its id, name, job, sex and level, the role
-        /// screen closes and the heartbeat starts. The world itself (role data, map) arrives in
-        /// the frames the server sends after this one.
+        /// The chosen role is in the world: MeVo takes its id, name, job, sex and level, the settings
+        /// take their defaults until the saved ones come (11_1), the role screen closes and the
+        /// heartbeat starts. The world itself (role data, map) arrives in the frames the server
+        /// sends after this one.
         /// </summary>
         private void Fun_1_3(INetData data)
         {
@@ -157,6 +159,7 @@ namespace com.game.module.login
                 }
             }
             Debug.Log("role chosen: " + MeVo.instance.Name + " (" + msg.roleId + ")");
+            Singleton<SystemSettingMode>.Instance.SetDefaultSysSettingOnBeforRoleEnterScene();
             Singleton<RoleCreateView>.Instance.OnlyCloseView();
             mode.DataUpdate(LoginMode.UPDATE_ENTER_WORLD);
             if (!heartBeating)
