@@ -11,8 +11,8 @@ namespace Game.Tests.PvP
 {
     /// <summary>
     /// The battle screens are parts of BattleView (MainView's "BattleView" child): when BattleView
-    /// opens, each screen gets its child and opens on its own kind of map. Nothing in src opens
-    /// BattleView itself, so the test opens it as its opener would.
+    /// opens, each screen gets its child and opens on its own kind of map. MapControl opens
+    /// BattleView on entering a map off the city; the test opens it as that opener does.
     /// </summary>
     [Collection("AppNet")]
     public class BattlePanelTests : IDisposable

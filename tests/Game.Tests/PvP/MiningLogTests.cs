@@ -14,8 +14,8 @@ namespace Game.Tests.PvP
     /// <summary>
     /// The mining war's raid log as the program joins it: on a mining map BattleView opens
     /// MiningWarBattleView, whose short log opens MiningLogView on a click; the log view asks for
-    /// the raid log (160_10) and shows a row an entry. Nothing in src opens BattleView itself, so
-    /// the test opens it as its opener would (see BattlePanelTests).
+    /// the raid log (160_10) and shows a row an entry. MapControl opens BattleView on entering the
+    /// map; the test opens it as that opener does (see BattlePanelTests).
     /// </summary>
     [Collection("AppNet")]
     public class MiningLogTests : IDisposable

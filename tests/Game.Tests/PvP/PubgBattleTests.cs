@@ -14,8 +14,8 @@ namespace Game.Tests.PvP
     /// <summary>
     /// The battle-royale round's screen as the program joins it: on the event's map BattleView
     /// opens PUBGBattleView, which shows the round's battle info (130_2) and its updates (130_3)
-    /// as PUBGMode keeps them, and the poison's warning when the second safe zone comes (130_6). Nothing in src opens BattleView itself, so the test opens it as
-    /// its opener would (see BattlePanelTests).
+    /// as PUBGMode keeps them, and the poison's warning when the second safe zone comes (130_6). MapControl opens BattleView on entering the map; the test opens it as
+    /// that opener does (see BattlePanelTests).
     /// </summary>
     [Collection("AppNet")]
     public class PubgBattleTests : IDisposable

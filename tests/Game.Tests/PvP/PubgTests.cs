@@ -13,7 +13,8 @@ namespace Game.Tests.PvP
 {
     // Joining a battle-royale round as the program joins it: the event lobby (PUBGView) asks
     // PUBGControl for the event info (130_1) when it opens, PUBGMode keeps it and the lobby shows
-    // the round and the player's score; its go button enters the round's map (config SysPubgVo).
+    // the round and the player's score; its go button enters the round's map (config SysPubgVo),
+    // where the lobby has closed and the round's screen (PUBGBattleView) is open.
     [Collection("AppNet")]
     public class PubgTests : IDisposable
     {
@@ -67,6 +68,9 @@ namespace Game.Tests.PvP
             PressGo(lobby);
             session.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
             Assert.Equal(31301u, MapParser.Instance.MapId);
+            Assert.True(MapParser.Instance.IsPUBGMap);
+            Assert.True(Singleton<PUBGBattleView>.Instance.IsOpened);
+            Assert.False(Singleton<PUBGView>.Instance.IsOpened);
         }
 
         [Fact]

@@ -15,8 +15,8 @@ namespace Game.Tests.PvP
     /// The timed team arena's battle screen as the program joins it: on the arena's map
     /// BattleView opens StarCraftBattleView, which asks for the arena info (131_1); the ranks
     /// (131_2) and the player's score (131_3) that come with it show the player's rank, score and
-    /// score tier (config SysStarCraftGoalReward). Nothing in src opens BattleView itself, so the
-    /// test opens it as its opener would (see BattlePanelTests).
+    /// score tier (config SysStarCraftGoalReward). MapControl opens BattleView on entering the map;
+    /// the test opens it as that opener does (see BattlePanelTests).
     /// </summary>
     [Collection("AppNet")]
     public class StarCraftBattleTests : IDisposable

@@ -5,6 +5,7 @@ using UnityEngine;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.data;
 using com.game.manager;
+using com.game.module.battle;
 using Com.Game.Module.GuardShengZong;
 using com.game.module.loading;
 using com.game.module.main;
@@ -92,8 +93,12 @@ namespace com.game.module.map
             entryX = x;
             entryY = y;
             MeVo.instance.mapId = mapId;
-            // The main view opens again on the new map (SceneLoaded): its parts are set by map kind.
+            // The old scene's views close (a lobby reopens itself through changeMapFunc); the main
+            // view opens again on the new map (SceneLoaded), its parts and the battle view by map
+            // kind (TryCallLoadMapOk).
+            ViewManager.CloseAllView();
             Singleton<MainView>.Instance.CloseView();
+            Singleton<BattleView>.Instance.CloseView();
             // The scene's nodes (map, players, NPCs, monsters, pets) the map loads into.
             GameScene.Instance.Init();
             MapParser.Instance.LoadMap(mapId, 1, SceneLoaded);
@@ -220,8 +225,9 @@ namespace com.game.module.map
         /// <summary>
         /// Ends the scene change once (the main view calls it when it is open): on the first entry
         /// of the session the modules send their first requests (AppFacde.InitAfterIntoScene), whose
-        /// replies may need the main view's widgets; the loading view closes and MapMode raises the
-        /// change's end.
+        /// replies may need the main view's widgets; the loading view closes, off the city the
+        /// battle view opens (with the screen of the map's kind, BattleViewNode) and MapMode raises
+        /// the change's end.
         /// </summary>
         public void TryCallLoadMapOk()
         {
@@ -238,6 +244,10 @@ namespace com.game.module.map
             if (StartLoadingView.Instance.IsOpened)
             {
                 StartLoadingView.Instance.CloseView();
+            }
+            if (!isCityMap)
+            {
+                Singleton<BattleView>.Instance.OpenView();
             }
             Debug.Log("scene entered: map " + MapParser.Instance.MapId);
             Singleton<MapMode>.Instance.ChangeSceneOver();
