@@ -32,7 +32,7 @@ namespace Game.Tests.Items
             ServerSession.Fresh<EquiptTipsView>();
             Internal.Fresh("EquiptTipsCompareView");
             MeVo.instance.job = 1;
-            MeVo.instance.Level = 20;
+            test.PushLevel(20);
             MeVo.instance.FightPoint = 1000;
             role.curSet = RoleMode.EQUIP_SET1;
             role.equipList.Clear();

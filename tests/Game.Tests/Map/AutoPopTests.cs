@@ -5,6 +5,7 @@ using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using Xunit;
 
@@ -23,7 +24,8 @@ namespace Game.Tests.Map
         {
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
-            MeVo.instance.Level = 80;
+            ServerSession.Listen<RoleControl>();
+            client.PushLevel(80);
             Singleton<LoginMode>.Instance.serverOpenedDay = 1;
             Singleton<LoginMode>.Instance.LogInNum = 3;
             ServerSession.Fresh<MapControl>();
