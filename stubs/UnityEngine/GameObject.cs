@@ -152,12 +152,31 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             if (componentType == typeof(Transform)) return m_Transform;
-            Component c = (Component)Activator.CreateInstance(componentType, true);
+            Component c = (Component)Create(componentType);
             AttachComponent(c);
             AddRequiredComponents(componentType);
             Behaviour b = c as Behaviour;
             if (b != null) b.RefreshEnabledState();
             return c;
+        }
+
+        // A script without a parameterless constructor is made as the engine makes it: no constructor
+        // of its own runs, those of its bases without parameters do.
+        private static object Create(Type type)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.GetConstructor(all, null, Type.EmptyTypes, null) != null) return Activator.CreateInstance(type, true);
+            object o = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            for (Type t = type.BaseType; t != null; t = t.BaseType)
+            {
+                ConstructorInfo ctor = t.GetConstructor(all, null, Type.EmptyTypes, null);
+                if (ctor != null)
+                {
+                    ctor.Invoke(o, null);
+                    break;
+                }
+            }
+            return o;
         }
 
         internal void AttachComponent(Component c)
@@ -177,13 +196,32 @@ namespace UnityEngine
             }
         }
 
-        // In a placeholder, a missing component asked for (on it or in its children) is added blank.
+        // In a placeholder, a missing component asked for (on it or in its children) is added blank, as
+        // the missing prefab would carry it; not the game's row scripts (ItemRender and its subclasses,
+        // ItemContainer), which the game attaches itself to the rows it makes from a template.
         private Component AddMissing(Type type)
         {
             if (!m_Placeholder || m_Destroyed) return null;
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                if (t.Name == "ItemRender" || t.Name == "ItemContainer") return null;
+            }
             return AddComponent(type);
+        }
+
+        // Below a real object, the first placeholder in the hierarchy adds the missing component.
+        private Component AddMissingBelow(Type type, bool includeInactive)
+        {
+            if (m_Placeholder) return AddMissing(type);
+            foreach (Transform child in m_Transform.m_Children)
+            {
+                if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
+                Component c = child.m_GameObject.AddMissingBelow(type, includeInactive);
+                if (c != null) return c;
+            }
+            return null;
         }
 
         public T GetComponent<T>()
@@ -237,18 +275,18 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            object c = FindInChildren(typeof(T), includeInactive) ?? AddMissing(typeof(T));
+            object c = FindInChildren(typeof(T), includeInactive) ?? AddMissingBelow(typeof(T), includeInactive);
             return c == null ? default(T) : (T)c;
         }
 
         public Component GetComponentInChildren(Type type)
         {
-            return FindInChildren(type, false) ?? AddMissing(type);
+            return FindInChildren(type, false) ?? AddMissingBelow(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            return FindInChildren(type, includeInactive) ?? AddMissing(type);
+            return FindInChildren(type, includeInactive) ?? AddMissingBelow(type, includeInactive);
         }
 
         private Component FindInChildren(Type type, bool includeInactive)

@@ -31,12 +31,10 @@ namespace Game.Tests.Trade
             session.PushMoney(0, 100);
 
             MallShopView.Instance.OpenView(MallShopView.OpenType.Gift);
-            // The goods list opens with the mall and asks for page 1. Its row template's item slot
-            // is set up as the prefab holds it before the answer builds the rows from it.
+            // The goods list opens with the mall and asks for page 1.
             object list = Internal.Instance("com.game.module.Mall.MallView");
             session.StepUntil(() => (bool) Internal.Get(list, "IsOpened"));
             Assert.False(mode.limit.ContainsKey(1));
-            MallShopView.Instance.FindChild("mall/scrollView/1/item").GetComponent<ItemContainer>().initContainer();
             session.StepUntil(() => dialog.IsOpened && dialog.plGoods != null);
         }
 

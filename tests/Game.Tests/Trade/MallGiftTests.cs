@@ -46,7 +46,6 @@ namespace Game.Tests.Trade
             MallShopView.Instance.OpenView(MallShopView.OpenType.Gift);
             object list = Internal.Instance("com.game.module.Mall.MallView");
             session.StepUntil(() => (bool) Internal.Get(list, "IsOpened"));
-            MallShopView.Instance.FindChild("mall/scrollView/1/item").GetComponent<ItemContainer>().initContainer();
             session.StepUntil(() => dialog.IsOpened && dialog.plGoods != null);
         }
 

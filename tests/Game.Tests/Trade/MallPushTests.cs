@@ -26,12 +26,6 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<MallShopView>();
             Internal.Fresh("com.game.module.Mall.MallView");
             ServerSession.Fresh<MallPuyView>();
-            // The goods rows' item slot is set up in the prefab's row template, as the real
-            // prefab holds it.
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(MallShopView.Instance.url, p => prefab = p);
-            session.StepUntil(() => prefab != null);
-            prefab.transform.Find("mall/scrollView/1/item").gameObject.GetComponent<ItemContainer>().initContainer();
             // The start asks for the mall's pages (AppFacde.InitAfterIntoScene).
             mode.ApplyLimitInfo(1, true);
             // In the main city, where the main view shows its top right.

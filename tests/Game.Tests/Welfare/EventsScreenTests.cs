@@ -44,7 +44,9 @@ namespace Game.Tests.Welfare
             Internal.Call(control, "RewardFindInfoMsgs");
             Internal.Call(control, "GetInfo");
             session.StepUntil(() => mode.Infos.ContainsKey(549) && mode.GetFindBackList() != null);
-            GameObject prefab = Prefab(view.url, session);
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>(view.url, p => prefab = p);
+            session.StepUntil(() => prefab != null);
             // The timetable's row template: a time cell and one cell a weekday.
             for (int i = 0; i < 8; i++)
             {
@@ -60,32 +62,6 @@ namespace Game.Tests.Welfare
             AppMap.Instance.me = null;
             Singleton<MapMode>.Instance.Clear();
             session.Dispose();
-        }
-
-        /// <summary>
-        /// Loads the view's prefab and gives it what the real prefab carries for the activity
-        /// rows: the list's grid, empty (rows are looked up there by name before a copy is made),
-        /// and the row template: a plain row (no ExperienceItem yet: the view adds and inits one on
-        /// each copy) with its widget and click container, and the children ExperienceItem.Init
-        /// looks up.
-        /// </summary>
-        internal static GameObject Prefab(string url, ServerSession session)
-        {
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(url, p => prefab = p);
-            session.StepUntil(() => prefab != null);
-            GameObject grid = new GameObject("Grid");
-            grid.AddComponent<UIGrid>();
-            grid.transform.parent = prefab.transform.Find("activitys/list/right");
-            GameObject row = new GameObject("temp_act");
-            row.AddComponent<UISprite>();
-            row.AddComponent<UIWidgetContainer>();
-            foreach (string part in new string[] { "times", "title", "r_jb", "l_jb", "v0", "v1", "lvl", "countdowntime", "join", "add", "item" })
-            {
-                GameObject.CreatePlaceholder(part).transform.parent = row.transform;
-            }
-            row.transform.parent = prefab.transform.Find("activitys");
-            return prefab;
         }
 
         internal static Transform Row(ExperienceView view, string name)

@@ -61,7 +61,6 @@ namespace Game.Tests.Welfare
             ExperienceView events = ServerSession.Fresh<ExperienceView>();
             ServerSession.Fresh<ActivityTipsView>();
             ActivityTips details = ServerSession.Fresh<ActivityTips>();
-            EventsScreenTests.Prefab(events.url, session);
             view.OpenView();
             session.StepUntil(() => view.IsOpened);
 
