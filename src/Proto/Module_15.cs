@@ -47,6 +47,44 @@ namespace Proto
             return stream;
         }
 
+        /// <summary>
+        /// A currency shop's goods (15_6, chosen: see StoreInfoMsg_15_6).
+        /// </summary>
+        public static MemoryStream write_15_6(byte shopType)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 6);
+            proto_util.writeUByte(stream, shopType);
+            return stream;
+        }
+
+        /// <summary>
+        /// Buying a currency shop's slot (15_7, chosen: see StoreBuyMsg_15_7).
+        /// </summary>
+        public static MemoryStream write_15_7(byte shopType, byte pos, uint goodsId)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 7);
+            proto_util.writeUByte(stream, shopType);
+            proto_util.writeUByte(stream, pos);
+            proto_util.writeUInt(stream, goodsId);
+            return stream;
+        }
+
+        /// <summary>
+        /// Refreshing a currency shop (15_8, chosen: see StoreRefreshMsg_15_8).
+        /// </summary>
+        public static MemoryStream write_15_8(byte shopType)
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 15);
+            proto_util.writeUByte(stream, 8);
+            proto_util.writeUByte(stream, shopType);
+            return stream;
+        }
+
         //一键合成
         public static MemoryStream write_15_10()
         {

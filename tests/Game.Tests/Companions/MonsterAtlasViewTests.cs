@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
+using Assets.Scripts.com.game.module.Role.Goods;
+using com.game.module.main;
 using Com.Game.Module.MonsterAtlas;
 using Game.Tests.Net;
 using UnityEngine;
@@ -9,8 +11,8 @@ using Xunit;
 namespace Game.Tests.Companions
 {
     // The monster atlas view: the atlas asked for at the start (159_1), the view opened on its
-    // first tab, an entry pressed opens its tip, whose button levels the entry (159_2). Answers
-    // come from atlasview.script.
+    // first tab with the money bar (MoneyView, as every view that shows money), an entry pressed
+    // opens its tip, whose button levels the entry (159_2). Answers come from atlasview.script.
     [Collection("AppNet")]
     public class MonsterAtlasViewTests : IDisposable
     {
@@ -40,6 +42,22 @@ namespace Game.Tests.Companions
         private MonsterAtlasSimpleTipsView Tip
         {
             get { return view._MonsterAtlasSimpleTipsView; }
+        }
+
+        [Fact]
+        public void TheAtlasOpensTheMoneyBarWhoseGoldPlusListsTheWaysToGetGoldAndClosesItWithIt()
+        {
+            MoneyView bar = Singleton<MoneyView>.Instance;
+            GoodsGuideToGetView guide = Singleton<GoodsGuideToGetView>.Instance;
+            server.StepUntil(() => bar.IsOpened);
+
+            UICamera.Click(bar.FindChild("huangjin"));
+            server.StepUntil(() => guide.IsOpened);
+            Assert.Equal(549u, guide.GetGoodsData(com.game.consts.GoodsConst.GOLD_GOODS_ID)[0].id);
+
+            guide.CloseView();
+            view.CloseView();
+            Assert.False(bar.IsOpened);
         }
 
         [Fact]

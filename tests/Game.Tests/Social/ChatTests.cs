@@ -53,12 +53,12 @@ namespace Game.Tests.Social
         }
 
         /// <summary>A 10-1 frame (a world line) as the server pushes it, without the header.</summary>
-        private static NetData ChatLine(ulong senderId, string content)
+        private static NetData ChatLine(ulong senderId, string content, ChatType type = ChatType.World)
         {
             MemoryStream ms = new MemoryStream();
             proto_util.writeUByte(ms, 10);
             proto_util.writeUByte(ms, 1);
-            proto_util.writeUByte(ms, (byte) ChatType.World);
+            proto_util.writeUByte(ms, (byte) type);
             proto_util.writeULong(ms, senderId);
             proto_util.writeString(ms, "Ann");
             proto_util.writeUByte(ms, 2);   // sex
@@ -191,6 +191,31 @@ namespace Game.Tests.Social
             AppNet.main.PushData(ChatLine(1003, "hi there"));
             PlayerLoop.Step();
             Assert.Equal("Ann: hi there", view.FindInChild<UILabel>("content/label").text);
+        }
+
+        [Fact]
+        public void ChannelTabsShowTheirOwnLinesAndSendToTheirChannel()
+        {
+            AppNet.main.PushData(ChatLine(1003, "hi there"));
+            AppNet.main.PushData(ChatLine(0, "Maintenance at 05:00", ChatType.System));
+            PlayerLoop.Step();
+            control.OpenChatUI(false);
+            ChatView view = Singleton<ChatView>.Instance;
+            Game.Tests.UI.UITest.StepUntil(() => view.IsOpened);
+            UILabel content = view.FindInChild<UILabel>("content/label");
+            Assert.Equal("Ann: hi there", content.text);
+
+            UICamera.Click(view.FindChild("channels/4"));
+            Assert.Equal("Ann: Maintenance at 05:00", content.text);
+            Assert.Equal((byte) ChatType.System, view.sendMessage.sendChatType);
+
+            UICamera.Click(view.FindChild("channels/3"));
+            Assert.Equal(string.Empty, content.text);
+            view.FindInChild<UIInput>("bottom/input").value = "yo";
+            UICamera.Click(view.FindChild("bottom/btn_send"));
+            byte[] seq = ByteUtil.Number2Bytes((uint) AppNet.uniq, 2);
+            Assert.Equal(new byte[] { 0, 18, 0, 0, 0, 0, seq[0], seq[1], 10, 1, 3, 0, 2, (byte) 'y', (byte) 'o', 0, 0, 0, 0, 0 },
+                NetTestHelpers.Read(peer, 20));
         }
     }
 }

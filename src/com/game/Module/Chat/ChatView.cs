@@ -32,6 +32,11 @@ namespace Com.Game.Module.Chat
         private const string EMOTION_REGEX = @"/(\d{3})";
 
         /// <summary>
+        /// The channel tabs, each a toggle "channels/N" named by its channel's number.
+        /// </summary>
+        private static readonly ChatType[] CHANNELS = { ChatType.World, ChatType.Guild, ChatType.Team, ChatType.System };
+
+        /// <summary>
         /// The message being sent: channel (sendChatType), private target, voice data.
         /// </summary>
         public SendMesVo sendMessage = new SendMesVo();
@@ -70,6 +75,27 @@ namespace Com.Game.Module.Chat
             gnView = FindChild("gnView");
             btnSend.onClick = SendMsgOnClick;
             FindInChild<UIWidgetContainer>("content/label").onClick = ContentOnClick;
+            foreach (ChatType channel in CHANNELS)
+            {
+                ChatType type = channel;
+                FindInChild<UIToggle>("channels/" + (byte)type).onStateChange = delegate (bool state)
+                {
+                    if (state)
+                    {
+                        ChannelOnChange(type);
+                    }
+                };
+            }
+        }
+
+        /// <summary>
+        /// A channel tab pressed: its lines are shown and what is sent goes to it.
+        /// </summary>
+        private void ChannelOnChange(ChatType type)
+        {
+            curChatType = type;
+            sendMessage.sendChatType = (byte)type;
+            ShowMsg();
         }
 
         public void OpenView(ChatType chatType)
@@ -92,6 +118,11 @@ namespace Com.Game.Module.Chat
         protected override void HandleAfterOpenView()
         {
             sendMessage.sendChatType = (byte)curChatType;
+            UIToggle tab = FindInChild<UIToggle>("channels/" + (byte)curChatType);
+            if (tab != null)
+            {
+                tab.value = true;
+            }
             ShowMsg();
         }
 

@@ -47,6 +47,11 @@ namespace com.game.module.Store
         private long myMoney = 0L;
         #region 初始化
 
+        public override string url
+        {
+            get { return "UI/Store/StoreShopView.assetbundle"; }
+        }
+
         public override ViewLayer layerType
         {
             get { return ViewLayer.NoneLayer; }

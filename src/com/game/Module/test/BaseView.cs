@@ -95,6 +95,9 @@ namespace com.game.module.test
             get { return false; }
         }
 
+        /// <summary>
+        /// true: the money bar (MoneyView) opens with this view and closes with it.
+        /// </summary>
         public virtual bool IsShowMoney
         {
             get { return false; }
@@ -289,6 +292,10 @@ namespace com.game.module.test
             }
             if (!wasOpened)
             {
+                if (IsShowMoney)
+                {
+                    Singleton<com.game.module.main.MoneyView>.Instance.OpenView(_gameObject);
+                }
                 RegisterUpdateHandler();
                 AddOpenTween();
                 if (showTween != null && isShowTween != ShowTweenType.NONE)
@@ -318,6 +325,10 @@ namespace com.game.module.test
             {
                 HandleBeforeCloseView();
                 CancelUpdateHandler();
+                if (IsShowMoney)
+                {
+                    Singleton<com.game.module.main.MoneyView>.Instance.CloseView();
+                }
                 _isOpened = false;
                 ViewManager.OnViewClosed(this);
             }
