@@ -10,8 +10,8 @@ namespace com.game.module.test
     /// node of layerType, runs Init once per created GameObject, then HandleAfterOpenView and
     /// RegisterUpdateHandler on every open. CloseView runs HandleBeforeCloseView and
     /// CancelUpdateHandler, then destroys the object when isDestroy is true and hides it otherwise.
-    /// A NoneLayer view sits inside another view: its parent assigns gameObject and it never loads
-    /// anything itself.
+    /// A NoneLayer view sits inside another view: its parent assigns gameObject, and it loads its
+    /// own prefab (under the root) only when opened unhosted with a url of its own.
     /// </summary>
     public class BaseView<T> : Singleton<T>, IView where T : new()
     {
