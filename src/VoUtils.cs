@@ -49,12 +49,17 @@ public static class VoUtils
     // ---- grids ----
 
     /// <summary>
-    /// count active items under grid, copies of its first child; extra children are hidden.
+    /// count active items under grid, copies of its first child (the template row the prefab's grid
+    /// holds); extra children are hidden.
     /// </summary>
     public static List<GameObject> GetGameObjList(this UIGrid grid, int count)
     {
-        if (grid == null || grid.transform.childCount == 0) return new List<GameObject>();
-        return GetGameObjList(grid, grid.transform.GetChild(0).gameObject, count);
+        if (grid == null) return new List<GameObject>();
+        foreach (Transform first in grid.transform)
+        {
+            return GetGameObjList(grid, first.gameObject, count);
+        }
+        return new List<GameObject>();
     }
 
     /// <summary>

@@ -48,25 +48,25 @@ namespace Proto
         }
 
         /// <summary>
-        /// A currency shop's goods (15_6, chosen: see StoreInfoMsg_15_6).
+        /// A currency shop's goods (15_13, chosen: see StoreInfoMsg_15_13).
         /// </summary>
-        public static MemoryStream write_15_6(byte shopType)
+        public static MemoryStream write_15_13(byte shopType)
         {
             MemoryStream stream = new MemoryStream();
             proto_util.writeUByte(stream, 15);
-            proto_util.writeUByte(stream, 6);
+            proto_util.writeUByte(stream, 13);
             proto_util.writeUByte(stream, shopType);
             return stream;
         }
 
         /// <summary>
-        /// Buying a currency shop's slot (15_7, chosen: see StoreBuyMsg_15_7).
+        /// Buying a currency shop's slot (15_14, chosen: see StoreBuyMsg_15_14).
         /// </summary>
-        public static MemoryStream write_15_7(byte shopType, byte pos, uint goodsId)
+        public static MemoryStream write_15_14(byte shopType, byte pos, uint goodsId)
         {
             MemoryStream stream = new MemoryStream();
             proto_util.writeUByte(stream, 15);
-            proto_util.writeUByte(stream, 7);
+            proto_util.writeUByte(stream, 14);
             proto_util.writeUByte(stream, shopType);
             proto_util.writeUByte(stream, pos);
             proto_util.writeUInt(stream, goodsId);
@@ -74,13 +74,13 @@ namespace Proto
         }
 
         /// <summary>
-        /// Refreshing a currency shop (15_8, chosen: see StoreRefreshMsg_15_8).
+        /// Refreshing a currency shop (15_15, chosen: see StoreRefreshMsg_15_15).
         /// </summary>
-        public static MemoryStream write_15_8(byte shopType)
+        public static MemoryStream write_15_15(byte shopType)
         {
             MemoryStream stream = new MemoryStream();
             proto_util.writeUByte(stream, 15);
-            proto_util.writeUByte(stream, 8);
+            proto_util.writeUByte(stream, 15);
             proto_util.writeUByte(stream, shopType);
             return stream;
         }

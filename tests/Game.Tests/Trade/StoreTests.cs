@@ -14,9 +14,9 @@ using Xunit;
 namespace Game.Tests.Trade
 {
     // The currency store (StoreShopView), opened by the main view's store button
-    // (MainTopRightView.StoreOnClick): opening asks for the general store's goods (15_6) and lists
+    // (MainTopRightView.StoreOnClick): opening asks for the general store's goods (15_13) and lists
     // them with the first selected in the buy panel (StoreShopAlertView), whose buy button buys
-    // it (15_7); the refresh button asks for new goods (15_8) once confirmed. StoreControl hands
+    // it (15_14); the refresh button asks for new goods (15_15) once confirmed. StoreControl hands
     // the replies to StoreMode. Answers come from trade.script.
     [Collection("AppNet")]
     public class StoreTests : IDisposable
