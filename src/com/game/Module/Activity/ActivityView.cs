@@ -1234,6 +1234,7 @@ namespace Com.Game.Module.Activity
             ActivityMode.Instance.ApplyReturnLandingInfo();
             ActivityMode.Instance.ApplyLoginLimitTimeInfo();
             ActivityMode.Instance.ApplyDayInfo();
+            ActivityMode.Instance.ApplyOnlineGiftInfo();
             ActivityMode.Instance.ApplyLevelGiftInfo();
             ActivityMode.Instance.ApplyZhanliGiftInfo();
             ActivityMode.Instance.ApplyFbInviteInfo();
