@@ -54,6 +54,7 @@ namespace Game.Tests.Welfare
 
             Assert.Equal(100002u, mode.currReward.goodsid);
             Assert.Equal(100002u, mode.rewardLogList[0].goodsID);
+            Assert.Equal(2u, mode.currRouletteVO.count);
             Assert.Empty(session.Shown);
         }
 

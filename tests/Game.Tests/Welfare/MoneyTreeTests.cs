@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests.Welfare
 {
     // The money tree page of the activity view: opening it asks for the tree (158_1, 0) and its
-    // buttons shake once or ten times (158_1, 1 or 10). welfare.script gives 20 shakes a day,
+    // buttons shake once or ten times (158_1, 1 or 10). welfare.script gives 10 shakes a day,
     // none shaken; config.txt has the first ten shakes' costs.
     [Collection("AppNet")]
     public class MoneyTreeTests : IDisposable
@@ -24,7 +24,7 @@ namespace Game.Tests.Welfare
             ServerSession.Fresh<ActivityView>();
             page = ServerSession.Fresh<MoneyTreeView>();
             Singleton<ActivityView>.Instance.OpenView(ActivityView.ActivityType.Tree);
-            session.StepUntil(() => page.IsOpened && mode.info.maxTimes == 20);
+            session.StepUntil(() => page.IsOpened && mode.info.maxTimes == 10);
         }
 
         public void Dispose()
@@ -35,7 +35,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void TreeShownOnItsPageAndOneShakeCountsAndShowsTheGold()
         {
-            Assert.Equal("[25a750]20/20", page.FindInChild<UILabel>("times/times").text);
+            Assert.Equal("[25a750]10/10", page.FindInChild<UILabel>("times/times").text);
             Assert.Equal("500", page.FindInChild<UILabel>("viewport/canGet/label").text);
             // Ten shakes: the first is free, nine at 20, at 80 per cent.
             Assert.Equal("144", page.FindInChild<UILabel>("viewport/moreCost/label").text);
@@ -43,8 +43,10 @@ namespace Game.Tests.Welfare
             UICamera.Click(page.FindChild("viewport/btn_one"));
             session.StepUntil(() => mode.info.shookTimes == 1);
 
-            Assert.Equal("[25a750]19/20", page.FindInChild<UILabel>("times/times").text);
+            Assert.Equal("[25a750]9/10", page.FindInChild<UILabel>("times/times").text);
             Assert.Equal(500u, mode.info.result[0].key);
+            // Nine shakes left: too few for the ten-shake.
+            Assert.False(page.FindInChild<Button>("viewport/btn_more").isEnabled);
             Assert.Empty(session.Shown);
         }
 
@@ -56,7 +58,7 @@ namespace Game.Tests.Welfare
 
             Assert.Equal(new[] { "Not enough diamonds to shake the tree" }, session.Shown);
             Assert.Equal(0u, mode.info.shookTimes);
-            Assert.Equal("[25a750]20/20", page.FindInChild<UILabel>("times/times").text);
+            Assert.Equal("[25a750]10/10", page.FindInChild<UILabel>("times/times").text);
         }
     }
 }

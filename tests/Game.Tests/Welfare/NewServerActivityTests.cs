@@ -64,6 +64,8 @@ namespace Game.Tests.Welfare
             Assert.Equal("487", grid.GetChild(1).name);
             Assert.True(page.mode.ShowTip(488));
 
+            // Each tier is named by its SysActivity row.
+            Assert.Equal("Be among the first five to reach level 30", page.Tier(0).transform.Find("lab_name").GetComponent<UILabel>().text);
             Button take = page.Tier(0).transform.Find("state/go_state_0/btn_get").GetComponent<Button>();
             Assert.True(take.isEnabled);
             take.onClick(take.gameObject);

@@ -1,29 +1,34 @@
 using System;
 using System.Collections.Generic;
 using Com.Game.Module.Activity;
+using Com.Game.Module.Waiting;
+using com.game.module.test;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // Online gifts: the gifts reached and taken, asked on entering the world (29_5), and taking
-    // one as the activity view's online rows take it (29_6 with the row's number).
-    // welfare.script has gift 1 reached; config.txt has two online gifts.
+    // Online gifts: the activity view, opened as the main view's login-reward button opens it,
+    // asks for the gifts reached and taken (29_5) and waits for them before it draws its online
+    // rows; a row takes its gift (29_6 with the row's number). welfare.script has gift 1 reached
+    // and gift 2 not; config.txt has the two online gifts.
     [Collection("AppNet")]
     public class OnlineGiftTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Welfare/welfare.script");
         private ActivityMode mode;
-        private List<int> codes;
+        private ActivityView view;
+        private Transform rows;
 
         public OnlineGiftTests()
         {
             mode = ServerSession.Fresh<ActivityMode>();
             ServerSession.Fresh<ActivityControl>();
-            codes = session.Record(mode);
-            // As on entering the world.
-            mode.ApplyOnlineGiftInfo();
-            session.StepUntil(() => codes.Contains(ActivityMode.ONLINE_GIFT_INFO));
+            view = ServerSession.Fresh<ActivityView>();
+            view.OpenView();
+            rows = null;
+            session.StepUntil(() => view.IsOpened && (rows = view.FindChild("right_zx/root/grid").transform).childCount == 2);
         }
 
         public void Dispose()
@@ -31,24 +36,28 @@ namespace Game.Tests.Welfare
             session.Dispose();
         }
 
-        [Fact]
-        public void ReachedGiftShowsItsTipAndTakingItClearsTheTip()
+        private Button Take(int row)
         {
-            Assert.Equal(300u, mode.OnlineGiftTime);
+            return rows.GetChild(row).Find("btn_get").GetComponent<Button>();
+        }
+
+        [Fact]
+        public void OpenedViewDrawsTheOnlineRowsAndTakesTheReachedGift()
+        {
+            Assert.False(Singleton<WaitingView>.Instance.IsOpened);
             Assert.True(mode.ShowOnlineGiftTips);
 
-            mode.ApplyGetOnlineGift(1);
-            session.StepUntil(() => codes.Contains(ActivityMode.ONLINE_GIFT_AWAR));
+            Take(0).onClick(Take(0).gameObject);
+            session.StepUntil(() => mode.OnlineGiftList.Contains(1));
 
-            Assert.Equal(new List<byte> { 1 }, mode.OnlineGiftList);
             Assert.False(mode.ShowOnlineGiftTips);
             Assert.Empty(session.Shown);
         }
 
         [Fact]
-        public void RefusedGiftShowsTheErrorAndIsNotTaken()
+        public void GiftNotYetReachedIsRefused()
         {
-            mode.ApplyGetOnlineGift(2);
+            Take(1).onClick(Take(1).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This online gift is not reached yet" }, session.Shown);

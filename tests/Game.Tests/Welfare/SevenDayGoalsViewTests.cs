@@ -41,6 +41,11 @@ namespace Game.Tests.Welfare
             day.gameObject.GetComponent<UIToggle>();
             day.gameObject.GetComponent<BoxCollider>();
             prefab.transform.Find("list/grid/0");
+            // The seven day-reward cells; reachAll after them is the whole week's (day 8).
+            for (int i = 0; i < 7; i++)
+            {
+                prefab.transform.Find("reachs/grid/" + i);
+            }
         }
 
         public void Dispose()
@@ -73,6 +78,35 @@ namespace Game.Tests.Welfare
             Assert.False(Row(1).FindChild("btn_get").activeSelf);
             Assert.Equal("Win one arena fight", Row(0).FindInChild<UILabel>("name").text);
             Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void DayRewardCellsShowEachDaysRewardAndDayOnesIsClaimed()
+        {
+            UIGuideConst.openByUIGuideID(286);
+            session.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
+            GameObject dayOne = ((GameObject) Internal.Call(view, "FindChild", "reachs/grid/0"));
+
+            Assert.Equal("(1/2)", ((GameObject) Internal.Call(view, "FindChild", "reachs/grid/1")).FindInChild<UILabel>("reach").text);
+            Assert.Equal("(1/8)", ((GameObject) Internal.Call(view, "FindChild", "reachAll")).FindInChild<UILabel>("reach").text);
+            Assert.False(dayOne.GetComponent<ItemContainer>().IsGray);
+
+            UICamera.Click(dayOne);
+            session.StepUntil(ClaimedDayOne);
+            Assert.Empty(session.Shown);
+        }
+
+        private bool ClaimedDayOne()
+        {
+            object info = Internal.Get(Internal.Instance("com.game.module.GiftSevenDay.GiftSevenDayMode"), "Info");
+            foreach (object day in (System.Collections.IList) Internal.Get(info, "dailyReward"))
+            {
+                if ((byte) Internal.Get(day, "day") == 1)
+                {
+                    return (uint) Internal.Get(day, "state") == 2;
+                }
+            }
+            return false;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.TaierPass;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Welfare
@@ -51,6 +52,27 @@ namespace Game.Tests.Welfare
 
             Assert.Equal(new[] { "The premium pass is not bought" }, session.Shown);
             Assert.False(mode.SysGiftPassportLevelList[1].GetSpecial);
+        }
+
+        [Fact]
+        public void PassExpBoughtFromTheRewardTabWithoutDiamondsIsRefused()
+        {
+            // As the main view's pass button opens it; the player presses the reward tab.
+            TaierPassView view = ServerSession.Fresh<TaierPassView>();
+            ServerSession.Fresh<TaierPassRewardView>();
+            view.OpenView();
+            session.StepUntil(() => view.IsOpened);
+            UICamera.Click(view.FindChild("left/grid/tog_reward"));
+            session.StepUntil(() => TaierPassRewardView.Instance.IsOpened);
+            UICamera.Click(TaierPassRewardView.Instance.FindChild("lvlInfo/btn_buyLvl"));
+            GameObject row = TaierPassRewardView.Instance.FindChild("BuyExpView/grid/0");
+            Assert.Equal("exp+100", row.FindInChild<UILabel>("val").text);
+
+            UICamera.Click(row.FindChild("btn_buy"));
+            session.StepUntil(() => session.Shown.Count > 0);
+
+            Assert.Equal(new[] { "Not enough diamonds for this offer" }, session.Shown);
+            Assert.Equal(50u, mode.CurTaierPassExp);
         }
     }
 }
