@@ -10,8 +10,8 @@ namespace com.game.module.test
     /// node of layerType, runs Init once per created GameObject, then HandleAfterOpenView and
     /// RegisterUpdateHandler on every open. CloseView runs HandleBeforeCloseView and
     /// CancelUpdateHandler, then destroys the object when isDestroy is true and hides it otherwise.
-    /// A NoneLayer view sits inside another view: its parent assigns gameObject and it never loads
-    /// anything itself.
+    /// A NoneLayer view sits inside another view: its parent assigns gameObject, and it loads its
+    /// own prefab (under the root) only when opened unhosted with a url of its own.
     /// </summary>
     public class BaseView<T> : Singleton<T>, IView where T : new()
     {
@@ -95,6 +95,9 @@ namespace com.game.module.test
             get { return false; }
         }
 
+        /// <summary>
+        /// true: the money bar (MoneyView) opens with this view and closes with it.
+        /// </summary>
         public virtual bool IsShowMoney
         {
             get { return false; }
@@ -289,6 +292,10 @@ namespace com.game.module.test
             }
             if (!wasOpened)
             {
+                if (IsShowMoney)
+                {
+                    Singleton<com.game.module.main.MoneyView>.Instance.OpenView(_gameObject);
+                }
                 RegisterUpdateHandler();
                 AddOpenTween();
                 if (showTween != null && isShowTween != ShowTweenType.NONE)
@@ -318,6 +325,10 @@ namespace com.game.module.test
             {
                 HandleBeforeCloseView();
                 CancelUpdateHandler();
+                if (IsShowMoney)
+                {
+                    Singleton<com.game.module.main.MoneyView>.Instance.CloseView();
+                }
                 _isOpened = false;
                 ViewManager.OnViewClosed(this);
             }
