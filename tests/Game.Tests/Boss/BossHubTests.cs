@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.battle;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.WorldLeader.view;
 using Com.Game.Module.Activity;
 using Com.Game.Module.BOSS;
+using Com.Game.Module.Guild.GuildBoss;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -16,7 +19,9 @@ namespace Game.Tests.Boss
     // asks for the VIP bosses' attempts (VIPBossControl -> VIPBossMode), lists them and its enter
     // buttons go to the boss map; the hub's drop log (BossRemindControl -> BossRemindMode) shows
     // who got what; the abyss tab's add button buys an attempt through the purchase panel
-    // (ConfirmView3, 136_4). Answered by the server stand-in from boss.script.
+    // (ConfirmView3, 136_4); entering a boss's map opens that boss's battle panel in BattleView,
+    // which MapControl opens on entering a map off the city (the tests open it as that opener
+    // does). Answered by the server stand-in from boss.script.
     [Collection("AppNet")]
     public class BossHubTests : IDisposable
     {
@@ -46,6 +51,19 @@ namespace Game.Tests.Boss
         {
             map.Clear();
             session.Dispose();
+            ServerSession.Fresh<BattleView>();
+            ServerSession.Fresh<DarkBossBattleView>();
+            ServerSession.Fresh<ZorkDoorBossBattleView>();
+            ServerSession.Fresh<WorldLeaderBattleView>();
+        }
+
+        // BattleView, with the object the main view gives it, opened on the map entered as
+        // MapControl opens it.
+        private void OpenBattleView()
+        {
+            BattleView battle = ServerSession.Fresh<BattleView>();
+            battle.gameObject = GameObject.CreatePlaceholder("BattleView");
+            battle.OpenView();
         }
 
         // The row of the VIP tab's list showing this boss.
@@ -127,6 +145,10 @@ namespace Game.Tests.Boss
             Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
             challenge.onClick(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30401);
+            // The abyss pool is an abyss boss's map: the boss maps' panel, not the field boss's.
+            OpenBattleView();
+            Assert.True(Singleton<DarkBossBattleView>.Instance.IsOpened);
+            Assert.False(Singleton<WorldLeaderBattleView>.Instance.IsOpened);
         }
 
         [Fact]
@@ -203,10 +225,30 @@ namespace Game.Tests.Boss
             Assert.Equal("Gate of flame", gate.FindInChild<UILabel>("lab_1").text);
             Assert.False(gate.FindChild("btn/suo").activeSelf);
 
+            // The gate's reward preview.
+            Button reward = gate.FindInChild<Button>("item/challenge");
+            reward.onClick(reward.gameObject);
+            session.StepUntil(() => Singleton<DropShowView>.Instance.IsOpened);
+            Singleton<DropShowView>.Instance.CloseView();
+
             Button enter = gate.FindInChild<Button>("btn");
             enter.onClick(enter.gameObject);
             session.PressConfirmOk();
             session.StepUntil(() => map.CurMapId == 30601);
+            OpenBattleView();
+            Assert.True(Singleton<ZorkDoorBossBattleView>.Instance.IsOpened);
+            Assert.False(Singleton<WorldLeaderBattleView>.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void GuildBossTabOpensWithTheGuildBossRules()
+        {
+            OpenVipTab();
+            object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
+            ((GameObject)Internal.Get(hub, "gameObject")).FindInChild<UIToggle>("function/GuildBoss").value = true;
+            GuildBossView view = Singleton<GuildBossView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+            Assert.StartsWith("The guild's boss comes every day", view.FindInChild<UILabel>("right/info/desc/ScrollView/lab_desc").text);
         }
     
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
+using com.game.module.battle;
 using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
@@ -13,8 +14,8 @@ namespace Game.Tests.Boss
     // The dark bosses as the program joins them (AppFacde.InitAfterIntoScene asks for their info
     // and the assists count): DarkBossControl hands the replies to DarkBossModel; the boss hub's
     // dark boss tab lists the floor's bosses with the attempts left (of the day's liveness entry)
-    // and its challenge button enters the boss's hall. Answered by the server stand-in from
-    // boss.script.
+    // and its challenge button enters the boss's hall, where the boss panel opens. Answered by the
+    // server stand-in from boss.script.
     [Collection("AppNet")]
     public class DarkBossTests : IDisposable
     {
@@ -30,6 +31,8 @@ namespace Game.Tests.Boss
         public void Dispose()
         {
             session.Dispose();
+            ServerSession.Fresh<BattleView>();
+            ServerSession.Fresh<DarkBossBattleView>();
         }
 
         [Fact]
@@ -49,7 +52,7 @@ namespace Game.Tests.Boss
         [Fact]
         public void DarkBossTabListsTheFloorsBossAndItsChallengeEntersTheHall()
         {
-            // What the start asks for on entering the scene: the day's liveness and the bosses.
+            // What the start gets on entering: the day's liveness (pushed; asked here) and the bosses.
             Internal.Fresh("com.game.module.Experience.ExperienceControl");
             Internal.Call(Internal.Instance("com.game.module.Experience.ExperienceControl"), "GetInfo");
             Singleton<DarkBossControl>.Instance.CheckRedPointNeed();
@@ -80,6 +83,15 @@ namespace Game.Tests.Boss
             Button challenge = view.FindInChild<Button>("right/btn_button");
             challenge.onClick(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30501);
+
+            // The hall is a dark boss's map: BattleView (with the object the main view gives it,
+            // opened as MapControl opens it) opens the boss panel, which shows what an assist earns.
+            BattleView battle = ServerSession.Fresh<BattleView>();
+            battle.gameObject = GameObject.CreatePlaceholder("BattleView");
+            battle.OpenView();
+            DarkBossBattleView panel = Singleton<DarkBossBattleView>.Instance;
+            Assert.True(panel.IsOpened);
+            Assert.Equal("协助成功可获得Gold：[ffe400]100", panel.FindInChild<UILabel>("left/assistInfo/score").text);
             Internal.Call(hub, "CloseView");
             map.Clear();
         }

@@ -49,6 +49,10 @@ namespace Game.Tests.Boss
         [Fact]
         public void BossListShowsTheFieldBossesAndChallengeGoesToTheBossMap()
         {
+            // In the main city, where the tab's preview model stands.
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
             UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WILDBOSS);
             session.StepUntil(() => mode.bossInfo.maxTimes == 5 && Widget<UILabel>("right", "lab_num") != null);
 
@@ -58,6 +62,9 @@ namespace Game.Tests.Boss
             // The row of the boss (named by its level + 10000) shows its name and level, in red
             // while the player (no role data here: level 0) is below it.
             Assert.Equal("[DB0606]Stone giant  1级", Widget<UILabel>("10001", "lab_name").text);
+            // The boss's preview model gets its AI, which takes the monster's speed (3000: 3 a second).
+            com.u3d.bases.display.character.MonsterDisplay model = (com.u3d.bases.display.character.MonsterDisplay)Internal.Get(Internal.Instance("Com.Game.Module.BOSS.WorldLeaderView"), "m_Model");
+            session.StepUntil(() => model.MoveSpeed == 3f);
 
             Button challenge = Widget<Button>("right", "btn_button");
             Assert.True(challenge.isEnabled);
