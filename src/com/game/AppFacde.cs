@@ -273,6 +273,7 @@ namespace com.game
 			Singleton<RedPacketControl>.Instance.RequestForRedPacketPoolMsg();
 			Singleton<PVPPKControl>.Instance.ReqRoomInfo();
 			Singleton<OffHookControl>.Instance.RequsetOffHookInfo();
+			Singleton<HookHelperControl>.Instance.Init();
 			Singleton<VIPControl>.Instance.getVipInfo();
 			Singleton<RoleTitleControl>.Instance.SendInitRequest();
 			Singleton<MarryControl>.Instance.Request_152_1();

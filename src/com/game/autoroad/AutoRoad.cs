@@ -6,6 +6,7 @@ using com.game.module.test;
 using com.u3d.bases.consts;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
+using com.u3d.bases.display.controler;
 using PCustomDataType;
 
 namespace com.game.autoroad
@@ -129,7 +130,9 @@ namespace com.game.autoroad
         }
 
         /// <summary>
-        /// The player walks to display; callback runs on arrival.
+        /// The player walks to display; callback runs on arrival. The display is kept as the
+        /// clicker, so once in reach the player's CheckHit handles it as a press on it (an npc
+        /// opens its dialog).
         /// </summary>
         public void moveTo(BaseDisplay display, OnFinish callback = null)
         {
@@ -138,6 +141,7 @@ namespace com.game.autoroad
                 return;
             }
             isRoading = true;
+            ClickEventHandler.SaveClicker(display);
             MoveDislayToTarget(AppMap.Instance.me, display.Position, 1, callback);
         }
 

@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.Blood;
 using com.game;
 using com.game.consts;
 using com.game.module.Task;
+using com.game.Public.Message;
 using com.game.module.test;
 using com.game.vo;
 using com.net.interfaces;
@@ -27,6 +28,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD(769u, Fun_3_1);//3-1 角色信息
             AppNet.main.addCMD(772u, Fun_3_4);//3-4 财富
             AppNet.main.addCMD(778u, Fun_3_10);//3-10 升级
+            AppNet.main.addCMD(836u, Fun_3_68);//3-68 等级突破
             AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
             AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
             AppNet.main.addCMD(3586u, Fun_14_2);//14-2 装备位信息
@@ -83,6 +85,24 @@ namespace Com.Game.Module.Role
             MeVo.instance.expFull = msg.expFull;
             Singleton<TaskModel>.Instance.NotifyTaskChanged();
             mode.DataUpdate(mode.PLAYER_UPGRADE_INFO);
+        }
+
+        /// <summary>
+        /// The level break's answer: the world level's break stages it gives become RoleMode's
+        /// roleWorldLevelInfo, and the panels showing them refresh on UPDATE_BREAK_INFO.
+        /// </summary>
+        private void Fun_3_68(INetData data)
+        {
+            RoleWorldLevelMsg_3_68 msg = new RoleWorldLevelMsg_3_68();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            mode.roleWorldLevelInfo = new RoleMode.RoleWorldLevelInfo { nowadaysGrade = msg.nowadaysGrade, nextGrade = msg.nextGrade, startTime = msg.startTime };
+            mode.DataUpdate(mode.UPDATE_BREAK_INFO);
         }
 
         /// <summary>
