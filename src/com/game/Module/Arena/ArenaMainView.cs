@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Com.Game.Module.Arena
 {
     /// <summary>
-    /// The arena's main page, and the place that says how a tier (段位) is written: its name from
+    /// The arena's main page (a page of ArenaView), and the place that says how a tier (段位) is written: its name from
     /// the tier's SysArenaRank row and the label colours it is shown with.
     /// </summary>
     public class ArenaMainView : BaseView<ArenaMainView>
@@ -31,14 +31,59 @@ namespace Com.Game.Module.Arena
             public Color colorEffect = Color.black;
         }
 
-        public override string url
+        private UILabel rank;
+        private UILabel dan;
+        private UILabel score;
+        private UILabel times;
+
+        /// <summary>
+        /// A page of ArenaView (which assigns its object): my rank, tier, score and the challenges
+        /// left, with the buttons that open the ranking and the rewards.
+        /// </summary>
+        protected override void Init()
         {
-            get { return "UI/Arena/ArenaMainView.assetbundle"; }
+            rank = FindInChild<UILabel>("rank");
+            dan = FindInChild<UILabel>("dan");
+            score = FindInChild<UILabel>("score");
+            times = FindInChild<UILabel>("times");
+            FindInChild<Button>("btn_rank").onClick = (go) => Singleton<ArenaDanRankView>.Instance.OpenView(0);
+            FindInChild<Button>("btn_reward").onClick = (go) => Singleton<ArenaRewardView>.Instance.OpenView(0);
         }
 
-        public override ViewLayer layerType
+        protected override void HandleAfterOpenView()
         {
-            get { return ViewLayer.MiddleLayer; }
+            base.HandleAfterOpenView();
+            ShowInfo();
+        }
+
+        public override void RegisterUpdateHandler()
+        {
+            Singleton<ArenaMode>.Instance.dataUpdated += OnArenaUpdated;
+        }
+
+        public override void CancelUpdateHandler()
+        {
+            Singleton<ArenaMode>.Instance.dataUpdated -= OnArenaUpdated;
+        }
+
+        private void OnArenaUpdated(object sender, int code)
+        {
+            if (code == Singleton<ArenaMode>.Instance.UPDATE_ArenaInfo)
+            {
+                ShowInfo();
+            }
+        }
+
+        /// <summary>
+        /// A rank or score of 0 (not ranked yet) shows as "--".
+        /// </summary>
+        private void ShowInfo()
+        {
+            ArenaVo vo = Singleton<ArenaMode>.Instance.myArenaVo;
+            rank.text = vo.rank == 0 ? "--" : vo.rank.ToString();
+            dan.text = GetDanInfo((Dan)vo.dan).name;
+            score.text = vo.score == 0 ? "--" : vo.score.ToString();
+            times.text = vo.challengeRemainTimes.ToString();
         }
 
         /// <summary>
