@@ -24,6 +24,7 @@ namespace Game.Tests.Task
         private ServerSession session = new ServerSession("../Task/task.script");
         private TaskModel model;
         private List<int> codes = new List<int>();
+        private int level = com.game.vo.MeVo.instance.Level;
 
         public TaskJobTests()
         {
@@ -37,6 +38,10 @@ namespace Game.Tests.Task
 
         public void Dispose()
         {
+            Singleton<com.game.module.NpcDialog.NpcDialogView>.Instance.CloseView();
+            Singleton<com.game.module.map.MapMode>.Instance.Clear();
+            com.game.AppMap.Instance.me = null;
+            com.game.vo.MeVo.instance.Level = level;
             model.dataUpdated -= OnUpdate;
             ServerSession.Fresh<TaskModel>();
             ServerSession.Fresh<TaskControl>();
@@ -74,6 +79,41 @@ namespace Game.Tests.Task
             tab.onPress(tab.gameObject, true);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
             Singleton<TaskView>.Instance.CloseView();
+        }
+
+        /// <summary>
+        /// In the main city (its layout places npc 100001), the task view's go button walks the
+        /// hero to the done main quest's npc, whose dialog opens on the quest once in reach.
+        /// </summary>
+        [Fact]
+        public void GoButtonWalksToTheQuestNpcAndOpensItsDialog()
+        {
+            ActionMgr.initActData(UnityEngine.Resources.Load<UnityEngine.TextAsset>("actiondata").bytes);
+            ServerSession.Listen<Com.Game.Module.Role.RoleControl>();
+            session.PushLevel(1);
+            ServerSession.Fresh<com.game.module.map.MapControl>();
+            com.game.module.map.MapMode map = Singleton<com.game.module.map.MapMode>.Instance;
+            map.Clear();
+            List<int> changes = session.Record(map);
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
+            map.changeScene(10000);
+            session.StepUntil(() => changes.Contains(com.game.module.map.MapMode.UPDATE_CHANGE_SCENE_OVER)
+                && com.game.AppMap.Instance.GetNpc("100001") != null && com.game.vo.MeVo.instance.CurHp > 0);
+            ServerSession.Fresh<TaskView>();
+            ServerSession.Fresh<com.game.module.NpcDialog.NpcDialogModel>();
+            ServerSession.Fresh<com.game.module.NpcDialog.NpcDialogView>();
+            ServerSession.Fresh<NewTaskOrNpc.NewTaskView>();
+            OpenMainScreen();
+            session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
+            UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
+            tab.value = true;
+            tab.onPress(tab.gameObject, true);
+            session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
+
+            UICamera.Click(Singleton<TaskView>.Instance.FindChild("window/right/btn_go"));
+            session.StepUntil(() => Singleton<NewTaskOrNpc.NewTaskView>.Instance.IsOpened);
+            Assert.Equal(MainTaskId, Singleton<com.game.module.NpcDialog.NpcDialogModel>.Instance.CurrentTaskVo.TaskId);
         }
 
         [Fact]
