@@ -11,6 +11,10 @@ namespace Proto
 	public class RoleWorldLevelMsg_3_68 : BaseProto
 	{
 		public ushort code;
+		/// <summary>
+		/// The stages follow the code only when the server sends them (not after a refusal).
+		/// </summary>
+		public bool hasStages;
 		public int nowadaysGrade;
 		public int nextGrade;
 		public uint startTime;
@@ -30,9 +34,13 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			this.nowadaysGrade = proto_util.readInt(msdata);
-			this.nextGrade = proto_util.readInt(msdata);
-			this.startTime = proto_util.readUInt(msdata);
+			this.hasStages = msdata.Position < msdata.Length;
+			if (this.hasStages)
+			{
+				this.nowadaysGrade = proto_util.readInt(msdata);
+				this.nextGrade = proto_util.readInt(msdata);
+				this.startTime = proto_util.readUInt(msdata);
+			}
 		}
 	}
 }

@@ -88,8 +88,9 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// The level break's answer: the world level's break stages it gives become RoleMode's
-        /// roleWorldLevelInfo, and the panels showing them refresh on UPDATE_BREAK_INFO.
+        /// The level break's answer: the world level's break stages it gives (when it gives them)
+        /// become RoleMode's roleWorldLevelInfo, and the panels showing them refresh on
+        /// UPDATE_BREAK_INFO.
         /// </summary>
         private void Fun_3_68(INetData data)
         {
@@ -101,7 +102,10 @@ namespace Com.Game.Module.Role
                 return;
             }
             RoleMode mode = Singleton<RoleMode>.Instance;
-            mode.roleWorldLevelInfo = new RoleMode.RoleWorldLevelInfo { nowadaysGrade = msg.nowadaysGrade, nextGrade = msg.nextGrade, startTime = msg.startTime };
+            if (msg.hasStages)
+            {
+                mode.roleWorldLevelInfo = new RoleMode.RoleWorldLevelInfo { nowadaysGrade = msg.nowadaysGrade, nextGrade = msg.nextGrade, startTime = msg.startTime };
+            }
             mode.DataUpdate(mode.UPDATE_BREAK_INFO);
         }
 
