@@ -5,6 +5,8 @@ using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
 using Com.Game.Module.Role;
+using com.game.module.Bag;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Game.Tests.Net;
 using Game.Tests.UI;
 using PCustomDataType;
@@ -49,19 +51,34 @@ namespace Game.Tests.Items
             return view;
         }
 
-        [Fact]
-        public void UsePressedInTheBatchUseViewUsesTheStackAndItLeavesTheBag()
+        // The bag's cell of a stack pressed: the detail view opens on it.
+        private GoodsDetailView PressCell(uint id)
         {
-            GoodsBatchUseView view = OpenBatchUse(501);
-            Assert.Equal("Small potion", view.FindInChild<UILabel>("lab_name").text);
-            Assert.Equal("5", view.FindInChild<UILabel>("lab_count").text);
+            GoodsView bag = ServerSession.Fresh<GoodsView>();
+            bag.OpenView();
+            BagItemView cell = null;
+            test.StepUntil(() => (cell = Array.Find(bag.gameObject.GetComponentsInChildren<BagItemView>(true), c => c.pGoods != null && c.pGoods.id == id)) != null);
+            UICamera.Click(cell.gameObject);
+            GoodsDetailView detail = Singleton<GoodsDetailView>.Instance;
+            test.StepUntil(() => detail.IsOpened);
+            return detail;
+        }
 
-            UICamera.Click(view.FindChild("btn_use"));
-            test.StepUntil(() => mode.GetPGoodsById(501) == null);
+        [Fact]
+        public void UsePressedOnASmallPotionsDetailUsesOneAndItsSellOpensTheSale()
+        {
+            GoodsDetailView detail = PressCell(501);
+            Button use = (Button)Internal.Get(detail, "btnUse");
+            Assert.True(use.isEnabled);
 
-            Assert.Equal(0u, mode.getGoodsCountInBag(100001));
-            Assert.Contains(LanguageManager.GetWord("Goods.UseSuccess"), MessageManager.messages);
-            Assert.False(view.IsOpened);
+            UICamera.Click(use.gameObject);
+            test.StepUntil(() => MessageManager.messages.Contains(LanguageManager.GetWord("Goods.UseSuccess")));
+            Assert.Equal(4u, mode.getGoodsCountInBag(100001));
+
+            // No gift to preview: its sell button opens the sale.
+            UICamera.Click(PressCell(501).FindChild("background/Grid/btn_sell"));
+            test.StepUntil(() => Singleton<GoodsSellView>.Instance.IsOpened);
+            Assert.False(Singleton<Assets.Scripts.com.game.module.Preview.GiftBagPreviewView>.Instance.IsOpened);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Game.Tests.Role
             ServerSession.Listen<RoleControl>();
             ServerSession.Listen<RoleSkillViewControl>();
             model = ServerSession.Fresh<RoleSkillModel>();
-            model.MySkills = new List<uint> { 1101, 1102 };
+            model.MySkills = new List<uint> { 1101, 1201 };
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             client.PushLevel(10);
@@ -49,8 +49,8 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// The top row shows the job's skills (1102 learned and selected, 1103 not yet); pressing
-        /// 1103's slot and then the upgrade button learns it (13_3) and its slot shows it learned.
+        /// The top row shows the job's skills (1201 learned and selected, 1301 not yet); pressing
+        /// 1301's slot and then the upgrade button learns it (13_3) and its slot shows it learned.
         /// </summary>
         [Fact]
         public void PressedSkillIsLearnedAndItsRowShowsIt()
@@ -67,7 +67,7 @@ namespace Game.Tests.Role
             Assert.Equal("Charge", view.FindInChild<UILabel>("right/lab_skillName").text);
             Assert.Equal("Lv.0/1", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text);
             view.FindInChild<Button>("right/btn_upgrade").onClick(null);
-            client.StepUntil(() => model.MySkills.Contains(1103));
+            client.StepUntil(() => model.MySkills.Contains(1301));
             client.StepUntil(() => view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text == "Lv.1/1");
         }
     }

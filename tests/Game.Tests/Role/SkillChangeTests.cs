@@ -24,7 +24,7 @@ namespace Game.Tests.Role
         {
             ServerSession.Listen<RoleSkillViewControl>();
             model = ServerSession.Fresh<RoleSkillModel>();
-            model.MySkills = new List<uint> { 1101, 1102 };
+            model.MySkills = new List<uint> { 1101, 1201 };
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
@@ -44,11 +44,11 @@ namespace Game.Tests.Role
         [Fact]
         public void LearnedSkillJoinsTheRolesSkills()
         {
-            Singleton<RoleSkillViewControl>.Instance.LearnSkill(1103, 0);
+            Singleton<RoleSkillViewControl>.Instance.LearnSkill(1301, 0);
             client.StepUntil(() => model.SkillPoint == 6);
 
-            Assert.Equal(new List<uint> { 1101, 1102, 1103 }, model.MySkills);
-            Assert.Equal(new List<uint> { 1101, 1103 }, model.UsingSkills);
+            Assert.Equal(new List<uint> { 1101, 1201, 1301 }, model.MySkills);
+            Assert.Equal(new List<uint> { 1101, 1301 }, model.UsingSkills);
             Assert.Same(model.UsingSkills, MeVo.instance.skills);
         }
 
@@ -68,12 +68,12 @@ namespace Game.Tests.Role
             main.FindChild("menu/tog_skillSetting").GetComponent<UIToggle>().value = true;
             RoleSkillSettingMode setting = Singleton<RoleSkillSettingMode>.Instance;
             client.StepUntil(() => Singleton<RoleSkillSettingView>.Instance.IsOpened && setting.msg13_1 != null);
-            Assert.Equal(new List<uint> { 1101, 1103 }, setting.msg13_1.onUse);
+            Assert.Equal(new List<uint> { 1101, 1301 }, setting.msg13_1.onUse);
 
             List<int> codes = client.Record(setting);
-            setting.MoveSkill(1103, 1);
+            setting.MoveSkill(1301, 1);
             client.StepUntil(() => codes.Contains(RoleSkillSettingMode.UPDATE_SKILL_POS));
-            Assert.Equal(new List<uint> { 1103, 1101 }, setting.msg13_1.onUse);
+            Assert.Equal(new List<uint> { 1301, 1101 }, setting.msg13_1.onUse);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Game.Tests.Role
         [Fact]
         public void RefusedSlotMoveShowsTheErrorText()
         {
-            Singleton<RoleSkillSettingMode>.Instance.MoveSkill(1102, 4);
+            Singleton<RoleSkillSettingMode>.Instance.MoveSkill(1201, 4);
             client.StepUntil(() => client.Shown.Contains("Skill: that battle slot is not open yet"));
         }
     }

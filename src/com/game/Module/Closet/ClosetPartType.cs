@@ -5,10 +5,10 @@ namespace Com.Game.Module.Closet
     /// </summary>
     public enum ClosetPartType
     {
-        hair = 1,
-        head = 2,
-        body = 3,
-        weapon = 4,
+        head = 1,
+        body = 2,
+        weapon = 3,
+        hair = 4,
         glasses = 5,
         facepiece = 6,
         bubble = 7
