@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.module.Blood;
 using Assets.Scripts.com.game.module.RoleTitle;
 using com.game.module.Artifact;
 using com.game.module.test;
@@ -8,7 +9,7 @@ namespace Com.Game.Module.Role
 {
     /// <summary>
     /// 角色界面: the window that holds the role panels. It shows one panel at a time: worn
-    /// equipment (the default), attributes, titles, medicines, fashion (closet) or artifacts; the
+    /// equipment (the default), attributes, bloodline, titles, medicines, fashion (closet) or artifacts; the
     /// world-level panel opens over it. Closing the window closes the panel shown.
     /// </summary>
     public class RoleView : BaseView<RoleView>
@@ -21,12 +22,14 @@ namespace Com.Game.Module.Role
             Medicine,
             Closet,
             Artifact,
+            Blood,
         }
 
         private Panel curPanel = Panel.Equip;
         private uint closetGoodsId;
         private int closetTogType;
         private uint artifactGoodsId;
+        private int bloodSubType;
 
         public override string url
         {
@@ -57,11 +60,12 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// 打开属性面板 (type and subType pick nothing more: the attribute panel has one page).
+        /// 打开属性面板: type 3 is the bloodline (subType its page), any other the attributes.
         /// </summary>
         public void OpenProView(int type, int subType)
         {
-            Show(Panel.Prop);
+            bloodSubType = subType;
+            Show(type == 3 ? Panel.Blood : Panel.Prop);
         }
 
         public void OpenRoleTitleView()
@@ -112,6 +116,7 @@ namespace Com.Game.Module.Role
             Singleton<MedicineView>.Instance.gameObject = FindChild("medicine");
             Singleton<ClosetView>.Instance.gameObject = FindChild("closet");
             Singleton<ArtifactView>.Instance.gameObject = FindChild("artifact");
+            Singleton<BloodView>.Instance.gameObject = FindChild("blood");
         }
 
         private void Show(Panel panel)
@@ -148,6 +153,9 @@ namespace Com.Game.Module.Role
                 case Panel.Artifact:
                     Singleton<ArtifactView>.Instance.OpenView(artifactGoodsId);
                     break;
+                case Panel.Blood:
+                    Singleton<BloodView>.Instance.OpenView(bloodSubType);
+                    break;
             }
         }
 
@@ -178,6 +186,9 @@ namespace Com.Game.Module.Role
                     break;
                 case Panel.Artifact:
                     Singleton<ArtifactView>.Instance.CloseView();
+                    break;
+                case Panel.Blood:
+                    Singleton<BloodView>.Instance.CloseView();
                     break;
             }
         }

@@ -27,7 +27,9 @@ namespace Assets.Scripts.com.game.module.Blood
             AppNet.main.addCMD(35078u, Fun_137_6);
             AppNet.main.addCMD(35079u, Fun_137_7);
             AppNet.main.addCMD(35080u, Fun_137_8);
+            AppNet.main.addCMD(35082u, Fun_137_10);
             AppNet.main.addCMD(35086u, Fun_137_14);
+            AppNet.main.addCMD(35087u, Fun_137_15);
             // Blood equipment: command id = 14 * 256 + message.
             AppNet.main.addCMD(3637u, Fun_14_53);
             AppNet.main.addCMD(3638u, Fun_14_54);
@@ -174,6 +176,28 @@ namespace Assets.Scripts.com.game.module.Blood
             BloodTalentExpMsg_137_8 msg = new BloodTalentExpMsg_137_8();
             msg.read(data.GetMemoryStream());
             Singleton<BloodMode>.Instance.UpdateTalentExp(msg);
+        }
+
+        private void Fun_137_10(INetData data)
+        {
+            BloodExpInfoMsg_137_10 msg = new BloodExpInfoMsg_137_10();
+            msg.read(data.GetMemoryStream());
+            Singleton<BloodMode>.Instance.UpdateExpExchangeInfo(msg.list);
+        }
+
+        /// <summary>
+        /// A talent unsealed stands at level 1.
+        /// </summary>
+        private void Fun_137_15(INetData data)
+        {
+            BloodTalentUnblockMsg_137_15 msg = new BloodTalentUnblockMsg_137_15();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<BloodMode>.Instance.UpdateTalentUpLevel(1, 0, msg.type);
         }
 
         private void Fun_137_14(INetData data)
