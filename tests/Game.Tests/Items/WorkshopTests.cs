@@ -8,6 +8,7 @@ using Game.Tests.Net;
 using PCustomDataType;
 using Proto;
 using UnityEngine;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Xunit;
 
 namespace Game.Tests.Items
@@ -78,6 +79,13 @@ namespace Game.Tests.Items
             test.StepUntil(() => view.Find("normal/lvl_tip/curlvl").GetComponent<UILabel>().text == "1级");
 
             Assert.Equal("2级", view.Find("normal/lvl_tip/nextlvl").GetComponent<UILabel>().text);
+
+            // Level 2 wants 6 of the 5 potions: the guide to get them opens, nothing is sent.
+            Assert.Equal("5/6", view.Find("normal/cost/obj1/item/num").GetComponent<UILabel>().text);
+            UICamera.Click(view.Find("normal/btn_qianghua").gameObject);
+            test.StepUntil(() => Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+            Assert.Equal("1级", view.Find("normal/lvl_tip/curlvl").GetComponent<UILabel>().text);
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
         }
 
         [Fact]

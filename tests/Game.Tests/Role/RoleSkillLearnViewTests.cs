@@ -70,5 +70,24 @@ namespace Game.Tests.Role
             client.StepUntil(() => model.MySkills.Contains(1301));
             client.StepUntil(() => view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text == "Lv.1/1");
         }
+
+        /// <summary>
+        /// The next level of a learned skill is its id + 1: Whirlwind's level 2 (1202) wants player
+        /// level 10, so at level 5 the upgrade opens the guide to levelling and nothing is learned.
+        /// </summary>
+        [Fact]
+        public void NextLevelAboveTheHerosLevelOpensTheGuide()
+        {
+            client.PushLevel(5);
+            RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
+            Singleton<SkillMainView>.Instance.OpenView(162);
+            client.StepUntil(() => view.IsOpened);
+            Assert.Equal("Lv.1/2", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/level").text);
+
+            view.FindInChild<Button>("right/btn_upgrade").onClick(null);
+            client.StepUntil(() => Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.IsOpened);
+            Assert.Equal(new List<uint> { 1101, 1201 }, model.MySkills);
+            Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.CloseView();
+        }
     }
 }
