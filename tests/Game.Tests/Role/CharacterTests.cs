@@ -74,8 +74,12 @@ namespace Game.Tests.Role
         [Fact]
         public void CrestLevelUpUnsealsTheTalentThenWantsStones()
         {
+            BloodMode mode = ServerSession.Fresh<BloodMode>();
+            List<int> codes = client.Record(mode);
             Singleton<BloodControl>.Instance.SendInfo();
             Singleton<BloodControl>.Instance.SendTalentInfo();
+            client.StepUntil(() => mode.curBlood != null && codes.Contains(BloodMode.TALENTINFO));
+            Singleton<GoodsGuideToGetView>.Instance.CloseView();
             UIGuideConst.openByUIGuideID(UIGuideConst.UI_BLOOD);
             client.StepUntil(() => Singleton<BloodView>.Instance.IsOpened);
             Assert.False(Singleton<RolePropView>.Instance.IsOpened);
@@ -85,13 +89,13 @@ namespace Game.Tests.Role
             client.StepUntil(() => view.IsOpened);
             client.Step(5);
             UICamera.Click(view.FindChild("node1/levelUp"));
-            client.StepUntil(() => Singleton<BloodMode>.Instance.GetCurTalentVo(100).curLvl == 1);
+            client.StepUntil(() => mode.GetCurTalentVo(100).curLvl == 1);
 
             // The unsealing's effect hides the button a moment.
             client.StepUntil(() => view.FindChild("node1/levelUp").activeInHierarchy);
             UICamera.Click(view.FindChild("node1/levelUp"));
             client.StepUntil(() => Singleton<GoodsGuideToGetView>.Instance.IsOpened);
-            Assert.Equal(1, (int)Singleton<BloodMode>.Instance.GetCurTalentVo(100).curLvl);
+            Assert.Equal(1, (int)mode.GetCurTalentVo(100).curLvl);
             Singleton<GoodsGuideToGetView>.Instance.CloseView();
         }
 
