@@ -9,8 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Role
 {
-    // The level break from the role's attribute panel (guide 410, RolePropView's world-level
-    // button): RoleLevelBreakView shows the exp to the next level (config SysRoleGrowUp) and its
+    // The level break from the role's attribute panel (RolePropView's world-level button): RoleLevelBreakView shows the exp to the next level (config SysRoleGrowUp) and its
     // break button sends 3_68, whose answer RoleControl keeps as RoleMode's roleWorldLevelInfo;
     // the panel then tells the world level's stages. Answers come from worldlevel.script.
     [Collection("AppNet")]
@@ -39,7 +38,7 @@ namespace Game.Tests.Role
         [Fact]
         public void BreakingSetsTheWorldLevelAndThePanelShowsIt()
         {
-            Assets.Scripts.com.game.consts.UIGuideConst.openByUIGuideID(410);
+            Singleton<RoleView>.Instance.OpenProView(1, 1);
             RolePropView prop = Singleton<RolePropView>.Instance;
             server.StepUntil(() => prop.IsOpened);
             Button world = prop.FindInChild<Button>("right/baseAttr/barAttr/grid/exp/btn");
