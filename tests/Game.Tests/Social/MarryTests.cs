@@ -322,6 +322,8 @@ namespace Game.Tests.Social
             menu.FindInChild<Button>("GameObject/func/2").onClick(null);
             Assert.False(menu.IsOpened);
             server.StepUntil(() => map.CurMapId == 97152);
+            // The wedding hall is a wedding map (type 8): the main view shows the wedding panel.
+            server.StepUntil(() => MapParser.Instance.IsMarryMap);
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("已向对方发送开始婚宴邀请"));
             map.Clear();
