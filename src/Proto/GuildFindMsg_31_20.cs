@@ -6,7 +6,8 @@ namespace Proto
 	/// <summary>
 	/// The answer to searching a guild by its id. Its command and field layout were chosen from its
 	/// users: GuildMode.FindGuildByGuildId(guildId) asks it, and GuildMode.SetFindGuild(PGuildBase)
-	/// takes the one guild found, after a result code as the module's other answers carry.
+	/// takes the one guild found, after a result code as the module's other answers carry; a refusal
+	/// carries the code alone.
 	/// </summary>
 	public class GuildFindMsg_31_20 : BaseProto
 	{
@@ -28,7 +29,10 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.code = proto_util.readUShort(msdata);
-			this.guild.read(msdata);
+			if (this.code == 0)
+			{
+				this.guild.read(msdata);
+			}
 		}
 	}
 }

@@ -74,7 +74,7 @@ namespace Game.Tests.Guild
 
         /// <summary>
         /// The find button with a guild's id typed in asks for it (31_20); the list then shows
-        /// the guild found alone.
+        /// the guild found alone. An id no guild has is refused.
         /// </summary>
         [Fact]
         public void FindPressedWithAGuildsIdListsThatGuildAlone()
@@ -88,6 +88,13 @@ namespace Game.Tests.Guild
             Assert.Equal("Owls", view.FindInChild<UILabel>("guildlist/ScrolView/grid/item_0000/fmlname").text);
             Assert.Equal("5/30", view.FindInChild<UILabel>("guildlist/ScrolView/grid/item_0000/num").text);
             Assert.Equal("Night owls", view.FindInChild<UILabel>("menxun/content").text);
+
+            // An id no guild has is refused (3103) and the list keeps the guild found.
+            int shown = MessageManager.messages.Count;
+            view.FindInChild<UIInput>("search/inp_zongpaimingcheng").value = "99";
+            UICamera.Click(view.FindChild("search/btn_ss"));
+            session.StepUntil(() => ShownSince(shown, "No guild has this id"));
+            Assert.Equal("Owls", view.FindInChild<UILabel>("guildlist/ScrolView/grid/item_0000/fmlname").text);
         }
 
         /// <summary>The join screen with its create panel open and the name typed in.</summary>
