@@ -3,6 +3,8 @@ using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Guild;
+using com.game.module.Mall;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -12,7 +14,8 @@ namespace Game.Tests.Guild
     // The guild hall of a player who leads guild 9 (guildhall.script): its info page asks for the
     // guild's log (31_15) and lists it a day a group, newest first; the benefit tab asks for the
     // welfare (31_45), and the gift view (guide 130) asks for the members a box may be granted to
-    // (31_53) and lists them; the guild skill page (guide 71) asks for the guild's skills (31_36).
+    // (31_53) and lists them; the guild skill page (guide 71) asks for the guild's skills (31_36);
+    // the weal tab opens the guild shop (mall page 7), paid with devotion (31_38).
     // GuildControl hands the replies to GuildMode.
     [Collection("AppNet")]
     public class GuildHallTests : IDisposable
@@ -29,7 +32,8 @@ namespace Game.Tests.Guild
             MeVo.instance.guildId = 9;
             MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
             GuildPrefab.Shape(hall.url, "main/log/scrollview/grid/item",
-                "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item");
+                "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item",
+                "mall/scrollview/grid/0", "activity/ScrolView/grid/item");
             hall.OpenView();
             session.StepUntil(() => hall.IsOpened && mode.GetGuildItem(9) != null && mode.LogData != null);
             PlayerLoop.Step();
@@ -76,6 +80,38 @@ namespace Game.Tests.Guild
             Assert.Equal("Bo", Label(grid.gameObject, "item_0001/fmlname"));
             // One page of one: no "more" row.
             Assert.False(gift.FindChild("memberlist/ScrolView/grid/z").activeSelf);
+        }
+
+        /// <summary>
+        /// The weal tab opens the guild shop, which asks for its goods (15_2 page 7): one large
+        /// potion bought (15_1) leaves 10 of the 30 devotion (31_38), and a second is refused by
+        /// the shop (the guide to more devotion opens). The activity tab lists the config's
+        /// activities.
+        /// </summary>
+        [Fact]
+        public void WealTabsShopSellsForDevotionAndActivityTabListsTheActivities()
+        {
+            ServerSession.Fresh<MallMode>();
+            ServerSession.Listen<MallControl>();
+            ServerSession.Fresh<GoodsGuideToGetView>();
+            session.StepUntil(() => mode.Devotion == 30);
+            UICamera.Click(hall.FindChild("function/ckb_weal"));
+            GuildMallView shop = Singleton<GuildMallView>.Instance;
+            session.StepUntil(() => shop.IsOpened && Singleton<MallMode>.Instance.limit.ContainsKey(7));
+            PlayerLoop.Step();
+            Assert.Equal("Large potion", Label(shop.gameObject, "scrollview/grid/0/name"));
+
+            UICamera.Click(shop.FindChild("buyView/info/btn_buy"));
+            session.StepUntil(() => mode.Devotion == 10);
+            UICamera.Click(shop.FindChild("buyView/info/btn_buy"));
+            session.StepUntil(() => GoodsGuideToGetView.Instance.IsOpened);
+            GoodsGuideToGetView.Instance.CloseView();
+
+            UICamera.Click(hall.FindChild("function/ckb_activity"));
+            session.StepUntil(() => Singleton<GuildActivityView>.Instance.IsOpened);
+            Transform grid = Singleton<GuildActivityView>.Instance.FindChild("ScrolView/grid").transform;
+            Assert.Equal("Guild sign-in", Label(grid.gameObject, "1/name"));
+            Assert.Equal("Guild bonfire", Label(grid.gameObject, "3/name"));
         }
 
         [Fact]
