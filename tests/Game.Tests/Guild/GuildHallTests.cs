@@ -2,6 +2,7 @@ using System;
 using Assets.Scripts.com.game.consts;
 using com.game.module.test;
 using com.game.vo;
+using com.game.Public.Message;
 using Com.Game.Module.Guild;
 using com.game.module.Mall;
 using Assets.Scripts.com.game.module.Role.Goods;
@@ -14,7 +15,8 @@ namespace Game.Tests.Guild
     // The guild hall of a player who leads guild 9 (guildhall.script): its info page asks for the
     // guild's log (31_15) and lists it a day a group, newest first; the benefit tab asks for the
     // welfare (31_45), and the gift view (guide 130) asks for the members a box may be granted to
-    // (31_53) and lists them; the guild skill page (guide 71) asks for the guild's skills (31_36);
+    // (31_53) and lists them; the guild skill page (guide 71) asks for the guild's skills (31_36),
+    // lists them and learns a next level (31_37);
     // the weal tab opens the guild shop (mall page 7), paid with devotion (31_38).
     // GuildControl hands the replies to GuildMode.
     [Collection("AppNet")]
@@ -115,13 +117,27 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
-        public void SkillPageAsksForTheGuildsSkillsKeptInSkillGroupOrder()
+        public void SkillPageListsTheGuildsSkillsAndLearnsANextLevel()
         {
             UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_GUILD_SKILL);
             session.StepUntil(() => mode.GuildSkills != null);
 
-            Assert.True(Singleton<GuildSkillView>.Instance.IsOpened);
+            GuildSkillView page = Singleton<GuildSkillView>.Instance;
+            Assert.True(page.IsOpened);
             Assert.Equal(new uint[] { 70001, 71001 }, mode.GuildSkills);
+            Assert.Equal("Guild might", Label(page.gameObject, "skills/grid/71/name"));
+
+            // Learning might's next level (31_37) replaces 71001 by 71002, its last level.
+            UICamera.Click(page.FindChild("skills/grid/71/btn_learn"));
+            session.StepUntil(() => mode.GuildSkills.Contains(71002));
+            Assert.Equal("Lv.2", Label(page.gameObject, "skills/grid/71/lvl"));
+            Assert.False(page.FindChild("skills/grid/71/btn_learn").activeSelf);
+
+            // Vigour's next level costs more devotion than the hero has: refused, nothing changes.
+            int shown = MessageManager.messages.Count;
+            UICamera.Click(page.FindChild("skills/grid/70/btn_learn"));
+            session.StepUntil(() => GuildJoinTests.ShownSince(shown, "Not enough devotion to learn this skill"));
+            Assert.Equal(new uint[] { 70001, 71002 }, mode.GuildSkills);
         }
     }
 }

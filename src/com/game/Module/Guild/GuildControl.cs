@@ -37,6 +37,7 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7951u, Fun_31_15);
             AppNet.main.addCMD(7956u, Fun_31_20);
             AppNet.main.addCMD(7972u, Fun_31_36);
+            AppNet.main.addCMD(7973u, Fun_31_37);
             AppNet.main.addCMD(7974u, Fun_31_38);
             AppNet.main.addCMD(7981u, Fun_31_45);
             AppNet.main.addCMD(7982u, Fun_31_46);
@@ -165,6 +166,18 @@ namespace Com.Game.Module.Guild
             GuildSkillInfoMsg_31_36 msg = new GuildSkillInfoMsg_31_36();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.UpdateGuildSkill(msg.list);
+        }
+
+        private void Fun_31_37(INetData data)
+        {
+            GuildSkillLearnMsg_31_37 msg = new GuildSkillLearnMsg_31_37();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.UpdateLearnSkill(msg.skillId, msg.nextId);
         }
 
         private void Fun_31_38(INetData data)
