@@ -4,9 +4,15 @@ namespace PCustomDataType
 	using System.Collections.Generic;
 	using System.IO;
 
+	/// <summary>
+	/// A mail as it is read (10_13): its id, its text and the goods attached to it.
+	/// </summary>
 	[System.Serializable]
 	public class PMail : BaseProto
 	{
+		public uint id;
+		public string content = string.Empty;
+		public List<PGoodsSimple> attachments = new List<PGoodsSimple>();
 		
 		public PMail()
 		{
@@ -14,10 +20,16 @@ namespace PCustomDataType
 		
 		public void read( MemoryStream msdata )
 		{
+			id = proto_util.readUInt(msdata);
+			content = proto_util.readString(msdata);
+			PGoodsSimple.readLoop(msdata, attachments);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
+			proto_util.writeUInt(msdata, id);
+			proto_util.writeString(msdata, content);
+			PGoodsSimple.writeLoop(msdata, attachments);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PMail> p )

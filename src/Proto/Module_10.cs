@@ -300,5 +300,39 @@ namespace Proto
 			proto_util.writeUInt(_ms_, id);
 			return _ms_;
 		}
+		/// <summary>
+		/// 请求邮件列表 (10_12, chosen among the module's unused ids: no mail request came with it)
+		/// </summary>
+		public static MemoryStream write_10_12()
+		{
+			var _ms_ = new MemoryStream();
+			proto_util.writeUByte(_ms_, 10);
+			proto_util.writeUByte(_ms_, 12);
+			return _ms_;
+		}
+		/// <summary>
+		/// 读取邮件 (10_13, chosen as 10_12)
+		/// id:邮件ID
+		/// </summary>
+		public static MemoryStream write_10_13(uint id)
+		{
+			var _ms_ = new MemoryStream();
+			proto_util.writeUByte(_ms_, 10);
+			proto_util.writeUByte(_ms_, 13);
+			proto_util.writeUInt(_ms_, id);
+			return _ms_;
+		}
+		/// <summary>
+		/// 领取附件 (10_14, chosen as 10_12)
+		/// id:邮件ID
+		/// </summary>
+		public static MemoryStream write_10_14(uint id)
+		{
+			var _ms_ = new MemoryStream();
+			proto_util.writeUByte(_ms_, 10);
+			proto_util.writeUByte(_ms_, 14);
+			proto_util.writeUInt(_ms_, id);
+			return _ms_;
+		}
 	}
 }

@@ -1,12 +1,17 @@
+using System.Collections.Generic;
 using System.Text;
+using Assets.Scripts.com.game.utils;
 using com.game.module.test;
+using PCustomDataType;
 using UnityEngine;
 
 namespace com.game.module.Mail
 {
     /// <summary>
-    /// The mail box: the server announcements, one a line; opening it marks them read. Inside the
-    /// friend view it is that view's "mail" child.
+    /// The mail box: the server announcements, one a line (opening it marks them read), and the
+    /// mail list, which it asks for as it opens (10-12). Pressing a mail's row reads it (10-13):
+    /// its text and attached goods show beside the list, with the claim button while the
+    /// attachment is still to take (10-14). Inside the friend view it is that view's "mail" child.
     /// </summary>
     public class MailView : BaseView<MailView>
     {
@@ -21,15 +26,36 @@ namespace com.game.module.Mail
         }
 
         private UILabel labNotice;
+        private UIGrid mailGrid;
+        private GameObject content;
+        private UILabel labTitle;
+        private UILabel labContent;
+        private UIGrid goodsGrid;
+        private Button btnGet;
+        private uint curMailId;
 
         protected override void Init()
         {
             labNotice = FindInChild<UILabel>("notice/label");
+            // Each grid's "item" is the template and the first row.
+            mailGrid = FindInChild<UIGrid>("list/grid");
+            FindChild("list/grid/item");
+            content = FindChild("content");
+            labTitle = FindInChild<UILabel>("content/title");
+            labContent = FindInChild<UILabel>("content/text");
+            goodsGrid = FindInChild<UIGrid>("content/goods/grid");
+            FindChild("content/goods/grid/item");
+            btnGet = FindInChild<Button>("content/btn_get");
+            btnGet.onClick = go => Singleton<MailMode>.Instance.GetAttachment(curMailId);
         }
 
         protected override void HandleAfterOpenView()
         {
+            curMailId = 0;
+            content.SetActive(false);
             ShowNotices();
+            ShowMails();
+            Singleton<MailMode>.Instance.GetMailList();
         }
 
         public override void RegisterUpdateHandler()
@@ -44,9 +70,19 @@ namespace com.game.module.Mail
 
         public override void DataUpdated(object sender, int code)
         {
-            if (code == Singleton<MailMode>.Instance.UPDATE_NOTICE)
+            MailMode mode = Singleton<MailMode>.Instance;
+            if (code == mode.UPDATE_NOTICE)
             {
                 ShowNotices();
+            }
+            else if (code == mode.UPDATE_MAIL_LIST)
+            {
+                ShowMails();
+            }
+            else if (code == mode.UPDATE_MAIL_STATE)
+            {
+                ShowMails();
+                ShowContent();
             }
         }
 
@@ -66,6 +102,51 @@ namespace com.game.module.Mail
             {
                 Singleton<MailMode>.Instance.ReadNotice(notice.id);
             }
+        }
+
+        private void ShowMails()
+        {
+            GameUtils.CreateItemrenders<MailItem, PMailBasicInfo>(mailGrid, Singleton<MailMode>.Instance.MailBoxListVo.ListMail, OnMailItem);
+        }
+
+        private void OnMailItem(MailItem item, PMailBasicInfo info, int index)
+        {
+            item.UpdateData(info);
+            item.gameObject.AddMissingComponent<Button>().onClick = go => OnMailClick(item);
+            if (info.id == curMailId)
+            {
+                item.SetItemSelect(curMailId);
+            }
+        }
+
+        private void OnMailClick(MailItem item)
+        {
+            curMailId = item.mailBaseInfo.id;
+            foreach (MailItem row in mailGrid.GetComponentsInChildren<MailItem>(true))
+            {
+                row.SetItemSelect(curMailId);
+            }
+            Singleton<MailMode>.Instance.ReadMail(curMailId);
+        }
+
+        /// <summary>
+        /// The mail read last, if it is the one chosen: title, text, attached goods, and the claim
+        /// button while the attachment is still to take.
+        /// </summary>
+        private void ShowContent()
+        {
+            PMail mail = Singleton<MailMode>.Instance.CurMail;
+            PMailBasicInfo info = Singleton<MailMode>.Instance.GetMail(curMailId);
+            if (mail == null || info == null || mail.id != curMailId)
+            {
+                return;
+            }
+            content.SetActive(true);
+            labTitle.text = info.title;
+            labContent.text = mail.content;
+            List<uint[]> goods = mail.attachments.ConvertAll(o => new uint[] { o.id, o.count });
+            GameUtils.CreateItemrenders<GoodsItemRender, uint[]>(goodsGrid, goods, (item, data, index) => item.UpdateData(data));
+            btnGet.gameObject.SetActive(info.type == (uint)MailConst.attachStatus.HasAttachment);
         }
     }
 }
