@@ -327,6 +327,8 @@ namespace Game.Tests.Social
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("已向对方发送开始婚宴邀请"));
             map.Clear();
+            // The wedding map's flags go with it, so later tests are not on a wedding map.
+            MapParser.Instance.CacheMapTypes(true);
         }
 }
 }
