@@ -2,6 +2,7 @@ using System;
 using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.Tips;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -9,8 +10,9 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The daily exp dungeon as the program joins it: the copy hub's exp tab (CopyMainView opened
-    // on it) opens DailyDungeonEnterView, which asks for the dungeon's progress (8_51) by its first
+    // The daily exp dungeon as the player reaches it: the events screen's daily row of the exp
+    // trial (136) opens its tips, whose join opens the copy hub (CopyMainView) on its exp tab and
+    // DailyDungeonEnterView, which asks for the dungeon's progress (8_51) by its first
     // map's subtype; DailyDungeonControl hands the reply to DailyDungeonMode and the panel shows the
     // runs left, the stars per difficulty and the sweep of a three-star one; its fight button
     // enters the difficulty's map, and a difficulty above the player's level stays locked.
@@ -37,7 +39,17 @@ namespace Game.Tests.Copy
             session.StepUntil(() => map.CurMapId == 10000);
             map.ChangeSceneOver();
 
-            hub.OpenNavView((int)ActivityNameType.DailyDungeonExp);
+            // As the main view's events button opens the events screen on its daily tab.
+            ExperienceView events = ServerSession.Fresh<ExperienceView>();
+            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
+            Game.Tests.Welfare.EventsScreenTests.Prefab(events.url, session);
+            events.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => events.IsOpened);
+            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, "136").gameObject;
+            row.GetComponent<UIWidgetContainer>().onClick(row);
+            session.StepUntil(() => tips.IsOpened);
+            Button join = tips.FindInChild<Button>("join");
+            join.onClick(join.gameObject);
             session.StepUntil(() => (bool)Internal.Get(Internal.Instance(Panel), "IsOpened"));
             panel = (GameObject)Internal.Get(Internal.Instance(Panel), "gameObject");
             session.StepUntil(() => panel.FindInChild<UILabel>("times").text == "剩余次数:4");
