@@ -90,9 +90,13 @@ namespace com.game.module.test
             get { return 0; }
         }
 
+        /// <summary>
+        /// True (the default): the view looks up its widgets (Init) on its first opening; a view
+        /// that says false does so as soon as it is given its object (a part of another's prefab).
+        /// </summary>
         public virtual bool IsLazyUI
         {
-            get { return false; }
+            get { return true; }
         }
 
         public virtual bool IsShowMoney
@@ -190,6 +194,26 @@ namespace com.game.module.test
                 }
                 _gameObject = value;
                 loadedBySelf = false;
+                if (!IsLazyUI && value != null)
+                {
+                    InitPart();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Looks up the view's widgets once (Init), before its first opening or, for a view that
+        /// is not lazy, as it is given its object.
+        /// </summary>
+        private void InitPart()
+        {
+            if (!isInit)
+            {
+                isInit = true;
+                Init();
+                fdh = true;
+                AfterInit();
+                DisposeLangText();
             }
         }
 
@@ -269,14 +293,7 @@ namespace com.game.module.test
             // Shown before the first Init, so a view that hides itself there until its data
             // arrives stays hidden.
             _gameObject.SetActive(true);
-            if (!isInit)
-            {
-                isInit = true;
-                Init();
-                fdh = true;
-                AfterInit();
-                DisposeLangText();
-            }
+            InitPart();
             _isOpened = true;
             if (!wasOpened)
             {
