@@ -42,7 +42,6 @@ namespace Game.Tests.Copy
             // As the main view's events button opens the events screen on its daily tab.
             ExperienceView events = ServerSession.Fresh<ExperienceView>();
             ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
-            Game.Tests.Welfare.EventsScreenTests.Prefab(events.url, session);
             events.OpenView(ExperienceViewType.RCHD);
             session.StepUntil(() => events.IsOpened);
             GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, "136").gameObject;
