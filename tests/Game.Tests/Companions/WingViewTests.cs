@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.manager;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -115,6 +116,8 @@ namespace Game.Tests.Companions
 
             UICamera.Click(equip.gameObject);
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_9));
+            Assert.Equal(2001u, MeVo.instance.WingId);
+            Assert.Equal("已穿戴", equip.label.text);
         }
 
         [Fact]

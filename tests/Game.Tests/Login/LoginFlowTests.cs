@@ -102,6 +102,7 @@ namespace Game.Tests.Login
             StepUntil(() => mode.roleCreateTime != 0);
             Assert.Equal(3, mode.LogInNum);
             Assert.Equal("Hero", MeVo.instance.Name);
+            Assert.Equal(2001u, MeVo.instance.WingId);
             Assert.False(Singleton<RoleCreateView>.Instance.IsOpened);
         }
 

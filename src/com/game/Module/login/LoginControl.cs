@@ -156,6 +156,7 @@ namespace com.game.module.login
                     MeVo.instance.job = info.job;
                     MeVo.instance.sex = info.sex;
                     MeVo.instance.Level = info.level;
+                    MeVo.instance.WingId = info.wing;
                 }
             }
             Debug.Log("role chosen: " + MeVo.instance.Name + " (" + msg.roleId + ")");

@@ -5,6 +5,7 @@ using com.game.Public.Message;
 using com.game.module.test;
 using com.game.module.effect;
 using com.game.utils;
+using com.game.vo;
 using com.net.interfaces;
 using Proto;
 using PCustomDataType;
@@ -229,8 +230,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
         #endregion
 
         #region 衣橱切换翅膀外观
+        private uint changeWingId;  // the wing asked by request9, worn once 51_9 answers code 0
+
         public void request9(uint wingId)
         {
+            changeWingId = wingId;
             MemoryStream stream = Module_51.write_51_9(wingId);
             AppNet.gameNet.send(stream);
         }
@@ -244,6 +248,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 ErrorCodeManager.ShowError(back.code);
                 return;
             }
+            MeVo.instance.WingId = changeWingId;
             Singleton<WingMode>.Instance.UpdateImage();
         }
         #endregion
