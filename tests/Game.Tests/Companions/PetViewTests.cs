@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Pet;
 using Com.Game.Module.Role;
+using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using Game.Tests.Net;
@@ -12,11 +13,12 @@ using Xunit;
 
 namespace Game.Tests.Companions
 {
-    // The pet view (PetView, internal: reached through Internal): its release and rename dialogs
-    // and its lotto page (PetLottoView), answered by the server stand-in from petviews.script. The
-    // view asks for the pet list as it opens and opens only once the player has a pet (the main
-    // view's pet head opens it on its advance page). The dialogs are opened as the advance page
-    // would open them; that page (PetAdvanceView) is missing from the source.
+    // The pet view (PetView, internal: reached through Internal): its property page
+    // (PetAdvanceView) with the level-up and rename dialogs, its release dialog and its lotto page
+    // (PetLottoView), answered by the server stand-in from petviews.script. The view asks for the
+    // pet list as it opens and opens only once the player has a pet (the main view's pet head
+    // opens it on its advance page). The release dialog is opened as its first-commit callers
+    // open it.
     [Collection("AppNet")]
     public class PetViewTests : IDisposable
     {
@@ -33,6 +35,7 @@ namespace Game.Tests.Companions
             Internal.Fresh("Com.Game.Module.Pet.PetControl");
             view = Internal.Fresh("Com.Game.Module.Pet.PetView");
             ServerSession.Fresh<PetLottoView>();
+            ServerSession.Fresh<PetAdvanceView>();
             ServerSession.Fresh<CommonNewItemsAlertView>();
             ServerSession.Fresh<GoodsGuideToGetView>();
             record = (sender, code) => codes.Add(code);
@@ -102,12 +105,53 @@ namespace Game.Tests.Companions
             Assert.Equal(new List<string> { "出战中的宠物不能放生", "只剩一只宠物，不能放生" }, Shown);
         }
 
+        // The property tab shows the first pet; a press on a row of its list (the prefab's
+        // template cell "0" and its copies) picks that pet.
+        private PetAdvanceView OpenPropertyTab(int pet)
+        {
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>((string) Internal.Get(view, "url"), p => prefab = p);
+            server.StepUntil(() => prefab != null);
+            prefab.transform.Find("advanced/petList/scrollview/grid/0");
+            OpenWithPets();
+            UICamera.Click(((GameObject) Internal.Get(view, "gameObject")).transform.Find("toggles/ckb_pro").gameObject);
+            PetAdvanceView page = Singleton<PetAdvanceView>.Instance;
+            server.StepUntil(() => page.IsOpened);
+            Assert.Equal("Ember", page.FindInChild<UILabel>("name").text);
+            UICamera.Click(page.FindChild("petList/scrollview/grid").transform.GetChild(pet).gameObject);
+            return page;
+        }
+
+        [Fact]
+        public void PropertyTabLevelsThePetUpUntilTheGoldRunsShortAndSendsItToFight()
+        {
+            server.PushMoney(5000, 0);
+            PetAdvanceView page = OpenPropertyTab(0);
+            PetUpLevelView upLevel = (PetUpLevelView) Internal.Get(view, "petUpLevelView");
+            UICamera.Click(page.FindChild("btn_upLevel"));
+            Assert.True(upLevel.IsVisible);
+            Assert.Equal("500", upLevel.FindInChild<UILabel>("gold").text);
+
+            UICamera.Click(upLevel.FindChild("btn_up"));
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_UPLEVEL));
+            Assert.Equal("Lv. 2", page.FindInChild<UILabel>("level").text);
+            Assert.Equal("Lv. 3", upLevel.FindInChild<UILabel>("lvlNext").text);
+            UICamera.Click(upLevel.FindChild("btn_up"));
+            Assert.Equal(new List<string> { "金币不足" }, Shown);
+
+            Button fight = page.FindInChild<Button>("btn_fight");
+            Assert.Equal("出战", fight.label.text);
+            UICamera.Click(fight.gameObject);
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_GOTO_FIGHT));
+            Assert.Equal("休息", fight.label.text);
+        }
+
         [Fact]
         public void RenameDialogSendsTheNameTypedAndRefusesAnEmptyOne()
         {
-            OpenWithPets();
+            PetAdvanceView page = OpenPropertyTab(1);
             PetChangeNameView rename = (PetChangeNameView) Internal.Get(view, "petChangeNameView");
-            rename.OpenView(Pets[1]);
+            UICamera.Click(page.FindChild("btn_rename"));
             UICamera.Click(rename.FindChild("btn_change"));
             Assert.Equal(new List<string> { "不能为空" }, Shown);
 
@@ -115,6 +159,7 @@ namespace Game.Tests.Companions
             UICamera.Click(rename.FindChild("btn_change"));
             server.StepUntil(() => codes.Contains(PetMode_UPDATE_RENAME));
             Assert.Equal("Blaze", Pets[1].pPet.name);
+            Assert.Equal("Blaze", page.FindInChild<UILabel>("name").text);
         }
 
         [Fact]
@@ -152,5 +197,7 @@ namespace Game.Tests.Companions
         private const int PetMode_UPDATE_LOTTO = 22;
         private const int PetMode_UPDATE_RELEASED = 8;
         private const int PetMode_UPDATE_RENAME = 9;
+        private const int PetMode_UPDATE_UPLEVEL = 3;
+        private const int PetMode_UPDATE_GOTO_FIGHT = 12;
     }
 }
