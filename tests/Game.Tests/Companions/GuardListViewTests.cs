@@ -59,6 +59,7 @@ namespace Game.Tests.Companions
             GameObject tipRoot = (GameObject) Internal.Get(tip, "gameObject");
             Assert.Equal("Lv.3", tipRoot.transform.Find("panel/table/growAttr/curLvl").GetComponent<UILabel>().text);
             Assert.Equal("40/150", tipRoot.transform.Find("panel/table/growAttr/curLvl/slider").GetComponent<UILabel>().text);
+            Assert.Equal("Burns the nearest foe for 3 seconds.", tipRoot.transform.Find("panel/table/skill/desc").GetComponent<UILabel>().text);
 
             UICamera.Click(Row(0).Find("btn").gameObject);
             server.StepUntil(() => codes.Contains(GuarderMode.EQUIP_GUARDER));
