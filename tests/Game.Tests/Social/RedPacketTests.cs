@@ -67,7 +67,7 @@ namespace Game.Tests.Social
         /// <summary>
         /// The deliver button of the red packet view opens the send panel; a packet of 100 in 5
         /// parts sent from it (27-3) is taken and offered on the main view (27-2). Parts above
-        /// the money are refused before anything is sent.
+        /// the money are refused before anything is sent, more diamonds than held by the server.
         /// </summary>
         [Fact]
         public void PacketSentFromTheDeliverPanelIsOfferedOnTheMainView()
@@ -93,6 +93,14 @@ namespace Game.Tests.Social
             server.StepUntil(() => mode.packetIdInMainView == 9);
             Assert.True(mode.ShowMainViewTips);
             Assert.False(deliver.IsOpened);
+
+            // A packet of more diamonds than the hero holds is refused by the server.
+            UICamera.Click(view.FindChild("btn_deliver"));
+            Game.Tests.UI.UITest.StepUntil(() => deliver.IsOpened);
+            deliver.FindInChild<UIInput>("money").value = "1000";
+            deliver.FindInChild<UIInput>("num").value = "5";
+            UICamera.Click(deliver.FindChild("btn_send"));
+            server.StepUntil(() => MessageManager.messages[MessageManager.messages.Count - 1] == "Not enough diamonds to send this red packet");
         }
     }
 }
