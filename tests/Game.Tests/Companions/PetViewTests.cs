@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.CommonNewItemsAlert;
 using Com.Game.Module.Pet;
 using Com.Game.Module.Role;
+using com.game;
 using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
@@ -32,6 +33,9 @@ namespace Game.Tests.Companions
         public PetViewTests()
         {
             ServerSession.Listen<RoleControl>();
+            // No hero on a map (an earlier test's may be left without its skill controller, which
+            // a pet list's lead skill reaches).
+            AppMap.Instance.me = null;
             Internal.Fresh("Com.Game.Module.Pet.PetControl");
             view = Internal.Fresh("Com.Game.Module.Pet.PetView");
             ServerSession.Fresh<PetLottoView>();
@@ -133,8 +137,7 @@ namespace Game.Tests.Companions
             Assert.Equal("500", upLevel.FindInChild<UILabel>("gold").text);
 
             UICamera.Click(upLevel.FindChild("btn_up"));
-            server.StepUntil(() => codes.Contains(PetMode_UPDATE_UPLEVEL));
-            Assert.Equal("Lv. 2", page.FindInChild<UILabel>("level").text);
+            server.StepUntil(() => page.FindInChild<UILabel>("level").text == "Lv. 2");
             Assert.Equal("Lv. 3", upLevel.FindInChild<UILabel>("lvlNext").text);
             UICamera.Click(upLevel.FindChild("btn_up"));
             Assert.Equal(new List<string> { "金币不足" }, Shown);
@@ -142,8 +145,7 @@ namespace Game.Tests.Companions
             Button fight = page.FindInChild<Button>("btn_fight");
             Assert.Equal("出战", fight.label.text);
             UICamera.Click(fight.gameObject);
-            server.StepUntil(() => codes.Contains(PetMode_UPDATE_GOTO_FIGHT));
-            Assert.Equal("休息", fight.label.text);
+            server.StepUntil(() => fight.label.text == "休息");
         }
 
         [Fact]
@@ -157,9 +159,8 @@ namespace Game.Tests.Companions
 
             rename.FindInChild<UIInput>("input").value = "Blaze";
             UICamera.Click(rename.FindChild("btn_change"));
-            server.StepUntil(() => codes.Contains(PetMode_UPDATE_RENAME));
+            server.StepUntil(() => page.FindInChild<UILabel>("name").text == "Blaze");
             Assert.Equal("Blaze", Pets[1].pPet.name);
-            Assert.Equal("Blaze", page.FindInChild<UILabel>("name").text);
         }
 
         [Fact]
@@ -196,8 +197,5 @@ namespace Game.Tests.Companions
         private const int PetMode_UPDATE_LOTTO_INFO = 21;
         private const int PetMode_UPDATE_LOTTO = 22;
         private const int PetMode_UPDATE_RELEASED = 8;
-        private const int PetMode_UPDATE_RENAME = 9;
-        private const int PetMode_UPDATE_UPLEVEL = 3;
-        private const int PetMode_UPDATE_GOTO_FIGHT = 12;
     }
 }

@@ -18,7 +18,7 @@ namespace Com.Game.Module.Pet
         UILabel lab_now;
         UILabel lab_next;
         UILabel lab_gold;
-        PetVo vo;
+        ulong id;
 
         public PetUpLevelView()
             : base()
@@ -30,6 +30,7 @@ namespace Com.Game.Module.Pet
             FindInChild<Button>("btn_close").onClick = delegate (GameObject o) { Hide(); };
             FindInChild<Button>("btn_up").onClick = delegate (GameObject o)
             {
+                PetVo vo = Pet;
                 SysPetLevelValue next = BaseDataMgr.instance.GetDataById<SysPetLevelValue>(vo.PetId, vo.pPet.level + 1);
                 if (next == null)
                 {
@@ -50,13 +51,22 @@ namespace Com.Game.Module.Pet
 
         public void OpenView(PetVo vo)
         {
-            this.vo = vo;
+            this.id = vo.Id;
             this.Show();
             UpdateInfo();
         }
 
+        /// <summary>
+        /// The pet is found by its id each time: a new pet list (21_1) holds new PetVo objects.
+        /// </summary>
+        private PetVo Pet
+        {
+            get { return Singleton<PetMode>.Instance.AllPets.Find(p => p.Id == id); }
+        }
+
         private void UpdateInfo()
         {
+            PetVo vo = Pet;
             SysPetLevelValue next = BaseDataMgr.instance.GetDataById<SysPetLevelValue>(vo.PetId, vo.pPet.level + 1);
             lab_now.text = "Lv. " + vo.pPet.level;
             lab_next.text = next == null ? "已满级" : "Lv. " + next.level;
@@ -75,7 +85,7 @@ namespace Com.Game.Module.Pet
 
         void UpdateHandler(object sender, int code)
         {
-            if (code == PetMode.UPDATE_UPLEVEL)
+            if (code == PetMode.UPDATE_UPLEVEL || code == PetMode.UPDATE_INFO)
             {
                 UpdateInfo();
             }
