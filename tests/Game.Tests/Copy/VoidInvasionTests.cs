@@ -1,18 +1,20 @@
 using System;
 using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.VoidInvasion;
+using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.Tips;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The void invasion's target list as the program joins it: the boss list (opened through its
-    // guide id, 465) lists every target of the config with its power, red when the player's falls
-    // short, and a target's go button enters its map. Answered by the server stand-in from
-    // invasion.script.
+    // The void invasion's target list as the player reaches it: the events screen's daily row of the
+    // boss list (465, its guide id) opens its tips, whose join opens the list; it lists every target
+    // of the config with its power, red when the player's falls short, and a target's go button
+    // enters its map. Answered by the server stand-in from invasion.script.
     [Collection("AppNet")]
     public class VoidInvasionTests : IDisposable
     {
@@ -39,7 +41,19 @@ namespace Game.Tests.Copy
         [Fact]
         public void TargetListShowsThePowersNeededAndItsGoEntersTheTargetsMap()
         {
-            UIGuideConst.openByUIGuideID(UIGuideConst.UI_VoidInvasionBossList);
+            ExperienceMode mode = ServerSession.Fresh<ExperienceMode>();
+            // As on entering the world.
+            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
+            session.StepUntil(() => mode.GetFindBackList() != null);
+            ExperienceView events = ServerSession.Fresh<ExperienceView>();
+            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
+            events.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => events.IsOpened);
+            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, UIGuideConst.UI_VoidInvasionBossList.ToString()).gameObject;
+            row.GetComponent<UIWidgetContainer>().onClick(row);
+            session.StepUntil(() => tips.IsOpened);
+            Button join = tips.FindInChild<Button>("join");
+            join.onClick(join.gameObject);
             VanityInvasionView view = Singleton<VanityInvasionView>.Instance;
             session.StepUntil(() => view.IsOpened);
             GameObject scout = view.FindChild("items/Grid/0");
