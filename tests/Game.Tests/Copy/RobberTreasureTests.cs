@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using com.game.module.Experience;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.Tips;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
 using UnityEngine;
@@ -13,7 +16,9 @@ namespace Game.Tests.Copy
     // The treasure robber's HP-rate rewards as the program joins them: the server tells the
     // rewards waiting (139_3, here on entering the map) to RobberTreasureBattleControl, RobberTreasureBattleMode keeps them
     // and the main screen shows the robber's gift; pressing it claims the first (139_4) and the
-    // gift goes; a refused claim shows its error. Answered by the server stand-in from
+    // gift goes; a refused claim shows its error. The player reaches the robber's map from the
+    // events screen's daily row (411), whose join shows the invitation, taken on a wild map.
+    // Answered by the server stand-in from
     // robber.script.
     [Collection("AppNet")]
     public class RobberTreasureTests : IDisposable
@@ -61,6 +66,40 @@ namespace Game.Tests.Copy
             session.StepUntil(() => session.LastMessage == "This reward has been taken already");
             Assert.Single(mode.giftId);
             Assert.True(gift.activeSelf);
+        }
+
+        [Fact]
+        public void DailyRowsInvitationOnAWildMapTakesThePlayerToTheRobbersMap()
+        {
+            // The row's join asks for the robber's opening level.
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(30);
+            MapMode map = Singleton<MapMode>.Instance;
+            map.changeScene(10001);
+            session.StepUntil(() => map.CurMapId == 10001);
+            map.ChangeSceneOver();
+            // The main screen again on the new map, as the scene's loading opens it.
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainBottomView>.Instance.IsOpened);
+            ExperienceMode experience = ServerSession.Fresh<ExperienceMode>();
+            // As on entering the world.
+            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
+            session.StepUntil(() => experience.GetFindBackList() != null);
+            ExperienceView events = ServerSession.Fresh<ExperienceView>();
+            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
+            events.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => events.IsOpened);
+            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, "411").gameObject;
+            row.GetComponent<UIWidgetContainer>().onClick(row);
+            session.StepUntil(() => tips.IsOpened);
+            Button join = tips.FindInChild<Button>("join");
+            join.onClick(join.gameObject);
+            GameObject invitation = Singleton<MainBottomView>.Instance.FindChild("robberTreasure");
+            Assert.True(invitation.activeSelf);
+            Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");
+            go.onClick(go.gameObject);
+            session.StepUntil(() => map.CurMapId == 21001);
+            Assert.False(invitation.activeSelf);
         }
     }
 }
