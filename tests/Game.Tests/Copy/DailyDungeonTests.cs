@@ -39,16 +39,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => map.CurMapId == 10000);
             map.ChangeSceneOver();
 
-            // As the main view's events button opens the events screen on its daily tab.
-            ExperienceView events = ServerSession.Fresh<ExperienceView>();
-            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
-            events.OpenView(ExperienceViewType.RCHD);
-            session.StepUntil(() => events.IsOpened);
-            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, "136").gameObject;
-            row.GetComponent<UIWidgetContainer>().onClick(row);
-            session.StepUntil(() => tips.IsOpened);
-            Button join = tips.FindInChild<Button>("join");
-            join.onClick(join.gameObject);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "136");
             session.StepUntil(() => (bool)Internal.Get(Internal.Instance(Panel), "IsOpened"));
             panel = (GameObject)Internal.Get(Internal.Instance(Panel), "gameObject");
             session.StepUntil(() => panel.FindInChild<UILabel>("times").text == "剩余次数:4");

@@ -75,6 +75,7 @@ namespace Game.Tests.Copy
             ServerSession.Listen<RoleControl>();
             session.PushLevel(30);
             MapMode map = Singleton<MapMode>.Instance;
+            map.ChangeSceneOver();
             map.changeScene(10001);
             session.StepUntil(() => map.CurMapId == 10001);
             map.ChangeSceneOver();
@@ -85,15 +86,7 @@ namespace Game.Tests.Copy
             // As on entering the world.
             Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
             session.StepUntil(() => experience.GetFindBackList() != null);
-            ExperienceView events = ServerSession.Fresh<ExperienceView>();
-            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
-            events.OpenView(ExperienceViewType.RCHD);
-            session.StepUntil(() => events.IsOpened);
-            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, "411").gameObject;
-            row.GetComponent<UIWidgetContainer>().onClick(row);
-            session.StepUntil(() => tips.IsOpened);
-            Button join = tips.FindInChild<Button>("join");
-            join.onClick(join.gameObject);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "411");
             GameObject invitation = Singleton<MainBottomView>.Instance.FindChild("robberTreasure");
             Assert.True(invitation.activeSelf);
             Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");

@@ -45,15 +45,7 @@ namespace Game.Tests.Copy
             // As on entering the world.
             Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
             session.StepUntil(() => mode.GetFindBackList() != null);
-            ExperienceView events = ServerSession.Fresh<ExperienceView>();
-            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
-            events.OpenView(ExperienceViewType.RCHD);
-            session.StepUntil(() => events.IsOpened);
-            GameObject row = Game.Tests.Welfare.EventsScreenTests.Row(events, UIGuideConst.UI_VoidInvasionBossList.ToString()).gameObject;
-            row.GetComponent<UIWidgetContainer>().onClick(row);
-            session.StepUntil(() => tips.IsOpened);
-            Button join = tips.FindInChild<Button>("join");
-            join.onClick(join.gameObject);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, UIGuideConst.UI_VoidInvasionBossList.ToString());
             VanityInvasionView view = Singleton<VanityInvasionView>.Instance;
             session.StepUntil(() => view.IsOpened);
             GameObject scout = view.FindChild("items/Grid/0");

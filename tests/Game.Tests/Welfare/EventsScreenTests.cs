@@ -69,6 +69,23 @@ namespace Game.Tests.Welfare
             return view.FindChild("activitys/list/right/Grid/" + name).transform;
         }
 
+        /// <summary>
+        /// As the main view's events button opens the events screen on its daily tab: the daily
+        /// row name opens its tips, whose join opens the activity.
+        /// </summary>
+        internal static void JoinDailyRow(ServerSession session, string name)
+        {
+            ExperienceView events = ServerSession.Fresh<ExperienceView>();
+            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
+            events.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => events.IsOpened);
+            GameObject row = Row(events, name).gameObject;
+            row.GetComponent<UIWidgetContainer>().onClick(row);
+            session.StepUntil(() => tips.IsOpened);
+            Button join = tips.FindInChild<Button>("join");
+            join.onClick(join.gameObject);
+        }
+
         [Fact]
         public void DailyRowsShowTheirTriesAndAGoOpensTheActivity()
         {
