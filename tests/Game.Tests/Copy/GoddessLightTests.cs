@@ -1,5 +1,6 @@
 using System;
 using Assets.Scripts.com.game.consts;
+using com.game.module.Experience;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -9,8 +10,8 @@ using Xunit;
 namespace Game.Tests.Copy
 {
     // The goddess light as the program joins it: the server pushes the player's blessing (75_2) to
-    // GoddessLightControl, GoddessLightMode keeps it and the goddess light panel (opened through
-    // its guide id, 161) shows the exp earned and the additions; praying (75_3, started when the
+    // GoddessLightControl, GoddessLightMode keeps it and the goddess light panel (opened by the
+    // events screen's daily row of its guide id, 161) shows the exp earned and the additions; praying (75_3, started when the
     // player steps into the lit area) is refused with its error. Answered by the server stand-in
     // from goddess.script.
     [Collection("AppNet")]
@@ -38,7 +39,11 @@ namespace Game.Tests.Copy
         [Fact]
         public void PanelShowsTheExpEarnedAndTheAdditions()
         {
-            UIGuideConst.openByUIGuideID(161);
+            ExperienceMode experience = ServerSession.Fresh<ExperienceMode>();
+            // As on entering the world.
+            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
+            session.StepUntil(() => experience.GetFindBackList() != null);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, UIGuideConst.UI_GODNESS_LIGHT.ToString());
             object view = Internal.Instance(Space + "GoddessLightView");
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             GameObject panel = (GameObject)Internal.Get(view, "gameObject");
