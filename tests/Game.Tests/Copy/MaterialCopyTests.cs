@@ -1,6 +1,8 @@
 using System;
+using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.Tips;
 using Com.Game.Module.Copy;
 using Game.Tests.Net;
 using UnityEngine;
@@ -9,7 +11,7 @@ using Xunit;
 namespace Game.Tests.Copy
 {
     // The material copies as the program joins them: the material screen (opened on the mount
-    // realm, 441, as the guide opens it) asks for every group's info, CopyControl hands the 8_3
+    // realm, 441, by the events screen's daily row of the same id) asks for every group's info, CopyControl hands the 8_3
     // reply to MaterialCopyModel, the screen shows the entries left on the floor chosen and its
     // button enters the floor's map. Answered by the server stand-in from copy.script.
     [Collection("AppNet")]
@@ -38,9 +40,37 @@ namespace Game.Tests.Copy
             session.Dispose();
         }
 
+        // As the main view's events button opens the events screen on its daily tab: the daily row
+        // of the activity opens its tips, whose join opens the activity by its guide id.
+        internal static void JoinDailyRow(ServerSession session, string id)
+        {
+            // (a fresh mode, whose list of opened rows is kept from its first reading; the rows
+            // read the find-back list asked for on entering the world)
+            ExperienceMode mode = ServerSession.Fresh<ExperienceMode>();
+            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
+            session.StepUntil(() => mode.GetFindBackList() != null);
+            ExperienceView events = ServerSession.Fresh<ExperienceView>();
+            ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
+            events.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => events.IsOpened);
+            // The rows are built over frames; the built one carries its ExperienceItem.
+            Transform grid = events.FindChild("activitys/list/right/Grid").transform;
+            GameObject row = null;
+            session.StepUntil(() =>
+            {
+                foreach (Transform child in grid)
+                    if (child.name == id && child.GetComponent<ExperienceItem>() != null) row = child.gameObject;
+                return row != null;
+            });
+            row.GetComponent<UIWidgetContainer>().onClick(row);
+            session.StepUntil(() => tips.IsOpened);
+            Button join = tips.FindInChild<Button>("join");
+            join.onClick(join.gameObject);
+        }
+
         private void OpenOnTheFirstFloor()
         {
-            view.OpenView(441);
+            JoinDailyRow(session, "441");
             session.StepUntil(() => view.m_curInfo != null);
             Assert.Equal(26101u, view.m_curMapId.map);
         }

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.com.game.consts;
 using com.game.module.map;
 using com.game.module.test;
 using Game.Tests.Net;
@@ -10,7 +9,7 @@ namespace Game.Tests.Copy
 {
     // The mysterious-place tower as the program joins it: the server pushes the floor cleared
     // (8_77) to MysteriousPlacesControl, MysteriousPlacesMode keeps it; the tower screen (opened
-    // through its guide id, 514) shows the next floor, its prize and the title to come, and its
+    // by the events screen's daily row 514) shows the next floor, its prize and the title to come, and its
     // challenge button enters that floor's map; its rank button opens the ranking, which asks for
     // it (8_78) and lists it. Answered by the server stand-in from mysterious.script.
     [Collection("AppNet")]
@@ -34,7 +33,7 @@ namespace Game.Tests.Copy
             map.changeScene(10000);
             session.StepUntil(() => map.CurMapId == 10000 && mode.layer == 99101);
             map.ChangeSceneOver();
-            UIGuideConst.openByUIGuideID(UIGuideConst.UI_MYSTERIOUS_PLACES);
+            MaterialCopyTests.JoinDailyRow(session, "514");
             session.StepUntil(() => view.IsOpened);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.com.game.consts;
 using com.game.module.map;
 using com.game.module.test;
 using Game.Tests.Net;
@@ -8,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The survival dungeon as the program joins it: its screen (opened by UI guide 220) asks for
+    // The survival dungeon as the program joins it: its screen (opened by the events screen's daily row 220) asks for
     // the player's best time and entries (8_56) and the ranking (8_57) through
     // SurviveDungeonControl, shows them once the ranking is in, and its enter button takes a free
     // entry to the dungeon's map. Answered by the server stand-in from copy.script.
@@ -40,7 +39,7 @@ namespace Game.Tests.Copy
         [Fact]
         public void ScreenShowsTheBestTimeEntriesAndRankingAndEntersTheDungeon()
         {
-            UIGuideConst.openByUIGuideID(220);
+            MaterialCopyTests.JoinDailyRow(session, "220");
             GameObject screen = null;
             session.StepUntil(() =>
             {
