@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using com.game.module.test;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The brave challenge as the program joins it: BraveChallengeControl asks for the stages
-    // (as its screen does on opening) and BraveChallengeModel keeps them in stage order; a stage
-    // row's button claims a won stage's reward (169_4) or challenges it (169_2, refused here).
+    // The brave challenge as the program joins it: its screen, opened by the events screen's
+    // daily row 562, asks for the stages through BraveChallengeControl and BraveChallengeModel
+    // keeps them in stage order; a stage card's button claims a won stage's reward (169_4) or
+    // challenges it (169_2, refused here).
     // Answered by the server stand-in from copy.script.
     [Collection("AppNet")]
     public class BraveChallengeTests : IDisposable
@@ -21,7 +23,8 @@ namespace Game.Tests.Copy
             ServerSession.Fresh<BraveChallengeControl>();
             mode = ServerSession.Fresh<BraveChallengeModel>();
             List<int> codes = session.Record(mode);
-            Singleton<BraveChallengeControl>.Instance.Request_169_1();
+            ServerSession.Fresh<BraveChallengeView>();
+            MaterialCopyTests.JoinDailyRow(session, "562");
             session.StepUntil(() => codes.Contains(BraveChallengeModel.UPDATE_INFO_INIT));
         }
 
@@ -39,7 +42,15 @@ namespace Game.Tests.Copy
             Assert.Equal("Bo", mode.GetChallengeInfoByStage(1).name);
             Assert.Equal(1u, mode.GetChallengeInfoByStage(1).rewardState);
 
-            Singleton<BraveChallengeControl>.Instance.Request_169_4(1);
+            // The won stage's card (built over frames; its button is joined as the card starts).
+            Button go = null;
+            session.StepUntil(() =>
+            {
+                Transform card = Singleton<BraveChallengeView>.Instance.FindChild("list/sv_/grid_/1").transform;
+                go = card.GetComponent(Internal.Type("Card")) == null ? null : card.Find("btn_go").GetComponent<Button>();
+                return go != null && go.onClick != null;
+            });
+            go.onClick(go.gameObject);
             session.StepUntil(() => mode.GetChallengeInfoByStage(1).rewardState == 2);
             Assert.Equal(0u, mode.GetChallengeInfoByStage(2).rewardState);
         }
