@@ -7,11 +7,12 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // Picking a hang-up spot as the program joins it: the hang-up screen asks for the player's
-    // hang-up info on opening (HangUpControl.Sen_8_80) and, for the monster spot pressed, how
-    // many players hang up on its map (Sen_8_82); HangUpMode keeps both for the screen's labels.
-    // The screen's spot list needs 3D previews and row templates the placeholder lacks, so the
-    // test goes through the control. Answered by the server stand-in from copy.script.
+    // Picking a hang-up spot as the program joins it: the events screen's daily row 561 opens the
+    // hang-up tips, which ask for the player's hang-up info (HangUpControl.Sen_8_80); with liveness
+    // their button opens the hang-up screen on the area the player's level reaches (config.txt
+    // SysSodom), and the monster spot pressed asks how many players hang up on its map (Sen_8_82);
+    // HangUpMode keeps both for the screen's labels. Answered by the server stand-in from
+    // copy.script.
     [Collection("AppNet")]
     public class HangUpTests : IDisposable
     {
@@ -32,15 +33,26 @@ namespace Game.Tests.Copy
         {
             HangUpMode mode = ServerSession.Fresh<HangUpMode>();
             List<int> codes = session.Record(mode);
-            Singleton<HangUpControl>.Instance.Sen_8_80();
-            Singleton<HangUpControl>.Instance.Sen_8_82(26101);
-            session.StepUntil(() => codes.Contains(mode.UPDATE_INFO) && codes.Contains(mode.UPDATE_ROLECOUNT));
+            HangUpTipsView tips = ServerSession.Fresh<HangUpTipsView>();
+            HangUpMainView screen = ServerSession.Fresh<HangUpMainView>();
+            MaterialCopyTests.JoinDailyRow(session, "561");
+            session.StepUntil(() => tips.IsOpened && codes.Contains(mode.UPDATE_INFO));
+            Assert.Equal("40", tips.FindInChild<UILabel>("lab_num").text);
+            Button go = tips.FindInChild<Button>("btn_go");
+            go.onClick(go.gameObject);
+            session.StepUntil(() => screen.IsOpened);
+
+            Button spot = screen.FindInChild<Button>("go_monster/0");
+            Assert.Equal("Stone giant", spot.gameObject.FindInChild<UILabel>("lab_name").text);
+            spot.onClick(spot.gameObject);
+            session.StepUntil(() => codes.Contains(mode.UPDATE_ROLECOUNT));
 
             Assert.Equal(40u, mode.liveness);
             Assert.Equal(7200u, mode.time);
             Assert.Equal(26101u, mode.lastMap);
             Assert.Equal(26101u, mode.mapId);
             Assert.Equal(7u, mode.num);
+            screen.CloseView();
         }
     }
 }
