@@ -1,6 +1,8 @@
 using System;
+using com.game.module.Experience;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.module.Tips;
 using Com.Game.Module.Copy;
 using Game.Tests.Net;
 using UnityEngine;
@@ -9,7 +11,7 @@ using Xunit;
 namespace Game.Tests.Copy
 {
     // The material copies as the program joins them: the material screen (opened on the mount
-    // realm, 441, as the guide opens it) asks for every group's info, CopyControl hands the 8_3
+    // realm, 441, by the events screen's daily row of the same id) asks for every group's info, CopyControl hands the 8_3
     // reply to MaterialCopyModel, the screen shows the entries left on the floor chosen and its
     // button enters the floor's map. Answered by the server stand-in from copy.script.
     [Collection("AppNet")]
@@ -40,7 +42,7 @@ namespace Game.Tests.Copy
 
         private void OpenOnTheFirstFloor()
         {
-            view.OpenView(441);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "441");
             session.StepUntil(() => view.m_curInfo != null);
             Assert.Equal(26101u, view.m_curMapId.map);
         }

@@ -69,17 +69,28 @@ namespace Game.Tests.Welfare
             return view.FindChild("activitys/list/right/Grid/" + name).transform;
         }
 
-        /// <summary>
-        /// As the main view's events button opens the events screen on its daily tab: the daily
-        /// row name opens its tips, whose join opens the activity.
-        /// </summary>
-        internal static void JoinDailyRow(ServerSession session, string name)
+        // As the main view's events button opens the events screen on its daily tab: the daily row
+        // of the activity opens its tips, whose join opens the activity by its guide id.
+        internal static void JoinDailyRow(ServerSession session, string id)
         {
+            // (a fresh mode, whose list of opened rows is kept from its first reading; the rows
+            // read the find-back list asked for on entering the world)
+            ExperienceMode mode = ServerSession.Fresh<ExperienceMode>();
+            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
+            session.StepUntil(() => mode.GetFindBackList() != null);
             ExperienceView events = ServerSession.Fresh<ExperienceView>();
             ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
             events.OpenView(ExperienceViewType.RCHD);
             session.StepUntil(() => events.IsOpened);
-            GameObject row = Row(events, name).gameObject;
+            // The rows are built over frames; the built one carries its ExperienceItem.
+            Transform grid = events.FindChild("activitys/list/right/Grid").transform;
+            GameObject row = null;
+            session.StepUntil(() =>
+            {
+                foreach (Transform child in grid)
+                    if (child.name == id && child.GetComponent<ExperienceItem>() != null) row = child.gameObject;
+                return row != null;
+            });
             row.GetComponent<UIWidgetContainer>().onClick(row);
             session.StepUntil(() => tips.IsOpened);
             Button join = tips.FindInChild<Button>("join");
