@@ -1,18 +1,24 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.module.BabelTower;
+using com.game;
 using com.game.module.BabelTower;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using Game.Tests.Net;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Copy
 {
     // The Babel tower as the program joins it: entering the scene asks for the tower's info
     // (BabelTowerControl.Request_128_1 from AppFacde.InitAfterIntoScene) and BabelTowerMode keeps
-    // it for the tower's battle panel and the map timer. The tower screen (BabelTowerView) is
-    // missing, so nothing in the client sends the transfer (128_2); its refusal is tested through
-    // the control. Answered by the server stand-in from copy.script.
+    // it for the tower's screens and the map timer. The events screen's daily row 402 opens the
+    // tower's screen (BabelTowerView), whose entry enters the first floor; there the floor's screen
+    // (BabelTowerBattleView) opens, and a door (a transfer point of the floor) is chosen by pushing
+    // up on it (ClickEventHandler -> MapControl -> 128_2). Answered by the server stand-in from
+    // copy.script.
     [Collection("AppNet")]
     public class BabelTowerTests : IDisposable
     {
@@ -51,6 +57,55 @@ namespace Game.Tests.Copy
         {
             Singleton<BabelTowerControl>.Instance.Request_128_2(1);
             session.StepUntil(() => session.LastMessage == "The Babel tower is not open now");
+        }
+
+        [Fact]
+        public void TheTowersEntryEntersFloorOneWhoseMiddleDoorLeadsUp()
+        {
+            ServerSession.Fresh<MapControl>();
+            BabelTowerView view = ServerSession.Fresh<BabelTowerView>();
+            ServerSession.Fresh<com.game.module.battle.BattleView>();
+            BabelTowerBattleView floor = ServerSession.Fresh<BabelTowerBattleView>();
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            // (no hero display left by an earlier test: the city's scene makes the role's own)
+            AppMap.Instance.me = null;
+            // The role the start chose (job 1, sex 1), whose display the floors' scenes make.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+            try
+            {
+                Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "402");
+                session.StepUntil(() => view.IsOpened && mode.info.ranks.Count == 2);
+                Assert.Equal("Babel tower floor 1", view.FindInChild<UILabel>("container/floors/Grid/0/name").text);
+                Assert.False(view.FindChild("container/floors/Grid/0/hav").activeSelf);
+                Assert.Equal("Bo", view.FindInChild<UILabel>("container/rank/Grid/0/name").text);
+
+                Button enter = view.FindInChild<Button>("container/btn_enter");
+                enter.onClick(enter.gameObject);
+                session.StepUntil(() => map.CurMapId == 12801 && floor.IsOpened);
+                Assert.Equal("Babel tower floor 1", floor.FindInChild<UILabel>("container/panel/task/name").text);
+
+                // The hero stands on the middle door (tile 5, 6) and pushes the joystick up.
+                AppMap.Instance.me.SetTilePos(5, 6);
+                AppMap.Instance.me.UpdateJoystick(new Vector2(0, 1));
+                session.StepUntil(() => map.CurMapId == 12802);
+                AppMap.Instance.me.UpdateJoystick(Vector2.zero);
+                Assert.Equal(1u, mode.msg128_3.result);
+                Assert.Equal(new List<byte> { 2 }, mode.rightDoor);
+                session.StepUntil(() => floor.IsOpened);
+                Assert.Equal("Babel tower floor 2", floor.FindInChild<UILabel>("container/panel/task/name").text);
+            }
+            finally
+            {
+                floor.CloseView();
+                AppMap.Instance.me = null;
+                map.Clear();
+                ServerSession.Fresh<com.game.module.battle.BattleView>();
+            }
         }
     }
 }

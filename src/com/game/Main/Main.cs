@@ -134,8 +134,10 @@ namespace com.game.Main
                 }
                 Dispatch(data);
             }
-            // The map's displays (players, monsters, ...) move and act once a frame.
+            // The map's displays (players, monsters, ...) move and act once a frame, then the
+            // player's standing (transfer points, the goddess light's area) is checked.
             AppMap.Instance.Render(Time.deltaTime);
+            com.u3d.bases.display.controler.ClickEventHandler.Update();
         }
 
         private void Dispatch(INetData data)

@@ -5,6 +5,7 @@ using UnityEngine;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game.data;
 using com.game.manager;
+using com.game.module.BabelTower;
 using com.game.module.battle;
 using Com.Game.Module.GuardShengZong;
 using com.game.module.loading;
@@ -220,6 +221,11 @@ namespace com.game.module.map
             TestLog("7");
             InitMePos();
             InitMyCamera();
+            // A Babel tower floor's doors are its transfer points, there from the floor's start.
+            if (MapParser.Instance.IsBabelTower)
+            {
+                CreateMapPoint(mapId);
+            }
             loadMapOk = true;
             Singleton<AutoPopPanelControl>.Instance.Begin();
             Singleton<MainView>.Instance.OpenView(false);
@@ -337,6 +343,14 @@ namespace com.game.module.map
         {
             if (transferVo == null)
             {
+                return;
+            }
+            // A Babel tower door is chosen, not passed: the server answers where it leads (128_2
+            // with the door's number, its SysTransPosVo sub_type).
+            if (MapParser.Instance.IsBabelTower)
+            {
+                SysTransPosVo door = BaseDataMgr.instance.GetDataById<SysTransPosVo>((uint)transferVo.id);
+                Singleton<BabelTowerControl>.Instance.Request_128_2((byte)door.sub_type);
                 return;
             }
             bool isBornPlace = transferVo.tar_tx == 0 && transferVo.tar_ty == 0;
