@@ -1,3 +1,4 @@
+using com.game;
 using com.game.data;
 using com.game.utils;
 using com.game.vo;
@@ -6,7 +7,8 @@ using com.u3d.bases.display.vo;
 
 /// <summary>
 /// A trap on the map (collect points, story triggers, damage zones). Its TrapControlerMgr runs
-/// the trap's behaviour; data holds the numbers of the trap table's data column.
+/// the trap's behaviour; data holds the numbers of the trap table's data column. Its vo is of the
+/// trap kind (501), which AppMap files it by, whichever code created it.
 /// </summary>
 public class TrapDisplay : ActionDisplay
 {
@@ -15,8 +17,17 @@ public class TrapDisplay : ActionDisplay
     /// </summary>
     public uint[] data = new uint[0];
 
+    public override TrapVo TrapVo
+    {
+        get
+        {
+            return vo as TrapVo;
+        }
+    }
+
     public override void SetVo(DisplayVo vo)
     {
+        vo.Type = (int)EnumDisplayType.TRAP;
         base.SetVo(vo);
         TrapVo trapVo = vo as TrapVo;
         SysTrapVo sys = trapVo != null ? trapVo.SysTrapVo : null;

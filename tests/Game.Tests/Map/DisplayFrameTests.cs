@@ -24,6 +24,21 @@ namespace Game.Tests.Map
 
         public DisplayFrameTests()
         {
+            NewHero();
+            MapMode map = Singleton<MapMode>.Instance;
+            MapParser.Instance.ResetMap();
+            map.changeScene(10000u);
+            client.StepUntil(() => map.CurMapId == 10000u);
+            map.ChangeSceneOver();
+            client.StepUntil(() => !MapParser.Instance.IsChange && AppMap.Instance.me != null);
+        }
+
+        /// <summary>
+        /// The role the start chose, before its first scene makes its display (the gathering tests
+        /// walk it too).
+        /// </summary>
+        internal static void NewHero()
+        {
             // The models' action data, as the start loads it (its idle turns to run on walking).
             ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             MeVo.instance.job = 1;
@@ -32,14 +47,8 @@ namespace Game.Tests.Map
             // neither jumps nor walks.
             MeVo.instance.CurHp = 100;
             ServerSession.Fresh<MapControl>();
-            MapMode map = Singleton<MapMode>.Instance;
-            map.Clear();
+            Singleton<MapMode>.Instance.Clear();
             AppMap.Instance.me = null;
-            MapParser.Instance.ResetMap();
-            map.changeScene(10000u);
-            client.StepUntil(() => map.CurMapId == 10000u);
-            map.ChangeSceneOver();
-            client.StepUntil(() => !MapParser.Instance.IsChange && AppMap.Instance.me != null);
         }
 
         public void Dispose()

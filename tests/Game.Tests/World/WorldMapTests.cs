@@ -51,8 +51,11 @@ namespace Game.Tests.World
             AppMap.Instance.me = null;
         }
 
-        /// <summary>Opens the world map from the main screen and presses entry index.</summary>
-        private void PressWorldMapEntry(int index)
+        /// <summary>
+        /// Opens the world map from the main screen and presses entry index (the gathering tests
+        /// take the player to the wild field this way too).
+        /// </summary>
+        internal static void PressWorldMapEntry(ServerSession session, int index)
         {
             Button map = Singleton<MainLeftView>.Instance.FindInChild<Button>("map");
             map.onClick(map.gameObject);
@@ -71,7 +74,7 @@ namespace Game.Tests.World
         [Fact]
         public void PressingAWorldMapEntryTakesThePlayerToThatMap()
         {
-            PressWorldMapEntry(0);
+            PressWorldMapEntry(session, 0);
             session.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
             Assert.Equal(99999u, Singleton<MapMode>.Instance.CurMapId);
             Assert.Equal(99999u, MapParser.Instance.MapId);
@@ -80,7 +83,7 @@ namespace Game.Tests.World
         [Fact]
         public void RefusedMapChangeShowsTheErrorAndKeepsTheMap()
         {
-            PressWorldMapEntry(12);
+            PressWorldMapEntry(session, 12);
             session.StepUntil(() => session.Shown.Contains("The server is full"));
             Assert.False(Singleton<MapMode>.Instance.IsChangingScene);
             Assert.Equal(10000u, MapParser.Instance.MapId);
