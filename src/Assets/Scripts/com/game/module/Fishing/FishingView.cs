@@ -63,6 +63,11 @@ namespace Assets.Scripts.com.game.module.Fishing
             }
         }
 
+        public override bool IsLazyUI
+        {
+            get { return false; }
+        }
+
         protected override void Init()
         {
             base.Init();
