@@ -74,7 +74,10 @@ namespace com.game
         /// </summary>
         public GameObject AddItem(string name, Transform target, Type type, int depth = 0, Vector3 offset = default(Vector3))
         {
-            GameObject item = new GameObject(name);
+            // The item's prefab is missing art: a blank placeholder copy, whose lookups find blank
+            // children (the npc head's "task" and "jiantou").
+            GameObject item = (GameObject)Object.Instantiate(GameObject.CreatePlaceholder(name));
+            item.name = name;
             item.transform.parent = GetGroup(type).transform;
             if (target != null)
             {

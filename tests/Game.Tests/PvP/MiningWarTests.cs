@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using com.game;
+using com.game.module.map;
 using com.game.module.test;
+using com.u3d.bases.display.character;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -18,9 +21,15 @@ namespace Game.Tests.PvP
         private ServerSession session;
         private MiningWarMode model;
 
-        private GameObject Open(string script)
+        private GameObject Open(string script, bool inCity = false)
         {
             session = new ServerSession("../PvP/" + script);
+            if (inCity)
+            {
+                // The server puts the player in the main city (4_1), whose npc 100001 loads.
+                Game.Tests.Trade.GoodsLimitsShopTests.EnterCity(session, 0, 0);
+                session.StepUntil(() => AppMap.Instance.GetNpc("100001") != null);
+            }
             ServerSession.Fresh<MiningWarControl>();
             model = ServerSession.Fresh<MiningWarMode>();
             ServerSession.Fresh<MiningWarView>();
@@ -34,6 +43,9 @@ namespace Game.Tests.PvP
 
         public void Dispose()
         {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
             session.Dispose();
             ServerSession.Fresh(typeof(MiningWarControl));
             ServerSession.Fresh(typeof(MiningWarMode));
@@ -46,10 +58,12 @@ namespace Game.Tests.PvP
             start.onClick(start.gameObject);
         }
 
+        // Digging from the main city, where the player stands: the dig hides the arrow over each
+        // of the city's NPCs (their head items, made as the scene's NPCs load).
         [Fact]
         public void MineViewShowsTheDigsLeftAndStartDigs()
         {
-            GameObject view = Open("pvp.script");
+            GameObject view = Open("pvp.script", true);
             Assert.Contains("今日剩余[DEBE7C]3/5", view.FindInChild<UILabel>("npcTips/times").text);
             Assert.Equal("Master miner", view.FindInChild<UILabel>("lvl").text);
 
@@ -57,6 +71,9 @@ namespace Game.Tests.PvP
             session.StepUntil(() => !Singleton<MiningWarView>.Instance.IsOpened);
             Assert.Equal(2u, model.info.digRemainTimes);
             Assert.Contains("开始挖矿", session.Shown);
+            NpcDisplay npc = AppMap.Instance.GetNpc("100001");
+            Assert.Equal(Vector3.zero, npc.minerInfo.transform.localScale);
+            Assert.Equal("领取奖励", npc.minerInfo.FindInChild<UILabel>("name").text);
         }
 
         [Fact]

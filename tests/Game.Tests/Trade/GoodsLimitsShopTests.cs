@@ -67,6 +67,14 @@ namespace Game.Tests.Trade
         /// </summary>
         private void EnterCityAndAskForTheShop(uint x, uint y)
         {
+            EnterCity(session, x, y);
+            Singleton<GoodsLimitsShopControl>.Instance.Sen_5_40();
+        }
+
+        /// <summary>The server puts the player in the main city (4_1), on the born point or on
+        /// tile (x, y), and the scene change is over.</summary>
+        internal static void EnterCity(ServerSession session, uint x, uint y)
+        {
             ServerSession.Fresh<MapControl>();
             MapMode map = Singleton<MapMode>.Instance;
             map.Clear();
@@ -77,7 +85,6 @@ namespace Game.Tests.Trade
             MapParser.Instance.MapId = 0;
             map.changeScene(10000, x == 0 && y == 0, x, y);
             session.StepUntil(() => changes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
-            Singleton<GoodsLimitsShopControl>.Instance.Sen_5_40();
         }
 
         private GameObject Slot(int n)
