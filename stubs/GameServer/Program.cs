@@ -6,6 +6,7 @@
 namespace GameServerStandIn
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Net;
     using System.Net.Sockets;
@@ -65,6 +66,8 @@ namespace GameServerStandIn
         private uint key;
         private int seq;
         private string name;
+        /// <summary>The `later` frames of the last request's rule, sent after the next request.</summary>
+        private List<Reply> later = new List<Reply>();
 
         public Connection(Socket socket, Script script)
         {
@@ -115,6 +118,8 @@ namespace GameServerStandIn
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
                 Rule rule = script.Find(cmd, body);
+                List<Reply> due = later;
+                later = new List<Reply>();
                 if (rule == null)
                 {
                     Console.WriteLine(name + " no rule for " + Script.CommandName(cmd));
@@ -123,22 +128,29 @@ namespace GameServerStandIn
                 {
                     return;
                 }
+                Send(due);
             }
         }
 
         /// <summary>Sends the rule's replies; false when the rule closes the connection.</summary>
         private bool Apply(Rule rule)
         {
-            foreach (Reply reply in rule.Replies)
-            {
-                Console.WriteLine(name + " -> " + Script.CommandName(reply.Cmd) + " " + BitConverter.ToString(reply.Body));
-                socket.Send(Frame(reply.Cmd, reply.Body));
-            }
+            Send(rule.Replies);
+            later.AddRange(rule.Later);
             if (rule.SetsCrypto)
             {
                 key = rule.Crypto;
             }
             return !rule.Close;
+        }
+
+        private void Send(List<Reply> replies)
+        {
+            foreach (Reply reply in replies)
+            {
+                Console.WriteLine(name + " -> " + Script.CommandName(reply.Cmd) + " " + BitConverter.ToString(reply.Body));
+                socket.Send(Frame(reply.Cmd, reply.Body));
+            }
         }
 
         private byte[] Frame(uint cmd, byte[] body)

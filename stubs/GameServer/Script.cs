@@ -20,6 +20,7 @@ namespace GameServerStandIn
         public uint Cmd;
         public byte[] Prefix;
         public List<Reply> Replies = new List<Reply>();
+        public List<Reply> Later = new List<Reply>();
         public bool SetsCrypto;
         public uint Crypto;
         public bool Close;
@@ -71,6 +72,13 @@ namespace GameServerStandIn
                         reply.Cmd = ParseCommand(t[1]);
                         reply.Body = Encode(t, 2);
                         rule.Replies.Add(reply);
+                    }
+                    else if (t[0] == "later")
+                    {
+                        Reply reply = new Reply();
+                        reply.Cmd = ParseCommand(t[1]);
+                        reply.Body = Encode(t, 2);
+                        rule.Later.Add(reply);
                     }
                     else if (t[0] == "crypto")
                     {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using com.game.module.Experience;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
-using com.game.module.Tips;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
@@ -13,32 +11,50 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The treasure robber's HP-rate rewards as the program joins them: the server tells the
-    // rewards waiting (139_3, here on entering the map) to RobberTreasureBattleControl, RobberTreasureBattleMode keeps them
-    // and the main screen shows the robber's gift; pressing it claims the first (139_4) and the
-    // gift goes; a refused claim shows its error. The player reaches the robber's map from the
-    // events screen's daily row (411), whose join shows the invitation, taken on a wild map.
-    // Answered by the server stand-in from
-    // robber.script.
+    // The treasure robber from the events screen's daily row (411), whose join shows the
+    // invitation, taken on a wild map to the robber's map (21001), and its HP-rate rewards as the
+    // program joins them: in the map the server tells the rewards waiting (139_3) to
+    // RobberTreasureBattleControl, RobberTreasureBattleMode keeps them and the main screen shows
+    // the robber's gift; pressing it claims the first (139_4) and the gift goes; a refused claim
+    // shows its error. Answered by the server stand-in from robber.script.
     [Collection("AppNet")]
     public class RobberTreasureTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Copy/robber.script");
         private RobberTreasureBattleMode mode;
         private GameObject gift;
+        private GameObject invitation;
 
         public RobberTreasureTests()
         {
             mode = ServerSession.Fresh<RobberTreasureBattleMode>();
             ServerSession.Fresh<RobberTreasureBattleControl>();
             ServerSession.Fresh<MapControl>();
+            // The row's join asks for the robber's opening level.
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(30);
             MapMode map = Singleton<MapMode>.Instance;
             map.Clear();
-            com.game.MapParser.Instance.MapId = 10000;
+            map.ChangeSceneOver();
+            map.changeScene(10001);
+            session.StepUntil(() => map.CurMapId == 10001);
+            map.ChangeSceneOver();
+            // The main screen on the wild map, as the scene's loading opens it.
             Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainView>.Instance.IsOpened);
-            map.changeScene(10000);
-            session.StepUntil(() => map.CurMapId == 10000 && mode.giftId.Count == 1);
+            session.StepUntil(() => Singleton<MainBottomView>.Instance.IsOpened);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "411");
+            // The events screen, which hides the main screen, is closed to see the invitation.
+            Button close = Singleton<ExperienceView>.Instance.FindInChild<Button>("btn_close");
+            close.onClick(close.gameObject);
+            invitation = Singleton<MainBottomView>.Instance.FindChild("robberTreasure");
+            Assert.True(invitation.activeSelf);
+            Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");
+            go.onClick(go.gameObject);
+            session.StepUntil(() => map.CurMapId == 21001);
+            // The main screen again on the robber's map, where the server tells the rewards waiting.
+            map.ChangeSceneOver();
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => mode.giftId.Count == 1);
             gift = Singleton<MainView>.Instance.FindChild("RobberTreasureGift");
         }
 
@@ -50,8 +66,9 @@ namespace Game.Tests.Copy
         }
 
         [Fact]
-        public void GiftOnTheMainScreenClaimsTheRewardAndGoes()
+        public void DailyRowsInvitationTakesThePlayerToTheRobbersMapWhoseGiftClaimsTheRewardAndGoes()
         {
+            Assert.False(invitation.activeSelf);
             Assert.True(gift.activeSelf);
             gift.GetComponent<UIWidgetContainer>().onClick(gift);
             session.StepUntil(() => mode.giftId.Count == 0);
@@ -66,33 +83,6 @@ namespace Game.Tests.Copy
             session.StepUntil(() => session.LastMessage == "This reward has been taken already");
             Assert.Single(mode.giftId);
             Assert.True(gift.activeSelf);
-        }
-
-        [Fact]
-        public void DailyRowsInvitationOnAWildMapTakesThePlayerToTheRobbersMap()
-        {
-            // The row's join asks for the robber's opening level.
-            ServerSession.Listen<RoleControl>();
-            session.PushLevel(30);
-            MapMode map = Singleton<MapMode>.Instance;
-            map.ChangeSceneOver();
-            map.changeScene(10001);
-            session.StepUntil(() => map.CurMapId == 10001);
-            map.ChangeSceneOver();
-            // The main screen again on the new map, as the scene's loading opens it.
-            Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainBottomView>.Instance.IsOpened);
-            ExperienceMode experience = ServerSession.Fresh<ExperienceMode>();
-            // As on entering the world.
-            Internal.Call(Internal.Fresh("com.game.module.Experience.ExperienceControl"), "RewardFindInfoMsgs");
-            session.StepUntil(() => experience.GetFindBackList() != null);
-            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "411");
-            GameObject invitation = Singleton<MainBottomView>.Instance.FindChild("robberTreasure");
-            Assert.True(invitation.activeSelf);
-            Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");
-            go.onClick(go.gameObject);
-            session.StepUntil(() => map.CurMapId == 21001);
-            Assert.False(invitation.activeSelf);
         }
     }
 }
