@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.FiveRefine;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -11,14 +12,17 @@ namespace Game.Tests.Copy
 {
     // The inscription trials (the copy hub's five-refine tab) as the program joins them: the tab
     // asks for the trials on opening (FiveRefineMode.RequestRefineInfo), FiveRefineControl hands
-    // them to the mode and the tab's view shows a card a trial; a refused double reward claim (the
-    // reward screen's double button) shows its error. Answered by the server stand-in from
-    // copy.script.
+    // them to the mode and the tab's view shows a card a trial; a 3-star trial's sweep (from level
+    // 50) gets its result, which opens the reward screen, whose free claim is taken; a refused
+    // double reward claim (the reward screen's double button) shows its error. Answered by the
+    // server stand-in from copy.script.
     [Collection("AppNet")]
     public class FiveRefineTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Copy/copy.script");
         private FiveRefineMode mode;
+        private int level = MeVo.instance.Level;
+        private uint mapId = com.game.MapParser.Instance.MapId;
 
         public FiveRefineTests()
         {
@@ -28,6 +32,8 @@ namespace Game.Tests.Copy
 
         public void Dispose()
         {
+            MeVo.instance.Level = level;
+            com.game.MapParser.Instance.MapId = mapId;
             session.Dispose();
         }
 
@@ -48,25 +54,65 @@ namespace Game.Tests.Copy
         [Fact]
         public void TheHubsTabShowsTheTrialsCards()
         {
+            Transform first = Card(OpenTab(), "Inscription trial 1");
+            Assert.Equal("已全部通关", first.Find("sldWave/wave").GetComponent<UILabel>().text);
+            Singleton<CopyMainView>.Instance.CloseView();
+        }
+
+        private FiveRefineView OpenTab()
+        {
             CopyMainView hub = ServerSession.Fresh<CopyMainView>();
             FiveRefineView view = ServerSession.Fresh<FiveRefineView>();
             hub.OpenView();
             session.StepUntil(() => hub.IsOpened);
             hub.ckb_FiveRefine.value = true;
             session.StepUntil(() => view.IsOpened && mode.refineList != null);
+            return view;
+        }
+
+        private Transform Card(FiveRefineView view, string name)
+        {
             Transform grid = view.FindChild("main/Items/Grid").transform;
-            Transform first = null;
+            Transform found = null;
             session.StepUntil(() =>
             {
                 foreach (Transform card in grid)
                 {
-                    if (card.gameObject.activeSelf && card.Find("lab_name").GetComponent<UILabel>().text == "[5B3818]Inscription trial 1[-]")
-                        first = card;
+                    if (card.gameObject.activeSelf && card.Find("lab_name").GetComponent<UILabel>().text == "[5B3818]" + name + "[-]")
+                        found = card;
                 }
-                return first != null;
+                return found != null;
             });
-            Assert.Equal("已全部通关", first.Find("sldWave/wave").GetComponent<UILabel>().text);
-            hub.CloseView();
+            return found;
+        }
+
+        /// <summary>
+        /// A 3-star trial's sweep (offered from level 50), once its price and the missing sweep
+        /// ticket are confirmed, gets the trial's result, which opens the reward screen with the
+        /// double price of its goods; the free claim is taken and the screen closes.
+        /// </summary>
+        [Fact]
+        public void AThreeStarTrialsSweepOpensItsRewardWhoseFreeClaimIsTaken()
+        {
+            // A level-50 hero in the main city.
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(50);
+            com.game.MapParser.Instance.MapId = 10000;
+            Transform second = Card(OpenTab(), "Inscription trial 2");
+            FiveRefineRewardView reward = ServerSession.Fresh<FiveRefineRewardView>();
+            Button sweep = second.Find("btnGrp/btn_sd").GetComponent<Button>();
+            Assert.True(sweep.gameObject.activeInHierarchy);
+            sweep.onClick(sweep.gameObject);
+            // The sweep's price, then the missing sweep ticket, are confirmed.
+            session.PressConfirmOk();
+            session.PressConfirmOk();
+            session.StepUntil(() => reward.IsOpened);
+            Assert.Equal("6", reward.FindInChild<UILabel>("top/rank_up/btn_duobei/reward/num").text);
+            Button free = reward.FindInChild<Button>("top/rank_up/btn_danbei");
+            free.onClick(free.gameObject);
+            Assert.False(reward.IsOpened);
+            session.Step(10);
+            Assert.Empty(session.Shown);
         }
 
         [Fact]
