@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +18,8 @@ namespace Game.Tests.Copy
     // program joins them: in the map the server tells the rewards waiting (139_3) to
     // RobberTreasureBattleControl, RobberTreasureBattleMode keeps them and the main screen shows
     // the robber's gift; pressing it claims the first (139_4) and the gift goes; a refused claim
-    // shows its error. Answered by the server stand-in from robber.script.
+    // shows its error. Answered by the server stand-in from robber.script (the rewards' push
+    // given as a received frame).
     [Collection("AppNet")]
     public class RobberTreasureTests : IDisposable
     {
@@ -51,10 +54,18 @@ namespace Game.Tests.Copy
             Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");
             go.onClick(go.gameObject);
             session.StepUntil(() => map.CurMapId == 21001);
-            // The main screen again on the robber's map, where the server tells the rewards waiting.
+            // The main screen again on the robber's map, as the scene's loading opens it; in the map
+            // the server tells the rewards waiting (139_3: i16 count + (u32 key u32 val)): reward 5.
             map.ChangeSceneOver();
             Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => mode.giftId.Count == 1);
+            session.StepUntil(() => Singleton<MainView>.Instance.IsOpened);
+            MemoryStream rewards = new MemoryStream();
+            proto_util.writeUByte(rewards, 139);
+            proto_util.writeUByte(rewards, 3);
+            proto_util.writeShort(rewards, 1);
+            proto_util.writeUInt(rewards, 5);
+            proto_util.writeUInt(rewards, 1);
+            session.Push(rewards);
             gift = Singleton<MainView>.Instance.FindChild("RobberTreasureGift");
         }
 

@@ -148,7 +148,11 @@ namespace Game.Tests.Net
             Push(ms);
         }
 
-        private void Push(MemoryStream body)
+        /// <summary>
+        /// A frame the server pushes on its own (body: module, command, then the fields),
+        /// dispatched as a received frame in the next step.
+        /// </summary>
+        public void Push(MemoryStream body)
         {
             byte[] bytes = body.ToArray();
             NetData frame = new NetData(bytes.Length);
