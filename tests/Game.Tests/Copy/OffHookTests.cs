@@ -1,7 +1,10 @@
 using System;
+using com.game.module.Mall;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.OffHook;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -11,7 +14,9 @@ namespace Game.Tests.Copy
     // The offline hang-up reward as the program joins it: entering the scene asks for the hang-up
     // info (OffHookControl -> OffHookMode, as AppFacde.InitAfterIntoScene does); with goods
     // waiting after more than a minute hung up, the tip opens once the scene is entered, shows
-    // them, and its claim button claims them. Answered by the server stand-in from copy.script.
+    // them, and its claim button claims them. The events screen's hang-up row (298) opens the quick
+    // buy of the hang-up time item, as the mall lists it, whose buy button buys one. Answered by
+    // the server stand-in from copy.script.
     [Collection("AppNet")]
     public class OffHookTests : IDisposable
     {
@@ -56,6 +61,31 @@ namespace Game.Tests.Copy
             get.onClick(get.gameObject);
             session.StepUntil(() => mode.info.goods.Count == 0);
             Assert.False(tip.IsOpened);
+        }
+
+        [Fact]
+        public void TheEventsScreensRowBuysHangUpTimeInItsQuickBuy()
+        {
+            ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<GoodsControl>();
+            MallMode mall = ServerSession.Fresh<MallMode>();
+            ServerSession.Fresh<MallControl>();
+            OffHookQuickBuyView buy = ServerSession.Fresh<OffHookQuickBuyView>();
+            session.PushMoney(0, 100);
+            // As on entering the world.
+            mall.ApplyLimitInfo(2, true);
+            session.StepUntil(() => mall.limit.ContainsKey(2));
+
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "298");
+            session.StepUntil(() => buy.IsOpened);
+            Assert.Equal("20", buy.FindInChild<UILabel>("info/itemPrice").text);
+            Button press = buy.FindInChild<Button>("info/btn_buy");
+            press.onClick(press.gameObject);
+            session.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100242) == 1);
+            Assert.False(buy.IsOpened);
+            Assert.Equal(80u, MeVo.instance.diamond);
+            Assert.Equal(4u, mall.GetLimitGoods(2, 21).count);
+            Singleton<ExperienceView>.Instance.CloseView();
         }
     }
 }
