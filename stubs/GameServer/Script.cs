@@ -66,19 +66,12 @@ namespace GameServerStandIn
                     {
                         throw new FormatException("'" + t[0] + "' outside a rule");
                     }
-                    else if (t[0] == "reply")
+                    else if (t[0] == "reply" || t[0] == "later")
                     {
                         Reply reply = new Reply();
                         reply.Cmd = ParseCommand(t[1]);
                         reply.Body = Encode(t, 2);
-                        rule.Replies.Add(reply);
-                    }
-                    else if (t[0] == "later")
-                    {
-                        Reply reply = new Reply();
-                        reply.Cmd = ParseCommand(t[1]);
-                        reply.Body = Encode(t, 2);
-                        rule.Later.Add(reply);
+                        (t[0] == "reply" ? rule.Replies : rule.Later).Add(reply);
                     }
                     else if (t[0] == "crypto")
                     {

@@ -86,42 +86,19 @@ namespace Assets.Scripts.com.game.module.BabelTower
             lab_time.text = TimeUtil.GetTimeHhmm(info.endTime);
             // A floor's reward is taken when its map is in rewardedLayers, as the floor's own
             // screen reads it.
-            for (int i = 0; i < grid_floor.transform.childCount || i < floors.Count; i++)
+            List<GameObject> items = grid_floor.GetGameObjList(floor, floors.Count, true);
+            for (int i = 0; i < floors.Count; i++)
             {
-                GameObject item = Row(grid_floor, floor, i, i < floors.Count);
-                if (i < floors.Count)
-                {
-                    NGUITools.FindInChild<UILabel>(item, "name").text = BaseDataMgr.instance.GetMapVo(floors[i].map).name;
-                    NGUITools.FindChild(item, "hav").SetActive(info.rewardedLayers.Contains((ushort)floors[i].map));
-                }
+                NGUITools.FindInChild<UILabel>(items[i], "name").text = BaseDataMgr.instance.GetMapVo(floors[i].map).name;
+                NGUITools.FindChild(items[i], "hav").SetActive(info.rewardedLayers.Contains((ushort)floors[i].map));
             }
-            grid_floor.Reposition();
             List<PCustomDataType.PKeyString> ranks = info.ranks.OrderBy(g => g.key).ToList();
-            for (int i = 0; i < grid_rank.transform.childCount || i < ranks.Count; i++)
+            items = grid_rank.GetGameObjList(rank, ranks.Count, true);
+            for (int i = 0; i < ranks.Count; i++)
             {
-                GameObject item = Row(grid_rank, rank, i, i < ranks.Count);
-                if (i < ranks.Count)
-                {
-                    NGUITools.FindInChild<UILabel>(item, "name").text = ranks[i].val;
-                    NGUITools.FindInChild<UILabel>(item, "lvl").text = ranks[i].key.ToString();
-                }
+                NGUITools.FindInChild<UILabel>(items[i], "name").text = ranks[i].val;
+                NGUITools.FindInChild<UILabel>(items[i], "lvl").text = ranks[i].key.ToString();
             }
-            grid_rank.Reposition();
-        }
-
-        /// <summary>
-        /// Row i of the grid, by name, cloned from the template when missing, shown or hidden.
-        /// </summary>
-        private GameObject Row(UIGrid grid, GameObject template, int i, bool shown)
-        {
-            GameObject item = grid.FindChild(i.ToString());
-            if (item == null)
-            {
-                item = NGUITools.AddChild(grid.gameObject, template);
-                item.name = i.ToString();
-            }
-            item.SetActive(shown);
-            return item;
         }
 
         /// <summary>
