@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Role.Goods;
+using com.game;
 using com.game.consts;
 using Com.Game.Module.Role;
 using com.game.module.main;
@@ -13,8 +14,8 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The currency store (StoreShopView), opened by the main view's store button
-    // (MainTopRightView.StoreOnClick): opening asks for the general store's goods (15_13) and lists
+    // The currency store (StoreShopView), opened by the main view's store button (btn_store,
+    // MainTopRightView.StoreOnClick): opening asks for the general store's goods (15_13) and lists
     // them with the first selected in the buy panel (StoreShopAlertView), whose buy button buys
     // it (15_14); the refresh button asks for new goods (15_15) once confirmed. StoreControl hands
     // the replies to StoreMode. Answers come from trade.script.
@@ -34,7 +35,10 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<StoreShopAlertView>();
             ServerSession.Fresh<GoodsGuideToGetView>();
             session.PushMoney(5000, 100);
-            Internal.Call(ServerSession.Fresh<MainTopRightView>(), "StoreOnClick", new GameObject("btn_store"));
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.FindChild("container/content/horizontal/btn_store"));
             session.StepUntil(() => view.IsOpened && Goods != null);
         }
 
@@ -42,6 +46,7 @@ namespace Game.Tests.Trade
         {
             Singleton<GoodsGuideToGetView>.Instance.CloseView();
             view.CloseView();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 

@@ -890,6 +890,7 @@ namespace com.game.module.main
             btnLilian.onClick = LilianOnClick;
 
             btnLoginGift.onClick = loginOnClick;
+            NGUITools.FindInChild<Button>(horizontal, "btn_store").onClick = StoreOnClick;
             if (btnQQInvite != null)
             {
                 btnQQInvite.gameObject.SetActive(false);

@@ -168,6 +168,9 @@ namespace com.game.module.Alchemy.SimpleBag
             toggleArr.Add(onbag);
             toggleArr.Add(ConstellationBtn);
             toggleArr.Add(ondragon);
+            // Loads both lists without drawing. The grid is filled when a tab toggle turns on,
+            // through OnBody or OnBag.
+            ReLoad(true);
             // Every tab is hidden first, and then only the tabs for this state are re-shown.
             HideTab();
             switch (curState)
@@ -196,9 +199,6 @@ namespace com.game.module.Alchemy.SimpleBag
             }
 
             grid.Reposition();
-            // Loads both lists without drawing. The grid is filled when a tab toggle turns on,
-            // through OnBody or OnBag.
-            ReLoad(true);
         }
 
         public override void RegisterUpdateHandler()

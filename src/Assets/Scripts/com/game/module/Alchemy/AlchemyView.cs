@@ -95,6 +95,8 @@ namespace Assets.Scripts.com.game.module.Alchemy
             m_refineView = Singleton<RefineView>.Instance; m_refineView.gameObject = FindChild("zhuling");
             m_attachMagicView = Singleton<AttachMagicView>.Instance; m_attachMagicView.gameObject = FindChild("attachMagic");
             m_synthesisView = Singleton<EquipSynthesisView>.Instance; m_synthesisView.gameObject = FindChild("Synthesis");
+            Singleton<RebornView>.Instance.gameObject = FindChild("chongsheng");
+            txtTitle = FindInChild<UILabel>("title");
             FindInChild<Button>("btn_close").onClick = (GameObject o) =>
             {
                 CloseView();
@@ -107,6 +109,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             m_toggles[(uint)AlchemyType.Forge] = FindInChild<UIToggle>("function/chb_menu_gaizao");
             m_toggles[(uint)AlchemyType.AttachMagic] = FindInChild<UIToggle>("function/chb_menu_attachMagic");
             m_toggles[(uint)AlchemyType.Synthesis] = FindInChild<UIToggle>("function/chb_menu_synthesis");
+            FindInChild<UIToggle>("function/chb_menu_reborn").onStateChange = onRebornStateChange;
             // Each tab has an "hhhd" badge child. Badges start hidden until HandleAfterOpenView
             // computes them.
             hhhd_refine = NGUITools.FindChild(m_toggles[(uint)AlchemyType.Refine].gameObject, "hhhd");
