@@ -179,10 +179,13 @@ public class RoleSkillViewControl : BaseControl<RoleSkillViewControl>
         }
         else if (this.m_type == 5u)
         {
-            // Type 5 only stores the values; no character or view refresh happens.
+            // Type 5 is the start's skill info: the skills in use become the hero's (its skill
+            // controller learns them); no view refresh happens.
             Singleton<RoleSkillModel>.Instance.SkillPoint = msg_13_.skillPoint;
             Singleton<RoleSkillModel>.Instance.MySkills = msg_13_.skillList;
             Singleton<RoleSkillModel>.Instance.UsingSkills = msg_13_.onUse;
+            MeVo.instance.skills = msg_13_.onUse;
+            AppMap.Instance.me.Initkill();
         }
         Singleton<SkillMode>.Instance.ChangeCheckState();
     }

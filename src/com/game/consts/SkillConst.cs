@@ -16,12 +16,7 @@ namespace com.game.consts
         public const uint POWER = 99;
 
         /// <summary>
-        /// Skill slot (position) of the normal attacks.
-        /// </summary>
-        public const int NORMAL_POSITION = 0;
-
-        /// <summary>
-        /// The skills vo fights with: its normal attacks first (slot 0, in id order), then its
+        /// The skills vo fights with: its normal attacks first (is_normal_attack, in id order), then its
         /// other skills, then the skills its equipment, mount and guarder give. Each id once.
         /// </summary>
         public static List<uint> AddNomalSkillList(BaseRoleVo vo)
@@ -35,7 +30,7 @@ namespace com.game.consts
             foreach (uint id in vo.skills)
             {
                 SysSkillBaseVo skill = BaseDataMgr.instance.GetSysSkillBaseVo(id);
-                if (skill != null && skill.position == NORMAL_POSITION)
+                if (skill != null && skill.is_normal_attack)
                 {
                     list.Add(id);
                 }

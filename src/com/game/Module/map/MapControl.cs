@@ -221,6 +221,11 @@ namespace com.game.module.map
             TestLog("7");
             InitMePos();
             InitMyCamera();
+            // Off synced maps the client makes the layout's monsters itself.
+            if (!MapParser.Instance.NeedSyn)
+            {
+                CreateMonsters(0, true);
+            }
             // A Babel tower floor's doors are its transfer points, there from the floor's start.
             if (MapParser.Instance.IsBabelTower)
             {
@@ -435,25 +440,49 @@ namespace com.game.module.map
         public void RefreshMonster()
         {
             List<uint> waves = Singleton<MapMode>.Instance.waitMonList;
-            MapDataVo data = MapParser.Instance.mapDataVo;
-            if (waves.Count == 0 || data == null || data.elements == null)
+            if (waves.Count == 0)
             {
                 return;
             }
             uint wave = waves[0];
             waves.RemoveAt(0);
+            CreateMonsters(wave, false);
+        }
+
+        /// <summary>
+        /// Makes the monster elements (itemType 5) of the loaded layout: those of group wave, or
+        /// all of them. A monster goes by its row's id * 64 + its place among the layout's
+        /// monsters (as the client's other monsters do), starts with its row's full hp, and its
+        /// death is reported to the server (MapMode.MonsterDeath).
+        /// </summary>
+        public void CreateMonsters(uint wave, bool all)
+        {
+            MapDataVo data = MapParser.Instance.mapDataVo;
+            if (data == null || data.elements == null)
+            {
+                return;
+            }
+            uint no = 0;
             foreach (MapElementVo element in data.elements)
             {
-                if (element.monsterGroup == wave)
+                if (element.itemType != ItemTypeConstant.MONSTER)
+                {
+                    continue;
+                }
+                if (all || element.monsterGroup == wave)
                 {
                     MonsterVo vo = new MonsterVo();
                     vo.monsterId = (uint)element.id;
-                    vo.Id = (ulong)element.id * 64 + (ulong)element.tx;
+                    vo.Id = (ulong)vo.monsterId * 64 + no;
                     vo.X = element.x;
                     vo.Y = element.z;
-                    Singleton<MapMode>.Instance.GetMonsterBaseAttr(vo);
+                    if (Singleton<MapMode>.Instance.GetMonsterBaseAttr(vo))
+                    {
+                        vo.CurHp = vo.Hp;
+                    }
                     DisplayCreater.CreateMonster(vo, true, null);
                 }
+                no++;
             }
         }
 

@@ -303,17 +303,20 @@ namespace com.game.module.fight.arpg
         }
 
         /// <summary>
-        /// vo loses its last curHp and its display dies.
+        /// vo loses its last curHp and its display dies: the display's hp set to 0 reports the
+        /// death (DoDeath), then its death action plays.
         /// </summary>
         public void OtherDead(BaseRoleVo vo, ActionDisplay display, ulong curHp)
         {
             if (vo == null) return;
-            vo.CurHp = 0;
-            if (display != null)
+            if (display == null)
             {
-                display.OnHpChange();
-                display.Death();
+                vo.CurHp = 0;
+                return;
             }
+            display.CurHp = 0;
+            display.OnHpChange();
+            display.Death();
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
         /// </summary>
         public List<uint> learnedSkills = new List<uint>();
         /// <summary>
-        /// The normal attacks (slot 0 skills) in combo order.
+        /// The normal attacks (is_normal_attack) in combo order.
         /// </summary>
         public List<SysSkillBaseVo> normalAttack = new List<SysSkillBaseVo>();
         /// <summary>
@@ -101,7 +101,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                     continue;
                 }
                 learnedSkills.Add(id);
-                if (vo.position == SkillConst.NORMAL_POSITION)
+                if (vo.is_normal_attack)
                 {
                     normalAttack.Add(vo);
                 }
@@ -249,7 +249,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             }
             // A skill (not a normal attack, whose combo goes on during its action) that may not
             // be interrupted holds the next one back until it ends.
-            if (currentDamage != null && currentDamage.skillVo.position != SkillConst.NORMAL_POSITION && !CanBeBreak())
+            if (currentDamage != null && !currentDamage.skillVo.is_normal_attack && !CanBeBreak())
             {
                 CacheSkillGroup = vo.skill_group;
                 return USE_BUSY;
@@ -319,6 +319,28 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             {
                 display.PlayAction(ActionMgr.GetAction(currentDamage.actionVo.action_id), true);
                 ShowSkillEffect(currentDamage.actionVo, vo);
+                TimeChecks(currentDamage);
+            }
+        }
+
+        /// <summary>
+        /// An action whose damage checks are timed in its row (check_time checks, the first
+        /// check_delay and the next CheckInterval milliseconds apart) runs them on those times,
+        /// while it is still the skill in use; the others are run by their animation's events.
+        /// </summary>
+        private void TimeChecks(Damage damage)
+        {
+            SysSkillActionVo actionVo = damage.actionVo;
+            for (int i = 0; i < actionVo.check_time; i++)
+            {
+                int num = i;
+                vp_Timer.In((actionVo.check_delay + i * actionVo.CheckInterval) / 1000f, () =>
+                {
+                    if (currentDamage == damage && display != null && !display.IsDie)
+                    {
+                        CheckDamage(num);
+                    }
+                });
             }
         }
 
