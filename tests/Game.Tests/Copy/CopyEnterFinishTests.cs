@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using com.game;
 using com.game.manager;
 using com.game.Public.Message;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Copy;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
 using UnityEngine;
@@ -16,7 +18,8 @@ namespace Game.Tests.Copy
 {
     // Entering and finishing a story copy as the program joins them: the copy screen (CopyView,
     // CopyPointView) asks for the stages' info, its fight button changes the map; killing the boss
-    // brings the copy reward to AwardControl, the award screen opens and claiming leaves the copy;
+    // (the copy's Wolf king, by the battle view's attack button) brings the copy reward to
+    // AwardControl, the award screen opens and claiming leaves the copy;
     // dying there opens the fail screen, whose exit leaves it too.
     // Answered by the server stand-in from copy.script.
     [Collection("AppNet")]
@@ -38,7 +41,10 @@ namespace Game.Tests.Copy
         public void Dispose()
         {
             map.Clear();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
         }
 
         private void EnterMap(uint mapId)
@@ -73,10 +79,21 @@ namespace Game.Tests.Copy
         [Fact]
         public void KillingTheBossBringsTheAwardScreenAndClaimingItLeavesTheCopy()
         {
+            Game.Tests.Map.DisplayFrameTests.NewHero();
+            ServerSession.Listen<RoleSkillViewControl>();
+            ServerSession.Fresh<RoleSkillModel>();
+            MapParser.Instance.ResetMap();
             EnterMap(20101);
+            session.StepUntil(() => AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
+            // The start's skill info, then the battle view's attack button: Slash kills the boss,
+            // the layout's Wolf king (120 hp), in three hits.
+            Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);
+            session.StepUntil(() => MeVo.instance.skills.Count == 1);
             AwardControl control = Singleton<AwardControl>.Instance;
-            map.MonsterDeath(2010101, 0, 5, 5, new List<PGoodsSimple>(), new List<PKeyValue64>());
+            Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
+            attack.onClick(attack.gameObject);
             session.StepUntil(() => !control.CanInterrupt);
+            Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
 
             AwardVo award = Singleton<AwardMode>.Instance.award;
             Assert.Equal(20101u, award.copyId);

@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using com.game;
+using com.game.module.main;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using Xunit;
+
+namespace Game.Tests.Map
+{
+    // A fight on a map: its layout's monsters are made as it loads, the battle view's attack
+    // button has the hero's normal attack hit them until they die, and their deaths (4_4) are
+    // answered by the server stand-in from battle.script with the hero's exp.
+    [Collection("AppNet")]
+    public class BattleTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Map/battle.script");
+        private MapMode map;
+
+        public BattleTests()
+        {
+            DisplayFrameTests.NewHero();
+            ServerSession.Listen<RoleSkillViewControl>();
+            ServerSession.Fresh<RoleSkillModel>();
+            ServerSession.Fresh<RoleControl>();
+            map = Singleton<MapMode>.Instance;
+            MapParser.Instance.ResetMap();
+        }
+
+        public void Dispose()
+        {
+            map.Clear();
+            MapParser.Instance.MapId = 0;
+            session.Dispose();
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
+        }
+
+        [Fact]
+        public void TheAttackButtonKillsTheFieldsWolvesAndTheirExpComes()
+        {
+            map.changeScene(10001);
+            session.StepUntil(() => map.CurMapId == 10001 && Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
+            // The start's skill info, as AppFacde.InitAfterIntoScene asks for it once in the scene.
+            Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);
+            session.StepUntil(() => MeVo.instance.skills.Count == 1);
+            Assert.Equal(2, AppMap.Instance.monsterList.Count);
+            Assert.All(AppMap.Instance.monsterList, m => Assert.Equal(100UL, m.MonsterVo.CurHp));
+
+            Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
+            attack.onClick(attack.gameObject);
+            // Slash hits both wolves three times, 40 each.
+            session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 60));
+            session.StepUntil(() => MeVo.instance.exp == 40);
+            Assert.Equal(2, MeVo.instance.Level);
+            Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
+        }
+    }
+}
