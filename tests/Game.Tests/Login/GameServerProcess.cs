@@ -9,7 +9,7 @@ namespace Game.Tests.Login
 {
     /// <summary>
     /// The game server stand-in (stubs/GameServer) run as a process on 127.0.0.1 with a free port
-    /// and a script of tests/Game.Tests/Login. It is built once per test run.
+    /// and a script of tests/Game.Tests/Login. It is built once per test run, apart for each checkout.
     /// </summary>
     internal sealed class GameServerProcess : IDisposable
     {
@@ -71,7 +71,7 @@ namespace Game.Tests.Login
                 if (dll == null)
                 {
                     string root = Path.GetFullPath(Path.Combine(TestDir(), "..", "..", ".."));
-                    string artifacts = Path.Combine(Path.GetTempPath(), "game-tests-server-" + Environment.UserName);
+                    string artifacts = Path.Combine(Path.GetTempPath(), "game-tests-server-" + Environment.UserName + root.Replace(Path.DirectorySeparatorChar, '-'));
                     Process build = Process.Start(new ProcessStartInfo("dotnet")
                     {
                         ArgumentList = { "build", Path.Combine(root, "stubs", "GameServer", "GameServer.csproj"), "--artifacts-path", artifacts, "-v", "q", "-nologo" },
