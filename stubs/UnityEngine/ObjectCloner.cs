@@ -109,6 +109,10 @@ namespace UnityEngine
                     if (f.IsNotSerialized) continue;
                     // an auto-property's hidden field is not serialized: the copy starts it afresh
                     if (f.IsDefined(typeof(CompilerGeneratedAttribute), false) && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    // as Unity, a private field of the game's own scripts (assembly Game, Unity's
+                    // Assembly-CSharp) is copied only when marked [SerializeField]; the stand-ins keep
+                    // their serialized state in private fields
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false) && t.Assembly.GetName().Name == "Game") continue;
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     list.Add(f);
                 }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The timed activity exchange (ActExchangeView, opened from its function link): opening asks
+    // The timed activity exchange (ActExchangeView, opened by the events screen's daily row 97): opening asks
     // for the exchanges (16_1) and shows one a row; the row's exchange button, once confirmed,
     // exchanges (16_2). ExchangeControl hands the replies to ExchangeMode. Answers come from
     // trade.script.
@@ -37,7 +37,7 @@ namespace Game.Tests.Trade
 
         private void Open()
         {
-            Internal.Call(view, "OpenView");
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "97");
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Row("name").text == "Potion trade");
         }
 

@@ -1,4 +1,6 @@
 using System;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.GratiaGiftShop;
 using Game.Tests.Net;
@@ -7,8 +9,9 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The open-server gift shop (GratiaGiftShopView): opening asks for the bundles (29_141, also
-    // asked at the start), the bundle paid for is chosen first and its button claims it (29_142);
+    // The open-server gift shop (GratiaGiftShopView): the bundles asked at the start (29_141) show
+    // the main view's gift shop button, which opens it (guide 506); opening asks for the bundles
+    // again, the bundle paid for is chosen first and its button claims it (29_142);
     // GratiaGiftShopControl hands the replies to GratiaGiftShopMode. Answers come from
     // trade.script; the bundles are the SysGiftVo rows of data/config.txt.
     [Collection("AppNet")]
@@ -23,12 +26,20 @@ namespace Game.Tests.Trade
             mode = ServerSession.Fresh<GratiaGiftShopMode>();
             ServerSession.Fresh<GratiaGiftShopControl>();
             view = ServerSession.Fresh<GratiaGiftShopView>();
-            view.OpenView();
-            session.StepUntil(() => view.IsOpened && mode.list.Count == 2);
+            // In the main city, where the main view shows its top right, as on entering the world.
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            Singleton<GratiaGiftShopControl>.Instance.Sen_29_141();
+            GameObject button = Singleton<MainTopRightView>.Instance.btn_GratiaGiftShop.gameObject;
+            session.StepUntil(() => button.activeInHierarchy);
+            UICamera.Click(button);
+            session.StepUntil(() => view.IsOpened && view.FindInChild<UILabel>("lab_ads").text != "");
         }
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 

@@ -1,5 +1,6 @@
 using System;
 using Assets.Scripts.com.game.module.MagicCrystalExchange;
+using com.game.module.main;
 using com.game.module.test;
 using Game.Tests.Net;
 using PCustomDataType;
@@ -8,8 +9,10 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The magic-crystal exchange (ExchangeView, opened on a tab from an item's function link):
-    // the tab asks for its exchanges (17_1) and lists them, a row's button exchanges (17_2).
+    // The magic-crystal exchange (ExchangeView), opened as the money bar's more list uses the magic
+    // crystal (SysMoneyBar 900004, guide 309) on its daily tab; a view with the money bar is the
+    // timed exchange from the events screen's row. A tab asks for its exchanges (17_1) and lists
+    // them, a row's button exchanges (17_2).
     // MagicExchangeControl hands the replies to MagicExchangeMode. Answers come from
     // trade.script; the tab is the SysExchangeCrystalTypeVo row of data/config.txt.
     [Collection("AppNet")]
@@ -26,11 +29,17 @@ namespace Game.Tests.Trade
             view = Internal.Fresh("Assets.Scripts.com.game.module.MagicCrystalExchange.ExchangeView");
         }
 
-        /// <summary>Opens the exchange on the tab of the type.</summary>
-        private void Open(uint type)
+        /// <summary>Opens the exchange from the money bar, on its daily tab.</summary>
+        private void Open()
         {
-            Internal.Call(view, "OpenView", type, 0u);
-            session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && mode.GetExchangeInfo(type) != null);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "97");
+            MoneyView money = Singleton<MoneyView>.Instance;
+            session.StepUntil(() => money.IsOpened);
+            UICamera.Click(money.FindChild("btn_more"));
+            MoneyMoreView more = Singleton<MoneyMoreView>.Instance;
+            session.StepUntil(() => more.IsOpened);
+            UICamera.Click(more.FindChild("view/ScrollView/Grid/0/btn_Use"));
+            session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && mode.GetExchangeInfo(1) != null);
             session.Step(2);
         }
 
@@ -57,9 +66,10 @@ namespace Game.Tests.Trade
         [Fact]
         public void TabListsItsExchangesAndTheLastOneLeftTodayIsExchanged()
         {
-            Open(1);
+            Open();
             Assert.Equal(11, Shown(Row(0)).id);
             Assert.Equal(12, Shown(Row(1)).id);
+            Assert.Equal("今日剩余1次", Row(0).transform.Find("label").GetComponent<UILabel>().text);
             Assert.True(Exchange(Row(0)).isEnabled);
 
             UICamera.Click(Exchange(Row(0)).gameObject);
@@ -72,14 +82,14 @@ namespace Game.Tests.Trade
         [Fact]
         public void RefusedExchangeShowsItsErrorAndKeepsTheCount()
         {
-            Open(2);
-            Assert.Equal(21, Shown(Row(0)).id);
-            UICamera.Click(Exchange(Row(0)).gameObject);
+            Open();
+            Assert.Equal(12, Shown(Row(1)).id);
+            UICamera.Click(Exchange(Row(1)).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Not enough magic crystals" }, session.Shown);
-            Assert.Equal(2, Shown(Row(0)).count);
-            Assert.True(Exchange(Row(0)).isEnabled);
+            Assert.Equal(3, Shown(Row(1)).count);
+            Assert.True(Exchange(Row(1)).isEnabled);
         }
     }
 }

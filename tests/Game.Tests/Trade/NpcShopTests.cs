@@ -1,14 +1,21 @@
 using System;
 using System.Collections;
 using Com.Game.Module.Role;
+using com.game;
+using com.game.autoroad;
+using com.game.module.map;
+using com.game.module.NpcDialog;
+using com.game.module.test;
 using com.game.vo;
+using com.u3d.bases.display.character;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The NPC shop (ShopView, opened by talking to the shop NPC): opening asks for the goods
+    // The NPC shop (ShopView, opened by talking to the main city's merchant 100115, whose one
+    // function it is: a tap on him walks the hero there and opens his dialog): opening asks for the goods
     // (5_18) and lists them; goods are bought (5_19) through ShopMode.AutoBuyByID, as the potion
     // auto-buy does. ShopControl hands the replies to ShopMode (all internal to the game).
     // Answers come from trade.script.
@@ -28,12 +35,23 @@ namespace Game.Tests.Trade
             mode = Internal.Fresh(Module + "ShopMode");
             Internal.Fresh(Module + "ShopControl");
             view = Internal.Fresh(Module + "ShopView");
-            Internal.Call(view, "OpenView");
+            ServerSession.Fresh<NpcDialogModel>();
+            ServerSession.Fresh<NpcDialogView>();
+            Game.Tests.Map.DisplayFrameTests.NewHero();
+            GoodsLimitsShopTests.EnterCity(session, 0, 0);
+            NpcDisplay merchant = null;
+            session.StepUntil(() => (merchant = AppMap.Instance.GetNpc("100115")) != null && AppMap.Instance.me != null);
+            // The tap on him (JoysticControler's hit on an npc display).
+            AutoRoad.intance.moveTo(merchant);
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Internal.Get(mode, "Infos") != null);
         }
 
         public void Dispose()
         {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
             session.Dispose();
             MeVo.instance.gold = gold;
         }

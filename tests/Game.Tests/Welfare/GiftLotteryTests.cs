@@ -8,8 +8,9 @@ using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // The gift lottery: the lotteries asked on entering the world (29_96), the lottery view, which
-    // picks the lottery on its tab and asks for its draw info (29_97), and its draw buttons
+    // The gift lottery: the lotteries asked on entering the world (29_96), the lottery view, opened
+    // by the events screen's daily row 335, which picks the lottery on its tab and asks for its
+    // draw info (29_97), and its draw buttons
     // (29_98); a good draw asks for the draw info again. The module's classes are internal to the
     // game, so they are reached by name. welfare.script has lottery 3001 running.
     [Collection("AppNet")]
@@ -28,8 +29,8 @@ namespace Game.Tests.Welfare
             // As on entering the world.
             Internal.Call(control, "RequestGiftLotteryBasicInfo");
             session.StepUntil(() => codes.Contains(1));
-            Internal.Call(view, "OpenView");
-            session.StepUntil(() => codes.Contains(2));
+            EventsScreenTests.JoinDailyRow(session, "335");
+            session.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && codes.Contains(2));
             codes.Clear();
         }
 
