@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using com.game;
+using com.game.module.map;
+using com.game.module.NpcDialog;
 using com.game.module.test;
 using com.game.Public.Message;
+using com.game.vo;
 using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
@@ -118,6 +122,49 @@ namespace Game.Tests.Role
             ServerSession.Listen<SubJobSkillMakeControl>();
             Singleton<SubJobSkillMakeControl>.Instance.FixedProduct(3, 30001, new List<uint>(), 1);
             client.StepUntil(() => client.Shown.Contains("Life skill: not enough materials"));
+        }
+    }
+
+    /// <summary>
+    /// The life profession's chooser from the main city's life mentor 100117: a tap on him walks
+    /// the hero there and his one function opens the chooser (ChangeSubJobView) on its learn
+    /// panel, the hero having none (141_1, as on entering the world); the doctor's button, once
+    /// confirmed, picks the doctor (141_2).
+    /// </summary>
+    [Collection("AppNet")]
+    public class ChangeSubJobTests : IDisposable
+    {
+        private ServerSession client = new ServerSession("../Role/subjob.script");
+
+        public void Dispose()
+        {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
+            client.Dispose();
+            ServerSession.Fresh<SubJobSkillModel>();
+        }
+
+        [Fact]
+        public void LifeMentorsChooserPicksTheDoctor()
+        {
+            ServerSession.Listen<SubJobSkillControl>();
+            SubJobSkillModel model = ServerSession.Fresh<SubJobSkillModel>();
+            Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
+            client.StepUntil(() => model.SkillInfo != null);
+            ServerSession.Fresh<NpcDialogModel>();
+            ServerSession.Fresh<NpcDialogView>();
+            ChangeSubJobView chooser = ServerSession.Fresh<ChangeSubJobView>();
+            Game.Tests.Trade.NpcShopTests.TapNpcInTheCity(client, "100117");
+            client.StepUntil(() => chooser.IsOpened);
+            Assert.True(chooser.FindChild("GameObject/LearnSkill").activeSelf);
+
+            UICamera.Click(chooser.FindChild("GameObject/LearnSkill/btn_doctor"));
+            client.PressConfirmOk();
+            client.StepUntil(() => model.SubJobId == 2);
+            Assert.Contains("成功转职医生", client.Shown);
+            Assert.False(chooser.IsOpened);
         }
     }
 }

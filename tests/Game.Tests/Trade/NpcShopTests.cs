@@ -37,13 +37,22 @@ namespace Game.Tests.Trade
             view = Internal.Fresh(Module + "ShopView");
             ServerSession.Fresh<NpcDialogModel>();
             ServerSession.Fresh<NpcDialogView>();
+            TapNpcInTheCity(session, "100115");
+            session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Internal.Get(mode, "Infos") != null);
+        }
+
+        /// <summary>
+        /// The server puts a new hero in the main city (4_1), whose layout places the npc; a tap on
+        /// the npc (JoysticControler's hit on its display) walks the hero there, and his dialog
+        /// opens on arriving.
+        /// </summary>
+        internal static void TapNpcInTheCity(ServerSession session, string id)
+        {
             Game.Tests.Map.DisplayFrameTests.NewHero();
             GoodsLimitsShopTests.EnterCity(session, 0, 0);
-            NpcDisplay merchant = null;
-            session.StepUntil(() => (merchant = AppMap.Instance.GetNpc("100115")) != null && AppMap.Instance.me != null);
-            // The tap on him (JoysticControler's hit on an npc display).
-            AutoRoad.intance.moveTo(merchant);
-            session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Internal.Get(mode, "Infos") != null);
+            NpcDisplay npc = null;
+            session.StepUntil(() => (npc = AppMap.Instance.GetNpc(id)) != null && AppMap.Instance.me != null);
+            AutoRoad.intance.moveTo(npc);
         }
 
         public void Dispose()
