@@ -1,4 +1,7 @@
 using System;
+using com.game;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.Task;
 using com.game.module.test;
 using com.game.vo;
@@ -31,6 +34,10 @@ namespace Game.Tests.Role
             ServerSession.Fresh<TaskModel>();
             ServerSession.Fresh<TaskControl>();
             ServerSession.Fresh(Internal.Type(Navigator));
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
             client.Dispose();
         }
 
@@ -51,6 +58,36 @@ namespace Game.Tests.Role
             view.OpenView();
             client.StepUntil(() => view.IsOpened);
             Assert.EndsWith("Path of the warrior", view.FindChild("right/task/task_name").GetComponent<UILabel>().text);
+        }
+
+        /// <summary>
+        /// In the main city, the main view's task panel lists the job-advancement quest; its row's
+        /// press does the quest (trace c.430), which opens the job change screen on the next tier
+        /// (SysJob), whose go button asks for the change (3_68).
+        /// </summary>
+        [Fact]
+        public void QuestsRowOpensTheJobChangeWhoseGoAsksForIt()
+        {
+            Game.Tests.Map.DisplayFrameTests.NewHero();
+            Game.Tests.Trade.GoodsLimitsShopTests.EnterCity(client, 0, 0);
+            client.StepUntil(() => AppMap.Instance.me != null);
+            ServerSession.Fresh<ChangeJobView>();
+            Com.Game.Module.Role.RoleMode role = ServerSession.Fresh<Com.Game.Module.Role.RoleMode>();
+            ServerSession.Listen<Com.Game.Module.Role.RoleControl>();
+            client.PushLevel(1);
+            Singleton<MainView>.Instance.OpenView();
+            Transform row = null;
+            client.StepUntil(() => (row = Singleton<MainLeftView>.Instance.FindChild("task/panel/task/ScrollView/Grid").transform.Find("8")) != null);
+            UICamera.Click(row.Find("btn_renwu").gameObject);
+            ChangeJobView view = Singleton<ChangeJobView>.Instance;
+            client.StepUntil(() => view.IsOpened);
+            Assert.Equal("Blade master", view.FindInChild<UILabel>("right/go_skillUI/lab_jobName").text);
+            Assert.Equal("Slash", view.FindInChild<UILabel>("right/go_skillUI/lab_skillName").text);
+
+            UICamera.Click(view.FindChild("left/btn_go"));
+            client.StepUntil(() => role.roleWorldLevelInfo != null);
+            Assert.Equal(70, role.roleWorldLevelInfo.nextGrade);
+            view.CloseView();
         }
     }
 }
