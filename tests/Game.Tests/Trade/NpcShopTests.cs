@@ -1,14 +1,21 @@
 using System;
 using System.Collections;
 using Com.Game.Module.Role;
+using com.game;
+using com.game.autoroad;
+using com.game.module.map;
+using com.game.module.NpcDialog;
+using com.game.module.test;
 using com.game.vo;
+using com.u3d.bases.display.character;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The NPC shop (ShopView, opened by talking to the shop NPC): opening asks for the goods
+    // The NPC shop (ShopView, opened by talking to the main city's merchant 100115, whose one
+    // function it is: a tap on him walks the hero there and opens his dialog): opening asks for the goods
     // (5_18) and lists them; goods are bought (5_19) through ShopMode.AutoBuyByID, as the potion
     // auto-buy does. ShopControl hands the replies to ShopMode (all internal to the game).
     // Answers come from trade.script.
@@ -28,12 +35,32 @@ namespace Game.Tests.Trade
             mode = Internal.Fresh(Module + "ShopMode");
             Internal.Fresh(Module + "ShopControl");
             view = Internal.Fresh(Module + "ShopView");
-            Internal.Call(view, "OpenView");
+            ServerSession.Fresh<NpcDialogModel>();
+            ServerSession.Fresh<NpcDialogView>();
+            TapNpcInTheCity(session, "100115");
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened") && Internal.Get(mode, "Infos") != null);
+        }
+
+        /// <summary>
+        /// The server puts a new hero in the main city (4_1), whose layout places the npc; a tap on
+        /// the npc (JoysticControler's hit on its display) walks the hero there, and his dialog
+        /// opens on arriving.
+        /// </summary>
+        internal static void TapNpcInTheCity(ServerSession session, string id)
+        {
+            Game.Tests.Map.DisplayFrameTests.NewHero();
+            GoodsLimitsShopTests.EnterCity(session, 0, 0);
+            NpcDisplay npc = null;
+            session.StepUntil(() => (npc = AppMap.Instance.GetNpc(id)) != null && AppMap.Instance.me != null);
+            AutoRoad.intance.moveTo(npc);
         }
 
         public void Dispose()
         {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
+            MeVo.instance.CurHp = 0;
             session.Dispose();
             MeVo.instance.gold = gold;
         }
