@@ -12,7 +12,8 @@ public class RoleSkillSettingMode : BaseMode<RoleSkillSettingMode>
     public const int UPDATE_SKILL_POS = 2;
 
     /// <summary>
-    /// The last skill info: skillList the learned skills, onUse the skill in each bar slot.
+    /// The last skill info: skillList the learned skills, onUse the skills in the bar slots, each its
+    /// id * 10 + its slot (as BattleSkillsView.SetSkillIcon reads them).
     /// </summary>
     public SkillInfoMsg_13_1 msg13_1;
 
@@ -26,7 +27,7 @@ public class RoleSkillSettingMode : BaseMode<RoleSkillSettingMode>
     }
 
     /// <summary>
-    /// Puts skillId in slot pos (1 = the first slot).
+    /// Puts skillId in slot pos (2 = the first skill button).
     /// </summary>
     public void MoveSkill(uint skillId, byte pos)
     {
@@ -43,17 +44,26 @@ public class RoleSkillSettingMode : BaseMode<RoleSkillSettingMode>
         if (msg13_1 != null && movingPos > 0)
         {
             List<uint> onUse = msg13_1.onUse;
-            while (onUse.Count < movingPos)
+            int from = onUse.FindIndex(id => id / 10 == movingSkillId);
+            int to = onUse.FindIndex(id => id % 10 == movingPos);
+            if (to >= 0 && from >= 0)
             {
-                onUse.Add(0);
+                onUse[to] = onUse[to] / 10 * 10 + onUse[from] % 10;
             }
-            int from = onUse.IndexOf(movingSkillId);
-            int to = movingPos - 1;
+            else if (to >= 0)
+            {
+                onUse.RemoveAt(to);
+                from = -1;
+            }
+            uint moved = movingSkillId * 10 + movingPos;
             if (from >= 0)
             {
-                onUse[from] = onUse[to];
+                onUse[from] = moved;
             }
-            onUse[to] = movingSkillId;
+            else
+            {
+                onUse.Add(moved);
+            }
         }
         movingPos = 0;
         DataUpdate(UPDATE_SKILL_POS);

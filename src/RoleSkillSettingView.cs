@@ -6,7 +6,7 @@ using com.game.module.test;
 
 /// <summary>
 /// Skill setting tab of SkillMainView (its child "SkillSettingView"). The left grid lists the active
-/// skills learned, the slots (one a skill bar slot, 1 = the first) show the bar; choosing a skill and then a slot puts it there.
+/// skills learned, the slots (the battle view's six skill buttons, slots 2-7) show the bar; choosing a skill and then a slot puts it there.
 /// </summary>
 public class RoleSkillSettingView : BaseView<RoleSkillSettingView>
 {
@@ -64,13 +64,14 @@ public class RoleSkillSettingView : BaseView<RoleSkillSettingView>
             NGUITools.FindInChild<UILabel>(items[i], "name").text = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillId).name;
             items[i].AddMissingComponent<Button>().onClick = go => { selectSkillId = skillId; };
         }
-        List<GameObject> slots = VoUtils.GetGameObjList(grid_slot, msg.onUse.Count);
+        List<GameObject> slots = VoUtils.GetGameObjList(grid_slot, 6);
         for (int i = 0; i < slots.Count; i++)
         {
-            uint skillId = msg.onUse[i];
+            byte pos = (byte)(i + 2);
+            // A skill in use is its id * 10 + its slot.
+            uint skillId = msg.onUse.Find(id => id % 10 == pos) / 10;
             SysSkillBaseVo vo = skillId == 0 ? null : BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillId);
             NGUITools.FindInChild<UILabel>(slots[i], "name").text = vo != null ? vo.name : string.Empty;
-            byte pos = (byte)(i + 1);
             slots[i].AddMissingComponent<Button>().onClick = go => OnSlotClick(pos);
         }
     }

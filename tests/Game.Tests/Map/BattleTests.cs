@@ -13,7 +13,8 @@ namespace Game.Tests.Map
 {
     // A fight on a map: its layout's monsters are made as it loads, the battle view's attack
     // button has the hero's normal attack hit them until they die, and their deaths (4_4) are
-    // answered by the server stand-in from battle.script with the hero's exp.
+    // answered by the server stand-in from battle.script with the hero's exp; a skill button uses
+    // the skill in use in its slot.
     [Collection("AppNet")]
     public class BattleTests : IDisposable
     {
@@ -39,17 +40,23 @@ namespace Game.Tests.Map
             MeVo.instance.CurHp = 0;
         }
 
-        [Fact]
-        public void TheAttackButtonKillsTheFieldsWolvesAndTheirExpComes()
+        private void EnterField1()
         {
+            // A level-1 hero: its skill buttons open from the level of their slot's skill.
+            session.PushLevel(1);
             map.changeScene(10001);
             session.StepUntil(() => map.CurMapId == 10001 && Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
             // The start's skill info, as AppFacde.InitAfterIntoScene asks for it once in the scene.
             Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);
-            session.StepUntil(() => MeVo.instance.skills.Count == 1);
+            session.StepUntil(() => MeVo.instance.skills.Count == 2);
             Assert.Equal(2, AppMap.Instance.monsterList.Count);
             Assert.All(AppMap.Instance.monsterList, m => Assert.Equal(100UL, m.MonsterVo.CurHp));
+        }
 
+        [Fact]
+        public void TheAttackButtonKillsTheFieldsWolvesAndTheirExpComes()
+        {
+            EnterField1();
             Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
             attack.onClick(attack.gameObject);
             // Slash hits both wolves three times, 40 each.
@@ -57,6 +64,19 @@ namespace Game.Tests.Map
             session.StepUntil(() => MeVo.instance.exp == 40);
             Assert.Equal(2, MeVo.instance.Level);
             Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
+        }
+
+        /// <summary>
+        /// Whirlwind, in use on the second skill button (slot 3 in the skill info), hits both
+        /// wolves for 60 when that button is pressed.
+        /// </summary>
+        [Fact]
+        public void TheSkillButtonHurtsTheWolves()
+        {
+            EnterField1();
+            Button skill = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_jineng2");
+            skill.onClick(skill.gameObject);
+            session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 40));
         }
     }
 }

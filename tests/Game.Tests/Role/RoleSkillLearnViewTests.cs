@@ -25,7 +25,7 @@ namespace Game.Tests.Role
             ServerSession.Listen<RoleControl>();
             ServerSession.Listen<RoleSkillViewControl>();
             model = ServerSession.Fresh<RoleSkillModel>();
-            model.MySkills = new List<uint> { 1101, 1201 };
+            model.MySkills = new List<uint> { 11001, 12001 };
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             client.PushLevel(10);
@@ -49,8 +49,8 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// The top row shows the job's skills (1201 learned and selected, 1301 not yet); pressing
-        /// 1301's slot and then the upgrade button learns it (13_3) and its slot shows it learned.
+        /// The top row shows the job's skills (12001 learned and selected, 13001 not yet); pressing
+        /// 13001's slot and then the upgrade button learns it (13_3) and its slot shows it learned.
         /// </summary>
         [Fact]
         public void PressedSkillIsLearnedAndItsRowShowsIt()
@@ -67,12 +67,12 @@ namespace Game.Tests.Role
             Assert.Equal("Charge", view.FindInChild<UILabel>("right/lab_skillName").text);
             Assert.Equal("Lv.0/1", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text);
             view.FindInChild<Button>("right/btn_upgrade").onClick(null);
-            client.StepUntil(() => model.MySkills.Contains(1301));
+            client.StepUntil(() => model.MySkills.Contains(13001));
             client.StepUntil(() => view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text == "Lv.1/1");
         }
 
         /// <summary>
-        /// The next level of a learned skill is its id + 1: Whirlwind's level 2 (1202) wants player
+        /// The next level of a learned skill is its id + 1: Whirlwind's level 2 (12002) wants player
         /// level 10, so at level 5 the upgrade opens the guide to levelling and nothing is learned.
         /// </summary>
         [Fact]
@@ -86,7 +86,7 @@ namespace Game.Tests.Role
 
             view.FindInChild<Button>("right/btn_upgrade").onClick(null);
             client.StepUntil(() => Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.IsOpened);
-            Assert.Equal(new List<uint> { 1101, 1201 }, model.MySkills);
+            Assert.Equal(new List<uint> { 11001, 12001 }, model.MySkills);
             Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.CloseView();
         }
     }

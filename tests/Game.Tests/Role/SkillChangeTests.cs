@@ -24,7 +24,7 @@ namespace Game.Tests.Role
         {
             ServerSession.Listen<RoleSkillViewControl>();
             model = ServerSession.Fresh<RoleSkillModel>();
-            model.MySkills = new List<uint> { 1101, 1201 };
+            model.MySkills = new List<uint> { 11001, 12001 };
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
@@ -44,17 +44,17 @@ namespace Game.Tests.Role
         [Fact]
         public void LearnedSkillJoinsTheRolesSkills()
         {
-            Singleton<RoleSkillViewControl>.Instance.LearnSkill(1301, 0);
+            Singleton<RoleSkillViewControl>.Instance.LearnSkill(13001, 0);
             client.StepUntil(() => model.SkillPoint == 6);
 
-            Assert.Equal(new List<uint> { 1101, 1201, 1301 }, model.MySkills);
-            Assert.Equal(new List<uint> { 1101, 1301 }, model.UsingSkills);
+            Assert.Equal(new List<uint> { 11001, 12001, 13001 }, model.MySkills);
+            Assert.Equal(new List<uint> { 110011, 120012, 130013 }, model.UsingSkills);
             Assert.Same(model.UsingSkills, MeVo.instance.skills);
         }
 
         /// <summary>
         /// The skill screen's setting tab asks for the skill info (13_1) and opens the setting
-        /// view with it; putting a skill in the first battle slot (13_6) swaps it with the skill
+        /// view with it; putting a skill in the first skill slot (13_6) swaps it with the skill
         /// that was there.
         /// </summary>
         [Fact]
@@ -68,12 +68,12 @@ namespace Game.Tests.Role
             main.FindChild("menu/tog_skillSetting").GetComponent<UIToggle>().value = true;
             RoleSkillSettingMode setting = Singleton<RoleSkillSettingMode>.Instance;
             client.StepUntil(() => Singleton<RoleSkillSettingView>.Instance.IsOpened && setting.msg13_1 != null);
-            Assert.Equal(new List<uint> { 1101, 1301 }, setting.msg13_1.onUse);
+            Assert.Equal(new List<uint> { 110011, 120012, 130013 }, setting.msg13_1.onUse);
 
             List<int> codes = client.Record(setting);
-            setting.MoveSkill(1301, 1);
+            setting.MoveSkill(13001, 2);
             client.StepUntil(() => codes.Contains(RoleSkillSettingMode.UPDATE_SKILL_POS));
-            Assert.Equal(new List<uint> { 1301, 1101 }, setting.msg13_1.onUse);
+            Assert.Equal(new List<uint> { 110011, 120013, 130012 }, setting.msg13_1.onUse);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Game.Tests.Role
         [Fact]
         public void RefusedSlotMoveShowsTheErrorText()
         {
-            Singleton<RoleSkillSettingMode>.Instance.MoveSkill(1201, 4);
+            Singleton<RoleSkillSettingMode>.Instance.MoveSkill(12001, 5);
             client.StepUntil(() => client.Shown.Contains("Skill: that battle slot is not open yet"));
         }
     }

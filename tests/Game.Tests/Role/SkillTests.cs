@@ -34,8 +34,8 @@ namespace Game.Tests.Role
             Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);
             client.StepUntil(() => model.SkillPoint == 7);
 
-            Assert.Equal(new List<uint> { 1101, 1201 }, model.MySkills);
-            Assert.Equal(new List<uint> { 1101 }, model.UsingSkills);
+            Assert.Equal(new List<uint> { 11001, 12001 }, model.MySkills);
+            Assert.Equal(new List<uint> { 110011 }, model.UsingSkills);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Game.Tests.Role
         [Fact]
         public void RefusedLearnShowsTheErrorText()
         {
-            Singleton<RoleSkillViewControl>.Instance.LearnSkill(1301, 0);
+            Singleton<RoleSkillViewControl>.Instance.LearnSkill(13001, 0);
             client.StepUntil(() => MessageManager.messages.Contains("Skill: not enough skill points"));
         }
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
 using com.game.vo;
+using Assets.Scripts.com.game.consts;
 
 namespace com.game.consts
 {
@@ -17,7 +18,9 @@ namespace com.game.consts
 
         /// <summary>
         /// The skills vo fights with: its normal attacks first (is_normal_attack, in id order), then its
-        /// other skills, then the skills its equipment, mount and guarder give. Each id once.
+        /// other skills, then the skills its equipment, mount and guarder give. Each id once; its
+        /// skills in use carry their battle slot as a last digit (ids of 100000 and more), which
+        /// PlayerConst.GetSkillId takes off.
         /// </summary>
         public static List<uint> AddNomalSkillList(BaseRoleVo vo)
         {
@@ -27,8 +30,9 @@ namespace com.game.consts
                 return list;
             }
             List<uint> others = new List<uint>();
-            foreach (uint id in vo.skills)
+            foreach (uint slotId in vo.skills)
             {
+                uint id = PlayerConst.GetSkillId(slotId);
                 SysSkillBaseVo skill = BaseDataMgr.instance.GetSysSkillBaseVo(id);
                 if (skill != null && skill.is_normal_attack)
                 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.u3d.bases.display.controler;
 using com.game.data;
 using com.game.manager;
@@ -38,7 +39,8 @@ namespace com.u3d.bases.controller
                 return;
             }
             List<uint> ids = new List<uint>();
-            ids.AddRange(vo.skills);
+            // The skills in use carry their battle slot as a last digit (PlayerConst.GetSkillId).
+            ids.AddRange(vo.skills.ConvertAll(PlayerConst.GetSkillId));
             ids.AddRange(vo.equipSkillList);
             ids.AddRange(vo.mountSkillList);
             ids.AddRange(vo.guarderSkillList);
