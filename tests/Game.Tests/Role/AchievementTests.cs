@@ -39,6 +39,20 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
+        /// The achievement view on its overview tab, with the info (37_1) in.
+        /// </summary>
+        private IView OpenOverview()
+        {
+            Internal.Call(control, "GetInfo");
+            client.StepUntil(() => Achievements() != null);
+
+            Singleton<AchievementView>.Instance.OpenView();
+            IView overview = (IView)Internal.Instance("com.game.module.Achievement.AchievementOverview");
+            client.StepUntil(() => overview.IsOpened);
+            return overview;
+        }
+
+        /// <summary>
         /// With the achievement info in (37_1), the overview tab opens on the type that has one
         /// to claim and marks it, and lists the history it asks for (37_13) as recent
         /// achievements; its claim-all button sends the claimable ids (37_4) and the answer moves
@@ -47,12 +61,7 @@ namespace Game.Tests.Role
         [Fact]
         public void ClaimAllPressedInTheOverviewMovesTheAchievementToClaimed()
         {
-            Internal.Call(control, "GetInfo");
-            client.StepUntil(() => Achievements() != null);
-
-            Singleton<AchievementView>.Instance.OpenView();
-            IView overview = (IView)Internal.Instance("com.game.module.Achievement.AchievementOverview");
-            client.StepUntil(() => overview.IsOpened);
+            IView overview = OpenOverview();
             GameObject mark = overview.gameObject.FindChild("itemKindView/1/tips");
             Assert.True(mark.activeSelf);
             GameObject recent = overview.gameObject.FindChild("rightView2/ScrollView/grid/0");
@@ -65,6 +74,24 @@ namespace Game.Tests.Role
             Assert.Equal(new List<uint> { 3701 }, Achievements()[0].doneList);
             Assert.Empty(Achievements()[0].doList);
             Assert.False(mark.activeSelf);
+        }
+
+        /// <summary>
+        /// The reached row's own claim button sends its id (37_2) and the granted answer moves it to
+        /// the claimed list, hiding the button.
+        /// </summary>
+        [Fact]
+        public void ClaimPressedOnTheReachedRowMovesItToClaimed()
+        {
+            IView overview = OpenOverview();
+            GameObject claim = overview.gameObject.FindChild("rightView1/ScrollView/grid/0/btnGet");
+            Assert.True(claim.activeSelf);
+
+            UICamera.Click(claim);
+            client.StepUntil(() => Achievements()[0].doneList.Count > 0);
+
+            Assert.Equal(new List<uint> { 3701 }, Achievements()[0].doneList);
+            Assert.False(claim.activeSelf);
         }
 
         /// <summary>
