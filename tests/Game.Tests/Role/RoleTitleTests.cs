@@ -27,9 +27,10 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// Opening the role window on its title panel asks for the held title (132_1); the panel's
-        /// upgrade button sends 132_2 and the answer moves RoleTitleMode to the next title, raising
-        /// UPDATE_TITLE_UP, and the panel shows its grade.
+        /// The eternal tower's title button (the tower opened by the events screen's daily row 514)
+        /// opens the role window on its title panel, which asks for the held title (132_1); the
+        /// panel's upgrade button sends 132_2 and the answer moves RoleTitleMode to the next title,
+        /// raising UPDATE_TITLE_UP, and the panel shows its grade.
         /// </summary>
         [Fact]
         public void UpgradePressedInTitleViewMovesToTheNextTitle()
@@ -37,8 +38,13 @@ namespace Game.Tests.Role
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
             mode.currentTitle = 0;
             TitleView view = Singleton<TitleView>.Instance;
-            Singleton<RoleView>.Instance.OpenRoleTitleView();
-            client.StepUntil(() => mode.currentTitle == 103);
+            // (no floor cleared: the tower offers its next floor and the title button)
+            ServerSession.Fresh<MysteriousPlacesMode>();
+            MysteriousPlacesView tower = ServerSession.Fresh<MysteriousPlacesView>();
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(client, "514");
+            client.StepUntil(() => tower.IsOpened);
+            UICamera.Click(tower.FindChild("go_towerRoot/go_can/btn_title"));
+            client.StepUntil(() => mode.currentTitle == 13);
             Assert.True(view.IsOpened);
             Assert.Equal(104u, mode.nextTitleVo.title);
 
@@ -47,7 +53,7 @@ namespace Game.Tests.Role
             client.StepUntil(() => codes.Count > 0);
 
             Assert.Equal(new List<int> { RoleTitleMode.UPDATE_TITLE_UP }, codes);
-            Assert.Equal(104u, mode.currentTitle);
+            Assert.Equal(14u, mode.currentTitle);
             Assert.Equal(4u, mode.currentRank);
             Assert.Equal(4u, view.ViewRank);
         }
@@ -67,7 +73,7 @@ namespace Game.Tests.Role
 
         /// <summary>
         /// The medicine panel's use button on the large potion (in the bag, used once of the five
-        /// times title 103 allows) sends it (132_11); the server takes it and the medicines used
+        /// times title 13 allows) sends it (132_11); the server takes it and the medicines used
         /// are asked again (132_10): RoleTitleMode raises UPDATE_USE_ITEM and UPDATE_MEDICINE.
         /// </summary>
         [Fact]
@@ -75,7 +81,7 @@ namespace Game.Tests.Role
         {
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
             // The held title, as the start's 132_1 answer sets it.
-            mode.currentTitle = 103;
+            mode.currentTitle = 13;
             mode.MedicineList = new List<PKeyValue>();
             ServerSession.Listen<GoodsControl>();
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
