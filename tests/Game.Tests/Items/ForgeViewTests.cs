@@ -55,7 +55,7 @@ namespace Game.Tests.Items
         }
 
         [Fact]
-        public void ForgePressedForgesTheWeaponAndMovesOnToTheHelmet()
+        public void ForgePressedForgesTheWeaponAndMovesOnToTheHelmetWhoseForgeTheServerRefuses()
         {
             AppNet.gameNet.send(Module_5.write_5_1(1));
             test.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100001) == 5);
@@ -68,6 +68,12 @@ namespace Game.Tests.Items
             test.StepUntil(() => title.text == "1阶【Brave】头盔");
 
             Assert.NotNull(forge.Find("go_Pos/1011"));
+
+            // The bag still shows 5 potions, so the client sends the helmet's forge; the server's
+            // refusal is shown and the tab stays on the helmet.
+            press.onClick(press.gameObject);
+            test.StepUntil(() => test.Shown.Contains("Not enough materials to forge"));
+            Assert.Equal("1阶【Brave】头盔", title.text);
         }
 
         [Fact]
