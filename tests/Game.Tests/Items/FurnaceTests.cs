@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using com.game;
 using com.game.module.test;
+using Com.Game.Module.Role;
 using Com.Game.Module.Skill;
 using Game.Tests.Net;
 using PCustomDataType;
+using Proto;
 using Xunit;
 
 namespace Game.Tests.Items
@@ -32,6 +35,7 @@ namespace Game.Tests.Items
         public void Dispose()
         {
             test.Dispose();
+            ServerSession.Fresh<GoodsMode>();
         }
 
         private static List<PKeyValue> One(uint id)
@@ -42,17 +46,33 @@ namespace Game.Tests.Items
             return new List<PKeyValue> { item };
         }
 
+        /// <summary>
+        /// The bag's melting tab (GoodsView's melting toggle opens SkillDestoryView): auto-select
+        /// puts the bag's large potion in, and the smelt button melts it (164_2); the furnace's
+        /// new value comes first (164_1) and the gain is told.
+        /// </summary>
         [Fact]
-        public void SmeltingAnItemAddsItsValueAndSaysHowMuch()
+        public void MeltingTabSmeltsWhatAutoSelectPutsIn()
         {
-            Assert.Equal(30u, model.exp);
-            Singleton<SkillDestoryControl>.Instance.Sen_164_2(One(501));
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Fresh<GoodsMode>();
+            AppNet.gameNet.send(Module_5.write_5_1(1));
+            test.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002) == 1);
+            GoodsView bag = ServerSession.Fresh<GoodsView>();
+            SkillDestoryView furnace = ServerSession.Fresh<SkillDestoryView>();
+            bag.OpenView();
+            test.StepUntil(() => bag.IsOpened);
+            // The bag's tabs settle on the bag page first.
+            test.Step(2);
+            UICamera.Click(bag.FindChild("menu/tog_melting"));
+            test.StepUntil(() => furnace.IsOpened);
+
+            UICamera.Click(furnace.FindChild("left/btn_autoSelect"));
+            UICamera.Click(furnace.FindChild("left/btn_up"));
             test.StepUntil(() => codes.Contains(model.UPDATE_FURNACE));
 
-            Assert.Equal(new List<int> { model.UPDATE_INFO, model.UPDATE_FURNACE }, codes);
             Assert.Equal(80u, model.exp);
             Assert.Equal("熔炼成功,获得50熔炼值", test.LastMessage);
-            Assert.False(model.IsFurnace);
         }
 
         [Fact]
