@@ -49,6 +49,17 @@ namespace Assets.Scripts.com.game.module.DungeonTeam
             base.OpenView();
         }
 
+        /// <summary>
+        /// Opens for the server's check (TeamConfirmModel's message, which may arrive before the
+        /// view has loaded and listens): its map and members are taken as the view opens.
+        /// </summary>
+        public override void OpenView()
+        {
+            mapId = 0;
+            members = new List<PTeamMember>();
+            base.OpenView();
+        }
+
         public override void RegisterUpdateHandler()
         {
             Singleton<TeamConfirmModel>.Instance.dataUpdatedWithParam += DataUpdatedWithParam;
@@ -62,8 +73,9 @@ namespace Assets.Scripts.com.game.module.DungeonTeam
         protected override void HandleAfterOpenView()
         {
             TeamDungeonEnterConfirmMsg_49_5 msg = Singleton<TeamConfirmModel>.Instance.msg;
-            if (members.Count == 0 && msg != null && msg.mapId == mapId && msg.members.Count > 0)
+            if (members.Count == 0 && msg != null && (mapId == 0 || msg.mapId == mapId) && msg.members.Count > 0)
             {
+                mapId = msg.mapId;
                 members = msg.members;
             }
             ShowMembers();
