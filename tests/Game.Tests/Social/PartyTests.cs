@@ -47,8 +47,8 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// Once the ball has started (pushed, 94-1) the party view (guide 230) lets me in from the
-        /// main city: its enter button asks for the ballroom (4-1 97103) and the server's answer
+        /// Once the ball has started (pushed, 94-1) the party view (the main view's ball button) lets
+        /// me in from the main city: its enter button asks for the ballroom (4-1 97103) and the server's answer
         /// takes me there. The ballroom is a party map: the main view opens again on it with its
         /// quit button and without its top-right buttons.
         /// </summary>
@@ -80,33 +80,29 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// In the main city as the start leaves it, the ball starts and its enter button (shut
-        /// until then) takes me into the ballroom.
+        /// In the main city as the start leaves it, the ball starts (pushed, 94-1): the main view's
+        /// ball button shows, and the party view it opens (my role in its ball dress, the job's
+        /// default weapon) lets me in.
         /// </summary>
         private void EnterBallroom()
         {
             ServerSession.Fresh<MapControl>();
+            typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Party.PartyControl")).Invoke(null, null);
+            Internal.Fresh("com.game.module.Party.PartyMode");
+            object view = Internal.Fresh("com.game.module.Party.PartyView");
             MapMode map = Singleton<MapMode>.Instance;
             map.Clear();
             codes = server.Record(map);
-            // The role the start chose (job 1, sex 1), whose display the scene makes.
+            // The role the start chose (job 1, sex 1, no weapon), whose display the scene makes.
             MeVo.instance.job = 1;
             MeVo.instance.sex = 1;
+            MeVo.instance.WeaponId = 0;
             AppMap.Instance.me = null;
             map.changeScene(10000);
             server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
             Assert.False(Singleton<MainView>.Instance.FindChild("quit").activeSelf);
-            typeof(ServerSession).GetMethod("Listen").MakeGenericMethod(Internal.Type("com.game.module.Party.PartyControl")).Invoke(null, null);
-            Internal.Fresh("com.game.module.Party.PartyMode");
-            object view = Internal.Fresh("com.game.module.Party.PartyView");
-            // The view shows my role in its ball dress with my weapon (one of the wardrobe): the
-            // show model's default weapon (no weapon) is not looked up, as it has no sex to look
-            // it up by.
-            MeVo.instance.WeaponId = 1101;
-            UIGuideConst.openByUIGuideID(230);
-            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
-            Button enter = ((GameObject) Internal.Call(view, "FindChild", "btn_go")).GetComponent<Button>();
-            Assert.False(enter.isEnabled);
+            Button party = Singleton<MainTopRightView>.Instance.btn_party;
+            Assert.False(party.gameObject.activeSelf);
 
             MemoryStream ms = new MemoryStream();
             proto_util.writeUByte(ms, 94);
@@ -114,11 +110,13 @@ namespace Game.Tests.Social
             proto_util.writeUInt(ms, 1);    // state: started
             proto_util.writeUInt(ms, 3);    // round
             proto_util.writeUInt(ms, 60);   // countdown
-            byte[] bytes = ms.ToArray();
-            NetData frame = new NetData(bytes.Length);
-            bytes.CopyTo(frame.GetBuffer(), 0);
-            AppNet.main.PushData(frame);
-            server.StepUntil(() => enter.isEnabled);
+            server.Push(ms);
+            server.StepUntil(() => party.gameObject.activeSelf);
+            party.onClick(party.gameObject);
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
+            Button enter = ((GameObject) Internal.Call(view, "FindChild", "btn_go")).GetComponent<Button>();
+            Assert.True(enter.isEnabled);
+            Assert.Equal(1, ((GameObject) Internal.Call(view, "FindChild", "mode")).transform.childCount);
 
             codes.Clear();
             enter.onClick(enter.gameObject);

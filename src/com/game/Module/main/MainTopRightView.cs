@@ -2288,6 +2288,9 @@ namespace com.game.module.main
 
         private void setExperienceActBtn(Button btn, int typeValue)
         {
+            // Kept by its activity id, so the activity's start and end (UpdateExperienceActBtn)
+            // show and hide it.
+            experienceActBtnDic[typeValue] = btn;
             // Each activity button starts hidden. Clicking it removes its glow, opens the matching
             // experience item, and then applies any button-specific click rule.
             btn.onClick = go =>

@@ -213,12 +213,14 @@ namespace com.u3d.bases.display.character
         /// Makes a show model of a role (for panels): a PlayerVo of the job with the weapon,
         /// fashion and wing given, and a model object named after the job; callback gets the
         /// model. The other numbers choose looks and show poses that only matter when drawn.
+        /// Every panel shows the hero, whose sex picks the job's default weapon (weapon 0).
         /// </summary>
         public void CreateRole(uint job, uint weaponId, uint hairId, uint fashionId, uint mountId, uint wingId, uint headId,
             LoadAssetFinish<GameObject> callback, int showType = 1, bool showWeapon = true, bool showWing = true)
         {
             PlayerVo role = new PlayerVo();
             role.job = (byte)job;
+            role.sex = MeVo.instance.sex;
             role.WeaponId = weaponId;
             role.HairId = hairId;
             role.fashionId = fashionId;
