@@ -44,6 +44,19 @@ namespace com.game.module.main
 
             hhhd_qiyue = this.FindInChild<UISprite>("grid/btn_qiyue/hhhd");
             NGUITools.SetActive(hhhd_qiyue, false);
+
+            // The menu's entries, buttons of the grid.
+            this.FindInChild<Button>("grid/btn_zhufu").onClick = MrifOnClick;
+            this.FindInChild<Button>("grid/btn_beibao").onClick = BagOnClick;
+            this.FindInChild<Button>("grid/btn_gonghui").onClick = GongHuiOnClick;
+            this.FindInChild<Button>("grid/btn_fabao").onClick = FabaoOnClick;
+            this.FindInChild<Button>("grid/btn_zuoqi").onClick = MountOnClick;
+            this.FindInChild<Button>("grid/btn_jineng").onClick = SkillOnClick;
+            this.FindInChild<Button>("grid/btn_qianghua").onClick = AlchemyOnClick;
+            this.FindInChild<Button>("grid/btn_paihangbang").onClick = PaiHangOnClick;
+            this.FindInChild<Button>("grid/btn_yingxiongbang").onClick = YingXiongBOnClick;
+            this.FindInChild<Button>("grid/btn_renwu").onClick = renWuIconOnClick;
+            this.FindInChild<Button>("grid/btn_chengjiu").onClick = achievementOnClick;
         }
 
         /// <summary>

@@ -307,7 +307,8 @@ namespace com.game.module.main
 		void HeadOnClick(GameObject go)
 		{
 			ViewManager.CloseAllView();
-			Singleton<Com.Game.Module.Role.RoleView>.Instance.OpenView();
+			// The head opens and closes the function menu; its role entry opens RoleView.
+			Singleton<MainTopGongNengView>.Instance.OpenHdOrGnView();
 		}
 
 		void OnPrivateChatClick(GameObject go)

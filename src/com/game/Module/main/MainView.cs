@@ -279,6 +279,7 @@ namespace com.game.module.main
             Singleton<MainExp>.Instance.OpenView();
             Singleton<MainTopLeftView>.Instance.OpenView();
             Singleton<MainTopRightView>.Instance.OpenView();
+            Singleton<MainFunctionView>.Instance.OpenView();
             Singleton<MianTipsView>.Instance.OpenView();
             // The new-server panel is queued only on the first entry into a scene, when the server
             // has been open 15 days or less, the account has logged in 4 times or fewer, and the
@@ -338,6 +339,7 @@ namespace com.game.module.main
             Singleton<MainBottomLeftView>.Instance.CloseView();
             Singleton<MainTopLeftView>.Instance.CloseView();
             Singleton<MainTopRightView>.Instance.CloseView();
+            Singleton<MainFunctionView>.Instance.CloseView();
             Singleton<CampfireBattleView>.Instance.CloseView();
             Singleton<MianTipsView>.Instance.CloseView();
             Singleton<MainLeftView>.Instance.CloseView();
@@ -425,6 +427,10 @@ namespace com.game.module.main
             Singleton<FuncRecommendTip2View>.Instance.CloseView();
             Singleton<GlobalBuffView>.Instance.gameObject = base.FindChild("topleft/globalBuff");
             Singleton<activityPromptView>.Instance.gameObject = base.FindChild("topleft/activityPrompt");
+            // The head's function menu starts hidden until the head opens it.
+            Singleton<MainTopGongNengView>.Instance.gameObject = base.FindChild("topleft/gongneng");
+            Singleton<MainTopGongNengView>.Instance.gameObject.SetActive(false);
+            Singleton<MainFunctionView>.Instance.gameObject = base.FindChild("function");
             GameObject view = base.FindChild("LabaView");
             LabaView.INSTANCE.buildView(view);
             this.quitObj = base.FindChild("quit");

@@ -1,0 +1,78 @@
+using System;
+using Assets.Scripts.com.game.module.RedPacket;
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.UI
+{
+    // The main view's two function menus: the head's (MainTopGongNengView) and the function
+    // button's (MainFunctionView), opened and pressed from the main screen.
+    [Collection("AppNet")]
+    public class MainMenuTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Map/frame.script");
+
+        public MainMenuTests()
+        {
+            ServerSession.Fresh<MainView>();
+            ServerSession.Fresh<MainTopGongNengView>();
+            Internal.Fresh("com.game.module.main.MainFunctionView");
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
+        }
+
+        public void Dispose()
+        {
+            MapParser.Instance.MapId = 0;
+            session.Dispose();
+        }
+
+        /// <summary>
+        /// The head opens the function menu (the top right's mask shown); its bag entry opens the
+        /// bag and leaves the menu open; the next press elsewhere (the bag's close) closes it.
+        /// </summary>
+        [Fact]
+        public void HeadOpensTheFunctionMenuWhoseBagEntryOpensTheBag()
+        {
+            MainTopGongNengView menu = Singleton<MainTopGongNengView>.Instance;
+            GameObject head = Singleton<MainTopLeftView>.Instance.FindChild("btn_head");
+            Assert.False(menu.FindChild("grid/btn_beibao").activeInHierarchy);
+            UICamera.Click(head);
+            Assert.True(menu.IsOpened);
+            Assert.True(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
+
+            UICamera.Click(menu.FindChild("grid/btn_beibao"));
+            session.StepUntil(() => Singleton<GoodsView>.Instance.IsOpened);
+            Assert.True(menu.IsOpened);
+            UICamera.Click(Singleton<GoodsView>.Instance.FindChild("btn_close"));
+            Assert.False(Singleton<GoodsView>.Instance.IsOpened);
+            Assert.False(menu.IsOpened);
+            Assert.False(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The function button opens its menu; its red packet entry opens the red packets and the
+        /// tap closes the menu.
+        /// </summary>
+        [Fact]
+        public void FunctionButtonsRedPacketEntryOpensTheRedPackets()
+        {
+            GameObject function = (GameObject)Internal.Get(Internal.Instance("com.game.module.main.MainFunctionView"), "gameObject");
+            GameObject entry = function.FindChild("nodes/grid/btn_hongbao");
+            Assert.False(entry.activeInHierarchy);
+            UICamera.Click(function);
+            Assert.True(entry.activeInHierarchy);
+
+            UICamera.Press(entry, true);
+            UICamera.Click(entry);
+            session.StepUntil(() => Singleton<RedPacketView>.Instance.IsOpened);
+            Assert.False(entry.activeInHierarchy);
+        }
+    }
+}
