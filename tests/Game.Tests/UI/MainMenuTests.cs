@@ -57,6 +57,30 @@ namespace Game.Tests.UI
         }
 
         /// <summary>
+        /// The menu's role entry opens the role window on the equipment; its attributes tab shows
+        /// the attributes panel, its equipment tab hides it again, and its close button closes it.
+        /// </summary>
+        [Fact]
+        public void RoleEntryOpensTheRoleWindowWhoseTabsSwitchItsPanels()
+        {
+            RoleView role = Singleton<RoleView>.Instance;
+            RolePropView prop = Singleton<RolePropView>.Instance;
+            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
+            UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/btn_renwu"));
+            session.StepUntil(() => role.IsOpened);
+            Assert.False(prop.IsOpened);
+
+            UIToggle propTab = role.FindInChild<UIToggle>("menu/tog_prop");
+            UICamera.Click(propTab.gameObject);
+            Assert.True(prop.IsOpened);
+            UICamera.Click(role.FindChild("menu/tog_equip"));
+            Assert.False(prop.IsOpened);
+            Assert.False(propTab.value);
+            UICamera.Click(role.FindChild("btn_close"));
+            Assert.False(role.IsOpened);
+        }
+
+        /// <summary>
         /// The function button opens its menu; its red packet entry opens the red packets and the
         /// tap closes the menu.
         /// </summary>

@@ -1,3 +1,4 @@
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Blood;
 using Assets.Scripts.com.game.module.RoleTitle;
 using com.game.module.Artifact;
@@ -10,7 +11,8 @@ namespace Com.Game.Module.Role
     /// <summary>
     /// 角色界面: the window that holds the role panels. It shows one panel at a time: worn
     /// equipment (the default), attributes, bloodline, titles, medicines, fashion (closet) or artifacts; the
-    /// world-level panel opens over it. Closing the window closes the panel shown.
+    /// world-level panel opens over it. Its tabs switch between the equipment, the attributes and
+    /// the bloodline. Closing the window (its close button) closes the panel shown.
     /// </summary>
     public class RoleView : BaseView<RoleView>
     {
@@ -30,6 +32,9 @@ namespace Com.Game.Module.Role
         private int closetTogType;
         private uint artifactGoodsId;
         private int bloodSubType;
+        private UIToggle tabEquip;
+        private UIToggle tabProp;
+        private UIToggle tabBlood;
 
         public override string url
         {
@@ -117,6 +122,32 @@ namespace Com.Game.Module.Role
             Singleton<ClosetView>.Instance.gameObject = FindChild("closet");
             Singleton<ArtifactView>.Instance.gameObject = FindChild("artifact");
             Singleton<BloodView>.Instance.gameObject = FindChild("blood");
+            FindInChild<Button>("btn_close").onClick = OnClickClose;
+            // The tabs: the worn equipment, the attributes and the bloodline (OpenProView's type
+            // 3), which opens as its guide (410) opens it, once its level is reached.
+            tabEquip = FindInChild<UIToggle>("menu/tog_equip");
+            tabEquip.onStateChange = state => { if (state && curPanel != Panel.Equip) OpenView(); };
+            tabProp = FindInChild<UIToggle>("menu/tog_prop");
+            tabProp.onStateChange = state => { if (state && curPanel != Panel.Prop) OpenProView(1, 1); };
+            tabBlood = FindInChild<UIToggle>("menu/tog_blood");
+            tabBlood.onStateChange = state =>
+            {
+                if (state && curPanel != Panel.Blood)
+                {
+                    UIGuideConst.openByUIGuideID(UIGuideConst.UI_BLOOD);
+                    ShowTabs();
+                }
+            };
+        }
+
+        /// <summary>
+        /// The tab of the panel shown is on.
+        /// </summary>
+        private void ShowTabs()
+        {
+            tabEquip.value = curPanel == Panel.Equip;
+            tabProp.value = curPanel == Panel.Prop;
+            tabBlood.value = curPanel == Panel.Blood;
         }
 
         private void Show(Panel panel)
@@ -133,6 +164,7 @@ namespace Com.Game.Module.Role
         protected override void HandleAfterOpenView()
         {
             base.HandleAfterOpenView();
+            ShowTabs();
             switch (curPanel)
             {
                 case Panel.Equip:
