@@ -1,6 +1,9 @@
 using System;
 using Assets.Scripts.com.game.consts;
+using com.game;
 using com.game.module.Mail;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.test;
 using Game.Tests.Net;
 using Xunit;
@@ -20,7 +23,40 @@ namespace Game.Tests.Social
 
         public void Dispose()
         {
+            Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
+            AppMap.Instance.me = null;
             server.Dispose();
+        }
+
+        /// <summary>
+        /// The first map change once the announcements came opens the mail box by itself; while it
+        /// is open it stops a walk (MeAIController.CheckViewOpen, a view that closes with the
+        /// others), and its close button closes it.
+        /// </summary>
+        [Fact]
+        public void FirstMapChangeOpensTheMailBoxAndItsCloseButtonClosesIt()
+        {
+            MailMode mode = Singleton<MailMode>.Instance;
+            mode.NoticeList.Clear();
+            mode.IsFirst = true;
+            mode.GetGongGaoInfo();
+            server.StepUntil(() => mode.NoticeList.Count == 2);
+            MailView view = ServerSession.Fresh<MailView>();
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<MainView>();
+            Singleton<MapMode>.Instance.Clear();
+            // The role the start chose (job 1, sex 1), whose display the scene makes.
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
+            AppMap.Instance.me = null;
+            Singleton<MapMode>.Instance.changeScene(10000u);
+            server.StepUntil(() => view.IsOpened);
+            Assert.True(view.IsCloseCantrol);
+
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
+            Assert.DoesNotContain(view, ViewManager.openViewList);
         }
 
         /// <summary>

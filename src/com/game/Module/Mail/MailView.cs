@@ -47,6 +47,7 @@ namespace com.game.module.Mail
             FindChild("content/goods/grid/item");
             btnGet = FindInChild<Button>("content/btn_get");
             btnGet.onClick = go => Singleton<MailMode>.Instance.GetAttachment(curMailId);
+            FindInChild<Button>("btn_close").onClick = OnClickClose;
         }
 
         protected override void HandleAfterOpenView()
