@@ -1,4 +1,6 @@
 using System;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.KingWar;
 using Game.Tests.Net;
@@ -7,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Guild
 {
-    // The king war window (KingWarView, opened from the main view's top right): opening asks for
+    // The king war window (KingWarView, opened by the main view's btn_KingWar): opening asks for
     // the rulers (155_1), the task bingo (155_4) and the shop (155_12); the king tab's worship
     // button sends 155_3, the shop tab's buy button 155_13 and its refresh button 155_16.
     // KingWarControl hands the replies to KingWarMode. Answers come from guild.script.
@@ -29,12 +31,21 @@ namespace Game.Tests.Guild
         {
             // In the prefab the shop's goods grid holds its first row.
             GuildPrefab.Shape(view.url, "KingShopView/mall/scrollView/grid/0");
-            view.OpenViewByType(tab);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btn_KingWar.gameObject);
             session.StepUntil(() => view.IsOpened && mode.RoleSurfaceInfoList.Count == 1 && mode.items.Count == 2);
+            if (tab == KingWarView.KingWarEnum.shop)
+            {
+                UICamera.Click(view.FindChild("toggles/ckb_shop"));
+            }
         }
 
         public void Dispose()
         {
+            view.CloseView();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 
