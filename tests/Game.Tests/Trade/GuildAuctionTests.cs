@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Functions;
 using Game.Tests.Net;
@@ -9,8 +11,8 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The guild auction (the auction house's guild tab, SubGuildAuctionView, opened from the main
-    // view's auction button on panel 401): the tab asks for the guild's lots (162_1) and lists
+    // The guild auction (SubGuildAuctionView, reached by the main view's auction button and the
+    // house's guild tab, menu/2): the tab asks for the guild's lots (162_1) and lists
     // them; a lot's bid button bids (162_3), after which the tab asks for the lots again.
     // GuildAuctionControl hands the replies to the view through GuildAuctionModel. Answers come
     // from trade.script.
@@ -20,6 +22,7 @@ namespace Game.Tests.Trade
         private const string Module = "Assets.Scripts.com.game.module.Auction.";
 
         private ServerSession session = new ServerSession("../Trade/trade.script");
+        private object house;
         private object tab;
         private List<int> codes = new List<int>();
         private DataUpateHandlerWithParam record;
@@ -30,9 +33,14 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<GuildAuctionControl>();
             record = (sender, code, param) => codes.Add(code);
             GuildAuctionModel.Instance.dataUpdatedWithParam += record;
-            object house = Internal.Fresh(Module + "AuctionView");
+            house = Internal.Fresh(Module + "AuctionView");
             tab = Internal.Fresh(Module + "SubGuildAuctionView");
-            Internal.Call(house, "OpenAuctionView", 401, 0u);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnAuction.gameObject);
+            session.StepUntil(() => (bool)Internal.Get(house, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(house, "gameObject")).transform.Find("menu/2").gameObject);
             session.StepUntil(() => codes.Contains(GuildAuctionControl.CODE_162_1));
             session.Step(2);
         }
@@ -40,6 +48,8 @@ namespace Game.Tests.Trade
         public void Dispose()
         {
             GuildAuctionModel.Instance.dataUpdatedWithParam -= record;
+            Internal.Call(house, "CloseView");
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 
