@@ -3,8 +3,10 @@ using System.Net;
 using System.Net.Sockets;
 using com.game;
 using com.game.manager;
+using com.game.module.battle;
+using com.game.module.main;
+using com.game.module.map;
 using com.game.module.test;
-using com.game.Public.Message;
 using com.net;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Guild.GuildBoss;
@@ -15,7 +17,8 @@ using Xunit;
 namespace Game.Tests.Guild
 {
     // The requests the start sends after entering the scene for the guild boss (161_1) and guild
-    // assistance (31_75), answered by the server stand-in (guild.script) or read off the wire.
+    // assistance (31_75), answered by the server stand-in (guild.script) or read off the wire, and
+    // the guild boss as the player reaches it from the main view.
     [Collection("AppNet")]
     public class GuildBossTests : IDisposable
     {
@@ -59,11 +62,57 @@ namespace Game.Tests.Guild
                 Assert.Equal(16101u, mode.bossId);
                 Assert.Equal((byte)GuildBossState.Opening, mode.state);
                 Assert.Equal(5, mode.myFamilyMember);
-
-                int shown = MessageManager.messages.Count;
-                control.send_161_4();
-                session.StepUntil(() => GuildJoinTests.ShownSince(shown, "Your guild has cheered its most today"));
             }
+        }
+
+        /// <summary>
+        /// The main view's boss button opens the boss hub, whose guild tab shows the behemoth
+        /// (SysFamilyBoss 16101) open at 80%; its go button enters the lair (map 38101), where the
+        /// battle view opens the guild boss panel, and a cheer pressed there is refused (16104).
+        /// </summary>
+        [Fact]
+        public void BossHubGuildTabShowsTheBossAndItsGoEntersTheLairWhereACheerIsRefused()
+        {
+            using (ServerSession session = new ServerSession("../Guild/guild.script"))
+            {
+                ServerSession.Listen<GuildBossControl>();
+                ServerSession.Fresh<GuildBossView>();
+                ServerSession.Fresh<GuildBossBattleView>();
+                ServerSession.Fresh<BattleView>();
+                ServerSession.Fresh<MapControl>();
+                MapMode map = Singleton<MapMode>.Instance;
+                map.Clear();
+                MapParser.Instance.MapId = 10000;
+                Singleton<MainView>.Instance.OpenView();
+                session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+                UICamera.Click(Singleton<MainTopRightView>.Instance.btn_dungeonBoss.gameObject);
+                object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
+                session.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+                UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).FindChild("function/GuildBoss"));
+                GuildBossView view = Singleton<GuildBossView>.Instance;
+                session.StepUntil(() => view.IsOpened && view.FindInChild<UILabel>("left/bossInfo/name").text == "Guild behemoth");
+                Assert.Equal("正在开放中", view.FindInChild<UILabel>("left/bossInfo/state").text);
+                Assert.Equal("80%", view.FindInChild<UILabel>("left/bossInfo/val").text);
+
+                UICamera.Click(view.FindChild("right/btn_go"));
+                GuildBossBattleView panel = Singleton<GuildBossBattleView>.Instance;
+                session.StepUntil(() => map.CurMapId == 38101);
+                // The lair is the guild boss map: the battle view (with the object the main view
+                // gives it, opened as MapControl opens it) opens the guild boss panel.
+                BattleView battle = Singleton<BattleView>.Instance;
+                battle.gameObject = GameObject.CreatePlaceholder("BattleView");
+                battle.OpenView();
+                Assert.True(panel.IsOpened);
+                Assert.Equal("5", panel.FindInChild<UILabel>("left/myGuild/count").text);
+                UICamera.Click(panel.FindChild("left/btn_cheer"));
+                UICamera.Click(panel.FindChild("center/btn_cheer"));
+                session.StepUntil(() => session.Shown.Contains("Your guild has cheered its most today"));
+                Internal.Call(hub, "CloseView");
+                map.Clear();
+                MapParser.Instance.MapId = 0;
+            }
+            ServerSession.Fresh<BattleView>();
+            ServerSession.Fresh<GuildBossBattleView>();
         }
 
         [Fact]
