@@ -7,6 +7,7 @@ using com.game.module.battle;
 using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
+using com.game.vo;
 using com.net;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Guild.GuildBoss;
@@ -82,6 +83,9 @@ namespace Game.Tests.Guild
                 ServerSession.Fresh<MapControl>();
                 MapMode map = Singleton<MapMode>.Instance;
                 map.Clear();
+                // The hero as login sets it, whom entering a map puts on it.
+                MeVo.instance.job = 1;
+                MeVo.instance.sex = 1;
                 MapParser.Instance.MapId = 10000;
                 Singleton<MainView>.Instance.OpenView();
                 session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
@@ -95,20 +99,17 @@ namespace Game.Tests.Guild
                 Assert.Equal("80%", view.FindInChild<UILabel>("left/bossInfo/val").text);
 
                 UICamera.Click(view.FindChild("right/btn_go"));
+                // The lair is the guild boss map: the battle view opens the guild boss panel.
                 GuildBossBattleView panel = Singleton<GuildBossBattleView>.Instance;
-                session.StepUntil(() => map.CurMapId == 38101);
-                // The lair is the guild boss map: the battle view (with the object the main view
-                // gives it, opened as MapControl opens it) opens the guild boss panel.
-                BattleView battle = Singleton<BattleView>.Instance;
-                battle.gameObject = GameObject.CreatePlaceholder("BattleView");
-                battle.OpenView();
-                Assert.True(panel.IsOpened);
+                session.StepUntil(() => map.CurMapId == 38101 && panel.IsOpened);
                 Assert.Equal("5", panel.FindInChild<UILabel>("left/myGuild/count").text);
                 UICamera.Click(panel.FindChild("left/btn_cheer"));
                 UICamera.Click(panel.FindChild("center/btn_cheer"));
                 session.StepUntil(() => session.Shown.Contains("Your guild has cheered its most today"));
                 Internal.Call(hub, "CloseView");
                 map.Clear();
+                AppMap.Instance.me = null;
+                MapParser.Instance.IsGuildBoss = false;
                 MapParser.Instance.MapId = 0;
             }
             ServerSession.Fresh<BattleView>();

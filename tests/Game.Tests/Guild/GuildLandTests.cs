@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using Assets.Scripts.com.game.consts;
+using com.game;
+using com.game.module.battle;
+using com.game.module.main;
+using com.game.module.map;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Guild;
+using Game.Tests.Net;
+using Proto;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Guild
+{
+    // The guild's activities as the leader of guild 9 reaches them (guild.script), from the guild
+    // hall the function menu's guild button opens (UIGuideConst 7): the hall's war tab
+    // (FamilyWarView) signs the guild up for the clan war and, on the war's day, enters its field
+    // (23201), where the battle view opens the war panel; the hall's go button enters the guild's
+    // land (42000), where the main view shows the bonfire panel (CampfireBattleView) and the
+    // transfer button (MainRightView btn_trans) lists the online members to invite (145_2).
+    [Collection("AppNet")]
+    public class GuildLandTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Guild/guild.script");
+        private GuildView hall;
+        private MapMode map;
+
+        public GuildLandTests()
+        {
+            ServerSession.Fresh<GuildMode>();
+            ServerSession.Fresh<GuildControl>();
+            hall = ServerSession.Fresh<GuildView>();
+            ServerSession.Fresh<FamilyWarModel>();
+            ServerSession.Fresh<FamilyWarControl>();
+            ServerSession.Fresh<FamilyWarView>();
+            ServerSession.Fresh<CampfireMode>();
+            ServerSession.Fresh<CampfireControl>();
+            ServerSession.Fresh<CampfireBattleView>();
+            ServerSession.Fresh<TransPowerMode>();
+            ServerSession.Listen<TransPowerControl>();
+            ServerSession.Fresh<MapControl>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+            // The hero, as login sets it, leads guild 9 and has its members (31_7), as making the
+            // guild brings them.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            MeVo.instance.guildId = 9;
+            MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
+            Singleton<GuildMode>.Instance.GetGuildMembersInfo(9);
+            session.StepUntil(() => Singleton<GuildMode>.Instance.GetGuildMembersList(9) != null);
+            GuildPrefab.Shape(hall.url, "main/log/scrollview/grid/item",
+                "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item",
+                "mall/scrollview/grid/0", "activity/ScrolView/grid/item");
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_GUILD);
+            session.StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null);
+        }
+
+        public void Dispose()
+        {
+            hall.CloseView();
+            map.Clear();
+            AppMap.Instance.me = null;
+            // The kinds of the maps entered stay with MapParser until another map is loaded.
+            MapParser.Instance.IsGuildWar = false;
+            MapParser.Instance.IsGuildMap = false;
+            MapParser.Instance.MapId = 0;
+            MeVo.instance.guildId = 0;
+            MeVo.instance.guildPosition = 0;
+            session.Dispose();
+            ServerSession.Fresh<BattleView>();
+            ServerSession.Fresh<GuildWarBattleView>();
+            // A transfer started holds the player still (TransPowerMode.IsHook).
+            ServerSession.Fresh<TransPowerMode>();
+            ServerSession.Fresh<CampfireMode>();
+        }
+
+        [Fact]
+        public void WarTabSignsUpAndOnTheWarsDayEntersTheFieldWhereTheWarPanelOpens()
+        {
+            UICamera.Click(hall.FindChild("togActivity/ckb_war"));
+            FamilyWarView war = Singleton<FamilyWarView>.Instance;
+            FamilyWarModel mode = Singleton<FamilyWarModel>.Instance;
+            Button apply = war.FindInChild<Button>("btn_Apply");
+            session.StepUntil(() => war.IsOpened && apply.label.text == "报名");
+            UICamera.Click(apply.gameObject);
+            session.StepUntil(() => mode.CanJoin());
+            Assert.Equal("已报名", apply.label.text);
+
+            // The war's day begins (55_1: fight, may join, no matches, zone 2, no zones, turn 1).
+            session.Push(new MemoryStream(new byte[] { 55, 1, 2, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 5, 0, 0, 0, 2, 0, 0, 1, 1, 0, 0, 0, 0 }));
+            session.StepUntil(() => apply.label.text == "进入");
+            UICamera.Click(apply.gameObject);
+            // The field is the guild war map: the battle view opens the war panel, the totems free.
+            GuildWarBattleView panel = Singleton<GuildWarBattleView>.Instance;
+            session.StepUntil(() => map.CurMapId == 23201 && panel.IsOpened && mode.warInfo != null);
+            Assert.True(MapParser.Instance.IsGuildWar);
+            Assert.Equal("tuteng_0", panel.FindInChild<UISprite>("container/panel/task/0").spriteName);
+        }
+
+        [Fact]
+        public void GoButtonEntersTheLandWhoseBonfireTakesAnAnswerAndRefusesACheer()
+        {
+            UICamera.Click(hall.FindChild("main/left/btns/btn_go"));
+            CampfireBattleView fire = Singleton<CampfireBattleView>.Instance;
+            session.StepUntil(() => map.CurMapId == 42000 && fire.IsOpened && Singleton<CampfireMode>.Instance.roleNeed == 10);
+            Assert.Equal("1 / 10", fire.FindInChild<UILabel>("info/lab_progress").text);
+
+            UICamera.Click(fire.FindChild("btns/btn_questions"));
+            UICamera.Click(fire.FindChild("questionsView/info/function/2"));
+            session.PressConfirmOk();
+            session.StepUntil(() => Singleton<CampfireMode>.Instance.isSelect);
+            Assert.Equal(2, Singleton<CampfireMode>.Instance.answer);
+
+            UICamera.Click(fire.FindChild("btns/btn_entertain"));
+            UICamera.Click(fire.FindChild("entertainView/info/btnOK"));
+            session.StepUntil(() => session.Shown.Contains("The bonfire has been cheered its most today"));
+        }
+
+        // The transfer list's shown row of the member with this name (null: none yet).
+        private static GameObject Member(MainRightView right, string name)
+        {
+            Transform grid = right.FindChild("btn_trans/tips/scrollview/ScrolView/grid").transform;
+            foreach (Transform row in grid)
+            {
+                if (row.gameObject.activeSelf && row.gameObject.FindInChild<UILabel>("name").text == name)
+                {
+                    return row.gameObject;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void OnTheLandAnInvitationAcceptedStartsATransferAndTheTransferButtonInvitesAMember()
+        {
+            UICamera.Click(hall.FindChild("main/left/btns/btn_go"));
+            MainRightView right = Singleton<MainRightView>.Instance;
+            session.StepUntil(() => map.CurMapId == 42000 && right.IsOpened);
+
+            // Ann (2001) invites the hero (145_3: level 30, name 77); OK answers yes (145_4) and
+            // the session starts with the hero helping (145_5 type 2, 145_6 state 2).
+            session.Push(new MemoryStream(new byte[] { 145, 3, 0, 0, 0, 30, 0, 0, 0, 77, 0, 0, 7, 209 }));
+            session.PressConfirmOk();
+            TransPowerMode mode = TransPowerMode.Instance;
+            session.StepUntil(() => mode.state == 2);
+            Assert.Equal(2, mode.type);
+
+            // The transfer button lists the online members but the hero; Bo is refused (14501),
+            // Ann accepts (145_7).
+            GameObject trans = right.FindChild("btn_trans");
+            Assert.True(trans.activeSelf);
+            UICamera.Click(trans);
+            session.StepUntil(() => Member(right, "Bo") != null);
+            UICamera.Click(Member(right, "Bo"));
+            session.PressConfirmOk();
+            session.StepUntil(() => session.Shown.Contains("Power transfer: no transfers left today"));
+            UICamera.Click(Member(right, "Ann"));
+            session.PressConfirmOk();
+            session.StepUntil(() => session.Shown.Contains("77同意了你的邀请"));
+        }
+    }
+}
