@@ -58,6 +58,16 @@ namespace Proto
             proto_util.writeUByte(stream, 6);
             return stream;
         }
+        /// <summary>
+        /// The team dungeons' attempts left (49_9, chosen: see TeamDungeonTimesLeftMsg_49_9).
+        /// </summary>
+        public static System.IO.MemoryStream write_49_9()
+        {
+            MemoryStream stream = new MemoryStream();
+            proto_util.writeUByte(stream, 49);
+            proto_util.writeUByte(stream, 9);
+            return stream;
+        }
         public static System.IO.MemoryStream write_49_11(uint mapId)
         {
             MemoryStream stream = new MemoryStream();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.DungeonTeam;
 using com.game;
 using Com.Game.Module.Role;
@@ -15,10 +14,11 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // The team dungeons as the program joins them: the dungeon hub (opened through its guide id,
-    // 62) opens on its team tab (DungeonTeamView), which lists the dungeons of the config
+    // The team dungeons as the program joins them: the dungeon hub (the events screen's daily row
+    // 62, whose join opens it by its guide id) opens on its team tab (DungeonTeamView), which lists the dungeons of the config
     // (DungeonTeamMode); pressing one shows its details, and its match button matches into the
-    // chosen difficulty's map (TeamCopyMode, 49_2). Entering without a team is refused; the leader
+    // chosen difficulty's map (TeamCopyMode, 49_2); the tab asks for the attempts left
+    // (DungeonTeamControl, 49_9) as it opens. Entering without a team is refused; the leader
     // of a full team enters through the ready check (TeamConfirmControl, 49_5). Answered by the
     // server stand-in from dungeonteam.script.
     [Collection("AppNet")]
@@ -32,13 +32,14 @@ namespace Game.Tests.Copy
         {
             ServerSession.Listen<RoleControl>();
             ServerSession.Fresh<DungeonTeamMode>();
+            ServerSession.Fresh<DungeonTeamControl>();
             ServerSession.Fresh<TeamCopyControl>();
             match = ServerSession.Fresh<TeamCopyMode>();
             ServerSession.Fresh<TeamCopyMatchView>();
             Internal.Fresh("com.game.module.Team.TeamMode");
             ServerSession.Fresh<DungeonView>();
             view = ServerSession.Fresh<DungeonTeamView>();
-            UIGuideConst.openByUIGuideID(62);
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "62");
             session.StepUntil(() => view.IsOpened);
             // The player presses the first dungeon of the list.
             view.FindChild("maps/grid/0").GetComponent<UIToggle>().value = true;
@@ -85,6 +86,18 @@ namespace Game.Tests.Copy
             go.onClick(go.gameObject);
             session.StepUntil(() => match.isMatching);
             Assert.Equal(99501u, match.mapId);
+        }
+
+        [Fact]
+        public void TabShowsTheAttemptsLeftOfADifficultyClearedOnce()
+        {
+            UILabel left = view.FindInChild<UILabel>("timesLeft");
+            session.StepUntil(() => left.text != "");
+            Assert.Equal("剩余次数：2", left.text);
+
+            // The hard crypt has not been cleared: its first clear does not count.
+            view.FindInChild<UIToggle>("diff/1").value = true;
+            Assert.Equal("首次通关不计次数", left.text);
         }
 
         [Fact]

@@ -10,8 +10,8 @@ namespace Assets.Scripts.com.game.module.DungeonTeam
     /// <summary>
     /// The team dungeons: DungeonTeamDic holds each dungeon (index in config order) with its
     /// difficulties in diff order, so [map][diff - 1] is one row. TimesLeftList (per dungeon) and
-    /// passList (unikeys cleared once) come with the times-left reply (code UPDATE_TIMES_LEFT),
-    /// which is not among the protocol messages in src/Proto yet.
+    /// passList (unikeys cleared once) come with the times-left reply (49_9, code
+    /// UPDATE_TIMES_LEFT).
     /// </summary>
     public class DungeonTeamMode : BaseMode<DungeonTeamMode>
     {
@@ -70,6 +70,13 @@ namespace Assets.Scripts.com.game.module.DungeonTeam
                 }
             }
             return latest;
+        }
+
+        public void UpdateTimesLeft(TeamDungeonTimesLeftMsg_49_9 msg)
+        {
+            TimesLeftList = msg.timesLeft;
+            passList = msg.passList;
+            DataUpdate(UPDATE_TIMES_LEFT);
         }
 
         /// <summary>
