@@ -16,8 +16,9 @@ namespace Game.Tests.Boss
     // tab (as the main screen's function button opens it) asks for the boss list, WorldLeaderControl
     // hands it to WorldLeaderMode, the tab lists the bosses and its challenge button goes to the
     // boss's map; its add button, with no attempt item in the bag, opens the purchase panel on misc
-    // row 1038 (ConfirmView3), whose confirm buys an attempt (136_4). Answered by the server
-    // stand-in from boss.script.
+    // row 1038 (ConfirmView3), whose confirm buys an attempt (136_4); its reminder settings follow
+    // a boss, whose respawn (136_3) on a wild map opens the reminder (BossResurgenceRemindView).
+    // Answered by the server stand-in from boss.script.
     [Collection("AppNet")]
     public class WorldLeaderTests : IDisposable
     {
@@ -70,6 +71,36 @@ namespace Game.Tests.Boss
             Assert.True(challenge.isEnabled);
             challenge.onClick(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30001);
+        }
+
+        [Fact]
+        public void OnAWildMapTheFieldBossFollowedFromItsTabIsRemindedOfWhenBack()
+        {
+            ServerSession.Fresh<BossRemindControl>();
+            ServerSession.Fresh<BossRemindMode>();
+            BossResurgenceRemindView view = ServerSession.Fresh<BossResurgenceRemindView>();
+            BossResurgenceRemindSettingView settings = ServerSession.Fresh<BossResurgenceRemindSettingView>();
+            map.changeScene(99401);
+            session.StepUntil(() => map.CurMapId == 99401);
+            map.ChangeSceneOver();
+            session.StepUntil(() => MapParser.Instance.IsWildMap);
+
+            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WILDBOSS);
+            object tab = Internal.Instance("Com.Game.Module.BOSS.WorldLeaderView");
+            session.StepUntil(() => (bool)Internal.Get(tab, "IsOpened") && mode.bossInfo.remainTimes == 3);
+            UICamera.Click(((GameObject)Internal.Get(tab, "gameObject")).FindChild("go_setting"));
+            GameObject giant = null;
+            session.StepUntil(() => settings.IsOpened && (giant = settings.FindChild("go_root/list/sv_/grid_").transform.Find("3010001")?.gameObject) != null);
+            UICamera.Click(giant.FindChild("btn_"));
+            UICamera.Click(settings.FindChild("btn_ok"));
+
+            session.StepUntil(() => view.IsOpened);
+            Assert.True(Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.WorldLeader, 3010001));
+            Assert.Equal("[402d27]您关注的Giant rock field-Stone giant已复活", view.FindInChild<UILabel>("root/lab_").text);
+            UICamera.Click(view.FindChild("root/btn_ok"));
+            Assert.False(view.IsOpened);
+            Internal.Call(Internal.Instance("Com.Game.Module.BOSS.DungeonBossView"), "CloseView");
+            view.CloseView();
         }
 
         [Fact]
