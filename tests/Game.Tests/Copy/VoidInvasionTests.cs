@@ -14,7 +14,7 @@ namespace Game.Tests.Copy
     // The void invasion's target list as the player reaches it: the events screen's daily row of the
     // boss list (465, its guide id) opens its tips, whose join opens the list; it lists every target
     // of the config with its power, red when the player's falls short, and a target's go button
-    // enters its map. Answered by the server stand-in from invasion.script.
+    // enters its map, or is refused where the player's power falls short. Answered by the server stand-in from invasion.script.
     [Collection("AppNet")]
     public class VoidInvasionTests : IDisposable
     {
@@ -59,6 +59,19 @@ namespace Game.Tests.Copy
             go.onClick(go.gameObject);
             session.StepUntil(() => map.CurMapId == 99301);
             Assert.False(view.IsOpened);
+        }
+
+        [Fact]
+        public void TheOverlordsGoIsRefusedToAPlayerShortOfItsPower()
+        {
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, UIGuideConst.UI_VoidInvasionBossList.ToString());
+            VanityInvasionView view = Singleton<VanityInvasionView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+
+            UICamera.Click(view.FindChild("items/Grid/1/btn_go"));
+            session.StepUntil(() => session.LastMessage == "Your power is too low to enter this map");
+            Assert.Equal(10000u, map.CurMapId);
+            Assert.False(map.IsChangingScene);
         }
     }
 }
