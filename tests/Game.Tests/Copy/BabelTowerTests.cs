@@ -62,17 +62,13 @@ namespace Game.Tests.Copy
         [Fact]
         public void TheTowersEntryEntersFloorOneWhoseMiddleDoorLeadsUp()
         {
-            ServerSession.Fresh<MapControl>();
             BabelTowerView view = ServerSession.Fresh<BabelTowerView>();
             ServerSession.Fresh<com.game.module.battle.BattleView>();
             BabelTowerBattleView floor = ServerSession.Fresh<BabelTowerBattleView>();
             MapMode map = Singleton<MapMode>.Instance;
-            map.Clear();
-            // (no hero display left by an earlier test: the city's scene makes the role's own)
-            AppMap.Instance.me = null;
-            // The role the start chose (job 1, sex 1), whose display the floors' scenes make.
-            MeVo.instance.job = 1;
-            MeVo.instance.sex = 1;
+            // The role the start chose (job 1, sex 1, alive), whose display the floors' scenes make
+            // and walk (no hero display left by an earlier test: the city's scene makes the role's own).
+            Game.Tests.Map.DisplayFrameTests.NewHero();
             map.changeScene(10000);
             session.StepUntil(() => map.CurMapId == 10000);
             map.ChangeSceneOver();
@@ -89,8 +85,16 @@ namespace Game.Tests.Copy
                 session.StepUntil(() => map.CurMapId == 12801 && floor.IsOpened);
                 Assert.Equal("Babel tower floor 1", floor.FindInChild<UILabel>("container/panel/task/name").text);
 
-                // The hero stands on the middle door (tile 5, 6) and pushes the joystick up.
-                AppMap.Instance.me.SetTilePos(5, 6);
+                // The hero pushes the joystick up on the left door (tile 1, 6), which is refused,
+                // then walks on to the middle door (tile 10, 6) and pushes up there.
+                AppMap.Instance.me.SetTilePos(1, 6);
+                AppMap.Instance.me.UpdateJoystick(new Vector2(0, 1));
+                session.StepUntil(() => session.LastMessage == "The Babel tower is not open now");
+                AppMap.Instance.me.UpdateJoystick(Vector2.zero);
+                session.Step(5);
+                bool arrived = false;
+                AppMap.Instance.me.MoveToTile(10, 6, delegate { arrived = true; });
+                session.StepUntil(() => arrived);
                 AppMap.Instance.me.UpdateJoystick(new Vector2(0, 1));
                 session.StepUntil(() => map.CurMapId == 12802);
                 AppMap.Instance.me.UpdateJoystick(Vector2.zero);
@@ -103,6 +107,7 @@ namespace Game.Tests.Copy
             {
                 floor.CloseView();
                 AppMap.Instance.me = null;
+                MeVo.instance.CurHp = 0;
                 map.Clear();
                 ServerSession.Fresh<com.game.module.battle.BattleView>();
             }
