@@ -139,3 +139,49 @@ namespace Game.Tests.Task
         }
     }
 }
+
+namespace Game.Tests.Task
+{
+    /// <summary>
+    /// A story belongs to handing in the main quest 120001 (the quest_finished entry of
+    /// Resources/Xml/Story/entry.xml, task_story.script): its dialog's task button hands it in,
+    /// and the story first_steps plays its subtitle over the hidden main screen, then ends.
+    /// </summary>
+    [Collection("AppNet")]
+    public class NpcDialogStoryTests : NpcDialogSession
+    {
+        public NpcDialogStoryTests() : base("task_story.script")
+        {
+            ServerSession.Fresh<Com.Game.Module.Story.StoryControl>();
+            ServerSession.Fresh<Com.Game.Module.Story.StoryMode>();
+            ServerSession.Fresh<Com.Game.Module.Story.StoryView>();
+            ServerSession.Fresh<Com.Game.Module.Story.BlackSlideStoryView>();
+            // The player's display, as entering a scene makes it (the main screen hides with it).
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
+            ServerSession.Fresh<com.game.module.map.MapControl>().CreateMe(() => { });
+        }
+
+        [Fact]
+        public void HandingInTheFirstQuestPlaysItsStory()
+        {
+            try
+            {
+                TalkTo(100001);
+                PressTaskButton();
+                Com.Game.Module.Story.StoryView story = Singleton<Com.Game.Module.Story.StoryView>.Instance;
+                session.StepUntil(() => story.IsOpened && story.SubtitleWindow.activeSelf);
+                Assert.Equal("The first steps are taken; the road goes on", story.SubtitleText.text);
+                Assert.True(com.game.module.map.MapMode.InStory);
+                Assert.Equal(120002u, model.GetTaskVoByType(TaskType.Main).TaskId);
+
+                session.StepUntil(() => !com.game.module.map.MapMode.InStory && !Singleton<Com.Game.Module.Story.BlackSlideStoryView>.Instance.IsOpened);
+            }
+            finally
+            {
+                com.game.module.map.MapMode.InStory = false;
+                com.game.AppMap.Instance.me = null;
+            }
+        }
+    }
+}

@@ -69,6 +69,21 @@ namespace Com.Game.Module.Story
         }
 
         /// <summary>
+        /// Plays the story of the entry of type (quest_add on a task accepted, quest_finished on a
+        /// task handed in) whose condition is the task taskId; true when one matched.
+        /// </summary>
+        public bool TriggerTaskStory(string type, uint taskId)
+        {
+            ScriptBaseTaskEntry entry = StoryFactory.GetEntry(type) as ScriptBaseTaskEntry;
+            if (entry == null)
+            {
+                return false;
+            }
+            entry.TaskId = taskId.ToString();
+            return TriggerStory(entry);
+        }
+
+        /// <summary>
         /// Plays the wedding story of the current wedding stage (marriage_start1..3); callback runs
         /// when it ends, or at once when no story belongs to the stage.
         /// </summary>

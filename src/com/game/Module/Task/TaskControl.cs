@@ -1,5 +1,6 @@
 using System.IO;
 using com.game.module.test;
+using Com.Game.Module.Story;
 using com.game.Public.LevelUpEffect;
 using com.net.interfaces;
 using Proto;
@@ -57,12 +58,13 @@ namespace com.game.module.Task
             Singleton<TaskModel>.Instance.UpdateTaskInfo(msg);
         }
 
-        //接受任务
+        //接受任务: a story may belong to the task accepted (quest_add).
         private void ReceiveTaskAccept(INetData data)
         {
             TaskAcceptMsg_6_2 msg = new TaskAcceptMsg_6_2();
             msg.read(data.GetMemoryStream());
             Singleton<TaskModel>.Instance.UpdateTaskInfo(msg);
+            Singleton<StoryControl>.Instance.TriggerTaskStory("quest_add", msg.taskId);
         }
 
         //放弃任务
@@ -73,7 +75,8 @@ namespace com.game.module.Task
             Singleton<TaskModel>.Instance.UpdataTaskInfo(msg);
         }
 
-        //提交任务: the finish effect starts playing and the next queued tasks are accepted.
+        //提交任务: the finish effect starts playing, the next queued tasks are accepted and a
+        // story may belong to the task handed in (quest_finished).
         private void ReceiveTaskCommit(INetData data)
         {
             TaskCommitMsg_6_4 msg = new TaskCommitMsg_6_4();
@@ -82,6 +85,7 @@ namespace com.game.module.Task
             vp_Timer.In(FinishEffectTime, FinishEffectEnd);
             Singleton<TaskModel>.Instance.UpdateTaskInfo(msg);
             Singleton<TaskModel>.Instance.AccpetNext();
+            Singleton<StoryControl>.Instance.TriggerTaskStory("quest_finished", msg.taskId);
         }
 
         //任务进度
