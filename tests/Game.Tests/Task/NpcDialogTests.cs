@@ -145,10 +145,12 @@ namespace Game.Tests.Task
     /// <summary>
     /// A story belongs to handing in the main quest 120001 (the quest_finished entry of
     /// Resources/Xml/Story/entry.xml, task_story.script): its dialog's task button hands it in,
-    /// and the story first_steps plays its subtitle over the hidden main screen, then ends.
+    /// and the story first_steps plays its subtitle over the hidden main screen, then ends. The
+    /// quest opens the VIP chapters (function trailer 1): their button flies in (FunOpenMgr,
+    /// MainView.ShowFunFlyIcon) and the trailer's guide 9001 points at it until it is pressed.
     /// </summary>
     [Collection("AppNet")]
-    public class NpcDialogStoryTests : NpcDialogSession
+    public class NpcDialogStoryTests : NpcDialogSession, IDisposable
     {
         public NpcDialogStoryTests() : base("task_story.script")
         {
@@ -156,31 +158,81 @@ namespace Game.Tests.Task
             ServerSession.Fresh<Com.Game.Module.Story.StoryMode>();
             ServerSession.Fresh<Com.Game.Module.Story.StoryView>();
             ServerSession.Fresh<Com.Game.Module.Story.BlackSlideStoryView>();
-            // The player's display, as entering a scene makes it (the main screen hides with it).
+            // The player's display, as entering a scene makes it (the main screen hides with it),
+            // with the models' action data the start loads.
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
             com.game.vo.MeVo.instance.job = 1;
             com.game.vo.MeVo.instance.sex = 1;
             ServerSession.Fresh<com.game.module.map.MapControl>().CreateMe(() => { });
         }
 
+        public new void Dispose()
+        {
+            com.game.module.map.MapMode.InStory = false;
+            com.game.AppMap.Instance.me = null;
+            base.Dispose();
+        }
+
         [Fact]
         public void HandingInTheFirstQuestPlaysItsStory()
         {
+            TalkTo(100001);
+            PressTaskButton();
+            Com.Game.Module.Story.StoryView story = Singleton<Com.Game.Module.Story.StoryView>.Instance;
+            session.StepUntil(() => story.IsOpened && story.SubtitleWindow.activeSelf);
+            Assert.Equal("The first steps are taken; the road goes on", story.SubtitleText.text);
+            Assert.True(com.game.module.map.MapMode.InStory);
+            Assert.Equal(120002u, model.GetTaskVoByType(TaskType.Main).TaskId);
+
+            session.StepUntil(() => !com.game.module.map.MapMode.InStory && !Singleton<Com.Game.Module.Story.BlackSlideStoryView>.Instance.IsOpened);
+        }
+
+        [Fact]
+        public void HandingInTheFirstQuestOpensTheVipChaptersWhoseGuidePointsAtThem()
+        {
+            com.game.module.Guide.GuideScriptManager guide = com.game.module.Guide.GuideScriptManager.Instance;
+            guide.SetGuideFlag(9001, false);
+            ServerSession.Fresh<com.game.module.Guide.GuideView>();
+            ServerSession.Fresh<ChapterView>();
+            // The VIP chapter's targets as the server pushes them on entering the world (150_1:
+            // target 1 claimed, 2 to claim), read by the chapter screen the guided button opens.
+            ServerSession.Fresh<ChapterMode>();
+            ServerSession.Fresh<ChapterControl>();
+            System.IO.MemoryStream targets = new System.IO.MemoryStream();
+            Proto.proto_util.writeUByte(targets, 150);
+            Proto.proto_util.writeUByte(targets, 1);
+            Proto.proto_util.writeShort(targets, 2);
+            new PCustomDataType.PMainChapter { id = 1, state = 2, rate = 5, max = 5 }.write(targets);
+            new PCustomDataType.PMainChapter { id = 2, state = 1, rate = 3, max = 3 }.write(targets);
+            session.Push(targets);
+            int level = com.game.vo.MeVo.instance.Level;
+            // (the trailer's level, 1, reached)
+            com.game.vo.MeVo.instance.Level = 1;
+            // The function trailers as the main screen (open, with the task list) reads them.
+            Type funOpen = Internal.Type("Assets.Scripts.com.game.module.main.FunOpenMgr");
+            funOpen.GetMethod("Clear").Invoke(null, null);
+            funOpen.GetProperty("Instance").GetValue(null);
             try
             {
                 TalkTo(100001);
                 PressTaskButton();
-                Com.Game.Module.Story.StoryView story = Singleton<Com.Game.Module.Story.StoryView>.Instance;
-                session.StepUntil(() => story.IsOpened && story.SubtitleWindow.activeSelf);
-                Assert.Equal("The first steps are taken; the road goes on", story.SubtitleText.text);
-                Assert.True(com.game.module.map.MapMode.InStory);
-                Assert.Equal(120002u, model.GetTaskVoByType(TaskType.Main).TaskId);
+                session.StepUntil(() => guide.IsInGuide && Singleton<com.game.module.Guide.GuideView>.Instance.IsOpened);
+                Assert.Equal(9001, guide.curGuideType);
+                Button vip = Singleton<com.game.module.main.MainView>.Instance.FindInChild<Button>("topleft/juese/btn_vip");
+                Assert.Same(vip.transform, Singleton<com.game.module.Guide.GuideView>.Instance.GetGuideItemTf());
 
-                session.StepUntil(() => !com.game.module.map.MapMode.InStory && !Singleton<Com.Game.Module.Story.BlackSlideStoryView>.Instance.IsOpened);
+                UICamera.Click(vip.gameObject);
+                Assert.False(guide.IsInGuide);
+                Assert.True(guide.GetGuideFlag(9001));
+                // (the quest's story, played meanwhile, ends)
+                session.StepUntil(() => Com.Game.Module.Story.StoryActionMgr.Instance.CurAction == null);
             }
             finally
             {
-                com.game.module.map.MapMode.InStory = false;
-                com.game.AppMap.Instance.me = null;
+                guide.CacelGuideState();
+                guide.SetGuideFlag(9001, false);
+                funOpen.GetMethod("Clear").Invoke(null, null);
+                com.game.vo.MeVo.instance.Level = level;
             }
         }
     }

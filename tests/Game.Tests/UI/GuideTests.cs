@@ -41,12 +41,12 @@ namespace Game.Tests.UI
         {
             GuideScriptManager.Instance.BeginScript(GuideId);
             session.StepUntil(() => Singleton<GuideView>.Instance.IsOpened);
-            Button exit = Singleton<MainView>.Instance.FindInChild<Button>("quit/btn_exit");
-            Assert.Same(exit.transform, Singleton<GuideView>.Instance.GetGuideItemTf());
-            Assert.Equal("Press here to leave", Singleton<GuideView>.Instance.FindInChild<UILabel>("tip/label").text);
+            Button vip = Singleton<MainView>.Instance.FindInChild<Button>("topleft/juese/btn_vip");
+            Assert.Same(vip.transform, Singleton<GuideView>.Instance.GetGuideItemTf());
+            Assert.Equal("Press here for your VIP chapters", Singleton<GuideView>.Instance.FindInChild<UILabel>("tip/label").text);
             Assert.Equal(GuideId, GuideScriptManager.Instance.curGuideType);
 
-            exit.onClick(exit.gameObject);
+            vip.onClick(vip.gameObject);
             Assert.False(GuideScriptManager.Instance.IsInGuide);
             Assert.False(Singleton<GuideView>.Instance.IsOpened);
             Assert.True(GuideScriptManager.Instance.GetGuideFlag(GuideId));
