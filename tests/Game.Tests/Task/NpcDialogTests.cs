@@ -205,9 +205,6 @@ namespace Game.Tests.Task
             new PCustomDataType.PMainChapter { id = 1, state = 2, rate = 5, max = 5 }.write(targets);
             new PCustomDataType.PMainChapter { id = 2, state = 1, rate = 3, max = 3 }.write(targets);
             session.Push(targets);
-            int level = com.game.vo.MeVo.instance.Level;
-            // (the trailer's level, 1, reached)
-            com.game.vo.MeVo.instance.Level = 1;
             // The function trailers as the main screen (open, with the task list) reads them.
             Type funOpen = Internal.Type("Assets.Scripts.com.game.module.main.FunOpenMgr");
             funOpen.GetMethod("Clear").Invoke(null, null);
@@ -229,10 +226,9 @@ namespace Game.Tests.Task
             }
             finally
             {
+                // (the flag stays set: a fly-in still under way starts the guide no more)
                 guide.CacelGuideState();
-                guide.SetGuideFlag(9001, false);
                 funOpen.GetMethod("Clear").Invoke(null, null);
-                com.game.vo.MeVo.instance.Level = level;
             }
         }
     }

@@ -21,6 +21,8 @@ namespace Game.Tests.UI
 
         public GuideTests()
         {
+            // (no guide left running by an earlier test's function opening)
+            GuideScriptManager.Instance.CacelGuideState();
             GuideScriptManager.Instance.SetGuideFlag(GuideId, false);
             ServerSession.Fresh<GuideView>();
             com.game.MapParser.Instance.MapId = 10000;
