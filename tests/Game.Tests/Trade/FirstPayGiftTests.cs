@@ -1,4 +1,6 @@
 using System;
+using com.game;
+using com.game.module.main;
 using com.game.module.Mall;
 using com.game.module.test;
 using Game.Tests.Net;
@@ -7,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The first-recharge gift (FristPayGiftView, opened from the main view's top right): opening
+    // The first-recharge gift (FristPayGiftView, opened by the main view's first-recharge button): opening
     // asks for the gift's state (29_76) and shows the day that can be claimed; its button claims it
     // (29_77) once the server reports a recharge, and otherwise goes to the mall's pay page.
     // Nothing is paid here: whether the player has recharged is the server's answer. MallControl
@@ -26,7 +28,11 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<MallControl>();
             ServerSession.Fresh<MallShopView>();
             view = ServerSession.Fresh<FristPayGiftView>();
-            view.OpenView();
+            // The player's way in: the main view's first-recharge button.
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnShouChong.gameObject);
             session.StepUntil(() => view.IsOpened && (Shown("领取奖励") || Shown("前往充值")));
             PlayerLoop.Step();
         }
@@ -39,6 +45,7 @@ namespace Game.Tests.Trade
         public void Dispose()
         {
             session.Dispose();
+            MapParser.Instance.MapId = 0;
         }
 
         [Fact]
