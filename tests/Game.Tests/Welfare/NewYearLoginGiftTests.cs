@@ -1,4 +1,6 @@
 using System;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Game.Tests.Net;
@@ -31,7 +33,10 @@ namespace Game.Tests.Welfare
             // The recharge rows' buttons send through the new-server control.
             ServerSession.Fresh<NewServerActivityControl>();
             view = ServerSession.Fresh<NewYearActivityView>();
-            view.OpenView();
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btn_newYearAct.gameObject);
             session.StepUntil(() => view.IsOpened && page.IsOpened);
             rows = page.FindChild("sv_scrollview/grid_reward").transform;
         }
@@ -44,6 +49,7 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             session.Dispose();
+            MapParser.Instance.MapId = 0;
         }
     }
 
