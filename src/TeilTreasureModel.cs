@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 using com.game.module.SystemData;
 using com.game.module.test;
+using com.game.vo;
 using PCustomDataType;
+using Proto;
 
 /// <summary>
 /// The treasure event's state: whether it is open and who opened it, the VIP level needed to open
 /// it and the title it gives, the player's weekly score, whether the player joined, each path
 /// box's state (0 not reached, 1 can be claimed, 2 claimed) and each task's completions (val, and
 /// type > 0 when its reward waits). Views redraw on UPDATE_INFO (all), UPDATE_BOX (boxes) and
-/// UPDATE_JOIN (joined). The replies that fill it have no messages in Proto/ yet.
+/// UPDATE_JOIN (joined). TeilTreasureControl fills it from the server's answers.
 /// </summary>
 public class TeilTreasureModel : BaseMode<TeilTreasureModel>
 {
@@ -29,6 +31,58 @@ public class TeilTreasureModel : BaseMode<TeilTreasureModel>
     public uint resetTime;
     public Dictionary<uint, byte> boxStates = new Dictionary<uint, byte>();
     public Dictionary<uint, PKvt> completeTimes = new Dictionary<uint, PKvt>();
+
+    public void UpdateInfo(TeilTreasureInfoMsg_165_1 msg)
+    {
+        opened = msg.opened;
+        Opener = msg.opener;
+        VipLimit = msg.vipLimit;
+        Title = msg.title;
+        joined = msg.joined;
+        score = msg.score;
+        resetTime = msg.resetTime;
+        boxStates.Clear();
+        msg.boxes.ForEach(x => boxStates[x.key] = (byte)x.val);
+        completeTimes.Clear();
+        msg.tasks.ForEach(x => completeTimes[x.key] = x);
+        DataUpdate(UPDATE_INFO);
+    }
+
+    /// <summary>
+    /// The player opened the event for the whole server.
+    /// </summary>
+    public void UpdateOpened()
+    {
+        opened = true;
+        Opener = MeVo.instance.Name;
+        DataUpdate(UPDATE_INFO);
+    }
+
+    public void UpdateJoined()
+    {
+        joined = true;
+        DataUpdate(UPDATE_JOIN);
+    }
+
+    public void UpdateBox(uint id)
+    {
+        boxStates[id] = 2;
+        DataUpdate(UPDATE_BOX);
+    }
+
+    /// <summary>
+    /// A task's score taken: its reward no longer waits and the week's score is the new total.
+    /// </summary>
+    public void UpdateTask(uint id, uint total)
+    {
+        PKvt info = GetCompleteTimesInfo(id);
+        if (info != null)
+        {
+            info.type = 0;
+        }
+        score = total;
+        DataUpdate(UPDATE_INFO);
+    }
 
     public bool IsOpened()
     {
