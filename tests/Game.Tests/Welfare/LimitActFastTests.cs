@@ -1,5 +1,7 @@
 using System;
+using com.game;
 using com.game.module.Experience;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.module.Tips;
 using Game.Tests.Net;
@@ -8,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // The quick list of timed activities (opened from the main view's button) on the activity
+    // The quick list of timed activities (opened by the main view's button) on the activity
     // times the server sends on connecting (limitact.script, 53_8): one row an activity running
     // or to come (config.txt), the running one first and flagged; an entry pressed jumps to the
     // events screen (ExperienceView) at that activity.
@@ -29,16 +31,19 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             session.Dispose();
+            MapParser.Instance.MapId = 0;
         }
 
         [Fact]
         public void RunningActivityComesFirstAndIsFlagged()
         {
             LimitActFastView view = ServerSession.Fresh<LimitActFastView>();
-            // As the main view's button does.
-            model.SetClickedTrue();
-            view.OpenView();
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainRightView>.Instance.FindChild("btn_limitAct"));
             session.StepUntil(() => view.IsOpened);
+            Assert.True(model.clicked);
 
             Transform rows = view.FindChild("R/root/list/sv_/grid_").transform;
             Assert.Equal(2, rows.childCount);
