@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Role.Goods;
 using Assets.Scripts.com.game.utils.Tile;
 using com.game;
 using com.game.module.main;
@@ -16,7 +17,7 @@ using Xunit;
 namespace Game.Tests.Welfare
 {
     // Digging for treasure: with the dig sites the server sent (67_1), using the low dig item
-    // (DiggerModle.AutoWabao, as the bag's use button calls it) walks the player to its site on
+    // from the bag (its detail's use button: DiggerModle.AutoWabao) walks the player to its site on
     // the map; on arrival the main screen's dig button (MianTipsView) shows, and pressing it digs
     // (67_2): the result wheel (DiggerView) opens with the reward among the item's show items;
     // closing it claims the reward (67_4), whose reply shows it in the new items pop-up.
@@ -35,6 +36,7 @@ namespace Game.Tests.Welfare
             Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerControl");
             Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerView");
             ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<GoodsControl>();
             ServerSession.Fresh<TransPowerMode>();
             ServerSession.Fresh<MianTipsView>();
             // The role at level 15, where the dig button shows (pushed as the server pushes it), on
@@ -49,8 +51,10 @@ namespace Game.Tests.Welfare
             Singleton<MapMode>.Instance.IsFirstInToScene = false;
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
             Singleton<MainView>.Instance.OpenView();
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             server.StepUntil(() => Singleton<MianTipsView>.Instance.IsOpened && AppMap.Instance.me != null
-                && MeVo.instance.CurHp > 0 && Internal.Get(mode, "listDiggerPos") != null);
+                && MeVo.instance.CurHp > 0 && Internal.Get(mode, "listDiggerPos") != null
+                && Singleton<GoodsMode>.Instance.GetPGoodsById(503) != null);
         }
 
         public void Dispose()
@@ -69,7 +73,11 @@ namespace Game.Tests.Welfare
         {
             MeDisplay me = AppMap.Instance.me;
             Assert.NotEqual(8, TileConstant.ToTile(me.Position.x));
-            Internal.Call(mode, "AutoWabao", 100021u);
+            // The dig item's use button on its detail (which the bag's cell opens).
+            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
+            detail.OpenView(Singleton<GoodsMode>.Instance.GetPGoodsById(503));
+            server.StepUntil(() => detail.IsOpened);
+            UICamera.Click(detail.FindChild("background/Grid/btn_use"));
             Button dig = Singleton<MianTipsView>.Instance.btn_wabao;
             server.StepUntil(() => dig.gameObject.activeSelf);
             // Shown on arrival by the site (8, 5): the road leaves out its last tile (cut 1).
