@@ -1,14 +1,17 @@
 using System;
+using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.cardReward;
 using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // The card draw, started as GoodsMode starts it when a card-draw gift is used: the view opens
-    // and the draw is asked for (147_1); once the four prizes are shown and shuffled, pressing a
+    // The card draw, started by using a card-draw gift from its detail (GoodsMode.UseGoods): the
+    // view opens and the draw is asked for (147_1); once the four prizes are shown and shuffled, pressing a
     // card turns it (147_2) and the finish button ends the draw (147_3), which closes the view.
     [Collection("AppNet")]
     public class CardRewardTests : IDisposable
@@ -16,15 +19,23 @@ namespace Game.Tests.Welfare
         private ServerSession session = new ServerSession("../Welfare/welfare.script");
         private CardRewardMode mode;
         private CardRewardView view;
+        private int level = MeVo.instance.Level;
 
         public CardRewardTests()
         {
             mode = ServerSession.Fresh<CardRewardMode>();
             ServerSession.Fresh<CardRewardControl>();
             view = ServerSession.Fresh<CardRewardView>();
-            view.OpenView();
-            Singleton<CardRewardControl>.Instance.Request147_1(77);
-            mode.goodsId = 77;
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(1);
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+            session.StepUntil(() => Singleton<GoodsMode>.Instance.GetPGoodsById(77) != null);
+            // The gift's use button on its detail (which the bag's cell opens).
+            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
+            detail.OpenView(Singleton<GoodsMode>.Instance.GetPGoodsById(77));
+            session.StepUntil(() => detail.IsOpened);
+            UICamera.Click(detail.FindChild("background/Grid/btn_use"));
             // The prizes are shown, turned over and shuffled before the cards can be pressed.
             session.StepUntil(() => view.IsOpened && Back(3).onClick != null);
         }
@@ -32,6 +43,7 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             session.Dispose();
+            MeVo.instance.Level = level;
         }
 
         private UIWidgetContainer Back(int card)
