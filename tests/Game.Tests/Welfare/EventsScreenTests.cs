@@ -123,6 +123,27 @@ namespace Game.Tests.Welfare
         }
 
         [Fact]
+        public void StrongerTabRecommendsItsLevelsPowerAndAWayOpensItsScreen()
+        {
+            view.OpenView(ExperienceViewType.RCHD);
+            session.StepUntil(() => view.IsOpened);
+            UICamera.Click(view.FindChild("left/ckb_stronger"));
+            Com.Game.Module.stronger.strongerView stronger = Singleton<Com.Game.Module.stronger.strongerView>.Instance;
+            session.StepUntil(() => stronger.IsOpened);
+            // The recommended power of level 30: both rows of config.txt's guide (200 + 500).
+            Assert.Equal("700", stronger.FindInChild<UILabel>("go_roleInfo/lab_maxPower").text);
+
+            UICamera.Click(stronger.FindChild("go_funcs/0"));
+            Transform pets = stronger.FindChild("go_child/ViewType1/list/sv_/grid_").transform.GetChild(0);
+            Assert.Equal("Pets", pets.Find("lab_name").GetComponent<UILabel>().text);
+            Assert.Equal("Weak", pets.Find("lab_dengji").GetComponent<UILabel>().text);
+            // Its go opens the pet screen (guide 516), which a hero with no pet is refused.
+            Internal.Fresh("Com.Game.Module.Pet.PetMode");
+            UICamera.Click(pets.Find("btn_go").gameObject);
+            Assert.Equal(new[] { LanguageManager.GetWord("PetView_100") }, session.Shown);
+        }
+
+        [Fact]
         public void TimetableButtonShowsTheWeeksSlots()
         {
             view.OpenView(ExperienceViewType.RCHD);
