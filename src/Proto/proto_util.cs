@@ -159,10 +159,14 @@ namespace Proto
 			}
 		}
 
+		/// <summary>
+		/// A null list is written as an empty one: the guild's one-key apply
+		/// (GuildMode.OnekeyApply(null)) names no guild.
+		/// </summary>
 		public static void writeLoopUInt(MemoryStream msdata, List<uint> list)
 		{
-			writeUShort(msdata, (ushort) list.Count);
-			foreach (uint value in list)
+			writeUShort(msdata, (ushort) (list == null ? 0 : list.Count));
+			foreach (uint value in list ?? new List<uint>())
 			{
 				writeUInt(msdata, value);
 			}

@@ -71,7 +71,8 @@ namespace Com.Game.Module.Role
         /// <summary>
         /// A level-up: RoleMode keeps the level before and after it. The features closed below the
         /// new level are checked again (TaskModel's NotifyTaskChanged clears the closed ids and
-        /// has the main view re-check its buttons) before PLAYER_UPGRADE_INFO is raised.
+        /// has the main view re-check its buttons; FuncRecommendModel recommends the guild once it
+        /// opens) before PLAYER_UPGRADE_INFO is raised.
         /// </summary>
         private void Fun_3_10(INetData data)
         {
@@ -84,6 +85,7 @@ namespace Com.Game.Module.Role
             MeVo.instance.exp = msg.exp;
             MeVo.instance.expFull = msg.expFull;
             Singleton<TaskModel>.Instance.NotifyTaskChanged();
+            Singleton<FuncRecommendModel>.Instance.UpdateHeroLv();
             mode.DataUpdate(mode.PLAYER_UPGRADE_INFO);
         }
 

@@ -129,9 +129,9 @@ namespace com.game.module.login
         }
 
         /// <summary>
-        /// The chosen role is in the world: MeVo takes its id, name, job, sex and level, the settings
-        /// take their defaults until the saved ones come (11_1), the role screen closes and the
-        /// heartbeat starts. The world itself (role data, map) arrives in the frames the server
+        /// The chosen role is in the world: MeVo takes its id, name, job, sex and level, the function
+        /// recommendations note what is open at login, the settings take their defaults until the
+        /// saved ones come (11_1), the role screen closes and the heartbeat starts. The world itself (role data, map) arrives in the frames the server
         /// sends after this one.
         /// </summary>
         private void Fun_1_3(INetData data)
@@ -160,6 +160,7 @@ namespace com.game.module.login
                 }
             }
             Debug.Log("role chosen: " + MeVo.instance.Name + " (" + msg.roleId + ")");
+            Singleton<FuncRecommendModel>.Instance.OnHeroLoginSucc();
             Singleton<SystemSettingMode>.Instance.SetDefaultSysSettingOnBeforRoleEnterScene();
             Singleton<RoleCreateView>.Instance.OnlyCloseView();
             mode.DataUpdate(LoginMode.UPDATE_ENTER_WORLD);
