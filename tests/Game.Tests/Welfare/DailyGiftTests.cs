@@ -1,5 +1,7 @@
 using System;
 using Assets.Scripts.com.game.module.CActivity;
+using com.game;
+using com.game.module.main;
 using Com.Game.Module.Activity;
 using Com.Game.Module.DaysGift;
 using com.game.module.test;
@@ -28,13 +30,20 @@ namespace Game.Tests.Welfare
             // As on entering the world.
             Singleton<CActivityControl>.Instance.RequestForDailyGiftlist();
             session.StepUntil(() => mode.DailyGiftlist != null);
-            Singleton<ActivityView>.Instance.OpenView(ActivityView.ActivityType.Gift);
+            // The main view's welfare button, then the activity view's daily gift tab.
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnLoginReward.gameObject);
+            session.StepUntil(() => Singleton<ActivityView>.Instance.IsOpened);
+            UICamera.Click(Singleton<ActivityView>.Instance.FindChild("left/grid/tog_dailyGift"));
             session.StepUntil(() => page.IsOpened);
         }
 
         public void Dispose()
         {
             session.Dispose();
+            MapParser.Instance.MapId = 0;
         }
 
         [Fact]

@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.CActivity;
+using com.game;
+using com.game.module.main;
+using com.game.module.test;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Welfare
 {
-    // The top-up rewards view (opened from the main view's button): it asks for today's tiers
-    // (29_105) and the days-in-a-row rows (29_107), opens on the tier to take, and its buttons
-    // take a tier (29_106) or a row (29_108). welfare.script has tier 30 and the 1- and 3-day rows
+    // The top-up rewards view (opened by the main view's button, shown once the tiers pushed on
+    // entering give the event's id): it asks for today's tiers (29_105) and the days-in-a-row rows
+    // (29_107), opens on the tier to take, and its buttons take a tier (29_106) or a row (29_108). welfare.script has tier 30 and the 1- and 3-day rows
     // to take. LeiChongView is internal to the game, so it is reached by name.
     [Collection("AppNet")]
     public class TopUpRewardTests : IDisposable
@@ -25,7 +28,14 @@ namespace Game.Tests.Welfare
             ServerSession.Fresh<CActivityControl>();
             codes = session.Record(mode);
             view = Internal.Fresh("Assets.Scripts.com.game.module.CActivity.LeiChongView");
-            Internal.Call(view, "OpenView");
+            // The main view's top-up button, shown once the tiers pushed on entering give the
+            // event's id.
+            session.StepUntil(() => mode.dailyPayId != 0);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            Button button = null;
+            session.StepUntil(() => (button = Singleton<MainTopRightView>.Instance.btnLeiChong) != null && button.gameObject.activeInHierarchy);
+            UICamera.Click(button.gameObject);
             session.StepUntil(() => codes.Contains(CActivityMode.UPDATE_DALIYPAY) && codes.Contains(CActivityMode.UPDATE_TOTALPAY));
             session.Step(2);
         }
@@ -33,6 +43,7 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             session.Dispose();
+            MapParser.Instance.MapId = 0;
         }
 
         private GameObject Child(string path)
