@@ -9,9 +9,9 @@ using Xunit;
 namespace Game.Tests.PvP
 {
     /// <summary>
-    /// The timed team arena as the program joins it: StarCraftView asks StarCraftControl for the
-    /// arena info (131_1) when it opens, StarCraftMode keeps it and the view shows the running
-    /// arena; its go button enters the arena's map (16001).
+    /// The timed team arena as the program joins it: the events screen's row 404 opens StarCraftView,
+    /// which asks StarCraftControl for the arena info (131_1) when it opens, StarCraftMode keeps it
+    /// and the view shows the running arena; its go button enters the arena's map (16001).
     /// </summary>
     [Collection("AppNet")]
     public class StarCraftTests : IDisposable
@@ -34,9 +34,9 @@ namespace Game.Tests.PvP
         }
 
         [Fact]
-        public void LobbyShowsTheRunningArenaAndItsGoButtonEntersTheArenaMap()
+        public void TheEventsRowOpensTheRunningArenaAndItsGoButtonEntersTheArenaMap()
         {
-            Singleton<StarCraftView>.Instance.OpenView();
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "404");
             session.StepUntil(() => Singleton<StarCraftMode>.Instance.info != null && Singleton<StarCraftView>.Instance.IsOpened);
             session.Step(1);
             GameObject lobby = Singleton<StarCraftView>.Instance.gameObject;
