@@ -1,4 +1,6 @@
 using System;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using Game.Tests.Net;
 using UnityEngine;
@@ -7,8 +9,9 @@ using Xunit;
 namespace Game.Tests.PvP
 {
     /// <summary>
-    /// The cross-server team duel's battle result as the server pushes it (the client sends no
-    /// request of module 93): CrossTeamDuelControl hands 93_8 to CrossTeamDuelResultView, which
+    /// The cross-server team duel as the server pushes it (the client sends no request of module
+    /// 93): its open state (93_3) shows the main view's duel button, whose press opens the duel's
+    /// screen; CrossTeamDuelControl hands the battle result (93_8) to CrossTeamDuelResultView, which
     /// shows the won banner and a row for each winner and loser.
     /// </summary>
     [Collection("AppNet")]
@@ -21,6 +24,22 @@ namespace Game.Tests.PvP
         public void Dispose()
         {
             session.Dispose();
+        }
+
+        [Fact]
+        public void PushedOpenStateShowsTheDuelButtonWhosePressOpensTheDuelScreen()
+        {
+            IView screen = (IView) Internal.Fresh(Module + "CrossTeamDuelView");
+            Internal.Fresh(Module + "CrossTeamDuelMode");
+            Internal.New(Module + "CrossTeamDuelControl");
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            Button duel = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_ctd");
+            session.StepUntil(() => duel.gameObject.activeSelf);
+
+            duel.onClick(duel.gameObject);
+            session.StepUntil(() => screen.IsOpened);
         }
 
         [Fact]

@@ -2301,6 +2301,7 @@ namespace com.game.module.main
                     Singleton<ExperienceMode>.Instance.OpenExperieItem(typeValue);
                     OnSomeBtnClick(btn);
                 };
+            experienceActBtnDic[typeValue] = btn;
             btn.SetActive(false);
         }
 
