@@ -150,6 +150,7 @@ namespace com.game
 			Singleton<TaskControl>.Instance.ToString();
 			Singleton<RecycleShopControl>.Instance.ToString();
 			Singleton<ExperienceControl>.Instance.ToString();
+			Singleton<Com.Game.Module.HangUp.HangUpControl>.Instance.ToString();
 			Singleton<ClosetControl>.Instance.ToString();
 			Singleton<MallControl>.Instance.ToString();
 			Singleton<DiggerControl>.Instance.ToString();

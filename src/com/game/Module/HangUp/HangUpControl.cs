@@ -2,13 +2,16 @@ using System.IO;
 using com.game;
 using com.game.module.test;
 using com.net.interfaces;
+using Com.Game.Module.LevelingPlace;
 using Proto;
 
 namespace Com.Game.Module.HangUp
 {
     /// <summary>
     /// The dungeon hang-up (auto-fight) requests: 8_80 asks for the hang-up info, 8_82 for how
-    /// many players hang up on a map. Each reply (8_80, 8_81 result, 8_82) goes to HangUpMode.
+    /// many players hang up on a map. Each reply (8_80, 8_81 result, 8_82) goes to HangUpMode; the
+    /// hang-up info, which the server also pushes with the hero's state, is the levelling place's
+    /// too (LevelingPlaceMode.Levelmsg: its time left).
     /// </summary>
     public class HangUpControl : BaseControl<HangUpControl>
     {
@@ -36,6 +39,7 @@ namespace Com.Game.Module.HangUp
         {
             DungeonHookMsg_8_80 msg = new DungeonHookMsg_8_80();
             msg.read(data.GetMemoryStream());
+            Singleton<LevelingPlaceMode>.Instance.Levelmsg = msg;
             Singleton<HangUpMode>.Instance.UpdateInfo(msg);
         }
 
