@@ -45,7 +45,7 @@ namespace Game.Tests.Companions
             OpenTip(601);
             Assert.Equal("Fire jade", tip.FindInChild<UILabel>("Sprite/name").text);
             Assert.Equal("Fire orb", tip.FindInChild<UILabel>("Sprite/hunling").text);
-            Assert.Equal("通关混沌圣殿Main city", tip.FindInChild<UILabel>("Sprite/level").text);
+            Assert.Equal("通关混沌圣殿Devil's tower 1-1", tip.FindInChild<UILabel>("Sprite/level").text);
 
             UICamera.Click(tip.FindChild("btn_compose"));
             Assert.False(tip.IsOpened);

@@ -1,0 +1,63 @@
+using System;
+using Assets.Scripts.com.game.module.DevilsTower;
+using com.game.module.map;
+using com.game.module.test;
+using Game.Tests.Net;
+using Xunit;
+
+namespace Game.Tests.Copy
+{
+    // The devil's tower as the program joins it: the events screen's daily row 407 opens the
+    // tower's screen (DevilsTowerView), which names its ten halls (config.txt SysDemonTower); its
+    // entry enters the first floor not yet cleared, hall 1 floor 1 (map 40711, of the tower's kind),
+    // where the floor's battle panel (DevilsTowerBattleView) opens. Answered by the server stand-in
+    // from copy.script.
+    [Collection("AppNet")]
+    public class DevilsTowerTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../Copy/copy.script");
+        private MapMode map;
+
+        public DevilsTowerTests()
+        {
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<DevilsTowerMode>();
+            ServerSession.Fresh<com.game.module.battle.BattleView>();
+            map = Singleton<MapMode>.Instance;
+            map.Clear();
+            // (no hero display left by an earlier test: the city's scene makes the role's own, of
+            // the role the start chose)
+            com.game.AppMap.Instance.me = null;
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
+            map.changeScene(10000);
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+        }
+
+        public void Dispose()
+        {
+            Singleton<DevilsTowerBattleView>.Instance.CloseView();
+            com.game.AppMap.Instance.me = null;
+            map.Clear();
+            ServerSession.Fresh<com.game.module.battle.BattleView>();
+            session.Dispose();
+        }
+
+        [Fact]
+        public void TheEventsRowOpensTheTowerWhoseEntryEntersTheFirstFloor()
+        {
+            DevilsTowerView tower = ServerSession.Fresh<DevilsTowerView>();
+            DevilsTowerBattleView floor = ServerSession.Fresh<DevilsTowerBattleView>();
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "407");
+            session.StepUntil(() => tower.IsOpened);
+            Assert.Equal("Hall 1", tower.FindInChild<UILabel>("right/group/grid/0/hightlight/label").text);
+            Assert.Equal("Hall 10", tower.FindInChild<UILabel>("right/group/grid/9/background/label").text);
+
+            Button enter = tower.FindInChild<Button>("bottom/btn_enter");
+            enter.onClick(enter.gameObject);
+            session.StepUntil(() => map.CurMapId == 40711 && floor.IsOpened);
+            Assert.False(tower.IsOpened);
+        }
+    }
+}
