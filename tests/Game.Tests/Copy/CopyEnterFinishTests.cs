@@ -16,8 +16,10 @@ using Xunit;
 
 namespace Game.Tests.Copy
 {
-    // Entering and finishing a story copy as the program joins them: the copy screen (CopyView,
-    // CopyPointView) asks for the stages' info, its fight button changes the map; killing the boss
+    // Entering and finishing a story copy as the program joins them: the quest whose trace is the
+    // copy ("Wolf den", fb.20101), pressed on the main view's task panel, opens the copy screen
+    // (CopyView, CopyPointView), which asks for the stages' info; its fight button changes the map;
+    // killing the boss
     // (the copy's Wolf king, by the battle view's attack button) brings the copy reward to
     // AwardControl, the award screen opens and claiming leaves the copy;
     // dying there opens the fail screen, whose exit leaves it too.
@@ -26,6 +28,7 @@ namespace Game.Tests.Copy
     public class CopyEnterFinishTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Copy/copy.script");
+        private const string Navigator = "Assets.Scripts.com.game.module.Task.TaskNavigator";
         private MapMode map;
 
         public CopyEnterFinishTests()
@@ -40,6 +43,7 @@ namespace Game.Tests.Copy
 
         public void Dispose()
         {
+            ServerSession.Fresh(Internal.Type(Navigator));
             map.Clear();
             MapParser.Instance.MapId = 0;
             session.Dispose();
@@ -55,10 +59,24 @@ namespace Game.Tests.Copy
         }
 
         [Fact]
-        public void CopyScreenShowsTheStagesAndItsFightButtonEntersTheCopy()
+        public void TheQuestsTraceOpensTheCopyScreenWhoseFightButtonEntersTheCopy()
         {
+            Game.Tests.Map.DisplayFrameTests.NewHero();
+            // (the start's role is level 1, the quest's level)
+            MeVo.instance.Level = 1;
+            ServerSession.Fresh<com.game.module.Task.TaskModel>();
+            ServerSession.Fresh<com.game.module.Task.TaskControl>();
+            ServerSession.Fresh(Internal.Type(Navigator));
+            MapParser.Instance.ResetMap();
             EnterMap(10000);
-            Singleton<CopyControl>.Instance.RunAndOpenCopy(CopyType.Common);
+            session.StepUntil(() => AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
+            // The main view's task panel lists the quest; its row sends the hero along its trace.
+            Singleton<MainView>.Instance.OpenView();
+            Transform rows = null;
+            session.StepUntil(() => (rows = Singleton<MainLeftView>.Instance.FindChild("task/panel/task/ScrollView/Grid").transform).childCount > 0 && rows.GetChild(0).gameObject.activeSelf);
+            Assert.Contains("Wolf den", rows.GetChild(0).gameObject.FindInChild<UILabel>("name").text);
+            Button quest = rows.GetChild(0).gameObject.FindInChild<Button>("btn_renwu");
+            quest.onClick(quest.gameObject);
             CopyPointMode mode = Singleton<CopyPointMode>.Instance;
             session.StepUntil(() => Singleton<CopyPointView>.Instance.IsOpened && mode.NormalRemainTimes == 6);
 
@@ -110,11 +128,14 @@ namespace Game.Tests.Copy
 
             control.winActionPlayOver();
             session.StepUntil(() => Singleton<CopyAwardView>.Instance.IsOpened);
+            // Claiming takes the reward (8_24: the gold comes) and leaves the copy.
+            ServerSession.Listen<RoleControl>();
             Button ok = Singleton<CopyAwardView>.Instance.gameObject.FindInChild<Button>("win/bottom/btn_close");
             ok.onClick(ok.gameObject);
             session.StepUntil(() => map.CurMapId == 10000);
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
             Assert.True(control.CanInterrupt);
+            session.StepUntil(() => MeVo.instance.gold == 5600);
         }
 
         [Fact]

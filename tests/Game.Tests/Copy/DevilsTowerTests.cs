@@ -58,6 +58,8 @@ namespace Game.Tests.Copy
             enter.onClick(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 40711 && floor.IsOpened);
             Assert.False(tower.IsOpened);
+            // The floor's start countdown (3 s) runs out and the fight begins.
+            session.StepUntil(() => !Singleton<PVPStartDownTime>.Instance.IsOpened && MonsterMgr.CanSetAi);
         }
     }
 }
