@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.com.game.module.Flower;
 using com.game;
+using com.game.module.main;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
@@ -29,6 +30,7 @@ namespace Game.Tests.Social
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             server.Dispose();
         }
 
@@ -82,6 +84,32 @@ namespace Game.Tests.Social
             send.GetComponent<Button>().onClick(send);
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("赠送成功"));
+        }
+
+        /// <summary>
+        /// The main view's function button opens its menu; its flowers entry opens the flower log,
+        /// which asks for the log (52-11) and shows it a gift a row; its close button closes it.
+        /// </summary>
+        [Fact]
+        public void FunctionMenusFlowersEntryShowsTheFlowerLog()
+        {
+            ServerSession.Fresh<MainView>();
+            Internal.Fresh("com.game.module.main.MainFunctionView");
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            server.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
+            GameObject function = (GameObject) Internal.Get(Internal.Instance("com.game.module.main.MainFunctionView"), "gameObject");
+            UICamera.Click(function);
+            GameObject entry = function.FindChild("nodes/grid/btn_flower");
+            UICamera.Press(entry, true);
+            UICamera.Click(entry);
+
+            FlowerLogView log = Singleton<FlowerLogView>.Instance;
+            server.StepUntil(() => log.IsOpened && log.FindInChild<UILabel>("Scroll View/Grid/0/num").text == "[FFFFFF]Rose X3[-]");
+            Assert.Equal("[FED600]Bo[-]", log.FindInChild<UILabel>("Scroll View/Grid/0/name").text);
+            Assert.Equal("送给", log.FindInChild<UILabel>("Scroll View/Grid/0/desc").text);
+            UICamera.Click(log.FindChild("btn_close"));
+            Assert.False(log.IsOpened);
         }
 
         /// <summary>
