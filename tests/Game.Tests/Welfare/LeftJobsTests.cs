@@ -61,29 +61,34 @@ namespace Game.Tests.Welfare
 
     // The sprite deed: the server pushes the deed activity's end and the growth card held (153_1)
     // to SpriteDeedControl (created at the start); the main view's deed button shows the whole
-    // days left of the activity.
+    // days left of the activity and opens the deed screen.
     [Collection("AppNet")]
     public class SpriteDeedTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Welfare/leftjobs.script");
+        private SpriteDeedDModel mode;
+
+        public SpriteDeedTests()
+        {
+            mode = ServerSession.Fresh<SpriteDeedDModel>();
+            ServerSession.Listen<SpriteDeedControl>();
+            session.StepUntil(() => mode.DeedSpriteId != 0);
+            ServerTime.Instance.SetServerTime(1800000000u);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+        }
 
         public void Dispose()
         {
             ServerTime.Instance.SetServerTime((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 
         [Fact]
         public void PushedDeedShowsTheDaysLeftOnTheMainViewsButton()
         {
-            SpriteDeedDModel mode = ServerSession.Fresh<SpriteDeedDModel>();
-            ServerSession.Listen<SpriteDeedControl>();
-            session.StepUntil(() => mode.DeedSpriteId != 0);
-            ServerTime.Instance.SetServerTime(1800000000u);
-
-            MapParser.Instance.MapId = 10000;
-            Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
             UILabel days = Singleton<MainTopRightView>.Instance.FindInChild<UILabel>("container/content/horizontal/btn_spriteDeed/lab_time");
             session.StepUntil(() => days.text != null && days.text.Length > 0);
 
@@ -91,6 +96,28 @@ namespace Game.Tests.Welfare
             Assert.True(days.transform.parent.gameObject.activeSelf);
             Assert.Equal(100002u, mode.DeedSpriteGoodsId);
             Assert.True(mode.HasDeedSprite());
+        }
+
+        /// <summary>
+        /// The deed button opens the deed screen: the activity's end, the growth card held and till
+        /// when, and the growth card on offer; its buy (153_2) makes the offered card the one held.
+        /// </summary>
+        [Fact]
+        public void DeedButtonOpensTheDeedScreenWhoseBuyHoldsTheGrowthCard()
+        {
+            SpriteDeedView view = ServerSession.Fresh<SpriteDeedView>();
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btn_spriteDeed.gameObject);
+            session.StepUntil(() => view.IsOpened);
+            UILabel card = view.FindInChild<UILabel>("lab_card");
+            Assert.Equal("活动结束：2027-01-18", view.FindInChild<UILabel>("lab_actTime").text);
+            Assert.Equal("已拥有：Large potion，有效期至2027-01-22", card.text);
+            Assert.Equal("Growth card", view.FindInChild<UILabel>("card/lab_name").text);
+
+            UICamera.Click(view.FindChild("btn_buy"));
+            session.StepUntil(() => mode.DeedSpriteId == 109000101);
+            Assert.Equal("已拥有：Growth card，有效期至2027-01-29", card.text);
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
         }
     }
 

@@ -8,8 +8,9 @@ using Proto;
 namespace Com.Game.Module.Role
 {
     /// <summary>
-    /// 兽牌 network traffic: 153_1 carries the deed info, 153_2 answers a buy; both go to
-    /// SpriteDeedDModel. A buy refused by the server shows its error code and changes nothing.
+    /// 兽牌 network traffic: 153_1 carries the deed info (pushed, and asked for as the deed screen
+    /// opens), 153_2 answers a buy of a growth card; both go to SpriteDeedDModel. A buy refused by
+    /// the server shows its error code and changes nothing.
     /// </summary>
     public class SpriteDeedControl : BaseControl<SpriteDeedControl>
     {
@@ -17,6 +18,16 @@ namespace Com.Game.Module.Role
         {
             AppNet.main.addCMD(CMD.CMD_153_1, Fun_153_1);
             AppNet.main.addCMD(CMD.CMD_153_2, Fun_153_2);
+        }
+
+        public void RequestInfo()
+        {
+            AppNet.gameNet.send(Module_153.write_153_1());
+        }
+
+        public void Buy(uint id)
+        {
+            AppNet.gameNet.send(Module_153.write_153_2(id));
         }
 
         private void Fun_153_1(INetData data)
