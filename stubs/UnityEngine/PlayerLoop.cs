@@ -58,7 +58,7 @@ namespace UnityEngine
             RunDestroys();
         }
 
-        /// <summary>Destroys every object and clears the loop and the clock (for tests).</summary>
+        /// <summary>Destroys every object and clears the loop; the clock runs on (for tests).</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray())

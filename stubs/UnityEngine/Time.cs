@@ -27,13 +27,14 @@ namespace UnityEngine
             time += deltaTime;
         }
 
+        /// <summary>
+        /// A new scene's frame: the clocks run on from the process's start, as in Unity, since the
+        /// game's objects that outlive the reset keep times read off them (a view's next refresh).
+        /// </summary>
         internal static void ResetClock()
         {
-            frameCount = 0;
-            time = 0f;
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
-            realtimeSinceStartup = 0f;
             s_TimeScale = 1f;
         }
     }

@@ -102,7 +102,7 @@ namespace Game.Tests.Copy
             ServerSession.Fresh<RoleSkillModel>();
             MapParser.Instance.ResetMap();
             EnterMap(20101);
-            session.StepUntil(() => AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
+            session.StepUntil(() => Singleton<MainView>.Instance.IsOpened && AppMap.Instance.me != null && AppMap.Instance.me.ActState == 0);
             // The start's skill info, then the battle view's attack button: Slash kills the boss,
             // the layout's Wolf king (120 hp), in three hits.
             Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);

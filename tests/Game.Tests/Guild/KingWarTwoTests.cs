@@ -47,7 +47,9 @@ namespace Game.Tests.Guild
         {
             codes = session.Record(mode);
             view.OpenViewByType(KingWarView.KingWarEnum.war);
-            session.StepUntil(() => view.IsOpened && mode.RoleSurfaceInfoList.Count == 1 && codes.Contains(4));
+            // The panel's first tick with the ranking in asks for it again (155_8): at once, or
+            // five seconds on when the ranking came after the tick.
+            session.StepUntil(() => view.IsOpened && mode.RoleSurfaceInfoList.Count == 1 && codes.Contains(4) && codes.Contains(KingWarMode.UPDATE_CONTENTION));
             PlayerLoop.Step();
         }
 
@@ -70,7 +72,7 @@ namespace Game.Tests.Guild
             Assert.False(view.FindChild("KingWarView/PhaseOne").activeSelf);
             Assert.Equal("Gawain", Label("info/scrollView/grid/0/lab_name"));
             Assert.Equal("Percival", RowLabel("info/scrollView/grid", 1, "lab_name"));
-            Assert.Equal("40", Label("war/award/0/lab_num"));
+            Assert.Equal("45", Label("war/award/0/lab_num"));
 
             UICamera.Click(view.FindChild(Panel + "war/btn_refresh"));
             session.StepUntil(() => codes.Contains(KingWarMode.UPDATE_RENOVATEOBJECT));
@@ -84,6 +86,7 @@ namespace Game.Tests.Guild
         public void RankingIsAskedAgainAfterFiveSecondsAndTheTargetsFollowIt()
         {
             Open();
+            codes.Clear();
             session.StepUntil(() => codes.Contains(KingWarMode.UPDATE_CONTENTION));
 
             Assert.Equal("45", Label("info/scrollView/grid/0/lab_num"));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using com.game;
 using com.game.manager;
 using com.game.module.login;
@@ -34,8 +33,6 @@ namespace Game.Tests.Login
             AppNet.gameNet = NetFactory.newSocket();
             ServerSession.Listen<LoginControl>();
             MessageManager.messages.Clear();
-            // The view outlives a test while the clock starts again with each: its last try goes.
-            typeof(LoginView).GetField("startConnectTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Singleton<LoginView>.Instance, 0f);
 
             // The server LoginView restores: the stand-in on this test's port.
             PlayerPrefs.SetString("UserServer", "1");

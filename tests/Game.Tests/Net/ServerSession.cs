@@ -64,7 +64,18 @@ namespace Game.Tests.Net
         /// </summary>
         public static void Fresh(Type type)
         {
-            typeof(Singleton<>).MakeGenericType(type).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            FieldInfo instance = typeof(Singleton<>).MakeGenericType(type).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            // A Control made in this session answers no more: its handlers leave AppNet.main, or
+            // each frame would reach the old one and the new one (a map change loaded twice).
+            object old = instance.GetValue(null);
+            if (old != null && AppNet.main != null)
+            {
+                foreach (List<NetMsgCallback> handlers in ((Dictionary<uint, List<NetMsgCallback>>)Internal.Get(AppNet.main, "cmdHandlers")).Values)
+                {
+                    handlers.RemoveAll(h => h.Target == old);
+                }
+            }
+            instance.SetValue(null, null);
         }
 
         /// <summary>
@@ -248,6 +259,10 @@ namespace Game.Tests.Net
             // The team a test made goes with it: a later test's main view (its team panel) and
             // map finds the player alone.
             Internal.Fresh("com.game.module.Team.TeamMode");
+            // A fight's ready countdown still running (the arena's battle view) locks the player's
+            // controls: the lock goes with the test too.
+            com.game.module.map.MapMode.DisableInput = false;
+            com.game.module.map.MapMode.AIPause = false;
             AppNet.gameNet.close();
             AppNet.gameNet = null;
             AppNet.main = null;

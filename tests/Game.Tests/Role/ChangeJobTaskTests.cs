@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.game;
 using com.game.module.main;
 using com.game.module.map;
@@ -76,8 +77,10 @@ namespace Game.Tests.Role
             ServerSession.Listen<Com.Game.Module.Role.RoleControl>();
             client.PushLevel(1);
             Singleton<MainView>.Instance.OpenView();
+            // The quest's row, named by its type once the task panel has built it (asked for by
+            // name, the placeholder grid would make a blank one at once).
             Transform row = null;
-            client.StepUntil(() => (row = Singleton<MainLeftView>.Instance.FindChild("task/panel/task/ScrollView/Grid").transform.Find("8")) != null);
+            client.StepUntil(() => (row = Singleton<MainLeftView>.Instance.FindChild("task/panel/task/ScrollView/Grid").transform.Cast<Transform>().FirstOrDefault(r => r.name == "8")) != null);
             UICamera.Click(row.Find("btn_renwu").gameObject);
             ChangeJobView view = Singleton<ChangeJobView>.Instance;
             client.StepUntil(() => view.IsOpened);
