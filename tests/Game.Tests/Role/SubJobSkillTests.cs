@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
 using com.game;
+using com.game.manager;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.NpcDialog;
 using com.game.module.test;
 using com.game.Public.Message;
 using com.game.vo;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using PCustomDataType;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Role
@@ -165,6 +169,87 @@ namespace Game.Tests.Role
             client.StepUntil(() => model.SubJobId == 2);
             Assert.Contains("成功转职医生", client.Shown);
             Assert.False(chooser.IsOpened);
+        }
+    }
+
+    /// <summary>
+    /// The life tab from the main view, the hero a cook (141_1, as the start asks it): the head
+    /// opens the function menu, its skills button the skill window, whose life tab shows cooking;
+    /// its upgrade levels it to 2 (141_3) and opens the upgrade window; its making button opens the
+    /// making window, where the random tab's fish and rice make the dish (141_4, 130 exp) and the
+    /// assign tab makes it from the bag's last fish and rice (141_5, 140 exp).
+    /// </summary>
+    [Collection("AppNet")]
+    public class LifeSkillTabTests : IDisposable
+    {
+        private ServerSession client = new ServerSession("../Role/lifeskill.script");
+
+        public void Dispose()
+        {
+            MapParser.Instance.MapId = 0;
+            client.Dispose();
+            ServerSession.Fresh<SubJobSkillModel>();
+        }
+
+        [Fact]
+        public void LifeTabLevelsCookingAndMakesTheDishBothWays()
+        {
+            ServerSession.Listen<SubJobSkillControl>();
+            ServerSession.Listen<SubJobSkillMakeControl>();
+            ServerSession.Listen<GoodsControl>();
+            SubJobSkillModel model = ServerSession.Fresh<SubJobSkillModel>();
+            SkillMainView main = ServerSession.Fresh<SkillMainView>();
+            SubJobMakeView make = ServerSession.Fresh<SubJobMakeView>();
+            MeVo.instance.job = 1;
+            Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+            client.StepUntil(() => model.SubJobId == 1 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(100702) == 2);
+            // As the prefabs hold them: the learning tab's skill slots and the material row's own
+            // button on its icon (SubRandomItem's click; the icon's goods tips take the ItemContainer's).
+            GameObject prefab = null;
+            AssetManager.Instance.LoadAsset<GameObject>(main.url, p => prefab = p);
+            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => p.transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddComponent<Button>());
+            client.StepUntil(() => prefab != null);
+            for (int i = 0; i < 4; i++)
+            {
+                prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
+            }
+            ServerSession.Fresh<MainView>();
+            ServerSession.Fresh<MainTopGongNengView>();
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            client.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
+
+            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
+            UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/btn_jineng"));
+            client.StepUntil(() => main.IsOpened);
+            UICamera.Click(main.FindChild("menu/tog_subjob"));
+            client.StepUntil(() => main.m_subSkillView.m_curItem != null);
+            GameObject life = main.FindChild("SubjobSkill");
+            Assert.Equal("Cooking   1", life.transform.Find("center/skill_lvl/Label").GetComponent<UILabel>().text);
+            UICamera.Click(life.transform.Find("center/upgrade_btn").gameObject);
+            client.StepUntil(() => Singleton<SubSkillUpgradeView>.Instance.IsOpened);
+            Assert.Equal(2u, model.CollectSkill.level);
+
+            UICamera.Click(life.transform.Find("sub_skill/making_btn").gameObject);
+            client.StepUntil(() => make.IsOpened);
+            // A frame for the slots' Start.
+            client.Step(1);
+            foreach (Transform row in make.FindChild("random_skill/right/buttom/scrollview/grid").transform)
+            {
+                if (row.gameObject.activeSelf)
+                {
+                    UICamera.Click(row.Find("icon").gameObject);
+                }
+            }
+            UICamera.Click(make.FindChild("random_skill/right/buttom/making_btn"));
+            PSubjobSkill cooking = main.m_subSkillView.m_curItem.m_jobSkill;
+            client.StepUntil(() => cooking.exp == 130);
+            UICamera.Click(make.FindChild("menu/assign_tog"));
+            client.StepUntil(() => make.FindChild("assgin_made").activeSelf);
+            UICamera.Click(make.FindChild("assgin_made/right/making_btn"));
+            client.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100711) == 2);
+            Assert.Equal(140u, cooking.exp);
         }
     }
 }
