@@ -284,7 +284,8 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// The comment button of Bo's moment turns the circle into the reply panel; my comment
-        /// sent from it (76-25) is on the moment and the circle comes back.
+        /// sent from it (76-25) is on the moment and the circle comes back. One with words not
+        /// allowed is refused with code 1219 and the panel stays.
         /// </summary>
         [Fact]
         public void MomentCommentedFromItsRowCountsTheComment()
@@ -296,10 +297,16 @@ namespace Game.Tests.Social
             Func<object, GameObject> objectOf = view => (GameObject) Internal.Get(view, "gameObject");
             Assert.False(objectOf(dynamics).activeSelf);
             Assert.Equal("Bo", ((GameObject) Internal.Call(reply, "FindChild", "title")).GetComponent<UILabel>().text);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+
+            ((GameObject) Internal.Call(reply, "FindChild", "input")).GetComponent<UIInput>().value = "bad words";
+            ((GameObject) Internal.Call(reply, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+            server.StepUntil(() => server.Shown.Contains("The comment has words that are not allowed"));
+            Assert.Equal(0u, moments().list[0].commentNum);
+            Assert.False(objectOf(dynamics).activeSelf);
 
             ((GameObject) Internal.Call(reply, "FindChild", "input")).GetComponent<UIInput>().value = "Well said";
             ((GameObject) Internal.Call(reply, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
-            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
             server.StepUntil(() => moments().list[0].commentNum == 1);
             Assert.Equal(1001ul, moments().list[0].comments[0].roleName[0].id);
             Assert.True(objectOf(dynamics).activeSelf);
@@ -361,6 +368,59 @@ namespace Game.Tests.Social
             Internal.Call(control, "RepZoneRepComment", 11u, "Too late");
             server.StepUntil(() => server.Shown.Contains("That comment is gone"));
             Assert.Single(moments().list[0].comments);
+        }
+
+        /// <summary>
+        /// Bo's moment shared in the world channel (76-37, pushed) is a line of the main view's chat
+        /// strip; its link opens Bo's space on that moment (76-36): the reply panel is on it, and
+        /// his moments (76-28) are the space's list.
+        /// </summary>
+        [Fact]
+        public void SharedMomentsLinkInTheChatStripOpensItsOwnersSpaceOnIt()
+        {
+            Game.Tests.Guild.GuildPrefab.Shape("UI/Community/CommunityView.assetbundle", "dongtai/dynamics/panel/0");
+            MeVo.instance.Id = 1001;
+            foreach (string name in new[] { "CommunityView", "CommunityDynamicsView", "CommunityLiuYanView", "CommunityTipsView", "CommunityReplyView", "CommunityInteractiveView" })
+            {
+                Internal.Fresh("com.game.module.Community." + name);
+            }
+            ServerSession.Fresh<com.game.module.main.MainView>();
+            // A chat of this test's own: earlier tests' strips (the strip never closes) stay
+            // subscribed to theirs, and Bo may be blocked there.
+            ServerSession.Fresh<ChatMode>();
+            object strip = Internal.Fresh("Com.Game.Module.Chat.ChatSmallView");
+            com.game.MapParser.Instance.MapId = 10000;
+            Singleton<com.game.module.main.MainView>.Instance.OpenView();
+            server.StepUntil(() => (bool) Internal.Get(strip, "IsOpened"));
+
+            System.IO.MemoryStream push = new System.IO.MemoryStream();
+            proto_util.writeUByte(push, 76);
+            proto_util.writeUByte(push, 37);
+            proto_util.writeUShort(push, 0);
+            proto_util.writeULong(push, 2002);
+            proto_util.writeUInt(push, 11);                 // moment
+            proto_util.writeUInt(push, (uint) ChatType.World);
+            proto_util.writeUByte(push, 2);
+            proto_util.writeUInt(push, 30);
+            proto_util.writeString(push, "Bo");
+            proto_util.writeUByte(push, 1);
+            proto_util.writeUByte(push, 0);
+            proto_util.writeUInt(push, 0);
+            server.Push(push);
+            GameObject line = null;
+            server.StepUntil(() => (line = Array.Find(((GameObject) Internal.Get(strip, "gameObject")).GetComponentsInChildren<UILabel>(), l => l.name == "content" && l.text.Contains("[url=ZoneMoment#2002#11]"))?.gameObject) != null);
+            UICamera.Click(line);
+
+            object view = Internal.Instance("com.game.module.Community.CommunityView");
+            GameObject reply = null;
+            server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && (reply = (GameObject) Internal.Call(view, "FindChild", "reply")).FindInChild<UILabel>("title").text == "Bo");
+            Assert.True(reply.activeSelf);
+            Assert.False(((GameObject) Internal.Call(view, "FindChild", "dongtai")).activeSelf);
+            Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
+            server.StepUntil(() => moments() != null && moments().list.Count == 1);
+            Assert.Equal(2002ul, (ulong) Internal.Get(mode, "RoleId"));
+            Assert.Equal("Nice day", moments().list[0].content);
+            com.game.MapParser.Instance.MapId = 0;
         }
 
         /// <summary>My space opened on my friends' circle, whose first row is Bo's moment.</summary>

@@ -257,14 +257,20 @@ namespace Com.Game.Module.Chat
         }
 
         /// <summary>
-        /// Runs a chat link ("kind#roleId#..." or a bare role id): it opens a private chat with
-        /// the role.
+        /// Runs a chat link ("kind#roleId#..." or a bare role id): a shared moment
+        /// ("ZoneMoment#roleId#momentId") opens its owner's space on that moment, any other link
+        /// a private chat with the role.
         /// </summary>
         public void ChatEvent(string link)
         {
             string[] parts = link.Split('#');
             ulong roleId;
-            if (ulong.TryParse(parts[parts.Length > 1 ? 1 : 0], out roleId))
+            uint momentId;
+            if (parts[0] == ChatConstant.LINK_TAG_ZONEMOMENT && parts.Length > 2 && ulong.TryParse(parts[1], out roleId) && uint.TryParse(parts[2], out momentId))
+            {
+                Singleton<com.game.module.Community.CommunityView>.Instance.OpenView(roleId, momentId);
+            }
+            else if (ulong.TryParse(parts[parts.Length > 1 ? 1 : 0], out roleId))
             {
                 clickId = roleId;
                 Singleton<ChatMode>.Instance.requestChatRoleInfo(roleId, (int)ChatMode.ChatRequestInfoType.OTHER_PERSON);

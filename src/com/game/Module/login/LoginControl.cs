@@ -87,6 +87,8 @@ namespace com.game.module.login
             mode.PaymentOpened = msg.paymentOpened;
             MeVo.instance.accountName = mode.userName;
             MeVo.instance.serverId = (ulong)mode.serverId;
+            // The role's server, as others' spaces and guilds name theirs (servId).
+            MeVo.instance.servId = (uint)mode.serverId;
             Debug.Log("logged in: " + mode.userName + ", " + mode.LoginInfos.Length + " roles");
             // No role: the role screen opens in create mode; otherwise in select mode.
             Singleton<RoleCreateView>.Instance.OpenView(mode.LoginInfos.Length > 0);

@@ -280,6 +280,7 @@ namespace com.game.module.main
             Singleton<MainTopLeftView>.Instance.OpenView();
             Singleton<MainTopRightView>.Instance.OpenView();
             Singleton<MainFunctionView>.Instance.OpenView();
+            Singleton<ChatSmallView>.Instance.OpenView();
             Singleton<MianTipsView>.Instance.OpenView();
             // The new-server panel is queued only on the first entry into a scene, when the server
             // has been open 15 days or less, the account has logged in 4 times or fewer, and the
@@ -405,6 +406,7 @@ namespace com.game.module.main
             this.mapSwitchingSlider = base.FindInChild<UISlider>("MapSwitchingOptimized");
             this.countDown = this.mapSwitchingSlider.FindInChild<UILabel>("label");
             this.transPowerInfo = BaseDataMgr.instance.GetDataById<SysTransPower>(1);
+            Singleton<ChatSmallView>.Instance.gameObject = base.FindChild("chat");
             Singleton<ChatSmallView>.Instance.Begin(base.FindChild("sound"));
             Singleton<MainBottomRightView>.Instance.gameObject = base.FindChild("bottomright");
             Singleton<MainBottomRightView>.Instance.gameObject.SetActive(true);
