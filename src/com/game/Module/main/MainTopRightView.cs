@@ -2305,7 +2305,6 @@ namespace com.game.module.main
                     Singleton<ExperienceMode>.Instance.OpenExperieItem(typeValue);
                     OnSomeBtnClick(btn);
                 };
-            experienceActBtnDic[typeValue] = btn;
             btn.SetActive(false);
         }
 
