@@ -32,8 +32,11 @@ public static class NGUITools
     }
 
     // A copy of prefab under parent, at the parent's origin with unit scale and the parent's layer.
+    // Under a placeholder parent a missing prefab gives a blank placeholder row, as the missing art's
+    // template row would be.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
+        if (prefab == null && parent != null && parent.isPlaceholder) prefab = GameObject.CreatePlaceholder("GameObject");
         GameObject go = Object.Instantiate(prefab);
         Attach(parent, go);
         return go;
