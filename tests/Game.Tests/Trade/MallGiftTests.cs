@@ -5,7 +5,7 @@ using com.game.module.test;
 using com.game.module.Mall;
 using com.game.vo;
 using Com.Game.Module.Friend;
-using Game.Tests.Guild;
+using com.game.manager;
 using Game.Tests.Net;
 using PCustomDataType;
 using UnityEngine;
@@ -34,14 +34,14 @@ namespace Game.Tests.Trade
             session.PushMoney(0, 100);
             MeVo.instance.vip = 8;
             MeVo.instance.FightPoint = 30000;
-            // The gift panel lists the friends known when the dialog is built, one row each from
-            // the prefab's first row.
+            // The gift panel lists the friends known when the dialog is built, one row each, in the
+            // missing prefab's blank grid.
             ServerSession.Fresh<FriendMode>().friendsList = new List<PRelationInfo>
             {
                 new PRelationInfo { roleId = 5001, name = "Lily", isOnline = 1 },
                 new PRelationInfo { roleId = 5002, name = "Tom", isOnline = 1 },
             };
-            GuildPrefab.Shape(MallShopView.Instance.url, "buyMall/window/gift/friendList/list/grid/0");
+            AssetManager.Instance.ReleaseCachedAssets(MallShopView.Instance.url);
 
             MallShopView.Instance.OpenView(MallShopView.OpenType.Gift);
             object list = Internal.Instance("com.game.module.Mall.MallView");
