@@ -4,6 +4,7 @@ using Assets.Scripts.com.game.module.Tips;
 using com.game;
 using com.game.manager;
 using com.game.module.Experience;
+using com.game.module.main;
 using com.game.module.map;
 using Com.Game.Module.Role;
 using com.game.module.test;
@@ -61,6 +62,7 @@ namespace Game.Tests.Welfare
             MeVo.instance.sex = sex;
             AppMap.Instance.me = null;
             Singleton<MapMode>.Instance.Clear();
+            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 
@@ -125,7 +127,10 @@ namespace Game.Tests.Welfare
         [Fact]
         public void StrongerTabRecommendsItsLevelsPowerAndAWayOpensItsScreen()
         {
-            view.OpenView(ExperienceViewType.RCHD);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnLilian.gameObject);
             session.StepUntil(() => view.IsOpened);
             UICamera.Click(view.FindChild("left/ckb_stronger"));
             Com.Game.Module.stronger.strongerView stronger = Singleton<Com.Game.Module.stronger.strongerView>.Instance;

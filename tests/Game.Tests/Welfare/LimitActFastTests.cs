@@ -66,7 +66,10 @@ namespace Game.Tests.Welfare
             ExperienceView events = ServerSession.Fresh<ExperienceView>();
             ServerSession.Fresh<ActivityTipsView>();
             ActivityTips details = ServerSession.Fresh<ActivityTips>();
-            view.OpenView();
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainRightView>.Instance.FindChild("btn_limitAct"));
             session.StepUntil(() => view.IsOpened);
 
             Transform entry = view.FindChild("R/root/list/sv_/grid_").transform.GetChild(0);
