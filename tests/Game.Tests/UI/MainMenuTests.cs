@@ -4,6 +4,7 @@ using com.game;
 using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Role;
+using Com.Game.Module.Role.Equip;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -58,7 +59,8 @@ namespace Game.Tests.UI
 
         /// <summary>
         /// The menu's role entry opens the role window on the equipment; its attributes tab shows
-        /// the attributes panel, its equipment tab hides it again, and its close button closes it.
+        /// the attributes panel (which, hidden till then, does not take the closing equipment in),
+        /// its equipment tab hides it again, and its close button closes it.
         /// </summary>
         [Fact]
         public void RoleEntryOpensTheRoleWindowWhoseTabsSwitchItsPanels()
@@ -67,7 +69,7 @@ namespace Game.Tests.UI
             RolePropView prop = Singleton<RolePropView>.Instance;
             UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
             UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/btn_renwu"));
-            session.StepUntil(() => role.IsOpened);
+            session.StepUntil(() => Singleton<EquipList>.Instance.IsOpened);
             Assert.False(prop.IsOpened);
 
             UIToggle propTab = role.FindInChild<UIToggle>("menu/tog_prop");

@@ -122,6 +122,12 @@ namespace Com.Game.Module.Role
             Singleton<ClosetView>.Instance.gameObject = FindChild("closet");
             Singleton<ArtifactView>.Instance.gameObject = FindChild("artifact");
             Singleton<BloodView>.Instance.gameObject = FindChild("blood");
+            // Each panel is hidden until it is shown, so the worn equipment's closing does not
+            // bring it back into the attributes panel (RolePropView.showRolePropEquipList).
+            foreach (string panel in new[] { "prop", "title", "medicine", "closet", "artifact", "blood" })
+            {
+                FindChild(panel).SetActive(false);
+            }
             FindInChild<Button>("btn_close").onClick = OnClickClose;
             // The tabs: the worn equipment, the attributes and the bloodline (OpenProView's type
             // 3), which opens as its guide (410) opens it, once its level is reached.
