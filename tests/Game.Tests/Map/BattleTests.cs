@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using com.game;
 using com.game.module.main;
@@ -38,6 +39,7 @@ namespace Game.Tests.Map
             session.Dispose();
             AppMap.Instance.me = null;
             MeVo.instance.CurHp = 0;
+            MeVo.instance.mountSkillList = new List<uint>();
         }
 
         private void EnterField1()
@@ -64,6 +66,22 @@ namespace Game.Tests.Map
             session.StepUntil(() => MeVo.instance.exp == 40);
             Assert.Equal(2, MeVo.instance.Level);
             Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
+        }
+
+        /// <summary>
+        /// The mount's skill, which the start gives the hero, takes no step of the attack's combo:
+        /// a second press during Slash's action leaves Slash hitting on until the wolves die.
+        /// </summary>
+        [Fact]
+        public void ASecondAttackPressWithAMountLetsSlashKillTheWolves()
+        {
+            MeVo.instance.mountSkillList = new List<uint> { 6801 };
+            EnterField1();
+            Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
+            attack.onClick(attack.gameObject);
+            session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 60));
+            attack.onClick(attack.gameObject);
+            session.StepUntil(() => MeVo.instance.exp == 40);
         }
 
         /// <summary>
