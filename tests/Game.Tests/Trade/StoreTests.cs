@@ -17,8 +17,8 @@ namespace Game.Tests.Trade
     // The currency store (StoreShopView), opened by the main view's store button (btn_store,
     // MainTopRightView.StoreOnClick): opening asks for the general store's goods (15_13) and lists
     // them with the first selected in the buy panel (StoreShopAlertView), whose buy button buys
-    // it (15_14); the refresh button asks for new goods (15_15) once confirmed. StoreControl hands
-    // the replies to StoreMode. Answers come from trade.script.
+    // it (15_14), and its close button closes it; the refresh button asks for new goods (15_15)
+    // once confirmed. StoreControl hands the replies to StoreMode. Answers come from trade.script.
     [Collection("AppNet")]
     public class StoreTests : IDisposable
     {
@@ -80,6 +80,8 @@ namespace Game.Tests.Trade
             Assert.Equal(4900u, MeVo.instance.gold);
             Assert.True(Row(0).Find("sellout").gameObject.activeSelf);
             Assert.Contains(session.Shown, m => m.EndsWith("Small potion[00cc2d]X5"));
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
         }
 
         [Fact]

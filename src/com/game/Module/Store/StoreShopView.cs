@@ -132,6 +132,7 @@ namespace com.game.module.Store
             }
 
             btn_refresh.onClick = refreshOnClick;
+            this.FindInChild<Button>("btn_close").onClick = closeOnClick;
         }
 
         private void initTextLanguage()
