@@ -207,6 +207,25 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// The private chat of Di's menu asks for his info (10-10), whose answer opens the friend
+        /// view on the chat with him.
+        /// </summary>
+        [Fact]
+        public void PrivateChatFromAMembersMenuOpensTheFriendViewOnHisChat()
+        {
+            ServerSession.Listen<Com.Game.Module.Chat.ChatControl>();
+            ServerSession.Listen<Com.Game.Module.Friend.FriendControl>();
+            object friends = Internal.Fresh("Com.Game.Module.Friend.FriendView");
+            object info = CreateTeamAndOpenItsView(10002u);
+            GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
+            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+
+            Press(info, "social/Grid/btn_siliao");
+            server.StepUntil(() => (bool) Internal.Get(friends, "IsOpened"));
+            Assert.Equal(1000000004ul, Singleton<Com.Game.Module.Chat.PrivateChatMode>.Instance.PrivChatOpenViewRoleId);
+        }
+
+        /// <summary>
         /// Handing the lead to Di from his menu (50-32): the server names the new leader and the
         /// new team info has Di leading, so I am no longer the leader.
         /// </summary>
