@@ -191,15 +191,23 @@ namespace Game.Tests.Role
             ServerSession.Fresh<SubJobSkillModel>();
         }
 
-        [Fact]
-        public void LifeTabLevelsCookingAndMakesTheDishBothWays()
+        private SubJobSkillModel model;
+        private SkillMainView main;
+        private SubJobMakeView make;
+
+        /// <summary>
+        /// The skill window's life tab, opened by the head's function menu, on cooking.
+        /// </summary>
+        private GameObject OpenLifeTab()
         {
             ServerSession.Listen<SubJobSkillControl>();
             ServerSession.Listen<SubJobSkillMakeControl>();
             ServerSession.Listen<GoodsControl>();
-            SubJobSkillModel model = ServerSession.Fresh<SubJobSkillModel>();
-            SkillMainView main = ServerSession.Fresh<SkillMainView>();
-            SubJobMakeView make = ServerSession.Fresh<SubJobMakeView>();
+            // A bag of this test's own: an earlier test's dishes stay in the shared one.
+            ServerSession.Fresh<GoodsMode>();
+            model = ServerSession.Fresh<SubJobSkillModel>();
+            main = ServerSession.Fresh<SkillMainView>();
+            make = ServerSession.Fresh<SubJobMakeView>();
             MeVo.instance.job = 1;
             Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
@@ -208,7 +216,7 @@ namespace Game.Tests.Role
             // button on its icon (SubRandomItem's click; the icon's goods tips take the ItemContainer's).
             GameObject prefab = null;
             AssetManager.Instance.LoadAsset<GameObject>(main.url, p => prefab = p);
-            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => p.transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddComponent<Button>());
+            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => p.transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddMissingComponent<Button>());
             client.StepUntil(() => prefab != null);
             for (int i = 0; i < 4; i++)
             {
@@ -225,7 +233,13 @@ namespace Game.Tests.Role
             client.StepUntil(() => main.IsOpened);
             UICamera.Click(main.FindChild("menu/tog_subjob"));
             client.StepUntil(() => main.m_subSkillView.m_curItem != null);
-            GameObject life = main.FindChild("SubjobSkill");
+            return main.FindChild("SubjobSkill");
+        }
+
+        [Fact]
+        public void LifeTabLevelsCookingAndMakesTheDishBothWays()
+        {
+            GameObject life = OpenLifeTab();
             Assert.Equal("Cooking   1", life.transform.Find("center/skill_lvl/Label").GetComponent<UILabel>().text);
             UICamera.Click(life.transform.Find("center/upgrade_btn").gameObject);
             client.StepUntil(() => Singleton<SubSkillUpgradeView>.Instance.IsOpened);
@@ -250,6 +264,24 @@ namespace Game.Tests.Role
             UICamera.Click(make.FindChild("assgin_made/right/making_btn"));
             client.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100711) == 2);
             Assert.Equal(140u, cooking.exp);
+        }
+
+        /// <summary>
+        /// The assign tab, taken first, makes as many as the bag's two fish and rice cover (141_5
+        /// number 2): two dishes.
+        /// </summary>
+        [Fact]
+        public void AssignTabTakenFirstMakesTwoDishesFromTheBagsTwoFishAndRice()
+        {
+            GameObject life = OpenLifeTab();
+            UICamera.Click(life.transform.Find("sub_skill/making_btn").gameObject);
+            client.StepUntil(() => make.IsOpened);
+            client.Step(1);
+            UICamera.Click(make.FindChild("menu/assign_tog"));
+            client.StepUntil(() => make.FindChild("assgin_made").activeSelf);
+            UICamera.Click(make.FindChild("assgin_made/right/making_btn"));
+            client.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100711) == 2);
+            Assert.Equal(0u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100701));
         }
     }
 }
