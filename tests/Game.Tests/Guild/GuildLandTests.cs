@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Assets.Scripts.com.game.consts;
 using com.game;
 using com.game.module.battle;
 using com.game.module.main;
@@ -16,7 +15,7 @@ using Xunit;
 namespace Game.Tests.Guild
 {
     // The guild's activities as the leader of guild 9 reaches them (guild.script), from the guild
-    // hall the function menu's guild button opens (UIGuideConst 7): the hall's war tab
+    // hall the head's function menu's guild button opens (UIGuideConst 7): the hall's war tab
     // (FamilyWarView) signs the guild up for the clan war and, on the war's day, enters its field
     // (23201), where the battle view opens the war panel; the hall's go button enters the guild's
     // land (42000), where the main view shows the bonfire panel (CampfireBattleView) and the
@@ -52,13 +51,8 @@ namespace Game.Tests.Guild
             MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
             Singleton<GuildMode>.Instance.GetGuildMembersInfo(9);
             session.StepUntil(() => Singleton<GuildMode>.Instance.GetGuildMembersList(9) != null);
-            GuildPrefab.Shape(hall.url, "main/log/scrollview/grid/item",
-                "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item",
-                "mall/scrollview/grid/0", "activity/ScrolView/grid/item");
-            MapParser.Instance.MapId = 10000;
-            Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
-            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_GUILD);
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_gonghui");
             session.StepUntil(() => hall.IsOpened && Singleton<GuildMode>.Instance.GetGuildItem(9) != null);
         }
 

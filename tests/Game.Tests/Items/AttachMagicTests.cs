@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.com.game.module.Alchemy.Polish;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
@@ -12,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Items
 {
-    // The workshop's enchant tab (AttachMagicView, opened as the guide opens it) polishing a stat
+    // The workshop's enchant tab (AttachMagicView, by the head's function menu) polishing a stat
     // of the worn sword (PolishControl 14_11) against attachmagic.script.
     [Collection("AppNet")]
     public class AttachMagicTests : IDisposable
@@ -36,6 +35,7 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
+            com.game.MapParser.Instance.MapId = 0;
             test.Dispose();
             Singleton<RoleMode>.Instance.equipList.Clear();
             ServerSession.Fresh<GoodsMode>();
@@ -43,15 +43,12 @@ namespace Game.Tests.Items
 
         private UILabel OpenEnchantTab()
         {
-            // The hub (internal to the game) as the guide opens it on the enchant tab.
+            // The workshop (internal to the game) by the head's function menu, then its enchant tab.
             object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
-            // The prefab's slot list has its first cell (the template of the ten).
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>((string)Internal.Get(hub, "url"), p => prefab = p);
-            test.StepUntil(() => prefab != null);
-            prefab.transform.Find("attachMagic/left/scrollview/grid/0");
-            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
-            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "AttachMagic"));
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(test);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_qianghua");
+            test.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).transform.Find("function/chb_menu_attachMagic").gameObject);
             view = Singleton<AttachMagicView>.Instance;
             test.StepUntil(() => view.IsOpened);
             return view.FindInChild<UILabel>("pos/0/label");

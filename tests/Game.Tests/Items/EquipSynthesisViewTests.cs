@@ -1,6 +1,5 @@
 using System;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using Assets.Scripts.com.game.module.Role.Goods;
@@ -12,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Items
 {
-    // The workshop hub's combine tab (EquipSynthesisView, opened as the guide opens the hub ->
+    // The workshop hub's combine tab (EquipSynthesisView, by the head's function menu ->
     // SynthesisControl 14_47) against equipsynthesis.script: the worn 2-star red sword and
     // recipe 2101.
     [Collection("AppNet")]
@@ -43,23 +42,22 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             test.Dispose();
             MeVo.instance.job = job;
             Singleton<RoleMode>.Instance.equipList.Clear();
             ServerSession.Fresh<GoodsMode>();
         }
 
-        // Opens the hub on its combine tab; the prefab's slot list has its first cell (the
-        // template of the ten) and the weapon slot is chosen.
+        // Opens the workshop by the head's function menu, then its combine tab; the weapon slot is
+        // chosen.
         private Transform OpenCombineTab()
         {
             object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>((string)Internal.Get(hub, "url"), p => prefab = p);
-            test.StepUntil(() => prefab != null);
-            prefab.transform.Find("Synthesis/scrollview/scrollview/grid/0");
-            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
-            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "Synthesis"));
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(test);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_qianghua");
+            test.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).transform.Find("function/chb_menu_synthesis").gameObject);
             test.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             return ((GameObject)Internal.Get(view, "gameObject")).transform;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
@@ -12,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Items
 {
-    // The workshop hub's forge tab (NewForgeView, opened as the guide opens the hub) against
+    // The workshop hub's forge tab (NewForgeView, by the head's function menu) against
     // forgeview.script: suit 1's weapon and helmet rows, the slot records arriving through
     // RoleMode's request as at the start.
     [Collection("AppNet")]
@@ -38,16 +37,20 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             test.Dispose();
             ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<ForgeMode>();
         }
 
+        // The workshop by the head's function menu, then its forge tab.
         private Transform OpenForgeTab()
         {
             object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
-            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
-            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "Forge"));
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(test);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_qianghua");
+            test.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).transform.Find("function/chb_menu_gaizao").gameObject);
             test.StepUntil(() => view.IsOpened);
             // The weapon slot is chosen a frame after the tab opens.
             test.Step(2);

@@ -34,6 +34,7 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
+            MapParser.Instance.MapId = 0;
             test.Dispose();
             ServerSession.Fresh<GoodsMode>();
         }
@@ -47,9 +48,9 @@ namespace Game.Tests.Items
         }
 
         /// <summary>
-        /// The bag's melting tab (GoodsView's melting toggle opens SkillDestoryView): auto-select
-        /// puts the bag's large potion in, and the smelt button melts it (164_2); the furnace's
-        /// new value comes first (164_1) and the gain is told.
+        /// The bag (the head's function menu) and its melting tab (GoodsView's melting toggle opens
+        /// SkillDestoryView): auto-select puts the bag's large potion in, and the smelt button
+        /// melts it (164_2); the furnace's new value comes first (164_1) and the gain is told.
         /// </summary>
         [Fact]
         public void MeltingTabSmeltsWhatAutoSelectPutsIn()
@@ -60,7 +61,8 @@ namespace Game.Tests.Items
             test.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100002) == 1);
             GoodsView bag = ServerSession.Fresh<GoodsView>();
             SkillDestoryView furnace = ServerSession.Fresh<SkillDestoryView>();
-            bag.OpenView();
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(test);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_beibao");
             test.StepUntil(() => bag.IsOpened);
             // The bag's tabs settle on the bag page first.
             test.Step(2);

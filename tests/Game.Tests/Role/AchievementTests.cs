@@ -29,6 +29,7 @@ namespace Game.Tests.Role
 
         public void Dispose()
         {
+            com.game.MapParser.Instance.MapId = 0;
             client.Dispose();
         }
 
@@ -39,14 +40,17 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// The achievement view on its overview tab, with the info (37_1) in.
+        /// The achievement view on its overview tab, with the info (37_1, which the server pushes
+        /// on entering the world) in, opened by the head's function menu.
         /// </summary>
         private IView OpenOverview()
         {
             Internal.Call(control, "GetInfo");
             client.StepUntil(() => Achievements() != null);
 
-            Singleton<AchievementView>.Instance.OpenView();
+            ServerSession.Fresh<AchievementView>();
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(client);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_chengjiu");
             IView overview = (IView)Internal.Instance("com.game.module.Achievement.AchievementOverview");
             client.StepUntil(() => overview.IsOpened);
             return overview;

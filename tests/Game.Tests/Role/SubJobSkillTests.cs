@@ -222,14 +222,8 @@ namespace Game.Tests.Role
             {
                 prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
             }
-            ServerSession.Fresh<MainView>();
-            ServerSession.Fresh<MainTopGongNengView>();
-            MapParser.Instance.MapId = 10000;
-            Singleton<MainView>.Instance.OpenView();
-            client.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
-
-            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
-            UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/btn_jineng"));
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(client);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_jineng");
             client.StepUntil(() => main.IsOpened);
             UICamera.Click(main.FindChild("menu/tog_subjob"));
             client.StepUntil(() => main.m_subSkillView.m_curItem != null);

@@ -19,12 +19,8 @@ namespace Game.Tests.UI
 
         public MainMenuTests()
         {
-            ServerSession.Fresh<MainView>();
-            ServerSession.Fresh<MainTopGongNengView>();
             Internal.Fresh("com.game.module.main.MainFunctionView");
-            MapParser.Instance.MapId = 10000;
-            Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
+            UITest.OpenMainViewInTheCity(session);
         }
 
         public void Dispose()
@@ -65,8 +61,7 @@ namespace Game.Tests.UI
         {
             RoleView role = Singleton<RoleView>.Instance;
             RolePropView prop = Singleton<RolePropView>.Instance;
-            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
-            UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/btn_renwu"));
+            UITest.PressFunctionMenu("btn_renwu");
             session.StepUntil(() => role.IsOpened);
             Assert.False(prop.IsOpened);
 

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using com.game;
+using com.game.module.main;
 using com.game.module.test;
+using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +42,27 @@ namespace Game.Tests.UI
                 view.CloseView();
             }
             PlayerLoop.Reset();
+        }
+
+        /// <summary>
+        /// The main view opened anew in the main city (the map the start leaves the hero on).
+        /// </summary>
+        internal static void OpenMainViewInTheCity(ServerSession session)
+        {
+            ServerSession.Fresh<MainView>();
+            ServerSession.Fresh<MainTopGongNengView>();
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopLeftView>.Instance.IsOpened);
+        }
+
+        /// <summary>
+        /// The main view's head pressed, then the function menu's entry (grid/NAME).
+        /// </summary>
+        public static void PressFunctionMenu(string entry)
+        {
+            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
+            UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/" + entry));
         }
     }
 
