@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine: Animation, Animator, clips and particle systems. Nothing is animated:
-// playing marks a clip as playing for its length in game time, and the rest keeps what is set.
+// playing marks a clip as playing for its length in game time (its events fire as that time passes
+// them), and the rest keeps what is set.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -57,6 +59,7 @@ namespace UnityEngine
     {
         internal float m_StartTime;
         internal bool m_Playing;
+        internal float m_Fired;   // the clip time up to which its events have fired
 
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
@@ -70,13 +73,18 @@ namespace UnityEngine
         public float time
         {
             get { return m_Playing ? (Time.time - m_StartTime) * speed : 0f; }
-            set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); }
+            set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); m_Fired = value; }
         }
     }
 
     public class Animation : Behaviour, IEnumerable
     {
+        private static readonly List<Animation> s_Playing = new List<Animation>();
         private readonly List<AnimationState> m_States = new List<AnimationState>();
+
+        /// <summary>Not Unity's: the clips a placeholder model's missing art would carry, named by the
+        /// game for the Animation (null: only those asked for); they are there when it is enumerated.</summary>
+        public static Func<Animation, IEnumerable<string>> placeholderClips;
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
@@ -177,6 +185,8 @@ namespace UnityEngine
             s.m_Playing = true;
             s.enabled = true;
             s.m_StartTime = Time.time;
+            s.m_Fired = -1f;
+            if (!s_Playing.Contains(this)) s_Playing.Add(this);
             return true;
         }
 
@@ -219,7 +229,59 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator()
         {
+            if (placeholderClips != null && m_GameObject != null && m_GameObject.m_Placeholder)
+            {
+                foreach (string name in placeholderClips(this) ?? new string[0]) State(name);
+            }
             return m_States.ToArray().GetEnumerator();
+        }
+
+        // Each frame (the player loop, after Update): the events of a playing clip whose times its
+        // time has passed since the last frame, once a pass (each loop of a looping clip).
+        internal static void FireEvents()
+        {
+            foreach (Animation a in s_Playing.ToArray())
+            {
+                if (a.m_Destroyed || a.m_GameObject == null || a.m_GameObject.m_Destroyed || !a.m_States.Exists(s => s.m_Playing)) s_Playing.Remove(a);
+                else if (a.IsLive) a.FireEvents(a.m_States.Find(s => s.m_Playing));
+            }
+        }
+
+        private void FireEvents(AnimationState s)
+        {
+            float from = s.m_Fired, to = s.time, start = s.m_StartTime;
+            s.m_Fired = to;
+            if (s.clip == null || s.length <= 0f) return;
+            bool loop = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
+            for (float pass = loop ? Mathf.Floor(Math.Max(from, 0f) / s.length) * s.length : 0f; pass <= to; pass += s.length)
+            {
+                foreach (AnimationEvent e in s.clip.events)
+                {
+                    if (pass + e.time <= from || pass + e.time > to) continue;
+                    SendEvent(e);
+                    // an event that plays another clip (or this one again) ends this pass
+                    if (!s.m_Playing || s.m_StartTime != start) return;
+                }
+                if (!loop) return;
+            }
+        }
+
+        // As SendMessage: the event's function on each behaviour of the object, given the parameter
+        // its one argument takes (int, float, string, the event or the object), or none.
+        private void SendEvent(AnimationEvent e)
+        {
+            bool received = false;
+            foreach (Component c in m_GameObject.m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed) continue;
+                MethodInfo m = PlayerLoop.FindMethod(mb.GetType(), e.functionName, 1);
+                Type p = m != null ? m.GetParameters()[0].ParameterType : null;
+                object arg = p == typeof(int) ? e.intParameter : p == typeof(float) ? e.floatParameter : p == typeof(string) ? e.stringParameter
+                    : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+                if (PlayerLoop.CallMessage(mb, e.functionName, arg)) received = true;
+            }
+            if (!received) Debug.LogError("AnimationEvent " + e.functionName + " has no receiver!");
         }
     }
 

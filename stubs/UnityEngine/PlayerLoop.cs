@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop. One Step() is one frame: Time advances, pending
-// Start() calls run, then Update, Invoke timers, coroutines, LateUpdate, end-of-frame coroutines and
-// the deferred Destroy calls. The host program and the tests drive it.
+// Start() calls run, then Update, Invoke timers, coroutines, the animation events, LateUpdate,
+// end-of-frame coroutines and the deferred Destroy calls. The host program and the tests drive it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +50,7 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
+            Animation.FireEvents();
             foreach (MonoBehaviour mb in LiveBehaviours())
             {
                 if (mb.m_Started && mb.IsLive) Call(mb, "LateUpdate");

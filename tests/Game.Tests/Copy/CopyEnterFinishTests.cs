@@ -123,10 +123,8 @@ namespace Game.Tests.Copy
             Assert.Equal(100001u, potion.id);
             Assert.Equal(2u, potion.count);
             Assert.Equal(3, Singleton<CopyPointMode>.Instance.GetStarNum(20101));
-            // The award screen waits for the player's win action.
+            // The award screen waits for the hero's victory action to end.
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
-
-            control.winActionPlayOver();
             session.StepUntil(() => Singleton<CopyAwardView>.Instance.IsOpened);
             // Claiming takes the reward (8_24: the gold comes) and leaves the copy.
             ServerSession.Listen<RoleControl>();

@@ -86,15 +86,19 @@ namespace Game.Tests.Map
 
         /// <summary>
         /// Whirlwind, in use on the second skill button (slot 3 in the skill info), hits both
-        /// wolves for 60 when that button is pressed.
+        /// wolves for 60 when that button is pressed; its action ends by its clip's end event, so
+        /// a second press once the hero stands again hits again and the wolves die.
         /// </summary>
         [Fact]
-        public void TheSkillButtonHurtsTheWolves()
+        public void TheSkillButtonHurtsTheWolvesAndActsAgainOnceItsActionEnds()
         {
             EnterField1();
             Button skill = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_jineng2");
             skill.onClick(skill.gameObject);
             session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 40));
+            session.StepUntil(() => AppMap.Instance.me.ActState == 0);
+            skill.onClick(skill.gameObject);
+            session.StepUntil(() => MeVo.instance.exp == 40);
         }
     }
 }

@@ -23,6 +23,20 @@ namespace com.game.manager
         private List<Action> pending = new List<Action>();
         private AssetLoadRunner runner;
 
+        static AssetManager()
+        {
+            // A blank placeholder model carries the clips of the action data its display gives it
+            // (ActionDisplay.InitAnimation adds their events), as the missing model's art would.
+            Animation.placeholderClips = delegate (Animation anim)
+            {
+                foreach (ActionEventController controller in anim.GetComponents<ActionEventController>())
+                {
+                    if (controller.aRole != null) return controller.aRole.Astates.Keys;
+                }
+                return null;
+            };
+        }
+
         public static AssetManager Instance
         {
             get

@@ -6,8 +6,9 @@ using Proto;
 namespace Com.Game.Module.Copy
 {
     /// <summary>
-    /// 副本结算控制. The copy reward (8_5) goes to AwardMode; the award screen opens once both the
-    /// reward has arrived and the player's win action has played. While a result is pending the
+    /// 副本结算控制. The copy reward (8_5) goes to AwardMode and the hero plays its victory action;
+    /// the award screen opens once both the reward has arrived and that win action has played
+    /// (its end calls winActionPlayOver). While a result is pending the
     /// copy can no longer be left (CanInterrupt). AwardEnd closes the screen and leaves the copy.
     /// </summary>
     public class AwardControl : BaseControl<AwardControl>
@@ -34,6 +35,10 @@ namespace Com.Game.Module.Copy
             Singleton<CopyPointMode>.Instance.UpdateStar(award.copyId, award.grade);
             CanInterrupt = false;
             awardArrived = true;
+            if (AppMap.Instance.me != null)
+            {
+                AppMap.Instance.me.PlayAction("victory", true);
+            }
             TryShowAward();
         }
 
