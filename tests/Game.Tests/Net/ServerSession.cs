@@ -263,6 +263,8 @@ namespace Game.Tests.Net
             // controls: the lock goes with the test too.
             com.game.module.map.MapMode.DisableInput = false;
             com.game.module.map.MapMode.AIPause = false;
+            // The map a test stood on (the city whose main view it pressed) goes with it too.
+            MapParser.Instance.MapId = 0;
             AppNet.gameNet.close();
             AppNet.gameNet = null;
             AppNet.main = null;

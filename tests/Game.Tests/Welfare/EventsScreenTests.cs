@@ -71,6 +71,16 @@ namespace Game.Tests.Welfare
             return view.FindChild("activitys/list/right/Grid/" + name).transform;
         }
 
+        // In the main city, the main view's events button, which opens the events screen on its
+        // daily tab.
+        internal static void PressEventsButton(ServerSession session)
+        {
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnLilian.gameObject);
+        }
+
         // As the main view's events button opens the events screen on its daily tab: the daily row
         // of the activity opens its tips, whose join opens the activity by its guide id.
         internal static void JoinDailyRow(ServerSession session, string id)
@@ -82,7 +92,7 @@ namespace Game.Tests.Welfare
             session.StepUntil(() => mode.GetFindBackList() != null);
             ExperienceView events = ServerSession.Fresh<ExperienceView>();
             ActivityTipsView tips = ServerSession.Fresh<ActivityTipsView>();
-            events.OpenView(ExperienceViewType.RCHD);
+            PressEventsButton(session);
             session.StepUntil(() => events.IsOpened);
             // The rows are built over frames; the built one carries its ExperienceItem.
             Transform grid = events.FindChild("activitys/list/right/Grid").transform;
@@ -102,9 +112,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void DailyRowsShowTheirTriesAndAGoOpensTheActivity()
         {
-            // As the main view's events button does.
-            ViewManager.CloseAllView(false);
-            view.OpenView(ExperienceViewType.RCHD);
+            PressEventsButton(session);
             session.StepUntil(() => view.IsOpened);
 
             Transform gold = Row(view, "549");
@@ -127,10 +135,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void StrongerTabRecommendsItsLevelsPowerAndAWayOpensItsScreen()
         {
-            MapParser.Instance.MapId = 10000;
-            Singleton<MainView>.Instance.OpenView();
-            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
-            UICamera.Click(Singleton<MainTopRightView>.Instance.btnLilian.gameObject);
+            PressEventsButton(session);
             session.StepUntil(() => view.IsOpened);
             UICamera.Click(view.FindChild("left/ckb_stronger"));
             Com.Game.Module.stronger.strongerView stronger = Singleton<Com.Game.Module.stronger.strongerView>.Instance;
@@ -151,7 +156,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void TimetableButtonShowsTheWeeksSlots()
         {
-            view.OpenView(ExperienceViewType.RCHD);
+            PressEventsButton(session);
             session.StepUntil(() => view.IsOpened);
 
             Button week = view.FindInChild<Button>("activitys/btn_week");
