@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.consts;
 using com.game;
+using com.game.module.main;
 using com.game.module.map;
 using com.game.module.test;
 using com.game.module.WorldLeader;
+using com.game.vo;
 using Com.Game.Module.Activity;
 using Game.Tests.Net;
 using UnityEngine;
@@ -25,6 +27,8 @@ namespace Game.Tests.Boss
         private ServerSession session = new ServerSession("../Boss/boss.script");
         private WorldLeaderMode mode;
         private MapMode map;
+        private byte job = MeVo.instance.job;
+        private byte sex = MeVo.instance.sex;
 
         public WorldLeaderTests()
         {
@@ -39,6 +43,12 @@ namespace Game.Tests.Boss
         {
             map.Clear();
             session.Dispose();
+            // The main view opened on the wild map keeps its skill buttons, which the session
+            // destroyed: a later test's pet list (PetMode.SetRoleSkill) would reach them.
+            ServerSession.Fresh<MainView>();
+            AppMap.Instance.me = null;
+            MeVo.instance.job = job;
+            MeVo.instance.sex = sex;
         }
 
         // A widget of the hub's field-boss tab ("wild"), once it is shown.
@@ -80,12 +90,20 @@ namespace Game.Tests.Boss
             ServerSession.Fresh<BossRemindMode>();
             BossResurgenceRemindView view = ServerSession.Fresh<BossResurgenceRemindView>();
             BossResurgenceRemindSettingView settings = ServerSession.Fresh<BossResurgenceRemindSettingView>();
+            // The hero as login sets it, whom entering the map puts on it.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             map.changeScene(99401);
             session.StepUntil(() => map.CurMapId == 99401);
             map.ChangeSceneOver();
             session.StepUntil(() => MapParser.Instance.IsWildMap);
 
-            UIGuideConst.openByUIGuideID(UIGuideConst.UI_GUIDE_WILDBOSS);
+            // The map opens the main view, whose boss button opens the hub.
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btn_dungeonBoss.gameObject);
+            object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
+            session.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).FindChild("function/wildBoss"));
             object tab = Internal.Instance("Com.Game.Module.BOSS.WorldLeaderView");
             session.StepUntil(() => (bool)Internal.Get(tab, "IsOpened") && mode.bossInfo.remainTimes == 3);
             UICamera.Click(((GameObject)Internal.Get(tab, "gameObject")).FindChild("go_setting"));
@@ -99,7 +117,7 @@ namespace Game.Tests.Boss
             Assert.Equal("[402d27]您关注的Giant rock field-Stone giant已复活", view.FindInChild<UILabel>("root/lab_").text);
             UICamera.Click(view.FindChild("root/btn_ok"));
             Assert.False(view.IsOpened);
-            Internal.Call(Internal.Instance("Com.Game.Module.BOSS.DungeonBossView"), "CloseView");
+            Internal.Call(hub, "CloseView");
             view.CloseView();
         }
 
