@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Assets.Scripts.com.game.module.Role.Goods;
+using Com.Game.Module.Role;
+using com.game.module.Bag;
 using com.game;
 using com.game.module.main;
 using com.game.module.test;
@@ -63,6 +66,22 @@ namespace Game.Tests.UI
         {
             UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
             UICamera.Click(Singleton<MainTopGongNengView>.Instance.FindChild("grid/" + entry));
+        }
+
+        /// <summary>
+        /// The function menu's bag entry, then the bag's cell of the stack id: the detail view
+        /// opens on it.
+        /// </summary>
+        internal static GoodsDetailView PressBagCell(ServerSession session, ulong id)
+        {
+            GoodsView bag = ServerSession.Fresh<GoodsView>();
+            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
+            PressFunctionMenu("btn_beibao");
+            BagItemView cell = null;
+            session.StepUntil(() => bag.IsOpened && (cell = System.Array.Find(bag.gameObject.GetComponentsInChildren<BagItemView>(true), c => c.pGoods != null && c.pGoods.id == id)) != null);
+            UICamera.Click(cell.gameObject);
+            session.StepUntil(() => detail.IsOpened);
+            return detail;
         }
     }
 

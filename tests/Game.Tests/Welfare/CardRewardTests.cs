@@ -20,21 +20,28 @@ namespace Game.Tests.Welfare
         private CardRewardMode mode;
         private CardRewardView view;
         private int level = MeVo.instance.Level;
+        private byte job = MeVo.instance.job;
+        private byte sex = MeVo.instance.sex;
 
         public CardRewardTests()
         {
             mode = ServerSession.Fresh<CardRewardMode>();
+            // The goods anew: a bag registers on them as it is made and as it opens and lets go
+            // once, so an earlier test's destroyed bag would take their updates first.
+            ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<CardRewardControl>();
             view = ServerSession.Fresh<CardRewardView>();
             ServerSession.Listen<GoodsControl>();
             ServerSession.Listen<RoleControl>();
             session.PushLevel(1);
+            // The hero as login leaves it: job and sex pick the role row of the bag's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             session.StepUntil(() => Singleton<GoodsMode>.Instance.GetPGoodsById(77) != null);
-            // The gift's use button on its detail (which the bag's cell opens).
-            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
-            detail.OpenView(Singleton<GoodsMode>.Instance.GetPGoodsById(77));
-            session.StepUntil(() => detail.IsOpened);
+            // The gift's use button on its detail, which its cell in the bag opens.
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            GoodsDetailView detail = Game.Tests.UI.UITest.PressBagCell(session, 77);
             UICamera.Click(detail.FindChild("background/Grid/btn_use"));
             // The prizes are shown, turned over and shuffled before the cards can be pressed.
             session.StepUntil(() => view.IsOpened && Back(3).onClick != null);
@@ -43,7 +50,10 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             session.Dispose();
+            ServerSession.Fresh<GoodsMode>();
             MeVo.instance.Level = level;
+            MeVo.instance.job = job;
+            MeVo.instance.sex = sex;
         }
 
         private UIWidgetContainer Back(int card)

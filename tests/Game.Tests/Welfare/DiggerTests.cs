@@ -37,6 +37,9 @@ namespace Game.Tests.Welfare
             Internal.Fresh("Assets.Scripts.com.game.module.WaBao.DiggerView");
             ServerSession.Listen<RoleControl>();
             ServerSession.Listen<GoodsControl>();
+            // The goods anew: a bag registers on them as it is made and as it opens and lets go
+            // once, so an earlier test's destroyed bag would take their updates first.
+            ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<TransPowerMode>();
             ServerSession.Fresh<MianTipsView>();
             // The role at level 15, where the dig button shows (pushed as the server pushes it), on
@@ -50,7 +53,7 @@ namespace Game.Tests.Welfare
             Singleton<MapMode>.Instance.CurMapId = 10000;
             Singleton<MapMode>.Instance.IsFirstInToScene = false;
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
-            Singleton<MainView>.Instance.OpenView();
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(server);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             server.StepUntil(() => Singleton<MianTipsView>.Instance.IsOpened && AppMap.Instance.me != null
                 && MeVo.instance.CurHp > 0 && Internal.Get(mode, "listDiggerPos") != null
@@ -60,6 +63,7 @@ namespace Game.Tests.Welfare
         public void Dispose()
         {
             server.Dispose();
+            ServerSession.Fresh<GoodsMode>();
             AppMap.Instance.me = null;
             MapParser.Instance.MapId = 0;
             Singleton<MapMode>.Instance.CurMapId = 0;
@@ -73,10 +77,8 @@ namespace Game.Tests.Welfare
         {
             MeDisplay me = AppMap.Instance.me;
             Assert.NotEqual(8, TileConstant.ToTile(me.Position.x));
-            // The dig item's use button on its detail (which the bag's cell opens).
-            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
-            detail.OpenView(Singleton<GoodsMode>.Instance.GetPGoodsById(503));
-            server.StepUntil(() => detail.IsOpened);
+            // The dig item's use button on its detail, which its cell in the bag opens.
+            GoodsDetailView detail = Game.Tests.UI.UITest.PressBagCell(server, 503);
             UICamera.Click(detail.FindChild("background/Grid/btn_use"));
             Button dig = Singleton<MianTipsView>.Instance.btn_wabao;
             server.StepUntil(() => dig.gameObject.activeSelf);
