@@ -59,6 +59,8 @@ namespace Game.Tests.Role
             RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
             main.OpenView(162);
             client.StepUntil(() => view.IsOpened);
+            // Slot 0 (position 1) holds no skill: Slash is the normal attack and the mount's Gallop has no slot.
+            Assert.Equal("", view.FindInChild<UILabel>("left/scrollview/line/go_top/0/name").text);
             Assert.Equal("Whirlwind", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/name").text);
             Assert.Equal("Charge", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/name").text);
             Assert.Equal("Whirlwind", view.FindInChild<UILabel>("right/lab_skillName").text);
