@@ -266,22 +266,21 @@ namespace UnityEngine
             }
         }
 
-        // As SendMessage: the event's function on each behaviour of the object, given the parameter
-        // its one argument takes (int, float, string, the event or the object), or none.
+        // As SendMessage, with the parameter that the receiver's one argument takes (int, float,
+        // string, the event or the object), or none.
         private void SendEvent(AnimationEvent e)
         {
-            bool received = false;
-            foreach (Component c in m_GameObject.m_Components.ToArray())
+            object arg = null;
+            foreach (Component c in m_GameObject.m_Components)
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.m_Destroyed) continue;
-                MethodInfo m = PlayerLoop.FindMethod(mb.GetType(), e.functionName, 1);
-                Type p = m != null ? m.GetParameters()[0].ParameterType : null;
-                object arg = p == typeof(int) ? e.intParameter : p == typeof(float) ? e.floatParameter : p == typeof(string) ? e.stringParameter
+                MethodInfo m = c is MonoBehaviour ? PlayerLoop.FindMethod(c.GetType(), e.functionName, 1) : null;
+                if (m == null) continue;
+                Type p = m.GetParameters()[0].ParameterType;
+                arg = p == typeof(int) ? e.intParameter : p == typeof(float) ? e.floatParameter : p == typeof(string) ? e.stringParameter
                     : p == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
-                if (PlayerLoop.CallMessage(mb, e.functionName, arg)) received = true;
+                break;
             }
-            if (!received) Debug.LogError("AnimationEvent " + e.functionName + " has no receiver!");
+            m_GameObject.SendMessage(e.functionName, arg);
         }
     }
 

@@ -35,7 +35,6 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
-            com.game.MapParser.Instance.MapId = 0;
             test.Dispose();
             Singleton<RoleMode>.Instance.equipList.Clear();
             ServerSession.Fresh<GoodsMode>();

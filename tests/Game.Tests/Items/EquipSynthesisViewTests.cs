@@ -42,7 +42,6 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
-            MapParser.Instance.MapId = 0;
             test.Dispose();
             MeVo.instance.job = job;
             Singleton<RoleMode>.Instance.equipList.Clear();

@@ -37,7 +37,6 @@ namespace Game.Tests.Items
 
         public void Dispose()
         {
-            MapParser.Instance.MapId = 0;
             test.Dispose();
             ServerSession.Fresh<GoodsMode>();
             ServerSession.Fresh<ForgeMode>();

@@ -29,7 +29,6 @@ namespace Game.Tests.Role
 
         public void Dispose()
         {
-            com.game.MapParser.Instance.MapId = 0;
             client.Dispose();
         }
 

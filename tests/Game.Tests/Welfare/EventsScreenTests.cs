@@ -62,7 +62,6 @@ namespace Game.Tests.Welfare
             MeVo.instance.sex = sex;
             AppMap.Instance.me = null;
             Singleton<MapMode>.Instance.Clear();
-            MapParser.Instance.MapId = 0;
             session.Dispose();
         }
 

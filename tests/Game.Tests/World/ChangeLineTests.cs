@@ -48,7 +48,6 @@ namespace Game.Tests.World
         public void Dispose()
         {
             Singleton<MapMode>.Instance.Clear();
-            MapParser.Instance.MapId = 0;
             session.Dispose();
             AppMap.Instance.me = null;
         }
