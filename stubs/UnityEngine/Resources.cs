@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Resources. A file under the program's Resources folder loads as a
-// TextAsset; every other asset is a blank placeholder (a placeholder GameObject for prefabs).
+// TextAsset; every other asset is a blank placeholder (a placeholder GameObject for prefabs, built from
+// the prefab's layout where one ships: PrefabLayout).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -105,11 +106,11 @@ namespace UnityEngine
                 }
                 if (type == typeof(TextAsset)) return null;
             }
-            if (type.IsAssignableFrom(typeof(GameObject))) return GameObject.CreatePlaceholder(name);
-            if (typeof(Component).IsAssignableFrom(type))
+            if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = GameObject.CreatePlaceholder(name);
-                return go.GetComponent(type);
+                PrefabLayout.Apply(go, path);
+                return type.IsAssignableFrom(typeof(GameObject)) ? go : go.GetComponent(type);
             }
             if (type.IsAbstract || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
             Object blank = (Object)Activator.CreateInstance(type, true);
