@@ -29,8 +29,6 @@ namespace Game.Tests.Guild
 
         private void Open(KingWarView.KingWarEnum tab)
         {
-            // In the prefab the shop's goods grid holds its first row.
-            GuildPrefab.Shape(view.url, "KingShopView/mall/scrollView/grid/0");
             MapParser.Instance.MapId = 10000;
             Singleton<MainView>.Instance.OpenView();
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
@@ -39,6 +37,8 @@ namespace Game.Tests.Guild
             if (tab == KingWarView.KingWarEnum.shop)
             {
                 UICamera.Click(view.FindChild("toggles/ckb_shop"));
+                // A frame for the rows' Start, each row starting on (KingShopItem).
+                session.Step(1);
             }
         }
 
@@ -100,7 +100,8 @@ namespace Game.Tests.Guild
             Assert.Equal("Small potion", view.FindInChild<UILabel>("KingShopView/mall/scrollView/grid/0/name").text);
             Assert.Equal("100", view.FindInChild<UILabel>("KingShopView/mall/scrollView/grid/0/price").text);
 
-            view.FindInChild<UIToggle>("KingShopView/mall/scrollView/grid/0").value = true;
+            // One press chooses the row: the rows are one toggle group (KingWarView's layout).
+            UICamera.Click(view.FindChild("KingShopView/mall/scrollView/grid/0"));
             Assert.Equal("1/3", view.FindInChild<UILabel>("KingShopView/itemInfo/num/input").text);
             UICamera.Click(view.FindChild("KingShopView/btn_buy"));
             session.StepUntil(() => mode.items[0].count == 2);

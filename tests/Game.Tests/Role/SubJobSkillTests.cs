@@ -212,11 +212,9 @@ namespace Game.Tests.Role
             Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             client.StepUntil(() => model.SubJobId == 1 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(100702) == 2);
-            // As the prefabs hold them: the learning tab's skill slots and the material row's own
-            // button on its icon (SubRandomItem's click; the icon's goods tips take the ItemContainer's).
+            // As the prefab holds them: the learning tab's skill slots.
             GameObject prefab = null;
             AssetManager.Instance.LoadAsset<GameObject>(main.url, p => prefab = p);
-            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => p.transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddMissingComponent<Button>());
             client.StepUntil(() => prefab != null);
             for (int i = 0; i < 4; i++)
             {
@@ -250,6 +248,8 @@ namespace Game.Tests.Role
                     UICamera.Click(row.Find("icon").gameObject);
                 }
             }
+            // Placed by the icon's own Button (SubJobMakeView's layout gives it).
+            Assert.Equal(100701u, make.FindChild("random_skill/right/cost/1").GetComponent<ItemContainer>().GoodsId);
             UICamera.Click(make.FindChild("random_skill/right/buttom/making_btn"));
             PSubjobSkill cooking = main.m_subSkillView.m_curItem.m_jobSkill;
             client.StepUntil(() => cooking.exp == 130);

@@ -373,12 +373,11 @@ namespace Game.Tests.Social
         /// <summary>
         /// Bo's moment shared in the world channel (76-37, pushed) is a line of the main view's chat
         /// strip; its link opens Bo's space on that moment (76-36): the reply panel is on it, and
-        /// his moments (76-28) are the space's list.
+        /// his moments (76-28) are the space's list; my comment from the panel (76-25) is counted.
         /// </summary>
         [Fact]
         public void SharedMomentsLinkInTheChatStripOpensItsOwnersSpaceOnIt()
         {
-            Game.Tests.Guild.GuildPrefab.Shape("UI/Community/CommunityView.assetbundle", "dongtai/dynamics/panel/0");
             MeVo.instance.Id = 1001;
             foreach (string name in new[] { "CommunityView", "CommunityDynamicsView", "CommunityLiuYanView", "CommunityTipsView", "CommunityReplyView", "CommunityInteractiveView" })
             {
@@ -420,15 +419,19 @@ namespace Game.Tests.Social
             server.StepUntil(() => moments() != null && moments().list.Count == 1);
             Assert.Equal(2002ul, (ulong) Internal.Get(mode, "RoleId"));
             Assert.Equal("Nice day", moments().list[0].content);
+            // The moment list's row (CommunityView's layout gives its template) shows it, and my
+            // comment sent from the reply panel (76-25) is counted on it.
+            GameObject row = (GameObject) Internal.Call(view, "FindChild", "dongtai/dynamics/panel/0");
+            Assert.Equal("[FFFFFF]Nice day", row.FindInChild<UILabel>("base/desc/desc").text);
+            reply.FindInChild<UIInput>("input").value = "Well said";
+            UICamera.Click(reply.FindChild("btn_send"));
+            server.StepUntil(() => row.FindInChild<UILabel>("bodys/liuyan/count").text == "1");
             com.game.MapParser.Instance.MapId = 0;
         }
 
         /// <summary>My space opened on my friends' circle, whose first row is Bo's moment.</summary>
         private GameObject OpenCircleOnBosMoment()
         {
-            // The prefab's moment list holds one template row (the view clones it for more); a
-            // placeholder has none.
-            Game.Tests.Guild.GuildPrefab.Shape("UI/Community/CommunityView.assetbundle", "dongtai/dynamics/panel/0");
             OpenSpace(1001);
             Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
             object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");

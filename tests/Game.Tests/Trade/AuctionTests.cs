@@ -14,9 +14,9 @@ namespace Game.Tests.Trade
 {
     // The auction house (AuctionControl, its requests built by Module_71): the main screen's
     // auction button opens it on its buy tab (SubAuctionView); a guild lot's buy-out
-    // button (SubGuildAuctionView) buys it outright (71_5), after which the guild tab asks for the
-    // lots again; the trade records (AuctionRecordView, opened from the sell tab) ask for the
-    // records (71_8) and list the sales and buys. Answers come from auction.script.
+    // button (SubGuildAuctionView, the house's guild tab) buys it outright (71_5), after which the
+    // guild tab asks for the lots again; the trade records (AuctionRecordView, opened from the sell
+    // tab) ask for the records (71_8) and list the sales and buys. Answers come from auction.script.
     [Collection("AppNet")]
     public class AuctionTests : IDisposable
     {
@@ -39,18 +39,23 @@ namespace Game.Tests.Trade
             session.Dispose();
         }
 
-        [Fact]
-        public void MainScreenAuctionButtonOpensTheHouseOnItsBuyTab()
+        /// <summary>The main screen's auction button pressed: the house opens on its buy tab.</summary>
+        private object PressAuctionButton(object buy)
         {
             object house = Internal.Fresh(Module + "AuctionView");
-            object buy = Internal.Fresh(Module + "SubAuctionView");
             MapParser.Instance.MapId = 10000;
             Singleton<MainView>.Instance.OpenView();
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
 
-            Button auction = Singleton<MainTopRightView>.Instance.btnAuction;
-            auction.onClick(auction.gameObject);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnAuction.gameObject);
             session.StepUntil(() => (bool)Internal.Get(buy, "IsOpened"));
+            return house;
+        }
+
+        [Fact]
+        public void MainScreenAuctionButtonOpensTheHouseOnItsBuyTab()
+        {
+            object house = PressAuctionButton(Internal.Fresh(Module + "SubAuctionView"));
             Internal.Call(house, "CloseView");
         }
 
@@ -62,10 +67,13 @@ namespace Game.Tests.Trade
             GuildAuctionModel.Instance.dataUpdatedWithParam += record;
             try
             {
-                object house = Internal.Fresh(Module + "AuctionView");
+                object buy = Internal.Fresh(Module + "SubAuctionView");
                 object tab = Internal.Fresh(Module + "SubGuildAuctionView");
-                Internal.Call(house, "OpenAuctionView", 401, 0u);
+                object house = PressAuctionButton(buy);
+                // The house's tabs are one group: the guild tab's press closes the buy tab.
+                UICamera.Click((GameObject)Internal.Call(house, "FindChild", "menu/2"));
                 session.StepUntil(() => codes.Contains(GuildAuctionControl.CODE_162_1));
+                Assert.False((bool)Internal.Get(buy, "IsOpened"));
                 session.Step(2);
 
                 codes.Clear();
@@ -76,6 +84,7 @@ namespace Game.Tests.Trade
 
                 Assert.Equal(42u, mode.curBuyAuction.id);
                 Assert.Equal(new[] { "成功购买" }, session.Shown);
+                Internal.Call(house, "CloseView");
             }
             finally
             {
