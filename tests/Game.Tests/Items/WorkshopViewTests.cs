@@ -1,6 +1,5 @@
 using System;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using Assets.Scripts.com.game.module.Role.Goods;
 using Com.Game.Module.Role;
@@ -39,20 +38,15 @@ namespace Game.Tests.Items
             Singleton<RoleMode>.Instance.equipPos.Clear();
         }
 
-        // Opens the hub on the refine tab as the guide opens it; the prefab's ring has its ten
-        // slot cells (cell i is slot i).
+        // The workshop by the head's function menu, then its refine tab, whose ring has the ten
+        // slot cells of the prefab's layout (cell i is slot i).
         private Transform OpenRefineTab()
         {
             object hub = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.AlchemyView");
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>((string)Internal.Get(hub, "url"), p => prefab = p);
-            test.StepUntil(() => prefab != null);
-            for (int i = 1; i <= 10; i++)
-            {
-                prefab.transform.Find("zhuling/left/equips/" + i);
-            }
-            Type tab = Internal.Type("Assets.Scripts.com.game.module.Alchemy.AlchemyType");
-            Internal.Call(hub, "InitOpenView", Enum.Parse(tab, "Refine"));
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(test);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_qianghua");
+            test.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).transform.Find("function/chb_menu_refine").gameObject);
             view = Internal.Instance("Assets.Scripts.com.game.module.Alchemy.Refine.RefineView");
             test.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             return ((GameObject)Internal.Get(view, "gameObject")).transform;
@@ -80,7 +74,7 @@ namespace Game.Tests.Items
             Transform refine = OpenRefineTab();
 
             Button auto = refine.Find("right/btns/btn_zidong_jinglian").GetComponent<Button>();
-            auto.onClick(auto.gameObject);
+            UICamera.Click(auto.gameObject);
             Assert.Equal("取消", auto.label.text);
             test.StepUntil(() => test.LastMessage == "This equipment cannot be refined further");
 

@@ -1,6 +1,5 @@
 using System;
 using com.game;
-using com.game.manager;
 using com.game.module.test;
 using com.game.vo;
 using com.u3d.bases.display.character;
@@ -39,18 +38,6 @@ namespace Game.Tests.Role
         [Fact]
         public void OpeningTheBagShowsTheModelOfTheHerosJobAndSex()
         {
-            // The page's prefab has its slot cells: the worn slots, the beast card (100) and the
-            // ring (999).
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(Singleton<EquipList>.Instance.url, p => prefab = p);
-            test.StepUntil(() => prefab != null);
-            for (int i = 1; i <= 10; i++)
-            {
-                prefab.transform.Find("Background/left/L/" + i);
-            }
-            prefab.transform.Find("Background/left/R/100");
-            prefab.transform.Find("Background/left/R/999");
-
             GoodsView bag = Singleton<GoodsView>.Instance;
             bag.OpenView();
             test.StepUntil(() => Singleton<EquipList>.Instance.IsOpened);

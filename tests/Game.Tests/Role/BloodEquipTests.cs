@@ -104,16 +104,6 @@ namespace Game.Tests.Role
         {
             ServerSession.Fresh<GoodsView>();
             EquipList list = ServerSession.Fresh<EquipList>();
-            // The page's prefab has its slot cells: the worn slots, the beast card and the ring.
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(list.url, p => prefab = p);
-            client.StepUntil(() => prefab != null);
-            for (int i = 1; i <= 10; i++)
-            {
-                prefab.transform.Find("Background/left/L/" + i);
-            }
-            prefab.transform.Find("Background/left/R/100");
-            prefab.transform.Find("Background/left/R/999");
             UIGuideConst.openByUIGuideID(UIGuideConst.UI_BLOODEQUIP_Intensify);
             client.StepUntil(() => list.IsOpened);
             UICamera.Click(list.FindChild("Background/TypeTog/btn_Blood"));

@@ -3,6 +3,7 @@ using Assets.Scripts.com.game.module.RedPacket;
 using com.game;
 using com.game.module.main;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Role;
 using Com.Game.Module.Role.Equip;
 using Game.Tests.Net;
@@ -17,10 +18,17 @@ namespace Game.Tests.UI
     public class MainMenuTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Map/frame.script");
+        private byte job = MeVo.instance.job;
+        private byte sex = MeVo.instance.sex;
 
         public MainMenuTests()
         {
             Internal.Fresh("com.game.module.main.MainFunctionView");
+            ServerSession.Fresh<EquipList>();
+            // The hero as the login leaves it: job and sex pick the role row of the worn
+            // equipment's model.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
             UITest.OpenMainViewInTheCity(session);
         }
 
@@ -28,11 +36,14 @@ namespace Game.Tests.UI
         {
             MapParser.Instance.MapId = 0;
             session.Dispose();
+            MeVo.instance.job = job;
+            MeVo.instance.sex = sex;
         }
 
         /// <summary>
         /// The head opens the function menu (the top right's mask shown); its bag entry opens the
-        /// bag and leaves the menu open; the next press elsewhere (the bag's close) closes it.
+        /// bag beside the worn equipment, which shows the hero's fight points below its slots, and
+        /// leaves the menu open; the next press elsewhere (the bag's close) closes it.
         /// </summary>
         [Fact]
         public void HeadOpensTheFunctionMenuWhoseBagEntryOpensTheBag()
@@ -45,7 +56,8 @@ namespace Game.Tests.UI
             Assert.True(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
 
             UICamera.Click(menu.FindChild("grid/btn_beibao"));
-            session.StepUntil(() => Singleton<GoodsView>.Instance.IsOpened);
+            session.StepUntil(() => Singleton<GoodsView>.Instance.IsOpened && Singleton<EquipList>.Instance.IsOpened);
+            Assert.Equal(MeVo.instance.fightPoint.ToString(), Singleton<EquipList>.Instance.FindInChild<UILabel>("Background/role/model/zhanli").text);
             Assert.True(menu.IsOpened);
             UICamera.Click(Singleton<GoodsView>.Instance.FindChild("btn_close"));
             Assert.False(Singleton<GoodsView>.Instance.IsOpened);
@@ -54,9 +66,10 @@ namespace Game.Tests.UI
         }
 
         /// <summary>
-        /// The menu's role entry opens the role window on the equipment; its attributes tab shows
-        /// the attributes panel (which, hidden till then, does not take the closing equipment in),
-        /// its equipment tab hides it again, and its close button closes it.
+        /// The menu's role entry opens the role window on the equipment, which shows the hero's
+        /// fight points below its slots; its attributes tab shows the attributes panel (which,
+        /// hidden till then, does not take the closing equipment in), its equipment tab hides it
+        /// again, and its close button closes it.
         /// </summary>
         [Fact]
         public void RoleEntryOpensTheRoleWindowWhoseTabsSwitchItsPanels()
@@ -65,6 +78,7 @@ namespace Game.Tests.UI
             RolePropView prop = Singleton<RolePropView>.Instance;
             UITest.PressFunctionMenu("btn_renwu");
             session.StepUntil(() => Singleton<EquipList>.Instance.IsOpened);
+            Assert.Equal(MeVo.instance.fightPoint.ToString(), Singleton<EquipList>.Instance.FindInChild<UILabel>("Background/role/model/zhanli").text);
             Assert.False(prop.IsOpened);
 
             UIToggle propTab = role.FindInChild<UIToggle>("menu/tog_prop");
