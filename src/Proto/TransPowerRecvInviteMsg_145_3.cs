@@ -6,7 +6,7 @@ namespace Proto
 	public class TransPowerRecvInviteMsg_145_3 : BaseProto
 	{
 		public uint level;
-		public uint name;
+		public string name;
 		public uint id;
 		
 		public TransPowerRecvInviteMsg_145_3()
@@ -24,7 +24,7 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{
 			this.level = proto_util.readUInt(msdata);
-			this.name = proto_util.readUInt(msdata);
+			this.name = proto_util.readString(msdata);
 			this.id = proto_util.readUInt(msdata);
 		}
 	}

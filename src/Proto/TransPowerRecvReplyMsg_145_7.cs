@@ -7,7 +7,7 @@ namespace Proto
 	{
 		public bool answer;
 		public uint id;
-		public uint name;
+		public string name;
 		
 		public TransPowerRecvReplyMsg_145_7()
 		{
@@ -25,7 +25,7 @@ namespace Proto
 		{
 			this.answer = proto_util.readBool(msdata);
 			this.id = proto_util.readUInt(msdata);
-			this.name = proto_util.readUInt(msdata);
+			this.name = proto_util.readString(msdata);
 		}
 	}
 }

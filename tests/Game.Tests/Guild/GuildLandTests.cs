@@ -138,9 +138,9 @@ namespace Game.Tests.Guild
             MainRightView right = Singleton<MainRightView>.Instance;
             session.StepUntil(() => map.CurMapId == 42000 && right.IsOpened);
 
-            // Ann (2001) invites the hero (145_3: level 30, name 77); OK answers yes (145_4) and
+            // Ann (2001) invites the hero (145_3: level 30, name Ann); OK answers yes (145_4) and
             // the session starts with the hero helping (145_5 type 2, 145_6 state 2).
-            session.Push(new MemoryStream(new byte[] { 145, 3, 0, 0, 0, 30, 0, 0, 0, 77, 0, 0, 7, 209 }));
+            session.Push(new MemoryStream(new byte[] { 145, 3, 0, 0, 0, 30, 0, 3, 65, 110, 110, 0, 0, 7, 209 }));
             session.PressConfirmOk();
             TransPowerMode mode = TransPowerMode.Instance;
             session.StepUntil(() => mode.state == 2);
@@ -157,7 +157,7 @@ namespace Game.Tests.Guild
             session.StepUntil(() => session.Shown.Contains("Power transfer: no transfers left today"));
             UICamera.Click(Member(right, "Ann"));
             session.PressConfirmOk();
-            session.StepUntil(() => session.Shown.Contains("77同意了你的邀请"));
+            session.StepUntil(() => session.Shown.Contains("Ann同意了你的邀请"));
         }
     }
 }
