@@ -83,7 +83,7 @@ namespace GameServerStandIn
             try
             {
                 Rule rule = script.FindConnect();
-                if (rule == null || Apply(rule))
+                if (rule == null || Apply(rule, new byte[0]))
                 {
                     ReadFrames();
                 }
@@ -124,7 +124,7 @@ namespace GameServerStandIn
                 {
                     Console.WriteLine(name + " no rule for " + Script.CommandName(cmd));
                 }
-                else if (!Apply(rule))
+                else if (!Apply(rule, body))
                 {
                     return;
                 }
@@ -132,11 +132,12 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>Sends the rule's replies; false when the rule closes the connection.</summary>
-        private bool Apply(Rule rule)
+        /// <summary>Sends the rule's replies, with the request's values they take; false when the
+        /// rule closes the connection.</summary>
+        private bool Apply(Rule rule, byte[] request)
         {
-            Send(rule.Replies);
-            later.AddRange(rule.Later);
+            Send(rule.Replies.ConvertAll(r => r.For(request)));
+            later.AddRange(rule.Later.ConvertAll(r => r.For(request)));
             if (rule.SetsCrypto)
             {
                 key = rule.Crypto;

@@ -12,6 +12,23 @@ namespace GameServerStandIn
     {
         public uint Cmd;
         public byte[] Body;
+        /// <summary>Values taken from the request: (place in Body, place in the request, bytes).</summary>
+        public List<int[]> Copies = new List<int[]>();
+
+        /// <summary>This reply with the request's values put in; itself when it takes none.</summary>
+        public Reply For(byte[] request)
+        {
+            if (Copies.Count == 0)
+            {
+                return this;
+            }
+            Reply reply = new Reply { Cmd = Cmd, Body = (byte[]) Body.Clone() };
+            foreach (int[] copy in Copies)
+            {
+                Array.Copy(request, copy[1], reply.Body, copy[0], copy[2]);
+            }
+            return reply;
+        }
     }
 
     internal class Rule
@@ -70,7 +87,7 @@ namespace GameServerStandIn
                     {
                         Reply reply = new Reply();
                         reply.Cmd = ParseCommand(t[1]);
-                        reply.Body = Encode(t, 2);
+                        reply.Body = Encode(t, 2, reply.Copies);
                         (t[0] == "reply" ? rule.Replies : rule.Later).Add(reply);
                     }
                     else if (t[0] == "crypto")
@@ -140,8 +157,9 @@ namespace GameServerStandIn
         }
 
         /// <summary>The wire bytes of the type:value tokens from index start: numbers high byte
-        /// first, bool one byte, str a 16-bit byte length then UTF-8.</summary>
-        public static byte[] Encode(List<string> tokens, int start)
+        /// first, bool one byte, str a 16-bit byte length then UTF-8. A number's value @N (given
+        /// copies) is the request's number of that type at byte N, put in as the rule answers.</summary>
+        public static byte[] Encode(List<string> tokens, int start, List<int[]> copies = null)
         {
             MemoryStream ms = new MemoryStream();
             for (int i = start; i < tokens.Count; i++)
@@ -153,6 +171,9 @@ namespace GameServerStandIn
                 }
                 string type = tokens[i].Substring(0, colon);
                 string value = tokens[i].Substring(colon + 1);
+                int from = copies != null && value.StartsWith("@") ? int.Parse(value.Substring(1)) : -1;
+                value = from >= 0 ? "0" : value;
+                int at = (int) ms.Position;
                 switch (type)
                 {
                     case "u8": Write(ms, byte.Parse(value), 1); break;
@@ -170,6 +191,10 @@ namespace GameServerStandIn
                         ms.Write(bytes, 0, bytes.Length);
                         break;
                     default: throw new FormatException("unknown type '" + type + "'");
+                }
+                if (from >= 0)
+                {
+                    copies.Add(new[] { at, from, (int) ms.Position - at });
                 }
             }
             return ms.ToArray();

@@ -48,14 +48,17 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// The main view's team tab, pressed with no team, opens the team list; its create button
-        /// makes a team on the main city I am on (50-1, the list's leading "all" destination): the
-        /// team info (50-2) becomes my team, the main view's team panel shows me in its first row
-        /// and the team info view opens. Its quit button (50-3) takes the team away again.
+        /// makes a team on the map I am on, the main city or the wild Field 1 (50-1, the list's
+        /// leading "all" destination): the team info (50-2) becomes my team on that map, the main
+        /// view's team panel shows me in its first row and the team info view opens, its target
+        /// the map. Its quit button (50-3) takes the team away again.
         /// </summary>
-        [Fact]
-        public void TeamCreatedFromTheMainViewsTeamTabAndLeftFromItsView()
+        [Theory]
+        [InlineData(10000u, "Main city")]
+        [InlineData(10001u, "Field 1")]
+        public void TeamCreatedFromTheMainViewsTeamTabAndLeftFromItsView(uint mapId, string mapName)
         {
-            MapParser.Instance.MapId = 10000;
+            MapParser.Instance.MapId = mapId;
             // The main view made by an earlier test is gone: its team panel starts afresh with the
             // new one, as at the start.
             Internal.Fresh("com.game.module.main.MainTeam");
@@ -75,8 +78,10 @@ namespace Game.Tests.Social
             UICamera.Click((GameObject) Internal.Call(select, "FindChild", "btn_create"));
             server.StepUntil(() => MyTeam != null);
             Assert.Equal(77u, MyTeam.teamId);
+            Assert.Equal(mapId, MyTeam.mapId);
             object info = Internal.Instance("com.game.module.Team.TeamInfoView");
             Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
+            Assert.Equal(mapName, ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
             object panel = Internal.Instance("com.game.module.main.MainTeam");
             Assert.Equal("Hero", ((GameObject) Internal.Call(panel, "FindChild", "members/0/info/name")).GetComponent<UILabel>().text);
 
@@ -91,7 +96,7 @@ namespace Game.Tests.Social
         public void CreatingATeamWhileInOneIsRefused()
         {
             Internal.Set(mode, "isCreateTram", false);
-            PressCreate(10001u);
+            PressCreate(10003u);
             server.StepUntil(() => MessageManager.messages.Count >= 1);
             Assert.Equal("You are already in a team", MessageManager.messages[0]);
             Assert.False((bool) Internal.Get(mode, "isCreateTram"));
