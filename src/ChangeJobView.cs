@@ -145,6 +145,7 @@ public class ChangeJobView : BaseView<ChangeJobView>
     {
         base.AfterInit();
         this.btn_go.onClick = new UIWidgetContainer.VoidDelegate(this.OnChangeJobClick);
+        this.btn_close.onClick = new UIWidgetContainer.VoidDelegate(this.OnClickClose);
         this.btn_play.onClick = delegate (GameObject o)
         {
             // The play button only stops a running coroutine and never starts one.

@@ -39,6 +39,7 @@ public class GetVigorView : BaseView<GetVigorView>
         base.Init();
 
         btn_close = FindInChild<Button>("btn_close");
+        btn_close.onClick = OnClickClose;
         btn_tips = FindInChild<Button>("btn_tips");
         slider_value = FindInChild<UISlider>("slider_value");
         lab_value = FindInChild<UILabel>("slider_value/lab_value");

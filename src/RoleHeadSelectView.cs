@@ -112,6 +112,7 @@ public class RoleHeadSelectView : BaseView<RoleHeadSelectView>
     {
         base.Init();
         this.fdi = this.FindInChild<Button>("btn_close");
+        this.fdi.onClick = OnClickClose;
         go_root = FindChild("go_root");
 
         lab_title = NGUITools.FindInChild<UILabel>(go_root, "go_title/lab_title");

@@ -64,7 +64,7 @@ namespace Game.Tests.Role
         /// <summary>
         /// In the main city, the main view's task panel lists the job-advancement quest; its row's
         /// press does the quest (trace c.430), which opens the job change screen on the next tier
-        /// (SysJob), whose go button asks for the change (3_68).
+        /// (SysJob), whose go button asks for the change (3_68) and whose close button closes it.
         /// </summary>
         [Fact]
         public void QuestsRowOpensTheJobChangeWhoseGoAsksForIt()
@@ -90,7 +90,8 @@ namespace Game.Tests.Role
             UICamera.Click(view.FindChild("left/btn_go"));
             client.StepUntil(() => role.roleWorldLevelInfo != null);
             Assert.Equal(70, role.roleWorldLevelInfo.nextGrade);
-            view.CloseView();
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
         }
     }
 }

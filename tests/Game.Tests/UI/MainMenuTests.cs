@@ -56,7 +56,8 @@ namespace Game.Tests.UI
         /// <summary>
         /// The menu's role entry opens the role window on the equipment; its attributes tab shows
         /// the attributes panel (which, hidden till then, does not take the closing equipment in),
-        /// its equipment tab hides it again, and its close button closes it.
+        /// whose vigour and head buttons open the vigour and portrait panels, each closed by its
+        /// close button; its equipment tab hides it again, and its close button closes it.
         /// </summary>
         [Fact]
         public void RoleEntryOpensTheRoleWindowWhoseTabsSwitchItsPanels()
@@ -70,6 +71,16 @@ namespace Game.Tests.UI
             UIToggle propTab = role.FindInChild<UIToggle>("menu/tog_prop");
             UICamera.Click(propTab.gameObject);
             Assert.True(prop.IsOpened);
+            GetVigorView vigour = Singleton<GetVigorView>.Instance;
+            UICamera.Click(prop.FindChild("right/baseAttr/barAttr/grid/vigour/btn"));
+            session.StepUntil(() => vigour.IsOpened);
+            UICamera.Click(vigour.FindChild("btn_close"));
+            Assert.False(vigour.IsOpened);
+            RoleHeadSelectView head = Singleton<RoleHeadSelectView>.Instance;
+            UICamera.Click(prop.FindChild("left/btn_headIcon"));
+            session.StepUntil(() => head.IsOpened);
+            UICamera.Click(head.FindChild("btn_close"));
+            Assert.False(head.IsOpened);
             UICamera.Click(role.FindChild("menu/tog_equip"));
             Assert.False(prop.IsOpened);
             Assert.False(propTab.value);
