@@ -8,10 +8,11 @@ using Xunit;
 namespace Game.Tests.Copy
 {
     // The devil's tower as the program joins it: the events screen's daily row 407 opens the
-    // tower's screen (DevilsTowerView), which names its ten halls (config.txt SysDemonTower); its
-    // entry enters the first floor not yet cleared, hall 1 floor 1 (map 40711, of the tower's kind),
-    // where the floor's battle panel (DevilsTowerBattleView) opens. Answered by the server stand-in
-    // from copy.script.
+    // tower's screen (DevilsTowerView), which names its ten halls and a hall's five floors
+    // (config.txt SysDemonTower); its entry enters the first floor not yet cleared, hall 1 floor 1
+    // (map 40711, of the tower's kind), where the floor's battle panel (DevilsTowerBattleView)
+    // opens and killing the floor's imp clears it. Answered by the server stand-in from
+    // copy.script.
     [Collection("AppNet")]
     public class DevilsTowerTests : IDisposable
     {
@@ -23,13 +24,14 @@ namespace Game.Tests.Copy
             ServerSession.Fresh<MapControl>();
             ServerSession.Fresh<DevilsTowerMode>();
             ServerSession.Fresh<com.game.module.battle.BattleView>();
+            ServerSession.Listen<RoleSkillViewControl>();
+            ServerSession.Fresh<RoleSkillModel>();
+            ServerSession.Listen<Com.Game.Module.Role.GoodsControl>();
             map = Singleton<MapMode>.Instance;
             map.Clear();
             // (no hero display left by an earlier test: the city's scene makes the role's own, of
-            // the role the start chose)
-            com.game.AppMap.Instance.me = null;
-            com.game.vo.MeVo.instance.job = 1;
-            com.game.vo.MeVo.instance.sex = 1;
+            // the role the start chose, alive)
+            Game.Tests.Map.DisplayFrameTests.NewHero();
             map.changeScene(10000);
             session.StepUntil(() => map.CurMapId == 10000);
             map.ChangeSceneOver();
@@ -39,6 +41,7 @@ namespace Game.Tests.Copy
         {
             Singleton<DevilsTowerBattleView>.Instance.CloseView();
             com.game.AppMap.Instance.me = null;
+            com.game.vo.MeVo.instance.CurHp = 0;
             map.Clear();
             ServerSession.Fresh<com.game.module.battle.BattleView>();
             session.Dispose();
@@ -53,13 +56,23 @@ namespace Game.Tests.Copy
             session.StepUntil(() => tower.IsOpened);
             Assert.Equal("Hall 1", tower.FindInChild<UILabel>("right/group/grid/0/hightlight/label").text);
             Assert.Equal("Hall 10", tower.FindInChild<UILabel>("right/group/grid/9/background/label").text);
+            // Another hall shows its floors.
+            UICamera.Click(tower.FindChild("right/group/grid/1"));
+            Assert.Equal("Floor 5", tower.FindInChild<UILabel>("bottom/floor/4/level").text);
+            UICamera.Click(tower.FindChild("right/group/grid/0"));
 
             Button enter = tower.FindInChild<Button>("bottom/btn_enter");
             enter.onClick(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 40711 && floor.IsOpened);
             Assert.False(tower.IsOpened);
-            // The floor's start countdown (3 s) runs out and the fight begins.
+            // The floor's start countdown (3 s) runs out and the fight begins: the battle view's
+            // attack button kills the imp (100 hp) and the tower's reward (5_21) shows the success.
             session.StepUntil(() => !Singleton<PVPStartDownTime>.Instance.IsOpened && MonsterMgr.CanSetAi);
+            Singleton<RoleSkillViewControl>.Instance.GetMySkillInfo(5);
+            session.StepUntil(() => com.game.vo.MeVo.instance.skills.Count == 1 && Singleton<MonsterMgr>.Instance.LiveMonsterNumber == 1);
+            UICamera.Click(Singleton<com.game.module.main.MainView>.Instance.skillView.view.FindChild("container/jineng/btn_bigjineng"));
+            session.StepUntil(() => floor.FindChild("success").activeSelf);
+            Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
         }
     }
 }
