@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Scripts.com.game.module.Alchemy.Wing;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game;
-using com.game.manager;
 using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.CommonNewItemsAlert;
@@ -47,28 +46,12 @@ namespace Game.Tests.Companions
             control.request1();
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
             codes.Clear();
-            // The prefab's advance page: its attribute grid has one row (every stat here is hp) and
-            // the grids of the growth stats and of the skills their template cells.
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(view.url, p => prefab = p);
-            server.StepUntil(() => prefab != null);
-            prefab.transform.Find("advanced/new/attr/advance/attr/0");
-            prefab.transform.Find("advanced/new/attr/grow/attr/grid/0");
-            prefab.transform.Find("advanced/skill/0");
-            // The appearance page: its three mount groups (named by the rank they hold; both
-            // mounts here are in group 0) with the template cell, one row of each attribute grid.
-            prefab.transform.Find("appearance/right/mount/0/grid/0");
-            prefab.transform.Find("appearance/right/mount/1");
-            prefab.transform.Find("appearance/right/mount/2");
-            prefab.transform.Find("appearance/panel/attrMy/Grid/0");
-            prefab.transform.Find("appearance/panel/attrAll/Grid/0");
-            view.OpenView(0, 1);
+            // The head's function menu's mount entry opens the view on its gear page; the mount
+            // tab (ckb_wing) shows the advance page.
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(server);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_zuoqi");
             // The view asks for the mount info again as it opens.
-            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_1));
-            // The view hides its advance page after opening and counts on the tab reporting its
-            // state once more as it starts; the toggle stand-in reports a change only, so the tab
-            // is pressed off and on again.
-            Press("toggles/ckb_wing");
+            server.StepUntil(() => view.IsOpened && codes.Contains(mode.UPDATE_CODE_1));
             Press("toggles/ckb_wing");
         }
 
@@ -95,6 +78,7 @@ namespace Game.Tests.Companions
             Assert.Equal("10/400", Text("advanced/new/attr/advance/zhi/txt"));
             Assert.Equal("Swift", Text("advanced/left/name/jieshu"));
             Assert.Equal("Windrunner", Text("advanced/left/name/name"));
+            Assert.Equal("生命：", Text("advanced/new/attr/advance/attr/0/name"));
 
             Press("advanced/new/attr/advance/jinjie/btn_use");
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_2));

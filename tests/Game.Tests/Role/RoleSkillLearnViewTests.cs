@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.game;
-using com.game.manager;
 using com.game.module.map;
 using Com.Game.Module.Role;
 using com.game.module.test;
@@ -12,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Role
 {
-    // The skill screen's learning tab (RoleSkillLearnView) opened as the program opens it: the skill
+    // The skill screen's learning tab (RoleSkillLearnView) opened as the player opens it: the skill
     // screen on panel 162 turns its learning toggle on. Answers come from skillchange.script.
     [Collection("AppNet")]
     public class RoleSkillLearnViewTests : IDisposable
@@ -30,16 +29,19 @@ namespace Game.Tests.Role
             MeVo.instance.sex = 1;
             client.PushLevel(10);
             ServerSession.Fresh<MapControl>().CreateMe(() => { });
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(Singleton<SkillMainView>.Instance.url, p => prefab = p);
-            client.StepUntil(() => prefab != null);
-            // The prefab's learning tab: the top row's three skill slots (positions 1-3) and the
-            // first row of the level effect list.
-            for (int i = 0; i < 3; i++)
-            {
-                prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
-            }
-            prefab.transform.Find("RoleSkill/right/scrollview/0/lab_upgradeTips");
+        }
+
+        /// <summary>
+        /// The skill screen as the player opens it: the head's function menu's skills entry, which
+        /// opens it on its learning tab.
+        /// </summary>
+        private RoleSkillLearnView OpenSkills()
+        {
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(client);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_jineng");
+            RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
+            client.StepUntil(() => view.IsOpened);
+            return view;
         }
 
         public void Dispose()
@@ -55,10 +57,7 @@ namespace Game.Tests.Role
         [Fact]
         public void PressedSkillIsLearnedAndItsRowShowsIt()
         {
-            SkillMainView main = Singleton<SkillMainView>.Instance;
-            RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
-            main.OpenView(162);
-            client.StepUntil(() => view.IsOpened);
+            RoleSkillLearnView view = OpenSkills();
             // Slot 0 (position 1) holds no skill: Slash is the normal attack and the mount's Gallop has no slot.
             Assert.Equal("", view.FindInChild<UILabel>("left/scrollview/line/go_top/0/name").text);
             Assert.Equal("Whirlwind", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/name").text);
@@ -81,9 +80,7 @@ namespace Game.Tests.Role
         public void NextLevelAboveTheHerosLevelOpensTheGuide()
         {
             client.PushLevel(5);
-            RoleSkillLearnView view = Singleton<RoleSkillLearnView>.Instance;
-            Singleton<SkillMainView>.Instance.OpenView(162);
-            client.StepUntil(() => view.IsOpened);
+            RoleSkillLearnView view = OpenSkills();
             Assert.Equal("Lv.1/2", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/level").text);
 
             view.FindInChild<Button>("right/btn_upgrade").onClick(null);

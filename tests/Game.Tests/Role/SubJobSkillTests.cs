@@ -212,16 +212,11 @@ namespace Game.Tests.Role
             Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             client.StepUntil(() => model.SubJobId == 1 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(100702) == 2);
-            // As the prefabs hold them: the learning tab's skill slots and the material row's own
-            // button on its icon (SubRandomItem's click; the icon's goods tips take the ItemContainer's).
+            // As the prefab holds it: the material row's own button on its icon (SubRandomItem's
+            // click; the icon's goods tips take the ItemContainer's).
             GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(main.url, p => prefab = p);
-            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => p.transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddMissingComponent<Button>());
+            AssetManager.Instance.LoadAsset<GameObject>(make.url, p => (prefab = p).transform.Find("random_skill/right/buttom/scrollview/grid/item/icon").gameObject.AddMissingComponent<Button>());
             client.StepUntil(() => prefab != null);
-            for (int i = 0; i < 4; i++)
-            {
-                prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
-            }
             Game.Tests.UI.UITest.OpenMainViewInTheCity(client);
             Game.Tests.UI.UITest.PressFunctionMenu("btn_jineng");
             client.StepUntil(() => main.IsOpened);

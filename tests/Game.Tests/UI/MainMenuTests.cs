@@ -95,5 +95,28 @@ namespace Game.Tests.UI
             session.StepUntil(() => Singleton<RedPacketView>.Instance.IsOpened);
             Assert.False(entry.activeInHierarchy);
         }
+
+        /// <summary>
+        /// The function button's title entry opens the titles on their ranking tab, its title
+        /// shown; the time-limited tab pressed shows its own.
+        /// </summary>
+        [Fact]
+        public void FunctionButtonsTitleEntryOpensTheTitleTabs()
+        {
+            GameObject function = (GameObject)Internal.Get(Internal.Instance("com.game.module.main.MainFunctionView"), "gameObject");
+            UICamera.Click(function);
+            GameObject entry = function.FindChild("nodes/grid/btn_title");
+            UICamera.Press(entry, true);
+            UICamera.Click(entry);
+            object titles = Internal.Instance("com.game.Module.Title.SubTitleView");
+            session.StepUntil(() => (bool)Internal.Get(titles, "IsOpened"));
+            session.Step(1);
+
+            GameObject view = (GameObject)Internal.Get(titles, "gameObject");
+            Assert.Equal("Arena champion", view.FindChild("left/name").GetComponent<UILabel>().text);
+            UICamera.Click(view.FindChild("menu/ckb_xs"));
+            Assert.Equal("Dungeon hero", view.FindChild("left/name").GetComponent<UILabel>().text);
+            Assert.False(view.FindChild("menu/ckb_ph").GetComponent<UIToggle>().value);
+        }
     }
 }

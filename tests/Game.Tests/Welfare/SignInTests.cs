@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.manager;
 using com.game.module.LoginAward;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Game.Tests.Net;
@@ -11,9 +12,10 @@ using Xunit;
 namespace Game.Tests.Welfare
 {
     /// <summary>
-    /// The activity view opened on its sign-in page (LoginAwardView), which asks for the sign info
-    /// (29_3) when it opens; the server stand-in answers from a script of this folder, where today
-    /// is day 3 and day 1 is signed. codes holds LoginAwardMode's updates.
+    /// The activity view opened on its sign-in page (LoginAwardView) by the main view's login
+    /// reward button, as the player opens it; the page asks for the sign info (29_3) when it
+    /// opens; the server stand-in answers from a script of this folder, where today is day 3 and
+    /// day 1 is signed. codes holds LoginAwardMode's updates.
     /// </summary>
     internal sealed class SignInPage : IDisposable
     {
@@ -31,13 +33,13 @@ namespace Game.Tests.Welfare
             view = ServerSession.Fresh<LoginAwardView>();
             mode.dataUpdated += OnUpdate;
 
-            Singleton<ActivityView>.Instance.OpenView(ActivityView.ActivityType.Award);
-            // The sign-in page opens and asks for the info; its grid is laid out as the prefab's
-            // (7 days a line) before the answer fills it.
+            // The main view's login reward button opens the activity view on its sign-in page,
+            // which asks for the info.
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.FindChild("container/content/container/firstRow/btn_denglujiangli"));
             session.StepUntil(() => view.IsOpened);
-            view.FindInChild<UIGrid>("content/grid").maxPerLine = 7;
             // The info is asked twice as the page opens (by ActivityView and by the page itself):
-            // both answers are in before a test begins, the page's own after the layout above.
+            // both answers are in before a test begins.
             session.StepUntil(() => codes.FindAll(c => c == mode.UPDATE_SIGN).Count == 2);
             session.Step(5);
         }
@@ -115,6 +117,26 @@ namespace Game.Tests.Welfare
 
 namespace Game.Tests.Welfare
 {
+    // Today on the sign grid's fourth line (signlate.script: day 25, 7 days a line): the page
+    // scrolls the grid one line up as it opens, so today's line shows.
+    [Collection("AppNet")]
+    public class SignInLateDayTests : IDisposable
+    {
+        private SignInPage page = new SignInPage("../Welfare/signlate.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void TodayOnTheFourthLineScrollsTheGridOneLineUp()
+        {
+            UIScrollView content = page.view.FindInChild<UIScrollView>("content");
+            Assert.Equal(-page.view.FindInChild<UIGrid>("content/grid").cellHeight, content.panel.clipOffset.y);
+        }
+    }
+
     // The sign-in page's milestone bar (milestone.script: 2 days signed): pressing the reached
     // 2-day milestone claims it (29_4 option 2) and a good reply asks for the info again.
     [Collection("AppNet")]
