@@ -212,14 +212,6 @@ namespace Game.Tests.Role
             Singleton<SubJobSkillControl>.Instance.GetSubJobInfo(3);
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
             client.StepUntil(() => model.SubJobId == 1 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(100702) == 2);
-            // As the prefab holds them: the learning tab's skill slots.
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(main.url, p => prefab = p);
-            client.StepUntil(() => prefab != null);
-            for (int i = 0; i < 4; i++)
-            {
-                prefab.transform.Find("RoleSkill/left/scrollview/line/go_top/" + i);
-            }
             Game.Tests.UI.UITest.OpenMainViewInTheCity(client);
             Game.Tests.UI.UITest.PressFunctionMenu("btn_jineng");
             client.StepUntil(() => main.IsOpened);
