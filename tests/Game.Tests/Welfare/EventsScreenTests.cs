@@ -45,14 +45,6 @@ namespace Game.Tests.Welfare
             Internal.Call(control, "RewardFindInfoMsgs");
             Internal.Call(control, "GetInfo");
             session.StepUntil(() => mode.Infos.ContainsKey(549) && mode.GetFindBackList() != null);
-            GameObject prefab = null;
-            AssetManager.Instance.LoadAsset<GameObject>(view.url, p => prefab = p);
-            session.StepUntil(() => prefab != null);
-            // The timetable's row template: a time cell and one cell a weekday.
-            for (int i = 0; i < 8; i++)
-            {
-                prefab.transform.Find("week/items/Grid/item/" + i);
-            }
         }
 
         public void Dispose()
@@ -158,8 +150,7 @@ namespace Game.Tests.Welfare
             PressEventsButton(session);
             session.StepUntil(() => view.IsOpened);
 
-            Button week = view.FindInChild<Button>("activitys/btn_week");
-            week.onClick(week.gameObject);
+            UICamera.Click(view.FindChild("activitys/btn_week"));
             Transform rows = view.FindChild("week/items/Grid").transform;
             session.StepUntil(() => rows.childCount == 2);
 
