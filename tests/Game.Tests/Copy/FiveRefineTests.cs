@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using com.game;
+using com.game.module.battle;
+using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.FiveRefine;
@@ -19,6 +22,7 @@ namespace Game.Tests.Copy
     [Collection("AppNet")]
     public class FiveRefineTests : IDisposable
     {
+        private const string Panel = "com.game.module.ResourceFight.FivereFineBattleView";
         private ServerSession session = new ServerSession("../Copy/copy.script");
         private FiveRefineMode mode;
         private int level = MeVo.instance.Level;
@@ -59,13 +63,15 @@ namespace Game.Tests.Copy
             Singleton<CopyMainView>.Instance.CloseView();
         }
 
+        // The events screen's daily row of the trials (136) opens the copy hub, whose five-refine
+        // tab is pressed.
         private FiveRefineView OpenTab()
         {
             CopyMainView hub = ServerSession.Fresh<CopyMainView>();
             FiveRefineView view = ServerSession.Fresh<FiveRefineView>();
-            hub.OpenView();
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "136");
             session.StepUntil(() => hub.IsOpened);
-            hub.ckb_FiveRefine.value = true;
+            UICamera.Click(hub.ckb_FiveRefine.gameObject);
             session.StepUntil(() => view.IsOpened && mode.refineList != null);
             return view;
         }
@@ -113,6 +119,33 @@ namespace Game.Tests.Copy
             Assert.False(reward.IsOpened);
             session.Step(10);
             Assert.Empty(session.Shown);
+        }
+
+        /// <summary>
+        /// A 3-star trial's enter enters the trial's map, where the battle view opens the trial's
+        /// panel with its wave and its three stone counters.
+        /// </summary>
+        [Fact]
+        public void AThreeStarTrialsEnterOpensItsPanelWithTheStoneCounters()
+        {
+            ServerSession.Fresh<MapControl>();
+            ServerSession.Fresh<BattleView>();
+            object panel = Internal.Fresh(Panel);
+            MapMode map = Singleton<MapMode>.Instance;
+            map.Clear();
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            Transform second = Card(OpenTab(), "Inscription trial 2");
+            UICamera.Click(second.Find("btnGrp/btn_enter").gameObject);
+            session.StepUntil(() => map.CurMapId == 93002 && (bool)Internal.Get(panel, "IsOpened"));
+            GameObject container = ((GameObject)Internal.Get(panel, "gameObject")).FindChild("container");
+            Assert.Equal("波数：2/3", container.FindInChild<UILabel>("wave").text);
+            Assert.Equal("初级强化石 x 0", container.FindInChild<UILabel>("tones/0").text);
+            Assert.Equal("高级强化石 x 0", container.FindInChild<UILabel>("tones/2").text);
+            map.Clear();
+            AppMap.Instance.me = null;
+            ServerSession.Fresh<BattleView>();
+            Internal.Fresh(Panel);
         }
 
         [Fact]
