@@ -146,6 +146,10 @@ namespace Game.Tests.Social
             Assert.Empty((IList) Internal.Get(mode, "ApplyList"));
             Assert.False(row.activeSelf);
             Assert.Equal("Cy", MyTeam.list[1].name);
+            // The team view shows him in the second slot with his own model alone.
+            Transform slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid")).transform.GetChild(1);
+            Assert.Equal("Cy", slot.gameObject.FindInChild<UILabel>("name").text);
+            Assert.Equal(1, slot.Find("item").childCount);
         }
 
         /// <summary>
