@@ -5,7 +5,6 @@ using com.game.module.map;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.GoodsLimitsShop;
-using Game.Tests.Guild;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -38,8 +37,6 @@ namespace Game.Tests.Trade
             // main city.
             PlayerPrefs.SetInt(MeVo.instance.Id + "firstLimitShop", 0);
             mapId = MeVo.instance.mapId;
-            // The prefab's slots "1" to "3".
-            GuildPrefab.Shape(view.url, "Items/1", "Items/2", "Items/3");
         }
 
         public void Dispose()
@@ -128,6 +125,12 @@ namespace Game.Tests.Trade
 
             Assert.Equal(new[] { "Not enough diamonds for this offer" }, session.Shown);
             Assert.Equal(new[] { mode.UPDATE_LIMITSHOP }, codes);
+
+            // Closed by its button and opened again, it shows its offers in the new slots.
+            UICamera.Click(view.FindChild("btn_close"));
+            view.OpenView();
+            session.StepUntil(() => view.IsOpened && codes.Count == 2);
+            Assert.Equal("30", Slot(3).FindInChild<UILabel>("price/cur_price").text);
         }
 
         [Fact]

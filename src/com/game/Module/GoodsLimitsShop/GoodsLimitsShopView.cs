@@ -58,6 +58,7 @@ namespace Com.Game.Module.GoodsLimitsShop
             Lab_time = FindInChild<UILabel>("Pay/Lab_time");
             grid = FindInChild<UIGrid>("Items");
             // Slots are children named "1" to "n", so Items[0] is child "1".
+            Items.Clear();
             for (int i = 1; i <= grid.gameObject.transform.childCount; i++)
             {
                 Items.Add(NGUITools.FindChild(grid.gameObject, i.ToString()));
