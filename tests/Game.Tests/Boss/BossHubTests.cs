@@ -88,7 +88,7 @@ namespace Game.Tests.Boss
             Assert.Equal("剩余次数:1", VipRow("Frost lord").FindInChild<UILabel>("times").text);
 
             Button enter = ember.FindInChild<Button>("btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 30801);
         }
 
@@ -97,7 +97,7 @@ namespace Game.Tests.Boss
         {
             OpenVipTab();
             Button enter = VipRow("Frost lord").FindInChild<Button>("btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.Step(5);
             Assert.Equal("VIP等级不足", session.LastMessage);
             Assert.Equal(10000u, map.CurMapId);
@@ -110,7 +110,7 @@ namespace Game.Tests.Boss
             session.StepUntil(() => Singleton<BossRemindMode>.Instance.logList.Count == 1);
             GameObject hub = (GameObject)Internal.Get(Internal.Instance("Com.Game.Module.BOSS.DungeonBossView"), "gameObject");
             Button log = hub.FindInChild<Button>("btn_log");
-            log.onClick(log.gameObject);
+            UICamera.Click(log.gameObject);
 
             GameObject row = hub.FindChild("log/scrollview/scrollView/grid/0");
             Assert.True(hub.FindChild("log").activeSelf);
@@ -143,7 +143,7 @@ namespace Game.Tests.Boss
             Assert.Equal("< Abyss fiend >", view.FindInChild<UILabel>("go_info/go_title/lab_title").text);
 
             Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30401);
             // The abyss pool is an abyss boss's map: the boss maps' panel, not the field boss's.
             OpenBattleView();
@@ -160,11 +160,11 @@ namespace Game.Tests.Boss
             OpenAbyssTab();
             // No ticket in the bag: the add button opens the purchase panel on misc row 1041.
             Button add = Singleton<BloodBossView>.Instance.FindInChild<Button>("go_info/go_tickets/btn_add");
-            add.onClick(add.gameObject);
+            UICamera.Click(add.gameObject);
             session.StepUntil(() => panel.IsOpened);
             Assert.Equal("[925d3c](今日还可购买[129F31]3[-]次)", panel.FindInChild<UILabel>("go_goods/lab_desc1").text);
 
-            panel.FindInChild<Button>("btns/btn_confirm").onClick(panel.FindChild("btns/btn_confirm"));
+            UICamera.Click(panel.FindChild("btns/btn_confirm"));
             session.StepUntil(() => session.Shown.Count > 0);
             Assert.Equal(new[] { "No purchases of this left today" }, session.Shown);
             Assert.DoesNotContain(ActivityMode.UPDATE_TICKESTS_BUYSUCC, codes);
@@ -176,11 +176,11 @@ namespace Game.Tests.Boss
             OpenAbyssTab();
             BloodBossView view = Singleton<BloodBossView>.Instance;
             GameObject tyrant = view.FindChild("go_copy/sv_/grid_/3040002");
-            tyrant.GetComponent<Button>().onClick(tyrant);
+            UICamera.Click(tyrant);
             Assert.Equal("< Abyss tyrant >", view.FindInChild<UILabel>("go_info/go_title/lab_title").text);
 
             Button challenge = view.FindInChild<Button>("go_info/btn_challenge");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.Step(5);
             Assert.Equal("等级不满足要求", session.LastMessage);
             Assert.Equal(10000u, map.CurMapId);
@@ -191,7 +191,7 @@ namespace Game.Tests.Boss
         {
             OpenAbyssTab();
             Button setting = Singleton<BloodBossView>.Instance.FindInChild<Button>("go_setting");
-            setting.onClick(setting.gameObject);
+            UICamera.Click(setting.gameObject);
             BossResurgenceRemindSettingView settings = Singleton<BossResurgenceRemindSettingView>.Instance;
             session.StepUntil(() => settings.IsOpened);
 
@@ -201,10 +201,10 @@ namespace Game.Tests.Boss
             GameObject fiend = settings.FindChild("go_root/list/sv_/grid_").transform.Find("3040001").gameObject;
             Assert.Equal("[402d27]Abyss fiend", fiend.FindInChild<UILabel>("lab_name").text);
             Button tick = fiend.FindInChild<Button>("btn_");
-            tick.onClick(tick.gameObject);
+            UICamera.Click(tick.gameObject);
 
             Button ok = settings.FindInChild<Button>("btn_ok");
-            ok.onClick(ok.gameObject);
+            UICamera.Click(ok.gameObject);
             session.StepUntil(() => Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.BloodBoss, 3040001));
             Assert.False(settings.IsOpened);
         }
@@ -227,12 +227,12 @@ namespace Game.Tests.Boss
 
             // The gate's reward preview.
             Button reward = gate.FindInChild<Button>("item/challenge");
-            reward.onClick(reward.gameObject);
+            UICamera.Click(reward.gameObject);
             session.StepUntil(() => Singleton<DropShowView>.Instance.IsOpened);
             Singleton<DropShowView>.Instance.CloseView();
 
             Button enter = gate.FindInChild<Button>("btn");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.PressConfirmOk();
             session.StepUntil(() => map.CurMapId == 30601);
             OpenBattleView();
@@ -261,9 +261,9 @@ namespace Game.Tests.Boss
             GameObject flag = follow.gameObject.FindChild("flag");
             Assert.False(flag.activeSelf);
 
-            follow.onClick(follow.gameObject);
+            UICamera.Click(follow.gameObject);
             session.StepUntil(() => flag.activeSelf);
-            follow.onClick(follow.gameObject);
+            UICamera.Click(follow.gameObject);
             session.StepUntil(() => !flag.activeSelf);
         }
     }

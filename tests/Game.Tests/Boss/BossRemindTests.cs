@@ -56,7 +56,7 @@ namespace Game.Tests.Boss
             Assert.Equal("[402d27]您关注的-Shadow warden已复活", view.FindInChild<UILabel>("root/lab_").text);
 
             Button go = view.FindInChild<Button>("root/btn_ok");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
             session.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
             Assert.False(view.IsOpened);

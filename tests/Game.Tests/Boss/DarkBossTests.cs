@@ -81,7 +81,7 @@ namespace Game.Tests.Boss
             Assert.Equal("3阶", row.FindInChild<UILabel>("lab_jieshu").text);
 
             Button challenge = view.FindInChild<Button>("right/btn_button");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30501);
 
             // The hall is a dark boss's map: BattleView (with the object the main view gives it,

@@ -79,7 +79,7 @@ namespace Game.Tests.Boss
 
             Button challenge = Widget<Button>("right", "btn_button");
             Assert.True(challenge.isEnabled);
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 30001);
         }
 
@@ -159,14 +159,14 @@ namespace Game.Tests.Boss
             session.StepUntil(() => mode.bossInfo.maxTimes == 5 && Widget<UILabel>("right", "lab_num") != null);
 
             Button add = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "add_btn" && b.gameObject.activeInHierarchy);
-            add.onClick(add.gameObject);
+            UICamera.Click(add.gameObject);
             session.StepUntil(() => panel.IsOpened);
             // Four buys made of five: the next costs the last price, 50 small potions, for a large
             // potion (the attempt item).
             Assert.Equal("[925d3c]是否消耗        [db0606]50[-]Small potion购买Large potion", panel.FindInChild<UILabel>("go_goods/lab_desc").text);
             Assert.Equal("[925d3c](今日还可购买[129F31]1[-]次)", panel.FindInChild<UILabel>("go_goods/lab_desc1").text);
 
-            panel.FindInChild<Button>("btns/btn_confirm").onClick(panel.FindChild("btns/btn_confirm"));
+            UICamera.Click(panel.FindChild("btns/btn_confirm"));
             session.StepUntil(() => codes.Contains(ActivityMode.UPDATE_TICKESTS_BUYSUCC));
             Assert.False(panel.IsOpened);
             Assert.Empty(session.Shown);

@@ -81,7 +81,7 @@ namespace Game.Tests.Copy
                 Assert.Equal("Bo", view.FindInChild<UILabel>("container/rank/Grid/0/name").text);
 
                 Button enter = view.FindInChild<Button>("container/btn_enter");
-                enter.onClick(enter.gameObject);
+                UICamera.Click(enter.gameObject);
                 session.StepUntil(() => map.CurMapId == 12801 && floor.IsOpened);
                 Assert.Equal("Babel tower floor 1", floor.FindInChild<UILabel>("container/panel/task/name").text);
 

@@ -53,7 +53,7 @@ namespace Game.Tests.Copy
 
         private static void Press(GameObject go)
         {
-            go.GetComponent<Button>().onClick(go);
+            UICamera.Click(go);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Game.Tests.Copy
                 go = card.GetComponent(Internal.Type("Card")) == null ? null : card.Find("btn_go").GetComponent<Button>();
                 return go != null && go.onClick != null;
             });
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => mode.GetChallengeInfoByStage(1).rewardState == 2);
             Assert.Equal(0u, mode.GetChallengeInfoByStage(2).rewardState);
         }

@@ -68,7 +68,7 @@ namespace Game.Tests.Copy
             Assert.True(AppMap.Instance.me.MoveToTile(9, 5));
             session.StepUntil(() => Singleton<CollectTrapView>.Instance.IsOpened);
             Button gather = Singleton<CollectTrapView>.Instance.FindInChild<Button>("anchor/btn_equip");
-            gather.onClick(gather.gameObject);
+            UICamera.Click(gather.gameObject);
 
             CollectView bar = Singleton<CollectView>.Instance;
             session.StepUntil(() => bar.IsShow);

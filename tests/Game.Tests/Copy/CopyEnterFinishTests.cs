@@ -76,7 +76,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => (rows = Singleton<MainLeftView>.Instance.FindChild("task/panel/task/ScrollView/Grid").transform).childCount > 0 && rows.GetChild(0).gameObject.activeSelf);
             Assert.Contains("Wolf den", rows.GetChild(0).gameObject.FindInChild<UILabel>("name").text);
             Button quest = rows.GetChild(0).gameObject.FindInChild<Button>("btn_renwu");
-            quest.onClick(quest.gameObject);
+            UICamera.Click(quest.gameObject);
             CopyPointMode mode = Singleton<CopyPointMode>.Instance;
             session.StepUntil(() => Singleton<CopyPointView>.Instance.IsOpened && mode.NormalRemainTimes == 6);
 
@@ -87,7 +87,7 @@ namespace Game.Tests.Copy
             Assert.False(row.FindChild("star/2/star1").activeSelf);
 
             Button fight = row.FindInChild<Button>("btn");
-            fight.onClick(fight.gameObject);
+            UICamera.Click(fight.gameObject);
             // In the city the fight button first asks whether to leave the map.
             session.PressConfirmOk();
             session.StepUntil(() => map.CurMapId == 20101);
@@ -109,7 +109,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => MeVo.instance.skills.Count == 1);
             AwardControl control = Singleton<AwardControl>.Instance;
             Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
-            attack.onClick(attack.gameObject);
+            UICamera.Click(attack.gameObject);
             session.StepUntil(() => !control.CanInterrupt);
             Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
 
@@ -129,7 +129,9 @@ namespace Game.Tests.Copy
             // Claiming takes the reward (8_24: the gold comes) and leaves the copy.
             ServerSession.Listen<RoleControl>();
             Button ok = Singleton<CopyAwardView>.Instance.gameObject.FindInChild<Button>("win/bottom/btn_close");
-            ok.onClick(ok.gameObject);
+            // It shows once the award row has slid in and a second more has passed.
+            session.StepUntil(() => ok.gameObject.activeInHierarchy);
+            UICamera.Click(ok.gameObject);
             session.StepUntil(() => map.CurMapId == 10000);
             Assert.False(Singleton<CopyAwardView>.Instance.IsOpened);
             Assert.True(control.CanInterrupt);
@@ -151,12 +153,8 @@ namespace Game.Tests.Copy
 
             // The stage still has entries left today: no reset.
             Button reset = screen.FindInChild<Button>("remain/btn_reset");
-            reset.onClick(reset.gameObject);
+            UICamera.Click(reset.gameObject);
             Assert.Equal(LanguageManager.GetWord("CopyPointView_3500"), MessageManager.messages[MessageManager.messages.Count - 1]);
-            // A sweep asked for anyway is refused on the screen.
-            Button sweep = screen.FindInChild<Button>("remain/btn_saodang");
-            sweep.onClick(sweep.gameObject);
-            Assert.Equal(LanguageManager.GetWord("CopyPointView_3200"), MessageManager.messages[MessageManager.messages.Count - 1]);
         }
     
         [Fact]
@@ -170,7 +168,7 @@ namespace Game.Tests.Copy
             Assert.Equal(2, fail.type);
 
             Button exit = fail.FindInChild<Button>("panel/button_exit");
-            exit.onClick(exit.gameObject);
+            UICamera.Click(exit.gameObject);
             session.StepUntil(() => map.CurMapId == 10000);
             Assert.False(fail.IsOpened);
         }

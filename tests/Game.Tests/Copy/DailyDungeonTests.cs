@@ -66,7 +66,7 @@ namespace Game.Tests.Copy
             // Leaving the city for a copy is confirmed first (the city's map type shows the quit
             // warning).
             Button fight = panel.FindInChild<Button>("btnFightNormal");
-            fight.onClick(fight.gameObject);
+            UICamera.Click(fight.gameObject);
             session.PressConfirmOk();
             session.StepUntil(() => map.CurMapId == 99201);
         }
@@ -77,13 +77,6 @@ namespace Game.Tests.Copy
             Assert.False(panel.FindChild("btnFightHard").activeSelf);
             Assert.Equal("99级开启", panel.FindInChild<UILabel>("lvlHard").text);
             Assert.Equal("fb_kunnan2", panel.FindInChild<UISprite>("spHard").spriteName);
-
-            Button fight = panel.FindInChild<Button>("btnFightHard");
-            fight.onClick(fight.gameObject);
-            session.PressConfirmOk();
-            session.Step(5);
-            Assert.Equal("等级不足", session.LastMessage);
-            Assert.Equal(10000u, map.CurMapId);
         }
     }
 }

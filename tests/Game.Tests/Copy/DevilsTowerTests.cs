@@ -55,7 +55,7 @@ namespace Game.Tests.Copy
             Assert.Equal("Hall 10", tower.FindInChild<UILabel>("right/group/grid/9/background/label").text);
 
             Button enter = tower.FindInChild<Button>("bottom/btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 40711 && floor.IsOpened);
             Assert.False(tower.IsOpened);
             // The floor's start countdown (3 s) runs out and the fight begins.

@@ -47,7 +47,7 @@ namespace Game.Tests.Copy
             Assert.False(view.FindChild("obtain/2").activeSelf);
 
             Button match = view.FindInChild<Button>("btns/mach_btn");
-            match.onClick(match.gameObject);
+            UICamera.Click(match.gameObject);
             session.StepUntil(() => Singleton<TeamCopyMode>.Instance.isMatching && Singleton<TeamCopyMatchView>.Instance.IsOpened);
             Assert.Equal(17001u, Singleton<TeamCopyMode>.Instance.mapId);
         }

@@ -83,7 +83,7 @@ namespace Game.Tests.Copy
             Assert.True(view.FindChild("diff/1").activeSelf);
 
             Button go = view.FindInChild<Button>("btn_match");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => match.isMatching);
             Assert.Equal(99501u, match.mapId);
         }
@@ -104,7 +104,7 @@ namespace Game.Tests.Copy
         public void EnteringWithoutATeamIsRefused()
         {
             Button enter = view.FindInChild<Button>("btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             Assert.Equal("请先组队", session.LastMessage);
             Assert.False(match.isMatching);
         }
@@ -114,7 +114,7 @@ namespace Game.Tests.Copy
         {
             LeadAFullTeam();
             Button enter = view.FindInChild<Button>("btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
 
             DungeonTeamConfirmView check = Singleton<DungeonTeamConfirmView>.Instance;
             session.StepUntil(() => check.IsOpened);
@@ -136,7 +136,7 @@ namespace Game.Tests.Copy
                 // The hard crypt (99502, level 99).
                 view.FindInChild<UIToggle>("diff/1").value = true;
                 Button enter = view.FindInChild<Button>("btn_enter");
-                enter.onClick(enter.gameObject);
+                UICamera.Click(enter.gameObject);
                 session.StepUntil(() => session.Shown.Count > 0);
             }
             finally

@@ -102,14 +102,14 @@ namespace Game.Tests.Copy
             FiveRefineRewardView reward = ServerSession.Fresh<FiveRefineRewardView>();
             Button sweep = second.Find("btnGrp/btn_sd").GetComponent<Button>();
             Assert.True(sweep.gameObject.activeInHierarchy);
-            sweep.onClick(sweep.gameObject);
+            UICamera.Click(sweep.gameObject);
             // The sweep's price, then the missing sweep ticket, are confirmed.
             session.PressConfirmOk();
             session.PressConfirmOk();
             session.StepUntil(() => reward.IsOpened);
             Assert.Equal("6", reward.FindInChild<UILabel>("top/rank_up/btn_duobei/reward/num").text);
             Button free = reward.FindInChild<Button>("top/rank_up/btn_danbei");
-            free.onClick(free.gameObject);
+            UICamera.Click(free.gameObject);
             Assert.False(reward.IsOpened);
             session.Step(10);
             Assert.Empty(session.Shown);

@@ -39,12 +39,12 @@ namespace Game.Tests.Copy
             session.StepUntil(() => tips.IsOpened && codes.Contains(mode.UPDATE_INFO));
             Assert.Equal("40", tips.FindInChild<UILabel>("lab_num").text);
             Button go = tips.FindInChild<Button>("btn_go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => screen.IsOpened);
 
             Button spot = screen.FindInChild<Button>("go_monster/0");
             Assert.Equal("Stone giant", spot.gameObject.FindInChild<UILabel>("lab_name").text);
-            spot.onClick(spot.gameObject);
+            UICamera.Click(spot.gameObject);
             session.StepUntil(() => codes.Contains(mode.UPDATE_ROLECOUNT));
 
             Assert.Equal(40u, mode.liveness);

@@ -55,7 +55,7 @@ namespace Game.Tests.Copy
             Button go = view.FindInChild<Button>("btn_go");
             Assert.Equal("挑战", go.label.text);
 
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => map.CurMapId == 26101);
         }
 
@@ -67,7 +67,7 @@ namespace Game.Tests.Copy
             view.FindInChild<UIGrid>("lvlTog/grid").transform.GetChild(1).GetComponent<UIToggle>().value = true;
             Assert.Equal(26102u, view.m_curMapId.map);
             Button go = view.FindInChild<Button>("btn_go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.Step(5);
             Assert.Equal("等级不足", session.LastMessage);
             Assert.Equal(10000u, map.CurMapId);

@@ -36,7 +36,7 @@ namespace Game.Tests.Copy
         private Button Press(string path)
         {
             Button button = screen.FindInChild<Button>(path);
-            button.onClick(button.gameObject);
+            UICamera.Click(button.gameObject);
             return button;
         }
 

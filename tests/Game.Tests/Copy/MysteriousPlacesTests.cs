@@ -55,7 +55,7 @@ namespace Game.Tests.Copy
             Assert.Equal("2", prize.GetComponent<ItemContainer>().labelNumber.text);
 
             Button challenge = view.FindInChild<Button>("go_towerRoot/go_can/btn_challenge");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.StepUntil(() => map.CurMapId == 99102);
         }
 
@@ -63,7 +63,7 @@ namespace Game.Tests.Copy
         public void RankButtonListsTheFloorsClearedRanking()
         {
             Button rank = view.FindInChild<Button>("go_towerRoot/go_can/btn_rank");
-            rank.onClick(rank.gameObject);
+            UICamera.Click(rank.gameObject);
             session.StepUntil(() => mode.rankList != null && mode.rankList.Count == 1);
             Transform row = view.FindInChild<UIGrid>("temp_RankView/go_rank/list/sv_rank/grid_rank").transform.GetChild(0);
             Assert.Equal("[62432b]第3层", row.gameObject.FindInChild<UILabel>("lab_floor").text);
@@ -78,7 +78,7 @@ namespace Game.Tests.Copy
             Assert.False(view.FindChild("go_towerRoot/go_can").activeSelf);
             Assert.True(view.FindChild("go_towerRoot/go_max").activeSelf);
             Button challenge = view.FindInChild<Button>("go_towerRoot/go_can/btn_challenge");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.Step(5);
             Assert.Equal(10000u, map.CurMapId);
         }

@@ -58,7 +58,7 @@ namespace Game.Tests.Copy
             Assert.True(tip.FindChild("container/scroll/grid/0").activeSelf);
 
             Button get = tip.FindInChild<Button>("container/btn_get");
-            get.onClick(get.gameObject);
+            UICamera.Click(get.gameObject);
             session.StepUntil(() => mode.info.goods.Count == 0);
             Assert.False(tip.IsOpened);
         }
@@ -80,7 +80,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => buy.IsOpened);
             Assert.Equal("20", buy.FindInChild<UILabel>("info/itemPrice").text);
             Button press = buy.FindInChild<Button>("info/btn_buy");
-            press.onClick(press.gameObject);
+            UICamera.Click(press.gameObject);
             session.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100242) == 1);
             Assert.False(buy.IsOpened);
             Assert.Equal(80u, MeVo.instance.diamond);

@@ -48,11 +48,11 @@ namespace Game.Tests.Copy
             Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "411");
             // The events screen, which hides the main screen, is closed to see the invitation.
             Button close = Singleton<ExperienceView>.Instance.FindInChild<Button>("btn_close");
-            close.onClick(close.gameObject);
+            UICamera.Click(close.gameObject);
             invitation = Singleton<MainBottomView>.Instance.FindChild("robberTreasure");
             Assert.True(invitation.activeSelf);
             Button go = invitation.FindInChild<Button>("yaoqinghan/btn_Go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => map.CurMapId == 21001);
             // The main screen again on the robber's map, as the scene's loading opens it; in the map
             // the server tells the rewards waiting (139_3: i16 count + (u32 key u32 val)): reward 5.
@@ -81,7 +81,7 @@ namespace Game.Tests.Copy
         {
             Assert.False(invitation.activeSelf);
             Assert.True(gift.activeSelf);
-            gift.GetComponent<UIWidgetContainer>().onClick(gift);
+            UICamera.Click(gift);
             session.StepUntil(() => mode.giftId.Count == 0);
             Assert.False(gift.activeSelf);
         }
@@ -90,7 +90,7 @@ namespace Game.Tests.Copy
         public void ARefusedClaimShowsItsErrorAndKeepsTheGift()
         {
             mode.giftId = new List<PKeyValue> { new PKeyValue { key = 6, val = 1 } };
-            gift.GetComponent<UIWidgetContainer>().onClick(gift);
+            UICamera.Click(gift);
             session.StepUntil(() => session.LastMessage == "This reward has been taken already");
             Assert.Single(mode.giftId);
             Assert.True(gift.activeSelf);

@@ -57,7 +57,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
             Button maze = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_act_158");
             session.StepUntil(() => maze.gameObject.activeSelf);
-            maze.onClick(maze.gameObject);
+            UICamera.Click(maze.gameObject);
             session.StepUntil(() => map.CurMapId == 98001 && Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
             // In the maze the server opens its portals (74_6 u32 info: 1).
             MemoryStream open = new MemoryStream();

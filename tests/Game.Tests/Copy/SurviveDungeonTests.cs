@@ -55,7 +55,7 @@ namespace Game.Tests.Copy
             Assert.Equal("250s", second.FindInChild<UILabel>("time").text);
 
             Button enter = screen.FindInChild<Button>("btnEnter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 97102);
         }
     }

@@ -56,7 +56,7 @@ namespace Game.Tests.Copy
             Assert.Equal("[DB0606]999999999[-]", overlord.FindInChild<UILabel>("power").text);
 
             Button go = scout.FindInChild<Button>("btn_go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => map.CurMapId == 99301);
             Assert.False(view.IsOpened);
         }

@@ -63,7 +63,7 @@ namespace Game.Tests.Items
 
             Button polish = view.FindInChild<Button>("btn_polish");
             Assert.True(polish.gameObject.activeSelf);
-            polish.onClick(polish.gameObject);
+            UICamera.Click(polish.gameObject);
             test.StepUntil(() => stat.text.Contains(":90"));
 
             Assert.Equal(90u, Singleton<RoleMode>.Instance.getEquipById(711).equip[0].polishAttrs[0].attrVal);
@@ -74,7 +74,7 @@ namespace Game.Tests.Items
         {
             UILabel stat = OpenEnchantTab();
             Button polish = view.FindInChild<Button>("btn_polish");
-            polish.onClick(polish.gameObject);
+            UICamera.Click(polish.gameObject);
             test.Step(10);
 
             Assert.True(Singleton<GoodsGuideToGetView>.Instance.IsOpened);

@@ -41,11 +41,11 @@ namespace Game.Tests.Items
             test.StepUntil(() => detail.IsOpened);
             Button auction = detail.FindInChild<Button>("background/Grid/btn_auction");
             Assert.True(auction.gameObject.activeSelf);
-            auction.onClick(auction.gameObject);
+            UICamera.Click(auction.gameObject);
             test.StepUntil(() => (bool)Internal.Get(tips, "IsOpened"));
 
             Button off = (Button)Internal.Get(tips, "btnOff");
-            off.onClick(off.gameObject);
+            UICamera.Click(off.gameObject);
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Game.Tests.Items
             view.OpenView(mode.GetPGoodsById(id));
             test.StepUntil(() => view.IsOpened);
             Button use = view.FindInChild<Button>("background/Grid/btn_use");
-            use.onClick(use.gameObject);
+            UICamera.Click(use.gameObject);
         }
 
         [Fact]
@@ -52,12 +52,12 @@ namespace Game.Tests.Items
             // The cards are shuffled (about four seconds), then the second one is flipped.
             test.StepUntil(() => (bool)Internal.Get(draw, "hadShuffle"));
             Button card = draw.FindInChild<Button>("cards/2/Beimian");
-            card.onClick(card.gameObject);
+            UICamera.Click(card.gameObject);
             Assert.Equal("Large potion", draw.FindInChild<UILabel>("cards/2/kapai/itemName").text);
 
             Button ok = draw.FindInChild<Button>("win/bottom/btn_close");
             Assert.True(ok.gameObject.activeSelf);
-            ok.onClick(ok.gameObject);
+            UICamera.Click(ok.gameObject);
             test.StepUntil(() => test.Shown.Contains(LanguageManager.GetWord("GoodsMode_700")));
             Assert.False(draw.IsOpened);
         }

@@ -59,7 +59,7 @@ namespace Game.Tests.Items
             Assert.Equal("5", panel.FindInChild<UILabel>("lab_star").text);
 
             GameObject cell = panel.FindInChild<UIGrid>("grid").transform.GetChild(i).gameObject;
-            cell.GetComponent<Button>().onClick(cell);
+            UICamera.Click(cell);
             test.StepUntil(() => tips.IsOpened);
             return tips.FindInChild<Button>("sc_/view/btn_queding");
         }
@@ -72,7 +72,7 @@ namespace Game.Tests.Items
 
             // The tips slide in first (a press meanwhile is ignored).
             test.Step(30);
-            claim.onClick(claim.gameObject);
+            UICamera.Click(claim.gameObject);
             test.StepUntil(() => Singleton<EquipStarMode>.Instance.GetStar == 1);
 
             Assert.False(tips.IsOpened);

@@ -186,7 +186,7 @@ namespace Game.Tests.Items
         {
             EquipDestory_NormalView view = OpenSalvage();
             Transform helmet = view.FindChild("list/sv_/grid_/803").transform;
-            helmet.GetComponent<ItemContainer>().onClick(helmet.gameObject);
+            UICamera.Click(helmet.gameObject);
             Assert.True(helmet.Find("go_flag").gameObject.activeSelf);
 
             UICamera.Click(view.FindChild("go_collectInfo/btn_collect"));

@@ -66,14 +66,14 @@ namespace Game.Tests.Items
             Assert.Equal("1阶【Brave】武器", title.text);
 
             Button press = view.FindInChild<Button>("btn_forge");
-            press.onClick(press.gameObject);
+            UICamera.Click(press.gameObject);
             test.StepUntil(() => title.text == "1阶【Brave】头盔");
 
             Assert.NotNull(forge.Find("go_Pos/1011"));
 
             // The bag still shows 5 potions, so the client sends the helmet's forge; the server's
             // refusal is shown and the tab stays on the helmet.
-            press.onClick(press.gameObject);
+            UICamera.Click(press.gameObject);
             test.StepUntil(() => test.Shown.Contains("Not enough materials to forge"));
             Assert.Equal("1阶【Brave】头盔", title.text);
         }
@@ -83,7 +83,7 @@ namespace Game.Tests.Items
         {
             Transform forge = OpenForgeTab();
             Button press = view.FindInChild<Button>("btn_forge");
-            press.onClick(press.gameObject);
+            UICamera.Click(press.gameObject);
             test.Step(10);
 
             Assert.True(Singleton<GoodsGuideToGetView>.Instance.IsOpened);

@@ -43,7 +43,7 @@ namespace Game.Tests.Items
             session.StepUntil(() => view.IsOpened);
             Button use = view.FindInChild<Button>("background/Grid/btn_use");
             Assert.True(use.gameObject.activeSelf);
-            use.onClick(use.gameObject);
+            UICamera.Click(use.gameObject);
         }
 
         public void Dispose()
@@ -85,7 +85,7 @@ namespace Game.Tests.Items
             view.OpenView();
             bag.session.StepUntil(() => view.IsOpened);
 
-            view.btn_sort.onClick(view.btn_sort.gameObject);
+            UICamera.Click(view.btn_sort.gameObject);
             // GetItemView (internal to the game) holds its pop-ups back while a sort is on.
             System.Reflection.FieldInfo holding = Internal.Type("GetItemView").GetField("CanNotOpen");
             Assert.True((bool)holding.GetValue(null));

@@ -80,7 +80,7 @@ namespace Game.Tests.Items
             Transform refine = OpenRefineTab();
 
             Button auto = refine.Find("right/btns/btn_zidong_jinglian").GetComponent<Button>();
-            auto.onClick(auto.gameObject);
+            UICamera.Click(auto.gameObject);
             Assert.Equal("取消", auto.label.text);
             test.StepUntil(() => test.LastMessage == "This equipment cannot be refined further");
 

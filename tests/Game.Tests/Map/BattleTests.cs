@@ -60,7 +60,7 @@ namespace Game.Tests.Map
         {
             EnterField1();
             Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
-            attack.onClick(attack.gameObject);
+            UICamera.Click(attack.gameObject);
             // Slash hits both wolves three times, 40 each.
             session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 60));
             session.StepUntil(() => MeVo.instance.exp == 40);
@@ -78,9 +78,9 @@ namespace Game.Tests.Map
             MeVo.instance.mountSkillList = new List<uint> { 6801 };
             EnterField1();
             Button attack = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_bigjineng");
-            attack.onClick(attack.gameObject);
+            UICamera.Click(attack.gameObject);
             session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 60));
-            attack.onClick(attack.gameObject);
+            UICamera.Click(attack.gameObject);
             session.StepUntil(() => MeVo.instance.exp == 40);
         }
 
@@ -94,10 +94,10 @@ namespace Game.Tests.Map
         {
             EnterField1();
             Button skill = Singleton<MainView>.Instance.skillView.view.FindInChild<Button>("container/jineng/btn_jineng2");
-            skill.onClick(skill.gameObject);
+            UICamera.Click(skill.gameObject);
             session.StepUntil(() => AppMap.Instance.monsterList.All(m => m.MonsterVo.CurHp == 40));
             session.StepUntil(() => AppMap.Instance.me.ActState == 0);
-            skill.onClick(skill.gameObject);
+            UICamera.Click(skill.gameObject);
             session.StepUntil(() => MeVo.instance.exp == 40);
         }
     }

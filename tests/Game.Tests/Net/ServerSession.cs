@@ -225,7 +225,7 @@ namespace Game.Tests.Net
                 ok = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "btn_ok" && b.transform.parent.name == "tanchuang1" && b.gameObject.activeInHierarchy);
                 return ok != null;
             });
-            ok.onClick(ok.gameObject);
+            UICamera.Click(ok.gameObject);
         }
 
         private void OnLog(string message, string stackTrace, LogType type)

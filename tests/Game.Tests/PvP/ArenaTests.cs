@@ -42,7 +42,7 @@ namespace Game.Tests.PvP
         private static void Press(GameObject view, string path)
         {
             Button button = view.FindInChild<Button>(path);
-            button.onClick(button.gameObject);
+            UICamera.Click(button.gameObject);
         }
 
         [Fact]

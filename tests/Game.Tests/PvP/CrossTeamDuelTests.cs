@@ -38,7 +38,7 @@ namespace Game.Tests.PvP
             Button duel = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_ctd");
             session.StepUntil(() => duel.gameObject.activeSelf);
 
-            duel.onClick(duel.gameObject);
+            UICamera.Click(duel.gameObject);
             session.StepUntil(() => screen.IsOpened);
         }
 

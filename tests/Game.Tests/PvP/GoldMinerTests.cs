@@ -45,7 +45,7 @@ namespace Game.Tests.PvP
         private static void PressStart(GameObject view)
         {
             Button start = view.FindInChild<Button>("employ/btn_start");
-            start.onClick(start.gameObject);
+            UICamera.Click(start.gameObject);
         }
 
         [Fact]
@@ -84,7 +84,7 @@ namespace Game.Tests.PvP
             Assert.Equal("500", view.FindInChild<UILabel>("finish/num").text);
 
             Button claim = view.FindInChild<Button>("finish/btn_employ");
-            claim.onClick(claim.gameObject);
+            UICamera.Click(claim.gameObject);
             session.StepUntil(() => codes.Contains(GoldMinerModel.MyMinerFinishInfo));
             Assert.Empty(model.RewardList);
             Assert.False(view.FindChild("finish").activeSelf);
@@ -101,7 +101,7 @@ namespace Game.Tests.PvP
             Button help = view.FindInChild<Button>("doing/btn_help");
             Assert.True(help.gameObject.activeSelf);
 
-            help.onClick(help.gameObject);
+            UICamera.Click(help.gameObject);
             session.StepUntil(() => codes.Contains(GoldMinerModel.UpdateMyHelpInfo));
             Assert.Contains("求助成功！", session.Shown);
             Assert.Equal(1u, model.IsAid);
@@ -115,7 +115,7 @@ namespace Game.Tests.PvP
             PressStart(view);
             session.StepUntil(() => codes.Contains(GoldMinerModel.StartMinerInfo));
             Button help = view.FindInChild<Button>("doing/btn_help");
-            help.onClick(help.gameObject);
+            UICamera.Click(help.gameObject);
             session.Step(5);
             Assert.Contains("请先加入家族", session.Shown);
             Assert.Equal(0u, model.IsAid);
@@ -137,7 +137,7 @@ namespace Game.Tests.PvP
             Assert.Equal(2u, model.HelpRewardTimes);
 
             Button help = popup.FindInChild<Button>("btn_help");
-            help.onClick(help.gameObject);
+            UICamera.Click(help.gameObject);
             Assert.False(popup.IsOpened);
             session.StepUntil(() => codes.Contains(GoldMinerModel.UpdateRewardTimes));
             Assert.Contains("协助成功", session.Shown);
@@ -152,7 +152,7 @@ namespace Game.Tests.PvP
             Assert.Equal("0/200", view.FindInChild<UILabel>("employ/slider/value").text);
 
             Button hire = view.FindInChild<Button>("employ/btn_employ");
-            hire.onClick(hire.gameObject);
+            UICamera.Click(hire.gameObject);
             session.StepUntil(() => codes.Contains(GoldMinerModel.UpdateHireMinersInfo));
             Assert.Equal((byte)3, model.MyMinersQuality);
             Assert.Equal("0/300", view.FindInChild<UILabel>("employ/slider/value").text);

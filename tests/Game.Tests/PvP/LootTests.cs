@@ -56,7 +56,7 @@ namespace Game.Tests.PvP
         private static void Press(GameObject row)
         {
             Button raid = row.FindInChild<Button>("btn_loot");
-            raid.onClick(raid.gameObject);
+            UICamera.Click(raid.gameObject);
         }
 
         [Fact]

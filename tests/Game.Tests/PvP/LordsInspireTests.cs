@@ -49,10 +49,10 @@ namespace Game.Tests.PvP
         private void Inspire()
         {
             Button open = panel.gameObject.FindInChild<Button>("container/container/inspire_btn");
-            open.onClick(open.gameObject);
+            UICamera.Click(open.gameObject);
             session.StepUntil(() => Singleton<InspireView>.Instance.IsOpened);
             Button inspire = Singleton<InspireView>.Instance.gameObject.FindInChild<Button>("btn_inspire");
-            inspire.onClick(inspire.gameObject);
+            UICamera.Click(inspire.gameObject);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Game.Tests.PvP
         public void ChallengeButtonShowsTheNextOpeningAndOpensTheRanks()
         {
             Button challenge = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_challenge");
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             ChallengeShowView show = Singleton<ChallengeShowView>.Instance;
             session.StepUntil(() => show.IsOpened);
             session.StepUntil(() => show.FindInChild<UILabel>("time").text == "下次开启时间：每天  20:05");
@@ -63,7 +63,7 @@ namespace Game.Tests.PvP
             AppMap.Instance.PopSort();
 
             Button open = show.FindInChild<Button>("btn");
-            open.onClick(open.gameObject);
+            UICamera.Click(open.gameObject);
             Assert.False(show.IsOpened);
             // The rank screen opens on its personal rank page, which shows the ranks the screen
             // asks for.

@@ -57,7 +57,7 @@ namespace Game.Tests.PvP
             Assert.True(battle.IsOpened);
 
             UIWidgetContainer shortLog = battle.FindInChild<UIWidgetContainer>("panel/log/scrollview/log");
-            shortLog.onClick(shortLog.gameObject);
+            UICamera.Click(shortLog.gameObject);
             MiningLogView log = Singleton<MiningLogView>.Instance;
             session.StepUntil(() => codes.Contains(MiningWarMode.UPDATE_PILLAGE_LOG) && log.IsOpened);
 

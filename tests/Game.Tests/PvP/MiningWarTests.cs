@@ -55,7 +55,7 @@ namespace Game.Tests.PvP
         private static void PressStart(GameObject view)
         {
             Button start = view.FindInChild<Button>("btn_start");
-            start.onClick(start.gameObject);
+            UICamera.Click(start.gameObject);
         }
 
         // Digging from the main city, where the player stands: the dig hides the arrow over each
@@ -94,7 +94,7 @@ namespace Game.Tests.PvP
             Assert.Equal("50/200", view.FindInChild<UILabel>("slider/value").text);
 
             Button hire = view.FindInChild<Button>("btn_employ");
-            hire.onClick(hire.gameObject);
+            UICamera.Click(hire.gameObject);
             session.StepUntil(() => model.info.minerLevel == 3);
             session.Step(1);
             Assert.Equal("Expert miner", view.FindInChild<UILabel>("lvl").text);

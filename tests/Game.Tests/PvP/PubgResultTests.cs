@@ -54,7 +54,7 @@ namespace Game.Tests.PvP
             Assert.False(over.FindChild("scoreReward").activeSelf);
 
             Button exit = over.FindInChild<Button>("button_exit");
-            exit.onClick(exit.gameObject);
+            UICamera.Click(exit.gameObject);
             Assert.False(over.IsOpened);
             session.StepUntil(() => Singleton<MapMode>.Instance.CurMapId == 10000);
         }

@@ -51,7 +51,7 @@ namespace Game.Tests.PvP
         private static void PressGo(GameObject lobby)
         {
             Button go = lobby.FindInChild<Button>("btn_go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Game.Tests.PvP
             Assert.Equal("icon_LVone", over.FindInChild<UISprite>("my/rank").spriteName);
 
             Button claim = over.FindInChild<Button>("btn_go");
-            claim.onClick(claim.gameObject);
+            UICamera.Click(claim.gameObject);
             session.StepUntil(() => !claim.isEnabled);
             Assert.Equal("已领取", claim.label.text);
         }

@@ -44,7 +44,7 @@ namespace Game.Tests.PvP
             Assert.Equal("虚位以待", lobby.FindInChild<UILabel>("left/nameTop").text);
 
             Button go = lobby.FindInChild<Button>("btn_go");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => Singleton<MapMode>.Instance.CurMapId == 16001);
         }
     }

@@ -65,10 +65,10 @@ namespace Game.Tests.Role
             Assert.Equal("Charge", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/name").text);
             Assert.Equal("Whirlwind", view.FindInChild<UILabel>("right/lab_skillName").text);
 
-            view.FindInChild<Button>("left/scrollview/line/go_top/2").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("left/scrollview/line/go_top/2").gameObject);
             Assert.Equal("Charge", view.FindInChild<UILabel>("right/lab_skillName").text);
             Assert.Equal("Lv.0/1", view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text);
-            view.FindInChild<Button>("right/btn_upgrade").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("right/btn_upgrade").gameObject);
             client.StepUntil(() => model.MySkills.Contains(13001));
             client.StepUntil(() => view.FindInChild<UILabel>("left/scrollview/line/go_top/2/level").text == "Lv.1/1");
         }
@@ -86,7 +86,7 @@ namespace Game.Tests.Role
             client.StepUntil(() => view.IsOpened);
             Assert.Equal("Lv.1/2", view.FindInChild<UILabel>("left/scrollview/line/go_top/1/level").text);
 
-            view.FindInChild<Button>("right/btn_upgrade").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("right/btn_upgrade").gameObject);
             client.StepUntil(() => Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.IsOpened);
             Assert.Equal(new List<uint> { 11001, 12001 }, model.MySkills);
             Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsGuideToGetView>.Instance.CloseView();

@@ -42,7 +42,7 @@ namespace Game.Tests.Role
             RolePropView prop = Singleton<RolePropView>.Instance;
             server.StepUntil(() => prop.IsOpened);
             Button world = prop.FindInChild<Button>("right/baseAttr/barAttr/grid/exp/btn");
-            world.onClick(world.gameObject);
+            UICamera.Click(world.gameObject);
             RoleLevelBreakView view = Singleton<RoleLevelBreakView>.Instance;
             server.StepUntil(() => view.IsOpened);
             Assert.Contains("200万", view.FindInChild<UILabel>("center/lab_breakKey").text);
@@ -50,7 +50,7 @@ namespace Game.Tests.Role
             RoleMode mode = Singleton<RoleMode>.Instance;
             List<int> codes = server.Record(mode);
             Button breakButton = view.FindInChild<Button>("center/btn_break");
-            breakButton.onClick(breakButton.gameObject);
+            UICamera.Click(breakButton.gameObject);
             server.StepUntil(() => codes.Contains(mode.UPDATE_BREAK_INFO));
             Assert.Equal(60, mode.roleWorldLevelInfo.nowadaysGrade);
             Assert.Equal(70, mode.roleWorldLevelInfo.nextGrade);

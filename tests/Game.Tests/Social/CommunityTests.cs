@@ -82,7 +82,7 @@ namespace Game.Tests.Social
             Assert.Equal("Hi", input.value);
 
             input.value = "  Glad to be here ";
-            ((GameObject) Internal.Call(edit, "FindChild", "btn_ok")).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(edit, "FindChild", "btn_ok"));
             Assert.False((bool) Internal.Get(edit, "IsOpened"));
             server.StepUntil(() => Info.note == "Glad to be here");
 
@@ -120,13 +120,13 @@ namespace Game.Tests.Social
 
             object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");
             Func<string, GameObject> child = path => (GameObject) Internal.Call(dynamics, "FindChild", path);
-            child("top_def/btn_dongtai").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("top_def/btn_dongtai"));
             Assert.True(child("send").activeSelf);
-            child("top_send/btn_send").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("top_send/btn_send"));
             Assert.Equal("随便写点什么吧...", server.Shown[server.Shown.Count - 1]);
 
             child("send/desc").GetComponent<UIInput>().value = "First post";
-            child("top_send/btn_send").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("top_send/btn_send"));
             server.StepUntil(() => moments().list.Count == 2);
             Assert.Equal("First post", moments().list[0].content);
             Assert.Equal("Nice day", moments().list[1].content);
@@ -146,7 +146,7 @@ namespace Game.Tests.Social
             server.Step(1);
             Assert.Equal("关注", follow.label.text);
 
-            follow.onClick(follow.gameObject);
+            UICamera.Click(follow.gameObject);
             server.StepUntil(() => Info.isFollow == 1);
             Assert.Equal("取消关注", follow.label.text);
 
@@ -165,14 +165,14 @@ namespace Game.Tests.Social
         {
             object view = OpenSpace(1001);
             server.StepUntil(() => Info != null && Info.roleId == 1001);
-            ((GameObject) Internal.Call(view, "FindChild", "btn_setting")).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(view, "FindChild", "btn_setting"));
             object settings = Internal.Instance("com.game.module.Community.CommunitySettingView");
             server.StepUntil(() => (bool) Internal.Get(settings, "IsOpened"));
             Func<string, GameObject> child = path => (GameObject) Internal.Call(settings, "FindChild", path);
             child("sex/man").GetComponent<UIToggle>().value = false;
             child("city").GetComponent<UIInput>().value = "21";
             child("birthday").GetComponent<UIInput>().value = "soon";
-            child("btn_ok").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("btn_ok"));
             Assert.False((bool) Internal.Get(settings, "IsOpened"));
 
             server.StepUntil(() => Info.sex == 2 && Info.city == 21);
@@ -194,9 +194,9 @@ namespace Game.Tests.Social
             object guestbook = Internal.Instance("com.game.module.Community.CommunityLiuYanView");
             Func<string, GameObject> child = path => (GameObject) Internal.Call(guestbook, "FindChild", path);
             Button send = child("btn_send").GetComponent<Button>();
-            send.onClick(null);
+            UICamera.Click(send.gameObject);
             child("input").GetComponent<UIInput>().value = "Nice space";
-            send.onClick(null);
+            UICamera.Click(send.gameObject);
 
             Func<List<PZoneMessage>> messages = () => (List<PZoneMessage>) Internal.Get(mode, "messagelist");
             server.StepUntil(() => messages().Count > 0 && messages()[0].id == 501);
@@ -216,7 +216,7 @@ namespace Game.Tests.Social
             Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
             Assert.Equal("[FFFFFF]Nice day", row.FindInChild<UILabel>("base/desc/desc").text);
 
-            row.FindInChild<UIWidgetContainer>("bodys/xin").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/xin").gameObject);
             server.StepUntil(() => moments().list[0].likeNum == 1);
             Assert.Equal(1001ul, moments().list[0].like[0].id);
             Assert.Equal("1", row.FindInChild<UILabel>("bodys/xin/count").text);
@@ -235,7 +235,7 @@ namespace Game.Tests.Social
             server.StepUntil(() => moments().list.Count == 2);
             Assert.Equal(12u, moments().list[0].id);
 
-            row.FindInChild<UIWidgetContainer>("bodys/del").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/del").gameObject);
             server.PressConfirmOk();
             server.StepUntil(() => moments().list.Count == 1);
             Assert.Equal(11u, moments().list[0].id);
@@ -249,16 +249,16 @@ namespace Game.Tests.Social
         public void MomentReportedFromItsRowWithAReason()
         {
             GameObject row = OpenCircleOnBosMoment();
-            row.FindInChild<UIWidgetContainer>("bodys/report").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/report").gameObject);
             object report = Internal.Instance("com.game.module.Community.CommunityReportView");
             server.StepUntil(() => (bool) Internal.Get(report, "IsOpened"));
             Func<string, GameObject> child = path => (GameObject) Internal.Call(report, "FindChild", path);
-            child("btn_ok").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("btn_ok"));
             Assert.True((bool) Internal.Get(report, "IsOpened"));
 
             child("reason/2").GetComponent<UIToggle>().value = true;
             child("input").GetComponent<UIInput>().value = "spam";
-            child("btn_ok").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("btn_ok"));
             Assert.False((bool) Internal.Get(report, "IsOpened"));
             server.StepUntil(() => server.Shown.Contains("举报成功"));
         }
@@ -271,11 +271,11 @@ namespace Game.Tests.Social
         public void MomentForwardedFromItsRowComesFirst()
         {
             GameObject row = OpenCircleOnBosMoment();
-            row.FindInChild<UIWidgetContainer>("bodys/zhuan").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/zhuan").gameObject);
             object forward = Internal.Instance("com.game.module.Community.CommunityForwardView");
             server.StepUntil(() => (bool) Internal.Get(forward, "IsOpened"));
             ((GameObject) Internal.Call(forward, "FindChild", "desc")).GetComponent<UIInput>().value = "Look at this";
-            ((GameObject) Internal.Call(forward, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(forward, "FindChild", "btn_send"));
 
             Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
             server.StepUntil(() => moments().list.Count == 2);
@@ -291,7 +291,7 @@ namespace Game.Tests.Social
         public void MomentCommentedFromItsRowCountsTheComment()
         {
             GameObject row = OpenCircleOnBosMoment();
-            row.FindInChild<UIWidgetContainer>("bodys/liuyan").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/liuyan").gameObject);
             object reply = Internal.Instance("com.game.module.Community.CommunityReplyView");
             object dynamics = Internal.Instance("com.game.module.Community.CommunityDynamicsView");
             Func<object, GameObject> objectOf = view => (GameObject) Internal.Get(view, "gameObject");
@@ -300,40 +300,43 @@ namespace Game.Tests.Social
             Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
 
             ((GameObject) Internal.Call(reply, "FindChild", "input")).GetComponent<UIInput>().value = "bad words";
-            ((GameObject) Internal.Call(reply, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(reply, "FindChild", "btn_send"));
             server.StepUntil(() => server.Shown.Contains("The comment has words that are not allowed"));
             Assert.Equal(0u, moments().list[0].commentNum);
             Assert.False(objectOf(dynamics).activeSelf);
 
             ((GameObject) Internal.Call(reply, "FindChild", "input")).GetComponent<UIInput>().value = "Well said";
-            ((GameObject) Internal.Call(reply, "FindChild", "btn_send")).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(reply, "FindChild", "btn_send"));
             server.StepUntil(() => moments().list[0].commentNum == 1);
             Assert.Equal(1001ul, moments().list[0].comments[0].roleName[0].id);
             Assert.True(objectOf(dynamics).activeSelf);
         }
 
         /// <summary>
-        /// The share button of Bo's moment asks for a channel; the world channel (its first button)
-        /// shares it (76-37): my world line links to the moment and I am told it is shared. In the
-        /// guild channel it is refused with code 1217.
+        /// The share button of my moment (only mine have one) asks for a channel; the world channel
+        /// (its first button) shares it (76-37): my world line links to the moment and I am told it
+        /// is shared. In the guild channel it is refused with code 1217.
         /// </summary>
         [Fact]
         public void MomentSharedFromItsRowInTheWorldChannelAndRefusedInTheGuildOne()
         {
             GameObject row = OpenCircleOnBosMoment();
             Singleton<ChatMode>.Instance.Clear();
-            row.FindInChild<Button>("bodys/btn_share").onClick(null);
+            // My moment posted (76-22) takes the first row.
+            Internal.Call(control, "AddZoneComment", "First post", new List<string>());
+            server.StepUntil(() => row.FindChild("bodys/btn_share").activeInHierarchy);
+            UICamera.Click(row.FindInChild<Button>("bodys/btn_share").gameObject);
             server.PressConfirmOk();
             List<ChatVo> world = Singleton<ChatMode>.Instance.GetChatList(ChatType.World);
             server.StepUntil(() => world.Count == 1);
-            Assert.Contains("[url=ZoneMoment#1001#11]", world[0].content);
+            Assert.Contains("[url=ZoneMoment#1001#12]", world[0].content);
             Assert.Equal("Hero", world[0].senderName);
             Assert.Contains("分享成功", server.Shown);
 
-            row.FindInChild<Button>("bodys/btn_share").onClick(null);
+            UICamera.Click(row.FindInChild<Button>("bodys/btn_share").gameObject);
             Button guild = null;
             server.StepUntil(() => (guild = Array.Find(UnityEngine.Object.FindObjectsOfType<Button>(), b => b.name == "btn_cancel" && b.transform.parent.name == "tanchuang1" && b.gameObject.activeInHierarchy)) != null);
-            guild.onClick(guild.gameObject);
+            UICamera.Click(guild.gameObject);
             server.StepUntil(() => server.Shown.Contains("You are in no guild"));
             Assert.Single(world);
         }
@@ -348,18 +351,18 @@ namespace Game.Tests.Social
         public void CommentAnsweredFromItsLinkInTheReplyPanel()
         {
             GameObject row = OpenCircleOnBosMoment();
-            row.FindInChild<UIWidgetContainer>("bodys/liuyan").onClick(null);
+            UICamera.Click(row.FindInChild<UIWidgetContainer>("bodys/liuyan").gameObject);
             object reply = Internal.Instance("com.game.module.Community.CommunityReplyView");
             Func<string, GameObject> child = path => (GameObject) Internal.Call(reply, "FindChild", path);
             // The comment link as the panel's prefab holds it: a label carrying CommunityURLOnClick.
             GameObject link = child("comment");
             link.AddComponent(Internal.Type("CommunityURLOnClick"));
             link.GetComponent<UILabel>().text = "[url=11#Cy]Cy[/url]";
-            link.SendMessage("OnClick");
+            UICamera.Click(link);
             Assert.Equal("Cy", child("title").GetComponent<UILabel>().text);
 
             child("input").GetComponent<UIInput>().value = "Thanks Cy";
-            child("btn_send").GetComponent<Button>().onClick(null);
+            UICamera.Click(child("btn_send"));
             Func<ZoneMomentsMsg_76_21> moments = () => (ZoneMomentsMsg_76_21) Internal.Get(mode, "momentsMsg");
             server.StepUntil(() => moments().list[0].commentNum == 1);
             Assert.Equal(3003ul, moments().list[0].comments[0].roleName[1].id);

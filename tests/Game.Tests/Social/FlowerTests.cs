@@ -81,7 +81,7 @@ namespace Game.Tests.Social
             Assert.Equal("Rotten egg", child("bottom/4/txt/title").GetComponent<UILabel>().text);
 
             GameObject send = child("bottom/1/btn_ok");
-            send.GetComponent<Button>().onClick(send);
+            UICamera.Click(send);
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("赠送成功"));
         }
@@ -146,7 +146,7 @@ namespace Game.Tests.Social
             // The first flower shows 2 s after the view opens.
             GameObject flower = null;
             server.StepUntil(() => (bool) Internal.Get(view, "IsOpened") && (flower = ActiveChild((GameObject) Internal.Call(view, "FindChild", "flower"))) != null);
-            flower.GetComponent<UIWidgetContainer>().onClick(flower);
+            UICamera.Click(flower);
             Assert.Equal("100001", NGUITools.FindInChild<UISprite>(flower, "itemIcon").spriteName);
             server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_10));
             Assert.Contains("获得了Small potion", server.Shown);

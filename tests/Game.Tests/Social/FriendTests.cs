@@ -67,7 +67,7 @@ namespace Game.Tests.Social
             object view = OpenFriendView();
             Search(view, "Bo");
             server.StepUntil(() => mode.findSearchResult(2002) != null);
-            NGUITools.FindInChild<Button>(Row(view, "2002"), "btn").onClick(null);
+            UICamera.Click(NGUITools.FindInChild<Button>(Row(view, "2002"), "btn").gameObject);
             server.StepUntil(() => server.Shown.Contains("This player is already your friend"));
         }
 
@@ -107,7 +107,7 @@ namespace Game.Tests.Social
             Assert.Equal("7", NGUITools.FindInChild<UILabel>(row, "value").text);
 
             Button delete = NGUITools.FindInChild<Button>(row, "btn");
-            delete.onClick(delete.gameObject);
+            UICamera.Click(delete.gameObject);
             server.PressConfirmOk();
             server.StepUntil(() => mode.revengeList.Count == 0);
             Assert.False(row.activeSelf);
@@ -147,7 +147,7 @@ namespace Game.Tests.Social
             Search(view, "Dan");
             server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
             Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
-            NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").onClick(null);
+            UICamera.Click(NGUITools.FindInChild<Button>(Row(view, "4004"), "btn").gameObject);
             server.StepUntil(() => server.Shown.Contains(LanguageManager.GetWord("FriendControl_Ask")));
         }
 
@@ -176,7 +176,7 @@ namespace Game.Tests.Social
             Assert.Equal("Bo", Child(view, "friend/right/name").GetComponent<UILabel>().text);
 
             Button delete = Child(view, "friend/right/btn_friend_delete").GetComponent<Button>();
-            delete.onClick(delete.gameObject);
+            UICamera.Click(delete.gameObject);
             // The OK button of the delete prompt waits 3 s.
             server.Step(100);
             server.PressConfirmOk();
@@ -194,7 +194,7 @@ namespace Game.Tests.Social
             object view = OpenFriendView();
             Button claim = Child(view, "friend/left/btn_Get").GetComponent<Button>();
             Assert.True(claim.isEnabled);
-            claim.onClick(claim.gameObject);
+            UICamera.Click(claim.gameObject);
             server.StepUntil(() => mode.findFriend(2002).vigourStatus == 0);
             Assert.False(claim.isEnabled);
         }
@@ -235,7 +235,7 @@ namespace Game.Tests.Social
             Assert.True(Row(view, "2002") == null || !Row(view, "2002").activeSelf);
 
             Button remove = NGUITools.FindInChild<Button>(Row(view, "4004"), "btn_unBind");
-            remove.onClick(remove.gameObject);
+            UICamera.Click(remove.gameObject);
             server.StepUntil(() => mode.blacksList.Count == 0);
             server.Step(2);
             Assert.Contains(LanguageManager.GetWord("ChatMode_RemoveBlock"), server.Shown);

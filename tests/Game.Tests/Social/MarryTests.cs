@@ -74,7 +74,7 @@ namespace Game.Tests.Social
             Assert.Contains("10:00", view.FindInChild<UILabel>("timeList/grid/2/time").text);
             Assert.True(view.FindChild("btn_go").activeSelf);
 
-            view.FindInChild<Button>("btn_go").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("btn_go").gameObject);
             server.PressConfirmOk();
             server.StepUntil(() => mode.MyRoomId == 1);
             Assert.True(mode.IsOrder);
@@ -127,12 +127,12 @@ namespace Game.Tests.Social
             server.StepUntil(() => wish.IsOpened && mode.info.days == 3);
             Assert.Equal("0/100", wish.FindInChild<UILabel>("grow/txt").text);
 
-            wish.FindInChild<Button>("btn_wish").onClick(null);
+            UICamera.Click(wish.FindInChild<Button>("btn_wish").gameObject);
             MarryQuestionView question = Singleton<MarryQuestionView>.Instance;
             server.StepUntil(() => question.IsOpened);
             Assert.Equal("Where did we first meet?", question.FindInChild<UILabel>("tip").text);
 
-            question.FindInChild<Button>("btn_A").onClick(null);
+            UICamera.Click(question.FindInChild<Button>("btn_A").gameObject);
             Assert.False(question.IsOpened);
             server.StepUntil(() => mode.wishInfo.exp == 30);
             Assert.Equal("30/100", wish.FindInChild<UILabel>("grow/txt").text);
@@ -155,12 +155,12 @@ namespace Game.Tests.Social
             server.StepUntil(() => wish.IsOpened && mode.info.days == 3);
             Assert.Equal("1/1", wish.FindInChild<UILabel>("myTimes").text);
 
-            wish.FindInChild<Button>("btn_buy").onClick(null);
+            UICamera.Click(wish.FindInChild<Button>("btn_buy").gameObject);
             server.StepUntil(() => mode.wishInfo.count == 3);
             Assert.Equal("3", wish.FindInChild<UILabel>("times").text);
             Assert.Equal("0/1", wish.FindInChild<UILabel>("myTimes").text);
 
-            wish.FindInChild<Button>("btn_get").onClick(null);
+            UICamera.Click(wish.FindInChild<Button>("btn_get").gameObject);
             server.StepUntil(() => mode.wishInfo.lvl == 2);
             Assert.Equal("LV.2", wish.FindInChild<UILabel>("lvl").text);
             Singleton<MarryView>.Instance.CloseView();
@@ -183,14 +183,14 @@ namespace Game.Tests.Social
             Assert.Equal("520", box.FindInChild<UILabel>("price/price").text);
             Assert.Equal("未购买", box.FindInChild<UILabel>("loveTime").text);
 
-            box.FindInChild<Button>("btn_buy").onClick(null);
+            UICamera.Click(box.FindInChild<Button>("btn_buy").gameObject);
             server.PressConfirmOk();
             server.StepUntil(() => mode.boxInfo.otherFatalism != 0);
             Assert.EndsWith("天", box.FindInChild<UILabel>("loveTime").text);
 
             Button first = box.FindInChild<Button>("btn_getBuy");
             Assert.True(first.isEnabled);
-            first.onClick(null);
+            UICamera.Click(first.gameObject);
             server.StepUntil(() => !first.isEnabled);
             Singleton<MarryView>.Instance.CloseView();
         }
@@ -213,7 +213,7 @@ namespace Game.Tests.Social
             Button divorce = menu.FindInChild<Button>("GameObject/func/0");
             Assert.Equal("离婚", divorce.label.text);
 
-            divorce.onClick(null);
+            UICamera.Click(divorce.gameObject);
             server.PressConfirmOk();
             server.StepUntil(() => server.Shown.Contains("Your partner is not online"));
             server.PressConfirmOk();
@@ -239,15 +239,15 @@ namespace Game.Tests.Social
             go.OpenView();
             server.StepUntil(() => go.IsOpened);
             MeVo.instance.sex = 1;
-            go.FindInChild<Button>("go/btn_go").onClick(null);
+            UICamera.Click(go.FindInChild<Button>("go/btn_go").gameObject);
             Assert.Equal("异性单身双方组队，队长可发起求婚", server.Shown[server.Shown.Count - 1]);
 
             MeVo.instance.sex = 2;
-            go.FindInChild<Button>("go/btn_go").onClick(null);
+            UICamera.Click(go.FindInChild<Button>("go/btn_go").gameObject);
             MarryPrayView view = Singleton<MarryPrayView>.Instance;
             server.StepUntil(() => view.IsOpened);
             Assert.Equal("你是否向Di发起求婚呢？", view.FindInChild<UILabel>("marry/tips").text);
-            view.FindInChild<Button>("btn_send").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("btn_send").gameObject);
             Assert.False(view.IsOpened);
             server.StepUntil(() => view.IsOpened && view.FindChild("barrage").activeSelf);
             view.CloseView();
@@ -286,12 +286,12 @@ namespace Game.Tests.Social
             Button send = view.FindInChild<Button>("btn_send");
             Assert.Equal("同意", send.label.text);
 
-            send.onClick(null);
+            UICamera.Click(send.gameObject);
             Assert.True(view.FindChild("barrage").activeSelf);
-            send.onClick(null);
+            UICamera.Click(send.gameObject);
             Assert.Equal("誓言不能为空", server.Shown[server.Shown.Count - 1]);
             view.FindInChild<UIInput>("barrage/input").value = "Forever yours";
-            send.onClick(null);
+            UICamera.Click(send.gameObject);
             Assert.False(view.IsOpened);
             server.StepUntil(() => mode.ringInfo.oathA == "Forever yours");
 
@@ -319,7 +319,7 @@ namespace Game.Tests.Social
             menu.OpenView();
             server.StepUntil(() => menu.IsOpened && (uint) Internal.Get(menu, "mapid") == 97152);
 
-            menu.FindInChild<Button>("GameObject/func/2").onClick(null);
+            UICamera.Click(menu.FindInChild<Button>("GameObject/func/2").gameObject);
             Assert.False(menu.IsOpened);
             server.StepUntil(() => map.CurMapId == 97152);
             // The wedding hall is a wedding map (type 8): the main view shows the wedding panel.

@@ -73,7 +73,7 @@ namespace Game.Tests.Social
             EnterBallroom();
             codes.Clear();
             Button quit = Singleton<MainView>.Instance.FindInChild<Button>("quit/btn_exit");
-            quit.onClick(quit.gameObject);
+            UICamera.Click(quit.gameObject);
             server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
             Assert.Equal(10000u, MeVo.instance.mapId);
             Assert.False(Singleton<MainView>.Instance.FindChild("quit").activeSelf);
@@ -112,14 +112,14 @@ namespace Game.Tests.Social
             proto_util.writeUInt(ms, 60);   // countdown
             server.Push(ms);
             server.StepUntil(() => party.gameObject.activeSelf);
-            party.onClick(party.gameObject);
+            UICamera.Click(party.gameObject);
             server.StepUntil(() => (bool) Internal.Get(view, "IsOpened"));
             Button enter = ((GameObject) Internal.Call(view, "FindChild", "btn_go")).GetComponent<Button>();
             Assert.True(enter.isEnabled);
             Assert.Equal(1, ((GameObject) Internal.Call(view, "FindChild", "mode")).transform.childCount);
 
             codes.Clear();
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             server.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
         }
     }

@@ -100,7 +100,26 @@ namespace Game.Tests.Social
 
         private static void Press(object view, string path)
         {
-            ((GameObject) Internal.Call(view, "FindChild", path)).GetComponent<Button>().onClick(null);
+            UICamera.Click((GameObject) Internal.Call(view, "FindChild", path));
+        }
+
+        /// <summary>
+        /// The team view closed by its button, then the main view's team panel, opened anew in the
+        /// main city by the team tab, as at the start.
+        /// </summary>
+        private object OpenMainTeamPanel(object info)
+        {
+            Press(info, "btn_close");
+            Internal.Fresh("com.game.module.main.MainTeam");
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(server);
+            GameObject tab = Singleton<MainLeftView>.Instance.FindChild("task/panel/btnTeam");
+            if (!tab.GetComponent<UIToggle>().value)
+            {
+                UICamera.Click(tab);
+            }
+            object panel = Internal.Instance("com.game.module.main.MainTeam");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(panel, "IsOpened"));
+            return panel;
         }
 
         /// <summary>
@@ -141,7 +160,7 @@ namespace Game.Tests.Social
             Assert.True(row.activeSelf);
             Assert.Equal("Cy", row.FindInChild<UILabel>("name").text);
 
-            row.FindInChild<Button>("btn_agree").onClick(null);
+            UICamera.Click(row.FindInChild<Button>("btn_agree").gameObject);
             server.StepUntil(() => MyTeam.list.Count == 2);
             Assert.Empty((IList) Internal.Get(mode, "ApplyList"));
             Assert.False(row.activeSelf);
@@ -164,7 +183,7 @@ namespace Game.Tests.Social
             Press(info, "addList/0");
             GameObject row = null;
             server.StepUntil(() => (bool) Internal.Get(invite, "IsOpened") && (row = (GameObject) Internal.Call(invite, "FindChild", "teamlist/grid/0")).activeSelf && row.FindInChild<UILabel>("name").text == "Bo");
-            row.FindInChild<Button>("btn_inv").onClick(null);
+            UICamera.Click(row.FindInChild<Button>("btn_inv").gameObject);
             Assert.Contains("组队邀请已发出", server.Shown);
             server.StepUntil(() => server.Shown.Contains("That player is in a team already"));
             Singleton<Com.Game.Module.Friend.FriendMode>.Instance.Clear();
@@ -197,7 +216,7 @@ namespace Game.Tests.Social
         {
             object info = CreateTeamAndOpenItsView(10002u);
             GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
-            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+            UICamera.Click(slot);
             Assert.True(((GameObject) Internal.Call(info, "FindChild", "social/Grid/btn_quit")).activeSelf);
 
             Press(info, "social/Grid/btn_quit");
@@ -218,7 +237,7 @@ namespace Game.Tests.Social
             object friends = Internal.Fresh("Com.Game.Module.Friend.FriendView");
             object info = CreateTeamAndOpenItsView(10002u);
             GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
-            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+            UICamera.Click(slot);
 
             Press(info, "social/Grid/btn_siliao");
             server.StepUntil(() => (bool) Internal.Get(friends, "IsOpened"));
@@ -234,7 +253,7 @@ namespace Game.Tests.Social
         {
             object info = CreateTeamAndOpenItsView(10002u);
             GameObject slot = ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
-            slot.GetComponent<UIWidgetContainer>().onClick(slot);
+            UICamera.Click(slot);
             Assert.True(((GameObject) Internal.Call(info, "FindChild", "social/Grid/btn_change")).activeSelf);
 
             Press(info, "social/Grid/btn_change");
@@ -272,15 +291,16 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// The leader calls the members to follow from the team view (50-24): the call is
-        /// confirmed and the follow state (50-23) turns on.
+        /// The leader calls the members to follow from the main view's team panel (50-24): the call
+        /// is confirmed and the follow state (50-23) turns on.
         /// </summary>
         [Fact]
         public void LeaderCallsTheMembersToFollow()
         {
             MeVo.instance.TeamFollowState = false;
             object info = CreateTeamAndOpenItsView(10002u);
-            Press(info, "left/btn_cf");
+            // The team view shows a leader no call: the main view's team panel has it.
+            Press(OpenMainTeamPanel(info), "btn_cf");
             server.StepUntil(() => MeVo.instance.TeamFollowState);
             Assert.Contains("已发出召唤", server.Shown);
             Assert.Contains("队员开始跟随你", server.Shown);
@@ -289,7 +309,8 @@ namespace Game.Tests.Social
 
         /// <summary>
         /// A member of Bo's team follows him from the team view (50-26): the follow state (50-23)
-        /// turns on with the member's message; stopping from the same view (50-27) turns it off.
+        /// turns on with the member's message; stopping from the main view's team panel (50-27)
+        /// turns it off.
         /// </summary>
         [Fact]
         public void MemberFollowsTheLeaderFromTheTeamViewAndStops()
@@ -304,7 +325,8 @@ namespace Game.Tests.Social
             Press(info, "left/btn_cf");
             server.StepUntil(() => MeVo.instance.TeamFollowState);
             Assert.Contains("你开始跟随队长", server.Shown);
-            Press(info, "left/btn_rmcf");
+            // The team view has no stop: the main view's team panel has it.
+            Press(OpenMainTeamPanel(info), "btn_rmcf");
             server.StepUntil(() => !MeVo.instance.TeamFollowState);
             Assert.Contains("你已取消跟随队长", server.Shown);
         }
@@ -323,7 +345,7 @@ namespace Game.Tests.Social
             Assert.Equal("Bo", row.FindInChild<UILabel>("name").text);
             Assert.Equal("的队伍(1/4)", row.FindInChild<UILabel>("Num").text);
 
-            row.FindInChild<Button>("btn_join").onClick(null);
+            UICamera.Click(row.FindInChild<Button>("btn_join").gameObject);
             server.StepUntil(() => MyTeam != null);
             Assert.Equal(90u, MyTeam.teamId);
             Game.Tests.UI.UITest.StepUntil(() => !(bool) Internal.Get(select, "IsOpened"));
@@ -428,7 +450,7 @@ namespace Game.Tests.Social
             Assert.Equal("Bo", row.FindInChild<UILabel>("name").text);
             Assert.Equal("Main city", row.FindInChild<UILabel>("target").text);
 
-            row.FindInChild<Button>("btn_agree").onClick(null);
+            UICamera.Click(row.FindInChild<Button>("btn_agree").gameObject);
             Assert.False((bool) Internal.Get(invites, "IsOpened"));
             server.StepUntil(() => MyTeam != null);
             Assert.Equal(88u, MyTeam.teamId);

@@ -55,7 +55,7 @@ namespace Game.Tests.Task
         protected static void PressTaskButton()
         {
             Button button = Singleton<NewTaskView>.Instance.FindInChild<Button>("anchor/task/btn_task");
-            button.onClick(button.gameObject);
+            UICamera.Click(button.gameObject);
         }
     }
 

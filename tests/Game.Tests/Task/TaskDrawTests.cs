@@ -43,10 +43,10 @@ namespace Game.Tests.Task
             Button turnOver = draw.FindInChild<Button>("win/bottom/btn_turnover");
             session.StepUntil(() => turnOver.gameObject.activeSelf);
 
-            turnOver.onClick(turnOver.gameObject);
+            UICamera.Click(turnOver.gameObject);
             session.StepUntil(() => (bool)Internal.Get(view, "hadShuffle"));
             Button card = draw.FindInChild<Button>("cards/2/Beimian");
-            card.onClick(card.gameObject);
+            UICamera.Click(card.gameObject);
 
             Assert.Equal("Small potion", draw.FindInChild<UILabel>("cards/2/kapai/itemName").text);
             Assert.True(draw.FindChild("cards/1/price").activeSelf);

@@ -76,7 +76,7 @@ namespace Game.Tests.Task
             session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
             UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
             tab.value = true;
-            tab.onPress(tab.gameObject, true);
+            UICamera.Press(tab.gameObject, true);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
             Singleton<TaskView>.Instance.CloseView();
         }
@@ -108,7 +108,7 @@ namespace Game.Tests.Task
             session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
             UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
             tab.value = true;
-            tab.onPress(tab.gameObject, true);
+            UICamera.Press(tab.gameObject, true);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
 
             UICamera.Click(Singleton<TaskView>.Instance.FindChild("window/right/btn_go"));

@@ -49,7 +49,7 @@ namespace Game.Tests.Trade
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
 
             Button auction = Singleton<MainTopRightView>.Instance.btnAuction;
-            auction.onClick(auction.gameObject);
+            UICamera.Click(auction.gameObject);
             session.StepUntil(() => (bool)Internal.Get(buy, "IsOpened"));
             Internal.Call(house, "CloseView");
         }

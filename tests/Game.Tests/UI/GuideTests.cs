@@ -48,7 +48,7 @@ namespace Game.Tests.UI
             Assert.Equal("Press here for your VIP chapters", Singleton<GuideView>.Instance.FindInChild<UILabel>("tip/label").text);
             Assert.Equal(GuideId, GuideScriptManager.Instance.curGuideType);
 
-            vip.onClick(vip.gameObject);
+            UICamera.Click(vip.gameObject);
             Assert.False(GuideScriptManager.Instance.IsInGuide);
             Assert.False(Singleton<GuideView>.Instance.IsOpened);
             Assert.True(GuideScriptManager.Instance.GetGuideFlag(GuideId));

@@ -50,7 +50,7 @@ namespace Game.Tests.UI
             Assert.True(MapMode.InStory);
 
             Button skip = Singleton<BlackSlideStoryView>.Instance.FindInChild<Button>("skip");
-            skip.onClick(skip.gameObject);
+            UICamera.Click(skip.gameObject);
             session.StepUntil(() => ended);
             Assert.False(MapMode.InStory);
             Assert.Null(StoryActionMgr.Instance.CurAction);

@@ -39,7 +39,7 @@ namespace Game.Tests.Welfare
 
         private void Confirm()
         {
-            view.FindInChild<Button>("btns/btn_confirm").onClick(view.FindChild("btns/btn_confirm"));
+            UICamera.Click(view.FindChild("btns/btn_confirm"));
         }
 
         [Fact]

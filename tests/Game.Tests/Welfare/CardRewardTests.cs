@@ -66,7 +66,7 @@ namespace Game.Tests.Welfare
         {
             Assert.Equal(4, mode.goodsList.Count);
 
-            Back(2).onClick(Back(2).gameObject);
+            UICamera.Click(Back(2).gameObject);
             session.StepUntil(() => mode.curGet.times == 1);
             session.Step(30);
 
@@ -76,7 +76,7 @@ namespace Game.Tests.Welfare
             GameObject finish = view.FindChild("btn_over");
             Assert.True(finish.activeSelf);
 
-            finish.GetComponent<Button>().onClick(finish);
+            UICamera.Click(finish);
             session.StepUntil(() => !view.IsOpened);
             Assert.Empty(session.Shown);
         }
@@ -84,7 +84,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedCardShowsTheErrorAndCannotBePressedAgain()
         {
-            Back(3).onClick(Back(3).gameObject);
+            UICamera.Click(Back(3).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Not enough diamonds to turn this card" }, session.Shown);

@@ -49,7 +49,7 @@ namespace Game.Tests.Welfare
             Assert.Equal("Giant slayer", rewards.Find("48501/lab_title").GetComponent<UILabel>().text);
 
             Button take = rewards.Find("48501/btn_get").GetComponent<Button>();
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             session.StepUntil(() => mode.GetBossKV(48501).state == 2);
 
             Assert.False(mode.ShowTip(485));

@@ -29,7 +29,7 @@ namespace Game.Tests.Welfare
             // An activity's entry is listed once its reply (on connecting) has come.
             page.session.StepUntil(() => !page.mode.IsOutTime(uint.Parse(entry)));
             GameObject go = page.view.FindChild("list/sv_/grid_/" + entry);
-            go.GetComponent<Button>().onClick(go);
+            UICamera.Click(go);
             page.session.StepUntil(() => Singleton<T>.Instance.IsOpened);
             return Singleton<T>.Instance;
         }
@@ -44,14 +44,14 @@ namespace Game.Tests.Welfare
             page.session.StepUntil(() => luck.text == "zl_1zl_0");
 
             Button one = wheel.FindInChild<Button>("go_info/btn_buyOne");
-            one.onClick(one.gameObject);
+            UICamera.Click(one.gameObject);
             page.session.StepUntil(() => page.mode.GetTurntableLucky() == 20);
             Assert.Equal("zl_2zl_0", luck.text);
             Assert.Equal(0.1f, wheel.FindInChild<UISprite>("go_info/sp_slider").fillAmount, 3);
             Assert.Empty(page.session.Shown);
 
             Button ten = wheel.FindInChild<Button>("go_info/btn_buyMore");
-            ten.onClick(ten.gameObject);
+            UICamera.Click(ten.gameObject);
             page.session.StepUntil(() => page.session.Shown.Count > 0);
             Assert.Equal(new[] { "Not enough diamonds to spin the wheel" }, page.session.Shown);
             Assert.Equal(20, page.mode.GetTurntableLucky());
@@ -68,7 +68,7 @@ namespace Game.Tests.Welfare
             Assert.True(take.isEnabled);
             Assert.False(rewards.FindChild("list/sv_/grid_/2").transform.Find("state/btn_get").GetComponent<Button>().isEnabled);
 
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             page.session.StepUntil(() => page.mode.GetPayGiftInfo().data.Find(x => x.index == 1).state == 2);
 
             Assert.False(page.mode.ShowTip(486));

@@ -34,6 +34,7 @@ namespace Game.Tests.Welfare
             mode = ServerSession.Fresh<ActivityMode>();
             ServerSession.Fresh<ActivityControl>();
             ServerSession.Fresh<NewServerActivityMode>();
+            ServerSession.Fresh<NewYearActivityControl>();
             ServerSession.Fresh<NewServerCelebration_BossView>();
             view = ServerSession.Fresh<CompeteActivityView>();
             ranking = ServerSession.Fresh<CompeteActivityRankView>();
@@ -50,7 +51,8 @@ namespace Game.Tests.Welfare
             Singleton<MainView>.Instance.OpenView();
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
             Button sprints = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_compete");
-            sprints.onClick(sprints.gameObject);
+            session.StepUntil(() => sprints.gameObject.activeInHierarchy);
+            UICamera.Click(sprints.gameObject);
             session.StepUntil(() => view.IsOpened);
         }
 

@@ -90,7 +90,7 @@ namespace Game.Tests.Welfare
             // The reward (3 large potions) and the 17 show items of the item's SysDigger row fill
             // the wheel's 18 slots, shuffled; pos is the reward's slot.
             object view = Internal.Instance("Assets.Scripts.com.game.module.WaBao.DiggerView");
-            dig.onClick(dig.gameObject);
+            UICamera.Click(dig.gameObject);
             server.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             List<PCustomDataType.PDiggerTreasure> result = (List<PCustomDataType.PDiggerTreasure>)Internal.Get(mode, "listDiggerResult");
             int pos = (int)Internal.Get(mode, "pos");
@@ -106,7 +106,7 @@ namespace Game.Tests.Welfare
             // 3 large potions in the new items pop-up.
             ServerSession.Fresh<CommonNewItemsAlertView>();
             Button close = NGUITools.FindInChild<Button>((GameObject)Internal.Get(view, "gameObject"), "btn_close");
-            close.onClick(close.gameObject);
+            UICamera.Click(close.gameObject);
             server.StepUntil(() => Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
             PCustomDataType.PKvt shown = ((List<PCustomDataType.PKvt>)Internal.Get(Singleton<CommonNewItemsAlertView>.Instance, "needLoadItemDataList"))[0];
             Assert.Equal(100002u, shown.key);

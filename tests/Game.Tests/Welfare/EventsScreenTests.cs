@@ -102,10 +102,10 @@ namespace Game.Tests.Welfare
                     if (child.name == id && child.GetComponent<ExperienceItem>() != null) row = child.gameObject;
                 return row != null;
             });
-            row.GetComponent<UIWidgetContainer>().onClick(row);
+            UICamera.Click(row);
             session.StepUntil(() => tips.IsOpened);
             Button join = tips.FindInChild<Button>("join");
-            join.onClick(join.gameObject);
+            UICamera.Click(join.gameObject);
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace Game.Tests.Welfare
             Assert.False(abyss.Find("join").gameObject.activeSelf);
             Assert.Equal("60级开启", abyss.Find("lvl").GetComponent<UILabel>().text);
 
-            gold.Find("join").GetComponent<Button>().onClick(gold.Find("join").gameObject);
+            UICamera.Click(gold.Find("join").gameObject);
             session.StepUntil(() => Singleton<GoldMinerView>.Instance.IsOpened);
             Assert.Empty(session.Shown);
         }
@@ -159,7 +159,7 @@ namespace Game.Tests.Welfare
             session.StepUntil(() => view.IsOpened);
 
             Button week = view.FindInChild<Button>("activitys/btn_week");
-            week.onClick(week.gameObject);
+            UICamera.Click(week.gameObject);
             Transform rows = view.FindChild("week/items/Grid").transform;
             session.StepUntil(() => rows.childCount == 2);
 
@@ -206,7 +206,7 @@ namespace Game.Tests.Welfare
             Assert.Equal("Gold rush活动已开启", notice.FindInChild<UILabel>("anchor/desc").text);
 
             Button go = notice.FindInChild<Button>("anchor/btn_use");
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => Singleton<GoldMinerView>.Instance.IsOpened);
             Assert.True(fast.clicked);
             Assert.Contains(187, codes);

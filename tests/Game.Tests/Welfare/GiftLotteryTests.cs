@@ -50,7 +50,7 @@ namespace Game.Tests.Welfare
             Assert.Equal(3001u, Internal.Get(mode, "curId"));
             Assert.Equal(ColorConst.RedText("3") + ColorConst.Color1Text("，") + ColorConst.RedText("9"), Child("left/mynum/NumScrollView/num").GetComponent<UILabel>().text);
 
-            Child("middle/btn_one").GetComponent<Button>().onClick(null);
+            UICamera.Click(Child("middle/btn_one"));
             session.StepUntil(() => codes.Contains(2));
 
             Assert.Equal(new List<int> { 3, 2 }, codes);
@@ -60,7 +60,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedDrawShowsTheErrorAndAsksNothingMore()
         {
-            Child("middle/btn_ten").GetComponent<Button>().onClick(null);
+            UICamera.Click(Child("middle/btn_ten"));
             session.StepUntil(() => session.Shown.Count > 0);
             session.Step(5);
 

@@ -51,7 +51,7 @@ namespace Game.Tests.Welfare
             Assert.True(Take(0).isEnabled);
             Assert.False(Take(1).isEnabled);
 
-            Take(0).onClick(Take(0).gameObject);
+            UICamera.Click(Take(0).gameObject);
             session.StepUntil(() => mode.ListGiftReturn[0].list[0].rewardNum == 0);
 
             Assert.False(Take(0).isEnabled);
@@ -61,7 +61,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedRowShowsTheErrorAndStillOffersItsReward()
         {
-            Take(2).onClick(Take(2).gameObject);
+            UICamera.Click(Take(2).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "These spending rewards cannot be taken" }, session.Shown);

@@ -50,7 +50,7 @@ namespace Game.Tests.Welfare
             Assert.Equal("Hundredfold", view.FindInChild<UILabel>("neikuang/down").text);
             Assert.Equal("50", view.FindInChild<UILabel>("neikuang/left").text);
 
-            view.FindInChild<Button>("btn_pay").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("btn_pay").gameObject);
             codes.Clear();
             session.PressConfirmOk();
             session.StepUntil(() => codes.Contains(ActivityMode.UPDATE_HUNDRED_GIFT));
@@ -65,7 +65,7 @@ namespace Game.Tests.Welfare
         {
             session.PushMoney(0, 10);
 
-            view.FindInChild<Button>("btn_pay").onClick(null);
+            UICamera.Click(view.FindInChild<Button>("btn_pay").gameObject);
             session.PressConfirmOk();
             object mall = Internal.Instance("com.game.module.Mall.MallMainView");
             session.StepUntil(() => (bool) Internal.Get(mall, "IsOpened"));

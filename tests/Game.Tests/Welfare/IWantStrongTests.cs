@@ -62,7 +62,7 @@ namespace Game.Tests.Welfare
 
             Button go = ways[0].Find("btn_go").GetComponent<Button>();
             Assert.True(go.isEnabled);
-            go.onClick(go.gameObject);
+            UICamera.Click(go.gameObject);
             session.StepUntil(() => Singleton<NewServerLimitGiftView>.Instance.IsOpened);
 
             Assert.False((bool) Internal.Get(view, "IsOpened"));

@@ -44,7 +44,7 @@ namespace Game.Tests.Welfare
             Button take = view.FindInChild<Button>("right_yq/tg1/btnGet");
             Assert.True(take.isEnabled);
 
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             session.StepUntil(() => mode.CodeTargets[0].state == 2);
 
             Assert.Equal(0u, mode.CodeTargets[1].state);
@@ -57,7 +57,7 @@ namespace Game.Tests.Welfare
         {
             view.FindInChild<UIInput>("right_yq/input").value = "NOPE";
             Button ok = view.FindInChild<Button>("right_yq/input/btnOk");
-            ok.onClick(ok.gameObject);
+            UICamera.Click(ok.gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This invite code does not exist" }, session.Shown);

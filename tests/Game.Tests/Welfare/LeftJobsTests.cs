@@ -50,7 +50,7 @@ namespace Game.Tests.Welfare
             UICamera.Click(tab);
             Assert.True(view.FindChild("right_hp").activeSelf);
             Button get = view.FindInChild<Button>("right_hp/btn_get");
-            get.onClick(get.gameObject);
+            UICamera.Click(get.gameObject);
             session.StepUntil(() => mode.hpflState == 2);
 
             Assert.False(tab.activeSelf);
@@ -152,7 +152,7 @@ namespace Game.Tests.Welfare
         private void Refused(Button buy, string error)
         {
             Assert.True(buy.isEnabled);
-            buy.onClick(buy.gameObject);
+            UICamera.Click(buy.gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { error }, session.Shown);
@@ -170,7 +170,7 @@ namespace Game.Tests.Welfare
         public void RefusedPurchaseShowsTheErrorAndStaysToBuy()
         {
             GameObject entry = view.FindChild("list/sv_/grid_/476");
-            entry.GetComponent<Button>().onClick(entry);
+            UICamera.Click(entry);
             session.StepUntil(() => Singleton<NewYearThayerLight>.Instance.IsOpened);
 
             Refused(Singleton<NewYearThayerLight>.Instance.FindInChild<Button>("btn_buy"), "This purchase cannot be made");
@@ -215,13 +215,13 @@ namespace Game.Tests.Welfare
             view.OpenView();
             session.StepUntil(() => view.IsOpened);
             GameObject entry = view.FindChild("list/sv_/grid_/471");
-            entry.GetComponent<Button>().onClick(entry);
+            UICamera.Click(entry);
             session.StepUntil(() => page.IsOpened);
 
             Assert.Equal("3", page.FindInChild<UILabel>("lab_remainTimes").text);
             Button challenge = page.FindInChild<Button>("btn_challenge");
             Assert.True(challenge.isEnabled);
-            challenge.onClick(challenge.gameObject);
+            UICamera.Click(challenge.gameObject);
             session.StepUntil(() => Singleton<MapMode>.Instance.CurMapId == 99737);
 
             Assert.False(view.IsOpened);

@@ -53,7 +53,7 @@ namespace Game.Tests.Welfare
             Assert.Equal(StatusReward.Get, page.statusList[1]);
             Assert.True(mode.LevelTips);
 
-            page.itemDic[0].btn_get.onClick(page.itemDic[0].btn_get.gameObject);
+            UICamera.Click(page.itemDic[0].btn_get.gameObject);
             session.StepUntil(() => codes.Contains(ActivityMode.LEVEL_GIFT_AWAR));
             session.Step(2);
 
@@ -67,7 +67,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedGiftShowsTheErrorAndStaysToTake()
         {
-            page.itemDic[1].btn_get.onClick(page.itemDic[1].btn_get.gameObject);
+            UICamera.Click(page.itemDic[1].btn_get.gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This level gift is already taken" }, session.Shown);

@@ -73,7 +73,7 @@ namespace Game.Tests.Welfare
             session.StepUntil(() => view.IsOpened);
 
             Transform entry = view.FindChild("R/root/list/sv_/grid_").transform.GetChild(0);
-            entry.GetComponent<Button>().onClick(entry.gameObject);
+            UICamera.Click(entry.gameObject);
             session.StepUntil(() => events.IsOpened);
 
             Assert.False(view.IsOpened);
@@ -82,7 +82,7 @@ namespace Game.Tests.Welfare
 
             Transform join = EventsScreenTests.Row(events, "9102").Find("join");
             Assert.Equal("未开启", join.GetComponent<Button>().label.text);
-            join.GetComponent<Button>().onClick(join.gameObject);
+            UICamera.Click(join.gameObject);
             session.StepUntil(() => details.IsOpened);
             Assert.Equal("Night raid", details.FindInChild<UILabel>("title").text);
             Assert.Empty(session.Shown);

@@ -47,7 +47,7 @@ namespace Game.Tests.Welfare
             Assert.False(page.itemDic[2].btn_get.isEnabled);
             Assert.True(mode.CheckActTips(1001));
 
-            page.itemDic[1].btn_get.onClick(page.itemDic[1].btn_get.gameObject);
+            UICamera.Click(page.itemDic[1].btn_get.gameObject);
             session.StepUntil(() => mode.loginActivityList[1001].status[1].state == 2);
             session.Step(2);
 
@@ -57,12 +57,13 @@ namespace Game.Tests.Welfare
         }
 
         [Fact]
-        public void RefusedDayShowsTheErrorAndStaysAsItWas()
+        public void DayNotOpenYetTakesNoPressAndStaysAsItWas()
         {
-            page.itemDic[2].btn_get.onClick(page.itemDic[2].btn_get.gameObject);
-            session.StepUntil(() => session.Shown.Count > 0);
+            // Its button is disabled: the press asks nothing (the server would refuse it).
+            UICamera.Click(page.itemDic[2].btn_get.gameObject);
+            session.Step(5);
 
-            Assert.Equal(new[] { "This login reward is not open yet" }, session.Shown);
+            Assert.Empty(session.Shown);
             Assert.Equal(0u, mode.loginActivityList[1001].status[2].state);
             Assert.Equal(StatusReward.NotToTime, page.statusList[2]);
         }

@@ -37,7 +37,7 @@ namespace Game.Tests.Welfare
         public void Spin()
         {
             GameObject spin = view.FindChild("LordTreasure/left/laohujibg/btn");
-            spin.GetComponent<Button>().onClick(spin);
+            UICamera.Click(spin);
         }
 
         public void Dispose()

@@ -37,7 +37,7 @@ namespace Game.Tests.Welfare
         private void Spin()
         {
             GameObject spin = view.FindChild("btn_openOne");
-            spin.GetComponent<Button>().onClick(spin);
+            UICamera.Click(spin);
         }
 
         [Fact]

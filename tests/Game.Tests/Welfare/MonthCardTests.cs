@@ -61,7 +61,7 @@ namespace Game.Tests.Welfare
             Assert.Equal("剩余天数：[129f31]25天", page.view.FindInChild<UILabel>("daysLeft").text);
             Assert.True(page.Claim.activeSelf);
 
-            page.Claim.GetComponent<Button>().onClick(page.Claim);
+            UICamera.Click(page.Claim);
             page.session.StepUntil(() => page.mode.remainDays == 24);
 
             Assert.False(page.mode.monthlyCardTip);
@@ -86,7 +86,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedRewardShowsTheErrorAndTheSlotStillOffersIt()
         {
-            page.Claim.GetComponent<Button>().onClick(page.Claim);
+            UICamera.Click(page.Claim);
             page.session.StepUntil(() => page.session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Today's monthly card reward is already taken" }, page.session.Shown);

@@ -68,7 +68,7 @@ namespace Game.Tests.Welfare
             Assert.Equal("Be among the first five to reach level 30", page.Tier(0).transform.Find("lab_name").GetComponent<UILabel>().text);
             Button take = page.Tier(0).transform.Find("state/go_state_0/btn_get").GetComponent<Button>();
             Assert.True(take.isEnabled);
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             page.session.StepUntil(() => page.mode.GetBloodList().Find(x => x.id == 1).state == 2);
 
             Assert.False(page.mode.ShowTip(488));
@@ -83,13 +83,13 @@ namespace Game.Tests.Welfare
             Transform grid = page.view.FindChild("list/sv_/grid_").transform;
             page.session.StepUntil(() => grid.childCount == 2);
             GameObject entry = page.view.FindChild("list/sv_/grid_/487");
-            entry.GetComponent<Button>().onClick(entry);
+            UICamera.Click(entry);
             page.session.StepUntil(() => Singleton<NewServerCelebration_WeddingView>.Instance.IsOpened);
             Assert.False(Singleton<NewServerCelebration_BloodView>.Instance.IsOpened);
             Button take = Singleton<NewServerCelebration_WeddingView>.Instance.FindInChild<Button>("go_card/btn_gotoMarry");
             Assert.Equal("[fff6c7]领取奖励", take.label.text);
 
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             page.session.StepUntil(() => page.mode.GetMarryAwardState() == 2);
 
             Assert.False(take.isEnabled);
@@ -114,7 +114,7 @@ namespace Game.Tests.Welfare
         public void RefusedTierShowsTheErrorAndStaysToTake()
         {
             Button take = page.Tier(0).transform.Find("state/go_state_0/btn_get").GetComponent<Button>();
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             page.session.StepUntil(() => page.session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This tier is not reached yet" }, page.session.Shown);

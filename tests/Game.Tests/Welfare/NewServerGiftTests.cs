@@ -47,7 +47,7 @@ namespace Game.Tests.Welfare
             Assert.True(Buy(1).isEnabled);
             Assert.False(Buy(2).isEnabled);
 
-            Buy(0).onClick(Buy(0).gameObject);
+            UICamera.Click(Buy(0).gameObject);
             session.StepUntil(() => mode.IsBuyedWithGiftType(1));
 
             // Pack 3 is the only one left and comes first.
@@ -61,7 +61,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedPackShowsTheErrorAndStaysToBuy()
         {
-            Buy(1).onClick(Buy(1).gameObject);
+            UICamera.Click(Buy(1).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Not enough diamonds for this pack" }, session.Shown);

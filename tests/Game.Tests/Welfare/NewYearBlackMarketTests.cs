@@ -24,7 +24,7 @@ namespace Game.Tests.Welfare
             // The market's entry is listed once its end time (29_114, on connecting) has come.
             page.session.StepUntil(() => !page.mode.IsOutTime(474));
             GameObject entry = page.view.FindChild("list/sv_/grid_/474");
-            entry.GetComponent<Button>().onClick(entry);
+            UICamera.Click(entry);
             page.session.StepUntil(() => market.IsOpened);
             goods = market.FindChild("list/sv_/grid_").transform;
             page.session.StepUntil(() => goods.childCount == 2);
@@ -47,7 +47,7 @@ namespace Game.Tests.Welfare
             Assert.True(Buy("7401").isEnabled);
             Assert.False(Buy("7402").isEnabled);
 
-            Buy("7401").onClick(Buy("7401").gameObject);
+            UICamera.Click(Buy("7401").gameObject);
             page.session.StepUntil(() => page.mode.GetBlackMarketGoodsRemainBuyTimes(7401) == 2);
 
             Assert.Equal(4u, page.mode.GetBlackMarketGoodsList().Find(x => x.id == 7401).remainTimes);
@@ -59,7 +59,7 @@ namespace Game.Tests.Welfare
         public void RefusedRefreshShowsTheErrorAndKeepsTheGoods()
         {
             Button refresh = market.FindInChild<Button>("refresh/btn_refresh");
-            refresh.onClick(refresh.gameObject);
+            UICamera.Click(refresh.gameObject);
             page.session.StepUntil(() => page.session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Not enough diamonds to refresh the market" }, page.session.Shown);

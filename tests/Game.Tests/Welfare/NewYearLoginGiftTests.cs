@@ -74,7 +74,7 @@ namespace Game.Tests.Welfare
             Assert.True(page.rows.GetChild(2).Find("get").gameObject.activeSelf);
             Assert.True(page.mode.ShowTip(468));
 
-            page.Take(0).onClick(page.Take(0).gameObject);
+            UICamera.Click(page.Take(0).gameObject);
             page.session.StepUntil(() => page.mode.LoginInfo.Find(g => g.id == 6802).state == 2);
 
             Assert.False(page.mode.ShowTip(468));
@@ -99,7 +99,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedGiftShowsTheErrorAndStaysToTake()
         {
-            page.Take(0).onClick(page.Take(0).gameObject);
+            UICamera.Click(page.Take(0).gameObject);
             page.session.StepUntil(() => page.session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This login gift is not ready yet" }, page.session.Shown);

@@ -25,7 +25,7 @@ namespace Game.Tests.Welfare
             // The recharge entry is listed once its rewards (29_14, on connecting) have come.
             page.session.StepUntil(() => !page.mode.IsOutTime(473));
             GameObject entry = page.view.FindChild("list/sv_/grid_/473");
-            entry.GetComponent<Button>().onClick(entry);
+            UICamera.Click(entry);
             NewYear_PayAwardView rewards = Singleton<NewYear_PayAwardView>.Instance;
             page.session.StepUntil(() => rewards.IsOpened);
             Transform rows = rewards.FindChild("list/sv_/grid_").transform;
@@ -34,7 +34,7 @@ namespace Game.Tests.Welfare
             Assert.True(take.isEnabled);
             Assert.False(rows.Find("2/state/btn_get").GetComponent<Button>().isEnabled);
 
-            take.onClick(take.gameObject);
+            UICamera.Click(take.gameObject);
             page.session.StepUntil(() => page.mode.GetPayGiftInfo().data.Find(x => x.index == 1).state == 2);
 
             Assert.False(page.mode.ShowTip(473));

@@ -47,7 +47,7 @@ namespace Game.Tests.Welfare
             Assert.False(Singleton<WaitingView>.Instance.IsOpened);
             Assert.True(mode.ShowOnlineGiftTips);
 
-            Take(0).onClick(Take(0).gameObject);
+            UICamera.Click(Take(0).gameObject);
             session.StepUntil(() => mode.OnlineGiftList.Contains(1));
 
             Assert.False(mode.ShowOnlineGiftTips);
@@ -57,7 +57,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void GiftNotYetReachedIsRefused()
         {
-            Take(1).onClick(Take(1).gameObject);
+            UICamera.Click(Take(1).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This online gift is not reached yet" }, session.Shown);

@@ -53,7 +53,7 @@ namespace Game.Tests.Welfare
             Transform row = today.GetChild(0);
             Assert.Equal("领取", row.Find("btn_get").GetComponent<Button>().label.text);
 
-            row.Find("btn_get").GetComponent<Button>().onClick(null);
+            UICamera.Click(row.Find("btn_get").gameObject);
             session.StepUntil(() => row.Find("ico_lingqu").gameObject.activeSelf);
 
             Assert.False(row.Find("btn_get").gameObject.activeSelf);
@@ -66,7 +66,7 @@ namespace Game.Tests.Welfare
         public void RefusedRowShowsTheErrorAndStaysToTake()
         {
             Transform row = today.GetChild(1);
-            row.Find("btn_get").GetComponent<Button>().onClick(null);
+            UICamera.Click(row.Find("btn_get").gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This recharge reward is not reached yet" }, session.Shown);

@@ -49,7 +49,7 @@ namespace Game.Tests.Welfare
             Assert.False(page.itemDic[1].btn_get.isEnabled);
             Assert.True(mode.CheckReturnLandingGiftTips());
 
-            page.itemDic[0].btn_get.onClick(page.itemDic[0].btn_get.gameObject);
+            UICamera.Click(page.itemDic[0].btn_get.gameObject);
             session.StepUntil(() => page.statusList[0] == StatusReward.OK);
 
             Assert.Equal(2, mode.ReturnLandingList[0].list[0].landStatus);
@@ -62,7 +62,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedRewardShowsTheErrorAndStaysToTake()
         {
-            page.itemDic[2].btn_get.onClick(page.itemDic[2].btn_get.gameObject);
+            UICamera.Click(page.itemDic[2].btn_get.gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "This return reward is already taken" }, session.Shown);

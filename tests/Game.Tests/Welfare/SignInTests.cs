@@ -135,7 +135,7 @@ namespace Game.Tests.Welfare
             Assert.True(page.mode.ShowTips);
 
             page.codes.Clear();
-            milestone.GetComponent<Button>().onClick(milestone.gameObject);
+            UICamera.Click(milestone.gameObject);
             page.session.StepUntil(() => page.codes.Contains(page.mode.UPDATE_SIGN));
 
             Assert.Equal(new List<int> { page.mode.UPDATE_GETSIGNREAWARD, page.mode.UPDATE_SIGN }, page.codes);

@@ -63,11 +63,11 @@ namespace Game.Tests.Welfare
             Assert.Equal("今日充值进度(30/98)", Child("progress").GetComponent<UILabel>().text);
 
             Button tier = Child("btn_get").GetComponent<Button>();
-            tier.onClick(tier.gameObject);
+            UICamera.Click(tier.gameObject);
             session.StepUntil(() => mode.dailyPayList[1].state == 2);
             Assert.True(Child("menu/2").GetComponent<UIToggle>().value);
 
-            Row(0).onClick(Row(0).gameObject);
+            UICamera.Click(Row(0).gameObject);
             session.StepUntil(() => mode.totalPayList[0].state == 2);
             Assert.Equal("已领取", Row(0).label.text);
             Assert.Empty(session.Shown);
@@ -76,7 +76,7 @@ namespace Game.Tests.Welfare
         [Fact]
         public void RefusedRowShowsTheErrorAndStaysToTake()
         {
-            Row(1).onClick(Row(1).gameObject);
+            UICamera.Click(Row(1).gameObject);
             session.StepUntil(() => session.Shown.Count > 0);
 
             Assert.Equal(new[] { "Not enough top-up days for this reward" }, session.Shown);

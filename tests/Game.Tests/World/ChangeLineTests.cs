@@ -56,12 +56,12 @@ namespace Game.Tests.World
         public void PressingALineTakesThePlayerToThatLineOfTheSameMap()
         {
             Button lineButton = Singleton<MainLeftView>.Instance.FindInChild<Button>("map/line");
-            lineButton.onClick(lineButton.gameObject);
+            UICamera.Click(lineButton.gameObject);
             session.StepUntil(() => Singleton<ChangeLineView>.Instance.IsOpened);
             Assert.Equal(1u, Singleton<SystemSettingMode>.Instance.My_instance);
 
             Button line2 = Singleton<ChangeLineView>.Instance.m_grid.transform.GetChild(1).GetComponent<Button>();
-            line2.onClick(line2.gameObject);
+            UICamera.Click(line2.gameObject);
             session.StepUntil(() => codes.Contains(MapMode.UPDATE_CHANGE_SCENE_OVER));
             Assert.Equal(2u, Singleton<MapMode>.Instance.Line);
             Assert.Equal(10000u, MapParser.Instance.MapId);

@@ -59,12 +59,12 @@ namespace Game.Tests.World
             Assert.Equal(2, grid.transform.childCount);
 
             Button open = view.FindInChild<Button>("btn_open");
-            open.onClick(open.gameObject);
+            UICamera.Click(open.gameObject);
             server.StepUntil(() => model.IsOpen());
             Assert.Equal("续费助手", open.label.text);
 
             Button row = NGUITools.FindInChild<Button>(grid.transform.GetChild(0).gameObject, "btn_state");
-            row.onClick(row.gameObject);
+            UICamera.Click(row.gameObject);
             server.StepUntil(() => model.IsOpen(2, false));
         }
     }

@@ -58,7 +58,7 @@ namespace Game.Tests.World
         internal static void PressWorldMapEntry(ServerSession session, int index)
         {
             Button map = Singleton<MainLeftView>.Instance.FindInChild<Button>("map");
-            map.onClick(map.gameObject);
+            UICamera.Click(map.gameObject);
             object view = Internal.Instance("Assets.Scripts.com.game.module.Map.MapView");
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             GameObject mapView = (GameObject)Internal.Get(view, "gameObject");
@@ -67,7 +67,7 @@ namespace Game.Tests.World
             Assert.True((bool)Internal.Get(world, "IsOpened"));
 
             UIWidgetContainer entry = mapView.FindInChild<UIWidgetContainer>("worldMap/" + index);
-            entry.onPress(entry.gameObject, true);
+            UICamera.Press(entry.gameObject, true);
             Assert.False((bool)Internal.Get(view, "IsOpened"));
         }
 
