@@ -1,4 +1,5 @@
 using System;
+using com.game.module.main;
 using com.game.module.test;
 using Com.Game.Module.Activity;
 using Game.Tests.Net;
@@ -36,9 +37,9 @@ namespace Game.Tests.Welfare
         public void BossRewardIsTakenFromTheRankSprintsBossPanel()
         {
             CompeteActivityView sprints = ServerSession.Fresh<CompeteActivityView>();
-            // As the main view's rank-sprint button does.
-            Singleton<ActivityMode>.Instance.IsOpenActivity = true;
-            Singleton<ActivityControl>.Instance.RequestRankOpenActivityInfo();
+            // The main view's rank-sprint button, shown while the boss activity (485) runs.
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.FindChild("container/content/horizontal/btn_compete"));
             session.StepUntil(() => sprints.IsOpened);
 
             UICamera.Click(sprints.FindChild("left/grid_left/boss"));
