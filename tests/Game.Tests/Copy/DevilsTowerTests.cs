@@ -62,7 +62,7 @@ namespace Game.Tests.Copy
             UICamera.Click(tower.FindChild("right/group/grid/0"));
 
             Button enter = tower.FindInChild<Button>("bottom/btn_enter");
-            enter.onClick(enter.gameObject);
+            UICamera.Click(enter.gameObject);
             session.StepUntil(() => map.CurMapId == 40711 && floor.IsOpened);
             Assert.False(tower.IsOpened);
             // The floor's start countdown (3 s) runs out and the fight begins: the battle view's
