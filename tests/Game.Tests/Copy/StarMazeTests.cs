@@ -57,7 +57,7 @@ namespace Game.Tests.Copy
             session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened);
             Button maze = Singleton<MainTopRightView>.Instance.FindInChild<Button>("container/content/horizontal/btn_act_158");
             session.StepUntil(() => maze.gameObject.activeSelf);
-            maze.onClick(maze.gameObject);
+            UICamera.Click(maze.gameObject);
             session.StepUntil(() => map.CurMapId == 98001 && Singleton<com.game.module.battle.BattleView>.Instance.IsOpened);
             // In the maze the server opens its portals (74_6 u32 info: 1).
             MemoryStream open = new MemoryStream();
@@ -67,9 +67,11 @@ namespace Game.Tests.Copy
             session.Push(open);
             session.StepUntil(() => StarMazeMode.Instance.CanEnter);
 
-            // The sealed portal (tile 9, 8); off it (tile 5, 5), then the open one (tile 1, 8).
+            // The sealed portal (tile 9, 8), stood on past its timed open (1.5 s), which asks for
+            // no map; off it (tile 5, 5), then the open one (tile 1, 8).
             AppMap.Instance.me.SetTilePos(9, 8);
             session.StepUntil(() => session.LastMessage == "This portal is sealed");
+            session.Step(60);
             AppMap.Instance.me.SetTilePos(5, 5);
             session.Step(2);
             AppMap.Instance.me.SetTilePos(1, 8);
