@@ -83,10 +83,12 @@ namespace Game.Tests.Task
 
         /// <summary>
         /// In the main city (its layout places npc 100001), the task view's go button walks the
-        /// hero to the done main quest's npc, whose dialog opens on the quest once in reach.
+        /// hero to the done main quest's npc, whose dialog opens on the quest once in reach; its
+        /// task button hands the quest in, then takes the next, and the waiting view it opens
+        /// closes on each reply.
         /// </summary>
         [Fact]
-        public void GoButtonWalksToTheQuestNpcAndOpensItsDialog()
+        public void GoButtonWalksToTheQuestNpcWhoseDialogHandsItInAndTakesTheNext()
         {
             ActionMgr.initActData(UnityEngine.Resources.Load<UnityEngine.TextAsset>("actiondata").bytes);
             ServerSession.Listen<Com.Game.Module.Role.RoleControl>();
@@ -114,6 +116,20 @@ namespace Game.Tests.Task
             UICamera.Click(Singleton<TaskView>.Instance.FindChild("window/right/btn_go"));
             session.StepUntil(() => Singleton<NewTaskOrNpc.NewTaskView>.Instance.IsOpened);
             Assert.Equal(MainTaskId, Singleton<com.game.module.NpcDialog.NpcDialogModel>.Instance.CurrentTaskVo.TaskId);
+
+            UICamera.Click(Singleton<NewTaskOrNpc.NewTaskView>.Instance.FindChild("anchor/task/btn_task"));
+            Assert.True(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+            session.StepUntil(() => model.GetTaskVoById(MainTaskId) == null);
+            Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+
+            // The next main quest, taken there the same way: the waiting view closes on its accept.
+            tab.onPress(tab.gameObject, true);
+            session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
+            UICamera.Click(Singleton<TaskView>.Instance.FindChild("window/right/btn_go"));
+            session.StepUntil(() => Singleton<NewTaskOrNpc.NewTaskView>.Instance.IsOpened);
+            UICamera.Click(Singleton<NewTaskOrNpc.NewTaskView>.Instance.FindChild("anchor/task/btn_task"));
+            session.StepUntil(() => model.GetTaskVoById(NextMainTaskId).Statu == TaskStatu.StatuAccepted);
+            Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.IO;
 using com.game.module.test;
 using Com.Game.Module.Story;
+using Com.Game.Module.Waiting;
 using com.game.Public.LevelUpEffect;
 using com.net.interfaces;
 using Proto;
@@ -58,9 +59,11 @@ namespace com.game.module.Task
             Singleton<TaskModel>.Instance.UpdateTaskInfo(msg);
         }
 
-        //接受任务: a story may belong to the task accepted (quest_add).
+        //接受任务: the waiting view NewTaskView opened on the accept closes; a story may belong to
+        // the task accepted (quest_add).
         private void ReceiveTaskAccept(INetData data)
         {
+            Singleton<WaitingView>.Instance.CloseView();
             TaskAcceptMsg_6_2 msg = new TaskAcceptMsg_6_2();
             msg.read(data.GetMemoryStream());
             Singleton<TaskModel>.Instance.UpdateTaskInfo(msg);
@@ -75,10 +78,12 @@ namespace com.game.module.Task
             Singleton<TaskModel>.Instance.UpdataTaskInfo(msg);
         }
 
-        //提交任务: the finish effect starts playing, the next queued tasks are accepted and a
-        // story may belong to the task handed in (quest_finished).
+        //提交任务: the waiting view NewTaskView opened on the hand-in closes, the finish effect
+        // starts playing, the next queued tasks are accepted and a story may belong to the task
+        // handed in (quest_finished).
         private void ReceiveTaskCommit(INetData data)
         {
+            Singleton<WaitingView>.Instance.CloseView();
             TaskCommitMsg_6_4 msg = new TaskCommitMsg_6_4();
             msg.read(data.GetMemoryStream());
             IsFinishEfffectPlaying = true;
