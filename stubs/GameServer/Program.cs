@@ -68,6 +68,8 @@ namespace GameServerStandIn
         private string name;
         /// <summary>The `later` frames of the last request's rule, sent after the next request.</summary>
         private List<Reply> later = new List<Reply>();
+        /// <summary>The `once` rules this connection has had answered.</summary>
+        private HashSet<Rule> spent = new HashSet<Rule>();
 
         public Connection(Socket socket, Script script)
         {
@@ -117,7 +119,7 @@ namespace GameServerStandIn
                     continue;
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
-                Rule rule = script.Find(cmd, body);
+                Rule rule = script.Find(cmd, body, spent);
                 List<Reply> due = later;
                 later = new List<Reply>();
                 if (rule == null)
@@ -135,6 +137,10 @@ namespace GameServerStandIn
         /// <summary>Sends the rule's replies; false when the rule closes the connection.</summary>
         private bool Apply(Rule rule)
         {
+            if (rule.Once)
+            {
+                spent.Add(rule);
+            }
             Send(rule.Replies);
             later.AddRange(rule.Later);
             if (rule.SetsCrypto)

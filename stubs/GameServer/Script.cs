@@ -24,6 +24,8 @@ namespace GameServerStandIn
         public bool SetsCrypto;
         public uint Crypto;
         public bool Close;
+        /// <summary>Answers once a connection; a later match falls to the next rule.</summary>
+        public bool Once;
     }
 
     internal class Script
@@ -82,6 +84,10 @@ namespace GameServerStandIn
                     {
                         rule.Close = true;
                     }
+                    else if (t[0] == "once")
+                    {
+                        rule.Once = true;
+                    }
                     else
                     {
                         throw new FormatException("unknown statement '" + t[0] + "'");
@@ -101,10 +107,11 @@ namespace GameServerStandIn
             return Rules.Find(r => r.OnConnect);
         }
 
-        /// <summary>The first rule for cmd whose values begin the body, or null.</summary>
-        public Rule Find(uint cmd, byte[] body)
+        /// <summary>The first rule for cmd whose values begin the body, spent once rules
+        /// skipped, or null.</summary>
+        public Rule Find(uint cmd, byte[] body, ICollection<Rule> spent)
         {
-            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && StartsWith(body, r.Prefix));
+            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && !spent.Contains(r) && StartsWith(body, r.Prefix));
         }
 
         private static bool StartsWith(byte[] body, byte[] prefix)

@@ -65,13 +65,16 @@ namespace Game.Tests.Welfare
         }
 
         [Fact]
-        public void RefusedGiftShowsTheErrorAndStaysNotTaken()
+        public void TakenGiftShowsTakenAndASecondClaimIsRefused()
         {
+            UILabel label = page.FindInChild<UILabel>("gift/0/buy/label");
+            UICamera.Click(page.FindChild("gift/0/buy"));
+            session.StepUntil(() => label.text == "已购买");
+
             UICamera.Click(page.FindChild("gift/0/buy"));
             session.StepUntil(() => session.Shown.Count > 0);
-
             Assert.Equal(new[] { "Today's gift is already taken" }, session.Shown);
-            Assert.Equal(0u, mode.DailyGiftlist[0].state);
+            Assert.Equal("已购买", label.text);
         }
 
         [Fact]
