@@ -28,6 +28,11 @@ namespace Game.Tests.Trade
             ServerSession.Fresh<MallControl>();
             ServerSession.Fresh<MallShopView>();
             view = ServerSession.Fresh<FristPayGiftView>();
+            // The hero as login sets him, with the models' action data the start loads: a day's
+            // title shows over his clone.
+            ActionMgr.initActData(Resources.Load<TextAsset>("actiondata").bytes);
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
             // The player's way in: the main view's first-recharge button.
             MapParser.Instance.MapId = 10000;
             Singleton<MainView>.Instance.OpenView();
@@ -68,6 +73,12 @@ namespace Game.Tests.Trade
         {
             Open("firstpay_unpaid.script");
             Assert.True(Shown("前往充值"));
+            // The day shows its reward (day 1: two small potions) and title; day 2 its own reward.
+            Transform cells = view.FindChild("go_root/grid_item").transform;
+            Assert.Equal(100001u, cells.GetChild(0).GetComponent<ItemContainer>().GoodsId);
+            Assert.Equal("首充", view.FindInChild<UILabel>("go_root/go_model_root/lab_title").text);
+            UICamera.Click(view.FindChild("go_root/go_days/btn_day_2"));
+            Assert.Equal(100002u, cells.GetChild(0).GetComponent<ItemContainer>().GoodsId);
 
             UICamera.Click(view.FindChild("go_root/btn_get"));
             session.StepUntil(() => MallShopView.Instance.IsOpened);
