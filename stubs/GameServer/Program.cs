@@ -70,6 +70,8 @@ namespace GameServerStandIn
         private List<Reply> later = new List<Reply>();
         /// <summary>The `once` rules this connection has had answered.</summary>
         private HashSet<Rule> spent = new HashSet<Rule>();
+        /// <summary>The commands of the requests this connection has had answered.</summary>
+        private HashSet<uint> answered = new HashSet<uint>();
 
         public Connection(Socket socket, Script script)
         {
@@ -119,7 +121,7 @@ namespace GameServerStandIn
                     continue;
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
-                Rule rule = script.Find(cmd, body, spent);
+                Rule rule = script.Find(cmd, body, spent, answered);
                 List<Reply> due = later;
                 later = new List<Reply>();
                 if (rule == null)
@@ -134,13 +136,15 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>Sends the rule's replies; false when the rule closes the connection.</summary>
+        /// <summary>Sends the rule's replies (a once rule is spent, its command answered); false when
+        /// the rule closes the connection.</summary>
         private bool Apply(Rule rule)
         {
             if (rule.Once)
             {
                 spent.Add(rule);
             }
+            answered.Add(rule.Cmd);
             Send(rule.Replies);
             later.AddRange(rule.Later);
             if (rule.SetsCrypto)

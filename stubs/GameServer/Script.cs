@@ -26,6 +26,8 @@ namespace GameServerStandIn
         public bool Close;
         /// <summary>Answers once a connection; a later match falls to the next rule.</summary>
         public bool Once;
+        /// <summary>Answers only after a request of this command was answered (0: always).</summary>
+        public uint After;
     }
 
     internal class Script
@@ -88,6 +90,10 @@ namespace GameServerStandIn
                     {
                         rule.Once = true;
                     }
+                    else if (t[0] == "after")
+                    {
+                        rule.After = ParseCommand(t[1]);
+                    }
                     else
                     {
                         throw new FormatException("unknown statement '" + t[0] + "'");
@@ -107,11 +113,11 @@ namespace GameServerStandIn
             return Rules.Find(r => r.OnConnect);
         }
 
-        /// <summary>The first rule for cmd whose values begin the body, spent once rules
-        /// skipped, or null.</summary>
-        public Rule Find(uint cmd, byte[] body, ICollection<Rule> spent)
+        /// <summary>The first rule for cmd whose values begin the body, spent once rules and
+        /// rules after a command not yet answered skipped, or null.</summary>
+        public Rule Find(uint cmd, byte[] body, ICollection<Rule> spent, ICollection<uint> answered)
         {
-            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && !spent.Contains(r) && StartsWith(body, r.Prefix));
+            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && !spent.Contains(r) && (r.After == 0 || answered.Contains(r.After)) && StartsWith(body, r.Prefix));
         }
 
         private static bool StartsWith(byte[] body, byte[] prefix)

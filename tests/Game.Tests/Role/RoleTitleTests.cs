@@ -28,9 +28,10 @@ namespace Game.Tests.Role
 
         /// <summary>
         /// The eternal tower's title button (the tower opened by the events screen's daily row 514)
-        /// opens the role window on its title panel, which asks for the held title (132_1); the
-        /// panel's upgrade button sends 132_2 and the answer moves RoleTitleMode to the next title,
-        /// raising UPDATE_TITLE_UP, and the panel shows its grade.
+        /// opens the role window on its title panel, which asks for the held title (132_1: none);
+        /// the panel's upgrade button sends 132_2 and the answer moves RoleTitleMode to the first
+        /// title, raising UPDATE_TITLE_UP: the panel shows its grade and the upgrade window the
+        /// title reached. Opened again, the panel is told the same title.
         /// </summary>
         [Fact]
         public void UpgradePressedInTitleViewMovesToTheNextTitle()
@@ -43,19 +44,28 @@ namespace Game.Tests.Role
             MysteriousPlacesView tower = ServerSession.Fresh<MysteriousPlacesView>();
             Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(client, "514");
             client.StepUntil(() => tower.IsOpened);
-            UICamera.Click(tower.FindChild("go_towerRoot/go_can/btn_title"));
-            client.StepUntil(() => mode.currentTitle == 13);
-            Assert.True(view.IsOpened);
-            Assert.Equal(104u, mode.nextTitleVo.title);
-
             List<int> codes = client.Record(mode);
+            UICamera.Click(tower.FindChild("go_towerRoot/go_can/btn_title"));
+            client.StepUntil(() => view.IsOpened && codes.Contains(RoleTitleMode.UPDATE_INFO));
+            Assert.Equal(101u, mode.nextTitleVo.title);
+
+            codes.Clear();
             UICamera.Click(view.FindChild("bottom/bottomMain/btn_upgrade"));
             client.StepUntil(() => codes.Count > 0);
 
             Assert.Equal(new List<int> { RoleTitleMode.UPDATE_TITLE_UP }, codes);
-            Assert.Equal(14u, mode.currentTitle);
-            Assert.Equal(4u, mode.currentRank);
-            Assert.Equal(4u, view.ViewRank);
+            Assert.Equal(101u, mode.currentTitle);
+            Assert.Equal(1u, mode.currentRank);
+            Assert.Equal(1u, view.ViewRank);
+            Assert.Equal("Grade one", view.FindInChild<UILabel>("middle/RoleTitleUpView/txt/title_up/after").text);
+
+            codes.Clear();
+            UICamera.Click(Singleton<RoleView>.Instance.FindChild("btn_close"));
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(client, "514");
+            client.StepUntil(() => tower.IsOpened);
+            UICamera.Click(tower.FindChild("go_towerRoot/go_can/btn_title"));
+            client.StepUntil(() => view.IsOpened && codes.Contains(RoleTitleMode.UPDATE_INFO));
+            Assert.Equal(101u, mode.currentTitle);
         }
 
         /// <summary>
@@ -73,7 +83,7 @@ namespace Game.Tests.Role
 
         /// <summary>
         /// The medicine panel's use button on the large potion (in the bag, used once of the five
-        /// times title 13 allows) sends it (132_11); the server takes it and the medicines used
+        /// times title 103 allows) sends it (132_11); the server takes it and the medicines used
         /// are asked again (132_10): RoleTitleMode raises UPDATE_USE_ITEM and UPDATE_MEDICINE.
         /// </summary>
         [Fact]
@@ -81,7 +91,7 @@ namespace Game.Tests.Role
         {
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
             // The held title, as the start's 132_1 answer sets it.
-            mode.currentTitle = 13;
+            mode.currentTitle = 103;
             mode.MedicineList = new List<PKeyValue>();
             ServerSession.Listen<GoodsControl>();
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
