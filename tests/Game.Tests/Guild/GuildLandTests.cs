@@ -76,6 +76,18 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void OpenedHallIsToldItsPrayersStatesHiringAndApplicants()
+        {
+            GuildMode mode = Singleton<GuildMode>.Instance;
+            session.StepUntil(() => mode.GetPrayInfoByType(3) != null && mode.canSalary && mode.hiringTimes == 3 && mode.VerifyList != null);
+            Assert.Equal(1, mode.GetPrayInfoByType(1).maxPrayTimes);
+            Assert.Equal((byte)GuildPosition.LEADER, mode.Pos);
+            Assert.True(mode.canSign);
+            Assert.Equal(100u, mode.hiringCost);
+            Assert.Empty(mode.VerifyList);
+        }
+
+        [Fact]
         public void WarTabSignsUpAndOnTheWarsDayEntersTheFieldWhereTheWarPanelOpens()
         {
             UICamera.Click(hall.FindChild("togActivity/ckb_war"));

@@ -34,8 +34,10 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7943u, Fun_31_7);
             AppNet.main.addCMD(7944u, Fun_31_8);
             AppNet.main.addCMD(7947u, Fun_31_11);
+            AppNet.main.addCMD(7948u, Fun_31_12);
             AppNet.main.addCMD(7951u, Fun_31_15);
             AppNet.main.addCMD(7956u, Fun_31_20);
+            AppNet.main.addCMD(7958u, Fun_31_22);
             AppNet.main.addCMD(7972u, Fun_31_36);
             AppNet.main.addCMD(7973u, Fun_31_37);
             AppNet.main.addCMD(7974u, Fun_31_38);
@@ -48,6 +50,8 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7989u, Fun_31_53);
             AppNet.main.addCMD(7992u, Fun_31_56);
             AppNet.main.addCMD(7999u, Fun_31_63);
+            AppNet.main.addCMD(8017u, Fun_31_81);
+            AppNet.main.addCMD(8018u, Fun_31_82);
         }
 
         /// <summary>
@@ -178,6 +182,37 @@ namespace Com.Game.Module.Guild
                 return;
             }
             Singleton<GuildMode>.Instance.UpdateLearnSkill(msg.skillId, msg.nextId);
+        }
+
+        private void Fun_31_12(INetData data)
+        {
+            GuildVerifyListMsg_31_12 msg = new GuildVerifyListMsg_31_12();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.SetVerifyList(msg.list);
+        }
+
+        private void Fun_31_22(INetData data)
+        {
+            GuildHiringInfoMsg_31_22 msg = new GuildHiringInfoMsg_31_22();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdateHiringInfo(msg.cost, msg.times);
+        }
+
+        private void Fun_31_81(INetData data)
+        {
+            GuildStateMsg_31_81 msg = new GuildStateMsg_31_81();
+            msg.read(data.GetMemoryStream());
+            foreach (PKeyValue state in msg.states)
+            {
+                Singleton<GuildMode>.Instance.UpdateState(state.key, state.val);
+            }
+        }
+
+        private void Fun_31_82(INetData data)
+        {
+            GuildPrayInfoMsg_31_82 msg = new GuildPrayInfoMsg_31_82();
+            msg.read(data.GetMemoryStream());
+            Singleton<GuildMode>.Instance.UpdatePrayInfo(msg.prayInfo, msg.pos);
         }
 
         private void Fun_31_38(INetData data)
