@@ -68,6 +68,10 @@ namespace GameServerStandIn
         private string name;
         /// <summary>The `later` frames of the last request's rule, sent after the next request.</summary>
         private List<Reply> later = new List<Reply>();
+        /// <summary>The `once` rules this connection has had answered.</summary>
+        private HashSet<Rule> spent = new HashSet<Rule>();
+        /// <summary>The commands of the requests this connection has had answered.</summary>
+        private HashSet<uint> answered = new HashSet<uint>();
 
         public Connection(Socket socket, Script script)
         {
@@ -117,7 +121,7 @@ namespace GameServerStandIn
                     continue;
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
-                Rule rule = script.Find(cmd, body);
+                Rule rule = script.Find(cmd, body, spent, answered);
                 List<Reply> due = later;
                 later = new List<Reply>();
                 if (rule == null)
@@ -132,10 +136,15 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>Sends the rule's replies, with the request's values they take; false when the
-        /// rule closes the connection.</summary>
+        /// <summary>Sends the rule's replies, with the request's values they take (a once rule is
+        /// spent, its command answered); false when the rule closes the connection.</summary>
         private bool Apply(Rule rule, byte[] request)
         {
+            if (rule.Once)
+            {
+                spent.Add(rule);
+            }
+            answered.Add(rule.Cmd);
             Send(rule.Replies.ConvertAll(r => r.For(request)));
             later.AddRange(rule.Later.ConvertAll(r => r.For(request)));
             if (rule.SetsCrypto)

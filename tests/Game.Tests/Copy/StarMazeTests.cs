@@ -67,9 +67,11 @@ namespace Game.Tests.Copy
             session.Push(open);
             session.StepUntil(() => StarMazeMode.Instance.CanEnter);
 
-            // The sealed portal (tile 9, 8); off it (tile 5, 5), then the open one (tile 1, 8).
+            // The sealed portal (tile 9, 8), stood on past its timed open (1.5 s), which asks for
+            // no map; off it (tile 5, 5), then the open one (tile 1, 8).
             AppMap.Instance.me.SetTilePos(9, 8);
             session.StepUntil(() => session.LastMessage == "This portal is sealed");
+            session.Step(60);
             AppMap.Instance.me.SetTilePos(5, 5);
             session.Step(2);
             AppMap.Instance.me.SetTilePos(1, 8);
