@@ -85,6 +85,8 @@ namespace Game.Tests.Guild
             Assert.True(mode.canSign);
             Assert.Equal(100u, mode.hiringCost);
             Assert.Empty(mode.VerifyList);
+            // The waiting view the hall opened closed on the guild's info (31_6).
+            Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
         }
 
         [Fact]

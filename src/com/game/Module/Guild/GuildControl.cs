@@ -1,5 +1,6 @@
 using com.game;
 using com.game.Public.Message;
+using Com.Game.Module.Waiting;
 using com.game.vo;
 using com.game.module.test;
 using com.net;
@@ -125,8 +126,13 @@ namespace Com.Game.Module.Guild
             Singleton<GuildMode>.Instance.GuildApplySucc(msg.guildId);
         }
 
+        /// <summary>
+        /// The guild's info, which the hall's first page (GuildInfoView) shows: the waiting view
+        /// the hall opens as it asks for it closes here.
+        /// </summary>
         private void Fun_31_6(INetData data)
         {
+            Singleton<WaitingView>.Instance.CloseView();
             GuildBasicInfoMsg_31_6 msg = new GuildBasicInfoMsg_31_6();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.SetGuildItem(msg);
