@@ -70,8 +70,9 @@ namespace GameServerStandIn
         private List<Reply> later = new List<Reply>();
         /// <summary>The `once` rules this connection has had answered.</summary>
         private HashSet<Rule> spent = new HashSet<Rule>();
-        /// <summary>The commands of the requests this connection has had answered.</summary>
-        private HashSet<uint> answered = new HashSet<uint>();
+        /// <summary>The commands of the requests this connection has had answered, each with its
+        /// last request's body.</summary>
+        private Dictionary<uint, byte[]> answered = new Dictionary<uint, byte[]>();
 
         public Connection(Socket socket, Script script)
         {
@@ -121,7 +122,7 @@ namespace GameServerStandIn
                     continue;
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
-                Rule rule = script.Find(cmd, body, spent, answered);
+                Rule rule = script.Find(cmd, body, spent, answered.Keys);
                 List<Reply> due = later;
                 later = new List<Reply>();
                 if (rule == null)
@@ -144,9 +145,9 @@ namespace GameServerStandIn
             {
                 spent.Add(rule);
             }
-            answered.Add(rule.Cmd);
-            Send(rule.Replies.ConvertAll(r => r.For(request)));
-            later.AddRange(rule.Later.ConvertAll(r => r.For(request)));
+            answered[rule.Cmd] = request;
+            Send(rule.Replies.ConvertAll(r => r.For(request, answered)));
+            later.AddRange(rule.Later.ConvertAll(r => r.For(request, answered)));
             if (rule.SetsCrypto)
             {
                 key = rule.Crypto;

@@ -12,11 +12,13 @@ namespace GameServerStandIn
     {
         public uint Cmd;
         public byte[] Body;
-        /// <summary>Values taken from the request: (place in Body, place in the request, bytes).</summary>
+        /// <summary>Values taken from the request: (place in Body, place in the request, bytes,
+        /// command of an earlier request taken instead, 0: this one).</summary>
         public List<int[]> Copies = new List<int[]>();
 
-        /// <summary>This reply with the request's values put in; itself when it takes none.</summary>
-        public Reply For(byte[] request)
+        /// <summary>This reply with the request's values put in, or an earlier request's of those
+        /// answered (an unanswered one's stay 0); itself when it takes none.</summary>
+        public Reply For(byte[] request, IDictionary<uint, byte[]> answered)
         {
             if (Copies.Count == 0)
             {
@@ -25,7 +27,11 @@ namespace GameServerStandIn
             Reply reply = new Reply { Cmd = Cmd, Body = (byte[]) Body.Clone() };
             foreach (int[] copy in Copies)
             {
-                Array.Copy(request, copy[1], reply.Body, copy[0], copy[2]);
+                byte[] from = request;
+                if (copy[3] == 0 || answered.TryGetValue((uint) copy[3], out from))
+                {
+                    Array.Copy(from, copy[1], reply.Body, copy[0], copy[2]);
+                }
             }
             return reply;
         }
@@ -171,7 +177,8 @@ namespace GameServerStandIn
 
         /// <summary>The wire bytes of the type:value tokens from index start: numbers high byte
         /// first, bool one byte, str a 16-bit byte length then UTF-8. A number's value @N (given
-        /// copies) is the request's number of that type at byte N, put in as the rule answers.</summary>
+        /// copies) is the request's number of that type at byte N, put in as the rule answers;
+        /// @M_S:N that of the last request M_S answered on the connection.</summary>
         public static byte[] Encode(List<string> tokens, int start, List<int[]> copies = null)
         {
             MemoryStream ms = new MemoryStream();
@@ -184,7 +191,9 @@ namespace GameServerStandIn
                 }
                 string type = tokens[i].Substring(0, colon);
                 string value = tokens[i].Substring(colon + 1);
-                int from = copies != null && value.StartsWith("@") ? int.Parse(value.Substring(1)) : -1;
+                string[] source = copies != null && value.StartsWith("@") ? value.Substring(1).Split(':') : null;
+                int from = source != null ? int.Parse(source[source.Length - 1]) : -1;
+                uint of = source != null && source.Length > 1 ? ParseCommand(source[0]) : 0;
                 value = from >= 0 ? "0" : value;
                 int at = (int) ms.Position;
                 switch (type)
@@ -207,7 +216,7 @@ namespace GameServerStandIn
                 }
                 if (from >= 0)
                 {
-                    copies.Add(new[] { at, from, (int) ms.Position - at });
+                    copies.Add(new[] { at, from, (int) ms.Position - at, (int) of });
                 }
             }
             return ms.ToArray();

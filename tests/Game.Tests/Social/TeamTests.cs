@@ -51,7 +51,8 @@ namespace Game.Tests.Social
         /// makes a team on the map I am on, the main city or the wild Field 1 (50-1, the list's
         /// leading "all" destination): the team info (50-2) becomes my team on that map, the main
         /// view's team panel shows me in its first row and the team info view opens, its target
-        /// the map. Its quit button (50-3) takes the team away again.
+        /// the map. Cy, taken on from its applicants list (50-9, 50-7), joins the team there, its
+        /// target still the map. Its quit button (50-3) takes the team away again.
         /// </summary>
         [Theory]
         [InlineData(10000u, "Main city")]
@@ -84,6 +85,13 @@ namespace Game.Tests.Social
             Assert.Equal(mapName, ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
             object panel = Internal.Instance("com.game.module.main.MainTeam");
             Assert.Equal("Hero", ((GameObject) Internal.Call(panel, "FindChild", "members/0/info/name")).GetComponent<UILabel>().text);
+
+            Press(info, "left/btn_list");
+            server.StepUntil(() => Internal.Get(mode, "ApplyList") != null);
+            GameObject row = (GameObject) Internal.Call(Internal.Instance("com.game.module.Team.TeamAppliedListView"), "FindChild", "teamlist/grid/0");
+            UICamera.Click(row.FindInChild<Button>("btn_agree").gameObject);
+            server.StepUntil(() => MyTeam.list.Count == 2);
+            Assert.Equal(mapName, ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
 
             Press(info, "btn_quit");
             server.StepUntil(() => MyTeam == null);
