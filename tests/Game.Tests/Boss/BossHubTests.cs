@@ -245,7 +245,7 @@ namespace Game.Tests.Boss
         {
             OpenVipTab();
             object hub = Internal.Instance("Com.Game.Module.BOSS.DungeonBossView");
-            ((GameObject)Internal.Get(hub, "gameObject")).FindInChild<UIToggle>("function/GuildBoss").value = true;
+            UICamera.Click(((GameObject)Internal.Get(hub, "gameObject")).FindChild("function/GuildBoss"));
             GuildBossView view = Singleton<GuildBossView>.Instance;
             session.StepUntil(() => view.IsOpened);
             Assert.StartsWith("The guild's boss comes every day", view.FindInChild<UILabel>("right/info/desc/ScrollView/lab_desc").text);

@@ -72,7 +72,7 @@ namespace Game.Tests.Boss
             session.StepUntil(() => (bool)Internal.Get(hub, "IsOpened"));
             GameObject hubObject = (GameObject)Internal.Get(hub, "gameObject");
             hubObject.FindChild("DarkBossView/list/scrollview/grid/0");
-            hubObject.FindInChild<UIToggle>("function/DarkBoss").value = true;
+            UICamera.Click(hubObject.FindChild("function/DarkBoss"));
             DarkBossView view = Singleton<DarkBossView>.Instance;
             session.StepUntil(() => view.IsOpened && view.FindInChild<UILabel>("add/lab_count").text == "剩余次数：3/3");
 

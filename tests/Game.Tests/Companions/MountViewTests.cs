@@ -180,7 +180,7 @@ namespace Game.Tests.Companions
         {
             List<int> wingCodes = new List<int>();
             WingEquipForgeView forge = OpenForge(wingCodes);
-            forge.FindInChild<UIToggle>("forge/left/use_hight").value = true;
+            UICamera.Click(forge.FindChild("forge/left/use_hight"));
             Assert.Equal("0/1", forge.FindInChild<UILabel>("forge/left/lowItem/num").text);
             Assert.Equal("Storm plume", forge.FindInChild<UILabel>("forge/left/equip/1/label").text);
 

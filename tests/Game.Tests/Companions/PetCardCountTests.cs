@@ -68,7 +68,7 @@ namespace Game.Tests.Companions
             Assert.Equal("已有数量X2", Label("scrollview/grid/0/num"));
             Assert.Equal("80/100", Label("slider/value"));
 
-            Find("item/grid/0/tog").GetComponent<UIToggle>().value = true;
+            UICamera.Click(Find("item/grid/0/tog"));
             UICamera.Click(Find("btn_up"));
             server.StepUntil(() => Label("scrollview/grid/0/num") == "已有数量X3");
             Assert.Equal(3, ((Dictionary<uint, List<PetVo>>) Internal.Get(mode, "cardDic"))[2201].Count);

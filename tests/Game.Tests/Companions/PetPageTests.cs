@@ -112,7 +112,7 @@ namespace Game.Tests.Companions
             // Only Mud can be devoured: the other two are not recyclable.
             Assert.Equal(new List<ulong> { 90003 }, ((List<PetVo>) Internal.Get(cards, "petList")).ConvertAll(p => p.Id));
 
-            Find(cards, "item/grid/0/tog").GetComponent<UIToggle>().value = true;
+            UICamera.Click(Find(cards, "item/grid/0/tog"));
             Assert.Equal("30/100", Find(cards, "slider/value").GetComponent<UILabel>().text);
             // The request goes after the 1.7 s devour effect.
             UICamera.Click(Find(cards, "btn_up"));

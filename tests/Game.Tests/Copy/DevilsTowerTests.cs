@@ -56,9 +56,13 @@ namespace Game.Tests.Copy
             session.StepUntil(() => tower.IsOpened);
             Assert.Equal("Hall 1", tower.FindInChild<UILabel>("right/group/grid/0/hightlight/label").text);
             Assert.Equal("Hall 10", tower.FindInChild<UILabel>("right/group/grid/9/background/label").text);
-            // Another hall shows its floors.
+            // Another hall shows its floors; the halls are one group, so hall 2 pressed again
+            // after hall 1 is chosen again (its first floor's recommended power).
             UICamera.Click(tower.FindChild("right/group/grid/1"));
             Assert.Equal("Floor 5", tower.FindInChild<UILabel>("bottom/floor/4/level").text);
+            UICamera.Click(tower.FindChild("right/group/grid/0"));
+            UICamera.Click(tower.FindChild("right/group/grid/1"));
+            Assert.Equal("2000", tower.FindInChild<UILabel>("top/score/rec_score").text);
             UICamera.Click(tower.FindChild("right/group/grid/0"));
 
             Button enter = tower.FindInChild<Button>("bottom/btn_enter");

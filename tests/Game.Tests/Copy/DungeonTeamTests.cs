@@ -42,7 +42,7 @@ namespace Game.Tests.Copy
             Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "62");
             session.StepUntil(() => view.IsOpened);
             // The player presses the first dungeon of the list.
-            view.FindChild("maps/grid/0").GetComponent<UIToggle>().value = true;
+            UICamera.Click(view.FindChild("maps/grid/0"));
         }
 
         public void Dispose()
@@ -96,7 +96,7 @@ namespace Game.Tests.Copy
             Assert.Equal("剩余次数：2", left.text);
 
             // The hard crypt has not been cleared: its first clear does not count.
-            view.FindInChild<UIToggle>("diff/1").value = true;
+            UICamera.Click(view.FindChild("diff/1"));
             Assert.Equal("首次通关不计次数", left.text);
         }
 
@@ -134,7 +134,7 @@ namespace Game.Tests.Copy
             try
             {
                 // The hard crypt (99502, level 99).
-                view.FindInChild<UIToggle>("diff/1").value = true;
+                UICamera.Click(view.FindChild("diff/1"));
                 Button enter = view.FindInChild<Button>("btn_enter");
                 UICamera.Click(enter.gameObject);
                 session.StepUntil(() => session.Shown.Count > 0);

@@ -64,7 +64,7 @@ namespace Game.Tests.Copy
         {
             OpenOnTheFirstFloor();
             // The second floor's tab (the grid's second row) picks it.
-            view.FindInChild<UIGrid>("lvlTog/grid").transform.GetChild(1).GetComponent<UIToggle>().value = true;
+            UICamera.Click(view.FindInChild<UIGrid>("lvlTog/grid").transform.GetChild(1).gameObject);
             Assert.Equal(26102u, view.m_curMapId.map);
             Button go = view.FindInChild<Button>("btn_go");
             UICamera.Click(go.gameObject);

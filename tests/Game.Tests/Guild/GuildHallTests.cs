@@ -64,7 +64,7 @@ namespace Game.Tests.Guild
         [Fact]
         public void BenefitTabAsksForTheWelfareAndTheGiftViewListsTheMembersToGrantTo()
         {
-            hall.togBenefit.value = true;
+            UICamera.Click(hall.togBenefit.gameObject);
             session.StepUntil(() => mode.GiftInfo != null);
             Assert.Equal(3u, mode.GiftInfo.boxCount);
             Assert.Equal(5u, mode.GiftInfo.boxCountMax);

@@ -49,7 +49,7 @@ namespace Game.Tests.Guild
             hall.toggleIndex = GuildView.ToggleIndex.IndexMall;
             hall.OpenView();
             session.StepUntil(() => hall.IsOpened);
-            hall.FindInChild<UIToggle>("togWeal/ckb_redPackage").value = true;
+            UICamera.Click(hall.FindChild("togWeal/ckb_redPackage"));
             GuildRedPacketView tab = Singleton<GuildRedPacketView>.Instance;
             session.StepUntil(() => mode.poolList[1].Count == 2);
 

@@ -113,7 +113,7 @@ namespace Game.Tests.Guild
         public void ShopRefreshConfirmedIsAnsweredAndCounted()
         {
             Open(KingWarView.KingWarEnum.shop);
-            view.FindInChild<UIToggle>("KingShopView/mall/scrollView/grid/0").value = true;
+            UICamera.Click(view.FindChild("KingShopView/mall/scrollView/grid/0"));
             UICamera.Click(view.FindChild("KingShopView/itemInfo/btn_refresh"));
             session.PressConfirmOk();
             session.StepUntil(() => mode.RefreshShopTime == 1);

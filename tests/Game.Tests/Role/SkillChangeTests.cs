@@ -65,7 +65,7 @@ namespace Game.Tests.Role
             // fixed children of its prefab, which a placeholder has not.
             main.OpenView(414);
             client.StepUntil(() => main.IsOpened);
-            main.FindChild("menu/tog_skillSetting").GetComponent<UIToggle>().value = true;
+            UICamera.Click(main.FindChild("menu/tog_skillSetting"));
             RoleSkillSettingMode setting = Singleton<RoleSkillSettingMode>.Instance;
             client.StepUntil(() => Singleton<RoleSkillSettingView>.Instance.IsOpened && setting.msg13_1 != null);
             Assert.Equal(new List<uint> { 110011, 120012, 130013 }, setting.msg13_1.onUse);

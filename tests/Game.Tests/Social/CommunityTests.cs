@@ -256,7 +256,7 @@ namespace Game.Tests.Social
             UICamera.Click(child("btn_ok"));
             Assert.True((bool) Internal.Get(report, "IsOpened"));
 
-            child("reason/2").GetComponent<UIToggle>().value = true;
+            UICamera.Click(child("reason/2"));
             child("input").GetComponent<UIInput>().value = "spam";
             UICamera.Click(child("btn_ok"));
             Assert.False((bool) Internal.Get(report, "IsOpened"));

@@ -224,12 +224,7 @@ namespace Game.Tests.Social
             object view = OpenFriendView();
             Assert.Equal(1, mode.blacksList.Count);
 
-            // The three list tabs are one radio group, as in the real prefab.
-            foreach (string tab in new[] { "ckb_friend", "ckb_recent", "ckb_shield" })
-            {
-                Child(view, "friend/func/" + tab).GetComponent<UIToggle>().group = 7;
-            }
-            Child(view, "friend/func/ckb_shield").GetComponent<UIToggle>().value = true;
+            UICamera.Click(Child(view, "friend/func/ckb_shield"));
             server.StepUntil(() => Row(view, "4004") != null && Row(view, "4004").activeSelf);
             Assert.Equal("Dan", NGUITools.FindInChild<UILabel>(Row(view, "4004"), "name").text);
             Assert.True(Row(view, "2002") == null || !Row(view, "2002").activeSelf);

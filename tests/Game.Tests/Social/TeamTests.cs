@@ -373,7 +373,7 @@ namespace Game.Tests.Social
             UIToggle auto = ((GameObject) Internal.Call(info, "FindChild", "auto")).GetComponent<UIToggle>();
             Assert.True(auto.value);
 
-            auto.value = false;
+            UICamera.Click(auto.gameObject);
             server.StepUntil(() => !MyTeam.autoJoin);
         }
 
@@ -401,9 +401,12 @@ namespace Game.Tests.Social
                 return null;
             };
 
-            row("Dragon raid").value = true;
+            UICamera.Click(row("Dragon raid").gameObject);
             Assert.Contains("队员等级不足，不能选择该目标", server.Shown);
-            row("Wolf hunt").value = true;
+            // The refused pick closes the picker on the map chosen before: opened again.
+            Assert.False(grid.activeInHierarchy);
+            Press(info, "btn_target");
+            UICamera.Click(row("Wolf hunt").gameObject);
             Assert.False(grid.activeInHierarchy);
             server.StepUntil(() => MyTeam.mapId == 18101);
             Assert.Equal(10, MyTeam.minLvl);

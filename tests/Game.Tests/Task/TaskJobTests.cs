@@ -75,7 +75,6 @@ namespace Game.Tests.Task
             OpenMainScreen();
             session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
             UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
-            tab.value = true;
             UICamera.Press(tab.gameObject, true);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
             Singleton<TaskView>.Instance.CloseView();
@@ -109,7 +108,6 @@ namespace Game.Tests.Task
             OpenMainScreen();
             session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
             UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
-            tab.value = true;
             UICamera.Press(tab.gameObject, true);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
 

@@ -67,7 +67,7 @@ namespace Game.Tests.Trade
         [Fact]
         public void BundleNotPaidForGoesToPaymentWhichAnswersUnpaidAndNothingIsClaimed()
         {
-            view.FindInChild<UIToggle>("toggles/1").value = true;
+            UICamera.Click(view.FindChild("toggles/1"));
             Assert.Equal("Two large potions", view.FindInChild<UILabel>("lab_ads").text);
             Assert.Equal("原价:30", view.FindInChild<UILabel>("go_oldPrice/lab_old").text);
             Assert.Equal("购买 6元", Buy.label.text);

@@ -65,7 +65,7 @@ namespace Game.Tests.Welfare
             {
                 if (tab.FindInChild<UILabel>("background/label").text == "Second wheel")
                 {
-                    tab.value = true;
+                    UICamera.Click(tab.gameObject);
                 }
             }
             Assert.Equal(602u, mode.currRouletteVO.id);

@@ -49,10 +49,9 @@ namespace Game.Tests.World
             UIGuideConst.openByUIGuideID(559);
             SystemSettingNewView window = Singleton<SystemSettingNewView>.Instance;
             server.StepUntil(() => window.IsOpened);
-            // The tab as the prefab's toggle group selects it on a press.
+            // The window opens on the helper's tab; pressed, it stays on (the tabs are one group).
             UIToggle tab = window.FindInChild<UIToggle>("tab/tog_HookHelper");
             UICamera.Click(tab.gameObject);
-            tab.value = true;
             HookHelperView view = Singleton<HookHelperView>.Instance;
             server.StepUntil(() => view.IsOpened);
             GameObject grid = view.FindChild("list/sv_/grid_");

@@ -62,7 +62,7 @@ namespace Game.Tests.World
             object view = Internal.Instance("Assets.Scripts.com.game.module.Map.MapView");
             session.StepUntil(() => (bool)Internal.Get(view, "IsOpened"));
             GameObject mapView = (GameObject)Internal.Get(view, "gameObject");
-            mapView.FindInChild<UIToggle>("toggleWorld").value = true;
+            UICamera.Click(mapView.FindChild("toggleWorld"));
             object world = Internal.Instance("Assets.Scripts.com.game.module.Map.SubWorldMapView");
             Assert.True((bool)Internal.Get(world, "IsOpened"));
 
