@@ -32,6 +32,9 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
             AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
             AppNet.main.addCMD(3586u, Fun_14_2);//14-2 装备位信息
+            AppNet.main.addCMD(18689u, Fun_73_1);//73-1 称号列表
+            AppNet.main.addCMD(18690u, Fun_73_2);//73-2 穿戴称号
+            AppNet.main.addCMD(18691u, Fun_73_3);//73-3 卸下称号
         }
 
         /// <summary>
@@ -148,6 +151,52 @@ namespace Com.Game.Module.Role
             SmeltGetEquipInfoMsg_14_2 msg = new SmeltGetEquipInfoMsg_14_2();
             msg.read(data.GetMemoryStream());
             Singleton<RoleMode>.Instance.UpdateEquipPos(msg.info);
+        }
+
+        /// <summary>
+        /// The held titles and the seconds left of the timed ones: the title views rebuild their
+        /// lists on UPDATE_TITLE_LIST.
+        /// </summary>
+        private void Fun_73_1(INetData data)
+        {
+            TitleListMsg_73_1 msg = new TitleListMsg_73_1();
+            msg.read(data.GetMemoryStream());
+            RoleMode mode = Singleton<RoleMode>.Instance;
+            mode.titleList = msg.titleList;
+            mode.titleTimeInfo = msg.timeInfo;
+            mode.DataUpdate(mode.UPDATE_TITLE_LIST);
+        }
+
+        /// <summary>
+        /// A title worn (73_2) or taken off (73_3): the hero's worn titles change, its displays are
+        /// told (UpdateTitleInfo) and the title views redraw on UPDATE_TITLE.
+        /// </summary>
+        private void Fun_73_2(INetData data)
+        {
+            TitlePutOnMsg_73_2 msg = new TitlePutOnMsg_73_2();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.titleList.Add(msg.titleId);
+            MeVo.instance.UpdateTitleInfo();
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
+        }
+
+        private void Fun_73_3(INetData data)
+        {
+            TitlePutOffMsg_73_3 msg = new TitlePutOffMsg_73_3();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.titleList.Remove(msg.titleId);
+            MeVo.instance.UpdateTitleInfo();
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
         }
 
         /// <summary>

@@ -383,22 +383,22 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// 称号请求 (list, wear, remove): no title request builder stands in src, so nothing is
-        /// sent.
+        /// 称号请求 (list, wear, remove): the replies (73_1-73_3) reach RoleControl, which raises
+        /// UPDATE_TITLE_LIST and UPDATE_TITLE.
         /// </summary>
         public void RequestTitleList()
         {
-            Debug.LogWarning("RoleMode.RequestTitleList: the title request has no builder");
+            AppNet.gameNet.send(Module_73.write_73_1());
         }
 
         public void PutOnTitle(uint id)
         {
-            Debug.LogWarning("RoleMode.PutOnTitle(" + id + "): the title request has no builder");
+            AppNet.gameNet.send(Module_73.write_73_2(id));
         }
 
         public void PutOffTitle(uint id)
         {
-            Debug.LogWarning("RoleMode.PutOffTitle(" + id + "): the title request has no builder");
+            AppNet.gameNet.send(Module_73.write_73_3(id));
         }
 
         /// <summary>
