@@ -19,7 +19,8 @@ namespace Game.Tests.Guild
     // (FamilyWarView) signs the guild up for the clan war and, on the war's day, enters its field
     // (23201), where the battle view opens the war panel; the hall's go button enters the guild's
     // land (42000), where the main view shows the bonfire panel (CampfireBattleView) and the
-    // transfer button (MainRightView btn_trans) lists the online members to invite (145_2).
+    // transfer button (MainRightView btn_trans) lists the online members to invite (145_2); the
+    // hall's member page hires (31_21) and its activity page signs in (31_78) and donates (31_83).
     [Collection("AppNet")]
     public class GuildLandTests : IDisposable
     {
@@ -87,6 +88,45 @@ namespace Game.Tests.Guild
             Assert.Empty(mode.VerifyList);
             // The waiting view the hall opened closed on the guild's info (31_6).
             Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
+        }
+
+        /// <summary>
+        /// The member page's hiring takes its cost (100) from the guild's fund (150), which the main
+        /// page shows; the activity page's sign-in loses its dot and its donation is counted
+        /// (1/1, then 0/1). A second of each is refused with its message.
+        /// </summary>
+        [Fact]
+        public void HallsHiringSignInAndDonationShowTheirResultsAndASecondIsRefused()
+        {
+            GuildMode mode = Singleton<GuildMode>.Instance;
+            session.StepUntil(() => mode.hiringCost == 100 && mode.canSign && mode.GetPrayInfoByType(3) != null);
+            UILabel fund = hall.FindInChild<UILabel>("main/left/guild_info/grid/5/left/labelLeft");
+            Assert.Equal("150", fund.text);
+            UICamera.Click(hall.FindChild("togInfo/ckb_member"));
+            UICamera.Click(hall.FindChild("member/btn_oneKey"));
+            session.StepUntil(() => fund.text == "50");
+            UICamera.Click(hall.FindChild("member/btn_oneKey"));
+            session.StepUntil(() => session.Shown.Contains("The guild's fund is too low to hire"));
+            Assert.Equal("50", fund.text);
+
+            UICamera.Click(hall.FindChild("function/ckb_activity"));
+            session.StepUntil(() => Singleton<GuildActivityView>.Instance.IsOpened);
+            Transform grid = Singleton<GuildActivityView>.Instance.FindChild("ScrolView/grid").transform;
+            GameObject signDot = grid.Find("1/btn_open/hhhd").gameObject;
+            Assert.True(signDot.activeSelf);
+            UICamera.Click(grid.Find("1/btn_open").gameObject);
+            session.StepUntil(() => !signDot.activeSelf);
+            UICamera.Click(grid.Find("1/btn_open").gameObject);
+            session.StepUntil(() => session.Shown.Contains("You have signed in to the guild today"));
+
+            UILabel donation = grid.Find("2/name").GetComponent<UILabel>();
+            Assert.Equal("Guild donation(1/1)", donation.text);
+            UICamera.Click(grid.Find("2/btn_open").gameObject);
+            session.PressConfirmOk();
+            session.StepUntil(() => donation.text == "Guild donation(0/1)");
+            UICamera.Click(grid.Find("2/btn_open").gameObject);
+            session.PressConfirmOk();
+            session.StepUntil(() => session.Shown.Contains("No donations left today"));
         }
 
         [Fact]

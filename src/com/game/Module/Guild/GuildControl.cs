@@ -38,6 +38,7 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7948u, Fun_31_12);
             AppNet.main.addCMD(7951u, Fun_31_15);
             AppNet.main.addCMD(7956u, Fun_31_20);
+            AppNet.main.addCMD(7957u, Fun_31_21);
             AppNet.main.addCMD(7958u, Fun_31_22);
             AppNet.main.addCMD(7972u, Fun_31_36);
             AppNet.main.addCMD(7973u, Fun_31_37);
@@ -51,8 +52,10 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7989u, Fun_31_53);
             AppNet.main.addCMD(7992u, Fun_31_56);
             AppNet.main.addCMD(7999u, Fun_31_63);
+            AppNet.main.addCMD(8014u, Fun_31_78);
             AppNet.main.addCMD(8017u, Fun_31_81);
             AppNet.main.addCMD(8018u, Fun_31_82);
+            AppNet.main.addCMD(8019u, Fun_31_83);
         }
 
         /// <summary>
@@ -197,11 +200,39 @@ namespace Com.Game.Module.Guild
             Singleton<GuildMode>.Instance.SetVerifyList(msg.list);
         }
 
+        private void Fun_31_21(INetData data)
+        {
+            GuildHiringMsg_31_21 msg = new GuildHiringMsg_31_21();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.UpdateHiringSuccess();
+        }
+
         private void Fun_31_22(INetData data)
         {
             GuildHiringInfoMsg_31_22 msg = new GuildHiringInfoMsg_31_22();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.UpdateHiringInfo(msg.cost, msg.times);
+        }
+
+        /// <summary>
+        /// Signed in: the sign-in state (id 1) closes, and the activity page's sign-in row loses its
+        /// dot.
+        /// </summary>
+        private void Fun_31_78(INetData data)
+        {
+            GuildSignMsg_31_78 msg = new GuildSignMsg_31_78();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.UpdateState(1, 0);
         }
 
         private void Fun_31_81(INetData data)
@@ -219,6 +250,18 @@ namespace Com.Game.Module.Guild
             GuildPrayInfoMsg_31_82 msg = new GuildPrayInfoMsg_31_82();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.UpdatePrayInfo(msg.prayInfo, msg.pos);
+        }
+
+        private void Fun_31_83(INetData data)
+        {
+            GuildPrayMsg_31_83 msg = new GuildPrayMsg_31_83();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.UpdateQifu(msg.type);
         }
 
         private void Fun_31_38(INetData data)
