@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using com.game;
 using com.game.module.test;
@@ -76,8 +77,14 @@ namespace Game.Tests.Items
             Assert.Equal("5/2", view.Find("normal/cost/obj1/item/num").GetComponent<UILabel>().text);
 
             UICamera.Click(view.Find("normal/btn_qianghua").gameObject);
-            test.StepUntil(() => view.Find("normal/lvl_tip/curlvl").GetComponent<UILabel>().text == "1级");
+            GameObject weapon = ((AlchemyEquipItem)((IDictionary)Internal.Get(strengthen, "m_equipPartListDic"))[1u]).m_thisObj;
+            test.StepUntil(() => weapon.transform.Find("dengji").GetComponent<UILabel>().text == "1");
 
+            // The page moves on to the next part the bag can strengthen (the helmet); the weapon
+            // pressed again shows its level.
+            Assert.Equal("pos2", view.Find("item_icon").GetComponent<UISprite>().spriteName);
+            UICamera.Click(weapon);
+            Assert.Equal("1级", view.Find("normal/lvl_tip/curlvl").GetComponent<UILabel>().text);
             Assert.Equal("2级", view.Find("normal/lvl_tip/nextlvl").GetComponent<UILabel>().text);
 
             // Level 2 wants 6 of the 5 potions: the guide to get them opens, nothing is sent.
