@@ -117,6 +117,35 @@ namespace Game.Tests.Welfare
 
 namespace Game.Tests.Welfare
 {
+    // The daily sign-in as default.script answers it: today's cell pressed twice before the
+    // answers come, the first sign goes through and the info asked again lists day 3 signed; the
+    // second is refused (2901) with its message.
+    [Collection("AppNet")]
+    public class SignInDefaultTests : IDisposable
+    {
+        private SignInPage page = new SignInPage("../../../stubs/GameServer/default.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void TodaysCellSignedShowsSignedAndASecondSignIsRefused()
+        {
+            LoginAwardMode mode = page.mode;
+            Assert.False(mode.IsSigned(3));
+            UICamera.Click(page.view.FindChild("content/grid/02"));
+            UICamera.Click(page.view.FindChild("content/grid/02"));
+            page.session.StepUntil(() => mode.IsSigned(3) && page.session.Shown.Count > 0);
+
+            Assert.True(mode.IsSigned(1));
+            Assert.True(page.view.FindChild("content/grid/02/getTag").activeSelf);
+            Assert.Equal("[925d3c]当前签到天数:[402d27]2天", page.view.FindInChild<UILabel>("lab_dayDesc").text);
+            Assert.Equal(new[] { "This day cannot be signed" }, page.session.Shown);
+        }
+    }
+
     // Today on the sign grid's fourth line (signlate.script: day 25, 7 days a line): the page
     // scrolls the grid one line up as it opens, so today's line shows.
     [Collection("AppNet")]
