@@ -13,7 +13,7 @@ namespace GameServerStandIn
         public uint Cmd;
         public byte[] Body;
         /// <summary>Values taken from the request: (place in Body, place in the request, bytes,
-        /// command of an earlier request taken instead, 0: this one).</summary>
+        /// command of an earlier request taken instead, 0: this one; a number taken off it).</summary>
         public List<int[]> Copies = new List<int[]>();
 
         /// <summary>This reply with the request's values put in, or an earlier request's of those
@@ -30,7 +30,10 @@ namespace GameServerStandIn
                 byte[] from = request;
                 if (copy[3] == 0 || answered.TryGetValue((uint) copy[3], out from))
                 {
-                    Array.Copy(from, copy[1], reply.Body, copy[0], copy[2]);
+                    ulong n = 0;
+                    for (int i = 0; i < copy[2]; i++) n = n << 8 | from[copy[1] + i];
+                    n -= (ulong) copy[4];
+                    for (int i = copy[2] - 1; i >= 0; i--, n >>= 8) reply.Body[copy[0] + i] = (byte) n;
                 }
             }
             return reply;
@@ -178,7 +181,8 @@ namespace GameServerStandIn
         /// <summary>The wire bytes of the type:value tokens from index start: numbers high byte
         /// first, bool one byte, str a 16-bit byte length then UTF-8. A number's value @N (given
         /// copies) is the request's number of that type at byte N, put in as the rule answers;
-        /// @M_S:N that of the last request M_S answered on the connection.</summary>
+        /// @M_S:N that of the last request M_S answered on the connection; -K after either takes
+        /// K off it.</summary>
         public static byte[] Encode(List<string> tokens, int start, List<int[]> copies = null)
         {
             MemoryStream ms = new MemoryStream();
@@ -192,7 +196,8 @@ namespace GameServerStandIn
                 string type = tokens[i].Substring(0, colon);
                 string value = tokens[i].Substring(colon + 1);
                 string[] source = copies != null && value.StartsWith("@") ? value.Substring(1).Split(':') : null;
-                int from = source != null ? int.Parse(source[source.Length - 1]) : -1;
+                string[] less = source != null ? source[source.Length - 1].Split('-') : null;
+                int from = source != null ? int.Parse(less[0]) : -1;
                 uint of = source != null && source.Length > 1 ? ParseCommand(source[0]) : 0;
                 value = from >= 0 ? "0" : value;
                 int at = (int) ms.Position;
@@ -216,7 +221,7 @@ namespace GameServerStandIn
                 }
                 if (from >= 0)
                 {
-                    copies.Add(new[] { at, from, (int) ms.Position - at, (int) of });
+                    copies.Add(new[] { at, from, (int) ms.Position - at, (int) of, less.Length > 1 ? int.Parse(less[1]) : 0 });
                 }
             }
             return ms.ToArray();

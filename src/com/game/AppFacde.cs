@@ -169,6 +169,7 @@ namespace com.game
 			Singleton<SpriteDeedControl>.Instance.ToString();
 			Singleton<ChallengeLordsBattleControl>.Instance.ToString();
 			Singleton<BabelTowerControl>.Instance.ToString();
+			Singleton<Assets.Scripts.com.game.module.DevilsTower.DevilsTowerControl>.Instance.ToString();
 			Singleton<MysteriousPlacesControl>.Instance.ToString();
 			Singleton<PUBGControl>.Instance.ToString();
 			Singleton<GuildWarControl>.Instance.ToString();

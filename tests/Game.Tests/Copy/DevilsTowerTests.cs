@@ -11,13 +11,15 @@ namespace Game.Tests.Copy
     // tower's screen (DevilsTowerView), which names its ten halls and a hall's five floors
     // (config.txt SysDemonTower); its entry enters the first floor not yet cleared, hall 1 floor 1
     // (map 40711, of the tower's kind), where the floor's battle panel (DevilsTowerBattleView)
-    // opens and killing the floor's imp clears it. Answered by the server stand-in from
-    // copy.script.
+    // opens and killing the floor's imp clears it; the tower's progress that follows (8_67, read
+    // by DevilsTowerControl) opens floor 2 to a hero of its map's level. Answered by the server
+    // stand-in from copy.script.
     [Collection("AppNet")]
     public class DevilsTowerTests : IDisposable
     {
         private ServerSession session = new ServerSession("../Copy/copy.script");
         private MapMode map;
+        private int level = com.game.vo.MeVo.instance.Level;
 
         public DevilsTowerTests()
         {
@@ -27,6 +29,8 @@ namespace Game.Tests.Copy
             ServerSession.Listen<RoleSkillViewControl>();
             ServerSession.Fresh<RoleSkillModel>();
             ServerSession.Listen<Com.Game.Module.Role.GoodsControl>();
+            ServerSession.Listen<DevilsTowerControl>();
+            ServerSession.Listen<Com.Game.Module.Role.RoleControl>();
             map = Singleton<MapMode>.Instance;
             map.Clear();
             // (no hero display left by an earlier test: the city's scene makes the role's own, of
@@ -34,7 +38,6 @@ namespace Game.Tests.Copy
             Game.Tests.Map.DisplayFrameTests.NewHero();
             map.changeScene(10000);
             session.StepUntil(() => map.CurMapId == 10000);
-            map.ChangeSceneOver();
         }
 
         public void Dispose()
@@ -42,14 +45,17 @@ namespace Game.Tests.Copy
             Singleton<DevilsTowerBattleView>.Instance.CloseView();
             com.game.AppMap.Instance.me = null;
             com.game.vo.MeVo.instance.CurHp = 0;
+            com.game.vo.MeVo.instance.Level = level;
             map.Clear();
             ServerSession.Fresh<com.game.module.battle.BattleView>();
             session.Dispose();
         }
 
         [Fact]
-        public void TheEventsRowOpensTheTowerWhoseEntryEntersTheFirstFloor()
+        public void TheEventsRowOpensTheTowerWhoseFirstFloorClearedOpensTheSecond()
         {
+            // (the hero at level 60, past floor 2's map level 5)
+            session.PushLevel(60);
             DevilsTowerView tower = ServerSession.Fresh<DevilsTowerView>();
             DevilsTowerBattleView floor = ServerSession.Fresh<DevilsTowerBattleView>();
             Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "407");
@@ -77,6 +83,22 @@ namespace Game.Tests.Copy
             UICamera.Click(Singleton<com.game.module.main.MainView>.Instance.skillView.view.FindChild("container/jineng/btn_bigjineng"));
             session.StepUntil(() => floor.FindChild("success").activeSelf);
             Assert.Equal(0, Singleton<MonsterMgr>.Instance.LiveMonsterNumber);
+
+            // The success panel's continue leaves the floor (8_4); the tower opened again the same
+            // way shows floor 2 of hall 1 open (its first clear free), and its entry enters it.
+            UICamera.Click(floor.FindChild("success/button_continue"));
+            session.StepUntil(() => map.CurMapId == 10000);
+            map.ChangeSceneOver();
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "407");
+            session.StepUntil(() => tower.IsOpened);
+            UICamera.Click(tower.FindChild("right/group/grid/0"));
+            UICamera.Click(tower.FindChild("bottom/floor/1"));
+            Assert.False(tower.FindChild("bottom/floor/1/suo").activeSelf);
+            Assert.Equal("首次通关免次数", tower.FindInChild<UILabel>("bottom/timesLeft/timesLeft").text);
+            enter = tower.FindInChild<Button>("bottom/btn_enter");
+            Assert.True(enter.isEnabled);
+            UICamera.Click(enter.gameObject);
+            session.StepUntil(() => map.CurMapId == 40712 && floor.IsOpened);
         }
     }
 }

@@ -1,3 +1,4 @@
+using com.game;
 using Assets.Scripts.com.game.vo;
 using com.game.module.test;
 using com.net.interfaces;
@@ -9,11 +10,11 @@ namespace Assets.Scripts.com.game.module.DevilsTower
     {
         #region Listerner
         /// <summary>
-        /// No protocol handlers are registered here.
+        /// The tower's info (8_67) is read by DevilsTowerMode.UpdateInfo.
         /// </summary>
         protected override void NetListener()
         {
-     
+            AppNet.main.addCMD(2115u, Fun_8_67);
         }
         #endregion
 
@@ -22,7 +23,9 @@ namespace Assets.Scripts.com.game.module.DevilsTower
         //返回恶魔塔信息
         private void Fun_8_67(INetData data)
         {
-
+            DungeonDemonTowerMsg_8_67 msg = new DungeonDemonTowerMsg_8_67();
+            msg.read(data.GetMemoryStream());
+            Singleton<DevilsTowerMode>.Instance.UpdateInfo(msg);
         }
         #endregion
     }
