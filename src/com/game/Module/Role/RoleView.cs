@@ -174,7 +174,10 @@ namespace Com.Game.Module.Role
             switch (curPanel)
             {
                 case Panel.Equip:
-                    Singleton<EquipList>.Instance.OpenTheView(Singleton<RoleMode>.Instance.curSet);
+                    // The worn equipment opens in the attributes panel's object, shown for it
+                    // (RolePropView.showRolePropEquipList sets that parent).
+                    FindChild("prop").SetActive(true);
+                    Singleton<RolePropView>.Instance.showRolePropEquipList();
                     break;
                 case Panel.Prop:
                     Singleton<RolePropView>.Instance.OpenView();
@@ -208,6 +211,8 @@ namespace Com.Game.Module.Role
             switch (curPanel)
             {
                 case Panel.Equip:
+                    // Hidden first, so the closing list is not opened there again.
+                    FindChild("prop").SetActive(false);
                     Singleton<EquipList>.Instance.CloseView();
                     break;
                 case Panel.Prop:
