@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.com.game.module.RoleTitle;
+using com.game;
+using com.game.module.map;
 using com.game.module.test;
 using Com.Game.Module.Role;
 using com.game.Public.Message;
+using com.game.vo;
 using Game.Tests.Net;
 using PCustomDataType;
 using Xunit;
@@ -24,14 +27,16 @@ namespace Game.Tests.Role
         {
             client.Dispose();
             ServerSession.Fresh<GoodsMode>();
+            AppMap.Instance.me = null;
         }
 
         /// <summary>
         /// The eternal tower's title button (the tower opened by the events screen's daily row 514)
         /// opens the role window on its title panel, which asks for the held title (132_1: none);
-        /// the panel's upgrade button sends 132_2 and the answer moves RoleTitleMode to the first
-        /// title, raising UPDATE_TITLE_UP: the panel shows its grade and the upgrade window the
-        /// title reached. Opened again, the panel is told the same title.
+        /// the panel's upgrade button sends 132_2, answered with the first title, 11 (rank one
+        /// grade one): RoleTitleControl closes the views and RoleTitleMode raises UPDATE_TITLE_UP.
+        /// Opened again, the panel is told 11 and shows rank one grade one; the next upgrade (12)
+        /// shows grade one before and grade two after.
         /// </summary>
         [Fact]
         public void UpgradePressedInTitleViewMovesToTheNextTitle()
@@ -39,6 +44,10 @@ namespace Game.Tests.Role
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
             mode.currentTitle = 0;
             TitleView view = Singleton<TitleView>.Instance;
+            // The hero, on whom the first title's medal effect plays.
+            MeVo.instance.job = 1;
+            MeVo.instance.sex = 1;
+            ServerSession.Fresh<MapControl>().CreateMe(() => { });
             // (no floor cleared: the tower offers its next floor and the title button)
             ServerSession.Fresh<MysteriousPlacesMode>();
             MysteriousPlacesView tower = ServerSession.Fresh<MysteriousPlacesView>();
@@ -54,18 +63,26 @@ namespace Game.Tests.Role
             client.StepUntil(() => codes.Count > 0);
 
             Assert.Equal(new List<int> { RoleTitleMode.UPDATE_TITLE_UP }, codes);
-            Assert.Equal(101u, mode.currentTitle);
-            Assert.Equal(1u, mode.currentRank);
-            Assert.Equal(1u, view.ViewRank);
-            Assert.Equal("Grade one", view.FindInChild<UILabel>("middle/RoleTitleUpView/txt/title_up/after").text);
+            Assert.Equal(11u, mode.currentTitle);
+            Assert.False(view.IsOpened);
+            Assert.False(Singleton<RoleView>.Instance.IsOpened);
+            Assert.False(tower.IsOpened);
 
             codes.Clear();
-            UICamera.Click(Singleton<RoleView>.Instance.FindChild("btn_close"));
             Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(client, "514");
             client.StepUntil(() => tower.IsOpened);
             UICamera.Click(tower.FindChild("go_towerRoot/go_can/btn_title"));
             client.StepUntil(() => view.IsOpened && codes.Contains(RoleTitleMode.UPDATE_INFO));
-            Assert.Equal(101u, mode.currentTitle);
+            Assert.Equal(11u, mode.currentTitle);
+            Assert.Equal(1u, view.ViewOrder);
+            Assert.Equal(1u, view.ViewRank);
+
+            codes.Clear();
+            UICamera.Click(view.FindChild("bottom/bottomMain/btn_upgrade"));
+            client.StepUntil(() => codes.Count > 0);
+            Assert.Equal(12u, mode.currentTitle);
+            Assert.Equal("Grade one", view.FindInChild<UILabel>("middle/RoleTitleUpView/txt/title_up/before").text);
+            Assert.Equal("Grade two", view.FindInChild<UILabel>("middle/RoleTitleUpView/txt/title_up/after").text);
         }
 
         /// <summary>
@@ -83,7 +100,7 @@ namespace Game.Tests.Role
 
         /// <summary>
         /// The medicine panel's use button on the large potion (in the bag, used once of the five
-        /// times title 103 allows) sends it (132_11); the server takes it and the medicines used
+        /// times title 13 allows) sends it (132_11); the server takes it and the medicines used
         /// are asked again (132_10): RoleTitleMode raises UPDATE_USE_ITEM and UPDATE_MEDICINE.
         /// </summary>
         [Fact]
@@ -91,7 +108,7 @@ namespace Game.Tests.Role
         {
             RoleTitleMode mode = Singleton<RoleTitleMode>.Instance;
             // The held title, as the start's 132_1 answer sets it.
-            mode.currentTitle = 103;
+            mode.currentTitle = 13;
             mode.MedicineList = new List<PKeyValue>();
             ServerSession.Listen<GoodsControl>();
             Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);

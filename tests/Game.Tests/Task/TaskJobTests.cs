@@ -67,6 +67,8 @@ namespace Game.Tests.Task
 
         /// <summary>
         /// The main screen's task tab, pressed while selected, opens the task view on its taken tab.
+        /// Its tabs are one group: the can-take tab tapped, then the taken tab, which shows the held
+        /// main quest again with its go button.
         /// </summary>
         [Fact]
         public void SelectedTaskTabPressedOpensTheTaskView()
@@ -76,8 +78,64 @@ namespace Game.Tests.Task
             session.StepUntil(() => Singleton<com.game.module.main.MainLeftView>.Instance.IsOpened);
             UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
             UICamera.Press(tab.gameObject, true);
+            TaskView view = Singleton<TaskView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+
+            UIToggle taken = view.FindInChild<UIToggle>("window/function/cur");
+            UIToggle canTake = view.FindInChild<UIToggle>("window/function/cantake");
+            Tap(canTake.gameObject);
+            Assert.False(taken.value);
+            Tap(taken.gameObject);
+            Assert.True(taken.value);
+            Assert.False(canTake.value);
+            Assert.True(view.FindChild("window/left/body/ScrollView/Grid/" + (int) TaskType.Main).activeSelf);
+            Assert.True(view.FindChild("window/right/btn_go").activeInHierarchy);
+            UICamera.Click(view.FindChild("window/btn_close"));
+        }
+
+        /// <summary>
+        /// The main screen's task and team tabs are one group: the task tab, on from the start,
+        /// tapped stays on and opens the task view; the team tab tapped shows the team panel and
+        /// switches the task tab off, and tapped again stays on; the task tab tapped switches the
+        /// team tab off and hides the team panel.
+        /// </summary>
+        [Fact]
+        public void TaskAndTeamTabsTappedEachShowTheirPanelAndStayOn()
+        {
+            ServerSession.Fresh<TaskView>();
+            OpenMainScreen();
+            com.game.module.main.MainLeftView left = Singleton<com.game.module.main.MainLeftView>.Instance;
+            session.StepUntil(() => left.IsOpened);
+            UIToggle task = left.FindInChild<UIToggle>("task/panel/btnTask");
+            UIToggle team = left.FindInChild<UIToggle>("task/panel/btnTeam");
+            UnityEngine.GameObject teamPanel = left.FindChild("task/panel/team");
+            session.StepUntil(() => task.value && !teamPanel.activeSelf);
+
+            Tap(task.gameObject);
+            Assert.True(task.value);
             session.StepUntil(() => Singleton<TaskView>.Instance.IsOpened);
-            Singleton<TaskView>.Instance.CloseView();
+            UICamera.Click(Singleton<TaskView>.Instance.FindChild("window/btn_close"));
+
+            Tap(team.gameObject);
+            Assert.True(team.value);
+            Assert.False(task.value);
+            Assert.True(teamPanel.activeSelf);
+            Tap(team.gameObject);
+            Assert.True(team.value);
+            Assert.True(teamPanel.activeSelf);
+
+            Tap(task.gameObject);
+            Assert.True(task.value);
+            Assert.False(team.value);
+            Assert.False(teamPanel.activeSelf);
+        }
+
+        /// <summary>A player's tap: press, release, click.</summary>
+        private static void Tap(UnityEngine.GameObject go)
+        {
+            UICamera.Press(go, true);
+            UICamera.Press(go, false);
+            UICamera.Click(go);
         }
 
         /// <summary>

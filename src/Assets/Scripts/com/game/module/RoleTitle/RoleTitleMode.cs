@@ -20,7 +20,8 @@ namespace Assets.Scripts.com.game.module.RoleTitle
         public const int UPDATE_USE_ITEM = 11;
 
         /// <summary>
-        /// 当前头衔: the held row's SysFightPointTitleVo.title (e.g. 103 order 1 grade 3), 0: none
+        /// 当前头衔: its order in the tens and its grade in the units (SysFightPointTitleVo's two
+        /// keys, e.g. 13 order 1 grade 3), 0: none
         /// </summary>
         public uint currentTitle;
 
@@ -57,7 +58,7 @@ namespace Assets.Scripts.com.game.module.RoleTitle
         /// </summary>
         public int currentTitleIndex
         {
-            get { return TitleList.FindIndex(o => o.title == currentTitle); }
+            get { return TitleList.FindIndex(o => o.level == currentTitle / 10 && o.grade == currentTitle % 10); }
         }
 
         public SysFightPointTitleVo currentTitleVo

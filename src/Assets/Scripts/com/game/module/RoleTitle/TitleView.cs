@@ -633,9 +633,9 @@ namespace Assets.Scripts.com.game.module.RoleTitle
         /// </summary>
         private void Update()
         {
-            // For the first title the before label stays blank. Otherwise it names the TitleList
-            // entry just before currentTitleIndex.
-            if (Singleton<RoleTitleMode>.Instance.currentTitleIndex <= 0)
+            // At or below 11 the before label stays blank. Otherwise it names the TitleList entry
+            // just before currentTitleIndex.
+            if (Singleton<RoleTitleMode>.Instance.currentTitle <= 11)
             {
                 lab_before.text = string.Empty;
             }
