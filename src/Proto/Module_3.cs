@@ -202,5 +202,16 @@ namespace Proto{
 			proto_util.writeUByte(buf,68);
 			return buf;
 		}
+		/// <summary>
+		/// 复活 (3_11, chosen among the module's unused ids: no revive request came with it; see
+		/// RoleReliveMsg_3_11). type: 1 in place, 2 paying the revive item, 3/4 at the revive point.
+		/// </summary>
+		public static MemoryStream write_3_11(uint type){//复活
+			MemoryStream buf = new MemoryStream();//3_11 
+			proto_util.writeUByte(buf,3);
+			proto_util.writeUByte(buf,11);
+			proto_util.writeUInt(buf,type);
+			return buf;
+		}
 	}
 }

@@ -4,6 +4,7 @@ using com.game;
 using com.game.consts;
 using com.game.module.Task;
 using com.game.Public.Message;
+using com.game.Public.Revive;
 using com.game.module.test;
 using com.game.vo;
 using com.net.interfaces;
@@ -28,6 +29,7 @@ namespace Com.Game.Module.Role
             AppNet.main.addCMD(769u, Fun_3_1);//3-1 角色信息
             AppNet.main.addCMD(772u, Fun_3_4);//3-4 财富
             AppNet.main.addCMD(778u, Fun_3_10);//3-10 升级
+            AppNet.main.addCMD(779u, Fun_3_11);//3-11 复活
             AppNet.main.addCMD(836u, Fun_3_68);//3-68 等级突破
             AppNet.main.addCMD(1281u, Fun_5_1);//5-1 道具信息(身上装备)
             AppNet.main.addCMD(1282u, Fun_5_2);//5-2 删除道具(身上装备)
@@ -87,6 +89,29 @@ namespace Com.Game.Module.Role
             Singleton<TaskModel>.Instance.NotifyTaskChanged();
             Singleton<FuncRecommendModel>.Instance.UpdateHeroLv();
             mode.DataUpdate(mode.PLAYER_UPGRADE_INFO);
+        }
+
+        /// <summary>
+        /// The revive's answer (RoleMode.ReLife): a refusal shows its code's message; otherwise the
+        /// hero has his HP back and stands again (where the answer puts him, unless it gives 0, 0)
+        /// and the revive view closes.
+        /// </summary>
+        private void Fun_3_11(INetData data)
+        {
+            RoleReliveMsg_3_11 msg = new RoleReliveMsg_3_11();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MeVo.instance.CurHp = msg.hp;
+            AppMap.Instance.me.Relive();
+            if (msg.x != 0 || msg.y != 0)
+            {
+                AppMap.Instance.me.SetTilePos(msg.x, msg.y);
+            }
+            Singleton<ReviveView>.Instance.CloseView();
         }
 
         /// <summary>

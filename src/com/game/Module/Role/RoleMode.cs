@@ -322,11 +322,11 @@ namespace Com.Game.Module.Role
 
         /// <summary>
         /// 复活: 1 in place, 2 paying the revive item, 3/4 at the safe point; a robot passes its
-        /// id * 10. No revive request builder stands in src, so nothing is sent.
+        /// id * 10. RoleControl takes the answer (3_11).
         /// </summary>
         public void ReLife(uint type = 1)
         {
-            Debug.LogWarning("RoleMode.ReLife(" + type + "): the revive request has no builder");
+            AppNet.gameNet.send(Module_3.write_3_11(type));
         }
 
         #endregion

@@ -452,8 +452,9 @@ namespace com.game.module.map
         /// <summary>
         /// Makes the monster elements (itemType 5) of the loaded layout: those of group wave, or
         /// all of them. A monster goes by its row's id * 64 + its place among the layout's
-        /// monsters (as the client's other monsters do), starts with its row's full hp, and its
-        /// death is reported to the server (MapMode.MonsterDeath).
+        /// monsters (as the client's other monsters do), starts with its row's full hp and its AI
+        /// on (it fights the player when its row gives it sight and skills), and its death is
+        /// reported to the server (MapMode.MonsterDeath).
         /// </summary>
         public void CreateMonsters(uint wave, bool all)
         {
@@ -480,7 +481,7 @@ namespace com.game.module.map
                     {
                         vo.CurHp = vo.Hp;
                     }
-                    DisplayCreater.CreateMonster(vo, true, null);
+                    DisplayCreater.CreateMonster(vo, true, null).ReadyToUseAi(0f);
                 }
                 no++;
             }

@@ -284,7 +284,11 @@ namespace com.game.module.fight.arpg
                 OtherReduceHp(enemyVo, enemy, attacker, cutHp, enemyVo.CurHp - cutHp);
             }
             enemy.AddHudView(false, isCrit, false, (long)cutHp, (long)enemyVo.CurHp, ColorConst.red);
-            attacker.OnAttackOver(attacker, enemy, cutHp, damage, parms);
+            // OnAttackOver takes a role's or a pet's hit (it reads any other display as a pet's).
+            if (!(attacker is com.u3d.bases.display.character.MonsterDisplay))
+            {
+                attacker.OnAttackOver(attacker, enemy, cutHp, damage, parms);
+            }
             enemy.BeAttackOver(attacker, enemy, cutHp, damage, parms);
         }
 
