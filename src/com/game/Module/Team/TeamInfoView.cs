@@ -162,6 +162,7 @@ namespace com.game.module.Team
             #region team list
             teamListGrid = FindInChild<UIGrid>("teamlist/grid");
             teamListMode = FindChild("teamlist/grid/0");
+            teamListObj.Clear();
             for (int i = 0; i < teamListGrid.transform.childCount; i++)
             {
                 teamListObj.Add(teamListGrid.transform.GetChild(i).gameObject);
