@@ -73,6 +73,8 @@ namespace GameServerStandIn
         /// <summary>The commands of the requests this connection has had answered, each with its
         /// last request's body.</summary>
         private Dictionary<uint, byte[]> answered = new Dictionary<uint, byte[]>();
+        /// <summary>The counters the rules' `add` statements keep, by name.</summary>
+        private Dictionary<string, long> counters = new Dictionary<string, long>();
 
         public Connection(Socket socket, Script script)
         {
@@ -137,8 +139,9 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary>Sends the rule's replies, with the request's values they take (a once rule is
-        /// spent, its command answered); false when the rule closes the connection.</summary>
+        /// <summary>Adds the rule's numbers to the counters and sends its replies, with the request's
+        /// values and counters they take (a once rule is spent, its command answered); false when
+        /// the rule closes the connection.</summary>
         private bool Apply(Rule rule, byte[] request)
         {
             if (rule.Once)
@@ -146,8 +149,13 @@ namespace GameServerStandIn
                 spent.Add(rule);
             }
             answered[rule.Cmd] = request;
-            Send(rule.Replies.ConvertAll(r => r.For(request, answered)));
-            later.AddRange(rule.Later.ConvertAll(r => r.For(request, answered)));
+            foreach (KeyValuePair<string, long> add in rule.Adds)
+            {
+                string counter = Script.CounterName(add.Key, request);
+                counters[counter] = (counters.TryGetValue(counter, out long n) ? n : 0) + add.Value;
+            }
+            Send(rule.Replies.ConvertAll(r => r.For(request, answered, counters)));
+            later.AddRange(rule.Later.ConvertAll(r => r.For(request, answered, counters)));
             if (rule.SetsCrypto)
             {
                 key = rule.Crypto;

@@ -7,6 +7,7 @@ namespace GameServerStandIn
     using System.Globalization;
     using System.IO;
     using System.Text;
+    using System.Text.RegularExpressions;
 
     internal class Reply
     {
@@ -15,12 +16,15 @@ namespace GameServerStandIn
         /// <summary>Values taken from the request: (place in Body, place in the request, bytes,
         /// command of an earlier request taken instead, 0: this one; a number taken off it).</summary>
         public List<int[]> Copies = new List<int[]>();
+        /// <summary>Counters read: their names, each with (place in Body, bytes, a number added).</summary>
+        public List<KeyValuePair<string, int[]>> Counts = new List<KeyValuePair<string, int[]>>();
 
         /// <summary>This reply with the request's values put in, or an earlier request's of those
-        /// answered (an unanswered one's stay 0); itself when it takes none.</summary>
-        public Reply For(byte[] request, IDictionary<uint, byte[]> answered)
+        /// answered (an unanswered one's stay 0), and the connection's counters; itself when it
+        /// takes none.</summary>
+        public Reply For(byte[] request, IDictionary<uint, byte[]> answered, IDictionary<string, long> counters)
         {
-            if (Copies.Count == 0)
+            if (Copies.Count == 0 && Counts.Count == 0)
             {
                 return this;
             }
@@ -35,6 +39,12 @@ namespace GameServerStandIn
                     n -= (ulong) copy[4];
                     for (int i = copy[2] - 1; i >= 0; i--, n >>= 8) reply.Body[copy[0] + i] = (byte) n;
                 }
+            }
+            foreach (KeyValuePair<string, int[]> count in Counts)
+            {
+                counters.TryGetValue(Script.CounterName(count.Key, request), out long n);
+                n += count.Value[2];
+                for (int i = count.Value[1] - 1; i >= 0; i--, n >>= 8) reply.Body[count.Value[0] + i] = (byte) n;
             }
             return reply;
         }
@@ -54,6 +64,8 @@ namespace GameServerStandIn
         public bool Once;
         /// <summary>Answers only after a request of this command was answered (0: always).</summary>
         public uint After;
+        /// <summary>Numbers added to the connection's counters (by name) before the replies.</summary>
+        public List<KeyValuePair<string, long>> Adds = new List<KeyValuePair<string, long>>();
     }
 
     internal class Script
@@ -100,7 +112,7 @@ namespace GameServerStandIn
                     {
                         Reply reply = new Reply();
                         reply.Cmd = ParseCommand(t[1]);
-                        reply.Body = Encode(t, 2, reply.Copies);
+                        reply.Body = Encode(t, 2, reply.Copies, reply.Counts);
                         (t[0] == "reply" ? rule.Replies : rule.Later).Add(reply);
                     }
                     else if (t[0] == "crypto")
@@ -119,6 +131,10 @@ namespace GameServerStandIn
                     else if (t[0] == "after")
                     {
                         rule.After = ParseCommand(t[1]);
+                    }
+                    else if (t[0] == "add")
+                    {
+                        rule.Adds.Add(new KeyValuePair<string, long>(t[1], long.Parse(t[2], CultureInfo.InvariantCulture)));
                     }
                     else
                     {
@@ -162,6 +178,13 @@ namespace GameServerStandIn
             return true;
         }
 
+        /// <summary>A counter's name with each @N in it the request's byte N: lv@0 is lv3 for a
+        /// request whose body starts with 3.</summary>
+        public static string CounterName(string name, byte[] request)
+        {
+            return Regex.Replace(name, "@([0-9]+)", m => request[int.Parse(m.Groups[1].Value)].ToString());
+        }
+
         /// <summary>"1_2" gives 1 * 256 + 2.</summary>
         public static uint ParseCommand(string text)
         {
@@ -182,8 +205,9 @@ namespace GameServerStandIn
         /// first, bool one byte, str a 16-bit byte length then UTF-8. A number's value @N (given
         /// copies) is the request's number of that type at byte N, put in as the rule answers;
         /// @M_S:N that of the last request M_S answered on the connection; -K after either takes
-        /// K off it.</summary>
-        public static byte[] Encode(List<string> tokens, int start, List<int[]> copies = null)
+        /// K off it. $NAME (given counts) is the connection's counter NAME, +K or -K after it adding
+        /// or taking K.</summary>
+        public static byte[] Encode(List<string> tokens, int start, List<int[]> copies = null, List<KeyValuePair<string, int[]>> counts = null)
         {
             MemoryStream ms = new MemoryStream();
             for (int i = start; i < tokens.Count; i++)
@@ -199,7 +223,10 @@ namespace GameServerStandIn
                 string[] less = source != null ? source[source.Length - 1].Split('-') : null;
                 int from = source != null ? int.Parse(less[0]) : -1;
                 uint of = source != null && source.Length > 1 ? ParseCommand(source[0]) : 0;
-                value = from >= 0 ? "0" : value;
+                int sign = counts != null && value.StartsWith("$") ? value.IndexOfAny(new[] { '+', '-' }) : -1;
+                string counter = counts != null && value.StartsWith("$") ? value.Substring(1, (sign < 0 ? value.Length : sign) - 1) : null;
+                int plus = sign > 0 ? int.Parse(value.Substring(sign), CultureInfo.InvariantCulture) : 0;
+                value = from >= 0 || counter != null ? "0" : value;
                 int at = (int) ms.Position;
                 switch (type)
                 {
@@ -222,6 +249,10 @@ namespace GameServerStandIn
                 if (from >= 0)
                 {
                     copies.Add(new[] { at, from, (int) ms.Position - at, (int) of, less.Length > 1 ? int.Parse(less[1]) : 0 });
+                }
+                if (counter != null)
+                {
+                    counts.Add(new KeyValuePair<string, int[]>(counter, new[] { at, (int) ms.Position - at, plus }));
                 }
             }
             return ms.ToArray();

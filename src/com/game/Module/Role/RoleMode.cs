@@ -271,14 +271,15 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// Replaces the records of the slots sent and recounts allLvl.
+        /// Replaces the records of the slots sent in their places (the views take them by index)
+        /// and recounts allLvl.
         /// </summary>
         public void UpdateEquipPos(List<PEquipPos> list)
         {
             foreach (PEquipPos pos in list)
             {
-                equipPos.RemoveAll(p => p.pos == pos.pos);
-                equipPos.Add(pos);
+                int at = equipPos.FindIndex(p => p.pos == pos.pos);
+                if (at < 0) equipPos.Add(pos); else equipPos[at] = pos;
             }
             allLvl = 0;
             foreach (PEquipPos pos in equipPos)
