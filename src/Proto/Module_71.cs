@@ -11,6 +11,15 @@ namespace Proto
 
         }
 
+		//我的摊位 (71_4: the id and the layout chosen from its users, see AuctionHouseStallMsg_71_4)
+		public static MemoryStream write_71_4()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 4);
+			return _stream;
+		}
+
 		//购买（一口价）或竞价：拍卖id，是否一口价（1 一口价，0 竞价）
 		public static MemoryStream write_71_5(uint id, byte isFixedPrice)
 		{
@@ -29,6 +38,18 @@ namespace Proto
 			MemoryStream _stream = new MemoryStream();
 			proto_util.writeUByte(_stream, 71);
 			proto_util.writeUByte(_stream, 8);
+			return _stream;
+		}
+
+		//上架：背包物品id，数量，交易密码 (71_30: the id and the layout chosen from its users, see AuctionHouseSellMsg_71_30)
+		public static MemoryStream write_71_30(uint id, uint num, string psw)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 30);
+			proto_util.writeUInt(_stream, id);
+			proto_util.writeUInt(_stream, num);
+			proto_util.writeString(_stream, psw);
 			return _stream;
 		}
     }

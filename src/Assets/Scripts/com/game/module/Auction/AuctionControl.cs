@@ -1,5 +1,6 @@
 using com.game;
 using com.game.module.test;
+using com.game.Public.Message;
 using com.net;
 using com.net.interfaces;
 using PCustomDataType;
@@ -23,6 +24,8 @@ namespace Assets.Scripts.com.game.module.Auction
             AppNet.main.addCMD(18181u, Fun_71_5);
             AppNet.main.addCMD(18184u, Fun_71_8);
             AppNet.main.addCMD(18216u, Fun_71_40);
+            AppNet.main.addCMD(18180u, Fun_71_4);
+            AppNet.main.addCMD(18206u, Fun_71_30);
         }
 
         /// <summary>
@@ -48,6 +51,7 @@ namespace Assets.Scripts.com.game.module.Auction
         /// </summary>
         public void GetStallInfo()
         {
+            AppNet.gameNet.send(Module_71.write_71_4());
         }
 
         public void GetAuctionRecord()
@@ -65,6 +69,7 @@ namespace Assets.Scripts.com.game.module.Auction
 
         public void Sell(uint id, uint num)
         {
+            AppNet.gameNet.send(Module_71.write_71_30(id, num, Singleton<AuctionMode>.Instance.psw ?? ""));
         }
 
         public void Focus(List<PAuctionHouseFocus> list)
@@ -110,6 +115,29 @@ namespace Assets.Scripts.com.game.module.Auction
             AuctionHouseAuctionFocusNoticeMsg_71_40 msg = new AuctionHouseAuctionFocusNoticeMsg_71_40();
             msg.read(data.GetMemoryStream());
             Singleton<AuctionMode>.Instance.ShowAuctionHouseFocusTips(msg);
+        }
+
+        private void Fun_71_4(INetData data)
+        {
+            AuctionHouseStallMsg_71_4 msg = new AuctionHouseStallMsg_71_4();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateMyStallInfo(msg.stall);
+        }
+
+        /// <summary>
+        /// A refused sale shows its code's message; a sale made refreshes the bag's goods for sale
+        /// and the stall.
+        /// </summary>
+        private void Fun_71_30(INetData data)
+        {
+            AuctionHouseSellMsg_71_30 msg = new AuctionHouseSellMsg_71_30();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<AuctionMode>.Instance.SellSuccess();
         }
     }
 }
