@@ -11,6 +11,41 @@ namespace Proto
 
         }
 
+		//交易行物品列表：类型，子类型，品级，职业，页码 (71_1: the id and the layout were chosen from its users; see AuctionHouseInfoMsg_71_1)
+		public static MemoryStream write_71_1(byte type, byte subType, byte grade, byte job, byte page)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 1);
+			proto_util.writeUByte(_stream, type);
+			proto_util.writeUByte(_stream, subType);
+			proto_util.writeUByte(_stream, grade);
+			proto_util.writeUByte(_stream, job);
+			proto_util.writeUByte(_stream, page);
+			return _stream;
+		}
+
+		//二级分类在售数量：类型 (71_2: the id and the layout were chosen from its users; see AuctionHouseSubtypeMsg_71_2)
+		public static MemoryStream write_71_2(byte type)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 2);
+			proto_util.writeUByte(_stream, type);
+			return _stream;
+		}
+
+		//一件物品的拍卖列表：关注id（0 我的竞拍），页码 (71_3: the id and the layout were chosen from its users; see AuctionHouseSellItemMsg_71_3)
+		public static MemoryStream write_71_3(uint focusId, byte page)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 3);
+			proto_util.writeUInt(_stream, focusId);
+			proto_util.writeUByte(_stream, page);
+			return _stream;
+		}
+
 		//购买（一口价）或竞价：拍卖id，是否一口价（1 一口价，0 竞价）
 		public static MemoryStream write_71_5(uint id, byte isFixedPrice)
 		{

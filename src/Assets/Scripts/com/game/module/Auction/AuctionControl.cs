@@ -23,6 +23,9 @@ namespace Assets.Scripts.com.game.module.Auction
             AppNet.main.addCMD(18181u, Fun_71_5);
             AppNet.main.addCMD(18184u, Fun_71_8);
             AppNet.main.addCMD(18216u, Fun_71_40);
+            AppNet.main.addCMD(18177u, Fun_71_1);
+            AppNet.main.addCMD(18178u, Fun_71_2);
+            AppNet.main.addCMD(18179u, Fun_71_3);
         }
 
         /// <summary>
@@ -30,10 +33,12 @@ namespace Assets.Scripts.com.game.module.Auction
         /// </summary>
         public void GetAuctionInfo(byte type, byte subType, byte grade, byte job, byte page)
         {
+            AppNet.gameNet.send(Module_71.write_71_1(type, subType, grade, job, page));
         }
 
         public void GetSubtypeInfo(byte type)
         {
+            AppNet.gameNet.send(Module_71.write_71_2(type));
         }
 
         /// <summary>
@@ -41,6 +46,7 @@ namespace Assets.Scripts.com.game.module.Auction
         /// </summary>
         public void GetSellItemInfo(uint focusId, byte page)
         {
+            AppNet.gameNet.send(Module_71.write_71_3(focusId, page));
         }
 
         /// <summary>
@@ -110,6 +116,27 @@ namespace Assets.Scripts.com.game.module.Auction
             AuctionHouseAuctionFocusNoticeMsg_71_40 msg = new AuctionHouseAuctionFocusNoticeMsg_71_40();
             msg.read(data.GetMemoryStream());
             Singleton<AuctionMode>.Instance.ShowAuctionHouseFocusTips(msg);
+        }
+
+        private void Fun_71_1(INetData data)
+        {
+            AuctionHouseInfoMsg_71_1 msg = new AuctionHouseInfoMsg_71_1();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateInfo(msg.page, msg.pageSum, msg.list);
+        }
+
+        private void Fun_71_2(INetData data)
+        {
+            AuctionHouseSubtypeMsg_71_2 msg = new AuctionHouseSubtypeMsg_71_2();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateSubtypeInfo(msg.list);
+        }
+
+        private void Fun_71_3(INetData data)
+        {
+            AuctionHouseSellItemMsg_71_3 msg = new AuctionHouseSellItemMsg_71_3();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateHouseBade(msg.page, msg.pageSum, msg.list);
         }
     }
 }

@@ -1,7 +1,10 @@
+using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.SystemData;
+using com.game.module.test;
 using PCustomDataType;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.module.Auction
@@ -23,7 +26,36 @@ namespace Assets.Scripts.com.game.module.Auction
         public PAuctionHouse Data
         {
             get { return data; }
-            set { data = value; }
+            set
+            {
+                data = value;
+                // The row shows the lot's goods name and price.
+                string name, color;
+                GoodsConst.GetNameColor(value.goodsId, out name, out color);
+                gameObject.FindInChild<UILabel>("name").text = name;
+                gameObject.FindInChild<UILabel>("price").text = value.price.ToString();
+            }
+        }
+
+        /// <summary>
+        /// A lot of the buy tab pressed: one of the bids list (type 100) is bid on through
+        /// AuctionMode.UpdateItemInfo's confirm, any other opens the tab's DetailView to buy it
+        /// outright. A stall row's press is SubSellView's.
+        /// </summary>
+        private void OnClick()
+        {
+            AuctionMode mode = Singleton<AuctionMode>.Instance;
+            if (itemType == AuctionMode.ItemType.myAuction)
+            {
+                mode.CurItem = this;
+                mode.UpdateItemInfo(new List<PAuctionHouse> { data });
+            }
+            else if (itemType == AuctionMode.ItemType.auction)
+            {
+                mode.CurItem = this;
+                mode.buyGoodsId = data.goodsId;
+                Singleton<SubAuctionView>.Instance.BuyItemView.Show(data);
+            }
         }
 
         public SysAuctionVo AuctionVo

@@ -1,0 +1,81 @@
+using System;
+using Assets.Scripts.com.game.module.Auction;
+using com.game.module.main;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Trade
+{
+    // The auction house's buy tab (SubAuctionView), answered by default.script as on a player's
+    // start: all lots (71_1), the goods type's subtypes (71_2) and its potions' lots; a lot bought
+    // outright (its row's DetailView, 71_5) and one of the hero's bids (type 100, 71_3) bid on,
+    // each with its message and the diamonds shown (MoneyView) falling by its price.
+    [Collection("AppNet")]
+    public class AuctionBuyTests : IDisposable
+    {
+        private const string Module = "Assets.Scripts.com.game.module.Auction.";
+
+        private ServerSession session = new ServerSession("../../../stubs/GameServer/default.script");
+
+        public AuctionBuyTests()
+        {
+            ServerSession.Fresh<AuctionMode>();
+            ServerSession.Fresh<AuctionControl>();
+            ServerSession.Listen<RoleControl>();
+            // The hero's money as entering the world brings it: 100 diamonds.
+            session.PushMoney(5000, 100, 50);
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+            MeVo.instance.gold = MeVo.instance.diamond = MeVo.instance.magicCrystal = 0;
+        }
+
+        [Fact]
+        public void BuyTabListsByTypeAndSubtypeBuysOneLotOutrightAndBidsOnAnother()
+        {
+            object house = Internal.Fresh(Module + "AuctionView");
+            object buy = Internal.Fresh(Module + "SubAuctionView");
+            MoneyView money = ServerSession.Fresh<MoneyView>();
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btnAuction.gameObject);
+            session.StepUntil(() => (bool)Internal.Get(buy, "IsOpened"));
+            // The all type is chosen again 0.1 s after the tab opens (SetTypeTogValue).
+            session.Step(10);
+            Transform tab = ((GameObject)Internal.Get(buy, "gameObject")).transform;
+            Func<string, string> label = path => tab.Find(path) == null ? null : tab.Find(path).GetComponent<UILabel>().text;
+            session.StepUntil(() => label("MyBiddingView/items/1/name") == "Small potion");
+            Assert.Equal("Moon herb", label("MyBiddingView/items/0/name"));
+            Assert.Equal("100", money.FindInChild<UILabel>("lingshi/value").text);
+
+            UICamera.Click(tab.Find("itemKindView/1").gameObject);
+            session.StepUntil(() => tab.Find("itemToggles").gameObject.activeSelf);
+            Assert.Equal("Herbs", label("itemToggles/items/0/name"));
+            Assert.Equal("Potions", label("itemToggles/items/1/name"));
+            Assert.Equal("在售：1", label("itemToggles/items/1/num"));
+
+            UICamera.Click(tab.Find("itemToggles/items/1").gameObject);
+            session.StepUntil(() => label("MyBiddingView/items/0/name") == "Small potion");
+            Assert.False(tab.Find("MyBiddingView/items/1").gameObject.activeSelf);
+            UICamera.Click(tab.Find("MyBiddingView/items/0").gameObject);
+            UICamera.Click(tab.Find("DetailView/btnBuy").gameObject);
+            session.PressConfirmOk();
+            session.StepUntil(() => money.FindInChild<UILabel>("lingshi/value").text == "70");
+            Assert.Contains("成功购买Small potion", session.Shown);
+
+            UICamera.Click(tab.Find("itemKindView/100").gameObject);
+            session.StepUntil(() => label("MyBiddingView/items/0/name") == "Large potion");
+            UICamera.Click(tab.Find("MyBiddingView/items/0").gameObject);
+            session.PressConfirmOk();
+            session.StepUntil(() => money.FindInChild<UILabel>("lingshi/value").text == "45");
+            Assert.Contains("竞价成功", session.Shown);
+            Assert.Equal("25", label("MyBiddingView/items/0/price"));
+            Internal.Call(house, "CloseView");
+        }
+    }
+}
