@@ -1,4 +1,5 @@
 using com.game;
+using com.game.Public.Message;
 using com.game.module.test;
 using com.net;
 using com.net.interfaces;
@@ -23,6 +24,10 @@ namespace Assets.Scripts.com.game.module.Auction
             AppNet.main.addCMD(18181u, Fun_71_5);
             AppNet.main.addCMD(18184u, Fun_71_8);
             AppNet.main.addCMD(18216u, Fun_71_40);
+            AppNet.main.addCMD(18212u, Fun_71_36);
+            AppNet.main.addCMD(18213u, Fun_71_37);
+            AppNet.main.addCMD(18214u, Fun_71_38);
+            AppNet.main.addCMD(18215u, Fun_71_39);
         }
 
         /// <summary>
@@ -60,11 +65,23 @@ namespace Assets.Scripts.com.game.module.Auction
         /// </summary>
         public void Buy(uint id, byte isFixedPrice)
         {
-            AppNet.gameNet.send(Module_71.write_71_5(id, isFixedPrice));
+            SendWithPsw(() => AppNet.gameNet.send(Module_71.write_71_5(id, isFixedPrice, Singleton<AuctionMode>.Instance.psw ?? "")));
         }
 
         public void Sell(uint id, uint num)
         {
+            SendWithPsw(() => AppNet.gameNet.send(Module_71.write_71_30(id, num, Singleton<AuctionMode>.Instance.psw ?? "")));
+        }
+
+        /// <summary>
+        /// A trade with a password set asks for it first (AuctionPswVerify), unless the player chose
+        /// not to be asked again.
+        /// </summary>
+        private void SendWithPsw(Action send)
+        {
+            AuctionMode mode = Singleton<AuctionMode>.Instance;
+            if (mode.isSetPsw && !mode.noMoreTipAuctionPsw) Singleton<AuctionPswVerify>.Instance.OpenView(() => send());
+            else send();
         }
 
         public void Focus(List<PAuctionHouseFocus> list)
@@ -73,22 +90,29 @@ namespace Assets.Scripts.com.game.module.Auction
 
         /// <summary>
         /// Asks whether a trade password is set; callback (may be null) is to run once the answer
-        /// is in AuctionMode.isSetPsw, which needs the password reply message.
+        /// is in AuctionMode.isSetPsw.
         /// </summary>
         public void requestPswInfo(Action callback)
         {
+            pswInfoCallback = callback;
+            AppNet.gameNet.send(Module_71.write_71_36());
         }
+
+        private Action pswInfoCallback;
 
         public void requestSetPsw(string psw)
         {
+            AppNet.gameNet.send(Module_71.write_71_37(psw));
         }
 
         public void requestModifyPsw(string oldPsw, string newPsw)
         {
+            AppNet.gameNet.send(Module_71.write_71_38(oldPsw, newPsw));
         }
 
         public void requestCancelPsw(string psw)
         {
+            AppNet.gameNet.send(Module_71.write_71_39(psw));
         }
 
         private void Fun_71_5(INetData data)
@@ -110,6 +134,63 @@ namespace Assets.Scripts.com.game.module.Auction
             AuctionHouseAuctionFocusNoticeMsg_71_40 msg = new AuctionHouseAuctionFocusNoticeMsg_71_40();
             msg.read(data.GetMemoryStream());
             Singleton<AuctionMode>.Instance.ShowAuctionHouseFocusTips(msg);
+        }
+
+        /// <summary>
+        /// A nonzero code refuses a trade's password: the next trade asks for it again.
+        /// </summary>
+        private void Fun_71_36(INetData data)
+        {
+            AuctionHousePswInfoMsg_71_36 msg = new AuctionHousePswInfoMsg_71_36();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.isSetPsw = msg.isSetPsw;
+            if (msg.code != 0)
+            {
+                Singleton<AuctionMode>.Instance.noMoreTipAuctionPsw = false;
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Action callback = pswInfoCallback;
+            pswInfoCallback = null;
+            if (callback != null) callback();
+        }
+
+        private void Fun_71_37(INetData data)
+        {
+            AuctionHouseSetPswMsg_71_37 msg = new AuctionHouseSetPswMsg_71_37();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<AuctionMode>.Instance.isSetPsw = true;
+            MessageManager.Show("交易密码设置成功", MessageManager.ShowType.NORMAL);
+        }
+
+        private void Fun_71_38(INetData data)
+        {
+            AuctionHouseModifyPswMsg_71_38 msg = new AuctionHouseModifyPswMsg_71_38();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            MessageManager.Show("交易密码修改成功", MessageManager.ShowType.NORMAL);
+        }
+
+        private void Fun_71_39(INetData data)
+        {
+            AuctionHouseCancelPswMsg_71_39 msg = new AuctionHouseCancelPswMsg_71_39();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<AuctionMode>.Instance.isSetPsw = false;
+            MessageManager.Show("交易密码已取消", MessageManager.ShowType.NORMAL);
         }
     }
 }
