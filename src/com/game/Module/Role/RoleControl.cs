@@ -189,6 +189,7 @@ namespace Com.Game.Module.Role
             RoleMode mode = Singleton<RoleMode>.Instance;
             mode.titleList = msg.titleList;
             mode.titleTimeInfo = msg.timeInfo;
+            mode.titleListTime = com.game.module.SystemData.ServerTime.Instance.Timestamp;
             mode.DataUpdate(mode.UPDATE_TITLE_LIST);
         }
 

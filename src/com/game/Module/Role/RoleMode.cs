@@ -94,6 +94,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         public List<uint> titleList = new List<uint>();
         public List<PKeyValue> titleTimeInfo = new List<PKeyValue>();
+        public int titleListTime;
 
         /// <summary>
         /// Level before and after the last level-up (PLAYER_UPGRADE_INFO).
@@ -374,12 +375,13 @@ namespace Com.Game.Module.Role
         }
 
         /// <summary>
-        /// Seconds left of a timed title, 0 for a lasting one.
+        /// Server time at which a timed title ends (its seconds left from the time the list
+        /// arrived, titleListTime), 0 for a lasting one.
         /// </summary>
         public uint GetExpireTime(uint id)
         {
             PKeyValue time = titleTimeInfo.Find(p => p.key == id);
-            return time != null ? (uint)time.val : 0;
+            return time != null ? (uint)(titleListTime + time.val) : 0;
         }
 
         /// <summary>
