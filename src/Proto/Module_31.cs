@@ -235,6 +235,18 @@ namespace Proto
 			return _stream;
 		}
 
+		/// <summary>
+		/// The guild storage's info (GuildMode.GetDepotInfo), answered by GuildStorageInfoMsg_31_51;
+		/// no request came with the first commit: no body, chosen.
+		/// </summary>
+		public static MemoryStream write_31_51()
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 51);
+			return _stream;
+		}
+
 		public static MemoryStream write_31_52(List<PCustomDataType.PKeyValue> kvs)
 		{
 			MemoryStream _stream = new MemoryStream();
@@ -259,6 +271,20 @@ namespace Proto
 			MemoryStream _stream = new MemoryStream();
 			proto_util.writeUByte(_stream, 31);
 			proto_util.writeUByte(_stream, 54);
+			return _stream;
+		}
+
+		/// <summary>
+		/// The guild storage's exchange (31_55, chosen among the module's unused ids: no exchange
+		/// request came with the first commit; see GuildStorageExchangeMsg_31_55): storage goods id
+		/// and count pairs.
+		/// </summary>
+		public static MemoryStream write_31_55(List<PCustomDataType.PKeyValue> kvs)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 31);
+			proto_util.writeUByte(_stream, 55);
+			PCustomDataType.PKeyValue.writeLoop(_stream, kvs);
 			return _stream;
 		}
 

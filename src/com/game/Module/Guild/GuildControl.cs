@@ -14,8 +14,7 @@ namespace Com.Game.Module.Guild
     /// <summary>
     /// The guild replies (31_x) that GuildMode takes. GuildMode sends most guild requests itself;
     /// the Control sends the join settings (31_74), the activity, salary, leadership-claim and
-    /// upgrade requests (31_78..81, 31_84). The storage exchange has no Module_31 builder yet,
-    /// so it sends nothing until one exists.
+    /// upgrade requests (31_78..81, 31_84) and the storage exchange (31_55).
     /// </summary>
     public class GuildControl : BaseControl<GuildControl>
     {
@@ -50,6 +49,7 @@ namespace Com.Game.Module.Guild
             AppNet.main.addCMD(7986u, Fun_31_50);
             AppNet.main.addCMD(7987u, Fun_31_51);
             AppNet.main.addCMD(7989u, Fun_31_53);
+            AppNet.main.addCMD(7991u, Fun_31_55);
             AppNet.main.addCMD(7992u, Fun_31_56);
             AppNet.main.addCMD(7999u, Fun_31_63);
             AppNet.main.addCMD(8014u, Fun_31_78);
@@ -97,6 +97,7 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public void GuildStorageExchange(List<PKeyValue> list)
         {
+            AppNet.gameNet.send(Module_31.write_31_55(list));
         }
 
         /// <summary>
@@ -318,6 +319,21 @@ namespace Com.Game.Module.Guild
             GuildBoxRoleMsg_31_53 msg = new GuildBoxRoleMsg_31_53();
             msg.read(data.GetMemoryStream());
             Singleton<GuildMode>.Instance.UpdateBoxRoleList(msg);
+        }
+
+        /// <summary>
+        /// The storage exchange's answer: the storage left (goods, log, points), or a refusal.
+        /// </summary>
+        private void Fun_31_55(INetData data)
+        {
+            GuildStorageExchangeMsg_31_55 msg = new GuildStorageExchangeMsg_31_55();
+            msg.read(data.GetMemoryStream());
+            if (msg.code != 0)
+            {
+                ErrorCodeManager.ShowError(msg.code);
+                return;
+            }
+            Singleton<GuildMode>.Instance.UpdateDepotItems(msg.info);
         }
 
         private void Fun_31_56(INetData data)

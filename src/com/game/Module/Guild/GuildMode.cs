@@ -1467,6 +1467,7 @@ namespace Com.Game.Module.Guild
         /// </summary>
         public void GetDepotInfo()
         {
+            AppNet.gameNet.send(Proto.Module_31.write_31_51());
         }
 
         public void ContributeItems(List<PCustomDataType.PKeyValue> kvs)

@@ -1,0 +1,73 @@
+using System;
+using com.game.module.test;
+using com.game.vo;
+using Com.Game.Module.Guild;
+using Com.Game.Module.Role;
+using Game.Tests.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Guild
+{
+    // The guild hall's storage (depot tab), answered by default.script as on a player's start: its
+    // info (31_51) holds an iron armour and forge stones and 100 points; the armour is exchanged
+    // (31_55) for its 60 points and reaches the bag, a forge stone (150) is refused for want of them.
+    [Collection("AppNet")]
+    public class GuildStorageExchangeTests : IDisposable
+    {
+        private ServerSession session = new ServerSession("../../../stubs/GameServer/default.script");
+        private GuildView hall;
+
+        public GuildStorageExchangeTests()
+        {
+            ServerSession.Fresh<GuildMode>();
+            ServerSession.Fresh<GuildControl>();
+            ServerSession.Listen<GoodsControl>();
+            ServerSession.Fresh<GoodsMode>();
+            hall = ServerSession.Fresh<GuildView>();
+            ServerSession.Fresh<GuildDonateView>();
+            // The hero, as login sets it, leads the guild 9 he made.
+            MeVo.instance.guildId = 9;
+            MeVo.instance.guildPosition = (byte)GuildPosition.LEADER;
+            Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_gonghui");
+            session.StepUntil(() => hall.IsOpened);
+        }
+
+        public void Dispose()
+        {
+            hall.CloseView();
+            MeVo.instance.guildId = 0;
+            MeVo.instance.guildPosition = 0;
+            session.Dispose();
+            ServerSession.Fresh<GoodsMode>();
+        }
+
+        [Fact]
+        public void AStorageItemIsExchangedForItsPointsAndOneCostingMoreIsRefused()
+        {
+            UICamera.Click(hall.FindChild("function/ckb_depot"));
+            UILabel score = hall.FindInChild<UILabel>("depot/left/depot_score/num");
+            session.StepUntil(() => score.text == "100");
+            GameObject slot = hall.FindChild("depot/right/scrollview/grid/0/0");
+            Assert.Equal(101000201u, slot.GetComponent<ItemContainer>().GoodsId);
+            UICamera.Click(slot);
+            Assert.Equal("60", hall.FindInChild<UILabel>("depot/left/exchange_need/num").text);
+            UICamera.Click(hall.FindChild("depot/right/btns/btn_exchange"));
+            session.StepUntil(() => score.text == "40");
+            Assert.Equal(1u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(101000201));
+            Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
+
+            UICamera.Click(hall.FindChild("depot/right/toggles/ckb_materials"));
+            Assert.Equal(100311u, slot.GetComponent<ItemContainer>().GoodsId);
+            UICamera.Click(slot);
+            GuildDonateView exchange = Singleton<GuildDonateView>.Instance;
+            session.StepUntil(() => exchange.IsOpened);
+            Assert.Equal("150", exchange.FindInChild<UILabel>("need/num").text);
+            UICamera.Click(exchange.FindChild("btn_confirm"));
+            session.StepUntil(() => session.Shown.Contains("Not enough storage points for this exchange"));
+            Assert.Equal("40", score.text);
+            Assert.Equal(0u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100311));
+        }
+    }
+}
