@@ -31,5 +31,15 @@ namespace Proto
 			proto_util.writeUByte(_stream, 8);
 			return _stream;
 		}
+
+		//关注（保存）：关注记录 (71_32 and the layout, the PAuctionHouseFocus list, chosen from its users; see AuctionHouseFocusUpdateMsg_71_32)
+		public static MemoryStream write_71_32(System.Collections.Generic.List<PCustomDataType.PAuctionHouseFocus> list)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 32);
+			PCustomDataType.PAuctionHouseFocus.writeLoop(_stream, list);
+			return _stream;
+		}
     }
 }

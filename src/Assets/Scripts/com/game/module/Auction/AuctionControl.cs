@@ -23,6 +23,8 @@ namespace Assets.Scripts.com.game.module.Auction
             AppNet.main.addCMD(18181u, Fun_71_5);
             AppNet.main.addCMD(18184u, Fun_71_8);
             AppNet.main.addCMD(18216u, Fun_71_40);
+            AppNet.main.addCMD(18207u, Fun_71_31);
+            AppNet.main.addCMD(18208u, Fun_71_32);
         }
 
         /// <summary>
@@ -69,6 +71,7 @@ namespace Assets.Scripts.com.game.module.Auction
 
         public void Focus(List<PAuctionHouseFocus> list)
         {
+            AppNet.gameNet.send(Module_71.write_71_32(list));
         }
 
         /// <summary>
@@ -110,6 +113,20 @@ namespace Assets.Scripts.com.game.module.Auction
             AuctionHouseAuctionFocusNoticeMsg_71_40 msg = new AuctionHouseAuctionFocusNoticeMsg_71_40();
             msg.read(data.GetMemoryStream());
             Singleton<AuctionMode>.Instance.ShowAuctionHouseFocusTips(msg);
+        }
+
+        private void Fun_71_31(INetData data)
+        {
+            AuctionHouseFocusInfoMsg_71_31 msg = new AuctionHouseFocusInfoMsg_71_31();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.AuctionHouseFocusInfo(msg.list);
+        }
+
+        private void Fun_71_32(INetData data)
+        {
+            AuctionHouseFocusUpdateMsg_71_32 msg = new AuctionHouseFocusUpdateMsg_71_32();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateAuctionHouseFocusInfo(msg.list);
         }
     }
 }

@@ -51,6 +51,7 @@ namespace Assets.Scripts.com.game.module.Auction
             Singleton<SubSellView>.Instance.gameObject = FindChild("boothView");
             Singleton<SubGuildAuctionView>.Instance.gameObject = FindChild("guildAuctionView");
             Singleton<SubFocusOnView>.Instance.gameObject = FindChild("focusOnView");
+            FindInChild<Button>("btn_close").onClick = OnClickClose;
 
             transform.localPosition = Vector3.right * 20f;
         }
