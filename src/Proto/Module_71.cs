@@ -89,6 +89,16 @@ namespace Proto
 			return _stream;
 		}
 
+		//关注（保存）：关注记录 (71_32 and the layout, the PAuctionHouseFocus list, chosen from its users; see AuctionHouseFocusUpdateMsg_71_32)
+		public static MemoryStream write_71_32(System.Collections.Generic.List<PCustomDataType.PAuctionHouseFocus> list)
+		{
+			MemoryStream _stream = new MemoryStream();
+			proto_util.writeUByte(_stream, 71);
+			proto_util.writeUByte(_stream, 32);
+			PCustomDataType.PAuctionHouseFocus.writeLoop(_stream, list);
+			return _stream;
+		}
+
 		//交易密码信息. 71_36-71_39: the ids and the layouts were chosen from their users
 		//(AuctionControl's password requests and the password views)
 		public static MemoryStream write_71_36()

@@ -33,6 +33,8 @@ namespace Assets.Scripts.com.game.module.Auction
             AppNet.main.addCMD(18213u, Fun_71_37);
             AppNet.main.addCMD(18214u, Fun_71_38);
             AppNet.main.addCMD(18215u, Fun_71_39);
+            AppNet.main.addCMD(18207u, Fun_71_31);
+            AppNet.main.addCMD(18208u, Fun_71_32);
         }
 
         /// <summary>
@@ -95,6 +97,7 @@ namespace Assets.Scripts.com.game.module.Auction
 
         public void Focus(List<PAuctionHouseFocus> list)
         {
+            AppNet.gameNet.send(Module_71.write_71_32(list));
         }
 
         /// <summary>
@@ -244,6 +247,20 @@ namespace Assets.Scripts.com.game.module.Auction
             AuctionHouseSellItemMsg_71_3 msg = new AuctionHouseSellItemMsg_71_3();
             msg.read(data.GetMemoryStream());
             Singleton<AuctionMode>.Instance.UpdateHouseBade(msg.page, msg.pageSum, msg.list);
+        }
+
+        private void Fun_71_31(INetData data)
+        {
+            AuctionHouseFocusInfoMsg_71_31 msg = new AuctionHouseFocusInfoMsg_71_31();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.AuctionHouseFocusInfo(msg.list);
+        }
+
+        private void Fun_71_32(INetData data)
+        {
+            AuctionHouseFocusUpdateMsg_71_32 msg = new AuctionHouseFocusUpdateMsg_71_32();
+            msg.read(data.GetMemoryStream());
+            Singleton<AuctionMode>.Instance.UpdateAuctionHouseFocusInfo(msg.list);
         }
     }
 }
