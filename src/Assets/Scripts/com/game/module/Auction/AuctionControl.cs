@@ -11,10 +11,10 @@ using System.Collections.Generic;
 namespace Assets.Scripts.com.game.module.Auction
 {
     /// <summary>
-    /// The auction house. The replies that have message classes (buy / bid 71_5, trade records
-    /// 71_8, focus notice 71_40) go to AuctionMode, and their two requests go out through
-    /// Module_71. The other auction requests have no reply message in src/Proto, so those
-    /// methods send nothing.
+    /// The auction house: its requests go out through Module_71 and each reply goes to its reader
+    /// in AuctionMode. No message came with the game for the listings (71_1-71_3), the stall
+    /// (71_4), the sale (71_30), the followed items (71_31, 71_32) and the trade password
+    /// (71_36-71_39): those ids and layouts were chosen from their users.
     /// </summary>
     public class AuctionControl : BaseControl<AuctionControl>
     {
