@@ -62,6 +62,15 @@ namespace Game.Tests.Copy
             session.StepUntil(() => tower.IsOpened);
             Assert.Equal("Hall 1", tower.FindInChild<UILabel>("right/group/grid/0/hightlight/label").text);
             Assert.Equal("Hall 10", tower.FindInChild<UILabel>("right/group/grid/9/background/label").text);
+            // A floor not reached (1-3) chosen and the screen closed: opened again, it shows hall 1's
+            // floor 1 chosen and named, and its entry enters that floor (below).
+            UICamera.Click(tower.FindChild("bottom/floor/2"));
+            UICamera.Click(tower.FindChild("btn_close"));
+            UICamera.Click(Singleton<ExperienceView>.Instance.FindChild("btn_close"));
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "407");
+            session.StepUntil(() => tower.IsOpened);
+            session.Step(1);
+            Assert.Equal("Floor 1", tower.FindInChild<UILabel>("bottom/floor/0/level").text);
             // Another hall shows its floors; the halls are one group, so hall 2 pressed again
             // after hall 1 is chosen again (its first floor's recommended power).
             UICamera.Click(tower.FindChild("right/group/grid/1"));

@@ -103,14 +103,21 @@ namespace Game.Tests.Guild
             UILabel fund = hall.FindInChild<UILabel>("main/left/guild_info/grid/5/left/labelLeft");
             Assert.Equal("150", fund.text);
             UICamera.Click(hall.FindChild("togInfo/ckb_member"));
+            // A row's tabs are a group: the member page takes the main page's place.
+            Assert.False(hall.FindChild("main").activeInHierarchy);
             UICamera.Click(hall.FindChild("member/btn_oneKey"));
-            session.StepUntil(() => fund.text == "50");
             UICamera.Click(hall.FindChild("member/btn_oneKey"));
             session.StepUntil(() => session.Shown.Contains("The guild's fund is too low to hire"));
-            Assert.Equal("50", fund.text);
+            // The main page, its tab pressed back, shows the fund left.
+            UICamera.Click(hall.FindChild("togInfo/ckb_main"));
+            session.StepUntil(() => fund.text == "50");
 
             UICamera.Click(hall.FindChild("function/ckb_activity"));
             session.StepUntil(() => Singleton<GuildActivityView>.Instance.IsOpened);
+            // Pressed again while shown, the tab stays on with its page; the info row is gone.
+            UICamera.Click(hall.FindChild("function/ckb_activity"));
+            Assert.True(Singleton<GuildActivityView>.Instance.IsOpened);
+            Assert.False(hall.FindChild("togInfo").activeSelf);
             Transform grid = Singleton<GuildActivityView>.Instance.FindChild("ScrolView/grid").transform;
             GameObject signDot = grid.Find("1/btn_open/hhhd").gameObject;
             Assert.True(signDot.activeSelf);

@@ -93,12 +93,14 @@ namespace Game.Tests.Social
             server.StepUntil(() => MyTeam.list.Count == 2);
             Assert.Equal(mapName, ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
 
-            // Closed, and opened again by the team tab, which stays on: its rows are the new object's.
+            // Closed, and opened again by the team tab, which stays on: its rows and map list are
+            // the new object's.
             Press(info, "btn_close");
             UICamera.Press(tab, true);
             UICamera.Press(tab, false);
             Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
             Assert.Equal("Cy", ((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/" + MyTeam.list[1].id + "/name")).GetComponent<UILabel>().text);
+            Assert.Equal("当前地图", ((GameObject) Internal.Call(info, "FindChild", "superMapList/superMapList/grid/0/name")).GetComponent<UILabel>().text);
 
             Press(info, "btn_quit");
             server.StepUntil(() => MyTeam == null);

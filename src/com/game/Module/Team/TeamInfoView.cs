@@ -184,6 +184,8 @@ namespace com.game.module.Team
             mapListMode.SetActive(false);
             superMapListMode = FindChild("superMapList/superMapList/grid/0");
             superMapListMode.SetActive(false);
+            mapListObj.Clear();
+            superMapListObj.Clear();
             mapListObj.Add(mapListMode);
             superMapListObj.Add(superMapListMode);
             // btn_chooseMap and btn_target are the same button. The click handler is set through
