@@ -58,6 +58,12 @@ namespace Game.Tests.Trade
             Assert.Equal("Herbs", label("itemToggles/items/0/name"));
             Assert.Equal("Potions", label("itemToggles/items/1/name"));
             Assert.Equal("在售：1", label("itemToggles/items/1/num"));
+            // The type tabs are one group: 全部 went off; Goods pressed again stays on, its subtypes shown.
+            Func<string, bool> on = path => tab.Find(path).GetComponent<UIToggle>().value;
+            Assert.False(on("itemKindView/0"));
+            UICamera.Click(tab.Find("itemKindView/1").gameObject);
+            session.Step(10);
+            Assert.True(on("itemKindView/1") && tab.Find("itemToggles").gameObject.activeSelf);
 
             UICamera.Click(tab.Find("itemToggles/items/1").gameObject);
             session.StepUntil(() => label("MyBiddingView/items/0/name") == "Small potion");

@@ -9,9 +9,10 @@ using Xunit;
 
 namespace Game.Tests.Trade
 {
-    // The auction house's focus tab, answered by default.script as on a player's start: its kind tabs
-    // and wing grade rows switch each other off, the wings of grade one ticked are saved (71_32) and
-    // show again when the house, closed by its close button, is opened again.
+    // The auction house's focus tab, answered by default.script as on a player's start: its grade and
+    // job lists start hidden till their buttons show them, its kind tabs and wing grade rows switch
+    // each other off, the wings of grade one ticked are saved (71_32) and show again when the house,
+    // closed by its close button, is opened again.
     [Collection("AppNet")]
     public class AuctionFocusOnTests : IDisposable
     {
@@ -38,6 +39,8 @@ namespace Game.Tests.Trade
             Func<string, bool> on = path => focus.FindInChild<UIToggle>(path).value;
             Action<int> grade = row =>
             {
+                // the grade list is shown only by its button
+                Assert.False(focus.FindChild("2/GradeScreeningTips").activeSelf);
                 UICamera.Click(focus.FindChild("2/gradeScreening"));
                 UICamera.Click(focus.FindChild("2/GradeScreeningTips/items").transform.GetChild(row).gameObject);
             };
@@ -51,6 +54,7 @@ namespace Game.Tests.Trade
 
             open();
             Assert.True(on("itemKindView/1"));
+            Assert.False(focus.FindChild("1/GradeScreeningTips").activeSelf || focus.FindChild("1/JobScreeningTips").activeSelf);
             UICamera.Click(focus.FindChild("itemKindView/2"));
             Assert.Equal(new[] { false, true }, new[] { on("itemKindView/1"), on("itemKindView/2") });
             grade(1);
