@@ -395,7 +395,8 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
-        /// The leader's target button opens the map picker; the wolf den (level 10) picked from
+        /// The leader's target button opens the map picker (its sub-map list still closed) and
+        /// closes it again; the wolf den (level 10) picked from
         /// it becomes the team's target from level 10 (50-11) and the button shows it. The dragon
         /// lair (level 40, above my level 12) is refused and nothing is sent.
         /// </summary>
@@ -403,10 +404,15 @@ namespace Game.Tests.Social
         public void LeaderPicksTheTeamsTargetFromTheMapPicker()
         {
             object info = CreateTeamAndOpenItsView(10000u);
-            // The prefab keeps the picker closed (a placeholder's children start shown).
-            ((GameObject) Internal.Call(info, "FindChild", "superMapList")).SetActive(false);
-            Press(info, "btn_target");
+            // The picker is closed as the view opens, as its prefab keeps it.
             GameObject grid = (GameObject) Internal.Call(info, "FindChild", "superMapList/superMapList/grid");
+            Assert.False(grid.activeInHierarchy);
+            Press(info, "btn_target");
+            Assert.True(grid.activeInHierarchy);
+            Assert.False(((GameObject) Internal.Call(info, "FindChild", "superMapList/mapList")).activeInHierarchy);
+            Press(info, "btn_target");
+            Assert.False(grid.activeInHierarchy);
+            Press(info, "btn_target");
             Assert.True(grid.activeInHierarchy);
             Func<string, UIToggle> row = name =>
             {
