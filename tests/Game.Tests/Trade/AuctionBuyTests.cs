@@ -2,9 +2,12 @@ using System;
 using Assets.Scripts.com.game.module.Auction;
 using com.game.module.main;
 using com.game.module.test;
+using com.game.Public.Confirm;
 using com.game.vo;
+using Com.Game.Module.Functions;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
+using Kit;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +16,9 @@ namespace Game.Tests.Trade
     // The auction house's buy tab (SubAuctionView), answered by default.script as on a player's
     // start: all lots (71_1), the goods type's subtypes (71_2) and its potions' lots; a lot bought
     // outright (its row's DetailView, 71_5) and one of the hero's bids (type 100, 71_3) bid on,
-    // each with its message and the diamonds shown (MoneyView) falling by its price.
+    // each with its message and the diamonds shown (MoneyView) falling by its price, the bid's
+    // confirm (the second in a row) on the top layer; then a guild lot bought outright (the guild
+    // tab, SubGuildAuctionView) takes its price from what the world's trades left.
     [Collection("AppNet")]
     public class AuctionBuyTests : IDisposable
     {
@@ -25,6 +30,8 @@ namespace Game.Tests.Trade
         {
             ServerSession.Fresh<AuctionMode>();
             ServerSession.Fresh<AuctionControl>();
+            ServerSession.Fresh<GuildAuctionModel>();
+            ServerSession.Fresh<GuildAuctionControl>();
             ServerSession.Listen<RoleControl>();
             // The hero's money as entering the world brings it: 100 diamonds.
             session.PushMoney(5000, 100, 50);
@@ -41,6 +48,7 @@ namespace Game.Tests.Trade
         {
             object house = Internal.Fresh(Module + "AuctionView");
             object buy = Internal.Fresh(Module + "SubAuctionView");
+            object guild = Internal.Fresh(Module + "SubGuildAuctionView");
             MoneyView money = ServerSession.Fresh<MoneyView>();
             Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
             UICamera.Click(Singleton<MainTopRightView>.Instance.btnAuction.gameObject);
@@ -71,10 +79,21 @@ namespace Game.Tests.Trade
             UICamera.Click(tab.Find("itemKindView/100").gameObject);
             session.StepUntil(() => label("MyBiddingView/items/0/name") == "Large potion");
             UICamera.Click(tab.Find("MyBiddingView/items/0").gameObject);
+            // The second confirm in a row, built from the kept prefab, is on the top layer too.
+            session.StepUntil(() => ConfirmMgr.Instance.current != null && ConfirmMgr.Instance.current.gameObject != null);
+            Assert.Equal("TopUILabyer", ConfirmMgr.Instance.current.gameObject.transform.parent.name);
             session.PressConfirmOk();
             session.StepUntil(() => money.FindInChild<UILabel>("lingshi/value").text == "45");
             Assert.Contains("竞价成功", session.Shown);
             Assert.Equal("25", label("MyBiddingView/items/0/price"));
+
+            // After the world's trades the guild tab's lot 42 bought outright takes its 20.
+            UICamera.Click(((GameObject)Internal.Get(house, "gameObject")).transform.Find("menu/2").gameObject);
+            session.StepUntil(() => (bool)Internal.Get(guild, "IsOpened"));
+            Transform lots = ((GameObject)Internal.Get(guild, "gameObject")).transform.Find("bg_right/auction/Grid");
+            session.StepUntil(() => lots.childCount == 3);
+            UICamera.Click(lots.GetChild(2).Find("go_bidding/btn_buy").gameObject);
+            session.StepUntil(() => money.FindInChild<UILabel>("lingshi/value").text == "25");
             Internal.Call(house, "CloseView");
         }
     }

@@ -2,7 +2,9 @@ using System;
 using Assets.Scripts.com.game.module.Auction;
 using com.game.module.main;
 using com.game.module.test;
+using com.game.vo;
 using Com.Game.Module.Functions;
+using Com.Game.Module.Role;
 using Game.Tests.Net;
 using Kit;
 using UnityEngine;
@@ -13,7 +15,8 @@ namespace Game.Tests.Trade
     // The auction house's trade password (71_36-71_39), answered by default.script: the sell tab's
     // psw button sets it (AuctionPasswordSetting), the guild tab's buy-out then asks for it
     // (AuctionPswVerify) and a wrong one is refused; the psw button then changes it (AuctionPswChange,
-    // AuctionPswModify) and cancels it (AuctionPswCancel).
+    // AuctionPswModify) and cancels it (AuctionPswCancel), after which the buy-out goes through
+    // unasked and the diamonds shown (MoneyView) fall by the lot's price.
     [Collection("AppNet")]
     public class AuctionPasswordTests : IDisposable
     {
@@ -24,6 +27,7 @@ namespace Game.Tests.Trade
         public void Dispose()
         {
             session.Dispose();
+            MeVo.instance.gold = MeVo.instance.diamond = MeVo.instance.magicCrystal = 0;
         }
 
         private Transform Root(object view)
@@ -59,6 +63,10 @@ namespace Game.Tests.Trade
             object change = Internal.Fresh(Module + "AuctionPswChange");
             object modify = Internal.Fresh(Module + "AuctionPswModify");
             object cancel = Internal.Fresh(Module + "AuctionPswCancel");
+            MoneyView money = ServerSession.Fresh<MoneyView>();
+            ServerSession.Listen<RoleControl>();
+            // The hero's money as entering the world brings it: 100 diamonds.
+            session.PushMoney(5000, 100, 50);
             Game.Tests.UI.UITest.OpenMainViewInTheCity(session);
             UICamera.Click(Singleton<MainTopRightView>.Instance.btnAuction.gameObject);
             Transform houseRoot = Root(house);
@@ -85,7 +93,13 @@ namespace Game.Tests.Trade
             Confirm(cancel, "inp_2", "xyz789");
             session.StepUntil(() => !mode.isSetPsw);
 
-            Assert.Equal(new[] { "交易密码设置成功", "The trade password is wrong", "交易密码修改成功", "交易密码已取消" }, session.Shown);
+            // With none set the buy-out goes through unasked and takes the lot's 20 diamonds.
+            UICamera.Click(houseRoot.Find("menu/2").gameObject);
+            Assert.Equal("100", money.FindInChild<UILabel>("lingshi/value").text);
+            UICamera.Click(lots.GetChild(2).Find("go_bidding/btn_buy").gameObject);
+            session.StepUntil(() => money.FindInChild<UILabel>("lingshi/value").text == "80");
+
+            Assert.Equal(new[] { "交易密码设置成功", "The trade password is wrong", "交易密码修改成功", "交易密码已取消", "成功购买" }, session.Shown);
             Internal.Call(house, "CloseView");
         }
     }

@@ -97,7 +97,6 @@ namespace com.game.Public.Confirm
 				viewPrefab = prefab;
 			}
 			CreateView();
-			SetToLayerTopUI();
 		}
 
 		/// <summary>
@@ -110,6 +109,7 @@ namespace com.game.Public.Confirm
 				return;
 			}
 			gameObject = NGUITools.AddChild(ViewTree.go, viewPrefab);
+			SetToLayerTopUI();
 			gameObject.SetActive(true);
 			Init();
 			UpdateInfo();
