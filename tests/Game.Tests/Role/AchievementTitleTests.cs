@@ -31,9 +31,10 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
-        /// The title tab shows a category toggle for each title type; the ranking one lists the
-        /// arena champion as held and its wear button wears it (73_2); the time-limited one shows
-        /// the dungeon hero's time left (1 day 2 h from 73_1), not expired.
+        /// The title tab shows a category toggle for each title type and opens on the first, its
+        /// first row named and chosen; the ranking one lists the arena champion as held, its wear
+        /// button wears it (73_2) and turns into take-off, which takes it off (73_3); the
+        /// time-limited one shows the dungeon hero's time left (1 day 2 h from 73_1), not expired.
         /// </summary>
         [Fact]
         public void TitleTabListsHeldTitlesByCategory()
@@ -41,18 +42,26 @@ namespace Game.Tests.Role
             Game.Tests.UI.UITest.PressFunctionMenu("btn_chengjiu");
             AchievementView window = Singleton<AchievementView>.Instance;
             session.StepUntil(() => window.IsOpened);
+            session.Step(2); // the window's first frames pass before a player presses the tab
             UICamera.Click(window.FindChild("menu/tog_title"));
             IView titles = (IView)Internal.Instance("com.game.module.Achievement.AchievementTitleView");
             session.StepUntil(() => titles.IsOpened && Singleton<RoleMode>.Instance.HaveTitle(30001));
             GameObject view = titles.gameObject;
             Assert.Equal(5, view.FindChild("left/grid").transform.childCount);
+            GameObject row = view.FindChild("right/subType/grid/0");
+            Assert.Equal("King", row.FindInChild<UILabel>("title/lab").text);
+            Assert.True(row.GetComponent<UIToggle>().value);
 
             UICamera.Click(view.FindChild("left/grid/3"));
-            GameObject row = view.FindChild("right/subType/grid/0");
             Assert.Equal("Arena champion", row.FindInChild<UILabel>("title/lab").text);
             Assert.Equal(Vector3.zero, row.FindChild("title/mask").transform.localScale);
-            UICamera.Click(view.FindChild("right/right/btn_ok"));
+            Button ok = view.FindChild("right/right/btn_ok").GetComponent<Button>();
+            UICamera.Click(ok.gameObject);
             session.StepUntil(() => Singleton<RoleMode>.Instance.IsCurTitle(30001));
+            Assert.Equal("卸下", ok.label.text);
+            UICamera.Click(ok.gameObject);
+            session.StepUntil(() => MeVo.instance.titleList.Count == 0);
+            Assert.Equal("穿戴", ok.label.text);
 
             UICamera.Click(view.FindChild("left/grid/4"));
             Assert.Equal("Dungeon hero", row.FindInChild<UILabel>("title/lab").text);

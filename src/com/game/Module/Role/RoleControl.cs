@@ -180,7 +180,7 @@ namespace Com.Game.Module.Role
 
         /// <summary>
         /// The held titles and the seconds left of the timed ones: the title views rebuild their
-        /// lists on UPDATE_TITLE_LIST.
+        /// lists on UPDATE_TITLE_LIST (raised again after a wear or take-off).
         /// </summary>
         private void Fun_73_1(INetData data)
         {
@@ -195,7 +195,8 @@ namespace Com.Game.Module.Role
 
         /// <summary>
         /// A title worn (73_2) or taken off (73_3): the hero's worn titles change, its displays are
-        /// told (UpdateTitleInfo) and the title views redraw on UPDATE_TITLE.
+        /// told (UpdateTitleInfo), the title window redraws its panel on UPDATE_TITLE, and then
+        /// both title views redraw their lists and wear buttons on UPDATE_TITLE_LIST.
         /// </summary>
         private void Fun_73_2(INetData data)
         {
@@ -209,6 +210,7 @@ namespace Com.Game.Module.Role
             MeVo.instance.titleList.Add(msg.titleId);
             MeVo.instance.UpdateTitleInfo();
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE_LIST);
         }
 
         private void Fun_73_3(INetData data)
@@ -223,6 +225,7 @@ namespace Com.Game.Module.Role
             MeVo.instance.titleList.Remove(msg.titleId);
             MeVo.instance.UpdateTitleInfo();
             Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE);
+            Singleton<RoleMode>.Instance.DataUpdate(Singleton<RoleMode>.Instance.UPDATE_TITLE_LIST);
         }
 
         /// <summary>

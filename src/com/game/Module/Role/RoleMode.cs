@@ -387,7 +387,7 @@ namespace Com.Game.Module.Role
 
         /// <summary>
         /// 称号请求 (list, wear, remove): the replies (73_1-73_3) reach RoleControl, which raises
-        /// UPDATE_TITLE_LIST and UPDATE_TITLE.
+        /// UPDATE_TITLE_LIST for each, after UPDATE_TITLE for a wear or take-off.
         /// </summary>
         public void RequestTitleList()
         {
