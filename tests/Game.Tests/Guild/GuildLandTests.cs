@@ -86,6 +86,10 @@ namespace Game.Tests.Guild
             Assert.True(mode.canSign);
             Assert.Equal(100u, mode.hiringCost);
             Assert.Empty(mode.VerifyList);
+            // The hall opens with its main page and info row alone.
+            Assert.True(hall.FindChild("main").activeSelf && hall.FindChild("togInfo").activeSelf);
+            foreach (string hidden in new[] { "benefit", "activity", "togWeal", "togActivity" })
+                Assert.False(hall.FindChild(hidden).activeSelf, hidden);
             // The waiting view the hall opened closed on the guild's info (31_6).
             Assert.False(Singleton<Com.Game.Module.Waiting.WaitingView>.Instance.IsOpened);
         }
@@ -118,6 +122,7 @@ namespace Game.Tests.Guild
             UICamera.Click(hall.FindChild("function/ckb_activity"));
             Assert.True(Singleton<GuildActivityView>.Instance.IsOpened);
             Assert.False(hall.FindChild("togInfo").activeSelf);
+            Assert.True(hall.FindChild("togActivity").activeSelf && hall.FindChild("activity").activeSelf);
             Transform grid = Singleton<GuildActivityView>.Instance.FindChild("ScrolView/grid").transform;
             GameObject signDot = grid.Find("1/btn_open/hhhd").gameObject;
             Assert.True(signDot.activeSelf);
@@ -139,6 +144,7 @@ namespace Game.Tests.Guild
         [Fact]
         public void WarTabSignsUpAndOnTheWarsDayEntersTheFieldWhereTheWarPanelOpens()
         {
+            UICamera.Click(hall.FindChild("function/ckb_activity"));
             UICamera.Click(hall.FindChild("togActivity/ckb_war"));
             FamilyWarView war = Singleton<FamilyWarView>.Instance;
             FamilyWarModel mode = Singleton<FamilyWarModel>.Instance;

@@ -46,8 +46,7 @@ namespace Game.Tests.Guild
             GuildPrefab.Shape(Singleton<GuildView>.Instance.url, "main/log/scrollview/grid/item",
                 "member/left/guild_info/list/sv_/grid/item", "depot/left/scrollview/item");
             GuildView hall = Singleton<GuildView>.Instance;
-            hall.toggleIndex = GuildView.ToggleIndex.IndexMall;
-            hall.OpenView();
+            hall.OpenView(GuildView.ToggleIndex.IndexMall);
             session.StepUntil(() => hall.IsOpened);
             UICamera.Click(hall.FindChild("togWeal/ckb_redPackage"));
             GuildRedPacketView tab = Singleton<GuildRedPacketView>.Instance;

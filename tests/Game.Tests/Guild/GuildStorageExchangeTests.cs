@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Guild;
@@ -11,7 +12,9 @@ namespace Game.Tests.Guild
 {
     // The guild hall's storage (depot tab), answered by default.script as on a player's start: its
     // info (31_51) holds an iron armour and forge stones and 100 points; the armour is exchanged
-    // (31_55) for its 60 points and reaches the bag, a forge stone (150) is refused for want of them.
+    // (31_55) for its 60 points, reaches the bag and is logged, a forge stone (150) is refused for
+    // want of them. The equipment and materials tabs are a group, and the depot shown again (31_51
+    // after the exchange) lists the armour no more.
     [Collection("AppNet")]
     public class GuildStorageExchangeTests : IDisposable
     {
@@ -57,8 +60,13 @@ namespace Game.Tests.Guild
             session.StepUntil(() => score.text == "40");
             Assert.Equal(1u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(101000201));
             Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
+            Transform log = hall.FindChild("depot/left/scrollview").transform;
+            Assert.Equal("2025-12-13 1001兑换了Iron armour", log.GetChild(1).GetComponentInChildren<UILabel>().text);
 
-            UICamera.Click(hall.FindChild("depot/right/toggles/ckb_materials"));
+            UIToggle equip = hall.FindInChild<UIToggle>("depot/right/toggles/ckb_equip");
+            UIToggle materials = hall.FindInChild<UIToggle>("depot/right/toggles/ckb_materials");
+            UICamera.Click(materials.gameObject);
+            Assert.False(equip.value);
             Assert.Equal(100311u, slot.GetComponent<ItemContainer>().GoodsId);
             UICamera.Click(slot);
             GuildDonateView exchange = Singleton<GuildDonateView>.Instance;
@@ -68,6 +76,20 @@ namespace Game.Tests.Guild
             session.StepUntil(() => session.Shown.Contains("Not enough storage points for this exchange"));
             Assert.Equal("40", score.text);
             Assert.Equal(0u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100311));
+
+            // Pressed while shown, the materials tab stays on; the equipment tab switches it off.
+            UICamera.Click(materials.gameObject);
+            Assert.True(materials.value);
+            UICamera.Click(equip.gameObject);
+            Assert.True(equip.value && !materials.value);
+            Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
+            // Left and shown again, the depot (31_51) lists the armour no more.
+            List<int> codes = session.Record(Singleton<GuildMode>.Instance);
+            UICamera.Click(hall.FindChild("function/ckb_home"));
+            UICamera.Click(hall.FindChild("function/ckb_depot"));
+            session.StepUntil(() => codes.Contains(Singleton<GuildMode>.Instance.UPDATE_DEPOT_ITEM));
+            Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
+            Assert.Equal("40", score.text);
         }
     }
 }
