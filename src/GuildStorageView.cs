@@ -58,6 +58,7 @@ public class GuildStorageView : SimpleView
         m_exchangItem = FindChild("right/scrollview/grid/0");
         m_exchangeGrid = FindInChild<UIGrid>("right/scrollview/grid");
         m_exchangItem.SetActive(false);
+        m_storageItems.Clear();
 
         // The "yes" mark on each filter button is the filter state itself. UpdateEquipList reads
         // its activeSelf.
@@ -228,8 +229,8 @@ public class GuildStorageView : SimpleView
 
     void InitBagItems()
     {
-        // Slots are built only once and then reused. Goods beyond the slot count from config row
-        // 1013 are not shown.
+        // Slots are built once for each hall object (Init clears them) and then reused. Goods
+        // beyond the slot count from config row 1013 are not shown.
         if (m_storageItems.Count != 0)
             return;
         var sysMiscClient = BaseDataMgr.instance.GetDataById<SysMiscClient>(1013);

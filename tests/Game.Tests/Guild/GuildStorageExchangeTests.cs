@@ -13,8 +13,8 @@ namespace Game.Tests.Guild
     // The guild hall's storage (depot tab), answered by default.script as on a player's start: its
     // info (31_51) holds an iron armour and forge stones and 100 points; the armour is exchanged
     // (31_55) for its 60 points, reaches the bag and is logged, a forge stone (150) is refused for
-    // want of them. The equipment and materials tabs are a group, and the depot shown again (31_51
-    // after the exchange) lists the armour no more.
+    // want of them. The equipment and materials tabs are a group, and the depot of the hall opened
+    // again (31_51 after the exchange) lists the armour no more.
     [Collection("AppNet")]
     public class GuildStorageExchangeTests : IDisposable
     {
@@ -83,13 +83,17 @@ namespace Game.Tests.Guild
             UICamera.Click(equip.gameObject);
             Assert.True(equip.value && !materials.value);
             Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
-            // Left and shown again, the depot (31_51) lists the armour no more.
+            // The hall closed by its button and opened again, the depot (31_51) lists the armour no more.
+            UICamera.Click(hall.FindChild("btn_close"));
+            session.StepUntil(() => !hall.IsOpened);
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_gonghui");
+            session.StepUntil(() => hall.IsOpened);
             List<int> codes = session.Record(Singleton<GuildMode>.Instance);
-            UICamera.Click(hall.FindChild("function/ckb_home"));
             UICamera.Click(hall.FindChild("function/ckb_depot"));
             session.StepUntil(() => codes.Contains(Singleton<GuildMode>.Instance.UPDATE_DEPOT_ITEM));
-            Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
-            Assert.Equal("40", score.text);
+            session.Step(2);
+            Assert.Equal(1u, hall.FindChild("depot/right/scrollview/grid/0/0").GetComponent<ItemContainer>().GoodsId);
+            Assert.Equal("40", hall.FindInChild<UILabel>("depot/left/depot_score/num").text);
         }
     }
 }
