@@ -10,9 +10,10 @@ using Xunit;
 namespace Game.Tests.Trade
 {
     // The auction house's focus tab, answered by default.script as on a player's start: its grade and
-    // job lists start hidden till their buttons show them, its kind tabs and wing grade rows switch
-    // each other off, the wings of grade one ticked are saved (71_32) and show again when the house,
-    // closed by its close button, is opened again.
+    // job lists start hidden till their buttons show them, the second of its three job rows takes
+    // job 2 (only it stays ticked), its kind tabs and wing grade rows switch each other off, the wings
+    // of grade one ticked are saved (71_32) and show again when the house, closed by its close button,
+    // is opened again.
     [Collection("AppNet")]
     public class AuctionFocusOnTests : IDisposable
     {
@@ -55,6 +56,12 @@ namespace Game.Tests.Trade
             open();
             Assert.True(on("itemKindView/1"));
             Assert.False(focus.FindChild("1/GradeScreeningTips").activeSelf || focus.FindChild("1/JobScreeningTips").activeSelf);
+            UICamera.Click(focus.FindChild("1/JobScreening"));
+            Transform jobs = focus.FindChild("1/JobScreeningTips/items").transform;
+            Assert.Equal(new[] { "0", "1", "2" }, jobs.Cast<Transform>().Select(t => t.name));
+            UICamera.Click(jobs.GetChild(1).gameObject);
+            Assert.Equal(new[] { false, true, false }, jobs.Cast<Transform>().Select(t => t.GetComponent<UIToggle>().value));
+            Assert.Equal("妖狐", focus.FindInChild<Button>("1/JobScreening").label.text);
             UICamera.Click(focus.FindChild("itemKindView/2"));
             Assert.Equal(new[] { false, true }, new[] { on("itemKindView/1"), on("itemKindView/2") });
             grade(1);
