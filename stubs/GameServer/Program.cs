@@ -124,7 +124,7 @@ namespace GameServerStandIn
                     continue;
                 }
                 Console.WriteLine(name + " <- " + Script.CommandName(cmd) + " " + BitConverter.ToString(body));
-                Rule rule = script.Find(cmd, body, spent, answered.Keys);
+                Rule rule = script.Find(cmd, body, spent, answered.Keys, counters);
                 List<Reply> due = later;
                 later = new List<Reply>();
                 if (rule == null)

@@ -66,6 +66,8 @@ namespace GameServerStandIn
         public uint After;
         /// <summary>Numbers added to the connection's counters (by name) before the replies.</summary>
         public List<KeyValuePair<string, long>> Adds = new List<KeyValuePair<string, long>>();
+        /// <summary>Counters (by name) that must hold these numbers for the rule to answer.</summary>
+        public List<KeyValuePair<string, long>> Whens = new List<KeyValuePair<string, long>>();
     }
 
     internal class Script
@@ -136,6 +138,10 @@ namespace GameServerStandIn
                     {
                         rule.Adds.Add(new KeyValuePair<string, long>(t[1], long.Parse(t[2], CultureInfo.InvariantCulture)));
                     }
+                    else if (t[0] == "when")
+                    {
+                        rule.Whens.Add(new KeyValuePair<string, long>(t[1], long.Parse(t[2], CultureInfo.InvariantCulture)));
+                    }
                     else
                     {
                         throw new FormatException("unknown statement '" + t[0] + "'");
@@ -155,11 +161,13 @@ namespace GameServerStandIn
             return Rules.Find(r => r.OnConnect);
         }
 
-        /// <summary>The first rule for cmd whose values begin the body, spent once rules and
-        /// rules after a command not yet answered skipped, or null.</summary>
-        public Rule Find(uint cmd, byte[] body, ICollection<Rule> spent, ICollection<uint> answered)
+        /// <summary>The first rule for cmd whose values begin the body, spent once rules, rules
+        /// after a command not yet answered and rules whose counters hold other numbers skipped, or
+        /// null.</summary>
+        public Rule Find(uint cmd, byte[] body, ICollection<Rule> spent, ICollection<uint> answered, IDictionary<string, long> counters)
         {
-            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && !spent.Contains(r) && (r.After == 0 || answered.Contains(r.After)) && StartsWith(body, r.Prefix));
+            return Rules.Find(r => !r.OnConnect && r.Cmd == cmd && !spent.Contains(r) && (r.After == 0 || answered.Contains(r.After)) && StartsWith(body, r.Prefix)
+                && r.Whens.TrueForAll(w => (counters.TryGetValue(w.Key, out long n) ? n : 0) == w.Value));
         }
 
         private static bool StartsWith(byte[] body, byte[] prefix)

@@ -14,7 +14,7 @@ namespace Game.Tests.Trade
 {
     // The auction house's sell tab, answered by default.script as on a player's start: its slots
     // tick one at a time, a sale with nothing chosen is refused, and a moon herb put on sale (71_30)
-    // leaves the bag and shows in the stall (71_4).
+    // leaves the bag and shows in the stall (71_4), and so does the second one, beside the first.
     [Collection("AppNet")]
     public class AuctionSellTests : IDisposable
     {
@@ -58,15 +58,25 @@ namespace Game.Tests.Trade
             UICamera.Click(view.Find("btnSell").gameObject);
             Assert.Equal(new[] { "请先选择物品" }, session.Shown);
 
-            UICamera.Click(slot(0));
-            UICamera.Click(view.Find("btnSell").gameObject);
-            session.StepUntil(() => (bool)Internal.Get(tips, "IsOpened"));
-            UICamera.Click(((GameObject)Internal.Get(tips, "gameObject")).transform.Find("btnOK").gameObject);
+            Action sellOne = () =>
+            {
+                UICamera.Click(slot(0));
+                UICamera.Click(view.Find("btnSell").gameObject);
+                session.StepUntil(() => (bool)Internal.Get(tips, "IsOpened"));
+                UICamera.Click(((GameObject)Internal.Get(tips, "gameObject")).transform.Find("btnOK").gameObject);
+            };
+            sellOne();
             session.StepUntil(() => view.Find("count").GetComponent<UILabel>().text == "上架数量：1");
             Assert.Equal(1u, bag.getGoodsCountInBag(100011));
             Transform row = view.Find("scrollView/itemsStall/0");
             Assert.True(row.gameObject.activeSelf);
             Assert.Equal(100011u, row.GetComponent<AuctionItemView>().Data.goodsId);
+
+            // The second herb sold is listed beside the first.
+            sellOne();
+            session.StepUntil(() => view.Find("count").GetComponent<UILabel>().text == "上架数量：2");
+            Assert.Equal(0u, bag.getGoodsCountInBag(100011));
+            Assert.Equal(3002u, view.Find("scrollView/itemsStall").GetChild(1).GetComponent<AuctionItemView>().Data.id);
             Internal.Call(house, "CloseView");
         }
     }
