@@ -10,7 +10,7 @@ namespace PCustomDataType
 		public uint mapId;
 		public uint bossId;
 		public uint goodsId;
-		public uint roleName;
+		public string roleName = string.Empty;
 		public uint mTime;
 		public uint type;
 		
@@ -23,7 +23,7 @@ namespace PCustomDataType
 			mapId = proto_util.readUInt(msdata);
 			bossId = proto_util.readUInt(msdata);
 			goodsId = proto_util.readUInt(msdata);
-			roleName = proto_util.readUInt(msdata);
+			roleName = proto_util.readString(msdata);
 			mTime = proto_util.readUInt(msdata);
 			type = proto_util.readUInt(msdata);
 		}
@@ -33,7 +33,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, mapId);
 			proto_util.writeUInt(msdata, bossId);
 			proto_util.writeUInt(msdata, goodsId);
-			proto_util.writeUInt(msdata, roleName);
+			proto_util.writeString(msdata, roleName);
 			proto_util.writeUInt(msdata, mTime);
 			proto_util.writeUInt(msdata, type);
 		}

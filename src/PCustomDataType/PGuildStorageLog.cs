@@ -11,7 +11,7 @@ namespace PCustomDataType
 		public uint opType;
 		public uint itemId;
 		public uint itemNum;
-		public uint roleName;
+		public string roleName = string.Empty;
 		
 		public PGuildStorageLog()
 		{
@@ -23,7 +23,7 @@ namespace PCustomDataType
 			opType = proto_util.readUInt(msdata);
 			itemId = proto_util.readUInt(msdata);
 			itemNum = proto_util.readUInt(msdata);
-			roleName = proto_util.readUInt(msdata);
+			roleName = proto_util.readString(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
@@ -32,7 +32,7 @@ namespace PCustomDataType
 			proto_util.writeUInt(msdata, opType);
 			proto_util.writeUInt(msdata, itemId);
 			proto_util.writeUInt(msdata, itemNum);
-			proto_util.writeUInt(msdata, roleName);
+			proto_util.writeString(msdata, roleName);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PGuildStorageLog> p )

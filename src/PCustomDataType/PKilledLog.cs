@@ -9,7 +9,7 @@ namespace PCustomDataType
 	{
 		public uint mapId;
 		public uint mTime;
-		public uint roleName;
+		public string roleName = string.Empty;
 		
 		public PKilledLog()
 		{
@@ -19,14 +19,14 @@ namespace PCustomDataType
 		{
 			mapId = proto_util.readUInt(msdata);
 			mTime = proto_util.readUInt(msdata);
-			roleName = proto_util.readUInt(msdata);
+			roleName = proto_util.readString(msdata);
 		}
 		
 		public void write( MemoryStream msdata )
 		{
 			proto_util.writeUInt(msdata, mapId);
 			proto_util.writeUInt(msdata, mTime);
-			proto_util.writeUInt(msdata, roleName);
+			proto_util.writeString(msdata, roleName);
 		}
 		
 		public static void readLoop( MemoryStream msdata, List<PKilledLog> p )

@@ -114,7 +114,7 @@ namespace Game.Tests.Boss
 
             GameObject row = hub.FindChild("log/scrollview/scrollView/grid/0");
             Assert.True(hub.FindChild("log").activeSelf);
-            Assert.Contains("1001[925d3c]击杀了[0d71a8]Stone giant[925d3c]掉落了", row.FindInChild<UILabel>("desc").text);
+            Assert.Contains("[925d3c]玩家[129f31]Hero[925d3c]击杀了[0d71a8]Stone giant[925d3c]掉落了", row.FindInChild<UILabel>("desc").text);
             Assert.Contains("Small potion", row.FindInChild<UILabel>("desc").text);
             Assert.StartsWith("野外首领  ", row.FindInChild<UILabel>("time").text);
         }

@@ -61,7 +61,7 @@ namespace Game.Tests.Guild
             Assert.Equal(1u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(101000201));
             Assert.Equal(1u, slot.GetComponent<ItemContainer>().GoodsId);
             Transform log = hall.FindChild("depot/left/scrollview").transform;
-            Assert.Equal("2025-12-13 1001兑换了Iron armour", log.GetChild(1).GetComponentInChildren<UILabel>().text);
+            Assert.Equal("2025-12-13 Hero兑换了Iron armour", log.GetChild(1).GetComponentInChildren<UILabel>().text);
 
             UIToggle equip = hall.FindInChild<UIToggle>("depot/right/toggles/ckb_equip");
             UIToggle materials = hall.FindInChild<UIToggle>("depot/right/toggles/ckb_materials");
