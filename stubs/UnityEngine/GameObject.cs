@@ -12,6 +12,9 @@ namespace UnityEngine
         internal Transform m_Transform;
         private bool m_ActiveSelf = true;
         internal bool m_Placeholder;
+        // A placeholder whose children are only those its prefab layout lists ("closed"): its missing
+        // children are not made.
+        internal bool m_Closed;
         internal bool m_IsAsset;
         internal bool m_DontDestroy;
         private string m_Tag = "Untagged";
@@ -42,7 +45,8 @@ namespace UnityEngine
         // ---- placeholders ----
 
         /// <summary>A blank placeholder object that stands for a missing prefab: in it, in its children and
-        /// in its copies, Find(path) makes the missing children and GetComponent adds a missing component.
+        /// in its copies, Find(path) makes the missing children (none below a closed one, see PrefabLayout) and
+        /// GetComponent adds a missing component.
         /// It is a prefab-like asset (no lifecycle calls, not in the scene) until instantiated.</summary>
         public static GameObject CreatePlaceholder(string name)
         {

@@ -58,6 +58,7 @@ namespace UnityEngine
             dst.tag = src.tag;
             dst.isStatic = src.isStatic;
             dst.m_Placeholder = src.m_Placeholder;
+            dst.m_Closed = src.m_Closed;
             if (!src.activeSelf) dst.SetActive(false);
             map[src] = dst;
             map[src.transform] = dst.transform;

@@ -49,10 +49,10 @@ namespace UnityEngine
             return m_Children.Count;
         }
 
-        // In a placeholder the missing children up to index are made blank.
+        // In a placeholder (not a closed one) the missing children up to index are made blank.
         public Transform GetChild(int index)
         {
-            if (index >= m_Children.Count && index >= 0 && m_GameObject.m_Placeholder)
+            if (index >= m_Children.Count && index >= 0 && m_GameObject.m_Placeholder && !m_GameObject.m_Closed)
             {
                 while (m_Children.Count <= index) Find("child" + m_Children.Count);
             }
@@ -139,7 +139,7 @@ namespace UnityEngine
         }
 
         // Finds a child by name or by a path of names separated by '/'. In a placeholder the missing
-        // children along the path are made blank.
+        // children along the path are made blank; below a closed one there are none to make.
         public Transform Find(string n)
         {
             if (n == null) return null;
@@ -155,7 +155,7 @@ namespace UnityEngine
                 if (next == null)
                 {
                     GameObject owner = t.m_GameObject;
-                    if (!owner.m_Placeholder) return null;
+                    if (!owner.m_Placeholder || owner.m_Closed) return null;
                     GameObject blank = new GameObject(part, owner.transform.root.m_GameObject.m_IsAsset);
                     blank.m_Placeholder = true;
                     blank.layer = owner.layer;
@@ -173,11 +173,11 @@ namespace UnityEngine
             return Find(n);
         }
 
-        // A placeholder grid (one carrying NGUI's UIGrid) without children gives a blank first row
-        // ("0"), as a prefab's grid holds its template row.
+        // A placeholder grid (one carrying NGUI's UIGrid, not closed) without children gives a blank
+        // first row ("0"), as a prefab's grid holds its template row.
         public IEnumerator GetEnumerator()
         {
-            if (m_Children.Count == 0 && m_GameObject.m_Placeholder
+            if (m_Children.Count == 0 && m_GameObject.m_Placeholder && !m_GameObject.m_Closed
                 && m_GameObject.m_Components.Exists(c => c.GetType().Name == "UIGrid"))
             {
                 Find("0");

@@ -98,6 +98,32 @@ namespace Game.Tests.Role
         }
 
         /// <summary>
+        /// The overview's type rows are shown: 'Overview' shows the totals and 'Growth' lists its
+        /// achievements. The window's two tabs switch each other off, and the window closed on its
+        /// title tab opens again on the overview.
+        /// </summary>
+        [Fact]
+        public void TypeRowsListTheirAchievementsAndTheTabsSwitchEachOtherOff()
+        {
+            IView overview = OpenOverview();
+            GameObject row = overview.gameObject.FindChild("rightView1/ScrollView/grid/0");
+            UICamera.Click(overview.gameObject.FindChild("itemKindView/0"));
+            Assert.True(overview.gameObject.FindChild("rightView2").activeSelf && !row.activeInHierarchy);
+            UICamera.Click(overview.gameObject.FindChild("itemKindView/1"));
+            Assert.True(row.activeInHierarchy);
+            Assert.Equal("Reach level 10.", row.FindInChild<UILabel>("desc").text);
+
+            AchievementView window = Singleton<AchievementView>.Instance;
+            UIToggle title = window.FindChild("menu/tog_title").GetComponent<UIToggle>();
+            UICamera.Click(title.gameObject);
+            Assert.False(window.FindChild("menu/tog_view").GetComponent<UIToggle>().value || overview.IsOpened);
+            UICamera.Click(window.FindChild("btn_close"));
+            Game.Tests.UI.UITest.PressFunctionMenu("btn_chengjiu");
+            client.StepUntil(() => overview.IsOpened);
+            Assert.False(title.value);
+        }
+
+        /// <summary>
         /// A refused claim (37_2) shows the error code's text and leaves the achievement as it was.
         /// </summary>
         [Fact]
