@@ -120,7 +120,7 @@ namespace Game.Tests.Role
             UICamera.Click(window.FindChild("btn_close"));
             Game.Tests.UI.UITest.PressFunctionMenu("btn_chengjiu");
             client.StepUntil(() => overview.IsOpened);
-            Assert.False(title.value);
+            Assert.False(window.FindChild("menu/tog_title").GetComponent<UIToggle>().value);
         }
 
         /// <summary>
