@@ -173,11 +173,11 @@ namespace UnityEngine
             return Find(n);
         }
 
-        // A placeholder grid (one carrying NGUI's UIGrid, not closed) without children gives a blank
-        // first row ("0"), as a prefab's grid holds its template row.
+        // A placeholder grid (one carrying NGUI's UIGrid) without children gives a blank first row
+        // ("0"), as a prefab's grid holds its template row.
         public IEnumerator GetEnumerator()
         {
-            if (m_Children.Count == 0 && m_GameObject.m_Placeholder && !m_GameObject.m_Closed
+            if (m_Children.Count == 0 && m_GameObject.m_Placeholder
                 && m_GameObject.m_Components.Exists(c => c.GetType().Name == "UIGrid"))
             {
                 Find("0");
