@@ -435,7 +435,7 @@ public class ActionEventController : MonoBehaviour
             if (clipName == "arder1")
             {
                 //战士双击后，动作切换为骑马的跑步动作，骑马狂奔，直接强制改为骑马待机状态
-                return "idel";
+                clipName = "idel";
             }
 
             int rideActionSuffix = GameUtils.GetRideActionType(MountType, display.GetSex());
