@@ -72,8 +72,14 @@ public class Adap_bg : MonoBehaviour
         if(!ignoreParentScale)
         {
             Vector2 scale = GetScale(transform);
-            item.width = (int)( item.width /scale.x) ;
-            item.height = (int)(item.height / scale.y);
+            if (adapHor)
+            {
+                item.width = (int)( item.width /scale.x) ;
+            }
+            if (adapVer)
+            {
+                item.height = (int)(item.height / scale.y);
+            }
         }
 
         lastH = Panel.height;
