@@ -145,7 +145,7 @@ public class ApkUpdateManager
     public static void SetLocalVersion(string text)
     {
         string[] ver = getLocalVersionString(text);
-        if (ver.Length == 2)
+        if (ver.Length == 2 && ver[0] != null)
         {
             LocalApkVersion = ver[0];
         }
