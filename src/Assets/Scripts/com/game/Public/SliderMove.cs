@@ -182,7 +182,7 @@ namespace Assets.Scripts.com.game.Public
                 if (minTime > 0 && totalDuration < minTime)
                 {
                     totalDuration = minTime;
-                    duration = this.duration = minTime/r;
+                    duration = this.duration = minTime/Math.Abs(r);
                 }
                 
                 if (r >= 0)
