@@ -1836,7 +1836,7 @@ namespace Assets.Scripts.com.game.consts
 				}
 				break;
 			case 435:
-				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(UI_RedPacket_Family, true))
+				if (global::com.game.manager.OpenLevelLimitManager.CheckOpenState(UI_FORGE, true))
 				{
 					global::com.game.module.test.Singleton<global::Assets.Scripts.com.game.module.Alchemy.AlchemyView>.Instance.InitOpenView(global::Assets.Scripts.com.game.module.Alchemy.AlchemyType.Forge);
 				}
