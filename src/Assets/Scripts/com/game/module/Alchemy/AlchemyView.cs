@@ -332,6 +332,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             Singleton<StrengthenView>.Instance.CloseView();
             Singleton<RebornView>.Instance.CloseView();
             Singleton<RefineView>.Instance.CloseView();
+            Singleton<NewForgeView>.Instance.CloseView();
             Singleton<EquipSynthesisView>.Instance.CloseView();
             Singleton<AttachMagicView>.Instance.CloseView();
         }
@@ -352,8 +353,16 @@ namespace Assets.Scripts.com.game.module.Alchemy
             // sub-view.
             m_synthesisView.CloseView();
             InitToggleClick();
-            // The requested tab is set on explicitly, after InitToggleClick's default choice.
-            m_toggles[(uint)m_curAlchemyType].ForceSetValueTrue();
+            // The requested tab, if shown, is set on explicitly, after InitToggleClick's default choice;
+            // else Refine, its fallback (again, as a reopening leaves it on and unreported).
+            if (m_toggles[(uint)m_curAlchemyType].gameObject.activeSelf)
+            {
+                m_toggles[(uint)m_curAlchemyType].ForceSetValueTrue();
+            }
+            else
+            {
+                m_toggles[(uint)AlchemyType.Refine].ForceSetValueTrue();
+            }
             // Reset so a later plain OpenView starts on Strengthen again.
             if (m_curAlchemyType != AlchemyType.Strengthen)
             {
