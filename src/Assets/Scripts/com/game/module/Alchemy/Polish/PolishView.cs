@@ -489,7 +489,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             }
             else if (sender == Singleton<GoodsMode>.Instance)
             {
-                if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS)
+                if (code == Singleton<GoodsMode>.Instance.UPDATE_GOODS && currentPos != null)
                 {
                     // Bag changes refresh the owned/needed counts of the selected piece.
                     UpdateInfo();
