@@ -128,6 +128,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			m_refineItems.Clear();
 			m_attrItems.Clear();
 			m_curRefineItem = null;
+			refineAttrDic.Clear();
 		}
 
 		/// <summary>
@@ -231,7 +232,8 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 				// one.
 				m_isAuto = isAuto;
 				Singleton<RefineControl>.Instance.Request14_3(m_equipPos.pos);
-				// Blocks further clicks until the auto chain or the slot rotation clears it.
+				// Blocks further clicks until the auto chain, the slot rotation or a reply without a
+				// rise clears it.
 				isPlaying = true;
 			}
 		}
@@ -279,6 +281,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 					else
 					{
 						UpdateRefineEquipInfo(m_refineItems[infoMsg.pos]);
+						if (!m_isAuto)
+						{
+							isPlaying = false;
+						}
 					}
 	
 					if (m_isAuto)
@@ -362,7 +368,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			SetCostItemInfo(900004, MeVo.instance.magicCrystal, nextRefine.goodsnum1, cost1, costName1, costNum1);
 			SetCostItemInfo(900003, MeVo.instance.gold, nextRefine.goodsnum2, cost2, costName2, costNum2);
 			// OnRefineButtonClick reads m_nextRefine for its cost checks.
-			m_nextRefine = nextRefine;
+			m_nextRefine = (nextLevel == level || nextRefine == curRefine) ? null : nextRefine;
 			m_refine = curRefine;
 
 			uint[][] attribute = new uint[2][];
