@@ -107,7 +107,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             }
 
             strenLevel++;
-            int attr2 = ComputeByStrengthFormular(baseAttr, strenLevel, equipPos.pos);
+            int attr2 = ComputeByStrengthFormular(baseAttr, strenLevel, equipPos == null ? (byte)SysEquipVo.pos : equipPos.pos);
             return attr2 - attr1;
         }
 
