@@ -88,6 +88,20 @@ namespace Game.Tests.Companions
         }
 
         [Fact]
+        public void UsePressedOnTheTalentTabUsesThePills()
+        {
+            Singleton<GoodsControl>.Instance.RequestGoodsInfo(1);
+            server.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100302) == 2);
+            OpenView();
+            UICamera.Click(Find("advanced/right/TogS/t_Item"));
+            UICamera.Click(Find("advanced/right/item/ItemTog/item1"));
+
+            UICamera.Click(Find("advanced/right/item/advance/btn_Use"));
+            server.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100302) == 0);
+            Assert.False(Singleton<GoodsGuideToGetView>.Instance.IsOpened);
+        }
+
+        [Fact]
         public void AppearancePageExchangesTheFirstWingThenWearsIt()
         {
             WingApperanceView look = ServerSession.Fresh<WingApperanceView>();

@@ -719,11 +719,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
                 if (UIToggle.current == tog_item1)
                 {
                     Select = 1;
+                    UseId = 100302;
                 }
                 else if (UIToggle.current == tog_item2)
                 {
                     Select = 2;
+                    UseId = 100303;
                 }
+                ItemSAttr();
                 UpdateitemUseInfo();
             }
         }
@@ -1340,7 +1343,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             List<PCustomDataType.PKeyValue> attrs = Singleton<WingMode>.Instance.GetWingGrowAttrs(winginfo.grade, winginfo.star);
             List<PCustomDataType.PKeyValue> addValue = Singleton<WingMode>.Instance.GetWingGrowAttrs(winginfo.grade, (byte)(winginfo.star + 1));
             if (addValue == null) addValue = Singleton<WingMode>.Instance.GetWingGrowAttrs((byte)(winginfo.grade + 1), 0);
-            if (addValue == null) addValue = attrs;
+            if (addValue == null) addValue = attrs.ConvertAll(o => new PCustomDataType.PKeyValue { key = o.key, val = o.val });
 
             #region bg
             // This turns addValue into per-key deltas against the current step. For example,
