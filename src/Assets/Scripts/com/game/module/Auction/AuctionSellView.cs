@@ -50,8 +50,7 @@ namespace Assets.Scripts.com.game.module.Auction
         private int bagCount;
         /// <summary>
         /// Same 1..bagCount rule as the quick sell popup. The total is the parsed price times the
-        /// quantity, e.g. 120 × 3 shows 360. inputPSell must hold a whole number here, because
-        /// uint.Parse throws on empty text.
+        /// quantity, e.g. 120 × 3 shows 360. Empty price text shows a total of 0.
         /// </summary>
         private uint num
         {
@@ -62,7 +61,7 @@ namespace Assets.Scripts.com.game.module.Auction
                 {
                     _num = value;
                     lab_num.text = value.ToString();
-                    lab_totalPrice.text = (uint.Parse(inputPSell.value) * value).ToString();
+                    lab_totalPrice.text = string.IsNullOrEmpty(inputPSell.value) ? "0" : (uint.Parse(inputPSell.value) * value).ToString();
                 }
                 else if (bagCount != 0 && bagCount < value)
                 {
@@ -267,8 +266,7 @@ namespace Assets.Scripts.com.game.module.Auction
             CurVo = BaseDataMgr.instance.GetDataById<SysAuctionVo>(goodsId);
             setBtnLabel(opr);
             UpdateTax();
-            // Runs the setter, which parses the price box, so the box must already hold a number
-            // at this point.
+            // Runs the setter, which shows a total of 0 while the price box is still empty.
             num = 1;
         }
 
