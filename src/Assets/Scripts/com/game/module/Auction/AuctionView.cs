@@ -73,6 +73,7 @@ namespace Assets.Scripts.com.game.module.Auction
         public void OpenAuctionView(int typeIndex = 0,uint FocusId = 0)
         {
             this.FocusId = FocusId;
+            Isinit = true;
             switch (typeIndex)
             {
                 case 458:
@@ -119,8 +120,8 @@ namespace Assets.Scripts.com.game.module.Auction
         }
 
         /// <summary>
-        /// Only the first selection of the buy tab uses the index from OpenAuctionView. Later
-        /// selections restore the sub-view's curType. Nothing in this class sets it back to true.
+        /// Only the first selection of the buy tab after OpenAuctionView uses the index from it. Later
+        /// selections restore the sub-view's curType. OpenAuctionView sets it back to true.
         /// </summary>
         private bool Isinit = true;
         uint FocusId;
