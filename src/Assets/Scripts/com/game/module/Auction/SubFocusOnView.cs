@@ -402,6 +402,10 @@ namespace Assets.Scripts.com.game.module.Auction
 
                 NGUITools.FindInChild<UIToggle>(_list[i], null).onStateChange = delegate (bool s)
                 {
+                    if (_vo == null)
+                    {
+                        return;
+                    }
                     if (s)
                     {
                         #region 关注
@@ -668,6 +672,10 @@ namespace Assets.Scripts.com.game.module.Auction
 
                 NGUITools.FindInChild<UIToggle>(_list[i], null).onStateChange = delegate (bool s) 
                 {
+                    if (_vo == null)
+                    {
+                        return;
+                    }
                     if (s)
                     {
                         #region 关注
