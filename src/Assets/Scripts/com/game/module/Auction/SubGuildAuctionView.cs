@@ -637,7 +637,7 @@ namespace Assets.Scripts.com.game.module.Auction
                 // Once a countdown passes zero, every expired row would ask for a refresh on each
                 // tick. IsReset lets only the first of them send the request. UpdateAuctionList
                 // clears the flag again when the new list arrives.
-                if (!GuildAuctionModel.Instance.IsReset)
+                if (!GuildAuctionModel.Instance.IsReset && m_thisObj.activeSelf && (auction.state == 1 || auction.state == 2))
                 {
                     lab_biddingCD.text = string.Empty;
 
