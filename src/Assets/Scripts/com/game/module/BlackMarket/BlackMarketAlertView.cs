@@ -148,6 +148,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
         {
             shopItemVo = shopVo;
             this.sysEquip = BaseDataMgr.instance.GetDataById<SysEquipVo>(shopVo.goodsId);
+            isEquip = this.sysEquip != null;
             // The balance is read once per open, so a later coin update does not recolour the
             // price until the box is opened again.
             myMoney = Singleton<BlackMarketMode>.Instance.coin;
