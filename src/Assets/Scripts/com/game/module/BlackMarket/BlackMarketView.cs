@@ -188,13 +188,13 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             
             for (int i = 0; i < blackMarkets.Count; ++i)
             {
-                if (i < grid.transform.childCount)
+                if (i + 1 >= grid.transform.childCount)
                 {
                     tempGameObject = NGUITools.AddChild(grid.gameObject, gridItemTemplate);
                 }
                 else
                 {
-                    tempGameObject = grid.transform.GetChild(i).gameObject;
+                    tempGameObject = grid.transform.GetChild(i + 1).gameObject;
                 }
                 // The row name is the offer index. OnShopItemClick parses it back to index
                 // posInfo, so names must follow posInfo order.
