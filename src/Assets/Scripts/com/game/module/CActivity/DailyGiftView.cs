@@ -118,7 +118,7 @@ namespace Assets.Scripts.com.game.module.CActivity
 					UpdateGift ();
 					break;
 				case CActivityMode.UPDATE_DAILYGIFT_TREASUREBOX:
-					SetDailyGiftTip ();
+					UpdateGift ();
 					break;
 				default:
 					break;
