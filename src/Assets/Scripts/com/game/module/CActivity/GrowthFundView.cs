@@ -93,6 +93,7 @@ public class GrowthFundView : BaseView<GrowthFundView>
 	protected override void HandleBeforeCloseView ()
 	{
 		// Wrappers are rebuilt on the next draw; FindChild reuses the clones already under funds.
+		growthFundList.ForEach(f => f.SetActive(false));
 		growthFundList.Clear();
 		base.HandleBeforeCloseView ();
 	}
