@@ -72,6 +72,7 @@ namespace Assets.Scripts.com.game.module.CActivity
 
                 for (int i = 0; i < grade.reward.Count; i++)
                 {
+                    leftList[i].SetActive(true);
                     leftList[i].setGoods(grade.reward[i].id, 0, true);
                     leftList[i].setItemCount(grade.reward[i].count, true);
                     leftList[i].updateGoodsSprite();
@@ -183,6 +184,7 @@ namespace Assets.Scripts.com.game.module.CActivity
 
                 for (int i = 0; i < valueList.Count; i++)
                 {
+                    rightList[i].icon.SetActive(true);
                     rightList[i].SetValue(valueList[i]);
                 }
                 grid.Reposition();
@@ -306,7 +308,14 @@ namespace Assets.Scripts.com.game.module.CActivity
                 curDailyPayType = FindBestPage();
                 // Selecting the toggle raises onStateChange, and TogChange then refills the left
                 // grid for this tier.
-                tog[curDailyPayType].value = true;
+                if (tog[curDailyPayType].value)
+                {
+                    leftGrid.SetGrid(Singleton<CActivityMode>.Instance.dailyPayList[curDailyPayType]);
+                }
+                else
+                {
+                    tog[curDailyPayType].value = true;
+                }
             }
             else if (code == 10)
             {
