@@ -543,7 +543,7 @@ namespace Assets.Scripts.com.game.module.Collect
                 EffectControler ec = bulletEffect.GetComponent<EffectControler>();
                 if (ec.enabled)
                 {
-                    Rectangle rect = bulletEffect.transform.GetCollisionRect(2f, 1f, OriginalPositionType.Left_Bottom);
+                    Rectangle rect = bulletEffect.transform.GetCollisionRect(damageWidth, damgeHeight, OriginalPositionType.Left_Bottom);
                     List<ActionDisplay> enemys = GetEnemy();
                     foreach (ActionDisplay enemy in enemys)
                     {
