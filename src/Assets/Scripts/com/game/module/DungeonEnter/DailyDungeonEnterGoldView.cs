@@ -199,11 +199,13 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
         #region - Handle -
 
         /// <summary>
-        /// Info is requested again on every open. Stars, sweep buttons and remaining times only
-        /// change once the reply raises event code 2.
+        /// Info is requested again on every open. Stars and sweep buttons are reset first; they
+        /// and the remaining times are filled once the reply raises event code 2.
         /// </summary>
         protected override void HandleAfterOpenView()
         {
+            ChongZhi();
+
             // 取关卡名字描述 - Begin -
             if (id == 136u)
             {
