@@ -80,6 +80,7 @@ namespace Assets.Scripts.com.game.module.Flower
             }
             else
             {
+                this.type = type;
                 OpenView();
             }
         }
@@ -93,6 +94,7 @@ namespace Assets.Scripts.com.game.module.Flower
             }
             else
             {
+                requsetData = true;
                 Singleton<FlowerControl>.Instance.request6(type);
             }
             
