@@ -66,6 +66,7 @@ namespace Assets.Scripts.com.game.module.Flower
         }
         public void OpenView(FlowerType type)
         {
+            data = null;
             flowerType = type;
             OpenView();
         }
@@ -141,6 +142,7 @@ namespace Assets.Scripts.com.game.module.Flower
 
             awardList.Clear();
             // Each award is expanded into one entry per unit, so {A x2, B x1} becomes [A, A, B].
+            if (data != null)
             foreach (PCustomDataType.PGoodsSimple award in data.awardGoods)
             {
                 for (int i = 0; i < award.count; i++)
