@@ -308,7 +308,7 @@ namespace Assets.Scripts.com.game.module.Flower
             // to "3" are added and childCount ends at 4.
             for (int i = 0; i < data.Count; i++)//显示数据
             {
-                if (gridAll.transform.childCount <= data.Count)//不足数据长度
+                if (gridAll.transform.childCount <= i + 1)//不足数据长度
                 {
                     item = NGUITools.AddChild(gridAll.gameObject, obj.gameObject);
                     item.name = (i + 1).ToString();
@@ -584,7 +584,7 @@ namespace Assets.Scripts.com.game.module.Flower
         private void onSendFlower()
         {
             
-            say = txtSay.label.text;
+            say = txtSay.value;
             // Newlines are stripped and the text passes the chat filter before it is sent. The
             // window closes only after the request has been made.
             say = say.Replace("\n", "");
