@@ -39,7 +39,7 @@ namespace Assets.Scripts.com.game.module
                     {
                         if (buffVo.valueArray[j][1] == 0)
                         {
-                            RateAdd += buffVo.valueArray[j][2] / 100;
+                            RateAdd += buffVo.valueArray[j][2] / 100f;
                         }
                         else
                         {
@@ -93,7 +93,7 @@ namespace Assets.Scripts.com.game.module
                     {
                         if (buffVo.valueArray[j][1] == 0)
                         {
-                            RateAdd += buffVo.valueArray[j][2] / 100;
+                            RateAdd += buffVo.valueArray[j][2] / 100f;
                         }
                         else
                         {
@@ -126,7 +126,7 @@ namespace Assets.Scripts.com.game.module
                     {
                         if (buffVo.valueArray[j][1] == 0)
                         {
-                            RateAdd += buffVo.valueArray[j][2] / 100;
+                            RateAdd += buffVo.valueArray[j][2] / 100f;
                         }
                         else
                         {
