@@ -146,6 +146,8 @@ namespace Assets.Scripts.com.game.module.Role.Equip
 				pGoods=equipList[curSelectPos].data;
 				equipPos=equipList[curSelectPos].equipPos;
 			}
+			if (pGoods==null)
+				return;
 			curSelectId=pGoods.id;
 			for (int i=1;i<equipList.Count;i++)
 			{
