@@ -672,14 +672,14 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,(int)goods.count);
 				currentUseCount = curCanUseMaxCount;
 			}
-			if(_IsMerge)
+			if(_IsMerge || (sysItemVo.type == 1 && sysItemVo.subtype != 9))
 			{
 				
 			}
 			else
 			{
-				// When CheckIsMerge did not run or returned early, this replaces any limit set
-				// above. A max_use of 0 means no cap, so the whole stack is the limit: max_use 5
+				// When CheckIsMerge did not run or returned early, this sets the limit for items
+				// other than the gift types capped above. A max_use of 0 means no cap, so the whole stack is the limit: max_use 5
 				// with 12 owned gives 5, max_use 0 gives 12.
 				curCanUseMaxCount = sysItemVo.max_use!=0? Math.Min((int)sysItemVo.max_use,(int)goods.count) : goods.count;
 				currentUseCount = curCanUseMaxCount;
