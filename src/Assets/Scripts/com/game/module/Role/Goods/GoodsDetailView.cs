@@ -685,15 +685,15 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                 currentUseCount = curCanUseMaxCount;
             }
 
-            // This runs after the pack branch. When no merge applies, the counts set there are
-            // replaced, and btnUse.isEnabled keeps the earlier result. A max_use of 0 means no
+            // This runs after the pack branch. When no merge applies, the counts of other items
+            // are set here, and btnUse.isEnabled keeps the earlier result. A max_use of 0 means no
             // per-use cap: max_use 0 with 25 held gives 25, while max_use 10 with 25 held gives
             // 10.
             if(_IsMerge)
             {
                     
             }
-            else
+            else if (sysItemVo.type != (int)BagConst.GoodsType.Packs || sysItemVo.subtype == (int)BagConst.PacksType.AddExp)
             {
                 curCanUseMaxCount = sysItemVo.max_use != 0 ? Math.Min((int)sysItemVo.max_use, goods.count) : goods.count;
                 currentUseCount = curCanUseMaxCount;
