@@ -312,6 +312,7 @@ namespace Assets.Scripts.com.game.module.RoleTitle
             SysFightPointTitleVo titleVo = Singleton<RoleTitleMode>.Instance.currentTitleVo;
             PCustomDataType.PKeyValue data = Singleton<RoleTitleMode>.Instance.MedicineList.Find((o) => o.key == MagicMedicineVo.id);
             CurItemUseCount = data != null ? data.val : 0;
+            CurItemMaxCount = 0;
             if (titleVo != null)
             {
                 for (int j = 0; j < titleVo.medicine.Length; j++)
