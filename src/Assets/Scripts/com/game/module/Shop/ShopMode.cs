@@ -54,6 +54,8 @@ namespace Assets.Scripts.com.game.module.Shop
 
         public void AutoBuyByID(uint id, ushort num)
         {
+            if (infos == null)
+                return;
             foreach (var item in infos)
             {
                 if (item.goodsId == id)
