@@ -467,6 +467,9 @@ namespace Assets.Scripts.com.game.module.StarCraft
                 }
             }
 
+            if (nowLvl == null)
+                return;
+
             lab_nowLvl.text = nowLvl.title;
 
             // At the top tier there is no next tier, so the slider is full and the label shows the
