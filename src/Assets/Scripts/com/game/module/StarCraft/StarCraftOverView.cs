@@ -75,12 +75,12 @@ namespace Assets.Scripts.com.game.module.StarCraft
       lab_name.text = global::com.game.vo.MeVo.instance.Name;
       SetRank(sp_rank, lab_rank, Singleton<StarCraftMode>.Instance.rank.myRank);
       lab_job.text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName((uint)global::com.game.vo.MeVo.instance.job);
-      lab_score.text = Singleton<StarCraftMode>.Instance.score.myScore.ToString();
       uint score = 0U;
       if (Singleton<StarCraftMode>.Instance.score != null)
       {
         score = Singleton<StarCraftMode>.Instance.score.myScore;
       }
+      lab_score.text = score.ToString();
 
       global::com.game.data.SysStarCraftGoalReward reward = null;
       // Scans from the end and keeps the first entry with id at or below the score. This gives the
@@ -95,9 +95,17 @@ namespace Assets.Scripts.com.game.module.StarCraft
         }
       }
 
-      global::com.game.data.SysItemVo item = global::com.game.manager.BaseDataMgr.instance.GetDataById<global::com.game.data.SysItemVo>(reward.drop);
-      lab_itemName.text = item.name;
-      lab_lvl.text = reward.title;
+      if (reward != null)
+      {
+        global::com.game.data.SysItemVo item = global::com.game.manager.BaseDataMgr.instance.GetDataById<global::com.game.data.SysItemVo>(reward.drop);
+        lab_itemName.text = item.name;
+        lab_lvl.text = reward.title;
+      }
+      else
+      {
+        lab_itemName.text = string.Empty;
+        lab_lvl.text = string.Empty;
+      }
       // Rows are read from battleRanks by position, so the returned list must hold exactly one
       // object per rank entry.
       List<GameObject> list = VoUtils.GetGameObjList(gri_rank, Singleton<StarCraftMode>.Instance.rank.battleRanks.Count);
@@ -105,6 +113,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
       for (int i = 0; i < list.Count; i++)
       {
         PCustomDataType.PBattleRank rank = Singleton<StarCraftMode>.Instance.rank.battleRanks[i];
+        scoreReward = null;
         list[i].FindInChild<UILabel>("name").text = rank.name;
         SetRank(list[i].FindInChild<UISprite>("rank"), list[i].FindInChild<UILabel>("num"), rank.rank);
         list[i].FindInChild<UILabel>("job").text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName((uint)rank.job);
@@ -120,12 +129,16 @@ namespace Assets.Scripts.com.game.module.StarCraft
           }
         }
 
-        list[i].FindInChild<UILabel>("lvl").text = scoreReward.title;
+        list[i].FindInChild<UILabel>("lvl").text = scoreReward != null ? scoreReward.title : string.Empty;
       }
 
-      ItemContainer box = go_item.AddMissingComponent<ItemContainer>().initContainer();
-      box.setGoods(reward.drop, 0U);
-      box.updateGoodsSprite();
+      NGUITools.SetActive(go_item, reward != null);
+      if (reward != null)
+      {
+        ItemContainer box = go_item.AddMissingComponent<ItemContainer>().initContainer();
+        box.setGoods(reward.drop, 0U);
+        box.updateGoodsSprite();
+      }
       btn_get.label.text = "领取(" + this.downTime + ")";
     }
 
