@@ -1541,6 +1541,7 @@ namespace Assets.Scripts.com.game.module.Task
         /// </summary>
         void RegisterEvent()
         {
+            RemoveEvent();
             TaskModel.Instance.dataUpdated += this.DataUpdated;
             RoleMode.Instance.dataUpdated += this.DataUpdated;
             TaskModel.Instance.dataUpdatedWithParam += this.DataUpdatedWithParam;
