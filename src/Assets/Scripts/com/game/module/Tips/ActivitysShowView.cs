@@ -96,6 +96,7 @@ namespace Assets.Scripts.com.game.module.Tips
 			{
 				//开启下一个活动
 				CheckCanShow();
+				return;
 			}
 			base.OpenView();
 
@@ -128,6 +129,7 @@ namespace Assets.Scripts.com.game.module.Tips
 			if (!OpenLevelLimitManager.CheckOpenState((int)id))
 				return;
 			ActivitysId = id;
+			sysVo = null;
 			Desc = desc;
 			base.OpenView();
 		}
@@ -137,6 +139,7 @@ namespace Assets.Scripts.com.game.module.Tips
 			if (!OpenLevelLimitManager.CheckOpenState((int)id))
 				return;
 			ActivitysId = id;
+			sysVo = null;
 			Desc = BaseDataMgr.instance.GetDataById<SysDailyActivityVo>(id).open_des;
 			base.OpenView();
 		}
