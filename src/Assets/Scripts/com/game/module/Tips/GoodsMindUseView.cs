@@ -198,7 +198,6 @@ namespace Assets.Scripts.com.game.module.Tips
 
         protected override void HandleAfterOpenView()
         {
-            combimeGoodId = 0;
             if (isMonster)
             {
                 btnUse.label.text = "前往";
@@ -229,7 +228,7 @@ namespace Assets.Scripts.com.game.module.Tips
         {
             // ShowBetterEquip pushes closeTime to now + 10 for each item shown, so every item gets
             // its own 10 seconds before the queue moves on.
-            if (UnityEngine.Time.time > closeTime)
+            if (!isMonster && UnityEngine.Time.time > closeTime)
             {
                 OnCloseClick(null);
             }
@@ -317,6 +316,7 @@ namespace Assets.Scripts.com.game.module.Tips
                     {
                         int valueCount = (int)MeVo.instance.diamond / IdAndCountList[1];
                         curCanUseMaxCount = Math.Min(curCanUseMaxCount, valueCount);
+                        currentUseCount = curCanUseMaxCount;
                     }
                     else
                     {
@@ -411,6 +411,8 @@ namespace Assets.Scripts.com.game.module.Tips
         private bool CheckIsMerge(PCustomDataType.PGoods goods)
         {
             uint id = goods.goodsId;
+            CanMerge = false;
+            combimeGoodId = 0;
             if (sysItemVo.cost != 1)
             {
                 return false;
@@ -488,7 +490,7 @@ namespace Assets.Scripts.com.game.module.Tips
                 }
 
                 // If the updated item is the one on screen, move on to the next one.
-                if (uid == cureentGoods.id)
+                if (cureentGoods != null && uid == cureentGoods.id)
                 {
                     OnCloseClick(null);
                 }
