@@ -424,6 +424,14 @@ namespace Assets.Scripts.com.game.module.Tips
         /// </summary>
         private void ShowThisView()
         {
+            for (int c = OutPutGrid.transform.childCount - 1; c >= 0; c--)
+            {
+                GameObject child = OutPutGrid.transform.GetChild(c).gameObject;
+                if (child != OutPutMode)
+                {
+                    GameObject.Destroy(child);
+                }
+            }
             string outputPlace = string.Empty;
             int i = 0;
             foreach (GuideSourceItemVO vo in voList)
