@@ -60,11 +60,11 @@ namespace Assets.Scripts.com.game.module.VIP
             {
 				if (GameConfig.FuncMode == FUNCTION_MODE.TW_CHECK)
 				{
-					// In TW_CHECK mode an exp gain ends the handler here, so level, exp, mall and
-					// function checks are not updated by this reply.
-					return; 
+					// In TW_CHECK mode an exp gain shows no message; level, exp, mall and
+					// function checks are still updated by this reply.
 				}
-				MessageManager.Show(LanguageManager.GetWord("VIPControl_100") + (msg.exp - Singleton<VIPModel>.Instance.exp).ToString(), MessageManager.ShowType.FAST);
+				else
+					MessageManager.Show(LanguageManager.GetWord("VIPControl_100") + (msg.exp - Singleton<VIPModel>.Instance.exp).ToString(), MessageManager.ShowType.FAST);
 			}
 
 			// This compare must stay before vipLevel is overwritten below.
