@@ -75,6 +75,7 @@ namespace Assets.Scripts.com.game.module.VIP
         /// later opens fall back to the default choice.
         /// </summary>
         private int initOpenVipLvl = 0;
+        private bool recordingClick = false;
 
         protected override void Init()
         {
@@ -165,10 +166,16 @@ namespace Assets.Scripts.com.game.module.VIP
 		}
 
         /// <summary>
-        /// Updates from both VIPModel and MallMode redraw every row and select a row again.
+        /// Updates from both VIPModel and MallMode redraw every row and select a row again, except
+        /// the update raised by a click record, which refreshes the row badges only.
         /// </summary>
         public override void DataUpdated(object sender, int code)
         {
+			if (recordingClick)
+			{
+				UpdateLeftHHHD();
+				return;
+			}
 			UpdateView();
         }
 
@@ -449,9 +456,17 @@ namespace Assets.Scripts.com.game.module.VIP
         {
             curInfo = data;
             // Recording happens before UpdateRightInfo, so the right-hand badge of a canBuy level
-            // is already off when drawn. A new record raises a model update that redraws this
-            // view. The Contains check in the model stops it repeating for the same level.
-            Singleton<VIPModel>.Instance.AddBuyVipHHHDClickRecord(data.id);
+            // is already off when drawn. A new record raises a model update that refreshes the row
+            // badges. The Contains check in the model stops it repeating for the same level.
+            recordingClick = true;
+            try
+            {
+                Singleton<VIPModel>.Instance.AddBuyVipHHHDClickRecord(data.id);
+            }
+            finally
+            {
+                recordingClick = false;
+            }
             UpdateRightInfo();
         }
 
