@@ -184,6 +184,7 @@ namespace Assets.Scripts.com.game.module.VoidInvasion
                 }
                 else
                 {
+                    reviveTimeLeft--;
                     Singleton<ReviveView>.Instance.OpenView(0);
                 }
             }
