@@ -101,6 +101,8 @@ namespace Assets.Scripts.com.game.module.WaBao
         }
         protected override void HandleAfterOpenView()
         {
+            down = 10;
+            time = Time.time;
             updateEnterNum(pepole_curEnterNum);
             updateItemIcon();
             // The countdown label is visible only for the player's own NPC, matching the condition
@@ -122,7 +124,7 @@ namespace Assets.Scripts.com.game.module.WaBao
        public void OpenView(BaseDisplay display)
         {
             ServerNpcDisplay p = display as ServerNpcDisplay;
-            uint NpcId = (p.GetVo() as NpcVo).NpcId;
+            NpcId = (p.GetVo() as NpcVo).NpcId;
             ulong objId = display.GetVo().Id;
             pepole_curEnterNum = (p.GetVo() as NpcVo).currEnterNum;
             pepole_max = (p.GetVo() as NpcVo).enterNumMax;
@@ -300,9 +302,9 @@ namespace Assets.Scripts.com.game.module.WaBao
             if (v1 < v2)
                 return 1;
 
-            if (w1)
+            if (w1 && !w2)
                 return -1;
-            if (w2)
+            if (w2 && !w1)
                 return 1;
             return 0;
         }
