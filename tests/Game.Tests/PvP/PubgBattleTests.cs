@@ -62,5 +62,20 @@ namespace Game.Tests.PvP
             Assert.True(battle.FindChild("desc").activeSelf);
             Assert.Equal("热血高校周围出现了毒雾，接触毒雾将快速扣除生命！", battle.FindInChild<UILabel>("desc/desc").text);
         }
+
+        [Fact]
+        public void SecondRoundShowsTheKnockOutsAndPlayersBesideTheScore()
+        {
+            MapParser.Instance.MapId = 31301;
+            MapParser.Instance.IsPUBGMap = true;
+            Singleton<BattleView>.Instance.OpenView();
+            PUBGBattleView battle = Singleton<PUBGBattleView>.Instance;
+
+            List<int> codes = session.Record(Singleton<PUBGMode>.Instance);
+            Singleton<PUBGControl>.Instance.request1();
+            session.StepUntil(() => codes.Contains(PUBGMode.UPDATE_POISON_START));
+            Assert.True(battle.FindChild("container/panel/task/top").activeSelf);
+            Assert.True(battle.FindChild("container/panel/task/down").activeSelf);
+        }
     }
 }

@@ -502,7 +502,7 @@ namespace Assets.Scripts.com.game.module.pubg
                 else
                 {
                     this.top.SetActive(true);
-                    this.down.SetActive(false);
+                    this.down.SetActive(true);
                     this.down.transform.localPosition = Vector3.zero;
                 }
             }
