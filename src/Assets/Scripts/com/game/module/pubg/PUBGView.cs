@@ -159,6 +159,8 @@ public class PUBGView : BaseView<PUBGView>
     /// </summary>
     private void SetTime()
     {
+        if (info == null)
+            return;
         if (info.round != 0)
         {
             lab_now.text = "[925d3c]进行中：[129f31]第" + VoUtils.GetChineseNum(info.round) + "战";
