@@ -614,7 +614,7 @@ namespace Assets.Scripts.com.game.utils
                         (dis as ActionDisplay).PlayAction("fall", true, true, true);
 
                         dis.SetPos(TileConstant.ToPiexls(bornX), TileConstant.ToPiexls(bornY));
-                        action.MoveEnd(vx + (f) * time, vy + (g) * time);
+                        action.MoveEnd(v_x_time > 0 ? (time < v_x_time ? vx + 2 * f * time : v_x) : vx, vy + 2 * g * time);
                         break;
                     }
                     
@@ -622,7 +622,7 @@ namespace Assets.Scripts.com.game.utils
                 dis.SetPos(startPos.x+dis_x,startPos.y+dis_y);
                 if (timeOver)
                 {
-                    action.MoveEnd(vx + (f) * t, vy + (g) * t);
+                    action.MoveEnd(v_x_time > 0 ? (t < v_x_time ? vx + 2 * f * t : v_x) : vx, vy + 2 * g * t);
                     break;
                 }
             }
