@@ -26,7 +26,7 @@ namespace Assets.Scripts.com.game.utils
             };
         
         /// <summary>
-        /// Colour a label had when Add last saw it; it is restored on removal.
+        /// Colour a label had when Add first registered it; it is restored on removal.
         /// </summary>
         private Dictionary<UILabel,Color> dicRevert= new Dictionary<UILabel,Color>(); 
         /// <summary>
@@ -53,8 +53,8 @@ namespace Assets.Scripts.com.game.utils
             if (!list.Contains(label))
             {
                 list.Add(label);
+                dicRevert[label] = label.color;
             }
-            dicRevert[label] = label.color;
 
             // One timer named "colorChange" serves every label; clear cancels it.
             if (!vp_Timer.Contains("colorChange"))
@@ -139,6 +139,8 @@ namespace Assets.Scripts.com.game.utils
                 var label = list.Find(o => o.text == MeVo.instance.Name);
                 if (label != null)
                 {
+                    list.Remove(label);
+                    revertColorAll();
                     list.Clear();
                     list.Add(label);
                 }
