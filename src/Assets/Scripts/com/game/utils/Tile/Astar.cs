@@ -279,7 +279,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			float y2 = (fy2 * len + dx);
 			float xSpace = (x2 - x1);
 			float ySpace = (y2 - y1);
-			int max = (int)Math.Sqrt((y2 - y1) * (y2 - y1) + (x2 - x1) * (x2 - x1));
+			float max = (float)Math.Sqrt((y2 - y1) * (y2 - y1) + (x2 - x1) * (x2 - x1));
 			float yy = dx;
 			float p = 0;
 			for (; ; )
@@ -546,14 +546,14 @@ namespace Assets.Scripts.com.game.utils.Tile
 			{
 				int parent = father;
 				child = parent << 1;
-				if (child < this.openCount)
+				if (child <= this.openCount)
 				{
 					if (this.getScore(father) > this.getScore(child))
 					{
 						father = child;
 					}
 					child++;
-					if (child < this.openCount && this.getScore(father) > this.getScore(child))
+					if (child <= this.openCount && this.getScore(father) > this.getScore(child))
 					{
 						father = child;
 					}
