@@ -428,7 +428,7 @@ namespace Assets.Scripts.com.game.utils
                 if (MapParser.Instance.IsWalkable(tx + 1, ty)
                     )
                 {
-                    if (MapParser.Instance.IsWalkable(tx + 1, direct == Directions.UP ? ty + 1 : ty - 1))
+                    if (MapParser.Instance.IsWalkable(tx + 1, direct == Directions.UP ? ty - 1 : ty + 1))
                     {
                         find = true;
                         tx += 1;
@@ -438,7 +438,7 @@ namespace Assets.Scripts.com.game.utils
                 if (MapParser.Instance.IsWalkable(tx - 1, ty)
                     )
                 {
-                    if (MapParser.Instance.IsWalkable(tx - 1, direct == Directions.UP ? ty + 1 : ty - 1))
+                    if (MapParser.Instance.IsWalkable(tx - 1, direct == Directions.UP ? ty - 1 : ty + 1))
                     {
                         find = true;
                         tx -= 1;
