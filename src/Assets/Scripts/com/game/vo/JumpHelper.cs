@@ -124,7 +124,7 @@ namespace Assets.Scripts.com.game.vo
 				if (num6 > 0f)
 				{
 					float num7 = (point.x - position.x) / num6;
-					if (num7 <= this.display.MoveSpeed)
+					if (Math.Abs(num7) <= this.display.MoveSpeed)
 					{
 						point.z = num6;
 						this.SetParams(position, vy, num7, isDoubleJump);
