@@ -401,7 +401,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                     float disX = System.Math.Abs(display.Position.x - originalX);
                     // Time the distance actually covered would take at the planned speed. For
                     // example, movement 4 over a 0.5 s leg, blocked after 2, gives 0.25 s.
-                    float time2 = disX / movement * time;
+                    float time2 = disX / System.Math.Abs(movement) * time;
 
                     float disTime = time - time2;
 
