@@ -80,6 +80,10 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             {
                 MoveByDirect(VectorUtils.GetDirectByVector2(v), needSyn);
             }
+            else
+            {
+                KeyBoardControl(display, needSyn);
+            }
 
             //鼠标点地跑
             MouseClickCheck();
