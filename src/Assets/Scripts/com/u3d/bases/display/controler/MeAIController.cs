@@ -135,7 +135,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 		}
 
 		/// <summary>
-		/// Runs a pending fly task once the player is on its map within 2 tiles of tx. The record
+		/// Runs a pending fly task once the player is on its map within 2 tiles of tx and ty. The record
 		/// is cleared right after DoTask, so the task runs only once.
 		/// </summary>
 		private void CheckFlayTask()
@@ -146,7 +146,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 				display.GetTilePos(out posX, out posY);
 				if(MapParser.Instance.MapId == TaskUtil.taskFlyVo.mapId&&
 					Math.Abs(posX-TaskUtil.taskFlyVo.tx)<=2&&
-					Math.Abs(posX-TaskUtil.taskFlyVo.tx)<=2)
+					Math.Abs(posY-TaskUtil.taskFlyVo.ty)<=2)
 				{
 					TaskUtil.DoTask(TaskUtil.taskFlyVo.task);
 					TaskUtil.taskFlyVo.Clear();
