@@ -339,7 +339,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
         {
             // Each full step of HP lost since the last mark gives one roll. A single hit of 4500
             // with a 2000 step rolls twice and carries the leftover 500 toward the next step.
-            while ((lastHps[index] - (long)monsterVo.CurHp) >= dropHps[index])
+            while (dropHps[index] > 0 && (lastHps[index] - (long)monsterVo.CurHp) >= dropHps[index])
             {
                 lastHps[index] -= dropHps[index];
 
