@@ -500,16 +500,16 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             if (AppMap.Instance.me.PlayerVo.FightMode == FightMode.PVP || MapParser.Instance.IsSoloMap)
             {
                 List<ActionDisplay> l1 = list.FindAll(o=>o is RoleDisplay && o.isSence);
-                result = FindNearestFromList(l1);
+                result = WithinTileDis(FindNearestFromList(l1), tileDis);
                 if (result == null)
                 {
                     List<ActionDisplay> l2 = list.FindAll(o => !(o is RoleDisplay) && o.isSence);
-                    result = FindNearestFromList(l2);
+                    result = WithinTileDis(FindNearestFromList(l2), tileDis);
                 }
             }
             else
             {
-                result = FindNearestFromList(list);
+                result = WithinTileDis(FindNearestFromList(list), tileDis);
             }
             if (taskMonster != null && result is MonsterDisplay)
             {
@@ -518,6 +518,19 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             }
             
             return result;
+        }
+
+        private ActionDisplay WithinTileDis(ActionDisplay enemy, int tileDis)
+        {
+            if (enemy == null)
+            {
+                return null;
+            }
+            ushort tileX, tileY, enemyTileX, enemyTileY;
+            display.GetTilePos(out tileX, out tileY);
+            enemy.GetTilePos(out enemyTileX, out enemyTileY);
+            int a = Math.Abs(enemyTileX - tileX) + (Math.Abs(enemyTileY - tileY)) * 2;
+            return a <= tileDis ? enemy : null;
         }
 
         /// <summary>
