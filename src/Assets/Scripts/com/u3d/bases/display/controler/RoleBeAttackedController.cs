@@ -119,7 +119,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                     return;
                 }
 
-                Vector3 next = Vector3.Lerp(_start, _dest, _dis * (cur - _startMovingTime) / _movingTime);
+                Vector3 next = Vector3.Lerp(_start, _dest, (cur - _startMovingTime) / _movingTime);
                 // A blocked step holds the role in place but keeps the timer running.
                 if (MapParser.Instance.isCanMove(next.x, next.z))
                 {
