@@ -558,6 +558,7 @@ public class AttachMagicView : BaseView<AttachMagicView>
                             if (o)
                             {
                                 curAttrPos = index + 1;
+                                UpdateItem();
                             }
                         };
                 }
