@@ -145,6 +145,7 @@ public class BloodEquipExchangeView : BaseView<BloodEquipExchangeView>
                 {
                     var obj = UnityEngine.Object.Instantiate(temp_item);
                     temp = obj.transform;
+                    obj.SetActive(true);
                     UtilsHelper.AddChild(grid_.transform, temp, true);
                     obj.FindInChild<Button>("btn_Exchange").onClick = OnExchangeBtnClick;
                 }
