@@ -142,7 +142,7 @@ public class BloodEquipView : BaseView<BloodEquipView>
         // back under go_markRoot.
         funcType = FuncType.Attr;
         curPos = 0;
-        UtilsHelper.AddChild(go_funcBtnMark.transform, go_markRoot.transform, true);
+        UtilsHelper.AddChild(go_markRoot.transform, go_funcBtnMark.transform, true);
         base.HandleBeforeCloseView();
     }
 
