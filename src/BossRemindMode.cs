@@ -92,7 +92,8 @@ public class BossRemindMode : BaseMode<BossRemindMode>
             BossType.WorldLeader,
             BossType.BloodBoss,
             BossType.DarkBoss,
-            BossType.ZorkDoor
+            BossType.ZorkDoor,
+            BossType.GuildBoss
         };
 
         fristShow = false;
