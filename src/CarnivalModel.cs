@@ -102,7 +102,7 @@ public class CarnivalModel : BaseMode<CarnivalModel>
             if (_needCheckStarTips)
             {
                 _needCheckStarTips = false;
-                _showTips = CheckHaveStarReward();
+                _showTips = CheckHaveStarReward() || CheckHaveTaskReward();
             }
 
             return _showTips;
