@@ -207,7 +207,10 @@ public class ChangeJobTaskView : BaseView<ChangeJobTaskView>
         
         // m_curStage is 1-based, so stage N selects toggle N-1. HandleAfterOpenView sets
         // m_curStage before InitTog calls this, and a stage of 0 has no toggle.
-        m_stageTog[m_curStage-1].value = true;
+        if (m_curStage >= 1 && m_curStage <= m_stageTog.Length)
+        {
+            m_stageTog[m_curStage-1].value = true;
+        }
     }
 
     private void SetTaskDoingIcon(uint index)
