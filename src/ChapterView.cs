@@ -374,6 +374,7 @@ public class ChapterView : BaseView<ChapterView>
         if (m_model != null)
         {
             m_model.Dispose();
+            m_model = null;
         }
     }
     private void ChangeOnClick(GameObject go)
