@@ -218,7 +218,7 @@ public class CollectView : BaseView<CollectView>
 			return;
 		}
 		collectId = (uint)vo.Id;
-		collectVo = (TrapVo)vo;
+		collectVo = vo as TrapVo;
 		// isCollect is reset only when the target differs from the one the mode last recorded.
 		if(Singleton<CollectMode>.Instance.collectId != collectId)
 		{
