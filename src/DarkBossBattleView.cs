@@ -319,9 +319,9 @@ public class DarkBossBattleView : BaseView<DarkBossBattleView>, BattleViewNode {
                     havAddAttacker = false;
                     UpdatePlayerInfo();
                 }
+                if (m_curBelonger != null)
+                    m_curBelonger.SetAttackHero(ulong.Parse(param.ToString()));
             }
-            if (m_curBelonger != null)
-                m_curBelonger.SetAttackHero(ulong.Parse(param.ToString()));
         }
     }
 
@@ -463,10 +463,10 @@ public class DarkBossBattleView : BaseView<DarkBossBattleView>, BattleViewNode {
         else if (Singleton<DarkBossBattleModel>.Instance.GetBelongerID() == b.ID)
             pi = 1;
 
-        else if (attackMe.Contains(a.ID))
+        else if (attackMe.Contains(a.ID) && !attackMe.Contains(b.ID))
             pi = -1;
 
-        else if (attackMe.Contains(b.ID))
+        else if (attackMe.Contains(b.ID) && !attackMe.Contains(a.ID))
             pi = 1;
 
         return pi;
