@@ -229,7 +229,7 @@ public class DarkBossView : BaseView<DarkBossView>
         if (code == DarkBossModel.Update_BossReborn)
         {
             PCustomDataType.PDarkBoss bossInfo = (PCustomDataType.PDarkBoss)param;
-            DarkBossItem item = m_darkBossItems.Find(g => g.PBossVo.bossId == bossInfo.bossId);
+            DarkBossItem item = m_darkBossItems.Find(g => g.PBossVo != null && g.PBossVo.bossId == bossInfo.bossId);
             if(item != null)
             {
                 item.SetData(bossInfo);
@@ -549,6 +549,7 @@ public class DarkBossItem
     public void InitData(SysBossFight bossVo)
     {
         BossID = bossVo.monster;
+        this.bossVo = bossVo;
         // The name turns red while the player is below the boss's entry level.
         lab_name.text =  (MeVo.instance.Level >= bossVo.enter ? "[ffffff]" : "[DB0606]") + bossVo.name +"  "+bossVo.enter + "级";
         lab_jieshu.text = bossVo.rank_show[0] + "阶";
@@ -572,6 +573,10 @@ public class DarkBossItem
     public void SetData(PCustomDataType.PDarkBoss bossVo)
     {
         PBossVo = bossVo;
+        if (bossVo == null)
+        {
+            return;
+        }
         // The table row is looked up by the server boss id, replacing the row passed to InitData.
         this.bossVo = BaseDataMgr.instance.GetDataById<SysBossFight>(bossVo.bossId);
         reviveTime = bossVo.refreshTime;
