@@ -78,7 +78,9 @@ class DownloadHelp1
     public void run()
     {
         long startPos = 0;
-        FileStream fs;
+        FileStream fs = null;
+        try
+        {
         // An existing file counts as a partial download: writing continues at its end and the
         // request asks only for the rest.
         if (File.Exists(StrFileName))
@@ -92,8 +94,6 @@ class DownloadHelp1
             fs = new FileStream(StrFileName, FileMode.Create);
             startPos = 0;
         }
-        try
-        {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(StrUrl);
             if (startPos > 0)
             {
@@ -108,7 +108,7 @@ class DownloadHelp1
             byte[] nbytes = new byte[512];
             int nReadSize = 0;
             nReadSize = ns.Read(nbytes, 0, 512);
-            while (nReadSize > 0)
+            while (nReadSize > 0 && isRun)
             {
                 // Download counts only bytes received in this run, not the part resumed from disk.
                 Download += nReadSize;
@@ -124,7 +124,8 @@ class DownloadHelp1
         catch (Exception ex)
         {
             Debug.Log(ex.ToString());
-            fs.Close();
+            if (fs != null)
+                fs.Close();
             err = ex.ToString();
         }
     }
