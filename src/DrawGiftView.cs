@@ -102,6 +102,8 @@ public class DrawGiftView : BaseView<DrawGiftView>
 
         openCardList = new List<int>();
         cards = new List<Transform>();
+        cardButtons.Clear();
+        hadDraw = false;
         topMask = FindChild("toppanel");
         cardsObj = FindChild("cards");
         ok_autoLabel = FindInChild<UILabel>("win/bottom/btn_close/autolabel");

@@ -63,6 +63,21 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void ASecondCardPackDealsCardsThatCanBeFlippedAgain()
+        {
+            DrawGiftView draw = Singleton<DrawGiftView>.Instance;
+            for (int i = 0; i < 2; i++)
+            {
+                PressUse(731);
+                test.StepUntil(() => draw.IsOpened && (bool)Internal.Get(draw, "hadShuffle"));
+                UICamera.Click(draw.FindInChild<Button>("cards/2/Beimian").gameObject);
+                Assert.Equal("Large potion", draw.FindInChild<UILabel>("cards/2/kapai/itemName").text);
+                UICamera.Click(draw.FindInChild<Button>("win/bottom/btn_close").gameObject);
+                test.StepUntil(() => !draw.IsOpened);
+            }
+        }
+
+        [Fact]
         public void RefusedCardPackShowsTheErrorAndDealsNoCards()
         {
             PressUse(732);
