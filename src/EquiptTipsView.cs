@@ -476,8 +476,8 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             return;
         }
         bool isCommon = GoodsConst.IsCommonEquip(_pGoodsInfo.equip[0]);
-        // The equip button needs a matching job and no running auction countdown.
-        bool HasJob = _equipVo.job == MeVo.instance.job && isAuction == false;
+        // The equip button needs a matching job (or job 0, any job) and no running auction countdown.
+        bool HasJob = (_equipVo.job == 0 || _equipVo.job == MeVo.instance.job) && isAuction == false;
         switch (State)
         {
             case EquiptTipsState.BagShowCompare:
