@@ -774,7 +774,7 @@ public class ExperienceView : BaseView<ExperienceView>
     {
         if (sender == Singleton<Assets.Scripts.com.game.module.DungeonEnter.DailyDungeonMode>.Instance)
         {
-            if (code == 3)
+            if (code == 3 && openSubPageId == SubViewType.DailyTask)
             {
                 // Sc_ResetPosition is cleared only for this rebuild, so a data refresh keeps the
                 // scroll position. It is set back to true for tab switches made by the user.
@@ -782,7 +782,7 @@ public class ExperienceView : BaseView<ExperienceView>
                 OnDailyTaskTogChange(true);
                 Sc_ResetPosition = true;
             }
-            else if (code == 4)
+            else if (code == 4 && openSubPageId == SubViewType.DailyTask)
             {
                 Sc_ResetPosition = false;
                 OnDailyTaskTogChange(true);
