@@ -36,6 +36,7 @@ public class ForgeMode : BaseMode<ForgeMode> {
 
     public override void Clear() {
         maxSuitLv = -1;
+        cacheMsg = null;
         base.Clear();
     }
 
