@@ -443,7 +443,9 @@ public class FristPayGiftView : BaseView<FristPayGiftView>
                 {
                     if (obj != null)
                     {
-                        DestroyAll();
+                        DestroyModel();
+                        DestroyEffect();
+                        DestroyDisply();
                         if (IsOpened)
                         {
                             obj.name = "effect";
@@ -488,12 +490,11 @@ public class FristPayGiftView : BaseView<FristPayGiftView>
             // Per-job arrays are indexed by job - 1, so job must be at least 1 and within each
             // array's length.
             ShowTitle(cfg.title1, cfg.model1_ratio[0] / 100f, cfg.mode_offset[MeVo.instance.job - 1]);
-            // When the clone finishes, any model, effect or display left from an earlier day is
-            // cleared.
+            // When the clone finishes, any effect or display left from an earlier day is
+            // cleared; the title effect held in model is kept.
             meDisplay = DisplayCreater.CloneMe(go_model_root.transform, Vector3.zero, spin_,
                 150, 125, -1, 345, finish =>
                 {
-                    DestroyModel();
                     DestroyEffect();
                     DestroyDisply();
                 });
