@@ -260,7 +260,7 @@
 	       
 	
 	        /// <summary>
-	        /// GoodsMode only refreshes the refresh-item counter. GoldMinerModel codes pick which
+	        /// GoodsMode only refreshes the hire cost (SetUpConst). GoldMinerModel codes pick which
 	        /// part is redrawn: 1 redraws everything, 2 switches to Doing and closes the hire
 	        /// panel, 3 redraws the hire panel, 4 re-reads the state, 5 the help button, 6 helpers,
 	        /// 7 reward times, 9 the effect. Any other code is ignored.
@@ -273,12 +273,7 @@
 	                {
 	                    //如果拥有矿工刷新勾，红色文字显示消耗量，反之则显示钻石雇佣价格
 	                   
-	                    UILabel remindLabel =m_employMiner.FindInChild<UILabel>("fresh/num");
-	                    // Item 100024 is the refresh item. The label shows the count out of 1 and
-	                    // turns green at one or more.
-	                    uint goodCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100024, -1);
-	                    remindLabel.text = goodCount + "/1";
-	                    remindLabel.color = goodCount >= 1 ? ColorConst.GREEN_COLOR : ColorConst.RED_COLOR;
+	                    SetUpConst();
 	                }
 	            }
 	            else if (sender == Singleton<GoldMinerModel>.Instance)
