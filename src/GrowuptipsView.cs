@@ -156,7 +156,7 @@ public class GrowuptipsView : BaseView<GrowuptipsView>
         string colorf = GoodsConst.ConvertColorFormat(goodsitem.color, true);
         name.text = string.Format(colorf, goodsitem.name) + string.Format(LanguageManager.GetWord("GrowuptipsView_400"), goodsnum.ToString());
         ItemContainer ic = touxiang.gameObject.AddMissingComponent<ItemContainer>().initContainer();
-        ic.setGoods((uint)goodsitem.icon, 0);
+        ic.setGoods((uint)goodsitem.id, 0);
         ic.SetBind((byte)0);
         ic.updateGoodsSprite();
 
