@@ -344,11 +344,14 @@ public class GuildSalaryView : SimpleView
 
     void UpdateMemberHandle(object sender, int type)
     {
-        // A manager change rebuilds both the candidate list and the posts. A member-list change
+        // A manager change rebuilds the candidate list, if it is open, and the posts. A member-list change
         // replaces memberList first.
         if (type == Singleton<GuildMode>.Instance.UPDATE_MEMBER_MANAGER)
         {
-            UpdateMember();
+            if (go_member.activeSelf)
+            {
+                UpdateMember();
+            }
             UpdatePos();
         }
         else if (type == Singleton<GuildMode>.Instance.UPDATE_GUILD_MEMBERS)
@@ -439,6 +442,10 @@ public class GuildSalaryView : SimpleView
     /// </summary>
     int SortList(PGuildMember a, PGuildMember b)
     {
+        if (a.position == b.position)
+        {
+            return 0;
+        }
         if (a.position == curPos)
         {
             return -1;
