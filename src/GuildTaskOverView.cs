@@ -107,15 +107,17 @@ public class GuildTaskOverView : BaseView<GuildTaskOverView>
                 itemContainer.updateGoodsSprite();
                 // Copied to a local so each slot's click closure keeps its own goods id.
                 uint goodsId = pGoodsList[i].goodsId;
+                uint bagId = pGoodsList[i].id;
                 itemContainer.onClick = (GameObject o) =>
                 {
+                    curId = bagId;
                     if (GoodsConst.IsEquip(goodsId))
                         Singleton<EquiptTipsView>.Instance.OpenViewById(goodsId, EquiptTipsState.FuncBtns, PopupRule.B_ManualRule, -1.82f, 0.575f);
                     else
                         Singleton<Assets.Scripts.com.game.module.Role.Goods.GoodsDetailView>.Instance.OpenView(Singleton<GoodsMode>.Instance.GetPGoodsByGoodsId1(goodsId));
                 };
                 // The first filled slot is pre-selected, and its bag id is what the commit button
-                // sends.
+                // sends until another slot is clicked.
                 if (curId == 0)
                 {
                     curId = pGoodsList[i].id;
