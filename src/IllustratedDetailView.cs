@@ -94,7 +94,7 @@ public class IllustratedDetailView : BaseView<IllustratedDetailView>
             // value.
             if (VoUtils.IsPercent((PropertyConst)(int)attr[i].key))
             {
-                text += VoUtils.GetAttr(attr[i].key, 0);
+                text += VoUtils.GetAttr(attr[i].val, 0);
             }
             else
             {
