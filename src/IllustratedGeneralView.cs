@@ -241,14 +241,14 @@ public class IllustratedGeneralView : BaseView<IllustratedGeneralView>
 					uint levelRes = 0u;
 					uint qualityRes = 0u;
 					// m_resQuan and m_resLevel must hold an entry for every complete group, or
-					// indexing throws. The tier is the first threshold at or above the minimum:
-					// thresholds [2, 4, 6] with minimum 3 give 4. If the first threshold is not
-					// below the minimum, or the minimum exceeds them all, the tier stays 0.
-					if (Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key][0] < minQuality)
+					// indexing throws. The tier is the highest threshold at or below the minimum:
+					// thresholds [2, 4, 6] with minimum 3 give 2. If the minimum is below the
+					// first threshold, the tier stays 0.
+					if (Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key][0] <= minQuality)
 					{
-						for (int l = 0; l < Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key].Count; l++)
+						for (int l = Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key].Count - 1; l >= 0; l--)
 						{
-							if (minQuality <= Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key][l])
+							if (minQuality >= Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key][l])
 							{
 								qualityRes = Singleton<IllustratedBooksView>.Instance.m_resQuan[current.Key][l];
 								break;
@@ -268,11 +268,11 @@ public class IllustratedGeneralView : BaseView<IllustratedGeneralView>
 							break;
 						}
 					}
-					if (Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key][0] < minLevel)
+					if (Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key][0] <= minLevel)
 					{
-						for (int n = 0; n < Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key].Count; n++)
+						for (int n = Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key].Count - 1; n >= 0; n--)
 						{
-							if (minLevel <= Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key][n])
+							if (minLevel >= Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key][n])
 							{
 								levelRes = Singleton<IllustratedBooksView>.Instance.m_resLevel[current.Key][n];
 								break;
