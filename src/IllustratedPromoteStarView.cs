@@ -281,7 +281,7 @@ public class IllustratedPromoteStarView : BaseView<IllustratedPromoteStarView>
                 {
                     for (int j = 0; j < m_addItems.Count; j++)
                     {
-                        if (!m_addItems[j].m_isUse && m_addItems[i].m_goods != goods[i])
+                        if (!m_addItems[j].m_isUse && m_addItems[j].m_goods != goods[i])
                         {
                             m_addItems[j].SetIconData(goods[i]);
                             break;
@@ -296,7 +296,7 @@ public class IllustratedPromoteStarView : BaseView<IllustratedPromoteStarView>
             {
                 for (int j = 0; j < m_addItems.Count; j++)
                 {
-                    if (!m_addItems[j].m_isUse && m_addItems[i].m_goods != goods[i])
+                    if (!m_addItems[j].m_isUse && m_addItems[j].m_goods != goods[i])
                     {
                         m_addItems[j].SetIconData(goods[i]);
                         break;
