@@ -234,9 +234,9 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             return;
         }
         uint proLevel = 0;
-        // proLevel becomes the first tier in the group's list that is not below the lowest
-        // quality. Example: with tiers {2, 4, 6} and a lowest quality of 3, proLevel is 4. If the
-        // lowest quality exceeds every tier, proLevel stays 0.
+        // proLevel becomes the highest tier in the group's list that the lowest quality reaches.
+        // Example: with tiers {2, 4, 6} and a lowest quality of 3, proLevel is 2. If the
+        // lowest quality is below every tier, proLevel stays 0.
         for (int i = 0; i < Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count; i++)
         {
             int index = i;
@@ -244,13 +244,13 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             {
                 index = i % Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count;
             }
-            if (lvl > Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
+            if (lvl >= Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
             {
+                proLevel = Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index];
                 continue;
             }
             else
             {
-                proLevel = Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index];
                 break;
             }
         }
@@ -284,9 +284,8 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             m_nextQua.text = (proLevel + 1).ToString();
             for (int i = 0; i < resData1.Count; i++)
             {
-                // The next row is found by the tier value at list position proLevel + 1. This
-                // relies on the list positions matching the tier numbers.
-                if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid/100 && Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][(int)(proLevel + 1)] == resData1[i].quality_res)
+                // The next row is found by the tier value after proLevel in the list.
+                if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid/100 && Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][Singleton<IllustratedBooksView>.Instance.m_resQuan[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].IndexOf(proLevel) + 1] == resData1[i].quality_res)
                 {
                     obj_next = resData1[i];
                     break;
@@ -332,9 +331,9 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         {
             lvl[i] = Singleton<IllustratedBooksView>.Instance.m_illustratedItems[i].bookInfo.level;
         }
-        // A lowest level of 0 means there is no level resonance.
+        // A lowest level of 0, or below the first tier, means there is no level resonance.
         uint obj1 = SeachMinLevel(lvl);
-        if (obj1 == 0)
+        if (obj1 == 0 || obj1 < Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][0])
         {
             m_lvlRes.text = "当前无等级共鸣";
             List<SysMonsterBookLevelres> resData = BaseDataMgr.instance.GetDataListByType<SysMonsterBookLevelres>();
@@ -355,8 +354,8 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         }
         uint proLevel = 0;
         int count = 0;
-        // Same search as the quality tiers, using m_resLevel. The first tier not below the lowest
-        // level wins.
+        // Same search as the quality tiers, using m_resLevel. The highest tier the lowest level
+        // reaches wins.
         for (int i = 0; i < Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count; i++)
         {
             int index = i;
@@ -364,13 +363,13 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             {
                 index = i % Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count;
             }
-            if (obj1 > Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
+            if (obj1 >= Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
             {
+                proLevel = Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index];
                 continue;
             }
             else
             {
-                proLevel = Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index];
                 break;
             }
 
@@ -402,7 +401,7 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             m_nexlvl.text = (proLevel + 5).ToString();
             for (int i = 0; i < resData1.Count; i++)
             {
-                if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid/ 100 && Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][(int)(proLevel+1)] == resData1[i].level_res)
+                if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid/ 100 && Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].IndexOf(proLevel) + 1] == resData1[i].level_res)
                 {
                     obj4 = resData1[i];
                     break;
