@@ -319,6 +319,11 @@ public class ItemContainer : Button
                 {
                     if (obj1 != null)
                     {
+                        // A newer request or a clear has replaced this load, or its object already exists.
+                        if (effectId != strenEffectId || effect != null)
+                        {
+                            return;
+                        }
                         // fix bug 2014929
                         if (isDestroy || _goodsId == 0)
                         {
@@ -592,14 +597,13 @@ public class ItemContainer : Button
 
     private void clearStrenEffect()
     {
-        // The stored id is reset only when an effect object exists. While a load is pending, the
-        // object is still null.
+        // The stored id is reset even while a load is pending, when the object is still null.
         if (effect != null)
         {
             Destroy(effect);
             effect = null;
-            strenEffectId = string.Empty;
         }
+        strenEffectId = string.Empty;
     }
 
     void Start()
