@@ -131,6 +131,7 @@ public class LootItem : MonoBehaviour
 		PKeyValue kv = data.pet != null && data.pet.Count > 0 ? data.pet[0] : null;
 		if (kv != null)
 		{
+			temp_pet.SetActive_EX(true);
 			sp_petIcon.atlas = Singleton<AtlasManager>.Instance.GetAtlas("MonsterHeadAtlas");
 			SysPetBase sysPetVo = BaseDataMgr.instance.GetDataById<SysPetBase>(kv.key);
 			if (sysPetVo != null)
