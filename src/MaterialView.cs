@@ -235,6 +235,10 @@ public class MaterialView : BaseView<MaterialView>
                     this.m_toggles[(uint)this.m_curMaterialType].value = true;
                 }
                 PCustomDataType.PDungeonMapInfo mapInfo = Singleton<MaterialCopyModel>.Instance.GetMapInfoByID(this.m_curMapId.type);
+                if (mapInfo == null)
+                {
+                    break;
+                }
                 this.m_enterNum.text = mapInfo.remainTimes.ToString();
                 ShowBuyTips();
                 break;
