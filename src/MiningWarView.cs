@@ -163,6 +163,7 @@ public class MiningWarView : BaseView<MiningWarView>
 		// The grid holds four slots named "0" to "3"; slot i shows miner level i+1, so the levels
 		// run 1 to 4 and match the level 4 checks.
 		List<GameObject> list =VoUtils.GetGameObjList(gri_miner,4);
+		m_MinerItems.Clear();
 		for (uint i = 0; i < list.Count; i++)
 		{
 			var go = NGUITools.FindChild(gri_miner.gameObject,i.ToString());
