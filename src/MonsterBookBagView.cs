@@ -268,6 +268,9 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 		bool isTrue = false;
 		foreach (KeyValuePair<int,PGoods> pa in m_goodsDic) 
 		{
+			SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(pa.Value.goodsId);
+			if(itemVo.subtype!=(int)GoodsSubType.MonsterSoul&&itemVo.subtype!=(int)GoodsSubType.MonsterBook)
+				continue;
 			// Greedy pass in dictionary order: each candidate is checked against those already
 			// accepted, so a large item rejected early does not block smaller ones later. Goods
 			// already used in the promote view are skipped.
@@ -303,6 +306,9 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 	{
 		base.HandleAfterOpenView();
 		m_bagItems.Clear ();
+		m_bagEmptyItems.Clear ();
+		m_bagUseInfo.Clear ();
+		m_itemClickState.Clear ();
 		InitPage ();
 		m_goodsInfo.Clear();
 	}
@@ -481,7 +487,7 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 				// The type and quality filters each apply only when not set to their "all" value.
 				if(m_curType != IllustratedToggleType.ShowAll && m_curQuanlity != BookQuanlity.All)
 				{
-					if(m_curType !=(IllustratedToggleType)bookBase.type || m_curQuanlity !=  (BookQuanlity)bookBase.quality)
+					if(bookBase==null || m_curType !=(IllustratedToggleType)bookBase.type || m_curQuanlity !=  (BookQuanlity)bookBase.quality)
 					{
 					    pg=null;
 					}
@@ -491,18 +497,19 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 				}
 				else if(m_curType != IllustratedToggleType.ShowAll && m_curQuanlity == BookQuanlity.All)
 				{
-					if(m_curType !=(IllustratedToggleType)bookBase.type)
+					if(bookBase==null || m_curType !=(IllustratedToggleType)bookBase.type)
 					{
 						pg=null;
 					}
 				}
 				else if(m_curType == IllustratedToggleType.ShowAll && m_curQuanlity != BookQuanlity.All)
 				{
-					if( m_curQuanlity !=  (BookQuanlity)bookBase.quality)
+					if(bookBase==null || m_curQuanlity !=  (BookQuanlity)bookBase.quality)
 					{
 						pg=null;
 					}
 				}
+				bagItem.SetInfo(pg);
 				if(pg!=null)
 				{
 					BagItemView itemView = bagItem;
@@ -529,7 +536,6 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 				    m_bagItems.Add (itemView);
 					m_bagUseInfo [bagItem] = true;
 				}
-				bagItem.SetInfo(pg);
 			}
 		}
 	}
@@ -540,7 +546,7 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 			return;
 		// Leaves the item unchanged when adding it would pass the daily cap; can decides whether
 		// the cap message is shown.
-		if (CheckExpState (itemView.pGoods.goodsId,GetClickPgoodInfo(),can))//判断是否超过了经验
+		if (!NGUITools.FindChild(itemView.gameObject, "highlight").activeSelf && CheckExpState (itemView.pGoods.goodsId,GetClickPgoodInfo(),can))//判断是否超过了经验
 			return;
 		// Toggles first, then records the new state; turning one off also drops its id, so a later
 		// filter change does not select it again.
