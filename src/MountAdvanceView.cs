@@ -784,6 +784,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
         // breakThrough 1 shows the breakthrough panel. breakThrough 0 shows the advance panel, but
         // only while a next level exists.
         go_break.SetActive(mountinfo.breakThrough == 1);
+        nextMount = BaseDataMgr.instance.GetDataById<SysMountGrow>((uint)(mountnow.level + 1));
         go_jinjie.SetActive(mountinfo.breakThrough == 0 && nextMount != null);
         none.SetActive(nextMount == null);
         shuju();
@@ -909,18 +910,6 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
                         a++;
                         break;
                     }
-                    else
-                    {
-                        //显示下一级新增属性
-                        if (!notenoughAttr.Exists(o => o.key == addAttr[j].key))
-                        {
-                            attrnames[a].text = PlayerConst.getPropertyNameById((PropertyConst)addAttr[j].key) + "：";
-                            attrgridattrs[a].text = "[402d27]" + 0 + "[00cc2d](+" + addAttr[j].val + ")";
-                            isExist = true;
-                            a++;
-                            break;
-                        }
-                    }
                 }
             }
             if (isExist) continue;
@@ -934,6 +923,16 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
                 attrgridattrs[a].text = "[402d27]" + notenoughAttr[i].val.ToString();
             }
             a++;
+        }
+        for (int j = 0; j < addAttr.Count && a < attrnames.Count; j++)
+        {
+            //显示下一级新增属性
+            if (!notenoughAttr.Exists(o => o.key == addAttr[j].key))
+            {
+                attrnames[a].text = PlayerConst.getPropertyNameById((PropertyConst)addAttr[j].key) + "：";
+                attrgridattrs[a].text = "[402d27]" + 0 + "[00cc2d](+" + addAttr[j].val + ")";
+                a++;
+            }
         }
         for (int i = 0; i < notenoughAttr.Count || i < attrnames.Count; i++)
         {
