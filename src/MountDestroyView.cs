@@ -131,6 +131,7 @@ public class MountDestroyView : BaseView<MountDestroyView>
         {
             tempList = equipList;
         }
+        tempList = tempList.FindAll(i => equipList.IndexOf(i) < equipListInBag.Count);
 
         // Cells are added only if not yet chosen and removed only if chosen, so repeated toggles
         // never count a mount's output twice.
@@ -269,6 +270,8 @@ public class MountDestroyView : BaseView<MountDestroyView>
     /// </summary>
     protected override void HandleAfterOpenView()
     {
+        chooseList.Clear();
+        targetDic.Clear();
         UpdateEquipBag();
         UpdateEquipGo();
     }
