@@ -102,7 +102,7 @@ public class MountEquipView : BaseView<MountEquipView>
         {
             // pos is a per-iteration copy read by the Find predicate.
             var pos = i;
-            PCustomDataType.PGoods goods = pmount.equips.Find(j => j.pos == pos);
+            PCustomDataType.PGoods goods = pmount == null ? null : pmount.equips.Find(j => j.pos == pos);
             if (goods != null)
             {
                 equipGo[i].setGoods(goods.goodsId);
