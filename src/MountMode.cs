@@ -647,6 +647,10 @@ public class MountMode : BaseMode<MountMode>
         int maxCZ = 0;
         var goodItem2 = BaseDataMgr.instance.getGoodsVo(100404);
         int[][] data4 = StringUtils.GetArrayStringToInt2(goodItem2.other);
+        if (data4.Length > 0)
+        {
+            maxCZ = data4[data4.Length - 1][1];
+        }
         for (int i = 0; i < data4.Length; i++)
         {
             if (data4[i][0] > m_CurMountInfo.mountList.Count)
