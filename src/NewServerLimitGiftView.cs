@@ -144,7 +144,7 @@ public class NewServerLimitGiftView : BaseView<NewServerLimitGiftView>
         // after unbought type 5. This ordering holds only while types stay below 100.
         list.Sort((x, y) =>
         {
-            if (ShowFirstType > 0)
+            if (ShowFirstType > 0 && x.type != y.type)
             {
                 if (x.type == ShowFirstType)
                     return -1;
