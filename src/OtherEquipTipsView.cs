@@ -245,7 +245,7 @@ public class OtherEquipTipsView : BaseView<OtherEquipTipsView>
         equipNeed.text = string.Empty;
         equipNeed.color = Color.white;
 
-        btn_auction.SetActive(canAuction);
+        btn_auction.SetActive(IsButtonTrue && canAuction);
 
         switch (CurTipsType)
         {
