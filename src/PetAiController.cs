@@ -170,7 +170,10 @@ public class PetAiController : BaseAIController
     {
         isFollowing = false;
         // Re-running follow on arrival lets a pet that is still out of range chain another move.
-        FollowMaster(pet.MasterDisplay);
+        if (pet.MasterDisplay != null)
+        {
+            FollowMaster(pet.MasterDisplay);
+        }
     }
     #endregion
     public override void Update(float deltaTime)
