@@ -133,6 +133,17 @@ public class PetCombineView : BaseView<PetCombineView>
     }
 
     void OneKey(GameObject go) {
+        if (nextStar == null || petList == null)
+        {
+            return;
+        }
+        // Main-pick filtering is left before the walk, so the list does not change during it.
+        if (isSellectMain)
+        {
+            isSellectMain = false;
+            wic_sellect.SetActive(false);
+            UpdaPetList();
+        }
         // Cards are appended after the sorted pets, so walking backwards offers cards first and
         // then the lowest-sorted pets. Embattled pets are skipped. The counts are read on every
         // pass, so the loop stops once a main is set and nextStar.coin materials are held.
