@@ -272,11 +272,12 @@ public class RoleHeadSelectView : BaseView<RoleHeadSelectView>
             targetT.Find("go_suo").gameObject.SetActive(false);
             // The lock is hidden at once and the request goes out 0.7 s later, after the effect
             // has played. The 11-6 reply then redraws the list.
+            int fireId = curSelectId;
             vp_TimeId = vp_Timer.In(0.7f, () =>
             {
                 effect2.SetActive(false);
-                // curSelectId is read when the timer fires, not when the button was pressed.
-                RoleHeadIconControl.Instance.RequestFireCustomHeadIcon((ushort)curSelectId);
+                // The id is taken when the button was pressed, not when the timer fires.
+                RoleHeadIconControl.Instance.RequestFireCustomHeadIcon((ushort)fireId);
             }, null);
         }
     }
