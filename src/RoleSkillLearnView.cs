@@ -171,10 +171,15 @@ public class RoleSkillLearnView : BaseView<RoleSkillLearnView>
             Singleton<GoodsGuideToGetView>.Instance.OpenTheView(900000);
             return;
         }
-        // For a learned skill the request targets id + 1. The last two digits of an id are taken
+        // A learned skill with an evolve target requests that awakening skill. Any other learned
+        // skill requests id + 1. The last two digits of an id are taken
         // as the level within its group. Example: id 10105 in a group of 5 gives 10106 % 100 = 6 >
         // 5, so nothing is sent. An unlearned skill sends its own id.
-        if (m_curSkillItem.IsLearn)
+        if (m_curSkillItem.IsLearn && m_curSkillItem.SkillVo.evolve != 0)
+        {
+            skillId = (uint)m_curSkillItem.SkillVo.evolve;
+        }
+        else if (m_curSkillItem.IsLearn)
         {
             if (m_curSkillItem == null || (m_curSkillItem.SkillVo.id + 1) % 100 >
                 BaseDataMgr.instance.GetDataListByType<SysSkillBaseVo>().FindAll(g => { return g.skill_group == m_curSkillItem.SkillVo.skill_group; }).Count)
