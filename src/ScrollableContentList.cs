@@ -175,8 +175,8 @@ public class ScrollableContentList : MonoBehaviour
                             t.SetAsLastSibling();
                             t.localPosition = new Vector3(t.localPosition.x, lastitemY - Grid.cellHeight, 0);
                             curFristIndex++;
-                            t.gameObject.SetActive_EX(true);
-                            if (showCB != null)
+                            t.gameObject.SetActive_EX(this.curFristIndex + minCount - 1 < maxCount);
+                            if (showCB != null && this.curFristIndex + minCount - 1 < maxCount)
                                 showCB(t.gameObject, this.curFristIndex + minCount - 1, this.curFristIndex, false);
                         }
                     }
@@ -214,8 +214,8 @@ public class ScrollableContentList : MonoBehaviour
                             t.SetAsLastSibling();
                             t.localPosition = new Vector3(t.localPosition.x, lastitemY, 0);
                             curFristIndex++;
-                            t.gameObject.SetActive_EX(true);
-                            if (showCB != null)
+                            t.gameObject.SetActive_EX(this.curFristIndex + minCount - 1 < maxCount);
+                            if (showCB != null && this.curFristIndex + minCount - 1 < maxCount)
                                 showCB(t.gameObject, this.curFristIndex + minCount - 1, this.curFristIndex, false);
                         }
                     }
@@ -258,8 +258,8 @@ public class ScrollableContentList : MonoBehaviour
                         t.SetAsLastSibling();
                         t.localPosition = new Vector3(lastitemY, t.localPosition.y, 0);
                         curFristIndex++;
-                        t.gameObject.SetActive_EX(true);
-                        if (showCB != null)
+                        t.gameObject.SetActive_EX(this.curFristIndex + minCount - 1 < maxCount);
+                        if (showCB != null && this.curFristIndex + minCount - 1 < maxCount)
                             showCB(t.gameObject, this.curFristIndex + minCount - 1, this.curFristIndex, false);
                     }
                 }
@@ -310,8 +310,8 @@ public class ScrollableContentList : MonoBehaviour
                         t.SetAsLastSibling();
                         t.localPosition = new Vector3(lastitemX, t.localPosition.y, 0);
                         curFristIndex++;
-                        t.gameObject.SetActive_EX(true);
-                        if (showCB != null)
+                        t.gameObject.SetActive_EX(this.curFristIndex + minCount - 1 < maxCount);
+                        if (showCB != null && this.curFristIndex + minCount - 1 < maxCount)
                             showCB(t.gameObject, this.curFristIndex + minCount - 1, this.curFristIndex, false);
                     }
                 }
