@@ -453,10 +453,11 @@ public class SubSkillAssignMakeView: SimpleView
 	public UInt32 CheckCanMakeMaxCount(AssignMadeItem item)
 	{
 		UInt32 materialCountByBag = 0;
-		materialCountByBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods1) / item.m_jobGoods.goodsnum1;
-		materialCountByBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < materialCountByBag ?
+		materialCountByBag = item.m_jobGoods.goodsnum1 == 0 ? UInt32.MaxValue :
+			Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods1) / item.m_jobGoods.goodsnum1;
+		materialCountByBag = item.m_jobGoods.goodsnum2 != 0 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < materialCountByBag ?
 			Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 : materialCountByBag;
-		materialCountByBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods3) / item.m_jobGoods.goodsnum3 < materialCountByBag ?
+		materialCountByBag = item.m_jobGoods.goodsnum3 != 0 && Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods3) / item.m_jobGoods.goodsnum3 < materialCountByBag ?
 			Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods3) / item.m_jobGoods.goodsnum3 : materialCountByBag;
 
 		if (m_canSelectMaterials[0].GetSelectState())
@@ -470,7 +471,7 @@ public class SubSkillAssignMakeView: SimpleView
 			Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods2) / item.m_jobGoods.exgoodsnum2 : materialCountByBag;
 		}
 
-		UInt32 powerCount = MeVo.instance.vigour / m_curMadeItem.m_jobGoods.vp;
+		UInt32 powerCount = m_curMadeItem.m_jobGoods.vp == 0 ? UInt32.MaxValue : MeVo.instance.vigour / m_curMadeItem.m_jobGoods.vp;
 		materialCountByBag = powerCount > materialCountByBag ? materialCountByBag : powerCount;
 		return materialCountByBag;
 	}

@@ -269,5 +269,26 @@ namespace Game.Tests.Role
             client.StepUntil(() => Singleton<GoodsMode>.Instance.getGoodsCountInBag(100711) == 2);
             Assert.Equal(0u, Singleton<GoodsMode>.Instance.getGoodsCountInBag(100701));
         }
+
+        /// <summary>
+        /// The assign tab's max button, the count taken down to one first, counts the dishes the
+        /// bag's two fish and rice cover (the dish takes no third material and no vigour): two.
+        /// </summary>
+        [Fact]
+        public void AssignTabsMaxButtonCountsTheTwoDishesTheBagCovers()
+        {
+            GameObject life = OpenLifeTab();
+            UICamera.Click(life.transform.Find("sub_skill/making_btn").gameObject);
+            client.StepUntil(() => make.IsOpened);
+            client.Step(1);
+            UICamera.Click(make.FindChild("menu/assign_tog"));
+            client.StepUntil(() => make.FindChild("assgin_made").activeSelf);
+            UILabel count = make.FindInChild<UILabel>("assgin_made/right/cost/make_num_bg/make_num");
+            UICamera.Click(make.FindChild("assgin_made/right/cost/btns/reduce"));
+            Assert.Equal("1", count.text);
+            UICamera.Click(make.FindChild("assgin_made/right/cost/btns/add_all"));
+            Assert.Equal("2", count.text);
+        }
+
     }
 }
