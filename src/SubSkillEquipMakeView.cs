@@ -293,6 +293,7 @@ public class SubSkillEquipMakeView : SimpleView
 
         InitMadeItems(m_curGrade);
 
+        m_selectItemNum = 1;
         UpdateMakeItemCostInfo(1);
     }
 
@@ -396,7 +397,8 @@ public class SubSkillEquipMakeView : SimpleView
         uint count = 0;
         //判断材料1
         count = (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods1) / item.m_jobGoods.goodsnum1;
-        count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < count ? (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 : count;
+        if (item.m_jobGoods.goods2 != 0)
+            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < count ? (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 : count;
 
         if (m_canSelectMaterials[0].GetSelectState())
         {
