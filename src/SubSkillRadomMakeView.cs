@@ -414,6 +414,11 @@ using XLua;
                 return;
                 
             }
+            if (Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)item.m_itemVo.id) == 0)
+            {
+                ErrorCodeManager.ShowError("背包内物品不足，无法添加");
+                return;
+            }
             // 还原选中状态
             if (m_curSelectItem != null && itemContainer.GoodsId == m_curSelectItem.m_icon.GoodsId)
             {
@@ -464,6 +469,7 @@ using XLua;
                     }
                     else
                     {
+                        m_randomItems.Find(g => g.m_itemVo.id == m_itemContainers[0].ItemVo.id).CurCount++;
                         m_itemContainers[0].setItemCount(count, true, false, false, 1);
                     }
                     m_selectItemNum.text = count.ToString();
@@ -487,6 +493,7 @@ using XLua;
                     }
                     else
                     {
+                        m_randomItems.Find(g => g.m_itemVo.id == m_itemContainers[1].ItemVo.id).CurCount++;
                         m_itemContainers[1].setItemCount(count, true, false, false, 1);
                     }
                     m_selectItemNum.text = count.ToString();
@@ -682,6 +689,10 @@ using XLua;
                 if (CheckNutriIsMax(itemContainer.GoodsId, maxNumInBag))
                 {
                     count = GetMaxNum(itemContainer, maxNumInBag);
+                }
+                else
+                {
+                    count = maxNumInBag > 20 ? 20 : maxNumInBag;
                 }
             }
 

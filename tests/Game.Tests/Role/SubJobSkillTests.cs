@@ -290,5 +290,27 @@ namespace Game.Tests.Role
             Assert.Equal("2", count.text);
         }
 
+        /// <summary>
+        /// The random tab's max button puts both of the bag's fresh fish in the fish's slot.
+        /// </summary>
+        [Fact]
+        public void RandomTabsMaxButtonPutsBothOfTheBagsFishInTheSlot()
+        {
+            GameObject life = OpenLifeTab();
+            UICamera.Click(life.transform.Find("sub_skill/making_btn").gameObject);
+            client.StepUntil(() => make.IsOpened);
+            client.Step(1);
+            foreach (Transform row in make.FindChild("random_skill/right/buttom/scrollview/grid").transform)
+            {
+                if (row.gameObject.activeSelf && row.Find("icon").GetComponent<ItemContainer>().GoodsId == 100701)
+                {
+                    UICamera.Click(row.Find("icon").gameObject);
+                }
+            }
+            Assert.Equal(1u, make.FindChild("random_skill/right/cost/1").GetComponent<ItemContainer>().itemCount());
+            UICamera.Click(make.FindChild("random_skill/right/buttom/cost/btns/add_all"));
+            Assert.Equal(2u, make.FindChild("random_skill/right/cost/1").GetComponent<ItemContainer>().itemCount());
+            Assert.Equal("2", make.FindInChild<UILabel>("random_skill/right/buttom/cost/make_num_bg/make_num").text);
+        }
     }
 }
