@@ -232,6 +232,10 @@ public class TeilTreasure_NoOpenView : BaseView<TeilTreasure_NoOpenView>
                                 // depth is tied to tex_role like the fight effect.
                                 if (this.IsOpened)
                                 {
+                                    if (this.titleGo != null)
+                                    {
+                                        return;
+                                    }
                                     obj.name = "effect";
                                     this.titleGo = NGUITools.AddChild(this.go_title.gameObject, obj);
                                     this.titleGo.transform.localPosition = Vector3.zero;
