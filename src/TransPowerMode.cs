@@ -110,6 +110,7 @@ public class TransPowerMode : BaseMode<TransPowerMode>
         // A new prompt is shown only while invitations remain in the queue.
         if (recvList.Count != 0)
         {
+            msg = recvList[0];
             string content = remainTimes == 0 ? "{0}（{1}级）邀请你传功，是否同意？\n(传功次数已达上限，是否帮助家族成员完成传功)" : "{0}（{1}级）邀请你传功，是否同意？";
             ConfirmMgr.Instance.ShowSelectOneAlert(
                 string.Format(content, msg.name, msg.level), null,
