@@ -72,19 +72,19 @@ public class WingEquipDestoryView : BaseView<WingEquipDestoryView>
         if (UIToggle.current == tog_red)
         {
             // Colour 5 is red and 4 is purple. The blue toggle takes every colour of 3 or lower.
-            list = equipList.FindAll(i => i.EquipVo.color == 5);
+            list = equipList.GetRange(0, equipListInBag.Count).FindAll(i => i.EquipVo.color == 5);
         }
         else if (UIToggle.current == tog_blue)
         {
-            list = equipList.FindAll(i => i.EquipVo.color <= 3);
+            list = equipList.GetRange(0, equipListInBag.Count).FindAll(i => i.EquipVo.color <= 3);
         }
         else if (UIToggle.current == tog_pur)
         {
-            list = equipList.FindAll(i => i.EquipVo.color == 4);
+            list = equipList.GetRange(0, equipListInBag.Count).FindAll(i => i.EquipVo.color == 4);
         }
         else
         {
-            list = equipList;
+            list = equipList.GetRange(0, equipListInBag.Count);
         }
         // Turning a toggle on adds only unselected items and turning it off removes only selected
         // ones. This keeps each item in chooseList at most once.
@@ -209,6 +209,15 @@ public class WingEquipDestoryView : BaseView<WingEquipDestoryView>
         spk.key = ic.Id;
         spk.val = 1;
         chooseList.Add(spk);
+        // The preview sums what the chosen pieces give, read from each piece's destroy drop as
+        // [item id, amount].
+        uint[][] drops = com.game.manager.BaseDataMgr.instance.GetDropItems((uint)ic.EquipVo.destroy, true);
+        for (int i = 0; drops != null && i < drops.Length; i++)
+        {
+            uint cnt;
+            targetDic.TryGetValue(drops[i][0], out cnt);
+            targetDic[drops[i][0]] = cnt + drops[i][1];
+        }
         ic.FindChild("choose").SetActive(true);
         lab_num.text = chooseList.Count + "/" + equipListInBag.Count;
     }
@@ -216,6 +225,15 @@ public class WingEquipDestoryView : BaseView<WingEquipDestoryView>
     private void RemoveItem(ItemContainer ic, PKeyValue pk)
     {
         chooseList.Remove(pk);
+        uint[][] drops = com.game.manager.BaseDataMgr.instance.GetDropItems((uint)ic.EquipVo.destroy, true);
+        for (int i = 0; drops != null && i < drops.Length; i++)
+        {
+            if (targetDic.ContainsKey(drops[i][0]))
+            {
+                targetDic[drops[i][0]] -= drops[i][1];
+                if (targetDic[drops[i][0]] == 0) targetDic.Remove(drops[i][0]);
+            }
+        }
         ic.FindChild("choose").SetActive(false);
         lab_num.text = chooseList.Count + "/" + equipListInBag.Count;
     }
@@ -223,6 +241,8 @@ public class WingEquipDestoryView : BaseView<WingEquipDestoryView>
 
     protected override void HandleAfterOpenView()
     {
+        chooseList.Clear();
+        targetDic.Clear();
         UpdateEquipBag();
         UpdateEquipGo();
     }
