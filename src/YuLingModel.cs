@@ -237,6 +237,7 @@ public class YuLingModel : BaseMode<YuLingModel>
                     NeedCheckDZShowTips = false;
                     return _showTips;
                 }
+                NeedCheckDZShowTips = true;
             }
 
             if (NeedCheckDZShowTips)
