@@ -99,9 +99,9 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
         {
             var objs =grid.transform.GetChild(i).gameObject;
             if (objs == null) { continue; }
-            // On open, totals use the wing info's talent rather than zizhi. For example, talent 5
+            // On open, totals use zizhi. For example, aptitude 5
             // and a gain of 12 shows 60.
-            objs.FindInChild<UILabel>("basenum").text = (Singleton<WingMode>.Instance.winginfo.talent * attrs[i][1]) + "";
+            objs.FindInChild<UILabel>("basenum").text = (zizhi * attrs[i][1]) + "";
             objs.FindInChild<UILabel>("addnum").text = "[09c600]" + attrs[i][1] + "[-]";
         }
     }
@@ -131,7 +131,7 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
     }
 
     /// <summary>
-    /// Called when aptitude changes. It re-reads the bag count and redraws, and unlike the open
+    /// Called when aptitude changes. It re-reads the bag count and redraws, and like the open
     /// path its totals use the passed zizhi.
     /// </summary>
     public void Update(uint zizhi)
