@@ -255,6 +255,7 @@ public class ZorkDoorBossBattleView : BaseView<ZorkDoorBossBattleView>, BattleVi
         }
         else
         {
+            bs.ClearData();
             ChangeBelongerActive(false);
         }
         if (nowBelongId != belongId)
@@ -408,11 +409,11 @@ public class ZorkDoorBossBattleView : BaseView<ZorkDoorBossBattleView>, BattleVi
         {
             dValue = 1;
         }
-        else if (attackMe.Contains(a.id))
+        else if (attackMe.Contains(a.id) && !attackMe.Contains(b.id))
         {
             dValue = -1;
         }
-        else if (attackMe.Contains(b.id))
+        else if (attackMe.Contains(b.id) && !attackMe.Contains(a.id))
         {
             dValue = 1;
         }
