@@ -107,8 +107,8 @@ public struct HeadVo
         {
             this.hairId = sw.id;
         }
-        hairModUrl = "Model/Role/Hair/" + hairModel + "/Model/" + hairModel + ".assetbundle";
-        hairTextureUrl = "Model/Role/Hair/" + hairModel + "/FBX/Materials/" + hairskin + ".assetbundle";
+        hairModUrl = "Model/Role/Hair/" + this.hairModel + "/Model/" + this.hairModel + ".assetbundle";
+        hairTextureUrl = "Model/Role/Hair/" + this.hairModel + "/FBX/Materials/" + this.hairSkin + ".assetbundle";
 	}
 
 	/// <summary>
@@ -203,8 +203,8 @@ public struct HeadVo
         {
             this.headId = sw.id;
         }
-		modUrl = "Model/Role/Head/" + headModel + "/Model/" + headModel + ".assetbundle";
-		textureUrl = "Model/Role/Head/" + headModel + "/FBX/Materials/" + headSkin + ".assetbundle";
+		modUrl = "Model/Role/Head/" + this.headModel + "/Model/" + this.headModel + ".assetbundle";
+		textureUrl = "Model/Role/Head/" + this.headModel + "/FBX/Materials/" + this.headSkin + ".assetbundle";
 	}
 
 	/// <summary>
