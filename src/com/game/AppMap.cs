@@ -910,8 +910,8 @@ namespace com.game
                 else
                 {
                     _monsterList.Remove(monster);
-                    // Removal from _bossList is keyed on the display type BOSS.
-                    if (monster.Type == (int)EnumDisplayType.BOSS)
+                    // Removal from _bossList is keyed on the monster quality BOSS, as in AddMonster.
+                    if (monster.SysMonsterVo.quality == (int)EnumMonsterQuality.BOSS)
                     {
                         _bossList.Remove(monster);
                     }
@@ -959,6 +959,10 @@ namespace com.game
                 if (display is ServerNpcDisplay)
                 {
                     _serverNpcList.Remove((ServerNpcDisplay)display);
+                }
+                if (display is NpcDisplay)
+                {
+                    _npcList.Remove((NpcDisplay)display);
                 }
             }
             if (objectList.IndexOf(display) != -1)
