@@ -135,10 +135,15 @@ namespace com.game.module.Achievement
                 // Matches only when type values run 1, 2, 3 in the same order as the config list.
                 if (curType == (i + 1))
                 {
-                    // Subtype buttons are named by subtype value, so j is the subtype. A value
-                    // with no button of that name is skipped.
-                    for (int j = 1; j <= itemKindViewsubType.transform.childCount; j++)
+                    // Subtype buttons are named by subtype value, so j, read from each button's
+                    // name, is the subtype. A name that is not a number is skipped.
+                    for (int k = 0; k < itemKindViewsubType.transform.childCount; k++)
                     {
+                        int j;
+                        if (!int.TryParse(itemKindViewsubType.transform.GetChild(k).name, out j))
+                        {
+                            continue;
+                        }
                         GameObject objsub = FindChild("itemKindView/subType/" + j + "/tips");
                         if (objsub == null)
                         {
@@ -355,7 +360,7 @@ namespace com.game.module.Achievement
             }
             for (; _numX > 0; _numX--)
             {//多余UI
-                this.tfTypes.GetChild(_numX).gameObject.SetActive(false);
+                this.tfTypes.GetChild(_numData + _numX).gameObject.SetActive(false);
             }
 
             // Naming button i as "i" lets onTypeClick and SetLeftTips map it back to listType[i].
