@@ -624,7 +624,7 @@ namespace com.game.module.Achievement{
 			
 			for (; childToAdd > 0; childToAdd--)
 			{
-				tfTypes.GetChild(childToAdd).gameObject.SetActive(false);
+				tfTypes.GetChild(num1 + childToAdd).gameObject.SetActive(false);
 			}
 			
 			for (int i = 0; i < num1; i++)
