@@ -50,5 +50,24 @@ namespace Game.Tests.Welfare
             Assert.Equal("Arena night", title.text);
             Assert.Equal("The arena opens at eight.", text.text);
         }
+
+        [Fact]
+        public void ReopenedViewKeepsOneWorkingTabANotice()
+        {
+            view.OpenView(ActivityView.ActivityType.LEVEL);
+            session.StepUntil(() => view.IsOpened);
+            float x = view.FindChild("left/grid/2").transform.localPosition.x;
+            UICamera.Click(view.FindChild("btn_close"));
+            session.StepUntil(() => !view.IsOpened);
+            view.OpenView(ActivityView.ActivityType.LEVEL);
+            session.StepUntil(() => view.IsOpened);
+            session.Step(2);
+
+            UICamera.Click(view.FindChild("left/grid/2"));
+
+            Assert.Equal("Arena night", view.FindInChild<UILabel>("right_gonggao/desc/label").text);
+            // In the old tabs' place: none are left in the grid before it.
+            Assert.Equal(x, view.FindChild("left/grid/2").transform.localPosition.x);
+        }
     }
 }

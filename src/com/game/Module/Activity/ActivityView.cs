@@ -1546,7 +1546,7 @@ namespace Com.Game.Module.Activity
                         ActivityMode.IsShowGiftReturnTips = false;
                     }
                 }
-                else if (tabGongGao != null)
+                else if (tabGongGao != null && System.Array.IndexOf(tabGongGao, curTab) >= 0)
                 {
                     // Notice tabs are recognised by identity, and their names hold the notice
                     // order set in showGongGao, which is parsed back as a ushort.
@@ -1649,6 +1649,19 @@ namespace Com.Game.Module.Activity
         /// </summary>
         private void showGongGao()
         {
+            if (tabGongGao != null)
+            {
+                for (int i = 0; i < tabGongGao.Length; i++)
+                {
+                    if (tabGongGao[i] != null)
+                    {
+                        // Destroy waits for the frame's end; hidden now, the grid skips them.
+                        tabGongGao[i].gameObject.SetActive(false);
+                        GameObject.Destroy(tabGongGao[i].gameObject);
+                    }
+                }
+                tabGongGao = null;
+            }
             if (ActivityMode.Instance.isGongGao)
             {
                 Proto.GiftActivityNoticeMsg_29_40 info = ActivityMode.Instance.gongGaoMsg;
