@@ -280,7 +280,7 @@ namespace Com.Game.Module.Activity
                 //可领，未领
                 if (kv1 != null && kv1.val == 1)
                 {
-                    return -1;
+                    return (kv2 != null && kv2.val == 1) ? 0 : -1;
                 }
                 else if (kv2 != null && kv2.val == 1)
                 {
@@ -288,7 +288,7 @@ namespace Com.Game.Module.Activity
                 }
                 else if (kv1 != null && kv1.val == 0)
                 {
-                    return -1;
+                    return (kv2 != null && kv2.val == 0) ? 0 : -1;
                 }
                 else if (kv2 != null && kv2.val == 0)
                 {
@@ -297,7 +297,7 @@ namespace Com.Game.Module.Activity
                 //未达标
                 else
                 {
-                    return 1;
+                    return 0;
                 }
             });
 
@@ -399,7 +399,7 @@ namespace Com.Game.Module.Activity
             if (sender == Singleton<ActivityMode>.Instance)
             {
                 //全服拼战 
-                if (code == 203)
+                if (code == 203 && selectVo != null)
                 {
                     UpdateInfo();
                 }
