@@ -400,15 +400,18 @@ namespace com.game.module.Alchemy.SimpleBag
 
         public void AddItem(PCustomDataType.PGoods goods)
         {
-            // The tab is chosen by rebuilding each side's list. These helpers also bump
-            // PurpleEquipCountDic, because no clear precedes them here.
-            if (GetItemListFromBody().Contains(goods))
+            // The tab is chosen by rebuilding each side's list. The counts are cleared first so
+            // the two builds cover body plus bag exactly once.
+            PurpleEquipCountDic.Clear();
+            var bodyList = GetItemListFromBody();
+            var bagList = GetItemListFromBag();
+            if (bodyList.Contains(goods))
             {
                 equipList.Add(goods);
                 // Redraws only when the affected tab is the one shown.
                 if (onbody.value) { UpdateEquipList(equipList); }
             }
-            else if (GetItemListFromBag().Contains(goods))
+            else if (bagList.Contains(goods))
             {
                 bagEquipList.Add(goods);
                 if (onbag.value) { UpdateEquipList(bagEquipList); }
