@@ -600,6 +600,8 @@ namespace com.game.module.Artifact
                 for (int i = 0; i < attributeArray.Length; i++)
                 {
                     // Dictionary.Add throws if the same attribute id appears twice in a talent.
+                    if (attributeArray[i].Length < 2)
+                        continue;
                     attrs.Add(attributeArray[i][0], fullPower ? attributeArray[i][1] : 0);
                 }
 
