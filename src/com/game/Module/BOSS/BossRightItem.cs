@@ -95,7 +95,7 @@ namespace Com.Game.Module.BOSS
             bitNum = Singleton< BossRandomMode >.Instance.guessNum;
             bossNum = Singleton< BossRandomMode >.Instance.selectBossNum;
             icon.color = new Color(1f, 1f, 1f, 0.5f);
-            if (Singleton< BossRandomMode >.Instance.list_betBoss == null || !Singleton< BossRandomMode >.Instance.list_betBoss.Contains(monsterId))
+            if (Singleton< BossRandomMode >.Instance.list_betBoss != null && !Singleton< BossRandomMode >.Instance.list_betBoss.Contains(monsterId))
             {
                 Singleton<BossRandomMode>.Instance.list_betBoss.Add(monsterId);
             }
