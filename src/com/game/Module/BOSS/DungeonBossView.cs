@@ -326,6 +326,7 @@ namespace Com.Game.Module.BOSS
                 }
                 else
                 {
+                    go.SetActive(true);
                     // Takes the first boss-fight row whose map matches the log's map.
                     List<SysBossFight> list = BaseDataMgr.instance.GetDataListByType<SysBossFight>().FindAll(o => o.map == logList[i].mapId);
 
@@ -334,7 +335,7 @@ namespace Com.Game.Module.BOSS
                     {
                         vo = list[0];
                     }
-                    SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(vo.map);
+                    SysMapVo mapVo = vo != null ? BaseDataMgr.instance.GetMapVo(vo.map) : null;
 
                     SysMonsterVo monsterVo = BaseDataMgr.instance.GetDataById<SysMonsterVo>(logList[i].bossId);
 
@@ -343,8 +344,7 @@ namespace Com.Game.Module.BOSS
                     string name = string.Empty;
                     // Item and equipment drops become an NGUI [url=...] link handled by the chat
                     // view's ContentOnClick, and [-] closes the quality colour. For the YuLing
-                    // branch only the name is built, and the desc label keeps whatever text it
-                    // had.
+                    // branch the desc label shows the name without a link.
                     if (GoodsConst.IsBaseGoods(logList[i].goodsId))
                     {
                         SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>(logList[i].goodsId);
@@ -363,6 +363,10 @@ namespace Com.Game.Module.BOSS
                     {
                         SysEleSoul itemVo = BaseDataMgr.instance.GetDataById<SysEleSoul>(logList[i].goodsId);
                         name = GoodsConst.ConvertColorFormat((int)itemVo.color) + itemVo.name + "[-]";
+                        go.FindInChild<Button>("desc").onClick = (o) =>
+                        {
+                        };
+                        go.FindInChild<UILabel>("desc").text = "[925d3c]玩家[129f31]" + logList[i].roleName + "[925d3c]击杀了[0d71a8]" + monsterVo.name + "[925d3c]掉落了" + name;
                     }
 
                     // The time label is prefixed with the mode name that copyName gives for the
@@ -406,8 +410,8 @@ namespace Com.Game.Module.BOSS
                     {
                         vo = list[0];
                     }
-                    SysMapVo mapVo = BaseDataMgr.instance.GetMapVo(vo.map);
-                    go.FindInChild<UILabel>("desc").text = "[96612d]" + TimeUtil.GetTimeYyyymmddHhmmss5(logList[i].mTime) + "[96612d]在" + mapVo.name + "[9d7354]    被" + logList[i].roleName + "击杀";
+                    SysMapVo mapVo = vo != null ? BaseDataMgr.instance.GetMapVo(vo.map) : null;
+                    go.FindInChild<UILabel>("desc").text = "[96612d]" + TimeUtil.GetTimeYyyymmddHhmmss5(logList[i].mTime) + "[96612d]在" + (mapVo != null ? mapVo.name : string.Empty) + "[9d7354]    被" + logList[i].roleName + "击杀";
                     go.FindInChild<UISprite>("diban").spriteName = i % 2 == 0 ? "ph_diban_1" : "ph_diban_1";
                 }
             }
