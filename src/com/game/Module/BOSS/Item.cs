@@ -79,7 +79,7 @@ namespace Com.Game.Module.BOSS
 
             // A nextOpenTime of zero is the only state in which entering is offered. The scene
             // changes only after the player confirms.
-            if (Singleton<ZorkDoorBossMode>.Instance.nextOpenTime == 0)
+            if (Singleton<ZorkDoorBossMode>.Instance.nextOpenTime == 0 && Singleton<ZorkDoorBossMode>.Instance.aliveMaps.Contains((ushort)data.map))
             {
                 ConfirmMgr.Instance.ShowCommonAlert2("魔域之门凶险，是否确定要进入", "ZORK_DOOR", () =>
                 {
