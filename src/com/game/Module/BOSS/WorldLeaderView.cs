@@ -460,6 +460,7 @@ namespace Com.Game.Module.BOSS
                     if ((int)defaultId == sysvo.id)
                     {
                         minID = sysvo.id;
+                        minIndex = i;
                     }
                 }
                 else if ((MeVo.instance.Level >= timeInfo.enter) && temBossInfo != null && temBossInfo.rebornTime == 0)
