@@ -499,14 +499,14 @@ namespace com.game.module.BabelTower
                 TweenUtils.AddTweenAlphaComponent(this.container, 0, 1, 0.5f, true);
                 var _finish = this.container.transform.localPosition;
                 // Fades in over 0.5 s while sliding from x = -190 * 1.5 = -285 to 0.
-                TweenUtils.AddTweenPositionComponent(this.container, new Vector3(-190, _finish.y, _finish.z) * 1.5f, new Vector3(0, _finish.y, _finish.z) * 1.5f,
+                TweenUtils.AddTweenPositionComponent(this.container, new Vector3(-190 * 1.5f, _finish.y, _finish.z), new Vector3(0, _finish.y, _finish.z),
                     0.5f, true, UITweener.Method.EaseIn);
             }
             else
             {
                 TweenUtils.AddTweenAlphaComponent(this.container, 1, 0, 0.5f, true);
                 var _finish = this.container.transform.localPosition;
-                TweenUtils.AddTweenPositionComponent(this.container, new Vector3(0, _finish.y, _finish.z) * 1.5f, new Vector3(-190, _finish.y, _finish.z) * 1.5f,
+                TweenUtils.AddTweenPositionComponent(this.container, new Vector3(0, _finish.y, _finish.z), new Vector3(-190 * 1.5f, _finish.y, _finish.z),
                     0.5f, true, UITweener.Method.EaseIn);
             }
         }
