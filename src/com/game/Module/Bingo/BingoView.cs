@@ -441,7 +441,7 @@ namespace com.game.module.Bingo
         {
             uint cellId = list[0].id;
             btn_award3Get.name = cellId.ToString();
-            int rest = Singleton<BingoModel>.Instance.GetRest(list[0].type, cellId, 1);
+            int rest = Singleton<BingoModel>.Instance.GetRest(list[0].type, cellId, 0);
             // The arguments are the colour code, then the counts from GetAwardCanGetCount_2_3 and
             // GetAwardCount_2_3.
             lab_award3Pro.text = string.Format(LanguageManager.GetWord("BingoView_Progress_Desc"), "603c18", Singleton<BingoModel>.Instance.GetAwardCanGetCount_2_3(), Singleton<BingoModel>.Instance.GetAwardCount_2_3());
