@@ -56,6 +56,8 @@ namespace Com.Game.Module.Buff
             {
                 BuffData buff = roleVo.GetBuff(i);
                 SysBuffVo data = BaseDataMgr.instance.GetSysBuffVo(buff.id, buff.pBuff.lvl);//配置的buff
+                if (data == null || data.valueArray == null)
+                    continue;
                 for (int j = 0; j < data.valueArray.Length; j++)
                 {
                     int[][] valueArray = data.valueArray;
