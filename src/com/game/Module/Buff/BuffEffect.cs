@@ -208,7 +208,7 @@ namespace Com.Game.Module.Buff
                 if (roleVo.CurHp <= 0)
                     (roleVo.Owner as PetDisplay).DoDeath();
 
-                (roleVo.Owner as PetDisplay).AddHudView(false, false, false, (long)value, (int)MeVo.instance.CurHp, Color.yellow, HeadInfoItemType.HP);
+                (roleVo.Owner as PetDisplay).AddHudView(false, false, false, (long)value, (int)roleVo.CurHp, Color.yellow, HeadInfoItemType.HP);
             }
             // Sent whether or not the map needs syncing.
             BuffControl.Instance.BuffUpdateHpMp(3, roleVo.Id, BuffControl.UPDATE_REDUCE_HP, value);
