@@ -594,7 +594,7 @@ namespace Com.Game.Module.Buff
                 {
                     // A row [1013, _, rate] sets the share rate in ten-thousandths, e.g. 3000
                     // gives 0.3, and it ends with this buff.
-                    if (buffVo.valueArray.Length > 2 && buffVo.valueArray[i][0] == 1013)
+                    if (buffVo.valueArray[i].Length > 2 && buffVo.valueArray[i][0] == 1013)
                     {
                         roleVo.BuffDamageShareEndTime = buff.endTime;
                         roleVo.BuffDamageShareRate = buffVo.valueArray[i][2] / 10000f;
