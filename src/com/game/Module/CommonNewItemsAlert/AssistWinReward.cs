@@ -151,6 +151,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
 			// the sign: 3-5 becomes 4294967294, which casts to -2.
 			needLoadItemDataList.Sort((PKvt a, PKvt b) => (int)(b.type - a.type));
 			List<GameObject> itemcontainer = VoUtils.GetGameObjList(reward_grid, rewardCount);
+			itemContainerList.Clear();
 			for (int i = 0; i < itemcontainer.Count; i++)
 			{
 				GameObject obj = itemcontainer[i].gameObject;
