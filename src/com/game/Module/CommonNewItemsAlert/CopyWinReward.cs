@@ -149,6 +149,8 @@ namespace Com.Game.Module.CommonNewItemsAlert
                 return (int)b.type - (int)a.type;
             });
             List<GameObject> gos = VoUtils.GetGameObjList(reward_grid, len);
+            itemNameList.Clear();
+            itemContainerList.Clear();
 
             for (int i = 0; i < gos.Count; i++)
             {
@@ -347,13 +349,14 @@ namespace Com.Game.Module.CommonNewItemsAlert
         }
 
         /// <summary>
-        /// Each row is [goodsId, count]. Unlike addOneGoods, there is no exclude check, no catch
-        /// for unknown ids, and needOpenView is not set.
+        /// Each row is [goodsId, count]. Unlike addOneGoods, there is no exclude check and no catch
+        /// for unknown ids. needOpenView is set for each row.
         /// </summary>
         public void addAllGoods(uint[][] sv, byte tbind)
         {
             foreach (uint[] aItem in sv)
             {
+                needOpenView = true;
                 PKvt gSimpleData = new PKvt()
                 {
                     key = aItem[0], val = aItem[1],
