@@ -86,12 +86,12 @@ namespace Com.Game.Module.CommonNewItemsAlert
 
         
         /// <summary>
-        /// PetId is not reset here. If it is still nonzero from OpenPetViewById, it takes
-        /// precedence over goodsid in setViewInfo.
+        /// PetId is reset here, so goodsid selects the pet in setViewInfo.
         /// </summary>
         public void OpenView(uint type, uint goodsid,EventDelegate.Callback dele)
         {
             this.type = type;
+            this.PetId = 0;
             this.goodsid = goodsid;
             this.closeViewDelegate = dele;
             base.OpenView();
@@ -105,11 +105,12 @@ namespace Com.Game.Module.CommonNewItemsAlert
             this.star = star;
             this.type = 1;
             this.PetId = PetId;
+            this.closeViewDelegate = null;
             base.OpenView();
         }
 
         /// <summary>
-        /// The delegate runs before the base close and is kept, so it fires on every close.
+        /// The delegate runs before the base close and is kept until OpenPetViewById clears it.
         /// </summary>
         public override void CloseView()
         {
