@@ -371,6 +371,7 @@ namespace com.game.module.Community
                     else
                     {
                         MessageManager.ShowError("上传图片失败");
+                        WaitingView.Instance.CloseView();
                         // If one upload fails the post is dropped. Slots already uploaded have
                         // already been cleared.
                         yield break;
@@ -453,7 +454,7 @@ namespace com.game.module.Community
                                 items[i].gameObject.SetActive(false);
                                 // Item i has parting line i-1 above it, so hiding an item also
                                 // hides that line. Item 0 has no line.
-                                if (i != 0)
+                                if (i != 0 && i - 1 < partingLines.Count)
                                     partingLines[i - 1].SetActive(false);
                             }
                         }
@@ -547,7 +548,7 @@ namespace com.game.module.Community
                 else//容器多余的。隐藏
                 {
                     items[i].gameObject.SetActive(false);
-                    if (i != 0)
+                    if (i != 0 && i - 1 < partingLines.Count)
                         partingLines[i - 1].SetActive(false);
                 }
             }
