@@ -17,6 +17,7 @@ namespace com.game.module.Community
 
 		QuoteItem quoteItem;
 		PCustomDataType.PZoneMomentForwardInfo openInfo;
+		uint forwardId;
 		UIInput input;
 		GameObject emotionPkgView;
 		/// <summary>
@@ -46,20 +47,19 @@ namespace com.game.module.Community
 
 		private void OnSend(GameObject go)
 		{
-			// openInfo.id always holds the tapped moment's id, set in OpenView.
-			Singleton<CommunityControl>.Instance.Forward(openInfo.id, input.value);
+			// forwardId always holds the tapped moment's id, set in OpenView.
+			Singleton<CommunityControl>.Instance.Forward(forwardId, input.value);
 			CloseView();
 		}
 
 		public void OpenView(PCustomDataType.PZoneMoment zone)
 		{
+			forwardId = zone.id;
 			// When the tapped moment is itself a forward, the preview shows the original moment.
 			if (zone.forwardMoment.Count > 0)
 			{
 				openInfo = zone.forwardMoment[0];
-                // openInfo is the same object as zone.forwardMoment[0], so this id change is
-                // visible through the moment too.
-                openInfo.id = zone.id;
+                // openInfo is the same object as zone.forwardMoment[0], so it is not changed here.
 			}
 			else
 			{
