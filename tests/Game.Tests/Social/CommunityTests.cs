@@ -206,6 +206,31 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// My message left in Bo's guestbook is not kept in the guestbook of my own space opened
+        /// next: its first page (76-2, page 1) starts the list over.
+        /// </summary>
+        [Fact]
+        public void GuestbookOfTheSpaceOpenedNextStartsOver()
+        {
+            MeVo.instance.servId = 1;
+            OpenSpace(2002);
+            server.StepUntil(() => Info != null && Info.roleId == 2002);
+            object guestbook = Internal.Instance("com.game.module.Community.CommunityLiuYanView");
+            Func<string, GameObject> child = path => (GameObject) Internal.Call(guestbook, "FindChild", path);
+            child("input").GetComponent<UIInput>().value = "Nice space";
+            UICamera.Click(child("btn_send"));
+            Func<List<PZoneMessage>> messages = () => (List<PZoneMessage>) Internal.Get(mode, "messagelist");
+            server.StepUntil(() => messages().Count == 1);
+
+            List<int> updates = new List<int>();
+            DataUpateHandlerWithParam record = (sender, code, param) => updates.Add(code);
+            mode.GetType().GetEvent("dataUpdatedWithParam").AddEventHandler(mode, record);
+            OpenSpace(1001);
+            server.StepUntil(() => updates.Contains(6));
+            Assert.Empty(messages());
+        }
+
+        /// <summary>
         /// In my friends' circle Bo's moment has its row; its heart likes it (76-24): I am among
         /// its likes and the row counts one like.
         /// </summary>

@@ -193,8 +193,8 @@ namespace com.game.module.Community
 		{
 			messageCurPage = msg.page;
 			messageMaxPage = msg.pageSum;
-			// Page 0 starts the board over; any other page appends.
-			if(messageCurPage == 0)
+			// Page 1 starts the board over; any other page appends.
+			if(messageCurPage == 1)
 			{
 				messagelist.Clear();
 			}
