@@ -95,6 +95,7 @@ namespace Com.Game.Module.Copy
 
 			openCardList = new List<int>();
 			cards = new List<Transform>();
+			cardButtons.Clear();
 
 			topMask = FindChild("toppanel");
 
