@@ -156,12 +156,10 @@ namespace Com.Game.Module.Copy
         {
             this.isClosing = true;
             CoroutineManager.StartCoroutine(this.UpdateSilderValue(), true);
-            this.isClosing = false;
             if (this.LoadAnimation != null)
             {
                 this.LoadAnimation.Play("on");
             }
-            this.UpdateSlider(0f);
             // Closes 2 s after the "on" animation starts, and only if the view is still open.
             vp_Timer.In(2f, delegate
             {
