@@ -307,9 +307,10 @@ namespace Com.Game.Module.Copy
 
         void fastFight()
         {
-            Singleton<CopyPointMode>.Instance.fightNum = TotalNum;
-            // The attempt count is cast to byte, so only its low 8 bits are sent.
-            Singleton<CopyPointMode>.Instance.ApplyFastFight(0, (byte)TotalNum);
+            int num = Math.Min(TotalNum, byte.MaxValue);
+            Singleton<CopyPointMode>.Instance.fightNum = num;
+            // The attempt count is capped to the byte range, so the request and fightNum agree.
+            Singleton<CopyPointMode>.Instance.ApplyFastFight(0, (byte)num);
         }
 
         void OnReset(GameObject go)
