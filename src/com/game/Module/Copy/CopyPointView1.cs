@@ -1255,21 +1255,21 @@ namespace Com.Game.Module.Copy
                 case CopyType.Common:
                     // Fighting needs attempts left for the difficulty, attempts left on the stage
                     // and the stage's level.
-                    if (Singleton<CopyPointMode>.Instance.NormalRemainTimes > 0 && remainCopyTimes > 0 && MeVo.instance.Level >= data.lvl)
+                    if (Singleton<CopyPointMode>.Instance.NormalRemainTimes > 0 && remainCopyTimes != 0 && MeVo.instance.Level >= data.lvl)
                     {
                         isCommonCanFight = true;
                         isCanSD = true;
                     }
                     break;
                 case CopyType.Elite:
-                    if (Singleton<CopyPointMode>.Instance.SuperRemainTimes > 0 && remainCopyTimes > 0 && MeVo.instance.Level >= data.lvl)
+                    if (Singleton<CopyPointMode>.Instance.SuperRemainTimes > 0 && remainCopyTimes != 0 && MeVo.instance.Level >= data.lvl)
                     {
                         isCommonCanFight = true;
                         isCanSD = true;
                     }
                     break;
                 case CopyType.Hard:
-                    if (Singleton<CopyPointMode>.Instance.HardRemainTimes > 0 && remainCopyTimes > 0 && MeVo.instance.Level >= data.lvl)
+                    if (Singleton<CopyPointMode>.Instance.HardRemainTimes > 0 && remainCopyTimes != 0 && MeVo.instance.Level >= data.lvl)
                     {
                         isCommonCanFight = true;
                         isCanSD = true;
