@@ -109,7 +109,7 @@ namespace Com.Game.Module.Copy
 
 		public void execute()
 		{
-            if (_trapPosX == null) return; //没找到摆放陷阱的坐标点
+            if (_trapPosX == null || _trapPosX.Length == 0) return; //没找到摆放陷阱的坐标点
 
             // The next spawn time starts at 0, so the first call spawns at once unless an earlier
             // run's time is still ahead.
@@ -145,6 +145,7 @@ namespace Com.Game.Module.Copy
 				int index = MathUtils.RandomByWeights(_TrapWeights);
 
 				int p = GetRandomPos();
+				if (p < 0) break;
                 TrapVo trapVo = new TrapVo()
 				{
 					Id = (uint)_TrapIds[index],
@@ -169,10 +170,18 @@ namespace Com.Game.Module.Copy
         /// </summary>
         private int GetRandomPos()
         {
+            bool hasFree = false;
+            for (int i = 0; i < _trapPosX.Length && !hasFree; i++)
+            {
+                String k = _trapPosX[i] + "_" + _trapPosY[i];
+                hasFree = !(_spwanStates.ContainsKey(k) && _spwanStates[k]);
+            }
+            if (!hasFree) return -1;
+
             int id = MathUtils.Random(0, _trapPosX.Length);
             String key = _trapPosX[id] + "_" + _trapPosY[id];
 
-            // Keeps drawing until it finds an unmarked position, so at least one must remain free.
+            // Keeps drawing until it finds an unmarked position; returns -1 above when none is free.
             while (_spwanStates.ContainsKey(key) && _spwanStates[key])
             {
                 id = MathUtils.Random(0, _trapPosX.Length);
