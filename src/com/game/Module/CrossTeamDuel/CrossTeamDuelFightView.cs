@@ -221,11 +221,11 @@ namespace com.game.module.CrossTeamDuel
                 {
                     if(left[i]!=null&&roles.FindIndex((ulong id)=> { return id == left[i].Id; })>=0)
                     {
-                        left[i].Hp = 0;
+                        left[i] = new PlayerVo { Id = left[i].Id, job = left[i].job, Name = left[i].Name };
                     }
                     if (right[i] != null && roles.FindIndex((ulong id) => { return id == right[i].Id; }) >= 0)
                     {
-                        right[i].Hp = 0;
+                        right[i] = new PlayerVo { Id = right[i].Id, job = right[i].job, Name = right[i].Name };
                     }
                 }
             }
