@@ -57,6 +57,7 @@ namespace Com.Game.Module.Equip
         List<EquipItem> icList;
         bool isGridInited = false;
         int count = 50;
+        int createdCount = 0;
         int showCount;
 
         uint awardGoodsId = 0;
@@ -362,7 +363,9 @@ namespace Com.Game.Module.Equip
             // Every slot gets the same placeholder goods; the real content comes from equipList in
             // InitItemCallBack through SetItem.
             PCustomDataType.PGoods pGoods = new PCustomDataType.PGoods();
-            for (int i = 0; i < count; i++)
+            int start = createdCount;
+            createdCount += count;
+            for (int i = start; i < createdCount; i++)
             {
                 var tuple = new com.game.Public.core.Tuple<PCustomDataType.PGoods, int>(pGoods, i);
                 itemCreater.AddAsyn<EquipItem>(InitItemCallBack, tuple);
@@ -603,9 +606,9 @@ namespace Com.Game.Module.Equip
 
             GameObject kuang = NGUITools.FindChild(ic.gameObject, "kuang");
 
-            // Slots from 50 onward are hidden, matching the 50 slots created by InitBag, so at
-            // most 50 pieces are listed.
-            if (i >= 50)
+            // Slots from 50 onward, beyond the first 50 created by InitBag, are hidden when they
+            // have no piece to show.
+            if (i >= 50 && i >= equipList.Count)
             {
                 ic.SetActive(false);
                 kuang.SetActive_EX(false);
