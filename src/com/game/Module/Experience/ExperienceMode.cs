@@ -565,20 +565,20 @@ namespace com.game.module.Experience
 
             // An activity whose count reached its limit sinks below everything that passed the
             // reward check, before open state is even compared.
-            if (CheckIsEnd(l))
+            if (CheckIsEnd(l) && !CheckIsEnd(r))
             {
                 return 1;
             }
-            if (CheckIsEnd(r))
+            if (CheckIsEnd(r) && !CheckIsEnd(l))
             {
                 return -1;
             }
 
-            if (CheckIsMax(l))
+            if (CheckIsMax(l) && !CheckIsMax(r))
             {
                 return 1;
             }
-            if (CheckIsMax(r))
+            if (CheckIsMax(r) && !CheckIsMax(l))
             {
                 return -1;
             }
