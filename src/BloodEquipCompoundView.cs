@@ -409,6 +409,7 @@ public class BloodEquipCompoundView : BaseView<BloodEquipCompoundView>
                 {
                     GameObject go = GameObject.Instantiate(temp_goods);
                     t = go.transform;
+                    go.SetActive(true);
                     UtilsHelper.AddChild(grid_const.transform, t);
                     // The click handler is attached only to newly created slots. Reused children
                     // keep the handler they got when they were made.
