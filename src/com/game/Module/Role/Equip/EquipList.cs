@@ -816,7 +816,7 @@ namespace Com.Game.Module.Role.Equip
             initequiptInfo = false;
             
             // Returns the tab marker to its root so it is not left under a tab button.
-            UtilsHelper.AddChild(go_funcMark.transform, go_markRoot.transform, false);
+            UtilsHelper.AddChild(go_markRoot.transform, go_funcMark.transform, false);
 
             Singleton<BloodEquipView>.Instance.CloseView();
 
