@@ -327,7 +327,7 @@ public class ZorkDoorBossBattleView : BaseView<ZorkDoorBossBattleView>, BattleVi
                     UpdateList(Singleton<ZorkDoorBossMode>.Instance.rankList, true);
                 }
             }
-            if (bs != null)
+            if (bs != null && code == 272)
             {
                 bs.SetAttackHero(ulong.Parse(param.ToString()));
             }
