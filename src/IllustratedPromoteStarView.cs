@@ -590,8 +590,7 @@ public class IllustratedPromoteStarView : BaseView<IllustratedPromoteStarView>
 
             if (VoUtils.IsPercent((PropertyConst)attr[i].key))
             {
-                // Unlike the star screen, GetAttr is called with the key alone.
-                str += VoUtils.GetAttr(attr[i].key);
+                str += VoUtils.GetAttr(attr[i].val, 0);
             }
 
             else
