@@ -286,11 +286,10 @@ public class IllustratedPromoteLevelView : BaseView<IllustratedPromoteLevelView>
 
             str += PlayerConst.getPropertyNameById((PropertyConst)attr[i].key, false) + "：";
 
-            // Percent properties are formatted from the key with 0 passed; attr[i].val is not used
-            // for them.
+            // Percent properties are formatted as a percent of attr[i].val.
             if (VoUtils.IsPercent((PropertyConst)attr[i].key))
             {
-                str += VoUtils.GetAttr(attr[i].key, 0);
+                str += VoUtils.GetAttr(attr[i].val, 0);
             }
             else
             {
