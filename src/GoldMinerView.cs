@@ -788,6 +788,7 @@
 			/// </summary>
 			private void InitEmployList()
 			{
+				m_employItems.Clear();
 				for (int i = 0; i < m_employGrid.transform.childCount; i++)
 				{
 					GameObject go = NGUITools.FindChild(m_employGrid.gameObject, i.ToString());
