@@ -303,7 +303,8 @@ namespace Com.Game.Module.CommonNewItemsAlert
 		{
 			foreach (uint[] item in sv)
 			{
-				// No exclude check or error handling here, and needOpenView is not set.
+				// No exclude check or error handling here.
+				needOpenView = true;
 				PKvt pkvt = new PKvt() { key = item[0], val = item[1], type = (uint)(GoodsConst.IsEquip(item[0]) ? BaseDataMgr.instance.GetDataById<SysEquipVo>(item[0]).color : BaseDataMgr.instance.GetDataById<SysItemVo>(item[0]).color) };
 				needLoadItemDataList.Add(pkvt);
 			}
