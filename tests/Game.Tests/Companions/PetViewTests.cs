@@ -180,6 +180,29 @@ namespace Game.Tests.Companions
             Assert.True(Singleton<CommonNewItemsAlertView>.Instance.IsOpened);
         }
 
+        /// <summary>
+        /// The new items pop-up of the free draw closed by its mask, a paid draw (diamonds) opens
+        /// it again, with its card in its first slot.
+        /// </summary>
+        [Fact]
+        public void ASecondDrawShowsItsCardInTheNewItemsPopUpAgain()
+        {
+            server.PushMoney(0, 1000);
+            OpenWithPets(1);
+            PetLottoView lotto = Singleton<PetLottoView>.Instance;
+            CommonNewItemsAlertView alert = Singleton<CommonNewItemsAlertView>.Instance;
+            server.StepUntil(() => codes.Contains(PetMode_UPDATE_LOTTO_INFO));
+            UICamera.Click(lotto.FindChild("btn_one"));
+            server.StepUntil(() => alert.IsOpened);
+            UICamera.Click(alert.FindChild("mask"));
+            Assert.False(alert.IsOpened);
+
+            UICamera.Click(lotto.FindChild("btn_one"));
+            server.StepUntil(() => alert.IsOpened);
+            Transform slot = alert.FindInChild<UIGrid>("panel/grid").transform.GetChild(0);
+            Assert.Equal(210101u, slot.GetComponent<ItemContainer>().GoodsId);
+        }
+
         [Fact]
         public void TenDrawWithoutTheDiamondsOpensTheGuideAndDrawsNothing()
         {

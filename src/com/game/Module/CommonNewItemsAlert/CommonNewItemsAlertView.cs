@@ -54,6 +54,7 @@ namespace Com.Game.Module.CommonNewItemsAlert
 			lab_downTime = FindInChild<UILabel>("time");
 			lab_tips = FindInChild<UILabel>("tips");
 			reward_grid = FindInChild<UIGrid>("panel/grid");
+			itemContainerList.Clear();
 			FindInChild<UIWidgetContainer>("mask").onClick = (GameObject go) => CloseView();
 		}
 
