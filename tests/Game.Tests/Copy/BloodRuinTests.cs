@@ -31,6 +31,8 @@ namespace Game.Tests.Copy
             ServerSession.Fresh<BloodRuinControl>();
             ServerSession.Listen<RoleControl>();
             session.PushLevel(30);
+            com.game.vo.MeVo.instance.job = 1;
+            com.game.vo.MeVo.instance.sex = 1;
             ServerSession.Fresh<MapControl>();
             ServerSession.Fresh<BloodRuinView>();
             ServerSession.Fresh<BloodRuinEnterView>();
