@@ -566,13 +566,15 @@ namespace com.game.module.GetTrumpEffectView
             {
                 CommonNewItemsAlertView.Instance.OpenView();
             }
-			// callBack fires 0.5 seconds after the close starts. It is not cleared here, so it
-			// stays stored until the next Open call replaces it.
+			// callBack fires 0.5 seconds after the close starts. It is cleared here, so it
+			// runs only once, for the opening that stored it.
 			if (callBack != null)
 			{
+				Action cb = callBack;
+				callBack = null;
 				vp_Timer.In(0.5f, () =>
 				{
-					callBack();
+					cb();
 				});
 			}
         } 
