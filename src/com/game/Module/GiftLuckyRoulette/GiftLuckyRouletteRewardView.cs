@@ -178,7 +178,7 @@ namespace com.game.module.GiftLuckyRoulette {
             if (task1!=null)
                 CoroutineManager.StopCoroutine( task1);
             vp_Timer.CancelAll("DelayInitItem");
-            for (int i = reward.Count - 1; i > 0; i--) {
+            for (int i = reward.Count - 1; i >= 0; i--) {
                 Singleton<GiftLuckyRouletteMode>.Instance.AddLog(com.game.vo.MeVo.instance.Name,reward[i].id, reward[i].count);
             }
             // Refreshes the roulette view's feed after the player's wins were logged.
