@@ -97,9 +97,6 @@ namespace com.game.module.GitCornucopia
                 }
             }
 
-            // Reported with UPDATE_IINFO, the same code a full info update uses.
-            DataUpdate(UPDATE_IINFO);
-
             //显示红点
             List<PKeyList> key_list = m_Info.list[0].indexList;
             for (int i = 0; i < key_list.Count; i++)
@@ -109,10 +106,13 @@ namespace com.game.module.GitCornucopia
                     && m_Info.list[0].indexGet.Find(o => o == key) <= 0)
                 {
                     Showbtn_giftcornucopiaHHHd = true;
+                    // Reported with UPDATE_IINFO, the same code a full info update uses.
+                    DataUpdate(UPDATE_IINFO);
                     return;
                 }
             }
             Showbtn_giftcornucopiaHHHd = false;
+            DataUpdate(UPDATE_IINFO);
         }
 
         //*********连充豪礼相关***********
@@ -205,7 +205,6 @@ namespace com.game.module.GitCornucopia
                     gift.state = 2;
                 }
             }
-            DataUpdate(UPDATE_RECHARGE_REWARD);
 
             //显示红点
             List<PRechargeGiftDay> list = m_RechargeInfo.list[0].list;
@@ -216,11 +215,13 @@ namespace com.game.module.GitCornucopia
                     if (pr.list[i].state == 1)
                     {
                         Showbtn_giftrechargeHHHd = true;
+                        DataUpdate(UPDATE_RECHARGE_REWARD);
                         return;
                     }
                 }
             }
             Showbtn_giftrechargeHHHd = false;
+            DataUpdate(UPDATE_RECHARGE_REWARD);
         }
 
         /// <summary>
