@@ -118,8 +118,11 @@ namespace Com.Game.Module.Guard
 
         public uint GetGuardMaxLvl(uint id)
         {
-            List<SysGuarderExp> list = BaseDataMgr.instance.GetDataListByType<SysGuarderExp>();
-            return list[list.Count - 1].level;
+            // Exp rows for one guarder are keyed id * 100 + level, so count its consecutive rows.
+            uint lvl = 0;
+            while (BaseDataMgr.instance.GetDataById<SysGuarderExp>(id * 100 + lvl + 1) != null)
+                lvl++;
+            return lvl;
         }
 
         /// <summary>
