@@ -266,6 +266,10 @@ namespace Com.Game.Module.Guild
                 return;
             }
             PGuildItem info = itemDic[selectId].pItem;
+            if (info == null)
+            {
+                return;
+            }
             com.game.data.SysItemVo vo = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysItemVo>(info.goodsId);
             Debug.LogWarning("haha:" + vo.color);
             // Item colors are 1-based indexes into ColorStrings. The name is wrapped in an NGUI
