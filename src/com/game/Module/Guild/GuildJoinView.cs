@@ -470,7 +470,7 @@ namespace Com.Game.Module.Guild
             else
             {
                 // One-key apply needs the paged list, not search results, plus a selection.
-                btnOnekeyApply.isEnabled = !bSearching && selectItem != null;
+                btnOnekeyApply.isEnabled = !bSearching && selectItem != null && !delayBegin;
                 btnOpenCreate.isEnabled = true;
             }
 
