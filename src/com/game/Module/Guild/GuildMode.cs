@@ -643,7 +643,8 @@ namespace Com.Game.Module.Guild
 
         public void UpdateMemberContribute(uint guildId, ulong rid, uint contribute)
         {
-            List<PCustomDataType.PGuildMember> members = Singleton<GuildMode>.Instance.GetGuildMembersList(guildId).list;
+            Proto.GuildMemberListMsg_31_7 memberMsg = Singleton<GuildMode>.Instance.GetGuildMembersList(guildId);
+            List<PCustomDataType.PGuildMember> members = memberMsg == null ? null : memberMsg.list;
             if (members == null)
             {
                 return;
