@@ -115,6 +115,7 @@ namespace Com.Game.Module.Guild
                 {
                     ErrorCodeManager.ShowError(package.code);
                 }
+                Singleton<WaitingView>.Instance.CloseView();
             }else
             {
                 Singleton<WaitingView>.Instance.CloseView();
