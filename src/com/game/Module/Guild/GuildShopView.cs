@@ -129,6 +129,18 @@ namespace Com.Game.Module.Guild
             alreadyBuyList = Singleton<GuildShopMode>.Instance.list;
             GuildShopList = BaseDataMgr.instance.GetDataListByType<SysGuildShopVo>();
             lab_contribution.text = Singleton<GuildMode>.Instance.Devotion.ToString();//贡献度
+            for (int i = items.transform.childCount - 1; i >= 0; i--)
+            {
+                Transform child = items.transform.GetChild(i);
+                if (child.gameObject != itemModel)
+                {
+                    // Destroy waits for the frame's end; hidden, the old row is left out of the
+                    // Reposition below.
+                    child.gameObject.SetActive(false);
+                    GameObject.Destroy(child.gameObject);
+                }
+            }
+            itemModel.SetActive(true);
             for (int j = 0; j < GuildShopList.Count; j++)
             {
                 bool isHasTimes = true;//是否限制次数
@@ -291,6 +303,7 @@ namespace Com.Game.Module.Guild
             }
             // The template is hidden after cloning so that only the cloned rows are visible.
             itemModel.SetActive(false);
+            items.Reposition();
         }
         protected override void HandleAfterOpenView()
         {
