@@ -145,6 +145,8 @@ namespace Com.Game.Module.HangUp
             // InitSelectInfo picks CurVo from the grouped TypeData.
             AllData = BaseDataMgr.instance.GetDataListByType<SysSodom>();
             initData();
+            _CurVo = null;
+            curSelectMap = null;
             InitSelectInfo();
 
             ExtendUtils.SetActive_EX(btn_hookHelper.gameObject, Singleton<HookHelperModel>.Instance.FuncIsOpen());
@@ -274,6 +276,7 @@ namespace Com.Game.Module.HangUp
                     mode = NGUITools.AddChild(go_monster, monsterItemMode);
                     mode.name = a.ToString();
                 }
+                mode.SetActive(true);
                 // Only indices 0 to 3 get a position. Any later item keeps the template's
                 // position.
                 updateTransfrom(a, mode.transform);
@@ -310,6 +313,16 @@ namespace Com.Game.Module.HangUp
 
                    Singleton<HangUpControl>.Instance.Sen_8_82(vo.map_id);
                };
+            }
+            for (int a = list.Count; a < go_monster.transform.childCount; a++)
+            {
+                GameObject extra = NGUITools.FindChild(go_monster, a.ToString());
+                if (extra != null)
+                {
+                    GameObject extraMode = NGUITools.FindChild(extra, "monster/MonsterDisplay");
+                    if (extraMode) { DisposeMode(extraMode); }
+                    extra.SetActive(false);
+                }
             }
         }
 
