@@ -242,9 +242,16 @@ namespace com.game.module.main
 					{
 						tex_img.mainTexture = tex;
 						hasTexture = true;
-						cachedAssets.Add(_eTag, tex);
-						// The first loader starts the reference count at 1.
-						cachedLinks.Add(_eTag, 1);
+						if (cachedAssets.ContainsKey(_eTag))
+						{
+							cachedLinks[_eTag]++;
+						}
+						else
+						{
+							cachedAssets.Add(_eTag, tex);
+							// The first loader starts the reference count at 1.
+							cachedLinks.Add(_eTag, 1);
+						}
 					}
 				}
 				www.Dispose();
