@@ -214,7 +214,7 @@ namespace Com.Game.Module.KingWar {
 		private void UpdateFriendView() {
 			// Built only once, so friends or queen changes after the first open do not appear.
 			if (!inItFriendView) {
-				var voList = FriendMode.Instance.friendsList;
+				var voList = FriendMode.Instance.friendsList.FindAll(o => true);
 				var vo = voList.Find(o => {
 					return o.roleId == KingWarMode.Instance.QueenId;
 				});
