@@ -66,10 +66,12 @@ namespace Com.Game.Module.KingWar
             // A count of 0 means sold out, and the icon is grayed.
             ic.IsGray = count == 0 ? true : false;
             data.count = count;
-            // The selection is refreshed with the new count. This is done even when this row is
-            // not the selected one, so that row takes the selection.
-            Singleton<KingWarView>.Instance.kingshop.ShopItemData = null;
-            Singleton<KingWarView>.Instance.kingshop.ShopItemData = data;
+            // The selection is refreshed with the new count, only when this row is the selected one.
+            if (Singleton<KingWarView>.Instance.kingshop.ShopItemData != null && Singleton<KingWarView>.Instance.kingshop.ShopItemData.pos == data.pos)
+            {
+                Singleton<KingWarView>.Instance.kingshop.ShopItemData = null;
+                Singleton<KingWarView>.Instance.kingshop.ShopItemData = data;
+            }
         }
 
         //勾选状态改变
