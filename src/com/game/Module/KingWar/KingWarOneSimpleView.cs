@@ -184,6 +184,7 @@ namespace Com.Game.Module.KingWar
         void InitAwardInfo()
         {
             awardItemS.Clear();
+            FinishId.Clear();
             List<PKvt> listAward = KingWarMode.Instance.taskReward;
             // Sorts ascending by key so index i holds the reward with key i + 1. This keeps it in
             // line with the dictionary key and with the row/column split below.
@@ -288,7 +289,9 @@ namespace Com.Game.Module.KingWar
             // the acquisition guide opens instead.
             if (GoodsMode.Instance.getGoodsCountInBag(randomVo.num[0][0]) >= randomVo.num[0][1])
             {
-                KingWarControl.Instance.Send_155_5(0,KingWarMode.Instance.challengeObject[0].roleId);
+                List<PRoleChallenge> challengeObj = KingWarMode.Instance.challengeObject;
+                if (challengeObj != null && challengeObj.Count > 0)
+                    KingWarControl.Instance.Send_155_5(0, challengeObj[0].roleId);
             }
             else {
                 Singleton<GoodsGuideToGetView>.Instance.OpenTheView(randomVo.num[0][0]);
