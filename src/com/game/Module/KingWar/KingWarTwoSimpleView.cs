@@ -68,8 +68,8 @@ namespace Com.Game.Module.KingWar
             info_scrollview = FindInChild<UIScrollView>("info/scrollView");
             info_grid = FindInChild<UIGrid>("info/scrollView/grid");
             Info_ItemMode = FindChild("info/scrollView/grid/0");
-            // Scroll back to the top whenever the grid lays its children out again, so a rebuilt
-            // list does not keep a stale offset.
+            // Scroll back to the top when the grid lays a rebuilt list out again, so it does not
+            // keep a stale offset. The periodic refresh in UpdateInfo keeps the player's offset.
             info_grid.onReposition += info_scrollview.ResetPosition;
             GameObject warHeadGo = FindChild("war/lab_num/icon");
             warHeadGo.AddMissingComponent<UITexture>();
@@ -189,7 +189,9 @@ namespace Com.Game.Module.KingWar
                     InfoItem.Add(backView);
                 }
             }
+            info_grid.onReposition -= info_scrollview.ResetPosition;
             info_grid.Reposition();
+            info_grid.onReposition += info_scrollview.ResetPosition;
             PRoleChallenge m = Singleton<KingWarMode>.Instance.MyInfo;
             // MyInfo may be null before the player's own record arrives. Show 0 then rather than
             // fail.
