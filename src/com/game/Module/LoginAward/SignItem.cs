@@ -79,7 +79,7 @@ namespace com.game.module.LoginAward
             // handlers and the glow; earlier days lose the cell click.
             if (!Singleton<LoginAwardMode>.Instance.IsSigned(day) && Singleton<LoginAwardMode>.Instance.SignDay >= day)
             {
-                btnSign.SetActive(false);
+                btnSign.SetActive(true);
                 btnSign.onClick = new UIWidgetContainer.VoidDelegate(OnSign);
                 go_flag.SetActive_EX(false);
                 if (day != Singleton<LoginAwardMode>.Instance.SignDay)
