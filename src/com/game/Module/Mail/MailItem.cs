@@ -159,6 +159,10 @@ namespace com.game.module.Mail
         }
         private void SetSelectTog()
         {
+            if (mailBaseInfo == null)
+            {
+                return;
+            }
             if (!Singleton<MailMode>.Instance.MailInfoVo.SelectMail.Contains(mailBaseInfo.id))
             {
                 Singleton<MailMode>.Instance.MailInfoVo.SelectMail.Add(mailBaseInfo.id);
