@@ -96,7 +96,10 @@ namespace com.game.module.Mall
 		{
 			// Hidden tabs are ignored even if checked; the first checked, active tab decides the
 			// shop type.
-			if (toggle3.value && toggle3.gameObject.activeSelf)
+			if (toggle1.value && toggle1.gameObject.activeSelf)
+			{
+				Singleton<StoreShopView>.Instance.OpenView (StoreShopConst.StoreType.SHOPTYPE_ARENA);
+			} else if (toggle3.value && toggle3.gameObject.activeSelf)
 			{
 				Singleton<StoreShopView>.Instance.OpenView (StoreShopConst.StoreType.SHOPTYPE_WANGXIANTAI);
 			} else if (toggle4.value && toggle4.gameObject.activeSelf)
