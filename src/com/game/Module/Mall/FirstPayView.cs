@@ -199,6 +199,8 @@ namespace com.game.module.Mall
         /// </summary>
         private void SetButtonStatus()
         {
+            if (Singleton<MallMode>.Instance.nextipGiftVo == null)
+                return;
             if (Singleton<MallMode>.Instance.nextipGiftVo.level == _showVipGiftLevel)
             {
                 if (Singleton<MallMode>.Instance.firstPayStatus == MallMode.FirstPayStatus.CANNOT)
