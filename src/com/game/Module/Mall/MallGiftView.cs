@@ -34,7 +34,7 @@ namespace com.game.module.Mall
 
         /// <summary>
         /// Builds the view once from the prefab and starts it hidden. The friend list is filled
-        /// here, so it holds the friends present at construction time.
+        /// here and refilled each time it is opened.
         /// </summary>
         public MallGiftView(GameObject obj)
         {
@@ -171,6 +171,7 @@ namespace com.game.module.Mall
 				tmpObj.GetComponent<UIWidgetContainer>().onClick = onFriendClick;
 				if(i < dataCount)
 				{
+					tmpObj.SetActive(true);
 					PCustomDataType.PRelationInfo f = Singleton<FriendMode>.Instance.friendsList[i];
 					UILabel lab = tmpObj.FindInChild<UILabel>("title");
 					lab.text = f.name;
@@ -201,6 +202,7 @@ namespace com.game.module.Mall
 
         private void onOpenFriendClick(UnityEngine.GameObject obj)
         {
+            InitFriendList();
             friendListObj.SetActive(true);
             grid.Reposition();
         }
