@@ -273,13 +273,13 @@ namespace com.game.module.Mall
                     vipGiftLevels.Add(vipGiftAllVo[i].level);
                 }
             }
-            if (vipGiftAllVo[0].level <= rewardId)
+            if (vipGiftAllVo[vipGiftAllVo.Count - 1].level <= rewardId)
             {//领取了最后一个奖励。
                 minShowVipGiftLevel = rewardId;
             }
             else
             {
-                // Here rewardId is below the first entry's level. The level after rewardId in
+                // Here rewardId is below the last entry's level. The level after rewardId in
                 // vipGiftLevels is shown; if rewardId is not in the list, IndexOf gives -1 and the
                 // first level is used.
                 minShowVipGiftLevel = vipGiftLevels[vipGiftLevels.IndexOf(rewardId) + 1];
