@@ -155,8 +155,9 @@ namespace com.game.module.Mall
             SubSellView.Instance.CloseView();
             SubGuildAuctionView.Instance.CloseView();
             MallMainView.Instance.CloseView();
-            // m_type is reset so that an open without InitOpenView lands on the mall tab.
+            // m_type and openType are reset so that an open without InitOpenView lands on the mall tab.
             this.m_type = 1;
+            this.openType = OpenType.Gift;
             base.HandleBeforeCloseView();
             // The money bar goes back to gold, since the sub-tabs may have switched it to justice
             // or honor.
@@ -298,7 +299,12 @@ namespace com.game.module.Mall
                 // opened MallView.
                 if (!MallView.Instance.IsOpened)
                 {
-                    MallView.Instance.OpenViewForShop(OpenType.HotSell);
+                    OpenType shown = this.openType;
+                    if (shown != OpenType.Gift && shown != OpenType.Charge && shown != OpenType.BindDiamond && shown != OpenType.Credit)
+                    {
+                        shown = OpenType.HotSell;
+                    }
+                    MallView.Instance.OpenViewForShop(shown);
                 }
             }
         }
