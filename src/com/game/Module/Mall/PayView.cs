@@ -379,6 +379,10 @@ namespace com.game.module.Mall
             PPayActivityInfo info = Singleton<MallMode>.Instance.GetPayGiftInfo();
             if (info != null)
             {
+                foreach (Transform row in PayReturnGrid.transform)
+                {
+                    row.gameObject.SetActive(false);
+                }
                 for (int i = 0; i < info.data.Count; i++)
                 {
                     var data = info.data[i];
@@ -397,6 +401,7 @@ namespace com.game.module.Mall
                         gmItem = PayReturnGrid.gameObject.AddChild(PayReturnItemMode);
                         gmItem.name = i.ToString();
                     }
+                    gmItem.SetActive(true);
 
                     gmItem.FindChild("btn_get/hhhd").SetActive(false);
                     gmItem.FindInChild<UILabel>("price").text = "￥" + data.value / 10;
@@ -446,6 +451,10 @@ namespace com.game.module.Mall
 
                     UIGrid grid = gmItem.FindInChild<UIGrid>("reward");
                     GameObject gm_item = gmItem.FindChild("reward/0");
+                    foreach (Transform icon in grid.transform)
+                    {
+                        icon.gameObject.SetActive(false);
+                    }
 
                     // Reward icons reuse children named by index the same way, with "reward/0" as
                     // the template.
@@ -457,6 +466,7 @@ namespace com.game.module.Mall
                             item = grid.gameObject.AddChild(gm_item);
                             item.name = j.ToString();
                         }
+                        item.SetActive(true);
 
                         ItemContainer itemContainer = item.AddMissingComponent<ItemContainer>().initContainer();
                         itemContainer.setGoods(data.reward[j].id, 0u, true);
