@@ -271,7 +271,10 @@ namespace Com.Game.Module.MonsterAtlas
                 List<PHandbook> temp = Singleton<MonsterAtlasMode>.Instance.updateAtlaslist;
                 for (int i = 0; i < temp.Count; i++)
                 {
-                    Data = temp[i];
+                    if (_data != null && temp[i].id == _data.id)
+                    {
+                        Data = temp[i];
+                    }
                 }
             }
             else if ((int)MonsterAtlasMode.DataUpateCode.ACTIONATLAS == code)
