@@ -148,7 +148,7 @@ namespace Com.Game.Module.MonsterAtlas
                 item.FindInChild<UISprite>("background").spriteName =getToggleSpriteName((int.Parse(item.name) + 1) * 100);
                 item.FindInChild<UISprite>("hightlight").spriteName = getToggleSpriteName((int.Parse(item.name) + 1) * 100) + "_1";
                 // Keyed by type code, the same as CurType, so UpdateHhhd can look up by type.
-                hhhds.Add((uint.Parse(item.name) + 1)*100, NGUITools.FindChild(item, "hhhd"));
+                hhhds[(uint.Parse(item.name) + 1)*100] = NGUITools.FindChild(item, "hhhd");
             }
             toggleGrid.Reposition();
         }
