@@ -101,6 +101,7 @@ namespace com.game.module.NpcDialog
                     if (i < _btnListGo.transform.childCount)
                     {
                         tempBtn = _btnListGo.transform.GetChild(i).GetComponent<Button>();
+                        tempBtn.name = i.ToString();
                     }
                     else
                     {
@@ -130,7 +131,7 @@ namespace com.game.module.NpcDialog
 
             // While the dialog is open, the last button built is clicked at once, which also
             // closes the dialog.
-            if (npcDialogView.IsOpened && (npcDialogView.gameObject != null))
+            if (tempBtn != null && npcDialogView.IsOpened && (npcDialogView.gameObject != null))
             {
                 this.onFunctionClick(tempBtn.gameObject);
             }
