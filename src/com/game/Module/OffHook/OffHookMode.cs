@@ -88,7 +88,7 @@ namespace Com.Game.Module.OffHook
             uint num3 = (value2 != null) ? value2.val : 0;
             // With remainTime 7200, a running bonus of 3600 and an item value of 1800, this gives
             // (7200-3600)/1800 = 2.
-            uint num4 = (uint)((this.info.remainTime - num3) / num);
+            uint num4 = (this.info.remainTime > num3) ? (uint)((this.info.remainTime - num3) / num) : 0;
             return num4;
         }
 
@@ -311,14 +311,14 @@ namespace Com.Game.Module.OffHook
                 return str;
             }
             // Walks time segments [start, end, rate], each starting where the last ended, and
-            // stops when an end repeats. Bonuses ending at 600 and 1800 with remainTime 3600 give
-            // 0-10, 10-30 and 30-60 minutes.
+            // stops when an end does not move past the last one. Bonuses ending at 600 and 1800
+            // with remainTime 3600 give 0-10, 10-30 and 30-60 minutes.
             uint[] rate = this.GetHookRate(0);
             uint num = 0;
             while (rate != null)
             {
                 uint num2 = rate[1];
-                if (num2 == num)
+                if (num2 <= num)
                 {
                     break;
                 }
