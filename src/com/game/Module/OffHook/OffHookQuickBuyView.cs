@@ -191,6 +191,7 @@ namespace Com.Game.Module.OffHook
             this.guajiItem.updateGoodsSprite();
             this.guajiItemName.text = com.game.utils.ColorUtils.GetGoodsColorName(dataById);
             this.guajiItemPrice.text = this.limitGoods.price.ToString();
+            this.BuyCount.text = this.CurBuyCount.ToString();
             this.AllPrice.text = (this.CurBuyCount * this.limitGoods.price).ToString();
             // The max button is hidden for saleType 1.
             this.btn_max.SetActive(this.limitGoods.saleType != 1);
@@ -200,10 +201,12 @@ namespace Com.Game.Module.OffHook
         {
             this.goodsID = goodsID;
             this.PageType = type;
+            this._curBuyCount = 1;
             // If the requested page has no listing, the page 2 listing is used.
             this.limitGoods = Singleton<MallMode>.Instance.GetPLimitgoods(this.PageType, goodsID);
             if (this.limitGoods == null)
             {
+                this.PageType = 2;
                 this.limitGoods = Singleton<MallMode>.Instance.GetPLimitgoods(2, goodsID);
             }
             if (this.limitGoods == null)
@@ -212,9 +215,10 @@ namespace Com.Game.Module.OffHook
             }
             else
             {
-                // saleType 2 opens without resetting curCanUseMaxCount.
+                // saleType 2 opens with the default cap.
                 if (this.limitGoods.saleType == 2)
                 {
+                    this.curCanUseMaxCount = 0x3e7;
                     this.OpenView();
                 }
                 else if (this.limitGoods.saleType == 3)
