@@ -54,6 +54,7 @@ namespace Com.Game.Module.Pet
         GameObject g_effect2;
         GameObject trumb;
         public bool IsShowEffect;
+        bool isPlayOverDone;
         List<ulong> ids = new List<ulong>();
         int vp1;
         int vp2;
@@ -135,6 +136,7 @@ namespace Com.Game.Module.Pet
                 // ticking and OneKey until the sequence ends.
                 effect1.SetActive(true);
                 IsShowEffect = true;
+                isPlayOverDone = false;
                 vp1 = vp_Timer.In(1, delegate ()
                 {
                     effect1.transform.parent = trumb.transform;
@@ -173,6 +175,11 @@ namespace Com.Game.Module.Pet
         /// </summary>
         void PlayOver()
         {
+            if (isPlayOverDone)
+            {
+                return;
+            }
+            isPlayOverDone = true;
             vp_Timer.CancelById(vp1);
             vp_Timer.CancelById(vp2);
             effect1.SetActive(false);
