@@ -338,6 +338,7 @@ namespace Com.Game.Module.Pet
             }
             gri_skill.SetActive(true);
             List<uint> skillIds = new List<uint>();
+            List<PetVo> skillPets = new List<PetVo>();
             int num = 0;
             for (int i = 0; i < PetMode.Instance.EmbattlePets.Count; i++)
             {
@@ -352,6 +353,7 @@ namespace Com.Game.Module.Pet
                     if (sa != null && sa.skill.Length > 0)
                     {
                         skillIds.Add(sa.skill[0]);
+                        skillPets.Add(PetMode.Instance.EmbattlePets[i]);
                     }
                 }
             }
@@ -359,7 +361,7 @@ namespace Com.Game.Module.Pet
             var trans = VoUtils.GetGameObjList(gri_skill, skillIds.Count);
             for (int i = 0; i < skillIds.Count; i++)
             {
-                SetSkillItem(trans[i], skillIds[i], PetMode.Instance.EmbattlePets[i + num], 1);
+                SetSkillItem(trans[i], skillIds[i], skillPets[i], 1);
             }
             gri_skill.Reposition();
 
