@@ -66,7 +66,7 @@ namespace Com.Game.Module.Pet
 
         protected override void UpdateInfo()
         {
-            for(int i=1;i<9;i++)
+            for(int i=0;i<9;i++)
             {
                 // A skill's val holds its slot number. Slot i is filled while i is below the skill
                 // count.
