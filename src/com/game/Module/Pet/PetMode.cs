@@ -98,7 +98,8 @@ namespace Com.Game.Module.Pet
                     NeedReCheckTips = false;
                     // The || chain short-circuits, so the later checks are skipped once an earlier
                     // one is true.
-                    _isShowTips = CheckAdvanceRedPoint() || CheckEmbattleTips() ||CheckLottoRedPoint() ||CheckMLBD();
+                    _isShowAscensionTips = CheckAdvanceRedPoint();
+                    _isShowTips = _isShowAscensionTips || CheckEmbattleTips() ||CheckLottoRedPoint() ||CheckMLBD();
                 }
                 return _isShowTips && OpenLevelLimitManager.CheckOpenState(412,false) && AllPets.Count > 0;
             }
@@ -112,6 +113,7 @@ namespace Com.Game.Module.Pet
                 {
                     NeedReCheckTips = false;
                     _isShowAscensionTips = CheckAdvanceRedPoint();
+                    _isShowTips = _isShowAscensionTips || CheckEmbattleTips() ||CheckLottoRedPoint() ||CheckMLBD();
                 }
                 return _isShowAscensionTips && OpenLevelLimitManager.CheckOpenState(412, false) && AllPets.Count > 0;
             }
@@ -335,10 +337,10 @@ namespace Com.Game.Module.Pet
         }
         /// <summary>
         /// Picks the lead pet's skill from the chain that starts at skill2[0]. Each link's lvl is a
-        /// fight-point threshold. The loop body runs at most once. For example, base lvl 100 and
-        /// next lvl 500: fightPoint 300 picks the base skill, and fightPoint 50 gives 0. The skill
-        /// icon and the player's skills are refreshed only when the chosen value differs, and
-        /// always when there is no lead pet.
+        /// fight-point threshold. The loop follows next links while the fight points reach them.
+        /// For example, base lvl 100 and next lvl 500: fightPoint 300 picks the base skill, and
+        /// fightPoint 50 gives 0. The skill icon and the player's skills are refreshed only when
+        /// the chosen value differs, and always when there is no lead pet.
         /// </summary>
         void SetRoleSkill()
         {
@@ -346,7 +348,7 @@ namespace Com.Game.Module.Pet
             {
                 var fightvalue = EmbattlePets[0].pPet.fightPoint;
                 SysSkillBaseVo vo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(EmbattlePets[0].SysPet.skill2[0]);
-                for (int i = 0; i < 1; i++)
+                for (int i = 0; ; i++)
                 {
                     // Going through long before ulong turns a negative lvl into a huge value, so a
                     // negative threshold is never reached.
@@ -406,7 +408,7 @@ namespace Com.Game.Module.Pet
             var fightvalue = petVo.pPet.fightPoint;
             uint skillId = 0;
                 SysSkillBaseVo vo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(petVo.SysPet.skill2[0]);
-                for (int i = 0; i < 1; i++)
+                for (int i = 0; ; i++)
                 {
                     if ((ulong)(long)vo.lvl <= fightvalue)
                     {
