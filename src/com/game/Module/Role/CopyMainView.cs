@@ -249,6 +249,8 @@ namespace Com.Game.Module.Role
             }
  
             // Default selection goes to the first unlocked tab in the order the Init checks ran.
+            if (ShunXu.Count == 0)
+                return;
             currentTab = Buttons[ShunXu[0]];
             Buttons[ShunXu[0]].value = true; 
         } 
