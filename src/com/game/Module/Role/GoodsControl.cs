@@ -286,6 +286,7 @@ namespace Com.Game.Module.Role
                 else if (msg.type == 22)//猎场
                 {
                     bool isPet = false;
+                    bool hasGoods = false;
                     for (int i = 0; i < msg.reward.Count; i++)
                     {
                         // Every reward id here is looked up as a SysPetBase. Pet types 3 and up
@@ -299,13 +300,14 @@ namespace Com.Game.Module.Role
                         }
                         else
                         {
+                            hasGoods = true;
                             Singleton<CommonNewItemsAlertView>.Instance.addOneGoods(msg.reward[i].id, msg.reward[i].count, msg.reward[i].bind, false, true);
                         }
+                    }
 
-                        if (!isPet)
-                        {
-                            Singleton<CommonNewItemsAlertView>.Instance.addComplete(msg.type == 16);
-                        }
+                    if (hasGoods)
+                    {
+                        Singleton<CommonNewItemsAlertView>.Instance.addComplete(msg.type == 16);
                     }
                     return;
                 }
