@@ -2081,7 +2081,7 @@ namespace Com.Game.Module.Role
             }
             for (int j = 0; j < msg.secondList.Count; j++)
             {
-                m_EquipFight2[msg.list[j].key] = msg.secondList[j].val;
+                m_EquipFight2[msg.secondList[j].key] = msg.secondList[j].val;
             }
             DataUpdate(UPDATE_EQUIP_FIGHT);
         }
@@ -2097,7 +2097,7 @@ namespace Com.Game.Module.Role
             if (m_EquipFight.ContainsKey(goodsID))
             {
                 ulong fightPoint = m_EquipFight[goodsID];
-                if (m_EquipFight2.Count == 0)
+                if (!m_EquipFight2.ContainsKey(goodsID))
                 {
                     return new ulong[2] { m_EquipFight[goodsID], 0 };
                 }
