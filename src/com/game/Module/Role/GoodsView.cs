@@ -722,7 +722,7 @@ namespace Com.Game.Module.Role
                 // and then 25, and 31 items give 35. The All category always builds 120 cells.
                 int count = goodLists.Count;
                 int rem = count % 5;
-                maxpos = 0;
+                maxpos = count;
                 if (rem > 0)
                 {
                     maxpos = count + (5 - rem);
