@@ -449,6 +449,11 @@ namespace Com.Game.Module.Role
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
+            if (VpTimeId != 0)
+            {
+                vp_Timer.CancelById(VpTimeId);
+                VpTimeId = 0;
+            }
             destoryModel();
             Singleton<CMessageModel>.Instance.TriggerModelOutUI();
             this.equipList.Clear();
@@ -773,6 +778,7 @@ namespace Com.Game.Module.Role
                 if (ep != null && ep.refine > 0)
                 {
 
+                    container.FindChild("refine").SetActive(true);
                     container.FindInChild<UILabel>("refine").text = "×" + ep.refine;
                 }
                 else
