@@ -119,6 +119,7 @@ namespace com.game.module.StarMaze
         actTimes = Time.realtimeSinceStartup + vo.remainTime;
         lab_countDown.text = GetDownCountStr();
 
+        gameObject.SetActive(true);
         itemList.Reposition();
       }
     }
