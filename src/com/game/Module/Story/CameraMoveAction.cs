@@ -32,7 +32,7 @@ namespace Com.Game.Module.Story
                     return true;
                 }
                 MyCamera camera = Singleton<MapControl>.Instance.MyCamera;
-                if (null == cameraMove)
+                if (null == camera)
                 {
                     return true;
                 }
