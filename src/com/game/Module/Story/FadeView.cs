@@ -100,6 +100,7 @@ namespace Com.Game.Module.Story
             this.text = text;
             // Resetting frame makes a reopened view scroll from the start again.
             frame = 0;
+            haveCompleted = false;
             base.OpenView();
         }
         private void DestoryTask()
