@@ -39,7 +39,10 @@ namespace Com.Game.Module.Story
                 else
                 {
                     CreateAction croleAction = Singleton<StoryMode>.Instance.GetCreateAction(target);
-                    targetDisplay = AppMap.Instance.GetMonster(croleAction.MonsterId);
+                    if (croleAction != null)
+                    {
+                        targetDisplay = AppMap.Instance.GetMonster(croleAction.MonsterId);
+                    }
                 }
             }
             else if ("-2" == createId)
@@ -52,7 +55,10 @@ namespace Com.Game.Module.Story
                 else
                 {
                     CreateAction crole = Singleton<StoryMode>.Instance.GetCreateAction(target);
-                    targetDisplay = AppMap.Instance.GetMonster(crole.MonsterId);
+                    if (crole != null)
+                    {
+                        targetDisplay = AppMap.Instance.GetMonster(crole.MonsterId);
+                    }
                 }
             }
             else
@@ -89,7 +95,10 @@ namespace Com.Game.Module.Story
                     else
                     {
                         CreateAction croleAction = Singleton<StoryMode>.Instance.GetCreateAction(target);
-                        targetDisplay = AppMap.Instance.GetMonster(croleAction.MonsterId);
+                        if (croleAction != null)
+                        {
+                            targetDisplay = AppMap.Instance.GetMonster(croleAction.MonsterId);
+                        }
                     }
                 }
             }
