@@ -129,7 +129,7 @@ namespace Com.Game.Module.Story
                         // and vy 0.75.
                         len += addSpeed;
                         int angleVal = Convert.ToInt32(angle);
-                        if (angleVal != 0 && angleVal % 90 == 0)
+                        if (angleVal % 180 != 0 && angleVal % 90 == 0)
                         {
                             vx = 0;
                         }
