@@ -41,8 +41,8 @@ namespace Com.Game.Module.Story
         public override void Run()
         {
             com.u3d.bases.display.ActionDisplay display = null;
-            // A missing pet or missing special player returns before Finish. The step then ends
-            // only through block.
+            // A missing pet or missing special player finishes the step at once without playing
+            // anything.
             if ("-1" == createId)
             {
                 display = AppMap.Instance.me;
@@ -51,6 +51,7 @@ namespace Com.Game.Module.Story
             {
                 if (AppMap.Instance.me.StroyPetDisplay == null)
                 {
+                    Finish();
                     return;
                 }
                 display = AppMap.Instance.me.StroyPetDisplay;
@@ -63,6 +64,7 @@ namespace Com.Game.Module.Story
                     display = AppMap.Instance.GetPlayer(specialRoleId.ToString());
                     if (display == null)
                     {
+                        Finish();
                         return;
                     }
                 }
