@@ -56,9 +56,9 @@ namespace Com.Game.Module.Story
                     animator.Play("run");
                 }
 
-                // Step per frame is deltaTime * MoveSpeed * 0.001; at speed 4 and 0.02 s per frame
-                // that is 0.00008 units.
-                selfTransform.position = Vector3.MoveTowards(selfTransform.position, TargetPos, Time.deltaTime * MoveSpeed * 0.001f);
+                // Step per frame is deltaTime * MoveSpeed; at speed 4 and 0.02 s per frame
+                // that is 0.08 units.
+                selfTransform.position = Vector3.MoveTowards(selfTransform.position, TargetPos, Time.deltaTime * MoveSpeed);
             }
         }
 
