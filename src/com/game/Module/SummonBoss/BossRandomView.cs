@@ -213,6 +213,14 @@ namespace Com.Game.Module.SummonBoss
         }
 
         /// <summary>
+        /// The countdown stops with the view; the next right-side update starts it again.
+        /// </summary>
+        protected override void HandleBeforeCloseView()
+        {
+            vp_timeh.Cancel();
+        }
+
+        /// <summary>
         /// A null or empty list returns early and leaves leftItems untouched. Each entry is named
         /// after its id.
         /// </summary>
@@ -222,10 +230,23 @@ namespace Com.Game.Module.SummonBoss
             {
                 return;
             }
+            if (leftItems != null)
+            {
+                for (int i = 0; i < leftItems.Length; ++i)
+                {
+                    if (leftItems[i] != null)
+                    {
+                        // Off the grid now: Destroy waits for the frame's end, after the Reposition.
+                        leftItems[i].transform.parent = null;
+                        GameObject.Destroy(leftItems[i]);
+                    }
+                }
+            }
             leftItems = new GameObject[list_ranBoss.Count];
             for (int i = 0; i < list_ranBoss.Count; ++i)
             {
                 GameObject itemGO = NGUITools.AddChild(leftobj, leftItem);
+                itemGO.SetActive(true);
                 itemGO.name = list_ranBoss[i].id.ToString();
                 leftItems[i] = itemGO;
                 BossLeftItem bossLeftItem = new BossLeftItem(itemGO, list_ranBoss[i]);
@@ -264,7 +285,7 @@ namespace Com.Game.Module.SummonBoss
             }
             if (MonModel == null)
             {
-                MonModel = DisplayCreater.CreateMonster(monsterVo, true, null);
+                MonModel = DisplayCreater.CreateMonster(monsterVo, true, display => LoadMonsterCallback(display, monsterVo));
                 MonModel.gameObject.transform.parent = modelBg.transform;
             }
         }
