@@ -145,11 +145,11 @@ namespace Com.Game.Module.SystemSetting
                 lab = NGUITools.FindInChild<UILabel>(go, "highlight/label");
                 lab.text = i == 0 ? "选择阶位" : i + "阶及以下";
                 UIToggle tog = NGUITools.FindInChild<UIToggle>(go);
-                tog.onStateChange = OnGradeChange;
                 if (i == SystemSettingMode.Instance.sysAutoDestroyGrade)
                 {
                     tog.value = true;
                 }
+                tog.onStateChange = OnGradeChange;
                 // Every popup entry uses the suffix form, even the one for 0, because
                 // OnPopAutoRecycleValueChange gets the number back by stripping that suffix.
                 pop_autoRecycle.items.Add(i + "阶及以下");
@@ -290,7 +290,7 @@ namespace Com.Game.Module.SystemSetting
         {
             if (state)
             {
-                SystemSettingMode.Instance.sysAutoDestroyGrade = (uint.Parse(UIToggle.current.gameObject.name) + 1);
+                SystemSettingMode.Instance.sysAutoDestroyGrade = uint.Parse(UIToggle.current.gameObject.name);
                 grade.SetActive(false);
             }
         }
