@@ -168,8 +168,7 @@ namespace Com.Game.Module.SystemSetting
 
 
             tog_hookHelper.onStateChange = OnHookHelperStateChange;
-            // No tab is picked here; HandleAfterOpenView chooses between the hook helper tab and
-            // the system tab once the view is open.
+            // No tab is picked here; HandleAfterOpenView chooses the tab once the view is open.
             tog_hookHelper.startsActive = false;
 
             tog_Onhook.onStateChange = onTogOnhook;
@@ -386,20 +385,31 @@ namespace Com.Game.Module.SystemSetting
         }
 
         /// <summary>
-        /// One tab is always selected on open. It is the hook helper tab while that feature is
-        /// open; otherwise the system tab is selected and the hook helper tab is hidden.
+        /// One tab is always selected on open. A requested tab is selected when given; otherwise
+        /// it is the hook helper tab while that feature is open, else the system tab, and the
+        /// hook helper tab is hidden while the feature is closed.
         /// </summary>
         protected override void HandleAfterOpenView()
         {
-            if (Singleton<HookHelperModel>.Instance.FuncIsOpen())
+            bool hookOpen = Singleton<HookHelperModel>.Instance.FuncIsOpen();
+            tog_hookHelper.gameObject.SetActive_EX(hookOpen);
+            switch (subView)
             {
-                tog_hookHelper.gameObject.SetActive_EX(true);
-                tog_hookHelper.ForceSetValueTrue();
-            }
-            else
-            {
-                tog_hookHelper.gameObject.SetActive_EX(false);
-                tog_Window.ForceSetValueTrue();
+                case SubView.System: tog_Window.ForceSetValueTrue(); break;
+                case SubView.Hook: tog_Onhook.ForceSetValueTrue(); break;
+                case SubView.Screen: tog_screening.ForceSetValueTrue(); break;
+                case SubView.Fight: tog_skill.ForceSetValueTrue(); break;
+                case SubView.Gift: tog_cdkey.ForceSetValueTrue(); break;
+                default:
+                    if (hookOpen)
+                    {
+                        tog_hookHelper.ForceSetValueTrue();
+                    }
+                    else
+                    {
+                        tog_Window.ForceSetValueTrue();
+                    }
+                    break;
             }
         }
 
