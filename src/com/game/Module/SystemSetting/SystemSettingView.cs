@@ -144,11 +144,11 @@ namespace Com.Game.Module.SystemSetting
             diban = FindInChild<UISprite>("window/diban");
             togMute.onStateChange = MuteOnClick;
             togMusic.onChange.Add(new EventDelegate(MusicOnClick));
-            togMusic.onStateChange = (bool o) => Singleton<SystemSettingMode>.Instance.sysHasEffectVolumn = o;
+            togMusic.onStateChange = (bool o) => Singleton<SystemSettingMode>.Instance.sysHasSceneVolumn = o;
 
             
             togAudio.onChange.Add(new EventDelegate(AudioOnClick));
-            togAudio.onStateChange =  (bool o) => Singleton<SystemSettingMode>.Instance.sysHasSceneVolumn = o;
+            togAudio.onStateChange =  (bool o) => Singleton<SystemSettingMode>.Instance.sysHasEffectVolumn = o;
             
 
             togChat.onChange.Add(new EventDelegate(OpenChatOnClick));
@@ -233,17 +233,21 @@ namespace Com.Game.Module.SystemSetting
             ShowText();
 
             // This is the inverse of the slider mapping, clamped so stored counts of 50 or more
-            // fill the slider: 50 gives 50.5 / 50 = 1.01, which is clamped to 1.
-            sldPlayer.value = Mathf.Min(1, (Singleton<SystemSettingMode>.Instance.sysMaxPlayerNumInScene + 0.5f) / 50);
+            // fill the slider: 50 gives 50 / 50 = 1, and larger counts are clamped to 1.
+            sldPlayer.value = Mathf.Min(1, Singleton<SystemSettingMode>.Instance.sysMaxPlayerNumInScene / 50f);
 
-            // Volumes are clamped the same way: 100 gives 100.5 / 100 = 1.005, which is clamped to
-            // 1.
-            sldMusic.value = Mathf.Min(1, (Singleton<SystemSettingMode>.Instance.SceneVolumn + 0.5f) / 100);
+            // Volumes are clamped the same way: 100 gives 100 / 100 = 1, and larger values are
+            // clamped to 1.
+            sldMusic.value = Mathf.Min(1, Singleton<SystemSettingMode>.Instance.SceneVolumn / 100f);
 
-            sldAudio.value = Mathf.Min(1, (Singleton<SystemSettingMode>.Instance.EffectVolumn + 0.5f) / 100);
+            sldAudio.value = Mathf.Min(1, Singleton<SystemSettingMode>.Instance.EffectVolumn / 100f);
 
+            var savedSceneVolumn = Singleton<SystemSettingMode>.Instance.SceneVolumn;
+            var savedEffectVolumn = Singleton<SystemSettingMode>.Instance.EffectVolumn;
             togAudio.value = Singleton<SystemSettingMode>.Instance.sysHasEffectVolumn;
             togMusic.value = Singleton<SystemSettingMode>.Instance.sysHasSceneVolumn;
+            Singleton<SystemSettingMode>.Instance.SceneVolumn = savedSceneVolumn;
+            Singleton<SystemSettingMode>.Instance.EffectVolumn = savedEffectVolumn;
             togMute.value = Singleton<SystemSettingMode>.Instance.Mute;
 
             // 各个功能
