@@ -68,9 +68,9 @@ namespace Com.Game.Module.SystemSetting
                         GameObject obj = Object.Instantiate(temp_skillItem) as GameObject;
                         trans = obj.transform;
                         grid.transform.AddChild(trans, true);
-                        Skill tempSkill = new Skill(obj);
-                        tempSkill.SetValue(list[i]);
                     }
+                    Skill tempSkill = new Skill(trans.gameObject);
+                    tempSkill.SetValue(list[i]);
                     index++;
                 }
             }
