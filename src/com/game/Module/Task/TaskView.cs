@@ -316,7 +316,10 @@ namespace com.game.module.Task
                 }
             }
 
-            if (firstItem.activeSelf)
+            Button selectBtn = selectTask != null ? GetLeftGridItemByType(selectTask.type) : null;
+            if (selectBtn != null)
+                onGridItemClick(selectBtn.gameObject);
+            else if (firstItem.activeSelf)
                 onGridItemClick(firstItem);
             else
                 rightGo.SetActive(false);
