@@ -337,8 +337,8 @@ namespace com.game.module.Team
                             // would get a range that starts below the map's level.
                             if (map.lvl > lowCur)
                             {
-                                lowCur = hightLvl = map.lvl;
-                                hightCur = lowLvl = 1050;
+                                lowCur = lowLvl = map.lvl;
+                                hightCur = hightLvl = 1050;
                                 InstantiateData(min, (int)lowCur, 1, 3150);
                                 InstantiateData(max, (int)hightCur, 1, 3150);
                             }
@@ -536,8 +536,8 @@ namespace com.game.module.Team
                                     {
                                         if (lvl > lowCur)
                                         {
-                                            lowCur = hightLvl = lvl;
-                                            hightCur = lowLvl = 1050;
+                                            lowCur = lowLvl = lvl;
+                                            hightCur = hightLvl = 1050;
                                             InstantiateData(min, (int)lowCur, 1, 3150);
                                             InstantiateData(max, (int)hightCur, 1, 3150);
                                         }
