@@ -27,6 +27,8 @@ namespace com.game.module.Team
         {
             return new TeampMap
             {
+                Id = Id,
+                ishasSubType = ishasSubType,
                 diff =diff,
                 isOpen=isOpen,
                 is_inter = is_inter,
