@@ -639,6 +639,7 @@ namespace Com.Game.Module.TeamCopy
             this.dicRobotDeathState.Clear();
             this.dicRobotDisplay.Clear();
             this.ListDamages.Clear();
+            this.list.Clear();
         }
 
         public bool IsTeammateRobot()
