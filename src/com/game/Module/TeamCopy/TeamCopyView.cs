@@ -237,8 +237,9 @@ namespace Com.Game.Module.TeamCopy
                 toggle.gameObject.FindInChild<UILabel>("hightlight/label").text = sysTeamDungeonVo.group_name;
                 toggle.onStateChange = OnTabChange;
                 // A group is picked only while group is -1. It becomes the group before the first
-                // locked one, or the last group if the player meets its level. Example: groups at
-                // levels 10, 20, 30 and player level 25 lock group 3 first, so group becomes 2.
+                // locked one (at least group 1), or the last group if the player meets its level.
+                // Example: groups at levels 10, 20, 30 and player level 25 lock group 3 first, so
+                // group becomes 2.
                 if (MeVo.instance.Level < sysMapVo.lvl || i == tabCount)
                 {
                     if (Singleton<TeamCopyMode>.Instance.group == -1)
@@ -249,7 +250,7 @@ namespace Com.Game.Module.TeamCopy
                         }
                         else
                         {
-                            Singleton<TeamCopyMode>.Instance.group = i - 1;
+                            Singleton<TeamCopyMode>.Instance.group = Mathf.Max(i - 1, 1);
                         }
                     }
                 }
