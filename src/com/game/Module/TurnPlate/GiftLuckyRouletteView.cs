@@ -60,8 +60,8 @@ namespace com.game.module.TurnPlate
         UIGrid logGrid;
         GameObject logTemplate;
         /// <summary>
-        /// Keyed by wheel id and filled once in initMenu. A duplicate id in infoList would make Add
-        /// throw.
+        /// Keyed by wheel id and refilled by initMenu each time the view is built. A duplicate id
+        /// in infoList would make Add throw.
         /// </summary>
         Dictionary<uint, UIToggle> toggleDic = new Dictionary<uint, UIToggle>();
         /// <summary>
@@ -174,6 +174,7 @@ namespace com.game.module.TurnPlate
         //初始化日志条目
         private void initLogItem()
         {
+            logItemList.Clear();
             // Four must match the loop bound in UpdateLog, which indexes logItemList[0..3].
             for (int i = 0; i < 4; i++)
             {
@@ -328,6 +329,7 @@ namespace com.game.module.TurnPlate
         void initMenu()
         {
             List<PLuckyRoulette> lst = Singleton<GiftLuckyRouletteMode>.Instance.infoList;
+            toggleDic.Clear();
             for (int i = 0; i < lst.Count; i++)
             {
                 PLuckyRoulette vo = lst[i];
@@ -355,8 +357,10 @@ namespace com.game.module.TurnPlate
                 toggleDic.Add(vo.id, tog);
             }
             PLuckyRoulette firstPvo = lst[0];
-            // Only the mode is set here, not this.pvo. The reference check in SelectActivity
-            // therefore does not skip the first selection.
+            // this.pvo is dropped (it may hold the wheel of a destroyed build) and only the mode is
+            // set here. The reference check in SelectActivity therefore does not skip the first
+            // selection.
+            _pvo = null;
             Singleton<GiftLuckyRouletteMode>.Instance.currRouletteVO = firstPvo;
             toggleDic[firstPvo.id].value = true;
             menu_grid.Reposition();
