@@ -142,7 +142,7 @@ namespace com.game.module.Warehouse
         }
         void OnSortBtnClick(GameObject go)
         {
-            Singleton<GoodsControl>.Instance.ReqSort(BagModel.WAREHOUSE_POS_1);
+            Singleton<GoodsControl>.Instance.ReqSort(Singleton<WarehouseMode>.Instance.curPage);
         }
 
         public override void RegisterUpdateHandler()
