@@ -17,6 +17,7 @@ namespace com.game.module.WorldLeader
         protected override void NetListener()
         {
             AppNet.main.addCMD(0x8701, new NetMsgCallback(this.Func_135_1));
+            AppNet.main.addCMD(0x8702, new NetMsgCallback(this.Func_135_2));
             AppNet.main.addCMD(0x8703, new NetMsgCallback(this.Func_135_3));
             AppNet.main.addCMD(0x8704, new NetMsgCallback(this.Func_135_4));
             AppNet.main.addCMD(0x8705, new NetMsgCallback(this.Func_135_5));
