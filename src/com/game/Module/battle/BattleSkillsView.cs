@@ -65,10 +65,10 @@ namespace com.game.module.battle
         public void UpdateBtnChangeModeState()
         {
             SysMapVo map_local = BaseDataMgr.instance.GetDataById<SysMapVo>(MapParser.Instance.MapId);
-            // The switch button starts hidden. Its label and sprite are refreshed only when the
+            // The switch button is shown, and its label and sprite refreshed, only when the
             // map offers more than one PK choice.
             bool ChangeModeState = map_local.choice_pk.Length > 1;
-            btn_changeMode.SetActive(false);
+            btn_changeMode.SetActive(ChangeModeState);
             if (ChangeModeState)
                 UpdateBtnChangeMode();
             // Jump is hidden on both of these boss map types.
