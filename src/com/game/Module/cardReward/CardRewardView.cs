@@ -65,6 +65,7 @@ namespace com.game.module.cardReward
 		protected override void Init()
 		{
 			m_originPos.Clear();
+			cards.Clear();
 			btn_over = FindInChild<Button>("btn_over");
 			btn_over.onClick = delegate
 			{
@@ -120,6 +121,7 @@ namespace com.game.module.cardReward
 			// Clears goodsId so a later finish request does not reuse this draw's id.
 			Singleton<CardRewardMode>.Instance.goodsId = 0;
 			overTime = 0;
+			getPos.Clear();
 			btn_over.SetActive(false);
 			ClearAllEvent();
 		}
