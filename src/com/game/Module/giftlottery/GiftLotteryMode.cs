@@ -75,6 +75,7 @@ namespace com.game.module.giftlottery
                 GiftLotteryBasicInfoMsg.id = msg.id;
                 GiftLotteryBasicInfoMsg.expire = msg.expire;
             }
+            curId = msg.id;
             DataUpdate(UPDATE_CODE_1);
         }
         public void UpdateGiftLotteryDrawInfoMsg(GiftLotteryDrawInfoMsg_29_97 msg)
