@@ -628,10 +628,10 @@ namespace com.game.module.login
 			}
 			else
 			{
-				NGUITools.FindInChild<UILabel>(this.gameObject , "currentserver/label").text = string.Empty ;
+				NGUITools.FindInChild<UILabel>(this.gameObject , "denglu/currentserver/label").text = string.Empty ;
 				
-				NGUITools.FindInChild<UILabel>(this.gameObject , "currentserver/tip").text = string.Empty ;
-				NGUITools.FindInChild<UILabel>(this.gameObject , "currentserver/request").text = LanguageManager.GetWord ("LoginView_1600"); //"选择服务器"
+				NGUITools.FindInChild<UILabel>(this.gameObject , "denglu/currentserver/tip").text = string.Empty ;
+				NGUITools.FindInChild<UILabel>(this.gameObject , "denglu/currentserver/request").text = LanguageManager.GetWord ("LoginView_1600"); //"选择服务器"
 				
 				NGUITools.FindInChild<UISprite>(this.gameObject , "denglu/currentserver/sp_state").spriteName = string.Empty ;
 			}
