@@ -364,6 +364,7 @@ namespace com.game.module.main {
             }
             // True only when my own id holds pos 1. An empty list gives false.
             meIsLeader = info.list.Find(m => m.pos == 1 && m.id == MeVo.instance.Id) != null;
+            btn_rmcf.SetActive(!meIsLeader);//取消跟随
            
 
             UpdateTeamList(info.list, meIsLeader);
