@@ -461,16 +461,16 @@ namespace com.game.module.main
                 // (hidden). Those are -3.5 and 250 times 1.5. x and z are kept.
                 TweenUtils.AddTweenAlphaComponent(mainContainer, 0f, 1f, 0.5f, true);
                 Vector3 pos = mainContainer.transform.localPosition;
-                TweenUtils.AddTweenPositionComponent(mainContainer, new Vector3(pos.x, 250f, pos.z) * 1.5f,
-                        new Vector3(pos.x, -3.5f, pos.z) * 1.5f, 0.5f, true);
+                TweenUtils.AddTweenPositionComponent(mainContainer, new Vector3(pos.x, 250f * 1.5f, pos.z),
+                        new Vector3(pos.x, -3.5f * 1.5f, pos.z), 0.5f, true);
             }
             else
             {
                 TweenUtils.AddTweenAlphaComponent(mainContainer, 1f, 0f, 0.5f, true);
 
                 Vector3 pos = mainContainer.transform.localPosition;
-                TweenUtils.AddTweenPositionComponent(mainContainer, new Vector3(pos.x, -3.5f, pos.z) * 1.5f,
-                         new Vector3(pos.x, 250f, pos.z) * 1.5f, 0.5f, true);
+                TweenUtils.AddTweenPositionComponent(mainContainer, new Vector3(pos.x, -3.5f * 1.5f, pos.z),
+                         new Vector3(pos.x, 250f * 1.5f, pos.z), 0.5f, true);
             }
        
         }
@@ -1147,7 +1147,7 @@ namespace com.game.module.main
         {
             // openActivityIdList mirrors which mapped activity buttons are currently listed. Only
             // buttons registered in buttonIdDic take part, and ids are never duplicated.
-            if (buttonIdDic.ContainsKey(btn))
+            if (btn != null && buttonIdDic.ContainsKey(btn))
             {
                 if (isRemove)
                 {
@@ -2454,6 +2454,10 @@ namespace com.game.module.main
 
         private void godnessLightEndTime()
         {
+            if (labelGodnessLight == null)
+            {
+                return;
+            }
             labelGodnessLight.text = TimeUtil.GetTimeMmss((int)(Singleton<GoddessLightMode>.Instance.endTime - ServerTime.Instance.Timestamp));
         }
 
