@@ -306,6 +306,7 @@ namespace com.game.module.main
             if (petDisplay != null) return;
             destroyModel();
             currentTrump = PetLogic.CreatePetVo(trumpId);
+            petDisplay = new PetDisplay();
             petDisplay.Create(currentTrump, onTrumpModelLoadBack, false, true);
         }
 
