@@ -1355,6 +1355,7 @@ namespace com.game.module.main
                     else if ((Singleton<CampfireMode>.Instance.taskInfo.expire == 0) && (Singleton<CampfireMode>.Instance.DiceState == 0))
                     {
                         Singleton<MainLeftView>.Instance.OpenView();
+                        Singleton<CampfireBattleView>.Instance.CloseView();
                     }
                     else if (!Singleton<CampfireBattleView>.Instance.IsOpened)
                     {
