@@ -168,6 +168,13 @@ public abstract class UITweener : MonoBehaviour
         EventDelegate.Add(onFinished, del);
     }
 
+    // Replaces every onFinished callback with del.
+    public void SetOnFinished(EventDelegate del)
+    {
+        onFinished.Clear();
+        EventDelegate.Add(onFinished, del);
+    }
+
     public void AddOnFinished(EventDelegate del, bool oneShot)
     {
         EventDelegate.Add(onFinished, del, oneShot);

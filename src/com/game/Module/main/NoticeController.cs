@@ -226,12 +226,12 @@ namespace com.game.module.main
             {
                 background.SetActive(true);
 
-                tp.AddOnFinished(new EventDelegate(ShowLblNoticeMove));
+                tp.SetOnFinished(new EventDelegate(ShowLblNoticeMove));
                 tp.PlayForward();
             }
             else
             {
-                tp.AddOnFinished(new EventDelegate(() =>
+                tp.SetOnFinished(new EventDelegate(() =>
                 {
                     // Once lowered, the state is cleared and the queue is checked again, so a
                     // notice queued during the drop raises the bar anew.
