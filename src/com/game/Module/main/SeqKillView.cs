@@ -106,8 +106,11 @@ namespace com.game.module.main
             if (code == 9)
             {
                 // Switching the effect off and then on restarts it, even if it is already showing.
-                seqEffect.SetActive(false);
-                seqEffect.SetActive(true);
+                if (seqEffect != null)
+                {
+                    seqEffect.SetActive(false);
+                    seqEffect.SetActive(true);
+                }
                 labKill.text = null;
                 NGUITools.SetActive(lv, false);
                 labBuff.text = null;
