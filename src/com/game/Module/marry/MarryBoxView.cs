@@ -118,7 +118,7 @@ namespace com.game.module.marry
             for (int i = 0; i < lists.Count; i++)
             {
                 ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(lists[i]).initContainer();
-                container.setGoods(drop.drop_list[0][i], 0);
+                container.setGoods(drop.drop_list[i][0], 0);
                 container.updateGoodsSprite();
             }
             // Lays out the grid after its cells are filled.
