@@ -608,6 +608,7 @@ namespace com.game.module.marry
                         vo.SetPos((playerBPoint[GroundId, 0] + 0.5f) * 0.2f, (playerBPoint[GroundId, 1] + 0.5f) * 0.2f);
                         continue;
                     }
+                    if (i >= playerPoint.GetLength(1)) continue;
                     vo.SetPos((playerPoint[GroundId, i, 0] + 0.5f) * 0.2f, (playerPoint[GroundId, i, 1] + 0.5f) * 0.2f);
                     i++;
                 }
