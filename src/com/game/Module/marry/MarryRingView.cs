@@ -257,7 +257,12 @@ namespace com.game.module.marry
                 {
                     // Code 10 from MarryMode means ring data changed. The row is looked up again
                     // from the level before redrawing.
+                    this.ringinfo = Singleton<MarryMode>.Instance.ringInfo;
                     ringNow = Singleton<MarryMode>.Instance.ringDic.Find(o => o.lvl == this.ringinfo.level);
+                    if (ringNow == null)
+                    {
+                        ringNow = Singleton<MarryMode>.Instance.ringDic.Find(o => o.lvl == 1);
+                    }
                     RingNow();
                 }
             }
@@ -323,7 +328,7 @@ namespace com.game.module.marry
 
         void UpdateSkill()
         {
-            SysLoveRingVo vo = Singleton<MarryMode>.Instance.ringDic[(int)ringNow.lvl];
+            SysLoveRingVo vo = Singleton<MarryMode>.Instance.ringDic[(int)ringNow.lvl - 1];
             // Rows listing fewer than four skills are swapped for ringDic[4], so the grid always
             // shows the full skill set.
             if (vo.skill.Length < 4)
@@ -512,7 +517,7 @@ namespace com.game.module.marry
 				}
 			}
 			// Rows after the last filled one get their names blanked.
-			for (int i = 0; i < listPre.Count || i < this.attrnames.Count; i++)
+			for (int i = 0; i < this.attrnames.Count; i++)
 			{
                 if (i >= length)
                 {
