@@ -84,6 +84,7 @@ namespace com.game.module.marry
             // ignored.
             if ((sender == com.game.module.test.Singleton<MarryMode>.Instance) && ((((code == 12) || (code == 11)) || (code == 13)) || (code == 1)))
             {
+                this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>((uint) com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
                 this.UpdateInfo();
             }
         }
@@ -123,7 +124,7 @@ namespace com.game.module.marry
                 // AddMissingComponent reuses the container on a grid cell kept from an earlier
                 // refresh.
                 ItemContainer container = gameObjList[i].AddMissingComponent<ItemContainer>().initContainer();
-                container.setGoods(drop.drop_list[0][i], 0, true);
+                container.setGoods(drop.drop_list[i][0], 0, true);
                 container.updateGoodsSprite();
             }
             drop = BaseDataMgr.instance.GetDataById<SysDrop>(this.voInfo.reward);
@@ -131,7 +132,7 @@ namespace com.game.module.marry
             for (int j = 0; j < gameObjList.Count; j++)
             {
                 ItemContainer container2 = gameObjList[j].AddMissingComponent<ItemContainer>().initContainer();
-                container2.setGoods(drop.drop_list[0][j], 0, true);
+                container2.setGoods(drop.drop_list[j][0], 0, true);
                 container2.updateGoodsSprite();
             }
             // Both labels are cleared first, because the loop appends. Without this, each refresh
@@ -159,8 +160,7 @@ namespace com.game.module.marry
 
         protected override void HandleAfterOpenView()
         {
-            // The tree row is reloaded only on open. Updates while the tab is open keep the row
-            // chosen here.
+            // The tree row is loaded on open and reloaded on each update while the tab is open.
             this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>((uint) com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
             this.UpdateInfo();
         }
