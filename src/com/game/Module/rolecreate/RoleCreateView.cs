@@ -890,6 +890,7 @@ namespace com.game.module.rolecreate
                     lv.text = "Lv." + LoginMode.Instance.LoginInfos[i].level;
                     rname.text = LoginMode.Instance.LoginInfos[i].name;
                     NGUITools.SetActive(rname, true);
+                    NGUITools.SetActive(lv, true);
                     NGUITools.SetActive(job, true);
                     NGUITools.SetActive(NGUITools.FindInChild<UISprite>(btnSelects[i].gameObject, "add"), false);
                     NGUITools.SetActive(NGUITools.FindInChild<UISprite>(btnSelects[i].gameObject, "touxiangdi"), true);
