@@ -178,6 +178,10 @@ namespace com.game.Public.Hud
         {
 
             Vector3 startPosition = target.Position;
+            if (target.BoxCollider == null)
+            {
+                return null;
+            }
             startPosition.y += (target.BoxCollider.size.y) * yRatio;
 
 
