@@ -2,6 +2,7 @@ using UnityEngine;
 using com.u3d.bases.display;
 using Assets.Scripts.com.game.utils;
 using System;
+using System.Collections.Generic;
 
 namespace com.game.Public.UICommon
 {
@@ -27,6 +28,9 @@ public class UIUtils
 
     public const string BigGreenButtonBackground = "anniulv";
     public const string BigGrennButtonHighlight = "anniulv1";
+
+    // Dot row x from the first update of each row, used as the centre for later updates.
+    private static readonly Dictionary<Transform, float> fanyeBaseX = new Dictionary<Transform, float>();
     /// <summary>
     /// 动态更新页签数量
     /// </summary>
@@ -56,6 +60,10 @@ public class UIUtils
             {
                 itemGroups.Find(i.ToString()).gameObject.SetActive(true);
                 fanye.Find(i.ToString()).gameObject.SetActive(true);
+                for (int j = 1; j <= itemNumPerGroup; j++)
+                {
+                    itemGroups.Find(i + "/Items/" + j).gameObject.SetActive(true);
+                }
             }
             else
             {
@@ -77,8 +85,14 @@ public class UIUtils
         itemGroups.GetComponent<UIGrid>().Reposition();
         itemGroups.GetComponent<UICenterOnChild>().CenterOn(itemGroups.Find("1"));
         // Shifts the dot row left by half the width of all but one cell so the row sits centred on
-        // its old x; for example, 3 dots with cellWidth 20 move 20 to the left.
-        fanye.localPosition = new Vector3(fanye.localPosition.x - (groupNumB - 1) * fanye.GetComponent<UIGrid>().cellWidth / 2, fanye.localPosition.y, 0);
+        // its original x; for example, 3 dots with cellWidth 20 move 20 to the left.
+        float baseX;
+        if (!fanyeBaseX.TryGetValue(fanye, out baseX))
+        {
+            baseX = fanye.localPosition.x;
+            fanyeBaseX[fanye] = baseX;
+        }
+        fanye.localPosition = new Vector3(baseX - (groupNum - 1) * fanye.GetComponent<UIGrid>().cellWidth / 2, fanye.localPosition.y, 0);
         fanye.GetComponent<UIGrid>().Reposition();
         // Selects the first dot to match centring on group "1".
         fanye.Find("1").GetComponent<UIToggle>().value = true;
