@@ -533,9 +533,9 @@ namespace com.game.consts
 				// Drops the first and last character, which are expected to be the brackets around
 				// the list, so "[3,5,8]" becomes "3,5,8" and yields 3, 5 and 8. A stored value
 				// shorter than two characters throws here, and "[]" leaves an empty string that
-				// int.Parse rejects below.
+				// yields an empty list.
 				text = text.Substring(1, text.Length - 2);
-				string[] array = text.Split(',');
+				string[] array = (text.Length == 0) ? new string[0] : text.Split(',');
 				string[] array2 = array;
 				foreach (string value in array2)
 				{
