@@ -834,13 +834,13 @@ namespace com.game.consts
         }
 
         /// <summary>
-        /// GetColor reads positions 0–6 of QUALITY_COLOR through GetColorIndex. GetNameColor reads
-        /// it by raw grade minus one, up to position 8. The entries serve both schemes and must
-        /// stay in place.
+        /// GetColor reads QUALITY_HIGH_COLOR through GetColorIndex. GetNameColor reads
+        /// QUALITY_COLOR by raw grade minus one, up to position 8. Those entries follow the raw
+        /// grades and must stay in place.
         /// </summary>
         public static Color GetColor(int color)
         {
-            return QUALITY_COLOR[GetColorIndex(color)];
+            return QUALITY_HIGH_COLOR[GetColorIndex(color)];
         }
         /// <summary>
         /// 判断颜色是否大于指定颜色
