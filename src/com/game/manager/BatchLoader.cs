@@ -154,6 +154,7 @@ namespace com.game.manager
                 AssetManager.Instance.LoadAsset<UnityEngine.Object>(mapUrl, (obj) =>
                 {
                     mapUrlLoaded = true;
+                    map = obj as Texture;
                     if (modelUrlLoaded)
                     {
                         bool replaceModel = AssetManager.IsReplaceObj(model);
@@ -196,7 +197,7 @@ namespace com.game.manager
                     GameObject go = ConnectModelAndMap(repObj, null, out useTexture);
                     AssetManager.TagReplaceObj(go);
                     // Unity throws if this tag is not defined in the project's tag list.
-                    go.tag = "Replace";
+                    if (go != null) go.tag = "Replace";
                     callback(go, null, repTexture);
                 }, null, true, true, priority);
                 return true;
