@@ -331,9 +331,10 @@ namespace com.game.manager
             else
             {
                 string path = AppStart.PersistentDataPath;
+                bool created = false;
                 ParameterizedThreadStart ts = new ParameterizedThreadStart((obj) =>
                 {
-                    CreateFileByThread((FileCreateInfo)obj);
+                    created = CreateFile((FileCreateInfo)obj);
                 });
                 FileCreateInfo info;
                 info.item = item;
@@ -341,9 +342,27 @@ namespace com.game.manager
                 info.bytes = www.bytes;
                 Thread thread = new Thread(ts);
                 thread.Start(info);
+                while (thread.IsAlive)
+                    yield return null;
+                thread.Join();
+                if (!created)
+                {
+                    GameUtils.Log("create file fail:" + item.url);
+                    _errList.Add(item);
+                }
+                else
+                {
+                    AssetBundleLoader assetBundleLoader = this.RemoveAssetBundleLoader(item.url);
+                    if (assetBundleLoader != null)
+                    {
+                        AssetManager.Instance.RemoveGCache(item.url);
+                        assetBundleLoader.UnloadAssetBundle(false);
+                    }
+                }
             }
 
-            _downList.Remove(item);
+            if (!isTimeout)
+                _downList.Remove(item);
             _isLoading = false;
             www.Dispose();
             _currentWWW = null;
