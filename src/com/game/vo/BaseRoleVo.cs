@@ -1779,7 +1779,7 @@ namespace com.game.vo
         /// </summary>
         private static ulong AddAndMul(ulong val, int add, int percent)
         {
-            val += (uint)add;
+            val = (ulong)((long)val + add);
 
             if (percent != 0)
             {
