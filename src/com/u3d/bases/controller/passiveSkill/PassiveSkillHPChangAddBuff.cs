@@ -42,6 +42,7 @@ namespace com.u3d.bases.controller.passiveSkill
 
             StartCD();
             AddBuff(this.controller.GetDisplay(), this.controller.GetDisplay(), 0, null, null);
+            isAdd = true;
         }
 
         public override void Clear()
