@@ -150,6 +150,10 @@ namespace com.u3d.bases.display.character
             vo.ChangeId = changeId;
             vo.ChangeAttackRadio = 1;
             SysNpcVo sysNpc = BaseDataMgr.instance.GetNpcVoById(vo.ChangeId);
+            if (sysNpc == null)
+            {
+                return;
+            }
             
             if (sysNpc != null && sysNpc.is_job == true)//职业变身 ，购买npc变身,在前期版本，死亡不能换身体
             {
@@ -984,16 +988,19 @@ namespace com.u3d.bases.display.character
                 {
                     icongoodsid = 100001;
                 }
-                // A missing item row logs and returns before StartFly, so the balloon never takes
-                // off.
-                SysItemVo goodsitem = BaseDataMgr.instance.GetDataById<SysItemVo>(dropDisplay.goodsId);
-                if (goodsitem == null)
+                else
                 {
-                    Debug.LogErrorFormat("丢失ID{0}", dropDisplay.goodsId);
-                    return;
-                }
+                    // A missing item row logs and returns before StartFly, so the balloon never
+                    // takes off.
+                    SysItemVo goodsitem = BaseDataMgr.instance.GetDataById<SysItemVo>(dropDisplay.goodsId);
+                    if (goodsitem == null)
+                    {
+                        Debug.LogErrorFormat("丢失ID{0}", dropDisplay.goodsId);
+                        return;
+                    }
 
-                icongoodsid = (uint)goodsitem.icon;
+                    icongoodsid = (uint)goodsitem.icon;
+                }
                 UISpriteData sprite = atlas.GetSprite(icongoodsid.ToString());
                 // Icons are looked up in CommonIcon first, then in CommonIcon1. atlas is switched
                 // as well so the material matches the sprite.
