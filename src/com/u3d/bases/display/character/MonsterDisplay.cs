@@ -346,12 +346,16 @@ namespace com.u3d.bases.display.character
 								// Only renderers that did not already have a rim shader are
 								// recorded. Renderers that already had one are only re-tinted
 								// below.
-								oldShader.Add(renderer.sharedMaterial.shader);
+								while (oldShader.Count <= i)
+								{
+									oldShader.Add(null);
+								}
+								oldShader[i] = renderer.sharedMaterial.shader;
 								
 								Material material = renderer.sharedMaterial;
                                 // The old shader name must be read before the next line swaps the
                                 // shader, because it decides the double-faced rim variant.
-                                bool bIsDoubleFace = (renderer.sharedMaterial.shader.name == "DZ/DoubleFaceAAlphaTest");
+                                bool bIsDoubleFace = (renderer.sharedMaterial.shader != null && renderer.sharedMaterial.shader.name == "DZ/DoubleFaceAAlphaTest");
 
                                 material.shader = com.game.basescript.Singleton<ShaderModel>.Instance.GetRimShader(bIsDoubleFace);
 
@@ -378,8 +382,11 @@ namespace com.u3d.bases.display.character
 							if (renderer.sharedMaterial.shader.name == "XLM/Rim" || renderer.sharedMaterial.shader.name == "XLM/RimAlphaTest")
 							{
                                 // Restoring looks up the saved shader by renderer index. When the
-                                // list has no entry at that index, the shader is set to null.
-                                renderer.sharedMaterial.shader = oldShader != null && oldShader.Count > i ? oldShader[i] : null;
+                                // list has no saved shader at that index, the shader is left as is.
+                                if (oldShader != null && oldShader.Count > i && oldShader[i] != null)
+                                {
+                                    renderer.sharedMaterial.shader = oldShader[i];
+                                }
 							}
 						}
 					}
@@ -976,7 +983,10 @@ namespace com.u3d.bases.display.character
 			}
 			// The marker's length follows sight range. For example, sight_range 1400 with ScaleN 2
 			// gives an x scale of 1400 / 700 / 2 = 1.
-			sightEffect.transform.localScale = new Vector3(SysMonsterVo.sight_range / 700f / ScaleN, 1f, 1f);
+			if (sightEffect)
+			{
+				sightEffect.transform.localScale = new Vector3(SysMonsterVo.sight_range / 700f / ScaleN, 1f, 1f);
+			}
 		}
 
 		private void SetZhuiJiEffectVisible(bool visible)
