@@ -221,7 +221,8 @@ namespace com.u3d.bases.display.vo
 
         /// <summary>
         /// Role-like types build the url from job, so job must be set before WeaponId. Other types
-        /// use "Model/Weapon/{id}.assetbundle".
+        /// use "Model/Weapon/{id}.assetbundle". A role-like vo that is not a PlayerVo has no sex and
+        /// takes sex 1, so weapon 0 still finds its job's default weapon (row job * 10 + 1).
         /// </summary>
         public virtual uint WeaponId
 		{
@@ -235,7 +236,8 @@ namespace com.u3d.bases.display.vo
 				_weaponId = value;
                 if (this is PlayerVo || Type == ActionType.ROLE ||Type == ActionType.WARROLETYPE || Type == ActionType.NPC || (this is MonsterVo && (this as MonsterVo).isRobot))
 				{
-					weaponUrl = DisplayCreater.getWeaponUrl(_weaponId, job, ((PlayerVo)this).sex);
+					PlayerVo playerVo = this as PlayerVo;
+					weaponUrl = DisplayCreater.getWeaponUrl(_weaponId, job, playerVo != null ? playerVo.sex : (byte)1);
 				}else{
 					weaponUrl = "Model/Weapon/" + _weaponId + ".assetbundle";
 				}
