@@ -110,6 +110,21 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void RowChosenWhileABuyIsAnsweredStaysChosen()
+        {
+            Open(KingWarView.KingWarEnum.shop);
+            UICamera.Click(view.FindChild("KingShopView/mall/scrollView/grid/0"));
+            UICamera.Click(view.FindChild("KingShopView/btn_buy"));
+            // The large potion (the second row, a copy of the first) is chosen before the small
+            // potion's new count comes back.
+            UICamera.Click(view.FindChild("KingShopView/mall/scrollView/grid").transform.GetChild(1).gameObject);
+            session.StepUntil(() => mode.items[0].count == 2);
+
+            Assert.Equal("Large potion", view.FindInChild<UILabel>("KingShopView/itemInfo/name").text);
+            Assert.Equal("1/1", view.FindInChild<UILabel>("KingShopView/itemInfo/num/input").text);
+        }
+
+        [Fact]
         public void ShopRefreshConfirmedIsAnsweredAndCounted()
         {
             Open(KingWarView.KingWarEnum.shop);
