@@ -68,6 +68,16 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void QueenAmongTheFriendsIsLeftOffTheListAndStaysAFriend()
+        {
+            mode.QueenId = 5001;
+            UICamera.Click(view.FindChild("KingInfoView/btn_appoint"));
+
+            Assert.Equal("Tom", view.FindInChild<UILabel>("KingInfoView/friendView/ScrolView/grid/0/Label").text);
+            Assert.Equal(2, FriendMode.Instance.friendsList.Count);
+        }
+
+        [Fact]
         public void SecondPrincessInATermIsRefused()
         {
             Appoint(1);
