@@ -131,5 +131,15 @@ namespace Game.Tests.Items
             Assert.Equal(22, Internal.Get(Internal.Instance("com.game.module.Warehouse.WarehouseMode"), "capacity"));
             Assert.True(WarehouseSlot(23).isLock);
         }
+
+        [Fact]
+        public void SortPressedOnTheSecondPageSortsThatPage()
+        {
+            UICamera.Click(view.FindChild("left/btn_add"));
+            Assert.Equal("2/2", view.FindInChild<UILabel>("left/lab_page").text);
+            UICamera.Click(view.FindChild("left/btn_sort"));
+            object mode = Internal.Instance("com.game.module.Warehouse.WarehouseMode");
+            test.StepUntil(() => ((Dictionary<uint, PGoods>)Internal.Get(mode, "AllGoods1")).ContainsKey(906));
+        }
     }
 }
