@@ -100,5 +100,14 @@ namespace Game.Tests.Trade
             Assert.Equal("Not given: your friend cannot take more gifts", session.Shown[2]);
             Assert.Equal(5u, mode.GetLimitGoods(1, 7).giveMax);
         }
+
+        [Fact]
+        public void FriendListShownIsTheCurrentOneAndTheRowPressedIsGiven()
+        {
+            Singleton<FriendMode>.Instance.friendsList.Insert(0, new PRelationInfo { roleId = 5003, name = "Ann", isOnline = 1 });
+            GiveTo("1");
+            Assert.Equal("Lily", Gift.FindInChild<UILabel>("friendList/list/grid/1/title").text);
+            session.StepUntil(() => mode.GetLimitGoods(1, 7).giveMax == 4);
+        }
     }
 }
