@@ -72,5 +72,18 @@ namespace Game.Tests.Trade
             Assert.Equal("未达成", get.label.text);
             Assert.False(Row(1).FindChild("isGet").activeSelf);
         }
+
+        [Fact]
+        public void PayPageOpensAfterTheMallWasLastOpenedOnItsJusticeList()
+        {
+            UICamera.Click(MallShopView.Instance.FindChild("btn_close"));
+            UIGuideConst.openByUIGuideID(518);
+            session.StepUntil(() => MallShopView.Instance.IsOpened);
+            UICamera.Click(MallShopView.Instance.FindChild("btn_close"));
+
+            UIGuideConst.openByUIGuideID(524);
+            session.StepUntil(() => MallShopView.Instance.IsOpened);
+            Assert.Equal("充值", MallShopView.Instance.FindInChild<UILabel>("bg/title_bg/title").text);
+        }
     }
 }
