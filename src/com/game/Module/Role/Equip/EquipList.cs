@@ -1157,6 +1157,7 @@ namespace Com.Game.Module.Role.Equip
 
                     if (sEp != null && sEp.refine > 0)
                     {
+                        equipList[(int)cfg.pos].FindChild("refine").SetActive(true);
                         equipList[(int)cfg.pos].FindInChild<UILabel>("refine").text = "×" + sEp.refine;
                     }
                     else
