@@ -90,6 +90,16 @@ namespace Game.Tests.Companions
         }
 
         [Fact]
+        public void AtlasOpenedAgainAfterClosingShowsItsEssence()
+        {
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
+            view.OpenView();
+            server.StepUntil(() => view.IsOpened);
+            Assert.Equal("500", view.FindInChild<UILabel>("Info/item").text);
+        }
+
+        [Fact]
         public void TooLittleEssenceIsToldAndNothingIsSent()
         {
             UICamera.Click(view.FindChild("Info/Items/Grid/1"));
