@@ -55,5 +55,40 @@ namespace Game.Tests.UI
             Assert.False(MapMode.InStory);
             Assert.Null(StoryActionMgr.Instance.CurAction);
         }
+
+        [Fact]
+        public void SpellOfAMissingStoryPetLetsTheStoryEnd()
+        {
+            bool ended = false;
+            Play("<story><action type=\"spell\"><a1>-2</a1><a2>attack</a2></action></story>", () => ended = true);
+            session.StepUntil(() => ended);
+            Assert.False(MapMode.InStory);
+        }
+
+        [Fact]
+        public void LookAtAnIdWithNoCreateStepLetsTheStoryEnd()
+        {
+            bool ended = false;
+            Play("<story><action type=\"lookat\"><a1>-1</a1><a2>7</a2></action></story>", () => ended = true);
+            session.StepUntil(() => ended);
+            Assert.False(MapMode.InStory);
+        }
+
+        [Fact]
+        public void SecondPictureOfAStoryClosesAndLetsTheStoryEnd()
+        {
+            bool ended = false;
+            string pic = "<action type=\"showpic\"><a1>gate</a1><a2>0.1</a2></action>";
+            Play("<story>" + pic + pic + "</story>", () => ended = true);
+            session.StepUntil(() => ended);
+            Assert.False(Singleton<FadeView>.Instance.IsOpened);
+        }
+
+        // Plays a story given as text, as PlayStory does with a story file once it has loaded.
+        private static void Play(string xml, Action callback)
+        {
+            XMLNode root = (XMLNode)((XMLNodeList)XMLParser.Parse(xml)["story"])[0];
+            StoryActionMgr.Instance.Play("test", Singleton<StoryMode>.Instance.GetActionListByXmlNode(root, "action"), callback);
+        }
     }
 }
