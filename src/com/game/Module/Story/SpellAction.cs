@@ -71,7 +71,10 @@ namespace Com.Game.Module.Story
                 else
                 {
                     CreateAction action = Singleton<StoryMode>.Instance.GetCreateAction(createId);
-                    display = AppMap.Instance.GetMonster(action.MonsterId);
+                    if (action != null)
+                    {
+                        display = AppMap.Instance.GetMonster(action.MonsterId);
+                    }
                 }
             }
             if (display != null)
