@@ -130,6 +130,36 @@ namespace Game.Tests.Task
             Assert.False(teamPanel.activeSelf);
         }
 
+        /// <summary>
+        /// The branch quest, below the main one, chosen in the task view and gone to by its go
+        /// button: the task view opened again by the task tab shows that quest, and its row alone
+        /// is highlighted.
+        /// </summary>
+        [Fact]
+        public void TaskViewOpensAgainOnTheQuestLastGoneTo()
+        {
+            ServerSession.Fresh<TaskView>();
+            OpenMainScreen();
+            model.AccetpTask(BranchTaskId, 100001);
+            session.StepUntil(() => model.GetTaskVoById(BranchTaskId).Statu == TaskStatu.StatuAccepted);
+            UIToggle tab = Singleton<com.game.module.main.MainLeftView>.Instance.FindInChild<UIToggle>("task/panel/btnTask");
+            UICamera.Press(tab.gameObject, true);
+            TaskView view = Singleton<TaskView>.Instance;
+            session.StepUntil(() => view.IsOpened);
+            string grid = "window/left/body/ScrollView/Grid/";
+            UICamera.Click(view.FindChild(grid + "101"));
+            UICamera.Click(view.FindChild("window/right/btn_go"));
+            Assert.False(view.IsOpened);
+
+            UICamera.Press(tab.gameObject, true);
+            session.StepUntil(() => view.IsOpened);
+            Assert.Equal("Test branch quest", view.FindInChild<UILabel>("window/right/taskName").text);
+            Assert.False(view.FindInChild<Button>(grid + (int) TaskType.Main).highLight.gameObject.activeSelf);
+            Assert.True(view.FindInChild<Button>(grid + "101").highLight.gameObject.activeSelf);
+            UICamera.Click(view.FindChild("window/btn_close"));
+            TaskUtil.m_CurrTask = null;
+        }
+
         /// <summary>A player's tap: press, release, click.</summary>
         private static void Tap(UnityEngine.GameObject go)
         {
