@@ -334,6 +334,24 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// With the main view's team panel open, I hand the lead to Di from his menu (50-32): the
+        /// panel now offers me, a member, the stop button.
+        /// </summary>
+        [Fact]
+        public void TeamPanelOffersTheStopButtonOnceILeadNoMore()
+        {
+            object info = CreateTeamAndOpenItsView(10002u);
+            GameObject stop = (GameObject) Internal.Call(OpenMainTeamPanel(info), "FindChild", "btn_rmcf");
+            Assert.False(stop.activeSelf);
+            Internal.Call(info, "OpenView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(info, "IsOpened"));
+            UICamera.Click((GameObject) Internal.Call(info, "FindChild", "teamlist/grid/1000000004"));
+            Press(info, "social/Grid/btn_change");
+            server.StepUntil(() => !(bool) Internal.Call(mode, "IsLeader"));
+            Assert.True(stop.activeSelf);
+        }
+
+        /// <summary>
         /// A member of Bo's team follows him from the team view (50-26): the follow state (50-23)
         /// turns on with the member's message; stopping from the main view's team panel (50-27)
         /// turns it off.
