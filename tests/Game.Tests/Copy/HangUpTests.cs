@@ -54,5 +54,24 @@ namespace Game.Tests.Copy
             Assert.Equal(7u, mode.num);
             screen.CloseView();
         }
+
+        [Fact]
+        public void TheScreenOpenedASecondTimeShowsItsSpotsAgain()
+        {
+            HangUpMode mode = ServerSession.Fresh<HangUpMode>();
+            List<int> codes = session.Record(mode);
+            HangUpTipsView tips = ServerSession.Fresh<HangUpTipsView>();
+            HangUpMainView screen = ServerSession.Fresh<HangUpMainView>();
+            for (int open = 0; open < 2; open++)
+            {
+                codes.Clear();
+                Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "561");
+                session.StepUntil(() => tips.IsOpened && codes.Contains(mode.UPDATE_INFO));
+                UICamera.Click(tips.FindInChild<Button>("btn_go").gameObject);
+                session.StepUntil(() => screen.IsOpened);
+                Assert.Equal("Stone giant", screen.FindInChild<UILabel>("go_monster/0/lab_name").text);
+                screen.CloseView();
+            }
+        }
     }
 }
