@@ -87,5 +87,36 @@ namespace Game.Tests.Copy
             Assert.Equal(4u, mall.GetLimitGoods(2, 21).count);
             Singleton<ExperienceView>.Instance.CloseView();
         }
+
+        [Fact]
+        public void TheQuickBuyOpenedAgainBuysOneAsItShows()
+        {
+            ServerSession.Listen<RoleControl>();
+            ServerSession.Listen<GoodsControl>();
+            GoodsMode goods = ServerSession.Fresh<GoodsMode>();
+            MallMode mall = ServerSession.Fresh<MallMode>();
+            ServerSession.Fresh<MallControl>();
+            OffHookQuickBuyView buy = ServerSession.Fresh<OffHookQuickBuyView>();
+            session.PushMoney(0, 100);
+            mall.ApplyLimitInfo(2, true);
+            session.StepUntil(() => mall.limit.ContainsKey(2));
+
+            // Two chosen, then the window closed without buying.
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "298");
+            session.StepUntil(() => buy.IsOpened);
+            UICamera.Click(buy.FindChild("info/numSelect/btn_increase"));
+            Assert.Equal("2", buy.FindInChild<UILabel>("info/numSelect/use_count/Label").text);
+            UICamera.Click(buy.FindChild("close"));
+            Assert.False(buy.IsOpened);
+
+            Game.Tests.Welfare.EventsScreenTests.JoinDailyRow(session, "298");
+            session.StepUntil(() => buy.IsOpened);
+            Assert.Equal("1", buy.FindInChild<UILabel>("info/numSelect/use_count/Label").text);
+            UICamera.Click(buy.FindChild("info/btn_buy"));
+            session.StepUntil(() => goods.getGoodsCountInBag(100242) == 1);
+            Assert.Equal(80u, MeVo.instance.diamond);
+            Singleton<ExperienceView>.Instance.CloseView();
+            ServerSession.Fresh<GoodsMode>();
+        }
     }
 }
