@@ -59,6 +59,22 @@ namespace Game.Tests.Welfare
         }
 
         [Fact]
+        public void ClosedAndOpenedAgainTheViewShowsTheWinnersAnew()
+        {
+            UICamera.Click(view.FindChild("btn_close"));
+            Assert.False(view.IsOpened);
+
+            view.OpenView();
+            session.StepUntil(() => view.IsOpened && view.gameObject.activeSelf);
+
+            // The first wheel is shown again, and the first row made from the template (child 0)
+            // shows its winner.
+            Assert.Equal("剩余次数：3/5", view.FindInChild<UILabel>("lab_surplus").text);
+            Transform row = view.FindChild("right_up/logGrid").transform.GetChild(1);
+            Assert.Contains("Ann", row.FindInChild<UILabel>("name").text);
+        }
+
+        [Fact]
         public void RefusedSpinOnTheOtherWheelShowsTheError()
         {
             foreach (UIToggle tab in view.FindChild("menu_grid").GetComponentsInChildren<UIToggle>(true))
