@@ -227,6 +227,8 @@ namespace Com.Game.Module.BOSS
         /// </summary>
         protected override void HandleBeforeCloseView()
         {
+            // The countdown stops with the view; the next right-side update starts it again.
+            vp_timeh.Cancel();
             if (leftobj != null && Singleton<BossRandomMode>.Instance.List_RandomBossInfo != null)
             {
                 UIToggle toggle = NGUITools.FindInChild<UIToggle>(leftobj, Singleton<BossRandomMode>.Instance.SelectedBossId().ToString());
