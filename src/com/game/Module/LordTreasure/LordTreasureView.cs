@@ -146,6 +146,7 @@ namespace Com.Game.Module.LordTreasure
         private void initMenu()
         {
             List<PCustomDataType.PGamble> list = Singleton<LordTreasureMode>.Instance.infoList;
+            toggleDic.Clear();
             for (int i = 0; i < list.Count; i++)
             {
                 PCustomDataType.PGamble vo = list[i];
@@ -181,8 +182,10 @@ namespace Com.Game.Module.LordTreasure
             }
 
             // infoList must hold at least one event, or this throws. Turning the tab on is what
-            // selects the first event through its handler.
+            // selects the first event through its handler; the event of a destroyed build is
+            // dropped first, so that the selection is not skipped.
             var cur = list[0];
+            _pvo = null;
             toggleDic[cur.id].value = true;
             // With only one event there is nothing to switch to, so its tab's highlight and
             // background are hidden.
