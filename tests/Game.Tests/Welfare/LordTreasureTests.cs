@@ -74,6 +74,17 @@ namespace Game.Tests.Welfare
             Assert.Equal(new uint[] { 100001, 100001, 100002 }, slot.mode.currGamble.reward);
             Assert.Empty(slot.session.Shown);
         }
+
+        [Fact]
+        public void ClosedAndOpenedAgainTheSlotOpensOnItsEvent()
+        {
+            UICamera.Click(slot.view.FindChild("LordTreasure/btn_close"));
+            Assert.False(slot.view.IsOpened);
+
+            slot.view.OpenView();
+            slot.session.StepUntil(() => slot.view.IsOpened);
+            Assert.Equal("100", slot.view.FindInChild<UILabel>("LordTreasure/left/laohujibg/price").text);
+        }
     }
 
     // A spin the server refuses (lordtreasure_refused.script, code 2912): its error is shown and
