@@ -82,6 +82,21 @@ namespace Game.Tests.Welfare
         }
 
         [Fact]
+        public void DrawFinishedAndStartedAgainShufflesTheFourCardsAnew()
+        {
+            UICamera.Click(Back(2).gameObject);
+            session.StepUntil(() => mode.curGet.times == 1);
+            UICamera.Click(view.FindChild("btn_over"));
+            session.StepUntil(() => !view.IsOpened);
+
+            GoodsDetailView detail = Game.Tests.UI.UITest.PressBagCell(session, 77);
+            UICamera.Click(detail.FindChild("background/Grid/btn_use"));
+            // The new view's four cards are shuffled and can be pressed.
+            session.StepUntil(() => view.IsOpened && Back(1).onClick != null && Back(4).onClick != null);
+            Assert.Equal("免费", view.FindInChild<UILabel>("cards/1/back/price").text);
+        }
+
+        [Fact]
         public void RefusedCardShowsTheErrorAndCannotBePressedAgain()
         {
             UICamera.Click(Back(3).gameObject);
