@@ -56,8 +56,9 @@ namespace Game.Tests.Welfare
         }
     }
 
-    // The daily sign-in: pressing today's cell of the sign-in page signs it (29_4) and a good
-    // reply asks for the info again; LoginAwardControl hands both replies to LoginAwardMode.
+    // The daily sign-in: pressing today's cell of the sign-in page signs it (29_4), as a missed
+    // day's make-up button signs that day, and a good reply asks for the info again;
+    // LoginAwardControl hands both replies to LoginAwardMode.
     [Collection("AppNet")]
     public class SignInTests : IDisposable
     {
@@ -84,6 +85,20 @@ namespace Game.Tests.Welfare
             page.session.StepUntil(() => page.codes.Contains(mode.UPDATE_SIGN));
 
             Assert.Equal(new List<int> { mode.UPDATE_GETSIGNREAWARD, mode.UPDATE_SIGN }, page.codes);
+            Assert.Empty(page.session.Shown);
+        }
+
+        [Fact]
+        public void MissedDaysButtonMakesItUp()
+        {
+            Button resign = page.view.FindInChild<Button>("content/grid/01/btn_sign");
+            Assert.Equal("补签", resign.label.text);
+
+            page.codes.Clear();
+            UICamera.Click(resign.gameObject);
+            page.session.StepUntil(() => page.codes.Contains(page.mode.UPDATE_SIGN));
+
+            Assert.Equal(new List<int> { page.mode.UPDATE_GETSIGNREAWARD, page.mode.UPDATE_SIGN }, page.codes);
             Assert.Empty(page.session.Shown);
         }
     }
