@@ -12,7 +12,7 @@ import struct
 import sys
 
 ROOT = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
-READ_CS = os.path.join(ROOT, 'src', 'com', 'game', 'data', 'SysDataRead.2.cs')
+READ_CS = os.path.join(ROOT, 'src', 'com', 'game', 'data', 'SysDataRead.Read.cs')
 FORMATS = {'u8': '>B', 'i8': '>b', 'u16': '>H', 'i16': '>h', 'u32': '>I', 'i32': '>i',
            'u64': '>Q', 'i64': '>q'}
 
