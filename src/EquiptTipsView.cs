@@ -233,7 +233,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         // Type 5 is the ring type (see InitSpecialAttr). Its quality line shows the partner:
         // another player's when OtherInfoView is open, the player's own from the role or goods
         // views, blank elsewhere.
-        if (_equipVo.type == 5)
+        if (_equipVo.type == (int)GoodsConst.EquipType.Marry_Ring)
         {
             if (Singleton<OtherInfoView>.Instance.IsOpened)
             {
@@ -459,7 +459,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         // Type 4 always switches to a single function button that closes every view and opens the
         // wing view, replacing the normal button set. NoBtns returns earlier, so there it gets
         // none.
-        if (_equipVo.type == 4)
+        if (_equipVo.type == (int)GoodsConst.EquipType.Wing)
         {
             AddFuncBtns(
                 LanguageManager.GetWord("EquiptTipsView_3800"),
@@ -686,7 +686,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         string labt = string.Empty;
         string valt = string.Empty;
         if (_equipVo == null) return;
-        bool isWing = _equipVo.type == 4;
+        bool isWing = _equipVo.type == (int)GoodsConst.EquipType.Wing;
         if (isWing)
         {
             foreach (var equip in _pGoodsInfo.equip[0].wingAttr)
@@ -694,7 +694,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
                 VoUtils.MergeAttrByKeyVal(equip.key, equip.val, attrDic);
             }
         }
-        else if (_equipVo.type == 5)
+        else if (_equipVo.type == (int)GoodsConst.EquipType.Marry_Ring)
         {
             var ringVo = BaseDataMgr.instance.GetDataById<SysRingVo>((uint)_equipVo.id);
             // Ring base value plus the strengthening add-on at ringStrenAttr[0]; e.g. base 100
@@ -709,7 +709,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             }
         }
         //护符单独处理
-        else if (_equipVo.type == 6)
+        else if (_equipVo.type == (int)GoodsConst.EquipType.Amulet)
         {
             labt = GoodsConst.GetAmuletPropertyDesc(_equipVo, "{0}" + AttrGap + "{1}[-]\n");
             foreach (var key in attrDic.Keys)
@@ -1322,7 +1322,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         }
         // Types 4, 6 and 5 force their section layout whatever go is; other types show go only
         // when it has text.
-        if (_equipVo.type == 4 || _equipVo.type == 6)
+        if (_equipVo.type == (int)GoodsConst.EquipType.Wing || _equipVo.type == (int)GoodsConst.EquipType.Amulet)
         {
             baseAttrGo.SetActive(true);
             refineAttrGo.SetActive(false);
@@ -1331,7 +1331,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             luckAttrGo.SetActive(false);
             m_forgeAttrObj.SetActive(false);
         }
-        else if (_equipVo.type == 5)
+        else if (_equipVo.type == (int)GoodsConst.EquipType.Marry_Ring)
         {
             baseAttrGo.SetActive(true);
             specialAttrGo.SetActive(true);
@@ -1369,7 +1369,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
                 titleUILable.text = title;
             }
         }
-        if (_equipVo.type == 4 || _equipVo.type == 6)
+        if (_equipVo.type == (int)GoodsConst.EquipType.Wing || _equipVo.type == (int)GoodsConst.EquipType.Amulet)
         {
             baseAttrGo.SetActive(true);
             refineAttrGo.SetActive(false);
@@ -1378,7 +1378,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             superAttrGo.SetActive(false);
             luckAttrGo.SetActive(false);
         }
-        else if (_equipVo.type == 5)
+        else if (_equipVo.type == (int)GoodsConst.EquipType.Marry_Ring)
         {
             baseAttrGo.SetActive(true);
             specialAttrGo.SetActive(true);
@@ -1658,7 +1658,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
 
     private void InitRefineStar()
     {
-        bool isRefine = (_pGoodsInfo.equip[0].pos > 0 && GoodsConst.IsCommonEquip(_pGoodsInfo.equip[0]) && _equipVo.type != 4);
+        bool isRefine = (_pGoodsInfo.equip[0].pos > 0 && GoodsConst.IsCommonEquip(_pGoodsInfo.equip[0]) && _equipVo.type != (int)GoodsConst.EquipType.Wing);
         if (!isRefine) return;
 
         if (_equipPos == null) return;

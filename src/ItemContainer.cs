@@ -459,12 +459,12 @@ public class ItemContainer : Button
         if (vo != null && OtherEquipTips != null && vo.type != 1)
         {
             OtherEquipTips.gameObject.SetActive(true);
-            if (vo.type == 7)
+            if (vo.type == (int)GoodsConst.EquipType.WingEquip)
             {
                 OtherEquipTips.spriteName = "yu";
                 OtherEquipTips.SetDimensions(30, 30);
             }
-            else if (vo.type == 8)
+            else if (vo.type == (int)GoodsConst.EquipType.BloodEquip)
             {
                 OtherEquipTips.spriteName = "xue";
                 OtherEquipTips.SetDimensions(39, 39);

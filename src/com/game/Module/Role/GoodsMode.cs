@@ -566,7 +566,7 @@ namespace Com.Game.Module.Role
                     SysEquipVo equipCfg = BaseDataMgr.instance.GetDataById<SysEquipVo>(equip.goodsId);
                     // C4 and C5 split destroyable equipment at color 6, below and at-or-above.
                     // Type 8 is excluded from both, and results are sorted by ascending color.
-                    if (equipCfg.destroy > 0 && equipCfg.color < 6 && ((long)equip.canAuction - ServerTime.Instance.Timestamp <= 0) && equipCfg.type != 8)
+                    if (equipCfg.destroy > 0 && equipCfg.color < 6 && ((long)equip.canAuction - ServerTime.Instance.Timestamp <= 0) && equipCfg.type != (int)GoodsConst.EquipType.BloodEquip)
                     {
                         list.Add(equip);
                     }
@@ -591,7 +591,7 @@ namespace Com.Game.Module.Role
                 {
                     PGoods equip = enumerator.Current;
                     SysEquipVo equipCfg = BaseDataMgr.instance.GetDataById<SysEquipVo>(equip.goodsId);
-                    if (equipCfg.destroy > 0 && equipCfg.color >= 6 && ((long)equip.canAuction - ServerTime.Instance.Timestamp <= 0) && equipCfg.type != 8)
+                    if (equipCfg.destroy > 0 && equipCfg.color >= 6 && ((long)equip.canAuction - ServerTime.Instance.Timestamp <= 0) && equipCfg.type != (int)GoodsConst.EquipType.BloodEquip)
                     {
                         list.Add(equip);
                     }

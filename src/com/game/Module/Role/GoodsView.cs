@@ -878,7 +878,7 @@ namespace Com.Game.Module.Role
                     PCustomDataType.PGoods pitem = GoodsConst.GetEquipPGoodsInfoById(item.Id);
                     // Types 7 and 8 always open OtherEquipTipsView, without a comparison, and
                     // return early.
-                    if (item.EquipVo.type == 7 || item.EquipVo.type == 8)
+                    if (item.EquipVo.type == (int)GoodsConst.EquipType.WingEquip || item.EquipVo.type == (int)GoodsConst.EquipType.BloodEquip)
                     {
                         EquiptTipsCompareView.Instance.CloseView();
                         OtherEquipTipsView.Instance.CloseView();

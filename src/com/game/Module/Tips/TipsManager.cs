@@ -83,7 +83,7 @@ namespace Com.Game.Module.Tips
             }
             // Equip types 7 and 8 go to OtherEquipTipsView after the compare view is closed. All
             // other equips close and reopen EquiptTipsView so it shows the new goods.
-            if (ic.EquipVo.type == 7 || ic.EquipVo.type == 8)
+            if (ic.EquipVo.type == (int)GoodsConst.EquipType.WingEquip || ic.EquipVo.type == (int)GoodsConst.EquipType.BloodEquip)
             {
                 Singleton<EquiptTipsCompareView>.Instance.CloseView();
                 Singleton<OtherEquipTipsView>.Instance.CloseView();
@@ -120,7 +120,7 @@ namespace Com.Game.Module.Tips
             {
                 // For equips, itemContainer must be non-null and carry an EquipVo. Types 7 and 8
                 // take the same route as OnEquiptTipsBtnClick and pass isSource on.
-                if (itemContainer.EquipVo.type == 7 || itemContainer.EquipVo.type == 8)
+                if (itemContainer.EquipVo.type == (int)GoodsConst.EquipType.WingEquip || itemContainer.EquipVo.type == (int)GoodsConst.EquipType.BloodEquip)
                 {
                     Singleton<EquiptTipsCompareView>.Instance.CloseView();
                     Singleton<OtherEquipTipsView>.Instance.CloseView();

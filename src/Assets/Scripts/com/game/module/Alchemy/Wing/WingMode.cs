@@ -246,7 +246,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
             foreach (PGoods goods in Singleton<GoodsMode>.Instance.EquipDic.Values)
             {
                 SysEquipVo vo = VoUtils.GetEquiptVo(goods);
-                if (vo != null && vo.type == 7 && CheckEquipTips(goods))
+                if (vo != null && vo.type == (int)GoodsConst.EquipType.WingEquip && CheckEquipTips(goods))
                 {
                     return true;
                 }
