@@ -2167,7 +2167,7 @@ namespace Com.Game.Module.Role
         {
             // Type 5/subtype 1 shows an image only when other is not "0". Type 20/subtype 3 shows
             // one for all but the two listed ids.
-            if (vo.type == 18 && vo.subtype == 12)
+            if (vo.type == (byte)eGoodsType.ItemType && vo.subtype == (byte)eGoodsSubType.TitleItemType)
             {
                 return true;
             }

@@ -1,3 +1,4 @@
+using com.game.consts;
 using com.game.data;
 using com.game.manager;
 using com.game.module.Bag;
@@ -59,7 +60,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             lab_itemName.text = vo.name;
             // Title items show the title node and hide the model node. Every other type shows the
             // model node instead.
-            bool isTitle = vo.type == 18 && vo.subtype == 12;
+            bool isTitle = vo.type == (byte)eGoodsType.ItemType && vo.subtype == (byte)eGoodsSubType.TitleItemType;
             title.SetActive(isTitle);
             modParent.SetActive(!isTitle);
 
@@ -67,7 +68,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             // entry sets it again.
             bubble.spriteName = string.Empty;
 
-            if(vo.type == 18 && vo.subtype == 12)
+            if(vo.type == (byte)eGoodsType.ItemType && vo.subtype == (byte)eGoodsSubType.TitleItemType)
             {
                 // uint.Parse throws if the item's other field is not a plain unsigned number.
                 UpdateTitle(uint.Parse(vo.other));
