@@ -302,7 +302,7 @@ namespace Assets.Scripts.com.game.module.Tips
 
             // For type 1 items (except subtypes 9 and 13), the use count is capped by max_use, by
             // the count owned, and by any need_goods cost.
-            if (sysItemVo.type == 1 && sysItemVo.subtype!=9 && sysItemVo.subtype != 13)
+            if (sysItemVo.type == (int)BagConst.GoodsType.Packs && sysItemVo.subtype!=9 && sysItemVo.subtype != 13)
             {
                 curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, (int)cureentGoods.count);
                 currentUseCount = curCanUseMaxCount;

@@ -124,7 +124,7 @@ namespace Assets.Scripts.com.game.module.Tips
                         lblGoodsLvL.text = item.lvl + "级";
                     // Only type 1 is labelled as a gift pack; every other type is labelled as an
                     // item.
-                    lblGoodsType.text = item.type == 1 ? "礼包" : "道具";
+                    lblGoodsType.text = item.type == (byte)BagConst.GoodsType.Packs ? "礼包" : "道具";
 					lblGoodsTip.text = item.desc;
 					goodsIcon.setGoods(currentGoodsId, 0, true);
 					goodsIcon.updateGoodsSprite();

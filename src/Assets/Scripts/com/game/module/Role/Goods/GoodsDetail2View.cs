@@ -550,7 +550,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			
 			ItemSpriteExt.SetItemIcon(ItemIcon, sysItemVo.icon);
 			lblGoodsName.text = ColorUtils.GetGoodsColorName(this.sysItemVo);
-			lblGoodsType.text = sysItemVo.type == 1 ? "礼包" : "道具";
+			lblGoodsType.text = sysItemVo.type == (byte)BagConst.GoodsType.Packs ? "礼包" : "道具";
 			lblGoodsLvL.text = sysItemVo.lvl + "级";
 			
 			string tipString = string.Empty;
@@ -635,7 +635,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			}
 			
 			btnUse.isEnabled = true;
-			if(sysItemVo.type == 1 && sysItemVo.subtype != 9)
+			if(sysItemVo.type == (int)BagConst.GoodsType.Packs && sysItemVo.subtype != 9)
 			{
 				// Gift-type items other than subtype 9 are capped by max_use, stack size and any
 				// opening cost below.
@@ -672,7 +672,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,(int)goods.count);
 				currentUseCount = curCanUseMaxCount;
 			}
-			if(_IsMerge || (sysItemVo.type == 1 && sysItemVo.subtype != 9))
+			if(_IsMerge || (sysItemVo.type == (int)BagConst.GoodsType.Packs && sysItemVo.subtype != 9))
 			{
 				
 			}
