@@ -330,7 +330,7 @@ namespace Assets.Scripts.com.game.module.Blood {
             // The score is read before any change so the difference can be reported once the list
             // is final.
             ulong lastScore = this.GetAllEquipScore();
-            if (repos != 23)
+            if (repos != GoodsConst.REPOS_BLOOD)
             {
                 return;
             }
@@ -374,7 +374,7 @@ namespace Assets.Scripts.com.game.module.Blood {
         public void DelectEquip(byte type, List<uint> list)
         {
             ulong lastScore = this.GetAllEquipScore();
-            if (type != 23)
+            if (type != GoodsConst.REPOS_BLOOD)
             {
                 return;
             }
