@@ -275,11 +275,11 @@ namespace Assets.Scripts.com.game.consts
 
         public static string GetJobName(uint job)
         {
-            if (job == 1)
+            if (job == (uint)PlayerJobConst.JOB_JIANZUN)
                 return LanguageManager.GetWord("PlayerConst_100");
-            if (job == 2)
+            if (job == (uint)PlayerJobConst.JOB_YAOHU)
                 return LanguageManager.GetWord("PlayerConst_200");
-            if (job == 3)
+            if (job == (uint)PlayerJobConst.JOB_MOYING)
                 return LanguageManager.GetWord("PlayerConst_300");
             return string.Empty;
         }
