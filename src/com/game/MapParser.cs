@@ -1247,7 +1247,7 @@ namespace com.game
 
         public bool IsStoryCopy()
         {
-            return MapVo.type == 2 && MapVo.subtype == 5;
+            return MapVo.type == (int)SysMapVo.MapType.dungeon && MapVo.subtype == (int)SysMapVo.DungeonType.pve;
         }
 
         /// <summary>
