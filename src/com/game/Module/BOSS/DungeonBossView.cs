@@ -10,6 +10,7 @@ using com.game.Public.Confirm;
 using com.game.utils;
 using com.game.vo;
 using Com.Game.Module.Chat;
+using Com.Game.Module.Core;
 using Com.Game.Module.Dungeon;
 using Proto;
 using System;
@@ -157,10 +158,10 @@ namespace Com.Game.Module.BOSS
         /// </summary>
         private void UpdateFunTab()
         {
-            tag_WildBoss.SetActive(OpenLevelLimitManager.CheckOpenState(117, false));
-            tag_darkBoss.SetActive(OpenLevelLimitManager.CheckOpenState(497, false));
-            tag_zorkDoor.SetActive(OpenLevelLimitManager.CheckOpenState(498, false));
-            tag_guildBoss.SetActive(OpenLevelLimitManager.CheckOpenState(512, false));
+            tag_WildBoss.SetActive(OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.WORK_LEADER, false));
+            tag_darkBoss.SetActive(OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.DARK_FIGHT, false));
+            tag_zorkDoor.SetActive(OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.ZORK_BOSS, false));
+            tag_guildBoss.SetActive(OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.GUILD_BOSS, false));
 
             this.FindInChild<UIGrid>("function").Reposition();
         }       
@@ -217,7 +218,7 @@ namespace Com.Game.Module.BOSS
                 }
                 else if (UIToggle.current == tag_BloodBoss)
                 {
-                    if (OpenLevelLimitManager.CheckOpenState(364, true))
+                    if (OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.BLOOD_BOSS, true))
                     {
                         tog_last = UIToggle.current;
 
@@ -619,7 +620,7 @@ namespace Com.Game.Module.BOSS
         {
             // The blood tab is never hidden by UpdateFunTab, so its marker also needs the unlock
             // check.
-            tag_BloodBoss.FindChild("tips").SetActive_EX(Singleton<BloodBossModel>.Instance.ShowTips && OpenLevelLimitManager.CheckOpenState(364, false));
+            tag_BloodBoss.FindChild("tips").SetActive_EX(Singleton<BloodBossModel>.Instance.ShowTips && OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.BLOOD_BOSS, false));
         }
 
         /// <summary>

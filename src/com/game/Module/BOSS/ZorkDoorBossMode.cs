@@ -3,6 +3,7 @@ using com.game.module.test;
 using com.game.vo;
 using com.game.manager;
 using com.game.data;
+using Com.Game.Module.Core;
 using Proto;
 using System.Collections.Generic;
 
@@ -56,7 +57,7 @@ namespace Com.Game.Module.BOSS
         }
         public override bool ShowTips
         {
-            get { return nextOpenTime == 0&&aliveMaps.Count>0&&OpenLevelLimitManager.CheckOpenState(498,false);}
+            get { return nextOpenTime == 0&&aliveMaps.Count>0&&OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.ZORK_BOSS,false);}
         }
 
         public int downTime;

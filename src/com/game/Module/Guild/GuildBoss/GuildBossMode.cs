@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.game.data;
 using com.game.manager;
+using Com.Game.Module.Core;
 using com.game.module.SystemData;
 using com.game.module.test;
 using com.game.Public.Message;
@@ -176,7 +177,7 @@ public class GuildBossMode : BaseMode<GuildBossMode>
         // Tips show only for state 0 (server value 1), when OpenLevelLimitManager allows 512 and
         // the player is in a guild.
         ShowTips = state == 0
-            && OpenLevelLimitManager.CheckOpenState(512, false)
+            && OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.GUILD_BOSS, false)
             && MeVo.instance.guildId > 0;
     }
 
