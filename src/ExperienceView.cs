@@ -5,6 +5,7 @@ using com.game.module.Guide;
 using com.game.module.test;
 using com.game.module.Tips;
 using com.game.module.effect;
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Week;
 using Com.Game.Module.OffHook;
 using Com.Game.Module.GoodsLimitsShop;
@@ -275,7 +276,7 @@ public class ExperienceView : BaseView<ExperienceView>
         
         
         // A tab hidden here cannot be chosen even if openViewType asks for it.
-        togQuickSweep.gameObject.SetActive(Singleton<ExperienceMode>.Instance.ShowFindBackTogTime() &&  OpenLevelLimitManager.CheckOpenState(314) );
+        togQuickSweep.gameObject.SetActive(Singleton<ExperienceMode>.Instance.ShowFindBackTogTime() &&  OpenLevelLimitManager.CheckOpenState((int)FunctionOpenConst.RewardFind) );
         togStronger.gameObject.SetActive(OpenLevelLimitManager.CheckOpenState(546));
         
         
