@@ -11,6 +11,7 @@ using Com.Game.Module.Friend;
 using Com.Game.Module.Guard;
 using Com.Game.Module.Tips;
 using Assets.Scripts.com.game.module.Tips;
+using Assets.Scripts.com.game.consts;
 using com.game.data;
 using com.game.Public.UICommon;
 using com.game.consts;
@@ -273,7 +274,7 @@ namespace Com.Game.Module.Role.Equip
 
         private void OnBloodEquipBtnClick(GameObject go)
         {
-            if (!OpenLevelLimitManager.CheckOpenState(545))
+            if (!OpenLevelLimitManager.CheckOpenState(UIGuideConst.UI_BLOODEQUIP))
             {
                 return;
             }
