@@ -68,32 +68,32 @@ namespace Assets.Scripts.com.game.vo
 		/// </summary>
 		public void SetTwiceParams(Vector3 point, float vy)
 		{
-			Vector2 vector = default(Vector2);
-			float num = Math.Abs(vy / -25f);
-			vector.y = this.display.Position.y + vy * num + -25f * num * num / 2f;
-			float num2 = point.y - vector.y;
-			float num3 = -12.5f;
-			float num4 = vy;
-			float num5 = -num2;
-			float num6 = num4 * num4 - 4f * num3 * num5;
-			if (num6 < 0f)
+			Vector2 apex = default(Vector2);
+			float riseTime = Math.Abs(vy / -25f);
+			apex.y = this.display.Position.y + vy * riseTime + -25f * riseTime * riseTime / 2f;
+			float dy = point.y - apex.y;
+			float coefA = -12.5f;
+			float coefB = vy;
+			float coefC = -dy;
+			float discriminant = coefB * coefB - 4f * coefA * coefC;
+			if (discriminant < 0f)
 			{
 				this.display.SetPos(point.x, point.y);
 				this.ActState = 0;
 				return;
 			}
 			// If there is no positive landing time, snap to point and stop.
-			float num7 = -(num4 + (float)Math.Sqrt((double)num6)) / (2f * num3);
-			if (num7 <= 0f)
+			float fallTime = -(coefB + (float)Math.Sqrt((double)discriminant)) / (2f * coefA);
+			if (fallTime <= 0f)
 			{
 				this.display.SetPos(point.x, point.y);
 				this.ActState = 0;
 				return;
 			}
-			point.z = num + num7;
-			float num8 = point.x - this.display.Position.x;
-			float num9 = num8 / (num + num7);
-			this.SetParams(this.display.Position, vy, num9, false);
+			point.z = riseTime + fallTime;
+			float dx = point.x - this.display.Position.x;
+			float vx = dx / (riseTime + fallTime);
+			this.SetParams(this.display.Position, vy, vx, false);
 			this.AddJump();
 			this.point = point;
 		}
@@ -105,12 +105,12 @@ namespace Assets.Scripts.com.game.vo
 		public void SetParams(Vector3 point, float vy, bool isDoubleJump = false)
 		{
 			Vector3 position = this.display.Position;
-			float num = point.y - position.y;
-			float num2 = -12.5f;
-			float num3 = vy;
-			float num4 = -num;
-			float num5 = num3 * num3 - 4f * num2 * num4;
-			if (num5 < 0f)
+			float dy = point.y - position.y;
+			float coefA = -12.5f;
+			float coefB = vy;
+			float coefC = -dy;
+			float discriminant = coefB * coefB - 4f * coefA * coefC;
+			if (discriminant < 0f)
 			{
 				this.ActState = 0;
 				this.SetTwiceParams(point, vy);
@@ -120,29 +120,29 @@ namespace Assets.Scripts.com.game.vo
 			{
 				// A double jump may meet the target while rising, but only if that vx stays within
 				// MoveSpeed.
-				float num6 = -(num3 - (float)Math.Sqrt((double)num5)) / (2f * num2);
-				if (num6 > 0f)
+				float risingTime = -(coefB - (float)Math.Sqrt((double)discriminant)) / (2f * coefA);
+				if (risingTime > 0f)
 				{
-					float num7 = (point.x - position.x) / num6;
-					if (Math.Abs(num7) <= this.display.MoveSpeed)
+					float risingVx = (point.x - position.x) / risingTime;
+					if (Math.Abs(risingVx) <= this.display.MoveSpeed)
 					{
-						point.z = num6;
-						this.SetParams(position, vy, num7, isDoubleJump);
+						point.z = risingTime;
+						this.SetParams(position, vy, risingVx, isDoubleJump);
 						this.point = point;
 						return;
 					}
 				}
 			}
-			point.z = -(num3 + (float)Math.Sqrt((double)num5)) / (2f * num2);
+			point.z = -(coefB + (float)Math.Sqrt((double)discriminant)) / (2f * coefA);
 			if (point.z <= 0f)
 			{
 				this.display.SetPos(point.x, point.y);
 				this.ActState = 0;
 				return;
 			}
-			float num8 = point.x - position.x;
-			float num9 = num8 / point.z;
-			this.SetParams(position, vy, num9, isDoubleJump);
+			float dx = point.x - position.x;
+			float vx = dx / point.z;
+			this.SetParams(position, vy, vx, isDoubleJump);
 			this.point = point;
 		}
 
@@ -285,49 +285,49 @@ namespace Assets.Scripts.com.game.vo
 					Singleton<MapControl>.Instance.SendJumpPath((int)(this.vx * 100f), (int)(this.vy * 100f), (int)(position.x * 100f), (int)(position.y * 100f), 2);
 				}
 			}
-			float num = this.vy * this.t + -25f * this.t * this.t / 2f;
-			float num2 = this.start.x + this.vx * this.t;
-			float num3 = this.start.y + num;
-			int num4;
-			int num5;
-			if (VectorUtils.CheckStopArea(position.x, position.y, num2, num3, out num4, out num5))
+			float dy = this.vy * this.t + -25f * this.t * this.t / 2f;
+			float newX = this.start.x + this.vx * this.t;
+			float newY = this.start.y + dy;
+			int stopTileX;
+			int stopTileY;
+			if (VectorUtils.CheckStopArea(position.x, position.y, newX, newY, out stopTileX, out stopTileY))
 			{
 				// Steps the tile index one back toward where the display came from, snaps x there
 				// and keeps the offset for later frames.
-				if (position.x > num2)
+				if (position.x > newX)
 				{
-					num4++;
+					stopTileX++;
 				}
 				else
 				{
-					num4--;
+					stopTileX--;
 				}
-				float num6 = global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)num4);
-				this.stopOffesetX = num6 - num2;
-				num2 = num6;
+				float stopX = global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)stopTileX);
+				this.stopOffesetX = stopX - newX;
+				newX = stopX;
 			}
 			else
 			{
-				num2 += this.stopOffesetX;
+				newX += this.stopOffesetX;
 			}
 			// Below zero counts as landing: snap to ground if found, else clamp to 0.
-			if (num2 < 0f || num3 < 0f)
+			if (newX < 0f || newY < 0f)
 			{
 				this.ActState = 3;
-				int num7;
-				int num8;
-				if (VectorUtils.CheckGround(position.x, position.y, num2, num3, out num7, out num8))
+				int groundTileX;
+				int groundTileY;
+				if (VectorUtils.CheckGround(position.x, position.y, newX, newY, out groundTileX, out groundTileY))
 				{
 					this.ActState = 3;
-					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)num7), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)num8));
+					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileY));
 				}
 				else
 				{
-					this.display.SetPos((num2 >= 0f) ? num2 : 0f, (num3 >= 0f) ? num3 : 0f);
+					this.display.SetPos((newX >= 0f) ? newX : 0f, (newY >= 0f) ? newY : 0f);
 				}
 				return;
 			}
-			this.display.SetPos(num2, num3);
+			this.display.SetPos(newX, newY);
 			if (this.CurVy <= 0f)
 			{
 				// Launches the pending extra jump from this point and runs the frame again;
@@ -335,7 +335,7 @@ namespace Assets.Scripts.com.game.vo
 				if (this.jumpCount > 1)
 				{
 					this.display.SetPos(position.x, position.y);
-					this.JumpMore(num2, num3);
+					this.JumpMore(newX, newY);
 					this.UpdatePos(deltaTime);
 					return;
 				}
@@ -346,12 +346,12 @@ namespace Assets.Scripts.com.game.vo
 				{
 					return;
 				}
-				int num9;
-				int num10;
-				if (VectorUtils.CheckGround(position.x, position.y, num2, num3, out num9, out num10))
+				int groundTileX;
+				int groundTileY;
+				if (VectorUtils.CheckGround(position.x, position.y, newX, newY, out groundTileX, out groundTileY))
 				{
 					this.ActState = 3;
-					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)num9), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)num10));
+					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileY));
 				}
 			}
 		}
