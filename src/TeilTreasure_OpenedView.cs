@@ -185,16 +185,16 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
         {
             // States 0 and 2 only preview the reward's drop. Any other state sends Request_165_4
             // with the reward id.
-            byte b = Singleton<TeilTreasureModel>.Instance.BoxState(key);
-            if (b == 0)
+            byte boxState = Singleton<TeilTreasureModel>.Instance.BoxState(key);
+            if (boxState == 0)
             {
-                SysTeilTreasureReward dataById = BaseDataMgr.instance.GetDataById<SysTeilTreasureReward>(key);
-                Singleton<GoodsPackageView>.Instance.OpenWithDropId(dataById.goods, go.transform.position, go.transform.GetComponent<UIWidget>().width);
+                SysTeilTreasureReward reward = BaseDataMgr.instance.GetDataById<SysTeilTreasureReward>(key);
+                Singleton<GoodsPackageView>.Instance.OpenWithDropId(reward.goods, go.transform.position, go.transform.GetComponent<UIWidget>().width);
             }
-            else if (b == 2)
+            else if (boxState == 2)
             {
-                SysTeilTreasureReward dataById2 = BaseDataMgr.instance.GetDataById<SysTeilTreasureReward>(key);
-                Singleton<GoodsPackageView>.Instance.OpenWithDropId(dataById2.goods, go.transform.position, go.transform.GetComponent<UIWidget>().width);
+                SysTeilTreasureReward reward = BaseDataMgr.instance.GetDataById<SysTeilTreasureReward>(key);
+                Singleton<GoodsPackageView>.Instance.OpenWithDropId(reward.goods, go.transform.position, go.transform.GetComponent<UIWidget>().width);
             }
             else
             {
@@ -210,19 +210,19 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
     private void ShowBoxInfo()
     {
         List<SysTeilTreasureReward> dataListByType = BaseDataMgr.instance.GetDataListByType<SysTeilTreasureReward>();
-        int num = 1;
+        int childIndex = 1;
         if (dataListByType != null)
         {
             foreach (SysTeilTreasureReward sysTeilTreasureReward in dataListByType)
             {
-                if (num < this.go_info.transform.childCount)
+                if (childIndex < this.go_info.transform.childCount)
                 {
-                    Transform child = this.go_info.transform.GetChild(num);
+                    Transform child = this.go_info.transform.GetChild(childIndex);
                     ExtendUtils.SetActive_EX(child.gameObject, true);
-                    num++;
+                    childIndex++;
                     child.GetComponent<Button>().label.text = sysTeilTreasureReward.id.ToString();
-                    byte b = Singleton<TeilTreasureModel>.Instance.BoxState(sysTeilTreasureReward.id);
-                    if (b == 2)
+                    byte boxState = Singleton<TeilTreasureModel>.Instance.BoxState(sysTeilTreasureReward.id);
+                    if (boxState == 2)
                     {
                         // State 2 uses icon[1], every other state icon[0]. State 0 is also grayed.
                         child.GetComponent<UISprite>().SetItemIcon(sysTeilTreasureReward.icon[1]);
@@ -231,7 +231,7 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
                     {
                         child.GetComponent<UISprite>().SetItemIcon(sysTeilTreasureReward.icon[0]);
                     }
-                    child.GetComponent<UISprite>().IsGray = (b == 0);
+                    child.GetComponent<UISprite>().IsGray = (boxState == 0);
                     child.name = sysTeilTreasureReward.id.ToString();
                     child.gameObject.FindInChild<UISprite>("sp_icon").SetItemIcon((long)((ulong)sysTeilTreasureReward.icon_reward[0]));
                     // icon_reward holds icon id, count and scale in hundredths, e.g. 80 scales the
@@ -241,11 +241,11 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
                 }
             }
         }
-        int num2 = this.go_info.transform.childCount;
+        int hideIndex = this.go_info.transform.childCount;
         // Hides from the last child down to the first unused one.
-        while (num < num2)
+        while (childIndex < hideIndex)
         {
-            ExtendUtils.SetActive_EX(this.go_info.transform.GetChild(--num2).gameObject, false);
+            ExtendUtils.SetActive_EX(this.go_info.transform.GetChild(--hideIndex).gameObject, false);
         }
         this.ShowProgress();
     }
@@ -282,41 +282,41 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
     /// </summary>
     private void ShowProgress()
     {
-        SysTeilTreasureReward sysTeilTreasureReward = null;
-        SysTeilTreasureReward sysTeilTreasureReward2 = null;
+        SysTeilTreasureReward begin = null;
+        SysTeilTreasureReward end = null;
         uint score = Singleton<TeilTreasureModel>.Instance.GetScore();
-        this.Get(score, ref sysTeilTreasureReward, ref sysTeilTreasureReward2);
+        this.Get(score, ref begin, ref end);
         this.lab_boxV.text = string.Format("[39dc28]{0}", score);
-        if (sysTeilTreasureReward != null)
+        if (begin != null)
         {
             // Find relies on ShowBoxInfo having named each box by its id.
-            Transform transform = this.go_info.transform.Find(sysTeilTreasureReward.id.ToString());
-            Vector3 localPosition = transform.localPosition;
-            if (sysTeilTreasureReward2 != null)
+            Transform beginBox = this.go_info.transform.Find(begin.id.ToString());
+            Vector3 markPosition = beginBox.localPosition;
+            if (end != null)
             {
-                Transform transform2 = this.go_info.transform.Find(sysTeilTreasureReward2.id.ToString());
-                Vector3 vector = transform2.localPosition - transform.localPosition;
-                float magnitude = vector.magnitude;
+                Transform endBox = this.go_info.transform.Find(end.id.ToString());
+                Vector3 toEnd = endBox.localPosition - beginBox.localPosition;
+                float distance = toEnd.magnitude;
                 // end.id > score >= begin.id here, so the divisor is at least 1.
-                float magnitude2 = magnitude / (float)(sysTeilTreasureReward2.id - sysTeilTreasureReward.id);
-                float d = magnitude2 * (float)(score - sysTeilTreasureReward.id);
-                localPosition = transform.localPosition + vector.normalized * d;
+                float distancePerScore = distance / (float)(end.id - begin.id);
+                float offset = distancePerScore * (float)(score - begin.id);
+                markPosition = beginBox.localPosition + toEnd.normalized * offset;
             }
-            this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, localPosition, new Vector3());
+            this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, markPosition, new Vector3());
             return;
         }
-        if (sysTeilTreasureReward2 != null)
+        if (end != null)
         {
-            Transform transform3 = this.go_info.transform.GetChild(0);
-            Vector3 localPosition2 = transform3.localPosition;
-            Transform transform4 = this.go_info.transform.Find(sysTeilTreasureReward2.id.ToString());
-            Vector3 vector2 = transform4.localPosition - transform3.localPosition;
-            float magnitude3 = vector2.magnitude;
+            Transform pathStart = this.go_info.transform.GetChild(0);
+            Vector3 markPosition = pathStart.localPosition;
+            Transform endBox = this.go_info.transform.Find(end.id.ToString());
+            Vector3 toEnd = endBox.localPosition - pathStart.localPosition;
+            float distance = toEnd.magnitude;
             // end.id > score >= 0 here, so end.id is at least 1.
-            float magnitude4 = magnitude3 / (float)sysTeilTreasureReward2.id;
-            float d2 = magnitude4 * (float)score;
-            localPosition2 = transform3.localPosition + vector2.normalized * d2;
-            this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, localPosition2, new Vector3());
+            float distancePerScore = distance / (float)end.id;
+            float offset = distancePerScore * (float)score;
+            markPosition = pathStart.localPosition + toEnd.normalized * offset;
+            this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, markPosition, new Vector3());
             return;
         }
         this.go_markRoot.transform.AddChild(this.go_boxMark.transform, false);
