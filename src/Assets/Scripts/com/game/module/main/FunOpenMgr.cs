@@ -174,50 +174,50 @@ namespace Assets.Scripts.com.game.module.main
                 this.IsInited = true;
                 this.dic = new Dictionary<GameObject, FunOpenVo>();
                 List<SysFunctionTrailerVo> dataListByType = BaseDataMgr.instance.GetDataListByType<SysFunctionTrailerVo>();
-                Dictionary<string, FunOpenVo> dictionary2 = new Dictionary<string, FunOpenVo>();
-                foreach (SysFunctionTrailerVo vo2 in dataListByType)
+                Dictionary<string, FunOpenVo> voByPath = new Dictionary<string, FunOpenVo>();
+                foreach (SysFunctionTrailerVo trailerVo in dataListByType)
                 {
-                    bool flag = OpenLevelLimitManager.CheckOpenStateByCondition(vo2.lvl, vo2.condition, false);
+                    bool isOpen = OpenLevelLimitManager.CheckOpenStateByCondition(trailerVo.lvl, trailerVo.condition, false);
                     // Guide ids of still-closed functions are recorded once each.
-                    if ((vo2.guide != 0) && (!flag && !this.IsIncludeGuide(vo2.guide)))
+                    if ((trailerVo.guide != 0) && (!isOpen && !this.IsIncludeGuide(trailerVo.guide)))
                     {
-                        this.guides.Add(vo2.guide);
+                        this.guides.Add(trailerVo.guide);
                     }
-                    if (dictionary2.ContainsKey(vo2.path))
+                    if (voByPath.ContainsKey(trailerVo.path))
                     {
-                        FunOpenVo vo5 = dictionary2[vo2.path];
-                        if (flag)
+                        FunOpenVo sharedVo = voByPath[trailerVo.path];
+                        if (isOpen)
                         {
-                            vo5.IsOpend = true;
+                            sharedVo.IsOpend = true;
                         }
                         else
                         {
-                            vo5.AddFunId(vo2.id);
+                            sharedVo.AddFunId(trailerVo.id);
                         }
                     }
                     else
                     {
-                        GameObject target = NGUITools.FindChild(gameObject, vo2.path);
+                        GameObject target = NGUITools.FindChild(gameObject, trailerVo.path);
                         if (target != null)
                         {
-                            FunOpenVo vo4 = new FunOpenVo(target, new List<uint>());
-                            if (flag)
+                            FunOpenVo newVo = new FunOpenVo(target, new List<uint>());
+                            if (isOpen)
                             {
-                                vo4.IsOpend = true;
+                                newVo.IsOpend = true;
                             }
                             else
                             {
-                                vo4.AddFunId(vo2.id);
+                                newVo.AddFunId(trailerVo.id);
                             }
-                            dictionary2.Add(vo2.path, vo4);
+                            voByPath.Add(trailerVo.path, newVo);
                         }
                     }
                 }
-                foreach (FunOpenVo vo3 in dictionary2.Values)
+                foreach (FunOpenVo funOpenVo in voByPath.Values)
                 {
-                    if (vo3.HasFunIds)
+                    if (funOpenVo.HasFunIds)
                     {
-                        this.dic.Add(vo3.Target, vo3);
+                        this.dic.Add(funOpenVo.Target, funOpenVo);
                     }
                 }
                 this.ClearData();

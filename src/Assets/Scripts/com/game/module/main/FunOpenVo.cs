@@ -46,9 +46,9 @@ namespace Assets.Scripts.com.game.module.main
         /// </summary>
         public uint CheckOpenFunIdAndDelete()
         {
-            List<uint> list = null;
-            uint item = 0;
-            uint num2 = 0;
+            List<uint> openIds = null;
+            uint funId = 0;
+            uint firstOpenId = 0;
             if (!this.HasFunIds)
             {
                 return 0;
@@ -56,17 +56,17 @@ namespace Assets.Scripts.com.game.module.main
             int count = this.funIds.Count;
             for (int i = 0; i < count; i++)
             {
-                item = this.funIds[i];
-                if (this.IsOpenFunId(item))
+                funId = this.funIds[i];
+                if (this.IsOpenFunId(funId))
                 {
-                    if (list == null)
+                    if (openIds == null)
                     {
-                        list = new List<uint>();
+                        openIds = new List<uint>();
                     }
-                    list.Add(item);
-                    if (num2 == 0)
+                    openIds.Add(funId);
+                    if (firstOpenId == 0)
                     {
-                        num2 = item;
+                        firstOpenId = funId;
                         if (!this.isOpend)
                         {
                             this.isOpend = true;
@@ -75,14 +75,14 @@ namespace Assets.Scripts.com.game.module.main
                     }
                 }
             }
-            if (list != null)
+            if (openIds != null)
             {
-                foreach (uint num5 in list)
+                foreach (uint openId in openIds)
                 {
-                    this.funIds.Remove(num5);
+                    this.funIds.Remove(openId);
                 }
             }
-            return num2;
+            return firstOpenId;
         }
 
         public bool IsOpenFunId(uint funId)
