@@ -226,8 +226,8 @@ public class BloodEquipIntensifyView : BaseView<BloodEquipIntensifyView>
                     // Holds the next level's cost, because a click checks the materials needed to
                     // reach that level.
                     targetCfg = nextCfg;
-                    var num2 = GoodsMode.Instance.GetGoodsNum(nextCfg.item);
-                    lab_constNum.text = string.Format("{0}{1}/{2}", num2 >= nextCfg.num ? "[fff5df]" : "[ff0000]", num2, nextCfg.num);
+                    var ownedCount = GoodsMode.Instance.GetGoodsNum(nextCfg.item);
+                    lab_constNum.text = string.Format("{0}{1}/{2}", ownedCount >= nextCfg.num ? "[fff5df]" : "[ff0000]", ownedCount, nextCfg.num);
                 }
                 else
                 {
