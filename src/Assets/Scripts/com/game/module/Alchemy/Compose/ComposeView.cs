@@ -28,10 +28,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
         private List<uint> selectIds;
         private List<ItemContainer> items;
         private UISprite magicCrystalIcon;
-        private ItemContainer consume1;
-        private ItemContainer consume2;
-        private UILabel num1;
-        private UILabel num2;
+        private ItemContainer consumeGold;
+        private ItemContainer consumeItem;
+        private UILabel goldNum;
+        private UILabel itemNum;
         private UILabel magicCrystalNum;
         private UILabel tips;
         private Button btn;
@@ -82,10 +82,10 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
             SetItemData(i2, null);
             SetItemData(i3, null);
 
-            consume1 = NGUITools.AddMissingComponent<ItemContainer>(FindChild("info/consum/gold")).initContainer(); ;
-            consume2 = NGUITools.AddMissingComponent<ItemContainer>(FindChild("info/consum/item")).initContainer();
-            num1 = FindInChild<UILabel>("info/consum/gold/num");
-            num2 = FindInChild<UILabel>("info/consum/item/num");
+            consumeGold = NGUITools.AddMissingComponent<ItemContainer>(FindChild("info/consum/gold")).initContainer(); ;
+            consumeItem = NGUITools.AddMissingComponent<ItemContainer>(FindChild("info/consum/item")).initContainer();
+            goldNum = FindInChild<UILabel>("info/consum/gold/num");
+            itemNum = FindInChild<UILabel>("info/consum/item/num");
 
             btn = FindInChild<Button>("info/btn");
             btn.onClick = OnCompose;
@@ -515,17 +515,17 @@ namespace Assets.Scripts.com.game.module.Alchemy.Compose
             notEnoughId = 0;
             if (id == 0)
             {
-                consume1.SetActive(false);
-                consume2.SetActive(false);
-                num2.text = num1.text = string.Empty;
+                consumeGold.SetActive(false);
+                consumeItem.SetActive(false);
+                itemNum.text = goldNum.text = string.Empty;
             }
             else
             {
-                consume1.SetActive(true);
-                consume2.SetActive(true);
-                num2.text = num1.text = string.Empty;
+                consumeGold.SetActive(true);
+                consumeItem.SetActive(true);
+                itemNum.text = goldNum.text = string.Empty;
                 SysEquipVo info = BaseDataMgr.instance.GetDataById<SysEquipVo>(id);
-                consume1.updateGoodsSprite();
+                consumeGold.updateGoodsSprite();
             }
         }
 
