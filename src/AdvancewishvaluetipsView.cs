@@ -133,28 +133,28 @@ public class AdvancewishvaluetipsView : BaseView<AdvancewishvaluetipsView>
         {
             return string.Empty;
         }
-        str1 = null;
-        str2 = null;
-        str3 = null;
+        hourPad = null;
+        minutePad = null;
+        secondPad = null;
         // Pads each part to two digits. For example, 1h 5m 30s becomes 01：05：30. The trailing [-]
         // closes an NGUI colour tag.
         if (ts.Hours <= 9)
         {
-            str1 = "0";
+            hourPad = "0";
         }
         if (ts.Minutes <= 9)
         {
-            str2 = "0";
+            minutePad = "0";
         }
         if (ts.Seconds <= 9)
         {
-            str3 = "0";
+            secondPad = "0";
         }
-        return string.Format("{0}" + ts.Hours + "：{1}" + ts.Minutes + "：{2}" + ts.Seconds + "[-]", str1, str2, str3);
+        return string.Format("{0}" + ts.Hours + "：{1}" + ts.Minutes + "：{2}" + ts.Seconds + "[-]", hourPad, minutePad, secondPad);
     }
-    private string str1;
-    private string str2;
-    private string str3;
+    private string hourPad;
+    private string minutePad;
+    private string secondPad;
 
 
     #endregion
