@@ -82,11 +82,11 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         }
         //加载自身图鉴特效
         string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
-        AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+        AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
         {
-            if (obj1 != null)
+            if (prefab != null)
             {
-                GameObject effect = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
                 CommonEffectControler.DoGameObject(effect, url);
                 // On the NGUI layer the effect goes to Viewport. Anywhere else it goes to TopUI.
                 switch (LayerMask.LayerToName(base.gameObject.layer))
@@ -128,11 +128,11 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         }
         //加载自身图鉴特效
         string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
-        AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+        AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
         {
-            if (obj1 != null)
+            if (prefab != null)
             {
-                GameObject effect = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
                 CommonEffectControler.DoGameObject(effect, url);
                 switch (LayerMask.LayerToName(base.gameObject.layer))
                 {
@@ -255,22 +255,22 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             }
         }
         List<SysMonsterBookQualityres> resData1 = BaseDataMgr.instance.GetDataListByType<SysMonsterBookQualityres>();
-        SysMonsterBookQualityres obj1 = new SysMonsterBookQualityres();
+        SysMonsterBookQualityres curRes = new SysMonsterBookQualityres();
         SysMonsterBookQualityres obj_next = null;
         for (int i = 0; i < resData1.Count; i++)
         {
             if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid /100 && proLevel == resData1[i].quality_res)
             {
-                obj1 = resData1[i];
+                curRes = resData1[i];
                 break;
             }
         }
-        CreateEffect(obj1.effect);
-        SetResTip(obj1.attribute,m_quanlityRes);
+        CreateEffect(curRes.effect);
+        SetResTip(curRes.attribute,m_quanlityRes);
         // At tier 0 the icon's gray state is left as it was.
         if (proLevel != 0)
         {
-            ChangeResIcon(obj1,false);
+            ChangeResIcon(curRes,false);
         }
         m_curQua.text = proLevel.ToString();
         // The last entry in the tier list is the top tier, which shows a fixed next label.
@@ -332,21 +332,21 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             lvl[i] = Singleton<IllustratedBooksView>.Instance.m_illustratedItems[i].bookInfo.level;
         }
         // A lowest level of 0, or below the first tier, means there is no level resonance.
-        uint obj1 = SeachMinLevel(lvl);
-        if (obj1 == 0 || obj1 < Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][0])
+        uint minLevel = SeachMinLevel(lvl);
+        if (minLevel == 0 || minLevel < Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][0])
         {
             m_lvlRes.text = "当前无等级共鸣";
             List<SysMonsterBookLevelres> resData = BaseDataMgr.instance.GetDataListByType<SysMonsterBookLevelres>();
-            SysMonsterBookLevelres obj2 = new SysMonsterBookLevelres();
+            SysMonsterBookLevelres firstTierRes = new SysMonsterBookLevelres();
             for (int i = 0; i < resData.Count; i++)
             {
                 if (resData[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100 && resData[i].level_res == 5)
                 {
-                    obj2 = resData[i];
+                    firstTierRes = resData[i];
                     break;
                 }
             }
-            SetResTip(obj2.attribute,m_nextLvlRes);
+            SetResTip(firstTierRes.attribute,m_nextLvlRes);
             CreateLvlResEffect(0);
             m_curLvl.text = 0.ToString();
             m_nexlvl.text = 5.ToString();
@@ -363,7 +363,7 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             {
                 index = i % Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count;
             }
-            if (obj1 >= Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
+            if (minLevel >= Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index])
             {
                 proLevel = Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][index];
                 continue;
@@ -377,18 +377,18 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
 
         m_curLvl.text = proLevel.ToString();
         List<SysMonsterBookLevelres> resData1 = BaseDataMgr.instance.GetDataListByType<SysMonsterBookLevelres>();
-        SysMonsterBookLevelres obj3 = new SysMonsterBookLevelres();
-        SysMonsterBookLevelres obj4 = null;
+        SysMonsterBookLevelres curRes = new SysMonsterBookLevelres();
+        SysMonsterBookLevelres nextRes = null;
         for (int i = 0; i < resData1.Count; i++)
         {
             if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100 && proLevel == resData1[i].level_res)
             {
-                obj3 = resData1[i];
+                curRes = resData1[i];
                 break;
             }
         }
-        SetResTip(obj3.attribute,m_lvlRes);
-        CreateLvlResEffect(obj3.effect);
+        SetResTip(curRes.attribute,m_lvlRes);
+        CreateLvlResEffect(curRes.effect);
         //添加下级表
         if (proLevel == Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].Count-1])
         {
@@ -403,15 +403,15 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
             {
                 if (resData1[i].type == Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid/ 100 && Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100][Singleton<IllustratedBooksView>.Instance.m_resLevel[Singleton<IllustratedBooksView>.Instance.m_curItem.m_baseInfo.bookgrid / 100].IndexOf(proLevel) + 1] == resData1[i].level_res)
                 {
-                    obj4 = resData1[i];
+                    nextRes = resData1[i];
                     break;
                 }
             }
-            if (obj4.attribute == null)
+            if (nextRes.attribute == null)
             {
                 return;
             }
-            SetResTip(obj4.attribute,m_nextLvlRes);
+            SetResTip(nextRes.attribute,m_nextLvlRes);
         }
     }
     /// <summary>
