@@ -366,14 +366,14 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
         {
             gameObject.GetComponent<TweenAlpha>().Begin();
         });
-        AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+        AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
         {
             // The load is asynchronous. A result arriving after the view closed is dropped.
             if (!this.IsOpened)
             {
                 return;
             }
-            if (obj1 != null)
+            if (prefab != null)
             {
 				// Only one effect instance is kept. A previous one is destroyed first.
 				if (m_effectObj != null)
@@ -381,7 +381,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
 					UnityEngine.GameObject.Destroy(m_effectObj);
 					m_effectObj = null;
 				}
-                m_effectObj = UnityEngine.GameObject.Instantiate(obj1) as GameObject;
+                m_effectObj = UnityEngine.GameObject.Instantiate(prefab) as GameObject;
                 CommonEffectControler.DoGameObject(m_effectObj, url);
                 // The effect is kept inactive while it is reparented and given render queue 5000,
                 // then activated.

@@ -592,7 +592,7 @@ public class ExperienceView : BaseView<ExperienceView>
         else if (showEffect)
         {
             string url = UrlUtils.GetUIEffectUrl("10034");
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (effectPrefab) =>
             {
                 // The load completes asynchronously. If the view has been closed meanwhile, the
                 // result is dropped.
@@ -607,9 +607,9 @@ public class ExperienceView : BaseView<ExperienceView>
                 {
                     eff.SetActive(showEffect);
                 }
-                else if (obj1 != null)
+                else if (effectPrefab != null)
                 {
-                    eff = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                    eff = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
                     CommonEffectControler.DoGameObject(eff,url);
                     eff.SetActive(false);
                     NGUITools.AddMissingComponent<Assets.Scripts.com.game.module.effect.EffectDepth>(eff).AddLayer(

@@ -315,9 +315,9 @@ public class ItemContainer : Button
                 string url = UrlUtils.GetUIEffectUrl(effectId);
                 // The load completes asynchronously. By the time the callback runs, the slot may
                 // have been destroyed or cleared, which resets _goodsId to 0.
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
                         // A newer request or a clear has replaced this load, or its object already exists.
                         if (effectId != strenEffectId || effect != null)
@@ -333,7 +333,7 @@ public class ItemContainer : Button
                             return;
                         }
 
-                        effect = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                        effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
                         com.game.module.effect.CommonEffectControler.DoGameObject(effect, url);
 
                         // fix bug because it might be defind as layer "Default" in asset pack

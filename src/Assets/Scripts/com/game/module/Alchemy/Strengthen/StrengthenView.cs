@@ -346,7 +346,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
 				return;
 			}
 			string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
-            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+            AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
             {
                 // The load finishes later, so spawning is skipped when fdh is false or the view's
                 // gameObject is already gone.
@@ -354,9 +354,9 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 {
                     return;
                 }
-                if (obj1 != null)
+                if (prefab != null)
                 {
-					GameObject effect = GameObject.Instantiate( obj1 as GameObject ) as GameObject;
+					GameObject effect = GameObject.Instantiate( prefab as GameObject ) as GameObject;
 					CommonEffectControler.DoGameObject( effect,  url );
 					NGUITools.SetLayer( effect, LayerMask.NameToLayer("TopUI") );
 					effect.SetActive( false );
