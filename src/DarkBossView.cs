@@ -468,8 +468,8 @@ public class DarkBossView : BaseView<DarkBossView>
         {
             index = 0;
         }
-        DarkBossItem item1 = m_darkBossItems[index];
-        item1.tog.ForceSetValueTrue();
+        DarkBossItem selectedItem = m_darkBossItems[index];
+        selectedItem.tog.ForceSetValueTrue();
         // The first three rows fit without scrolling. For example, index 5 with cellHeight 100
         // scrolls up by 210.
         if (index >= 3)

@@ -32,10 +32,10 @@ internal class GetItemView : BaseView<GetItemView>
         {
             return;
         }
-        bool flag = false;
+        bool busy = false;
         if (this.items.Count > 0)
         {
-            flag = true;
+            busy = true;
             // At most one popup starts every 0.4 s, so three queued items appear over about 0.8 s.
             if (Time.time > this.nextTime)
             {
@@ -47,9 +47,9 @@ internal class GetItemView : BaseView<GetItemView>
                 });
                 if (item == null)
                 {
-                    GameObject obj2 = NGUITools.AddChild(base.gameObject, this.itemMode);
-                    obj2.transform.localPosition = this.itemMode.transform.localPosition;
-                    item = NGUITools.AddMissingComponent<GetItemit>(obj2);
+                    GameObject go = NGUITools.AddChild(base.gameObject, this.itemMode);
+                    go.transform.localPosition = this.itemMode.transform.localPosition;
+                    item = NGUITools.AddMissingComponent<GetItemit>(go);
                     this.itemObjs.Add(item);
                 }
                 item.SetPGood(this.items.Dequeue(), this.itemMode.transform.localPosition);
@@ -59,12 +59,12 @@ internal class GetItemView : BaseView<GetItemView>
         {
             if (it && it.gameObject.activeSelf)
             {
-                flag = true;
+                busy = true;
                 break;
             }
         }
         // Closes only when the queue is empty and every popup has finished rising.
-        if (!flag)
+        if (!busy)
         {
             this.CloseView();
         }

@@ -347,10 +347,10 @@ public class GuildInfoView : SimpleView
             float n = 0;
             for (int i = 0; i < item.Value.Count; i++)
             {
-                GameObject go1 = NGUITools.AddMissingChild(content, i);
-                go1.transform.localPosition = new Vector3(0, n);
-                go1.SetActive(true);
-                UILabel lab = NGUITools.FindInChild<UILabel>(go1, "0");
+                GameObject logLine = NGUITools.AddMissingChild(content, i);
+                logLine.transform.localPosition = new Vector3(0, n);
+                logLine.SetActive(true);
+                UILabel lab = NGUITools.FindInChild<UILabel>(logLine, "0");
                 lab.text = Singleton<GuildMode>.Instance.GetLogContent(item.Value[i]);
                 n -= 5 + lab.GetWH().y;
             }
