@@ -233,13 +233,13 @@ namespace Assets.Scripts.com.game.module.WaBao
         public List<PDiggerTreasure> listSort(List<PDiggerTreasure> list)
         {
             Random rand = new Random();
-            List<PDiggerTreasure> list2 = new List<PDiggerTreasure>();
+            List<PDiggerTreasure> shuffled = new List<PDiggerTreasure>();
             for (int i = list.Count - 1; i >= 0; i--)
             {
-                pos = rand.Next(list2.Count);
-                list2.Insert(pos, list[i]);
+                pos = rand.Next(shuffled.Count);
+                shuffled.Insert(pos, list[i]);
             }
-            return list2;
+            return shuffled;
         }
         /// <summary>
         /// Appends display-only items from the SysDigger row for the current dig item. The item's

@@ -732,11 +732,11 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             int num = 0;
             if (itemTips != null && itemTips.tips != null)
             {
-                string str1 = itemTips.tips;
-                string[] str2 = str1.Split('#');
-                if (str2 != null)
+                string tipsText = itemTips.tips;
+                string[] entries = tipsText.Split('#');
+                if (entries != null)
                 {
-                    foreach (string shuxing in str2)
+                    foreach (string shuxing in entries)
                     {
                         if(string.IsNullOrEmpty(shuxing))
                         {
