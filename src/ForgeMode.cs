@@ -368,10 +368,10 @@ public class ForgeMode : BaseMode<ForgeMode> {
             foreach (var item in suitList) {
                 List<SysSuit> suitPosList = GetSuitList(item.suit);
                 if (suitPosList != null) {
-                    foreach (var item1 in suitPosList) {
-                        if (this.CanForgeWithMat(item1.id, false)) {
-                            suit = item1.suit;
-                            pos = item1.id;
+                    foreach (var suitPos in suitPosList) {
+                        if (this.CanForgeWithMat(suitPos.id, false)) {
+                            suit = suitPos.suit;
+                            pos = suitPos.id;
                             return;
                         }
                     }
@@ -388,9 +388,9 @@ public class ForgeMode : BaseMode<ForgeMode> {
     public uint GetDefaultCanForgeWithSuit(uint suit) {
         List<SysSuit> suitPosList = GetSuitList(suit);
         if (suitPosList != null) {
-            foreach (var item1 in suitPosList) {
-                if (this.CanForgeWithMat(item1.id, false)) {
-                    return item1.id;
+            foreach (var suitPos in suitPosList) {
+                if (this.CanForgeWithMat(suitPos.id, false)) {
+                    return suitPos.id;
                 }
             }
         }

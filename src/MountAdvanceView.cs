@@ -688,7 +688,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
     private void SetGoods(GameObject item, int i)
     {
         uint goodsCount = GoodsMode.Instance.getGoodsCountInBag((uint)mountnow.goods[i][0]);
-        SysItemVo item1 = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)mountnow.goods[i][0]);
+        SysItemVo itemVo = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)mountnow.goods[i][0]);
         if (goodsCount <= 0)
         {
             NGUITools.FindInChild<UILabel>(item, "num").text = ColorConst.WhiteText(goodsCount.ToString());
@@ -700,7 +700,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
         int index = i;
         // For advance materials the plus sign shows only when the count is zero.
         NGUITools.SetActive(NGUITools.FindInChild<UISprite>(item, "jia"), GoodsMode.Instance.getGoodsCountInBag((uint)mountnow.goods[i][0]) == 0);
-        NGUITools.FindInChild<UISprite>(item, "icon").SetItemIcon(item1.icon);
+        NGUITools.FindInChild<UISprite>(item, "icon").SetItemIcon(itemVo.icon);
         NGUITools.FindChild(item, "hhhd").SetActive(MountMode.Instance.CheckMatrialIsEnouht(i));
         NGUITools.FindInChild<UIWidgetContainer>(item, "jia").onClick = delegate(GameObject o)
         {
