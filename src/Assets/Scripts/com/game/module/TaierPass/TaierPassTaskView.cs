@@ -145,23 +145,23 @@ namespace Assets.Scripts.com.game.module.TaierPass
                 if (serverTime < endTime - WeekTime)
                 {
                     //第一周
-                    string SS = string.Empty;
+                    string weekName = string.Empty;
                     DateTime old= TimeUtil.GetTime(endTime - WeekTime * 2);
                     DateTime next = TimeUtil.GetTime(endTime - WeekTime);
                     // The start date shows the day after the week's start timestamp.
-                    SS = string.Format("第一周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
-                    UpdateName(FindChild("function/1"), 2, SS);
+                    weekName = string.Format("第一周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
+                    UpdateName(FindChild("function/1"), 2, weekName);
                     UpdateName(FindChild("function/2"), 3, "第二周");
                 }
                 else if (serverTime < endTime)
                 {
                     //第二周
-                    string SS = string.Empty;
+                    string weekName = string.Empty;
                     DateTime old = TimeUtil.GetTime(endTime -WeekTime);
                     DateTime next = TimeUtil.GetTime(endTime);
-                    SS = string.Format("第二周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
+                    weekName = string.Format("第二周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
                     UpdateName(FindChild("function/1"), 1, "已过期");
-                    UpdateName(FindChild("function/2"), 2, SS);
+                    UpdateName(FindChild("function/2"), 2, weekName);
                 }
             }
             else
@@ -169,35 +169,35 @@ namespace Assets.Scripts.com.game.module.TaierPass
                 if (serverTime < endTime - WeekTime * 2)
                 {
                     //第一周
-                    string SS = string.Empty;
+                    string weekName = string.Empty;
                     DateTime old = TimeUtil.GetTime( endTime - WeekTime * 3);
                     DateTime next = TimeUtil.GetTime(endTime - WeekTime * 2);
-                    SS = string.Format("第一周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
-                    UpdateName(FindChild("function/1"), 2, SS);
+                    weekName = string.Format("第一周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
+                    UpdateName(FindChild("function/1"), 2, weekName);
                     UpdateName(FindChild("function/2"), 3, "第二周");
                     UpdateName(FindChild("function/3"), 3, "第三周");
                 }
                 else if (serverTime < endTime - WeekTime)
                 {
                     //第二周
-                    string SS = string.Empty;
+                    string weekName = string.Empty;
                     DateTime old = TimeUtil.GetTime(endTime - WeekTime * 2);
                     DateTime next = TimeUtil.GetTime(endTime - WeekTime);
-                    SS = string.Format("第二周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
+                    weekName = string.Format("第二周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
                     UpdateName(FindChild("function/1"), 1, "已过期");
-                    UpdateName(FindChild("function/2"), 2, SS);
+                    UpdateName(FindChild("function/2"), 2, weekName);
                     UpdateName(FindChild("function/3"), 3, "第三周");
                 }
                 else if (serverTime < endTime)
                 {
                     //第三周
-                    string SS = string.Empty;
+                    string weekName = string.Empty;
                     DateTime old = TimeUtil.GetTime(endTime - WeekTime );
                     DateTime next = TimeUtil.GetTime(endTime);
-                    SS = string.Format("第三周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
+                    weekName = string.Format("第三周（{0}.{1}-{2}.{3}）", old.Month, old.Day + 1, next.Month, next.Day);
                     UpdateName(FindChild("function/1"), 1, "已过期");
                     UpdateName(FindChild("function/2"), 1, "已过期");
-                    UpdateName(FindChild("function/3"), 2, SS);
+                    UpdateName(FindChild("function/3"), 2, weekName);
                 }
             }
         }

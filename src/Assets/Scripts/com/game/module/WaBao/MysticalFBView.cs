@@ -268,43 +268,43 @@ namespace Assets.Scripts.com.game.module.WaBao
         /// </summary>
         private int sortList(PKeyValue a, PKeyValue b)
         {
-            int v1 = 0;
-            bool w1 = false;
+            int colorA = 0;
+            bool isEquipA = false;
             if (GoodsConst.IsEquip(a.key))
             {
-                w1 = true;
+                isEquipA = true;
                 SysEquipVo vo = BaseDataMgr.instance.GetDataById<SysEquipVo>(a.key);
-                v1 = vo.color;
+                colorA = vo.color;
             }
             else
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(a.key);
-                v1 = vo.color;
+                colorA = vo.color;
             }
 
-            int v2 = 0;
-            bool w2 = false;
+            int colorB = 0;
+            bool isEquipB = false;
 
             if (GoodsConst.IsEquip(b.key))
             {
-                w2 = true;
+                isEquipB = true;
                 SysEquipVo vo = BaseDataMgr.instance.GetDataById<SysEquipVo>(b.key);
-                v2 = vo.color;
+                colorB = vo.color;
             }
             else
             {
                 SysItemVo vo = BaseDataMgr.instance.GetDataById<SysItemVo>(b.key);
-                v2 = vo.color;
+                colorB = vo.color;
             }
 
-            if (v1 > v2)
+            if (colorA > colorB)
                 return -1;
-            if (v1 < v2)
+            if (colorA < colorB)
                 return 1;
 
-            if (w1 && !w2)
+            if (isEquipA && !isEquipB)
                 return -1;
-            if (w2 && !w1)
+            if (isEquipB && !isEquipA)
                 return 1;
             return 0;
         }
