@@ -200,9 +200,9 @@ public class OpenLevelLimitManager : MonoBehaviour
 					// A level of "[]" falls back to 1. Otherwise the first parsed number is used,
 					// then mapped through GetShowLv.
 					int tempLv = taskInfo.level != "[]"?StringUtils.GetStringToInt (taskInfo.level) [0]:1;
-					string dd =Singleton<RebornMode>.Instance.GetShowLv (tempLv);
+					string showLv =Singleton<RebornMode>.Instance.GetShowLv (tempLv);
 					string taskDes = TaskUtil.GetTaskTypeDesc ((TaskType)taskInfo.type,false,false);
-					string word = string.Format(LanguageManager.GetWord("OpenLevelLimitManager_100"),dd, taskDes,taskInfo.name);
+					string word = string.Format(LanguageManager.GetWord("OpenLevelLimitManager_100"),showLv, taskDes,taskInfo.name);
                     MessageManager.ShowError(word);
                 }
             }
