@@ -184,14 +184,14 @@ public class DarkBossView : BaseView<DarkBossView>
     /// </summary>
     int GetNearestIndex(List<SysBossFight> list, ref int value)
     {
-        int value2 = Singleton<RoleMode>.Instance.GetRoleLv();
-        int i = -1;
-        int i2 = 0;
-        for(int len = list.Count; i2 < len; i2++)
+        int roleLv = Singleton<RoleMode>.Instance.GetRoleLv();
+        int nearestIndex = -1;
+        int i = 0;
+        for(int len = list.Count; i < len; i++)
         {
-            SysBossFight vo = list[i2];
+            SysBossFight vo = list[i];
             PDarkBoss boss = Singleton<DarkBossModel>.Instance.DarkBossInfo.Find(g => g.bossId == vo.monster);
-            if(vo.enter > value2)
+            if(vo.enter > roleLv)
             {
                 // The scan stops at the first boss above the player's level, so rows must be in
                 // ascending entry-level order.
@@ -199,15 +199,15 @@ public class DarkBossView : BaseView<DarkBossView>
             }
             if (boss != null && boss.refreshTime <= ServerTime.Instance.Timestamp)
             {
-                int value3 = value2 - (int)vo.enter;
-                if (value3 < value)
+                int levelGap = roleLv - (int)vo.enter;
+                if (levelGap < value)
                 {
-                    value = value3;
-                    i = i2;
+                    value = levelGap;
+                    nearestIndex = i;
                 }
             }
         }
-        return i;
+        return nearestIndex;
     }
     #endregion
 

@@ -849,14 +849,14 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
         MountAttrDic.Clear();
         Dictionary<PropertyConst, int> MountHunshou = MountMode.AllAttr();
         List<PKeyValue> notenoughAttr = new List<PKeyValue>();
-        int a = 0;
+        int row = 0;
         foreach (var item in MountHunshou)
         {
             PKeyValue pkv = new PKeyValue();
             pkv.key = (uint)item.Key;
             pkv.val = (uint)item.Value;
             notenoughAttr.Add(pkv);
-            a++;
+            row++;
         }
         List<PKeyValue> addAttr = new List<PKeyValue>();
         nextMount = BaseDataMgr.instance.GetDataById<SysMountGrow>((uint)(mountnow.level + 1));
@@ -881,7 +881,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
                 addAttr.Add(pv);
             }
         }
-        a = 0;
+        row = 0;
         for (int i = 0; i < notenoughAttr.Count; i++)
         {
             if (i >= notenoughAttr.Count)
@@ -891,7 +891,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
 
             bool isExist = false;
 
-            attrnames[a].text = PlayerConst.getPropertyNameById((PropertyConst)notenoughAttr[i].key) + "：";
+            attrnames[row].text = PlayerConst.getPropertyNameById((PropertyConst)notenoughAttr[i].key) + "：";
             {
                 for (int j = 0; j < addAttr.Count; j++)
                 {
@@ -900,14 +900,14 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
                         // xxx[00cc2d](+xxx)
                         if (VoUtils.IsPercent((PropertyConst)notenoughAttr[i].key))
                         {
-                            attrgridattrs[a].text = "[402d27]" + VoUtils.GetAttr(notenoughAttr[i].val) + "[00cc2d](+" + VoUtils.GetAttr(addAttr[j].val) + ")";
+                            attrgridattrs[row].text = "[402d27]" + VoUtils.GetAttr(notenoughAttr[i].val) + "[00cc2d](+" + VoUtils.GetAttr(addAttr[j].val) + ")";
                         }
                         else
                         {
-                            attrgridattrs[a].text = "[402d27]" + notenoughAttr[i].val.ToString() + "[00cc2d](+" + addAttr[j].val + ")";
+                            attrgridattrs[row].text = "[402d27]" + notenoughAttr[i].val.ToString() + "[00cc2d](+" + addAttr[j].val + ")";
                         }
                         isExist = true;
-                        a++;
+                        row++;
                         break;
                     }
                 }
@@ -916,27 +916,27 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
 
             if (VoUtils.IsPercent((PropertyConst)notenoughAttr[i].key))
             {
-                attrgridattrs[a].text = "[402d27]" + VoUtils.GetAttr(notenoughAttr[i].val);
+                attrgridattrs[row].text = "[402d27]" + VoUtils.GetAttr(notenoughAttr[i].val);
             }
             else
             {
-                attrgridattrs[a].text = "[402d27]" + notenoughAttr[i].val.ToString();
+                attrgridattrs[row].text = "[402d27]" + notenoughAttr[i].val.ToString();
             }
-            a++;
+            row++;
         }
-        for (int j = 0; j < addAttr.Count && a < attrnames.Count; j++)
+        for (int j = 0; j < addAttr.Count && row < attrnames.Count; j++)
         {
             //显示下一级新增属性
             if (!notenoughAttr.Exists(o => o.key == addAttr[j].key))
             {
-                attrnames[a].text = PlayerConst.getPropertyNameById((PropertyConst)addAttr[j].key) + "：";
-                attrgridattrs[a].text = "[402d27]" + 0 + "[00cc2d](+" + addAttr[j].val + ")";
-                a++;
+                attrnames[row].text = PlayerConst.getPropertyNameById((PropertyConst)addAttr[j].key) + "：";
+                attrgridattrs[row].text = "[402d27]" + 0 + "[00cc2d](+" + addAttr[j].val + ")";
+                row++;
             }
         }
         for (int i = 0; i < notenoughAttr.Count || i < attrnames.Count; i++)
         {
-            if (i >= a)
+            if (i >= row)
             {
                 attrnames[i].text = string.Empty;
             }
