@@ -359,21 +359,21 @@ namespace Assets.Scripts.com.game.utils
             {
                 return null;
             }
-            int a = url.LastIndexOf("/");
-            if (a==-1)
+            int slashIndex = url.LastIndexOf("/");
+            if (slashIndex==-1)
             {
                 return null;
             }
-            int b = url.LastIndexOf(".");
-            if (b == -1)
+            int dotIndex = url.LastIndexOf(".");
+            if (dotIndex == -1)
             {
                 return null;
             }
-            if (b<a)
+            if (dotIndex<slashIndex)
             {
                 return null;
             }
-            var str = url.Substring(a + 1, b-a-1);
+            var str = url.Substring(slashIndex + 1, dotIndex-slashIndex-1);
             return str;
         }
 
