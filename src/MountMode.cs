@@ -677,10 +677,10 @@ public class MountMode : BaseMode<MountMode>
         SysMountGrow currentSys = Singleton<MountMode>.Instance.mountDic.Find(o => o.level ==m_CurMountInfo.level);
         Dictionary<int, ItemSAttr> dict = new Dictionary<int, ItemSAttr>();
         SysItemVo mountTalent = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)currentSys.aptitude_max[0]); 
-        uint a = (uint)(currentSys.aptitude_max[0]);
-        SysItemVo mountMount = BaseDataMgr.instance.GetDataById<SysItemVo>(a); 
-        uint b = (uint)(100404);
-        SysItemVo cdVo = BaseDataMgr.instance.GetDataById<SysItemVo>(b);
+        uint aptitudeItemId = (uint)(currentSys.aptitude_max[0]);
+        SysItemVo mountMount = BaseDataMgr.instance.GetDataById<SysItemVo>(aptitudeItemId); 
+        uint growItemId = (uint)(100404);
+        SysItemVo cdVo = BaseDataMgr.instance.GetDataById<SysItemVo>(growItemId);
         int[][] aptitudes = StringUtils.GetArrayStringToInt2(mountMount.attr);
         int[][] grows = StringUtils.GetArrayStringToInt2(cdVo.attr);
         for (int i = 0; i < aptitudes.Length; i++)
@@ -696,11 +696,11 @@ public class MountMode : BaseMode<MountMode>
                 PKeyValue pkv = new PKeyValue();
                 // pkv pairs row i of both tables as [aptitude item id, per-unit] and [100404,
                 // per-unit].
-                pkv.key=a;
+                pkv.key=aptitudeItemId;
                 pkv.val = (uint)aptitudes[i][1];
                 temAtt.pkv.Add(pkv);
                 PKeyValue pkv1 = new PKeyValue();
-                pkv1.key = b;
+                pkv1.key = growItemId;
                 pkv1.val = (uint)grows[i][1];
                 temAtt.pkv.Add(pkv1);
 
@@ -722,11 +722,11 @@ public class MountMode : BaseMode<MountMode>
                 ItemSAttr temAtt = new ItemSAttr();
                 temAtt.pkv = new List<PKeyValue>();
                 PKeyValue pkv = new PKeyValue();
-                pkv.key = a;
+                pkv.key = aptitudeItemId;
                 pkv.val = (uint)aptitudes[i][1];
                 temAtt.pkv.Add(pkv);
                 PKeyValue pkv1 = new PKeyValue();
-                pkv1.key = b;
+                pkv1.key = growItemId;
                 pkv1.val = (uint)grows[i][1];
                 temAtt.pkv.Add(pkv1);
 

@@ -801,20 +801,20 @@ public class YuLingModel : BaseMode<YuLingModel>
     {
 
         // Examples: levels 0 to 9 give 1, 25 gives 21, 30 gives 2 and 10 gives 0.
-        uint A = level / 10;
-        if (A == 0)
+        uint tens = level / 10;
+        if (tens == 0)
         {
 
             return 1;
         }
         if (level % 10 == 0)
         {
-            return A -= 1;
+            return tens -= 1;
         }
         else
         {
 
-            return A * 10 + 1;
+            return tens * 10 + 1;
         }
 
     }
