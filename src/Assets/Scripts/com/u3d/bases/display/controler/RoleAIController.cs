@@ -499,12 +499,12 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             isTaskMonster = false;
             if (AppMap.Instance.me.PlayerVo.FightMode == FightMode.PVP || MapParser.Instance.IsSoloMap)
             {
-                List<ActionDisplay> l1 = list.FindAll(o=>o is RoleDisplay && o.isSence);
-                result = WithinTileDis(FindNearestFromList(l1), tileDis);
+                List<ActionDisplay> enemyRoles = list.FindAll(o=>o is RoleDisplay && o.isSence);
+                result = WithinTileDis(FindNearestFromList(enemyRoles), tileDis);
                 if (result == null)
                 {
-                    List<ActionDisplay> l2 = list.FindAll(o => !(o is RoleDisplay) && o.isSence);
-                    result = WithinTileDis(FindNearestFromList(l2), tileDis);
+                    List<ActionDisplay> otherEnemies = list.FindAll(o => !(o is RoleDisplay) && o.isSence);
+                    result = WithinTileDis(FindNearestFromList(otherEnemies), tileDis);
                 }
             }
             else
@@ -529,8 +529,8 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             ushort tileX, tileY, enemyTileX, enemyTileY;
             display.GetTilePos(out tileX, out tileY);
             enemy.GetTilePos(out enemyTileX, out enemyTileY);
-            int a = Math.Abs(enemyTileX - tileX) + (Math.Abs(enemyTileY - tileY)) * 2;
-            return a <= tileDis ? enemy : null;
+            int distance = Math.Abs(enemyTileX - tileX) + (Math.Abs(enemyTileY - tileY)) * 2;
+            return distance <= tileDis ? enemy : null;
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             ushort tileX, tileY;
             display.GetTilePos(out tileX, out tileY);
             ushort enemyTileX, enemyTileY;
-            int a;
+            int distance;
             foreach (ActionDisplay enemy in list)
             {
                 if (!enemy.isSence)
@@ -585,13 +585,13 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 
                 i++;
                 enemy.GetTilePos(out enemyTileX, out enemyTileY);
-                a = Math.Abs(enemyTileX - tileX) + (Math.Abs(enemyTileY - tileY)) * 2; //* 2 处理一格宽相当于两格高
+                distance = Math.Abs(enemyTileX - tileX) + (Math.Abs(enemyTileY - tileY)) * 2; //* 2 处理一格宽相当于两格高
                 // A vertical step weighs double. For example, dx 3 and dy 2 score 7, which loses
                 // to dx 6 and dy 0 at 6. The strict < keeps the earlier enemy on a tie.
-                if (a < minDistance)
+                if (distance < minDistance)
                 {
                     result = enemy;
-                    minDistance = a;
+                    minDistance = distance;
                 }
             }
             return result;
