@@ -149,13 +149,13 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             // Sums grade rather than stren, and counts common equipment slots only.
             List<PEquipPos> arr = Singleton<RoleMode>.Instance.equipPos;
-            int Vo = 0;
+            int total = 0;
             foreach (var item in arr)
             {
                 if (!GoodsConst.IsCommonEquip(item.pos)) continue;
-                Vo += item.grade;
+                total += item.grade;
             }
-            return Vo;
+            return total;
         }
 
         public void OnStren(bool isOk)
