@@ -372,8 +372,8 @@ public class BloodBossView : BaseView<BloodBossView>
                     {
                         // rebornTime is in seconds, so server milliseconds are divided by 1000. A
                         // rebornTime of 0 counts as ready.
-                        var ss = bossSimple.rebornTime - ServerTime.GetMilliSecond() / 1000;
-                        if (bossSimple.rebornTime == 0 || ss <= 0)
+                        var remainSeconds = bossSimple.rebornTime - ServerTime.GetMilliSecond() / 1000;
+                        if (bossSimple.rebornTime == 0 || remainSeconds <= 0)
                         {
                             if (MeVo.instance.Level >= page.enter)
                             {
