@@ -52,22 +52,22 @@ namespace Com.Game.Module.OffHook
         public uint GetMaxUseCount()
         {
             uint goodsCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(100242, -1);
-            uint num2 = this.GetCanMaxUseCount();
-            return Math.Min(goodsCountInBag, num2);
+            uint canUseCount = this.GetCanMaxUseCount();
+            return Math.Min(goodsCountInBag, canUseCount);
         }
 
         public uint GetCanMaxUseCount()
         {
             // The item's value field is the time one item adds. With value 3600 and remainTime
             // 10000: (72000-10000)/3600 = 17, rounded down.
-            uint num = uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100242).value);
-            uint num2 = 0;
+            uint itemTime = uint.Parse(BaseDataMgr.instance.GetDataById<SysItemVo>(100242).value);
+            uint remainTime = 0;
             if (this.info != null)
             {
-                num2 = this.info.remainTime;
+                remainTime = this.info.remainTime;
             }
-            uint num3 = (0x11940 - num2) / num;
-            return num3;
+            uint canUseCount = (0x11940 - remainTime) / itemTime;
+            return canUseCount;
         }
 
         public uint GetMaxAddUseCount(uint id)
@@ -77,19 +77,19 @@ namespace Com.Game.Module.OffHook
                 return 0;
             }
             SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>(id);
-            int num = int.Parse(dataById.value);
+            int itemTime = int.Parse(dataById.value);
             uint key = id;
             // Item 101001 is stored under key 1 in expAdd, so lookups must translate it.
             if (id == 101001)
             {
                 key = 1;
             }
-            PKeyValue value2 = this.FindExpAddItem(key);
-            uint num3 = (value2 != null) ? value2.val : 0;
+            PKeyValue bonus = this.FindExpAddItem(key);
+            uint bonusTime = (bonus != null) ? bonus.val : 0;
             // With remainTime 7200, a running bonus of 3600 and an item value of 1800, this gives
             // (7200-3600)/1800 = 2.
-            uint num4 = (this.info.remainTime > num3) ? (uint)((this.info.remainTime - num3) / num) : 0;
-            return num4;
+            uint useCount = (this.info.remainTime > bonusTime) ? (uint)((this.info.remainTime - bonusTime) / itemTime) : 0;
+            return useCount;
         }
 
         public uint GetItemAddRemainTime(uint id)
@@ -103,9 +103,9 @@ namespace Com.Game.Module.OffHook
             {
                 key = 1;
             }
-            PKeyValue value2 = this.FindExpAddItem(key);
-            uint num2 = (value2 != null) ? value2.val : 0;
-            return num2;
+            PKeyValue bonus = this.FindExpAddItem(key);
+            uint bonusTime = (bonus != null) ? bonus.val : 0;
+            return bonusTime;
         }
 
         public uint[] GetAwardDisplay()
@@ -132,11 +132,11 @@ namespace Com.Game.Module.OffHook
             {
                 return null;
             }
-            foreach (PCustomDataType.PKeyValue value2 in this.info.expAdd)
+            foreach (PCustomDataType.PKeyValue bonus in this.info.expAdd)
             {
-                if (value2.key == id)
+                if (bonus.key == id)
                 {
-                    return value2;
+                    return bonus;
                 }
             }
             return null;
@@ -158,16 +158,16 @@ namespace Com.Game.Module.OffHook
                     {
                         this.info.expAdd = new List<PCustomDataType.PKeyValue>();
                     }
-                    bool flag = false;
-                    foreach (PCustomDataType.PKeyValue value2 in this.info.expAdd)
+                    bool found = false;
+                    foreach (PCustomDataType.PKeyValue bonus in this.info.expAdd)
                     {
-                        if (value2.key == kv.key)
+                        if (bonus.key == kv.key)
                         {
-                            value2.val = kv.val;
-                            flag = true;
+                            bonus.val = kv.val;
+                            found = true;
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         this.info.expAdd.Add(kv);
                     }
@@ -212,19 +212,19 @@ namespace Com.Game.Module.OffHook
         {
             if ((this.info != null) && (this.info.remainTime > 0))
             {
-                uint num = 0;
-                foreach (PCustomDataType.PKeyValue value2 in this.info.expAdd)
+                uint bonusTimeTotal = 0;
+                foreach (PCustomDataType.PKeyValue bonus in this.info.expAdd)
                 {
-                    num += value2.val;
+                    bonusTimeTotal += bonus.val;
                 }
                 // If the bonus timers together already cover the remaining time, no badge is shown
                 // for bonus items.
-                if (num >= this.info.remainTime)
+                if (bonusTimeTotal >= this.info.remainTime)
                 {
                     return false;
                 }
-                uint num2 = Singleton<GoodsMode>.Instance.getGoodsCountInBag(101002, -1) + Singleton<GoodsMode>.Instance.getGoodsCountInBag(101003, -1);
-                return (num2 != 0);
+                uint bonusItemCount = Singleton<GoodsMode>.Instance.getGoodsCountInBag(101002, -1) + Singleton<GoodsMode>.Instance.getGoodsCountInBag(101003, -1);
+                return (bonusItemCount != 0);
             }
             return false;
         }
@@ -276,31 +276,31 @@ namespace Com.Game.Module.OffHook
             }
             // The VIP value is in 1/10000 units. With expBase 200 and VIP 15000, the rate is 300.
             // The float result is truncated.
-            uint num = (uint)(this.info.expBase * (this.GetVipAdd() / ((float)10000f)));
+            uint baseRate = (uint)(this.info.expBase * (this.GetVipAdd() / ((float)10000f)));
             List<PCustomDataType.PKeyValue> expAdd = this.info.expAdd;
             if ((expAdd == null) || (expAdd.Count == 0))
             {
-                return num;
+                return baseRate;
             }
-            uint num2 = num;
-            uint num3 = 0;
-            foreach (PCustomDataType.PKeyValue value2 in expAdd)
+            uint rate = baseRate;
+            uint addRate = 0;
+            foreach (PCustomDataType.PKeyValue bonus in expAdd)
             {
-                if (value2.val > 0)
+                if (bonus.val > 0)
                 {
                     // The key 1 entry adds nothing to the rate sum.
-                    if (value2.key == 1)
+                    if (bonus.key == 1)
                     {
                         continue;
                     }
-                    uint itemId = value2.key;
-                    num3 += this.GetItemAdd(itemId);
+                    uint itemId = bonus.key;
+                    addRate += this.GetItemAdd(itemId);
                 }
             }
             // Bonus values are also in 1/10000 units. A base of 200 with a 5000 bonus gives
             // 200*1.5 = 300.
-            num2 = (uint)(num * (1f + (num3 / ((float)10000f))));
-            return num2;
+            rate = (uint)(baseRate * (1f + (addRate / ((float)10000f))));
+            return rate;
         }
 
         public string GetHookRateDesc()
@@ -314,17 +314,17 @@ namespace Com.Game.Module.OffHook
             // stops when an end does not move past the last one. Bonuses ending at 600 and 1800
             // with remainTime 3600 give 0-10, 10-30 and 30-60 minutes.
             uint[] rate = this.GetHookRate(0);
-            uint num = 0;
+            uint lastEnd = 0;
             while (rate != null)
             {
-                uint num2 = rate[1];
-                if (num2 <= num)
+                uint end = rate[1];
+                if (end <= lastEnd)
                 {
                     break;
                 }
-                str = str + ColorConst.Color4Text((rate[0] / 60) + "-" + (num2 / 60) + "分钟：") + ColorConst.Color1Text(rate[2] + "/min\n");
-                num = num2;
-                rate = this.GetHookRate(num2);
+                str = str + ColorConst.Color4Text((rate[0] / 60) + "-" + (end / 60) + "分钟：") + ColorConst.Color1Text(rate[2] + "/min\n");
+                lastEnd = end;
+                rate = this.GetHookRate(end);
             }
             // If no segment was added, only the current rate is shown.
             if ((str == string.Empty) && (rate != null))
@@ -340,44 +340,44 @@ namespace Com.Game.Module.OffHook
             {
                 return null;
             }
-            uint num = (uint)(this.info.expBase * (this.GetVipAdd() / ((float)10000f)));
+            uint baseRate = (uint)(this.info.expBase * (this.GetVipAdd() / ((float)10000f)));
             List<PCustomDataType.PKeyValue> expAdd = this.info.expAdd;
             if ((expAdd == null) || (expAdd.Count == 0))
             {
-                return new uint[] { time, this.info.remainTime, num };
+                return new uint[] { time, this.info.remainTime, baseRate };
             }
-            uint num2 = 0;
-            uint num3 = 0;
-            uint num4 = 0;
-            foreach (PCustomDataType.PKeyValue value2 in expAdd)
+            uint rate = 0;
+            uint addRate = 0;
+            uint end = 0;
+            foreach (PCustomDataType.PKeyValue bonus in expAdd)
             {
                 // Only bonuses still running after time count. The segment ends at the earliest of
                 // their end values.
-                if (value2.val > time)
+                if (bonus.val > time)
                 {
-                    if (num4 == 0)
+                    if (end == 0)
                     {
-                        num4 = value2.val;
+                        end = bonus.val;
                     }
-                    else if (value2.val < num4)
+                    else if (bonus.val < end)
                     {
-                        num4 = value2.val;
+                        end = bonus.val;
                     }
-                    if (value2.key == 1)
+                    if (bonus.key == 1)
                     {
                         continue;
                     }
-                    uint itemId = value2.key;
-                    num3 += this.GetItemAdd(itemId);
+                    uint itemId = bonus.key;
+                    addRate += this.GetItemAdd(itemId);
                 }
             }
             // When no bonus outlasts time, the segment runs to remainTime.
-            if (num4 == 0)
+            if (end == 0)
             {
-                num4 = this.info.remainTime;
+                end = this.info.remainTime;
             }
-            num2 = (uint)(num * (1f + (num3 / ((float)10000f))));
-            return new uint[] { time, num4, num2 };
+            rate = (uint)(baseRate * (1f + (addRate / ((float)10000f))));
+            return new uint[] { time, end, rate };
         }
     }
 }
