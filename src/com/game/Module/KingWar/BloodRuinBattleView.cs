@@ -62,36 +62,36 @@ namespace Com.Game.Module.KingWar
             UpdateState();     
         }
 
-        private bool flag1 = false;
-        private bool flag2 = false;
-        private bool flag3 = false;
+        private bool star1Lit = false;
+        private bool star2Lit = false;
+        private bool star3Lit = false;
         
         private void UpdateState()
         {
-            bool state = !AppMap.Instance.me.IsDie;
+            bool aliveGoalMet = !AppMap.Instance.me.IsDie;
             ulong hp = AppMap.Instance.me.CurHp;
-            ulong hp2 = AppMap.Instance.me.MaxHp;
+            ulong maxHp = AppMap.Instance.me.MaxHp;
             // Lost HP not exceeding current HP means at least half remains. Example: max 1000 and
             // current 500 gives 500 <= 500, so the goal is kept; current 499 fails it.
-            bool state2 = hp2 - hp <= hp;
-            bool state3 = MapMode.PassTime <= 12;
+            bool hpGoalMet = maxHp - hp <= hp;
+            bool timeGoalMet = MapMode.PassTime <= 12;
 
             // Sprites are touched only when a goal's state changes.
-            if (state != flag1)
+            if (aliveGoalMet != star1Lit)
             {
-                flag1 = state;
-                UpdateItemState(flag1, star1, label1);
+                star1Lit = aliveGoalMet;
+                UpdateItemState(star1Lit, star1, label1);
             }
-            if (state2 != flag2)
+            if (hpGoalMet != star2Lit)
             {
-                flag2 = state2;
-                UpdateItemState(flag2, star2, label2);
+                star2Lit = hpGoalMet;
+                UpdateItemState(star2Lit, star2, label2);
             }
 
-            if (state3 != flag3)
+            if (timeGoalMet != star3Lit)
             {
-                flag3 = state3;
-                UpdateItemState(flag3, star3, label3);
+                star3Lit = timeGoalMet;
+                UpdateItemState(star3Lit, star3, label3);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Com.Game.Module.KingWar
         {
             if (MapParser.Instance.IsBloodRuin)
             {
-                flag1 = flag2 = flag3 = true;
+                star1Lit = star2Lit = star3Lit = true;
                 stop = false;
                 InitState();
                 battle.CloseTopView(false);
