@@ -608,11 +608,11 @@ namespace com.game.module.Achievement{
 		private void updateType()
 		{
 			listType =BaseDataMgr.instance.GetDataListByType<SysAchievementTypeVo>();
-			int num1 = listType.Count;
+			int typeCount = listType.Count;
 			// One child of itemKindView is not a type row, hence the -1 and the i+1 indexing
 			// below.
-			int num2 = tfTypes.childCount-1 ;
-			int childToAdd = num2 - num1;
+			int typeRowCount = tfTypes.childCount-1 ;
+			int childToAdd = typeRowCount - typeCount;
 			GameObject itemKindViewCopy = tfTypes.GetChild(1).gameObject;
 		
 			for (; childToAdd < 0; childToAdd++)
@@ -624,10 +624,10 @@ namespace com.game.module.Achievement{
 			
 			for (; childToAdd > 0; childToAdd--)
 			{
-				tfTypes.GetChild(num1 + childToAdd).gameObject.SetActive(false);
+				tfTypes.GetChild(typeCount + childToAdd).gameObject.SetActive(false);
 			}
 			
-			for (int i = 0; i < num1; i++)
+			for (int i = 0; i < typeCount; i++)
 			{
 				setTypeInfo(tfTypes.GetChild(i + 1), i);
 				itemCreat.itemList.Add(tfTypes.GetChild(i + 1).gameObject);
@@ -796,9 +796,9 @@ namespace com.game.module.Achievement{
 			// A null dic hides every sub-type row while leaving the container active.
 			int childrenToAdd = (dic == null) ? 0 : dic.Count;
 			
-			int num1 = tfSubTypes.childCount;
+			int childCount = tfSubTypes.childCount;
 			
-			int maxNum = childrenToAdd > num1 ? childrenToAdd : num1;
+			int maxNum = childrenToAdd > childCount ? childrenToAdd : childCount;
 			
 			// Child 0 is the clone template, so the container must keep at least one child.
 			GameObject itemKindViewCopy = tfSubTypes.GetChild(0).gameObject;
@@ -809,7 +809,7 @@ namespace com.game.module.Achievement{
 				{
 					tfSubTypes.GetChild(i).gameObject.SetActive(false);
 				}
-				else if (i+1 <= childrenToAdd && i+1 > num1)
+				else if (i+1 <= childrenToAdd && i+1 > childCount)
 				{
 					GameObject temp = NGUITools.AddChild(tfSubTypes.gameObject, itemKindViewCopy);
 					// TypeListNew comes from the GetSubtypeData call that produced dic, in the
@@ -826,9 +826,9 @@ namespace com.game.module.Achievement{
 		
 		private void resetTypeState()
 		{
-			int num1 = tfTypes.childCount;
+			int childCount = tfTypes.childCount;
 			
-			for (int i = 0; i < num1; i++)
+			for (int i = 0; i < childCount; i++)
 			{
 				GameObject objChild = tfTypes.GetChild(i).gameObject;
 				
