@@ -687,13 +687,13 @@ namespace com.game.module.main
                     }
                     if (addCount > 0L)
                     {
-                        string str2 = VoUtils.GetStringValue(addCount);
-                        string str3 = string.Empty;
-                        for (int j = 0; j < str2.Length; j++)
+                        string addStringValue = VoUtils.GetStringValue(addCount);
+                        string addText = string.Empty;
+                        for (int j = 0; j < addStringValue.Length; j++)
                         {
-                            str3 = str3 + "huixue_" + str2[j];
+                            addText = addText + "huixue_" + addStringValue[j];
                         }
-                        numLabel.text = string.Format("{0} \n huixue_+{1}", text, str3);
+                        numLabel.text = string.Format("{0} \n huixue_+{1}", text, addText);
                     }
                     else
                     {
@@ -716,10 +716,10 @@ namespace com.game.module.main
                 NGUITools.SetLayer(go, LayerMask.NameToLayer("TopUI"));
                 NGUITools.AddMissingComponent<UIPanel>(go).depth = 0xdbba0;
                 go.SetActive(true);
-                // num3 is the digit count minus 3 and widens the background by 5 per extra digit.
+                // extraChars is the digit count minus 3 and widens the background by 5 per extra digit.
                 // For example, 12345 gives 2, a background width of 187 + 10 = 197, and the icon
                 // at x = -10. A one-digit count gives -2, which narrows the background to 177.
-                int num3 = tcount.ToString().Length - 3;
+                int extraChars = tcount.ToString().Length - 3;
                 UILabel numLabel = NGUITools.FindInChild<UILabel>(go, "container/icon/num");
                 if (tgoodsId == 0xdbba0L)
                 {
@@ -727,8 +727,8 @@ namespace com.game.module.main
                     {
                         numLabel.text = string.Format("{0}  (+{1})", tcount, addCount);
                         // The "(+n)" suffix adds about length + 3 characters. For example, 12345
-                        // with a bonus gives num3 = 2 + 5 + 3 = 10, so the width is 237.
-                        num3 += tcount.ToString().Length + 3;
+                        // with a bonus gives extraChars = 2 + 5 + 3 = 10, so the width is 237.
+                        extraChars += tcount.ToString().Length + 3;
                     }
                     else
                     {
@@ -793,8 +793,8 @@ namespace com.game.module.main
                 {
                     NGUITools.FindInChild<UISprite>(go, "container/icon").spriteName = string.Empty;
                 }
-                NGUITools.FindInChild<UISprite>(go, "container/bg").SetDimensions(0xbb + (5 * num3), 0x30);
-                NGUITools.FindChild(go, "container/icon").transform.localPosition = new Vector3((float) (-5 * num3), 0f, 0f);
+                NGUITools.FindInChild<UISprite>(go, "container/bg").SetDimensions(0xbb + (5 * extraChars), 0x30);
+                NGUITools.FindChild(go, "container/icon").transform.localPosition = new Vector3((float) (-5 * extraChars), 0f, 0f);
                 vp_Timer.In(1.6f, delegate {
                     if (go)
                     {
