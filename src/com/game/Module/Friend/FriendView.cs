@@ -1463,20 +1463,20 @@ namespace Com.Game.Module.Friend
             // height of 400, everything moves up 160.
             if (magTotalHeight - MsgPannel.clipRange.w > 0f)
             {
-                float num4;
-                num4 = num4 = magTotalHeight - MsgPannel.clipRange.w;
+                float overflow;
+                overflow = overflow = magTotalHeight - MsgPannel.clipRange.w;
                 // When appending, the shift is capped at one row so earlier rows move up by
                 // exactly the new row's height.
-                if (isAddOne && num4 > h)
+                if (isAddOne && overflow > h)
                 {
-                    num4 = h;
+                    overflow = h;
                 }
-                nextPosY += num4;
+                nextPosY += overflow;
                 for (int index = 0; index < MsgPannel.transform.childCount; ++index)
                 {
                     Transform childTrans = MsgPannel.transform.GetChild(index);
                     Vector3 localPosition = childTrans.localPosition;
-                    localPosition.y += num4;
+                    localPosition.y += overflow;
                     childTrans.localPosition = localPosition;
                 }
                 chatScrollView.enabled = true;
