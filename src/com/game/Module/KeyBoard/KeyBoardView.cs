@@ -12,7 +12,7 @@ namespace Com.Game.Module.KeyBoard {
 		private string numstr;
 		private string originalNum;
 		private GameObject parentMode;
-		private Vector3 vector3;
+		private Vector3 padPosition;
 		private OnKeyBoard UpdateInfo;
 
 		public override string url
@@ -32,7 +32,7 @@ namespace Com.Game.Module.KeyBoard {
 
 		protected override void Init() {
 			gameObject.transform.SetParent(parentMode.transform);
-			gameObject.transform.localPosition = vector3;
+			gameObject.transform.localPosition = padPosition;
 			gameObject.transform.localScale = Vector3.one; 
 
 			FindInChild<UIWidgetContainer>("mask").onClick = delegate { 
@@ -118,14 +118,14 @@ namespace Com.Game.Module.KeyBoard {
 		}
 
 		/// <summary>
-		/// Must run before the base OpenView, because Init reads parentMode and vector3 to place
+		/// Must run before the base OpenView, because Init reads parentMode and padPosition to place
 		/// the pad.
 		/// </summary>
 		public void OpenView(string num, GameObject parent, Vector3 vec, OnKeyBoard callBack) {
 			numstr = string.Empty;
 			originalNum = num;
 			parentMode = parent;
-			vector3 = vec;
+			padPosition = vec;
 			UpdateInfo = callBack;
 			OpenView();
 		}
