@@ -150,11 +150,11 @@ namespace Com.Game.Module.Exchange
                     break;
                 }
             }
-            for (int num1 = 0; num1 < this.ActExchanges.Count; num1++)
+            for (int i = 0; i < this.ActExchanges.Count; i++)
             {
-                if (this.ActExchanges[num1].id == id)
+                if (this.ActExchanges[i].id == id)
                 {
-                    PExchange exchange = this.ActExchanges[num1];
+                    PExchange exchange = this.ActExchanges[i];
                     exchange.count = (ushort) (exchange.count - num);
                 }
             }
