@@ -578,27 +578,27 @@ namespace Com.Game.Module.Copy
         {
             CopyBoxAwardStatus status = CopyBoxAwardStatus.NotEnough;
             List<CopyBoxAwardStatus> starAwardStatusList = Singleton<CopyPointMode>.Instance.getStarAwardStatusList(copyId);
-            int num = 0;
-            int num2 = 0;
+            int claimedCount = 0;
+            int claimableCount = 0;
             for (int i = 0; i < starAwardStatusList.Count; i++)
             {
                 if (starAwardStatusList[i] == CopyBoxAwardStatus.Get)
                 {
-                    num++;
+                    claimedCount++;
                 }
                 else if (starAwardStatusList[i] == CopyBoxAwardStatus.Enough)
                 {
-                    num2++;
+                    claimableCount++;
                 }
             }
             // Get means all three star chests are claimed. Otherwise any claimable chest gives
             // Enough, and an empty list gives NotEnough. For example, [Get, Enough, NotEnough]
             // gives Enough.
-            if (num == 3)
+            if (claimedCount == 3)
             {
                 status = CopyBoxAwardStatus.Get;
             }
-            else if (num2 > 0)
+            else if (claimableCount > 0)
             {
                 status = CopyBoxAwardStatus.Enough;
             }
