@@ -833,7 +833,7 @@ namespace Com.Game.Module.BOSS
             {
                 uint effectId = 30048;
                 string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
                     effect = NGUITools.FindChild(parentObj, "effect");
                     if (effect != null)
@@ -841,9 +841,9 @@ namespace Com.Game.Module.BOSS
                         effect.SetActive(false);
                         GameObject.Destroy(effect);
                     }
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
-                        GameObject eff = GameObject.Instantiate(obj1) as GameObject;
+                        GameObject eff = GameObject.Instantiate(prefab) as GameObject;
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         eff.name = "effect";

@@ -224,7 +224,7 @@ namespace com.game.module.GiftSevenDay
             {
 
                 string url = UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
                     // The load is asynchronous, so the view may have closed or another call may
                     // have created "r_effect" in the meantime. The check is repeated before
@@ -236,9 +236,9 @@ namespace com.game.module.GiftSevenDay
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (prefab != null)
                     {
-                        eff = GameObject.Instantiate(obj1) as GameObject;
+                        eff = GameObject.Instantiate(prefab) as GameObject;
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         // Local scale is saved first so it can be restored after reparenting under

@@ -414,7 +414,7 @@ namespace com.game.module.GitCornucopia
             else if (showEffect)
             {
                 string url = com.game.utils.UrlUtils.GetUIEffectUrl("30054");
-                AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject obj1)
+                AssetManager.Instance.LoadAsset<GameObject>(url, delegate(GameObject prefab)
                 {
                     if (!IsOpened)
                     {
@@ -427,9 +427,9 @@ namespace com.game.module.GitCornucopia
                     {
                         eff.SetActive(showEffect);
                     }
-                    else if (obj1 != null)
+                    else if (prefab != null)
                     {
-                        eff = GameObject.Instantiate(obj1) as GameObject;
+                        eff = GameObject.Instantiate(prefab) as GameObject;
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         // Setting the parent keeps world scale and changes local scale, so the

@@ -570,9 +570,9 @@ namespace com.game.module.Mall
                 {
                     string url = UrlUtils.GetUIEffectUrl(effectID);
                     AssetManager.Instance.LoadAsset<GameObject>(url,
-                        obj1 =>
+                        prefab =>
                         {
-                            if (IsOpened && obj1 != null)
+                            if (IsOpened && prefab != null)
                             {
                                 // Loads can overlap when tiers are switched quickly, so the effect
                                 // is checked again here to keep a single "effect" child.
@@ -583,7 +583,7 @@ namespace com.game.module.Mall
                                     effect = null;
                                 }
 
-                                GameObject clone = GameObject.Instantiate(obj1) as GameObject;
+                                GameObject clone = GameObject.Instantiate(prefab) as GameObject;
                                 CommonEffectControler.DoGameObject(clone, url);
                                 // The glow takes its layer from this view's layer: NGUI maps to
                                 // Viewport, anything else to TopUI.

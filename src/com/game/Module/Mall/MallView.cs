@@ -477,7 +477,7 @@ namespace com.game.module.Mall
 			if (plGoods.effect > 0)
 			{
 				string url = UrlUtils.GetUIEffectUrl(plGoods.effect.ToString());
-				AssetManager.Instance.LoadAsset <UnityEngine.GameObject >(url, (UnityEngine.GameObject obj1) =>
+				AssetManager.Instance.LoadAsset <UnityEngine.GameObject >(url, (UnityEngine.GameObject prefab) =>
 				{
 					// The load finishes later and the row may have been rebuilt meanwhile. The
 					// effect is therefore removed again so that only one effect stays on the icon.
@@ -493,9 +493,9 @@ namespace com.game.module.Mall
 						GameObject.Destroy(effect);
 						effect = null;
 					}
-					if (obj1 != null)
+					if (prefab != null)
 					{
-						GameObject bj = (GameObject)GameObject.Instantiate(obj1);
+						GameObject bj = (GameObject)GameObject.Instantiate(prefab);
 						CommonEffectControler.DoGameObject(bj, url);
 						bj.SetActive(false);
 						bj.name = "effect";

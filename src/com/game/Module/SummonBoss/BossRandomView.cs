@@ -773,7 +773,7 @@ namespace Com.Game.Module.SummonBoss
                 uint effectId = 30048;
                 string url = UrlUtils.GetUIEffectUrl(effectId.ToString());
 
-                AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+                AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
                 {
                     
                     // Any existing "effect" child is destroyed before the new one is attached, so
@@ -784,10 +784,10 @@ namespace Com.Game.Module.SummonBoss
                         effect.SetActive(false);
                         GameObject.Destroy(effect);
                     }
-                    if (obj1 != null)
+                    if (prefab != null)
                     {
                       
-                        GameObject go = GameObject.Instantiate(obj1) as GameObject;
+                        GameObject go = GameObject.Instantiate(prefab) as GameObject;
                       
                         CommonEffectControler.DoGameObject(go, url);
                         // The instance is kept inactive until it is placed under its parent, then

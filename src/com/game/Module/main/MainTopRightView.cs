@@ -2057,11 +2057,11 @@ namespace com.game.module.main
             }
             string url = UrlUtils.GetUIEffectUrl("30060");
             bLoadingEffect = true;
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
             {
                 bLoadingEffect = false;
 
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     // The child is looked up again in the callback because the button may have
                     // gained an effect while loading. Destroying it first keeps only one child
@@ -2072,7 +2072,7 @@ namespace com.game.module.main
                         GameObject.Destroy(effect);
                         effect = null;
                     }
-                    GameObject go = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                    GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
                     CommonEffectControler.DoGameObject(go, url);
 
                     // The effect takes the layer matching this view's camera: "Viewport" under an
@@ -2869,9 +2869,9 @@ namespace com.game.module.main
             // Unlike ShowFirstPayEffect, there is no pending-load guard here, so repeated calls
             // can start several loads. Each callback removes the previous effect child before
             // adding its own.
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
             {
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     effect = NGUITools.FindChild(btn.gameObject, "effect");
                     
@@ -2880,7 +2880,7 @@ namespace com.game.module.main
                         GameObject.Destroy(effect);
                         effect = null;
                     }
-                    GameObject go = UnityEngine.Object.Instantiate(obj1) as GameObject;
+                    GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
                     CommonEffectControler.DoGameObject(go, url);
 
                     switch (LayerMask.LayerToName(gameObject.layer))

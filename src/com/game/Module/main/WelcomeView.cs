@@ -122,7 +122,7 @@ namespace com.game.module.main
         void loadEffect(GameObject parent, string effectId)
         {
             string url = UrlUtils.GetUIEffectUrl(effectId);
-            AssetManager.Instance.LoadAsset<GameObject>(url, (obj1) =>
+            AssetManager.Instance.LoadAsset<GameObject>(url, (prefab) =>
             {
                 // A destroyed parent compares equal to null in Unity, so a load that finishes
                 // after the view is gone does nothing.
@@ -131,7 +131,7 @@ namespace com.game.module.main
                     return;
                 }
 
-                if (obj1 != null)
+                if (prefab != null)
                 {
                     // An effect left from an earlier open is removed so copies do not stack. The
                     // effect is named after its id below so this lookup finds it.
@@ -142,7 +142,7 @@ namespace com.game.module.main
                         effectGo = null;
                     }
 
-                    GameObject effect = GameObject.Instantiate(obj1) as GameObject;
+                    GameObject effect = GameObject.Instantiate(prefab) as GameObject;
 
                     CommonEffectControler.DoGameObject(effect, url);
 
