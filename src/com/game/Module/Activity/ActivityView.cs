@@ -1055,12 +1055,12 @@ namespace Com.Game.Module.Activity
                         // rewards are not shown.
                         for (int i = 0; i < reward.Count && i < 4; i++)
                         {
-                            ItemContainer item2 = NGUITools.FindChild(gameObject, "right_hp/" + i).AddComponent<ItemContainer>();
-                            item2.initContainer();
-                            item2.setGoods(reward[i].id, 0, true);
-                            item2.setItemCount(reward[i].count, true, false, false);
-                            item2.SetBind(reward[i].bind);
-                            item2.updateGoodsSprite();
+                            ItemContainer rewardItem = NGUITools.FindChild(gameObject, "right_hp/" + i).AddComponent<ItemContainer>();
+                            rewardItem.initContainer();
+                            rewardItem.setGoods(reward[i].id, 0, true);
+                            rewardItem.setItemCount(reward[i].count, true, false, false);
+                            rewardItem.SetBind(reward[i].bind);
+                            rewardItem.updateGoodsSprite();
                         }
 
                         // States 0 and 1 show the tab and page with different button text. Any

@@ -166,8 +166,8 @@ namespace com.game.module.Activity
                 shownews_words[i] = new string[Temp.Length][];
                 for (int j = 0; j < Temp.Length; j++)
                 {
-                    string[] array8 = Temp[j].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                    shownews_words[i][j] = array8;
+                    string[] words = Temp[j].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                    shownews_words[i][j] = words;
                 }
             }
         }

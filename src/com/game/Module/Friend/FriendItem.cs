@@ -134,8 +134,8 @@ namespace Com.Game.Module.Friend
                         }
                         else
                         {
-                            string str2 = string.Format(LanguageManager.GetWord("PrivateChatView_1000"), VoUtils.GetStringValue(this.data.fightpoint));
-                            label4.text = str2;
+                            string fightPointText = string.Format(LanguageManager.GetWord("PrivateChatView_1000"), VoUtils.GetStringValue(this.data.fightpoint));
+                            label4.text = fightPointText;
                         }
                         break;
                     }

@@ -127,12 +127,12 @@ namespace Com.Game.Module.LordTreasure
             // at 90 degrees.
             for (int i = 1; i <= ITEM_NUM; i++)
             {
-                var item = NGUITools.FindChild(itemC, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
-                var item2 = NGUITools.FindChild(itemL, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
-                var item3 = NGUITools.FindChild(itemR, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
-                item.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
-                item2.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
-                item3.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
+                var centerItem = NGUITools.FindChild(itemC, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+                var leftItem = NGUITools.FindChild(itemL, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+                var rightItem = NGUITools.FindChild(itemR, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+                centerItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
+                leftItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
+                rightItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
             }
 
             grid = FindInChild<UIGrid>("LordTreasure/left/PreciousReward/grid");

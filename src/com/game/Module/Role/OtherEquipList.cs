@@ -547,10 +547,10 @@ namespace Com.Game.Module.Role
                 pzk.depth = 1004;
                 pzk.SetDimensions(70, 70);
 
-                UISprite item1 = NGUITools.FindInChild<UISprite>(item.gameObject, "jiantou");
-                if (item1 != null)
+                UISprite arrow = NGUITools.FindInChild<UISprite>(item.gameObject, "jiantou");
+                if (arrow != null)
                 {
-                    NGUITools.SetActive(item1, false);
+                    NGUITools.SetActive(arrow, false);
                 }
             }
         }

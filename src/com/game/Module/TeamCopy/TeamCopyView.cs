@@ -388,8 +388,8 @@ namespace Com.Game.Module.TeamCopy
                         TeamCopyItem item = _itemList.itemList[i].GetComponent<TeamCopyItem>();
                         if (item.IsOpen)
                         {
-                            TeamCopyItem item2 = _itemList.itemList[0].GetComponent<TeamCopyItem>();
-                            ChangeSelectItem(item2);
+                            TeamCopyItem firstItem = _itemList.itemList[0].GetComponent<TeamCopyItem>();
+                            ChangeSelectItem(firstItem);
                             break;
                         }
                     }
