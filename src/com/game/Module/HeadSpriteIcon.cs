@@ -338,18 +338,18 @@ namespace com.game.module.main
 		{
 			if (code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_IMAGE)
 			{
-				string text = (string)param;
+				string roleIdText = (string)param;
 				// param carries the role id as a decimal string; ulong.Parse throws on anything
 				// else.
-				if (ulong.Parse(text) == roleID)
+				if (ulong.Parse(roleIdText) == roleID)
 				{
-					SetFilePath(Singleton<RoleMode>.Instance.GetAvatarImageFilePath(text));
+					SetFilePath(Singleton<RoleMode>.Instance.GetAvatarImageFilePath(roleIdText));
 				}
 			}
 			else if (code == Singleton<RoleMode>.Instance.UPDATE_AVATAR_DELETE)
 			{
-				string text2 = (string)param;
-				if (ulong.Parse(text2) == roleID)
+				string roleIdText = (string)param;
+				if (ulong.Parse(roleIdText) == roleID)
 				{
 					ShowNormalAvatar();
 				}
