@@ -51,8 +51,8 @@ namespace com.game.module.ResourceFight
             else
             {
                 TweenUtils.AddTweenAlphaComponent(gameObject, 1f, 0f, 0.5f, true);
-                Vector3 vector2 = base.gameObject.transform.localPosition;
-                TweenUtils.AddTweenPositionComponent(gameObject, new Vector3(-293.2f, vector2.y, vector2.z), new Vector3(-595f, vector2.y, vector2.z), 0.5f, true, UITweener.Method.EaseIn);
+                Vector3 localPosition = base.gameObject.transform.localPosition;
+                TweenUtils.AddTweenPositionComponent(gameObject, new Vector3(-293.2f, localPosition.y, localPosition.z), new Vector3(-595f, localPosition.y, localPosition.z), 0.5f, true, UITweener.Method.EaseIn);
             }
         }
 

@@ -138,9 +138,9 @@ namespace com.game.module.main
 					activityButtons[j].gameObject.name = text;
 					// Three per row: x = -90 + 80·col, y = 88.5 - 100·row. For example, index 4 is
 					// col 1, row 1, giving (-10, -11.5).
-					int num = j % 3;
-					int num2 = j / 3;
-					activityButtons[j].gameObject.transform.localPosition = new Vector3(-90f + num * 80, 88.5f - num2 * 100, 0f);
+					int col = j % 3;
+					int row = j / 3;
+					activityButtons[j].gameObject.transform.localPosition = new Vector3(-90f + col * 80, 88.5f - row * 100, 0f);
 					Singleton<MainView>.Instance.SetFuncIcon(activityButtons[j], bgImages[text] + "_2", bgImages[text] + "_1", nameImages[text]);
 				}
 				else
