@@ -1757,9 +1757,9 @@ namespace com.game
                     scale.y = float.Parse(floats[7]);
                     scale.z = float.Parse(floats[8]);
 
-                    GameObject tt = GameObject.Instantiate(obj) as GameObject;
-                    CommonEffectControler.DoGameObject(tt, effectId);
-                    tt.SetActive(false);
+                    GameObject effect = GameObject.Instantiate(obj) as GameObject;
+                    CommonEffectControler.DoGameObject(effect, effectId);
+                    effect.SetActive(false);
                     Transform pt = FarLayer1;
                     // Group 1 parents the effect to the mid layer and group 9 to the bg (camera)
                     // layer. Any other value, or no group at all, uses the far layer.
@@ -1775,18 +1775,18 @@ namespace com.game
                             pt = CameraTransform;
                         }
                     }
-                    tt.transform.parent = pt;
-                    tt.transform.localPosition = pos;
-                    tt.transform.localEulerAngles = rotation;
-                    tt.transform.localScale = scale;
+                    effect.transform.parent = pt;
+                    effect.transform.localPosition = pos;
+                    effect.transform.localEulerAngles = rotation;
+                    effect.transform.localScale = scale;
                     if (sceneEffectList == null)
                     {
                         sceneEffectList = new List<GameObject>();
                     }
-                    sceneEffectList.Add(tt);
+                    sceneEffectList.Add(effect);
                     // New effects follow the current screen setting: they are hidden while
                     // mapEffectScreenState is true.
-                    tt.SetActive(!mapEffectScreenState);
+                    effect.SetActive(!mapEffectScreenState);
 
 
                 }, null, true);

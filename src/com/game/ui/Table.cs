@@ -10,9 +10,9 @@ namespace com.game.ui
         /// </summary>
         public static int SortByName(Transform a, Transform b)
         {
-            int aa = System.Convert.ToInt32(a.name);
-            int bb = System.Convert.ToInt32(b.name);
-            return aa.CompareTo(bb);
+            int aIndex = System.Convert.ToInt32(a.name);
+            int bIndex = System.Convert.ToInt32(b.name);
+            return aIndex.CompareTo(bIndex);
         }
     }
 }

@@ -109,8 +109,8 @@ namespace Com.Game.Module.BOSS
                     {
                         this.effect = o;
                         this.effect.GetComponent<EffectControler>().SetLoop(true);
-                        UISprite ss = NGUITools.FindInChild<UISprite>(this.gameObject, "btn/effectContainer");
-                        effect.transform.parent = ss.transform;
+                        UISprite effectContainer = NGUITools.FindInChild<UISprite>(this.gameObject, "btn/effectContainer");
+                        effect.transform.parent = effectContainer.transform;
                         effect.transform.localPosition = new Vector3(0, 0);
                         effect.SetLayer(LayerMask.NameToLayer("TopUI"));
                     }

@@ -117,8 +117,8 @@ namespace com.game.module.Community
 		}
         private void OnShare(GameObject go)
         {
-            string gg = "你要在哪个聊天频道分享?";
-            ConfirmMgr.Instance.ShowCommonAlert(gg, ConfirmCommands.SELECT_ONE,
+            string question = "你要在哪个聊天频道分享?";
+            ConfirmMgr.Instance.ShowCommonAlert(question, ConfirmCommands.SELECT_ONE,
                     () =>
                     {
                         Singleton<CommunityControl>.Instance.Share(ChatType.World, zoneMoment.id);

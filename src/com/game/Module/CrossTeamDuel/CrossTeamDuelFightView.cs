@@ -190,10 +190,10 @@ namespace com.game.module.CrossTeamDuel
             if (time < 0)
                 time = 0;
             int m = time / 60;
-            string aa = m < 10 ? "0" + m : m + "";
+            string minText = m < 10 ? "0" + m : m + "";
             int s = time % 60;
-            string bb = s < 10 ? "0" + s : s + "";
-            this.remainTimeLabel.text = aa + ":" + bb;
+            string secText = s < 10 ? "0" + s : s + "";
+            this.remainTimeLabel.text = minText + ":" + secText;
         }
 
 

@@ -105,10 +105,10 @@ namespace com.game.module.Mall
 		{
 			// Quantities ending in 1 to 3 round up to the next multiple of 10; others add 10. For
 			// example, 3 becomes 10, 5 becomes 15, and 10 becomes 20.
-			int ss = BuyNum % 10;
-			if (ss>0 && ss < 4)
+			int lastDigit = BuyNum % 10;
+			if (lastDigit>0 && lastDigit < 4)
 			{
-				BuyNum += (10 - ss);
+				BuyNum += (10 - lastDigit);
 			}
 			else
 			{

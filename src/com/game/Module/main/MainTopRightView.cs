@@ -2258,9 +2258,9 @@ namespace com.game.module.main
             modifyButtonList(true, btn_GratiaGiftShop, !Singleton<GratiaGiftShopMode>.Instance.IsOpen, false);
             modifyButtonList(true, btn_LordTreasure, !Singleton<LordTreasureMode>.Instance.IsOpen, false);
             resetGodnessTime();
-            bool tt = GameConfig.QQInviteFriend;
-            int ikk = GetQQInviteLocalValue();//获得本地当天是否还提示
-            modifyButtonList(true, btnQQInvite, !tt || ikk == 1, false);
+            bool qqInviteOn = GameConfig.QQInviteFriend;
+            int qqInviteLocalValue = GetQQInviteLocalValue();//获得本地当天是否还提示
+            modifyButtonList(true, btnQQInvite, !qqInviteOn || qqInviteLocalValue == 1, false);
             modifyButtonList(true, btn_compete, !Singleton<ActivityMode>.Instance.CheckRankOpenState() && (
                         Singleton<NewServerActivityMode>.Instance.IsOutTime(485) ||
                             !OpenLevelLimitManager.CheckOpenState(485, false)), false); //登顶竞技与开服庆典同开服时间，所以合并在一起做判断
