@@ -111,11 +111,11 @@ namespace com.game.module.main
 		private void setItems(List<string> FuncNames, Dictionary<string, string> bgImages, Dictionary<string, string> nameImages)
 		{
 			OpenView();
-			int count = activityButtons.Count;
-			int count2 = FuncNames.Count;
+			int buttonCount = activityButtons.Count;
+			int funcCount = FuncNames.Count;
 			// Only the shortfall is cloned. The pool never shrinks, and surplus buttons are hidden
 			// below.
-			for (int i = 0; i < count2 - count; i++)
+			for (int i = 0; i < funcCount - buttonCount; i++)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate(btnObj);
 				gameObject.gameObject.name = btnObj.gameObject.name;
@@ -130,7 +130,7 @@ namespace com.game.module.main
 			}
 			for (int j = 0; j < activityButtons.Count; j++)
 			{
-				if (j < count2)
+				if (j < funcCount)
 				{
 					string text = FuncNames[j];
 					activityButtons[j].SetActive(vis: true);
