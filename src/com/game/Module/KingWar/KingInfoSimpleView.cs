@@ -222,19 +222,19 @@ namespace Com.Game.Module.KingWar {
 					voList.Remove(vo);
 				}
 				for (var i = 0; i < voList.Count; i++) {
-					var vo1 = voList[i];
+					var friendVo = voList[i];
 					var items = NGUITools.FindChild(friend_grid.gameObject, i.ToString());
 					if (items == null) {
 						items = NGUITools.AddChild(friend_grid.gameObject, friend_ItemMode);
 						items.name = i.ToString();
 					}
 					items.SetActive(true);
-					NGUITools.FindInChild<UILabel>(items, "Label").text = vo1.name;
-					// vo1 is declared inside the loop, so each row's handler appoints its own
+					NGUITools.FindInChild<UILabel>(items, "Label").text = friendVo.name;
+					// friendVo is declared inside the loop, so each row's handler appoints its own
 					// friend.
 					items.GetComponent<Button>().onClick = o => {
-						ConfirmMgr.Instance.ShowCommonAlert(string.Format("是否任免{0}为公主 ", vo1.name), "OK_CANCEL", delegate {
-							KingWarControl.Instance.Send_155_2(vo1.roleId, 0);
+						ConfirmMgr.Instance.ShowCommonAlert(string.Format("是否任免{0}为公主 ", friendVo.name), "OK_CANCEL", delegate {
+							KingWarControl.Instance.Send_155_2(friendVo.roleId, 0);
 							FriendView.SetActive(false);
 						});
 					};

@@ -463,26 +463,26 @@ namespace com.game.module.Mall
                 timeLeft.SetActive(false);
                 return;
             }
-           int  time1 = endTimeStamp - ServerTime.Instance.Timestamp > 0 ? endTimeStamp - ServerTime.Instance.Timestamp : 0;
+           int  remainSeconds = endTimeStamp - ServerTime.Instance.Timestamp > 0 ? endTimeStamp - ServerTime.Instance.Timestamp : 0;
             // _timehour holds days and _timeminute holds hours. Only the two largest non-zero
             // units are shown. Example: 90061 s gives "剩1天1小时", and 3725 s gives "剩1小时2分".
-            int _timehour = time1 / 24 / 3600;
-            time1 -= _timehour * 3600 * 24;
-            int _timeminute = time1 / 3600;
+            int _timehour = remainSeconds / 24 / 3600;
+            remainSeconds -= _timehour * 3600 * 24;
+            int _timeminute = remainSeconds / 3600;
             if (_timehour != 0)
             {
                 labTimeLeft.text = "剩" + _timehour + "天" + _timeminute + "小时";
                 return;
             }
-            time1 -= _timeminute * 3600;
-            int _timesecond = time1 / 60;
+            remainSeconds -= _timeminute * 3600;
+            int _timesecond = remainSeconds / 60;
             if (_timeminute != 0)
             {
                 labTimeLeft.text = "剩" + _timeminute + "小时" + _timesecond + "分";
                 return;
             }
-            time1 -= _timesecond * 60;
-            int _timethird = time1;
+            remainSeconds -= _timesecond * 60;
+            int _timethird = remainSeconds;
             if (_timesecond != 0)
             {
                 labTimeLeft.text = "剩" + _timesecond + "分" + _timethird + "秒";

@@ -792,8 +792,8 @@ namespace com.u3d.bases.display.character
 				GameObject expCopyBar = Singleton<MainView>.Instance.FindChild("BattleView/expCopy/container/container/level");
                 // The monster's world position is mapped through the main camera's viewport into
                 // UI space. This is where the exp effect starts.
-                Vector3 vec2 = Singleton<MapControl>.Instance.MyCamera.UiCamera.ViewportToWorldPoint(Singleton<MapControl>.Instance.MyCamera.MainCamera.WorldToViewportPoint((this).transform.position));
-                EffectMgr.Instance.CreateUIEffect("10036", vec2, null, true, delegate (GameObject obj)
+                Vector3 effectStartPos = Singleton<MapControl>.Instance.MyCamera.UiCamera.ViewportToWorldPoint(Singleton<MapControl>.Instance.MyCamera.MainCamera.WorldToViewportPoint((this).transform.position));
+                EffectMgr.Instance.CreateUIEffect("10036", effectStartPos, null, true, delegate (GameObject obj)
                     {
                         if (obj)
                         {
