@@ -59,8 +59,7 @@ namespace com.game.module.copy
                     // the action waits.
                     DelayClearAction = delegate
                     {
-                        bool res = AppMap.Instance.SetAllMapPointVisible(true);
-                        if (!res)
+                        if (!AppMap.Instance.SetAllMapPointVisible(true))
                         {
                             Singleton<MapControl>.Instance.CreateMapPoint(MapParser.Instance.MapId);// 第一次不会红点，手动创建传送点
                         }

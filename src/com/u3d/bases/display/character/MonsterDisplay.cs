@@ -918,8 +918,7 @@ namespace com.u3d.bases.display.character
 				Vector3 zero = Vector3.zero;
 				zero.x = TileConstant.ToPiexls(mx);
 				zero.y = TileConstant.ToPiexls(my);
-                bool flag = AutoRoad.intance.MoveDislayToTarget(this, zero);
-				if (!flag)
+				if (!AutoRoad.intance.MoveDislayToTarget(this, zero))
 				{
 					SetPos(zero.x, zero.y);
 				}

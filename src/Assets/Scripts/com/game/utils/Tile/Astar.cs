@@ -421,8 +421,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 				if (!this.isClosed(new_column, new_row))
 				{
 					node = this.grid.getNode(new_row, new_column);
-					bool flag = node != null;
-					if (flag)
+					if (node != null)
 					{
 						arounds.Add(node);
 						node.State = (byte)0;
@@ -435,8 +434,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 				if (!this.isClosed(new_column, new_row))
 				{
 					node = this.grid.getNode(new_row, new_column);
-					bool flag = node != null;
-					if (flag)
+					if (node != null)
 					{
 						arounds.Add(node);
 						node.State = (byte)0;
@@ -449,8 +447,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 				if (!this.isClosed(new_column, new_row))
 				{
 					node = this.grid.getNode(new_row, new_column);
-					bool flag = node != null;
-					if (flag)
+					if (node != null)
 					{
 						arounds.Add(node);
 						node.State = (byte)0;
@@ -463,8 +460,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 				if (!this.isClosed(new_column, new_row))
 				{
 					node = this.grid.getNode(new_row, new_column);
-					bool flag = node != null;
-					if (flag)
+					if (node != null)
 					{
 						arounds.Add(node);
 						node.State = (byte)0;
