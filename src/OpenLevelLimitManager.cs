@@ -99,8 +99,7 @@ public class OpenLevelLimitManager : MonoBehaviour
         // Ids 414 and 430 skip the table and depend only on job state.
         if (id == 414)
         {
-            bool re = Singleton<SubJobSkillModel>.Instance.IsChangeJob;
-            if (re)
+            if (Singleton<SubJobSkillModel>.Instance.IsChangeJob)
             {
                 return true;
             }
@@ -113,8 +112,7 @@ public class OpenLevelLimitManager : MonoBehaviour
         }
         else if (id == 430)
         {
-            bool re = Singleton<ChangeJobTaskModel>.Instance.IsChangeJobState;
-            if (re)
+            if (Singleton<ChangeJobTaskModel>.Instance.IsChangeJobState)
             {
                 return true;
             }

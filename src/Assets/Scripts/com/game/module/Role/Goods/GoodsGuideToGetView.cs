@@ -230,8 +230,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             SysGuideProduct vo = BaseDataMgr.instance.GetDataById<SysGuideProduct>(goodsId);
             if (vo != null)
             {
-                string value = vo.guide_to;
-                List<int[]> info = new List<int[]>(StringUtils.GetArrayStringToInt2(value));
+                List<int[]> info = new List<int[]>(StringUtils.GetArrayStringToInt2(vo.guide_to));
                 int len, i;
                 len = info.Count;
                 for (i = 0; i < len; i++)
@@ -378,8 +377,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             // The time check applies only to sources that appear in activityList.
             if (tmp != null)
             {
-                var ret = ExperienceMode.CheckTime((int) tmp.actId);
-                if (!ret)
+                if (!ExperienceMode.CheckTime((int) tmp.actId))
                 {
                     MessageManager.Show("活动未开启");
                     return;
