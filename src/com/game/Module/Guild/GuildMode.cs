@@ -1542,8 +1542,7 @@ namespace Com.Game.Module.Guild
             var goodsName = GoodsConst.IsEquip(storageLog.itemId) ? BaseDataMgr.instance.getEquipVo(storageLog.itemId).name
                                                                   : BaseDataMgr.instance.GetDataById<SysItemVo>(storageLog.itemId).name;
             goodsName = storageLog.itemNum > 1 ? goodsName + string.Format("*{0}", storageLog.itemNum) : goodsName;
-            var result = string.Format(LanguageManager.GetWord("GuildStorageLog"), time, storageLog.roleName, action, goodsName);
-            return result;
+            return string.Format(LanguageManager.GetWord("GuildStorageLog"), time, storageLog.roleName, action, goodsName);
         }
 
         private string GetActionName(uint type)

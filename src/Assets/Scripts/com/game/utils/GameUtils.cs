@@ -373,8 +373,7 @@ namespace Assets.Scripts.com.game.utils
             {
                 return null;
             }
-            var str = url.Substring(slashIndex + 1, dotIndex-slashIndex-1);
-            return str;
+            return url.Substring(slashIndex + 1, dotIndex-slashIndex-1);
         }
 
         /// <summary>

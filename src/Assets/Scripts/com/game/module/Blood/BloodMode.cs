@@ -460,8 +460,7 @@ namespace Assets.Scripts.com.game.module.Blood {
         {
             if (this.posseseedSoulList == null)
                 return false;
-            bool b = this.posseseedSoulList.Contains(bloodId);
-            return b;
+            return this.posseseedSoulList.Contains(bloodId);
         }
 
         /// <summary>
