@@ -331,8 +331,7 @@ namespace com.game.vo
         {
             get
             {
-                var ret = GetAttrValueById(PropertyConst.hp);
-                return ret;
+                return GetAttrValueById(PropertyConst.hp);
             }
             set { SetAttrById(PropertyConst.hp, value); }
         }
@@ -1193,8 +1192,7 @@ namespace com.game.vo
         /// </summary>
         public bool IsCollecting()
         {
-            var bl = (StateFlag & (1u << 7)) != 0;
-            return bl;
+            return (StateFlag & (1u << 7)) != 0;
         }
 
         /// <summary>

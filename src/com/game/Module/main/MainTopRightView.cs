@@ -3105,8 +3105,7 @@ namespace com.game.module.main
                 return false;
             }
 
-            var result = _openedButtonsTop.IndexOf(btn) == -1 ? false : true;
-            return result;
+            return _openedButtonsTop.IndexOf(btn) == -1 ? false : true;
         }
 
 
