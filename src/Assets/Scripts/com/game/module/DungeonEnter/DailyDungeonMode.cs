@@ -81,8 +81,7 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
 
         public Boolean IsExpDungeon(uint mapId)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         /// <summary>
@@ -106,8 +105,7 @@ namespace Assets.Scripts.com.game.module.DungeonEnter
 
         public Boolean IsGoldDungeon(uint mapId)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         public Boolean IsDailyDungeon(uint mapId)

@@ -64,8 +64,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
         public double GetEquipStrenPowerAdd(PGoods pGoods)
         {
-            double ret = 0;
-            return ret;
+            return 0;
         }
 
         public int GetCostMoney(uint star)

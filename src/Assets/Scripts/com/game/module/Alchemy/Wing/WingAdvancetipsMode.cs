@@ -24,8 +24,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
         public int[][] Rewards()
         {
-            int[][] res = new int[1][];
-            return res;
+            return new int[1][];
         }
 
         public void LoadMode(Action<global::com.u3d.bases.display.BaseDisplay> modelLoadCallBack)
