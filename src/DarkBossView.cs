@@ -474,8 +474,7 @@ public class DarkBossView : BaseView<DarkBossView>
         // scrolls up by 210.
         if (index >= 3)
         {
-            Vector3 v3 = Vector3.up * (((index - 3) * gri_boss.cellHeight) + 10);
-            scrollView._MoveTo(v3);
+            scrollView._MoveTo(Vector3.up * (((index - 3) * gri_boss.cellHeight) + 10));
         }
     }
     public override void Update()

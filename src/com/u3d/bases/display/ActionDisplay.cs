@@ -4145,8 +4145,7 @@ namespace com.u3d.bases.display
                 GameObject wingEffector = NGUITools.FindChild(GoWing, "wing_effect");
                 if (wingEffector != null)
                 {
-                    bool s = isShow && show;
-                    wingEffector.SetActive(s);
+                    wingEffector.SetActive(isShow && show);
                 }
                 return wingEffector;
 			}

@@ -120,8 +120,7 @@ namespace Assets.Scripts.com.game.module.Week
                 return;
             }
 
-            Vector2 vec2 = new Vector2(0, moveX - listViewH);
-            svItems.MoveRelative(vec2);
+            svItems.MoveRelative(new Vector2(0, moveX - listViewH));
         }
 
         protected override void HandleAfterOpenView()
