@@ -1992,8 +1992,7 @@ namespace com.game.consts
         {
             foreach (var item in addDic.Keys)
             {
-                int val = addDic[item];
-                AddProperyDic(srcDic, item, val);
+                AddProperyDic(srcDic, item, addDic[item]);
             }
         }
 
@@ -2039,8 +2038,7 @@ namespace com.game.consts
             List<PropertyConst> transKey = new List<PropertyConst>();
             transKey.AddRange(ownerProperty.Keys);
 
-            Dictionary<PropertyConst, int> tmp = Singleton<RefineMode>.Instance.GetAttrAddByPGoods(_pGoodsInfo.goodsId, _pEquipPos);
-            AddProperyDic(ownerProperty, tmp);
+            AddProperyDic(ownerProperty, Singleton<RefineMode>.Instance.GetAttrAddByPGoods(_pGoodsInfo.goodsId, _pEquipPos));
 
             //计算洗练的属性
             List<PEquipAppraise> attrs = _pGoodsInfo.equip[0].appraiseAttr;

@@ -1715,8 +1715,7 @@ namespace com.game.vo
             foreach (var key in attr._allAtts.Keys)
             {
                 if (key == PropertyConst.hp_cur || key == PropertyConst.mp_cur) continue;
-                var val = GetAttrValueById(key) + attr._allAtts[key].Value;
-                SetAttrById(key, val);
+                SetAttrById(key, GetAttrValueById(key) + attr._allAtts[key].Value);
             }
             // Summed separately because FightPoint is not in _allAtts.
             FightPoint += attr.FightPoint;

@@ -945,8 +945,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             SysGuideProduct sp = BaseDataMgr.instance.GetDataById<SysGuideProduct>(goodsId);
             if (sp != null)
             {
-                string str = sp.guide_to;
-                List<int[]> items = new List<int[]>(StringUtils.GetArrayStringToInt2(str));
+                List<int[]> items = new List<int[]>(StringUtils.GetArrayStringToInt2(sp.guide_to));
                 foreach (int[] item in items)
                 {
                     if (item.Length < 2)
