@@ -19,7 +19,7 @@ namespace com.game.data
 				// unikey is the first field of every record type in this file. If an earlier
 				// record reads too much or too little, this is the first value of the next record
 				// to come out wrong.
-				obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+				obj.unikey = Proto.proto_util.readUInt(msdata);
 			}
 			{
 				obj.id = Proto.proto_util.readInt(msdata);
@@ -72,7 +72,7 @@ namespace com.game.data
 				obj.subtype = Proto.proto_util.readInt(msdata);
 			}
 			{
-				obj.mirror_mapid = (uint)(Proto.proto_util.readUInt(msdata));
+				obj.mirror_mapid = Proto.proto_util.readUInt(msdata);
 			}
 			{
 				obj.durability = Proto.proto_util.readInt(msdata);
@@ -81,7 +81,7 @@ namespace com.game.data
 				obj.lvl = Proto.proto_util.readInt(msdata);
 			}
 			{
-				obj.sublvl = (uint)(Proto.proto_util.readUInt(msdata));
+				obj.sublvl = Proto.proto_util.readUInt(msdata);
 			}
 			{
 				// pre_mapid is read as a string, while mirror_mapid above is read as a uint. A
@@ -149,7 +149,7 @@ namespace com.game.data
 				obj.scene_pos = Proto.proto_util.readString(msdata);
 			}
 			{
-				obj.revive_type = (uint)(Proto.proto_util.readUInt(msdata));
+				obj.revive_type = Proto.proto_util.readUInt(msdata);
 			}
 			{
 				obj.can_revive = Proto.proto_util.readInt(msdata);
@@ -259,22 +259,22 @@ namespace com.game.data
         public static void ReadSysMiningGold(SysMiningGold obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.gold_miner_cd = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.gold_miner_cd = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.award = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.value_levelup = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.value_levelup = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -284,40 +284,40 @@ namespace com.game.data
         public static void ReadSysMiningWar(SysMiningWar obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.time = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.time = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.rob_able = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.rob_able = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.value_levelup = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.value_levelup = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.award_drop_sum = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.award_drop_sum = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.award_drop_1 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.award_drop_1 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.award_drop_2 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.award_drop_2 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.award_correct = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.award_correct = Proto.proto_util.readUInt(msdata);
             }
         }
         public static void ReadSysMiscClient(SysMiscClient obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 // character uses readLoopString2, the only string-list reader in this file. num is
@@ -337,13 +337,13 @@ namespace com.game.data
         public static void ReadSysMoneyBar(SysMoneyBar obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.trans = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.trans = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -353,22 +353,22 @@ namespace com.game.data
         public static void ReadSysMoneyTree(SysMoneyTree obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.award = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.cd = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.cd = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.cost1 = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.discount = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.discount = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -378,7 +378,7 @@ namespace com.game.data
         public static void ReadSysMonsterAdaptRuleVo(SysMonsterAdaptRuleVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.lvl = Proto.proto_util.readInt(msdata);
@@ -438,7 +438,7 @@ namespace com.game.data
         public static void ReadSysMonsterAiVo(SysMonsterAiVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.id = Proto.proto_util.readInt(msdata);
@@ -468,34 +468,34 @@ namespace com.game.data
         public static void ReadSysMonsterBookBase(SysMonsterBookBase obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.bookid = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.bookid = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.bookgrid = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.bookgrid = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.exp = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.exp = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.type = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.card = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.card = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.card_zoom = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.card_zoom = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model_zoom = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model_zoom = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.quality = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.quality = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.approach = DataRead_Ex.readLoopUInt2(msdata);
@@ -511,16 +511,16 @@ namespace com.game.data
         public static void ReadSysMonsterBookLevelres(SysMonsterBookLevelres obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.type = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level_res = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level_res = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.effect = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.effect = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -532,19 +532,19 @@ namespace com.game.data
         public static void ReadSysMonsterBookLevelUp(SysMonsterBookLevelUp obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.bookgrid = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.bookgrid = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.star_limit = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star_limit = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level_exp = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level_exp = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -557,16 +557,16 @@ namespace com.game.data
         public static void ReadSysMonsterBookQualityres(SysMonsterBookQualityres obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.type = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.quality_res = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.quality_res = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.effect = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.effect = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.icon = Proto.proto_util.readString(msdata);
@@ -581,42 +581,42 @@ namespace com.game.data
         public static void ReadSysMonsterBookStarUp(SysMonsterBookStarUp obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.bookgrid = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.bookgrid = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.star = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star = Proto.proto_util.readUInt(msdata);
             }
             {
                 // The costs are stored interleaved as goods1, num1, goods2, num2. Reading both
                 // goods ids first would put a count into goods2 and an id into num1.
-                obj.goods1 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.goods1 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.num1 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.num1 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.goods2 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.goods2 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.num2 = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.num2 = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.suc_write = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.suc_write = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.suc_real = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.suc_real = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.fail_min = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.fail_min = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.fail_max = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.fail_max = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.star_att = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star_att = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -626,31 +626,31 @@ namespace com.game.data
         public static void ReadSysMonsterInvasion(SysMonsterInvasion obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.map = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.map = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.print = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.print = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.radio = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.radio = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.num = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.num = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.copy = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.copy = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.monster = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.monster = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.show = DataRead_Ex.readLoopUInt(msdata);
@@ -659,13 +659,13 @@ namespace com.game.data
                 obj.born = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.power = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.power = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.refresh = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.time = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.time = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -674,19 +674,19 @@ namespace com.game.data
         public static void ReadSysMonsterPosVo(SysMonsterPosVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.map = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.map = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.pos = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.mon_lvl = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.mon_lvl = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -696,7 +696,7 @@ namespace com.game.data
         public static void ReadSysMonsterVo(SysMonsterVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.id = Proto.proto_util.readInt(msdata);
@@ -901,7 +901,7 @@ namespace com.game.data
                 obj.sound_dead = Proto.proto_util.readInt(msdata);
             }
             {
-                obj.expire = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.expire = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.born_effect = Proto.proto_util.readInt(msdata);
@@ -963,16 +963,16 @@ namespace com.game.data
                 obj.model_radio = Proto.proto_util.readInt(msdata);
             }
             {
-                obj.towards = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.towards = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.fixed_injury = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.fixed_injury = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.recover_after_battle = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.recover_after_battle = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.max_damaged = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.max_damaged = Proto.proto_util.readUInt(msdata);
             }
             {
                 // shader is the last field. The stream position after this read is where the
@@ -987,46 +987,46 @@ namespace com.game.data
         public static void ReadSysMount(SysMount obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.qlty = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.qlty = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.icon = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.icon = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.goods = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.goods = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.destroy = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.model = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.print = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.print = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.diff = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.diff = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.size = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.size = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.height = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.height = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.bone_path = Proto.proto_util.readString(msdata);
             }
             {
-                obj.type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.type = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.speed = DataRead_Ex.readLoopUInt(msdata);
@@ -1042,19 +1042,19 @@ namespace com.game.data
         public static void ReadSysMountEquipVo(SysMountEquipVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.grade = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.grade = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.pos = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.pos = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.icon = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.icon = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.goods = DataRead_Ex.readLoopUInt(msdata);
@@ -1076,7 +1076,7 @@ namespace com.game.data
         public static void ReadSysMountGrow(SysMountGrow obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 // level is read as a signed int here, while the level fields of the mining,
@@ -1117,10 +1117,10 @@ namespace com.game.data
         public static void ReadSysMountSuitVo(SysMountSuitVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.count = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.count = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -1133,13 +1133,13 @@ namespace com.game.data
         public static void ReadSysMysteriousPlace(SysMysteriousPlace obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.prize = DataRead_Ex.readLoopUInt2(msdata);
@@ -1148,13 +1148,13 @@ namespace com.game.data
                 obj.title_id = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.getnew = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.getnew = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.angle = DataRead_Ex.readLoopUInt(msdata);
             }
             {
-                obj.resource_id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.resource_id = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -1164,7 +1164,7 @@ namespace com.game.data
         public static void ReadSysNpcVo(SysNpcVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
@@ -1173,7 +1173,7 @@ namespace com.game.data
                 obj.npcId = Proto.proto_util.readInt(msdata);
             }
             {
-                obj.mapid = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.mapid = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.halfImgAtlas = Proto.proto_util.readInt(msdata);
@@ -1244,10 +1244,10 @@ namespace com.game.data
         public static void ReadSysOffHookVo(SysOffHookVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.lvl = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.lvl = Proto.proto_util.readUInt(msdata);
             }
             {
                 // exp is read with readULong, as in SysPetLevel, so it is not limited to the uint
@@ -1273,7 +1273,7 @@ namespace com.game.data
         public static void ReadSysPartnerSkillVo(SysPartnerSkillVo obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.id = Proto.proto_util.readInt(msdata);
@@ -1298,7 +1298,7 @@ namespace com.game.data
         public static void ReadSysPay(SysPay obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.type = Proto.proto_util.readInt(msdata);
@@ -1334,13 +1334,13 @@ namespace com.game.data
         public static void ReadSysPetAtt(SysPetAtt obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.star_att = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star_att = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -1352,13 +1352,13 @@ namespace com.game.data
         public static void ReadSysPetAwaken(SysPetAwaken obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.consume = DataRead_Ex.readLoopUInt(msdata);
@@ -1377,10 +1377,10 @@ namespace com.game.data
         public static void ReadSysPetBase(SysPetBase obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.name = Proto.proto_util.readString(msdata);
@@ -1389,16 +1389,16 @@ namespace com.game.data
                 obj.fly = Proto.proto_util.readInt(msdata);
             }
             {
-                obj.head_icon = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.head_icon = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.print = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.print = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.model_radio = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.model_radio = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.height = Proto.proto_util.readInt(msdata);
@@ -1407,13 +1407,13 @@ namespace com.game.data
                 obj.star = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.star_max = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star_max = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.awaken_max = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.awaken_max = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.lvl_max = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.lvl_max = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.kind = Proto.proto_util.readInt(msdata);
@@ -1422,13 +1422,13 @@ namespace com.game.data
                 obj.recycle = Proto.proto_util.readInt(msdata);
             }
             {
-                obj.att_type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.att_type = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.type = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.type = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.quality = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.quality = Proto.proto_util.readUInt(msdata);
             }
             {
                 // skill2 is read before skill. Stream order, not the numbers in the names, decides
@@ -1442,7 +1442,7 @@ namespace com.game.data
                 obj.doc = Proto.proto_util.readString(msdata);
             }
             {
-                obj.exchange = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.exchange = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -1451,17 +1451,17 @@ namespace com.game.data
         public static void ReadSysPetLevel(SysPetLevel obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
                 // exp is read with readULong, wider than the uint level and apt_limit around it.
                 obj.exp = Proto.proto_util.readULong(msdata);
             }
             {
-                obj.apt_limit = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.apt_limit = Proto.proto_util.readUInt(msdata);
             }
         }
         /// <summary>
@@ -1470,19 +1470,19 @@ namespace com.game.data
         public static void ReadSysPetLevelValue(SysPetLevelValue obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.gold = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.gold = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.star = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.star = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -1494,10 +1494,10 @@ namespace com.game.data
         public static void ReadSysPetMagicSkill(SysPetMagicSkill obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.level = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.level = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.icon = Proto.proto_util.readString(msdata);
@@ -1506,13 +1506,13 @@ namespace com.game.data
                 obj.name = Proto.proto_util.readString(msdata);
             }
             {
-                obj.buff = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.buff = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.item = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.item = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.exp = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.exp = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.attribute = DataRead_Ex.readLoopUInt2(msdata);
@@ -1524,31 +1524,31 @@ namespace com.game.data
         public static void ReadSysPetOther(SysPetOther obj, MemoryStream msdata)
         {
             {
-                obj.unikey = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.unikey = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.id = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.id = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.apt_radio = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.rebirth_cd = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.rebirth_cd = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.rename_cd = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.rename_cd = Proto.proto_util.readUInt(msdata);
             }
             {
                 obj.vip_lock_cost = DataRead_Ex.readLoopUInt2(msdata);
             }
             {
-                obj.pet_num = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.pet_num = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.att = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.att = Proto.proto_util.readUInt(msdata);
             }
             {
-                obj.increase = (uint)(Proto.proto_util.readUInt(msdata));
+                obj.increase = Proto.proto_util.readUInt(msdata);
             }
         }
     }
