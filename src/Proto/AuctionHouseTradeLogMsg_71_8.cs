@@ -13,7 +13,7 @@ namespace Proto
         public static int getCode()
         {
             // Code is 71 * 256 + 8 = 18184, matching the class suffix.
-            return (int)(18184);
+            return 18184;
         }
 
         public  void read(MemoryStream msdata)

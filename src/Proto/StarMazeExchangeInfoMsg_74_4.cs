@@ -13,7 +13,7 @@ namespace Proto
         public static int getCode()
         {
             // Code is 74 * 256 + 4 = 18948, following the 74_4 name suffix.
-            return (int)(18948);
+            return 18948;
         }
 
         public  void read(MemoryStream msdata)

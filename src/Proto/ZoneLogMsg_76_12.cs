@@ -13,7 +13,7 @@ namespace Proto
         public static int getCode()
         {
             // Code is 76 * 256 + 12 = 19468, matching the 76_12 suffix.
-            return (int)(19468);
+            return 19468;
         }
 
         public  void read(MemoryStream msdata)

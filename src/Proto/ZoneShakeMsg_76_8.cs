@@ -13,7 +13,7 @@ namespace Proto
         public static int getCode()
         {
             // Code is 76 * 256 + 8 = 19464; only the low byte differs from ZoneLog.
-            return (int)(19464);
+            return 19464;
         }
 
         public  void read(MemoryStream msdata)
