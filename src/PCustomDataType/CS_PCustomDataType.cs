@@ -555,7 +555,7 @@ namespace PCustomDataType
 			// The count arrives as a signed 16-bit value. A negative count makes the loop run zero
 			// times. Entries are appended to p without clearing it, so p must already exist and
 			// any earlier contents are kept.
-			int max = (int) proto_util.readShort(msdata);
+			int max = proto_util.readShort(msdata);
 			for (int i = 0; i < max; i++)
 			{
 				PBaseAttr temp = new PBaseAttr ();
@@ -626,7 +626,7 @@ namespace PCustomDataType
 		{			
 			// Same count rule as the other lists: a signed 16-bit count, negative means none, and
 			// entries are appended to p.
-			int max = (int) proto_util.readShort(msdata);
+			int max = proto_util.readShort(msdata);
 			for (int i = 0; i < max; i++)
 			{
 				PBattleInfo temp = new PBattleInfo ();
@@ -714,7 +714,7 @@ namespace PCustomDataType
         {
             // Same count rule as the other lists: a signed 16-bit count, negative means none, and
             // entries are appended to p.
-            int max = (int)proto_util.readShort(msdata);
+            int max = proto_util.readShort(msdata);
             for (int i = 0; i < max; i++)
             {
                 PBattleRank temp = new PBattleRank();
