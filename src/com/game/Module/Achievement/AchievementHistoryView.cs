@@ -223,7 +223,7 @@ namespace com.game.module.Achievement
             lblName.text = vo.name;
             UISprite spriteName = obj.FindInChild<UISprite>("item");
             // The name backing sprite grows with the label and stays 38 px wider than the text.
-            spriteName.SetDimensions((int)lblName.width + 38, spriteName.height);
+            spriteName.SetDimensions(lblName.width + 38, spriteName.height);
 
             UILabel dece = obj.FindInChild<UILabel>("desc");
             dece.text = vo.dec;
@@ -330,10 +330,10 @@ namespace com.game.module.Achievement
             Dictionary<int, string> dicSubtype = new Dictionary<int, string>();
             for (var i = 0; i < vos.Count; i++)
             {
-                if (!this.TypeListNew.Contains((int)vos[i].subtype))
+                if (!this.TypeListNew.Contains(vos[i].subtype))
                 {
-                    this.TypeListNew.Add((int)vos[i].subtype);
-                    dicSubtype.Add((int)vos[i].subtype, vos[i].name);
+                    this.TypeListNew.Add(vos[i].subtype);
+                    dicSubtype.Add(vos[i].subtype, vos[i].name);
                 }
             }
             return dicSubtype;
@@ -422,7 +422,7 @@ namespace com.game.module.Achievement
                     if (x >= sum - 1)
                         continue;
 
-                    GameObject go = this.tfTypes.GetChild((int)x).gameObject;//Type的item
+                    GameObject go = this.tfTypes.GetChild(x).gameObject;//Type的item
                     if (!go.activeSelf || go.name == SUBTYPE_NAME) continue;//子类数据不入，但前面如果为小类，告诉下一个看自己状态打开
 
                     child = go.transform;

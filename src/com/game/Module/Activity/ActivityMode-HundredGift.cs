@@ -31,7 +31,7 @@ namespace Com.Game.Module.Activity
                     firsthundredGift = true;
                     UnityEngine.PlayerPrefs.Save();
                 }
-                HundredGiftView.Instance.UpdateTime((int)( hundredGift.endTime- ServerTime.Instance.Timestamp));
+                HundredGiftView.Instance.UpdateTime(hundredGift.endTime- ServerTime.Instance.Timestamp);
             }
             else
             {

@@ -140,7 +140,7 @@ namespace Com.Game.Module.Activity
             uint id = RankOpenList.Find(o => { return o.rankType == type; }).id;
             List<SysListActivityVo> activityVos = BaseDataMgr.instance.GetDataListByType<SysListActivityVo>();
 
-             return activityVos.Find(o => { return o.type == (long)id; });
+             return activityVos.Find(o => { return o.type == id; });
 
         }
 
@@ -481,7 +481,7 @@ namespace Com.Game.Module.Activity
                 if (InvitableFbfriends == null)
                     return 0;
                 // Ten friends per page, so 25 friends give 3 pages. A null list gives 0.
-                return Mathf.CeilToInt((float)InvitableFbfriends.Count / 10f);
+                return Mathf.CeilToInt(InvitableFbfriends.Count / 10f);
             }
         }
         public List<InviteFriend> GetInviteFriends

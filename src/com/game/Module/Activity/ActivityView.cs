@@ -1670,7 +1670,7 @@ namespace Com.Game.Module.Activity
                 tabGongGao = new UIToggle[info.info.Count];
                 for (int i = 0; i < info.info.Count; i++)
                 {
-                    GameObject go = GameObject.Instantiate(tab_gonggao) as GameObject;
+                    GameObject go = GameObject.Instantiate(tab_gonggao);
                     go.gameObject.transform.parent = tabGrid.transform;
                     go.gameObject.transform.localPosition = Vector3.zero;
                     go.gameObject.transform.localScale = Vector3.one;

@@ -115,7 +115,7 @@ namespace Com.Game.Module.Activity
             // Clones only the shortfall. With 25 friends and 10 rows, that is 15 clones.
             for (int i = 0; i < count - tempItemCount; i++)
             {
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(baseGridItem);
+                GameObject go = UnityEngine.Object.Instantiate(baseGridItem);
                 go.transform.parent = grid.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;

@@ -79,7 +79,7 @@ namespace Com.Game.Module.Activity
             AssetManager.Instance.LoadAsset<GameObject>(UrlUtils.GetUIEffectUrl("30053"),
                 (o) =>
                 {
-                    bigEffect = Instantiate(o) as GameObject;
+                    bigEffect = Instantiate(o);
                     bigEffect.transform.parent = btn_get.transform;
                     bigEffect.transform.localPosition = new Vector3(-3.23f, 1.72f, 0);
                     bigEffect.transform.localScale = new Vector3(1.1f, 0.8f, 1);

@@ -259,7 +259,7 @@ namespace Com.Game.Module.Activity
 					PCustomDataType.PPayActivityInfo data = this.cacheMsg_pay.Find(x=>x.id == msg.info[i].id);
 					if(data != null)
 					{
-						types.Add((int)data.type);
+						types.Add(data.type);
 						data.value = msg.info[i].value;
 						if(msg.info[i].state != null && data.data != null)
 						{

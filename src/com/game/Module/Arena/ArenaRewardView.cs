@@ -340,7 +340,7 @@ namespace Com.Game.Module.Arena
 		public int Compare(ChallengerVo x, ChallengerVo y)
 		{
 			// Orders challengers by fightNum, lowest first.
-			return ((IComparable<ulong>) x.fightNum).CompareTo(y.fightNum);
+			return x.fightNum.CompareTo(y.fightNum);
 		}
 	}	
 }

@@ -1120,7 +1120,7 @@ namespace com.game.module.Artifact
             go_skillTips.SetActive(true);
             go_skillTips.FindInChild<UILabel>("name").text = vo.name + " LV." + vo.skill_lvl;
             go_skillTips.FindInChild<UILabel>("tips").text = vo.desc;
-            go_skillTips.FindInChild<UISprite>("icon").SetSkillIcon((long)vo.icon);
+            go_skillTips.FindInChild<UISprite>("icon").SetSkillIcon(vo.icon);
             SysSkillBaseVo nextvo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((uint)vo.next);
             if (nextvo != null)
             {

@@ -31,7 +31,7 @@ namespace com.game.module.Artifact
 			this.Init();
 			this.vo = vo;
 			SysSkillBaseVo skill = vo.skill;
-			ItemSpriteExt.SetSkillIcon(this.icon, (long)skill.icon);
+			ItemSpriteExt.SetSkillIcon(this.icon, skill.icon);
 			this.icon.IsGray = !vo.isActive;
 			this.lvl.text = (vo.isActive ? string.Format("Lv.{0}", vo.skill.lvl) : string.Empty);
 			// A locked skill shows the hint when it can be unlocked; an active skill shows it when

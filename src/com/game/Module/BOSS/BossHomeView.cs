@@ -366,7 +366,7 @@ namespace Com.Game.Module.BOSS
             // Type-4 VIP rows hold a floor number as a string. haspower is true when the player's
             // VIP has no such row or its value is below the floor. For example, value "3" on floor
             // 4 shows only the paid button.
-            var vipdroit = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysVipDroitVo>((uint)com.game.vo.MeVo.instance.vip, 4);
+            var vipdroit = com.game.manager.BaseDataMgr.instance.GetDataById<com.game.data.SysVipDroitVo>(com.game.vo.MeVo.instance.vip, 4);
             var haspower = vipdroit == null || int.Parse(vipdroit.value) < layer;
             if (droitList == null) droitList = com.game.manager.BaseDataMgr.instance.GetDataListByType<com.game.data.SysVipDroitVo>();
             // This is the row whose value equals the floor. Its vip is the level named on the paid

@@ -63,7 +63,7 @@ namespace Com.Game.Module.BOSS
         /// </summary>
         public uint GetDrop(uint[] data)
         {
-            int lv = (int)MeVo.instance.Level;
+            int lv = MeVo.instance.Level;
             for (int i = data.Length - 1; i >= 0; i -= 2)
             {
                 if (lv >= data[i - 1])

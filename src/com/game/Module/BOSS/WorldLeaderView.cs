@@ -65,7 +65,7 @@ namespace Com.Game.Module.BOSS
         private SysBossFight m_curRandEvil;
         private SysMapVo sysCopy;
 
-        public override int panelID { get { return (int)PanelConst.NUM117; } }
+        public override int panelID { get { return PanelConst.NUM117; } }
 
         public override ViewLayer layerType
         {
@@ -144,7 +144,7 @@ namespace Com.Game.Module.BOSS
             }
             else
             {
-                Singleton<ConfirmView3>.Instance.InitOpenView(Singleton<WorldLeaderMode>.Instance.bossInfo.remain, (uint)BasicConst.NUM1038, 8, null);
+                Singleton<ConfirmView3>.Instance.InitOpenView(Singleton<WorldLeaderMode>.Instance.bossInfo.remain, BasicConst.NUM1038, 8, null);
             }
             
         }
@@ -243,7 +243,7 @@ namespace Com.Game.Module.BOSS
                 NGUITools.SetActive(buyTips, true);
                 return;
             }
-            SysMiscClient misc = BaseDataMgr.instance.GetDataById<SysMiscClient>((uint)BasicConst.NUM1038);
+            SysMiscClient misc = BaseDataMgr.instance.GetDataById<SysMiscClient>(BasicConst.NUM1038);
             // diffCount = configured maximum minus bossInfo.remain. Example: maximum 5 and remain
             // 2 give 3, so with fatigue at 0 the tip shows. When diffCount is 0 or less it stays
             // hidden.
@@ -377,7 +377,7 @@ namespace Com.Game.Module.BOSS
                 }
                 else
                 {
-                    temItem.lab_time.text = TimeUtil.GetTimeHhmmss((int)((long)temItem.downTime - ServerTime.Instance.Timestamp));
+                    temItem.lab_time.text = TimeUtil.GetTimeHhmmss((int)(temItem.downTime - ServerTime.Instance.Timestamp));
                     if (!temItem.spr_icon.IsGray)
                     {
                         temItem.spr_icon.IsGray = true;
@@ -443,7 +443,7 @@ namespace Com.Game.Module.BOSS
                         temObj.spr_icon.IsGray = true;
                         temObj.spr_bg.IsGray = true;
                     }
-                    temObj.lab_time.text = TimeUtil.GetTimeHhmmss((int)((long)temObj.downTime - ServerTime.Instance.Timestamp));
+                    temObj.lab_time.text = TimeUtil.GetTimeHhmmss((int)(temObj.downTime - ServerTime.Instance.Timestamp));
                 }
                 else
                 {
@@ -473,7 +473,7 @@ namespace Com.Game.Module.BOSS
                     if (o)
                     {
                         m_curRandEvil = timeInfo;
-                        UpdateMapInfo((uint)timeInfo.map);
+                        UpdateMapInfo(timeInfo.map);
                     }
                 };
             }
@@ -498,7 +498,7 @@ namespace Com.Game.Module.BOSS
             if (m_Model == null)
             {
                  m_curRandEvil = list[minIndex];
-                UpdateMapInfo((uint)m_curRandEvil.map);
+                UpdateMapInfo(m_curRandEvil.map);
             }
             isInit = true;
         }

@@ -72,7 +72,7 @@ namespace Com.Game.Module.BOSS
             {
                 foreach (ushort mapId in aliveMaps)
                 {                    
-                    SysBossFight boss = BaseDataMgr.instance.GetDataById<SysBossFight>((uint)mapId);
+                    SysBossFight boss = BaseDataMgr.instance.GetDataById<SysBossFight>(mapId);
                     if (boss != null )
                     {
                         if (Singleton<BossRemindMode>.Instance.GetFouceState(BossRemindMode.BossType.ZorkDoor, boss.monster) && boss.enter <= MeVo.instance.Level)

@@ -90,7 +90,7 @@ namespace com.game.module.Bingo
         {
             base.Init();
             fdi = this.FindInChild<Button>("btn_close");
-            ((UIWidgetContainer)fdi).onClick = OnCloseBtnClick;
+            fdi.onClick = OnCloseBtnClick;
 
             lab_helpTitle = this.FindInChild<UILabel>("M/go_help/lab_helpTitle");
             lab_helpDesc = this.FindInChild<UILabel>("M/go_help/lab_helpDesc");
@@ -107,7 +107,7 @@ namespace com.game.module.Bingo
             // ShowAward3 overwrites this button's name with the group-4 task ID, because
             // OnAward3Click parses the ID from go.name.
             btn_award3Get = go_award_3.FindInChild<Button>("btn_award3Get");
-            ((UIWidgetContainer)btn_award3Get).onClick = OnAward3Click;
+            btn_award3Get.onClick = OnAward3Click;
             lab_award3Target = this.FindInChild<UILabel>("M/go_award/go_award_3/lab_targetKey");
             lab_award3Title = this.FindInChild<UILabel>("M/go_award/go_award_3/lab_award3Title");
             lab_award3Pro = this.FindInChild<UILabel>("M/go_award/go_award_3/lab_bingoPro");
@@ -117,15 +117,15 @@ namespace com.game.module.Bingo
             lab_tipItemName = go_tip.FindInChild<UILabel>("lab_goodsName");
             lab_tipItemDesc = go_tip.FindInChild<UILabel>("lab_goodsDesc");
             btn_tip_gotoGet = go_tip.FindInChild<Button>("btn_gotoGet");
-            ((UIWidgetContainer)btn_tip_gotoGet).onClick = OnTipGotoGetBtnClick;
+            btn_tip_gotoGet.onClick = OnTipGotoGetBtnClick;
             btn_tipClose = go_tip.FindInChild<Button>("btn_tipClose");
-            ((UIWidgetContainer)btn_tipClose).onClick = OnTipCloseBtnClick;
+            btn_tipClose.onClick = OnTipCloseBtnClick;
 
             btn_tip_commit = go_tip.FindInChild<Button>("btn_commit");
-            ((UIWidgetContainer)btn_tip_commit).onClick = OnTipCommitBtnClick;
+            btn_tip_commit.onClick = OnTipCommitBtnClick;
 
             btn_tip_commit_cb = go_tip.FindInChild<Button>("btn_commit_cb");
-            ((UIWidgetContainer)btn_tip_commit_cb).onClick = OnTipCBCommitBtnClick;
+            btn_tip_commit_cb.onClick = OnTipCBCommitBtnClick;
 
             go_award = FindChild("M/go_award");
             go_bag = FindChild("M/go_bag");
@@ -189,7 +189,7 @@ namespace com.game.module.Bingo
             if (uint.TryParse(go.name, out cellID))
             {
                 // The tip opens only when GetBoolRest for group 1 returns false for this cell.
-                if (!Singleton<BingoModel>.Instance.GetBoolRest(1u, (uint)cellID))
+                if (!Singleton<BingoModel>.Instance.GetBoolRest(1u, cellID))
                     ShowTips(cellID);
             }
         }
@@ -199,7 +199,7 @@ namespace com.game.module.Bingo
             uint cellID = 0;
             if (uint.TryParse(go.name, out cellID))
             {
-                uint key = Singleton<BingoModel>.Instance.GetKey((uint)cellID);
+                uint key = Singleton<BingoModel>.Instance.GetKey(cellID);
                 // The sibling index stands in for the list index that SetAward passed to GetRest.
                 // This holds because children are filled in list order and surplus ones come after
                 // the active ones.
@@ -220,7 +220,7 @@ namespace com.game.module.Bingo
             uint cellID = 0;
             if (uint.TryParse(go.name, out cellID))
             {
-                uint key = Singleton<BingoModel>.Instance.GetKey((uint)cellID);
+                uint key = Singleton<BingoModel>.Instance.GetKey(cellID);
                 int rest = Singleton<BingoModel>.Instance.GetRest(key, cellID, 0);
                 if (rest == 2)
                 {
@@ -272,7 +272,7 @@ namespace com.game.module.Bingo
                     }
                     else
                     {
-                        GameObject bagItemClone = GameObject.Instantiate(temp_bagItem) as GameObject;
+                        GameObject bagItemClone = GameObject.Instantiate(temp_bagItem);
                         t = bagItemClone.transform;
                         grid_bag.transform.AddChild(t, true);
                     }
@@ -380,7 +380,7 @@ namespace com.game.module.Bingo
                     }
                     else
                     {
-                        GameObject awardCell = GameObject.Instantiate(prefab) as GameObject;
+                        GameObject awardCell = GameObject.Instantiate(prefab);
                         t = awardCell.transform;
                         grid.transform.AddChild(t, true);
                         // The handler is wired only on fresh clones, and reused children keep it.
@@ -478,7 +478,7 @@ namespace com.game.module.Bingo
             }
             else
             {
-                GameObject awardCell = GameObject.Instantiate(temp_award3Item) as GameObject;
+                GameObject awardCell = GameObject.Instantiate(temp_award3Item);
                 t = awardCell.transform;
                 grid_award_3.transform.AddChild(t, true);
             }

@@ -103,7 +103,7 @@ namespace Com.Game.Module.Buff
             }
 
             if(roleVo.Owner is ActionDisplay)
-                (roleVo.Owner as ActionDisplay).UpdateStateFlag(buffStateFlag, false);
+                roleVo.Owner.UpdateStateFlag(buffStateFlag, false);
         }
 
         private void ChangeAttrDic(Dictionary<int, int> addAttrs, int attrId, int value)

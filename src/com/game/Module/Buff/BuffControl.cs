@@ -91,7 +91,7 @@ namespace Com.Game.Module.Buff
 
                 BuffParm parms = new BuffParm();//宠物的进阶次数
                 parms.petEvolution = msg.petStar;
-                Singleton<BuffMode>.Instance.AddBuff(msg.buffId, (uint)msg.level, targetPet, false, myDisplay, 0u, parms);
+                Singleton<BuffMode>.Instance.AddBuff(msg.buffId, msg.level, targetPet, false, myDisplay, 0u, parms);
             }
         }
 

@@ -88,7 +88,7 @@ namespace Com.Game.Module.Buff
             if (buff.buffType == BUFF_TYPE_REDUCE_VALUE)//buff定义表现为自定义
             {
                 attrId = (int)PropertyConst.hp;
-                valueToAdd = (ulong)buff.pBuff.args;
+                valueToAdd = buff.pBuff.args;
             }
             else if (valueArray[1] == 1)//按百分比取值
             {
@@ -98,7 +98,7 @@ namespace Com.Game.Module.Buff
                 // A positive vs_special caps percentage damage. For example, 1000000 HP at 100
                 // gives 10000, capped to 5000 when vs_special is 5000.
                 if (buff.buffVo.vs_special > 0)//百分比模式的封号
-                    valueToAdd = (ulong)Mathf.Min((float)valueToAdd, buff.buffVo.vs_special);
+                    valueToAdd = (ulong)Mathf.Min(valueToAdd, buff.buffVo.vs_special);
             }
             else if (valueArray[1] == 2)//攻击力的百分比
             {

@@ -606,7 +606,7 @@ namespace com.game.module.Community
             // the default unchecked context it wraps instead of throwing.
             long i = 1;
             foreach (byte b in System.Guid.NewGuid().ToByteArray())
-                i *= ((int)b + 1);
+                i *= (b + 1);
             // Subtracting the current ticks and formatting as hex gives the two's-complement value
             // in lower-case hex.
             return string.Format("{0:x}", i - System.DateTime.Now.Ticks);

@@ -150,7 +150,7 @@ namespace com.game.module.Community
 			}
 		}
 		public string GetPZoneMomentRoleName(PCustomDataType.PZoneMomentRole role){
-			return GetPZoneMomentRoleName(role.name,(uint)role.servId);
+			return GetPZoneMomentRoleName(role.name,role.servId);
 		}
 		public string GetPZoneMomentRoleName(string roleName,uint servId){
 			// Players from another server get a suffix, e.g. name "Ann" with servId 3 becomes

@@ -219,7 +219,7 @@ namespace com.game.module.Community
 				}
 				else
 				{
-                    labName.text = "[FFFFFF]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, (uint)zone.servId);
+                    labName.text = "[FFFFFF]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, zone.servId);
 				}
 
 
@@ -522,7 +522,7 @@ namespace com.game.module.Community
 				    {
                         labName = gameObject.FindInChild<UILabel>("base/name/name");
 				    }
-                    labName.text = "[FFFFFF]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, (uint)zone.servId);
+                    labName.text = "[FFFFFF]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zone.name, zone.servId);
 				}
 			
 				labAge.SetActive(zone.roleId != 0);

@@ -81,7 +81,7 @@ namespace com.game.module.Community
             }
             else
             {
-                labName.text = "[96612d]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMomentTips.name, (uint)zoneMomentTips.servId);
+                labName.text = "[96612d]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneMomentTips.name, zoneMomentTips.servId);
             }
 
             NGUITools.SetActive(labAge, zoneMomentTips.roleId != 0);
@@ -174,7 +174,7 @@ namespace com.game.module.Community
             }
             else
             {
-                labName.text = "[96612d]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneFollow.name, (uint)zoneFollow.servId);
+                labName.text = "[96612d]" + Singleton<CommunityMode>.Instance.GetPZoneMomentRoleName(zoneFollow.name, zoneFollow.servId);
             }
 
            

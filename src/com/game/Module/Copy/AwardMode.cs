@@ -129,10 +129,10 @@ namespace Com.Game.Module.Copy
             if (_award.canDraw)
             {
                 // Draws equal grade plus extra times, e.g. grade 3 with 1 extra gives 4.
-                _award.canDrawCount = (int)(_award.grade + recDungeonReward.extraTimes);
+                _award.canDrawCount = _award.grade + recDungeonReward.extraTimes;
             }
             else {
-                _award.canDrawCount = (int)0;
+                _award.canDrawCount = 0;
             }
             
             if (_award.isFirstPass)

@@ -868,7 +868,7 @@ namespace Com.Game.Module.Copy
 				uint id = awards.dropList[i].id;
 				uint count = awards.dropList[i].count;
 
-				GameObject itemObj = GameObject.Instantiate(baseItemObj) as GameObject;
+				GameObject itemObj = GameObject.Instantiate(baseItemObj);
 				itemObj.SetActive(true);
 				itemObj.transform.parent = grid.gameObject.transform;
 				itemObj.transform.localPosition = Vector3.zero;

@@ -701,7 +701,7 @@ namespace Com.Game.Module.Copy
                 if (tmpGameObj == null)
                 {
                     // The effect starts inactive and is only turned on by the status check below.
-                    tmpGameObj = GameObject.Instantiate(obj) as GameObject;
+                    tmpGameObj = GameObject.Instantiate(obj);
                     CommonEffectControler.DoGameObject(tmpGameObj, url);
                     tmpGameObj.SetActive(false);
                     tmpGameObj.name = 10034.ToString();
@@ -934,7 +934,7 @@ namespace Com.Game.Module.Copy
                     // Multi-sweep is capped by the attempts left for this difficulty. For example,
                     // a count of 5 with fubennum 3 gives 3. fubennum is set by
                     // UpdateSuperHardCount.
-                    Nsaodang = sdjcounts > fubennum ? (byte)fubennum : (byte)sdjcounts;
+                    Nsaodang = sdjcounts > fubennum ? (byte)fubennum : sdjcounts;
 
                     // The single-sweep label shows 0 when no sweep is possible and 1 otherwise.
                     if (Nsaodang == 0)

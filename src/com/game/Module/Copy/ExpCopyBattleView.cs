@@ -141,7 +141,7 @@ public class ExpCopyBattleView : BaseView<ExpCopyBattleView> , BattleViewNode, I
             // items: cost 40. UpdateSuccess repeats this rule for the label, so keep both in step.
             SysPriceVo priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4808);
             uint cost = priceVo.diam[0];
-            if ((uint)MapParser.Instance.MapId == 32201u)
+            if (MapParser.Instance.MapId == 32201u)
             {
                 cost = 0;
             }
@@ -354,7 +354,7 @@ public class ExpCopyBattleView : BaseView<ExpCopyBattleView> , BattleViewNode, I
         SysPriceVo priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4808);
         (FindInChild<UISprite>("success/btn_double/priceType")).SetItemIcon(VoUtils.GetMoneyIcon((uint)priceVo.money));
         // Map 32201 starts guide script 327 and shows a price of 0, matching the free click.
-        if ((uint)MapParser.Instance.MapId == 32201u)
+        if (MapParser.Instance.MapId == 32201u)
         {
             com.game.module.Guide.GuideScriptManager.Instance.BeginScript(327);
             (FindInChild<UILabel>("success/btn_double/price")).text = "0";
@@ -439,7 +439,7 @@ public class ExpCopyBattleView : BaseView<ExpCopyBattleView> , BattleViewNode, I
     {
         if (null == curVo)
         {
-            curVo = BaseDataMgr.instance.GetDataById<SysExpDungeonVo>((uint)MapParser.Instance.MapId);
+            curVo = BaseDataMgr.instance.GetDataById<SysExpDungeonVo>(MapParser.Instance.MapId);
         }
 
         // expRate is in hundredths: 2550 shows "25.5%".
@@ -490,11 +490,11 @@ public class ExpCopyBattleView : BaseView<ExpCopyBattleView> , BattleViewNode, I
         }
 
         sp_curLevel.spriteName = "degnji_" + curLevel;
-        sp_exp.fillAmount = (float)progress / (float)maxProgress;
+        sp_exp.fillAmount = progress / (float)maxProgress;
 
         // The privilege value is in hundredths and truncated by integer division: "1550" shows
         // 15%.
-        SysVipDroitVo droit = BaseDataMgr.instance.GetDataById<SysVipDroitVo>((uint)MeVo.instance.vip, 13u);
+        SysVipDroitVo droit = BaseDataMgr.instance.GetDataById<SysVipDroitVo>(MeVo.instance.vip, 13u);
         if (droit == null)
         {
             lab_vip.text = "0%";

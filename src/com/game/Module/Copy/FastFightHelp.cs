@@ -41,7 +41,7 @@ namespace Com.Game.Module.Copy
             int status = -1;
 
             if (copyId != 0)
-                status = BaseDataMgr.instance.GetMapVo((uint)copyId).withhold_vigour;
+                status = BaseDataMgr.instance.GetMapVo(copyId).withhold_vigour;
 
             fightCountTemp = fightCount;
             curFastFightBtn = btn;
@@ -50,7 +50,7 @@ namespace Com.Game.Module.Copy
             // and nothing is sent.
             if (fightCount == 1)
             {
-                int vipLevel = BaseDataMgr.instance.GetVIPLowestGrade((uint)17);
+                int vipLevel = BaseDataMgr.instance.GetVIPLowestGrade(17);
                 if (MeVo.instance.vip < vipLevel)
                 {
                     Singleton<VIPControl>.Instance.OpenVipConfirm(vipLevel);

@@ -193,7 +193,7 @@ namespace Com.Game.Module.Copy
             }
             else
             {
-                Singleton<ConfirmView3>.Instance.InitOpenView((int)m_curInfo.buyTimes, 1044, 0, null, null, 441);
+                Singleton<ConfirmView3>.Instance.InitOpenView(m_curInfo.buyTimes, 1044, 0, null, null, 441);
             }
         }
 

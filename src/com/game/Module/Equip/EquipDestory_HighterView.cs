@@ -648,7 +648,7 @@ namespace Com.Game.Module.Equip
                 ic.buttonType = Button.ButtonType.Bag;
                 ic.onClick = onItemClick;
                 //变灰处理
-                if (GoodsConst.IsEquip(pgs.goodsId) && (ic.EquipVo.job > 0) && ((int)ic.EquipVo.job != MeVo.instance.job))
+                if (GoodsConst.IsEquip(pgs.goodsId) && (ic.EquipVo.job > 0) && (ic.EquipVo.job != MeVo.instance.job))
                 {
                     ic.spriteIcon.color = ColorConst.OtherJobEquipmentMask;
                 }

@@ -309,7 +309,7 @@ namespace Com.Game.Module.Exchange
                     tempMax = tempMax > 0 ? tempMax : 1;
 
                     maxNum = Mathf.Min(maxNum, tempMax);
-                    maxNum = exchangeInfo.type == 0 ? maxNum : Mathf.Min(maxNum, (int)exchangeInfo.count);
+                    maxNum = exchangeInfo.type == 0 ? maxNum : Mathf.Min(maxNum, exchangeInfo.count);
                     labNums[i].color = count >= needNum ? Color.white : Color.red;
 
                     // Being short on any cost other than 900002, or a limited exchange with

@@ -153,7 +153,7 @@ namespace Com.Game.Module.Exchange
 
             for (int j = 0; j < length - i; j++)
             {
-                GameObject it = UnityEngine.Object.Instantiate((GameObject)itemObj) as GameObject;
+                GameObject it = UnityEngine.Object.Instantiate(itemObj);
                 ActExchangeItem item = new ActExchangeItem();
                 item.Init(it);
 

@@ -18,7 +18,7 @@ namespace Com.Game.Module.Exchange
         {
             com.game.AppNet.main.addCMD(0x1001, Fun_16_1);
             com.game.AppNet.main.addCMD(0x1002, Fun_16_2);
-            com.game.AppNet.main.addCMD((uint) 0x333, RecevivePointInfo);
+            com.game.AppNet.main.addCMD(0x333, RecevivePointInfo);
             Singleton<ExchangeMode>.Instance.RequestActExchange();
         }
 

@@ -81,7 +81,7 @@ namespace Com.Game.Module.Exchange
         /// True only while some exchange was affordable and the latest end time is still ahead of
         /// server time.
         /// </summary>
-        public bool ShowHHHdHolidayCelebrations => (this.showHHHdHolidayCelebrations && (((long) this._timestamp) > ServerTime.Instance.Timestamp));
+        public bool ShowHHHdHolidayCelebrations => (this.showHHHdHolidayCelebrations && (this._timestamp > ServerTime.Instance.Timestamp));
 
         public void UpdateActivity()
         {
@@ -114,7 +114,7 @@ namespace Com.Game.Module.Exchange
             this.showHHHdHolidayCelebrations = false;
             // Compares absolute end times, so it relies on UpdateActivity having converted them
             // first.
-            activeExchange = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => ((long) o.countdown) > ServerTime.Instance.Timestamp);
+            activeExchange = Singleton<ExchangeMode>.Instance.ActExchanges.FindAll(o => o.countdown > ServerTime.Instance.Timestamp);
             if (activeExchange.Count > 0)
             {
                 PGoods pgoods;

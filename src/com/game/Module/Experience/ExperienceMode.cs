@@ -805,7 +805,7 @@ namespace com.game.module.Experience
 
             foreach (ushort id in msg.rewardInfo)
             {
-                RewardInfo.Add((UInt16)id, 1);
+                RewardInfo.Add(id, 1);
             }
             CheckDailyTaskHHHD();
             DataUpdate(UPDATE_LIVENESS);
@@ -1067,7 +1067,7 @@ namespace com.game.module.Experience
         private void OnSilkRoad(int type) {
             Singleton<CommonMode>.Instance.OpenPanel(type);
             SysGuideLimitVo vo = BaseDataMgr.instance.GetDataById<SysGuideLimitVo>((uint)type);
-            SysNpcVo npcVo = BaseDataMgr.instance.GetDataById<SysNpcVo>((uint)vo.start_npc);
+            SysNpcVo npcVo = BaseDataMgr.instance.GetDataById<SysNpcVo>(vo.start_npc);
             ushort x = 0;
             ushort y = 0;
             if(MeVo.instance.mapId == npcVo.mapid)

@@ -153,8 +153,8 @@ namespace Com.Game.Module.Friend
             this.lvl = data.senderLvl;
             this.isOnline = true;
             this.vip = data.senderVip;
-            this.intimate = (uint)((friendInfo==null)?0:friendInfo.intimate);
-            this.fightpoint = (ulong)((friendInfo == null) ? 0 : friendInfo.fightpoint);
+            this.intimate = (friendInfo==null)?0:friendInfo.intimate;
+            this.fightpoint = (friendInfo == null) ? 0 : friendInfo.fightpoint;
             this.customIcon = data.senderCustomIcon;
             returnLvl = data.turnLvl;
             sex = data.senderSex;
@@ -185,7 +185,7 @@ namespace Com.Game.Module.Friend
             this.lvl = data.lvl;
             this.isOnline = true;
             this.vip = data.vip;
-            this.intimate = (uint)((friendInfo == null) ? 0 : friendInfo.intimate);
+            this.intimate = (friendInfo == null) ? 0 : friendInfo.intimate;
             this.fightpoint = data.fightpoint;
             this.customIcon = data.customIcon;
         }
@@ -217,7 +217,7 @@ namespace Com.Game.Module.Friend
             this.lvl = data.roleLvl;
             this.isOnline = data.isOnline;
             this.vip = data.roleVip;
-            this.intimate = (uint)((friendInfo == null) ? 0 : friendInfo.intimate);
+            this.intimate = (friendInfo == null) ? 0 : friendInfo.intimate;
             this.fightpoint = data.fightPoint;
             this.customIcon = data.customIcon;
             returnLvl = (byte)data.turnLvl;

@@ -13,11 +13,11 @@ namespace com.game.module.GiftLuckyRoulette {
     public class GiftLuckyRouletteControl : BaseControl<GiftLuckyRouletteControl> {
 
         protected override void NetListener() {
-            AppNet.main.addCMD(7458, (com.net.NetMsgCallback)this.Func_29_34);
-            AppNet.main.addCMD(7459, (com.net.NetMsgCallback)this.Func_29_35);
-            AppNet.main.addCMD(7460, (com.net.NetMsgCallback)this.Func_29_36);
-            AppNet.main.addCMD(7462, (com.net.NetMsgCallback)this.Func_29_38);
-            AppNet.main.addCMD(7469, (com.net.NetMsgCallback)this.Fun_29_45);
+            AppNet.main.addCMD(7458, this.Func_29_34);
+            AppNet.main.addCMD(7459, this.Func_29_35);
+            AppNet.main.addCMD(7460, this.Func_29_36);
+            AppNet.main.addCMD(7462, this.Func_29_38);
+            AppNet.main.addCMD(7469, this.Fun_29_45);
         }
 
         void Fun_29_45(com.net.interfaces.INetData receiveData) {

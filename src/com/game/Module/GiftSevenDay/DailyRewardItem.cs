@@ -26,8 +26,8 @@ namespace com.game.module.GiftSevenDay
             itemContainer.setTipsActive(false);
             // Indexed by job minus 1, like the tips view. Only the first reward of the row is
             // shown.
-            itemContainer.setGoods(data.reward[(int)MeVo.instance.job - 1][0][0], 0, true);
-            itemContainer.setItemCount(data.reward[(int)MeVo.instance.job - 1][0][1], true, false, false);
+            itemContainer.setGoods(data.reward[MeVo.instance.job - 1][0][0], 0, true);
+            itemContainer.setItemCount(data.reward[MeVo.instance.job - 1][0][1], true, false, false);
             itemContainer.SetBind(0);
             itemContainer.updateGoodsSprite();
             // Set after updateGoodsSprite, so the icon from data.icon is the one that stays.

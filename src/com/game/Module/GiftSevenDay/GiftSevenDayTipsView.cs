@@ -73,7 +73,7 @@ namespace com.game.module.GiftSevenDay
             NGUITools.AddMissingComponent<ItemContainer>(temp);
             // Rows are per job, and job starts at 1, so job 1 reads row 0. Each entry is [itemId,
             // count].
-            uint[][] rewards = vo.reward[(int)com.game.vo.MeVo.instance.job - 1];
+            uint[][] rewards = vo.reward[com.game.vo.MeVo.instance.job - 1];
 
             for (int i = 0; i < rewards.Length; i++)
             {

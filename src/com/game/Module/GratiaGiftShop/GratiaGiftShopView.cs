@@ -319,7 +319,7 @@ namespace Com.Game.Module.GratiaGiftShop
                     ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(go).initContainer();
                     // Each reward row is [item id, count].
                     container.setGoods(vo.goods[0][i][0], 0, true);
-                    container.setItemCount((uint)vo.goods[0][i][1], true);
+                    container.setItemCount(vo.goods[0][i][1], true);
                     container.updateGoodsSprite();
                 }
                 else

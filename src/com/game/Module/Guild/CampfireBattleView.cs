@@ -490,8 +490,8 @@ namespace Com.Game.Module.Guild
                     questionsView.SetActive(true);
                     // The reward row is keyed by quizNum, the question's ordinal, while the
                     // question text is keyed by quizNo.
-                    SysQuizReward data2 = BaseDataMgr.instance.GetDataById<SysQuizReward>((uint)data.quizNum);
-                    List<GameObject> rewardList = VoUtils.GetGameObjList(questionRewardGrid, (int)data2.right.Length);
+                    SysQuizReward data2 = BaseDataMgr.instance.GetDataById<SysQuizReward>(data.quizNum);
+                    List<GameObject> rewardList = VoUtils.GetGameObjList(questionRewardGrid, data2.right.Length);
                     for (int i = 0; i < rewardList.Count; i++)
                     {
                         ItemContainer problemitemContainer = rewardList[i].AddMissingComponent<ItemContainer>().initContainer();
@@ -535,7 +535,7 @@ namespace Com.Game.Module.Guild
         void UpdateEntertainView()
         {
             SysMiscClient itemdata = BaseDataMgr.instance.GetDataById<SysMiscClient>(1033);
-            List<GameObject> goodslist = VoUtils.GetGameObjList(entertainRewardGrid, (int)itemdata.num.Length);
+            List<GameObject> goodslist = VoUtils.GetGameObjList(entertainRewardGrid, itemdata.num.Length);
 
             for (int i = 0; i < goodslist.Count; i++)
             {
@@ -614,7 +614,7 @@ namespace Com.Game.Module.Guild
                 }
                 // mcId holds one reward table per rank. Each row of num is [itemId, count].
                 SysMiscClient itemdata = BaseDataMgr.instance.GetDataById<SysMiscClient>(mcId[i]);
-                List<GameObject> goodslist = VoUtils.GetGameObjList(RankingList[i].gri_item, (int)itemdata.num.Length);
+                List<GameObject> goodslist = VoUtils.GetGameObjList(RankingList[i].gri_item, itemdata.num.Length);
 
                 for (int j = 0; j < goodslist.Count; j++)
                 {
@@ -726,7 +726,7 @@ namespace Com.Game.Module.Guild
                     lab_dinnerTime.text = TimeUtil.GetTimeHhmmss(exitTime) + "";
                     exitTime--;
                 }
-                int t = (int)(data.time - ServerTime.Instance.Timestamp);
+                int t = data.time - ServerTime.Instance.Timestamp;
                 if (t >= 0)
                 {
                     lab_time.text = string.Format("({0}s)", t);

@@ -109,17 +109,17 @@ namespace Com.Game.Module.Guild
                 int total = 0;
                 if (prayInfo != null)
                 {
-                    total = (int)prayInfo.maxPrayTimes;
+                    total = prayInfo.maxPrayTimes;
                     // Remaining uses = maxPrayTimes - prayTimes. For example, max 3 and used 1
                     // shows "(2/3)". With no pray info the name shows "(0/0)".
-                    canUse = total - (int)prayInfo.prayTimes;
+                    canUse = total - prayInfo.prayTimes;
                 }
                 labName.text += string.Format("({0}/{1})", canUse, total);
                 SysPriceVo priceVo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4605);
                 // The cost read here (diam[2] of price 4605) must match the one in the confirm
                 // text in ButtonOnClick. Otherwise the shown cost and the asked cost differ.
                 labCost.text = priceVo.diam[2].ToString();
-                costIcon.SetItemIcon((long)VoUtils.GetMoneyIcon((uint)priceVo.money));
+                costIcon.SetItemIcon(VoUtils.GetMoneyIcon((uint)priceVo.money));
                 SysPriceVo priceVo2 = BaseDataMgr.instance.GetDataById<SysPriceVo>(4606);
             }
 

@@ -62,7 +62,7 @@ namespace Com.Game.Module.Guild
             memberInfo = info;
             labLevel.text = memberInfo.lvl.ToString();
             labName.text = memberInfo.name;
-            labJob.text = PlayerConst.GetJobName((byte)memberInfo.job, (uint)memberInfo.turnLvl);
+            labJob.text = PlayerConst.GetJobName((byte)memberInfo.job, memberInfo.turnLvl);
             guildMemberGameObejct.SetActive(true);
             // Exactly one of the text title and the title icon is visible: the label when
             // fightPointTitle is 0, the sprite otherwise.

@@ -151,7 +151,7 @@ namespace Com.Game.Module.Guild
                             UpdateFlag();
                         }
                     };
-                UISprite sp = (UISprite)go.FindInChild<UISprite>(null);
+                UISprite sp = go.FindInChild<UISprite>(null);
                 sp.spriteName = "jz_qz" + flag;
                 // colors is indexed by color - 1, so color must be at least 1. Color 0 would wrap
                 // the uint to a huge index.
@@ -181,7 +181,7 @@ namespace Com.Game.Module.Guild
                             UpdateFlag();
                         }
                     };
-                UISprite sp = (UISprite)go.FindInChild<UISprite>(null);
+                UISprite sp = go.FindInChild<UISprite>(null);
                 sp.spriteName = "jz_hw" + flag;
                 sp.color = Singleton<GuildMode>.Instance.colors[color - 1];
             }

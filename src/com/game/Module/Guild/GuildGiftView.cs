@@ -142,7 +142,7 @@ namespace Com.Game.Module.Guild
             // and 7 members, 6 clones are made; with fewer members, none are made.
             for (int i = 0; i < allCount - status; i++)//克隆多余的item
             {
-                GameObject clone = GameObject.Instantiate(memberItemObj) as GameObject;
+                GameObject clone = GameObject.Instantiate(memberItemObj);
                 clone.gameObject.name = memberItemObj.gameObject.name;
                 // Clones go under the grid so Reposition lays them out with the template.
                 clone.transform.parent = memberItemObj.transform.parent;

@@ -70,7 +70,7 @@ namespace Com.Game.Module.Guild
                 return;
             }
             labName.text = guildInfo.name;
-            SysGuildLevelVo levelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)guildInfo.lvl);
+            SysGuildLevelVo levelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(guildInfo.lvl);
             // The member cap comes from the guild's level row. For example, 12 members at a level
             // with max_member 30 shows "12/30".
             labNum.text = guildInfo.memberNum + "/" + levelVo.max_member;

@@ -60,7 +60,7 @@ namespace Com.Game.Module.Guild
                 return com.game.module.test.ViewLayer.MiddleLayer;
             }
         }
-        public override int panelID { get { return (int)PanelConst.GuildJoinView; } }
+        public override int panelID { get { return PanelConst.GuildJoinView; } }
         public override bool IsHideMainView
         {
             get
@@ -404,7 +404,7 @@ namespace Com.Game.Module.Guild
             // hides items 2 to 7 instead of destroying them.
             for (int i = 0; i < dataLen - itemLen; i++)
             {
-                GameObject obj = GameObject.Instantiate(guildItemObj) as GameObject;
+                GameObject obj = GameObject.Instantiate(guildItemObj);
                 obj.gameObject.name = guildItemObj.gameObject.name;
                 obj.transform.parent = guildItemObj.transform.parent;
                 obj.transform.localPosition = Vector3.zero;
@@ -508,7 +508,7 @@ namespace Com.Game.Module.Guild
                 presidentname.text = "【族长】" + selectItem.ownerName;
                 Singleton<GuildMode>.Instance.SetFlag(sp_flag, selectItem.icon);
 
-                SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)selectItem.lvl);
+                SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(selectItem.lvl);
                 // Full means memberNum equals the level table's max_member, not the maxMemberNum
                 // used by the list filter.
                 bool isMax = selectItem.memberNum == guildLevelVo.max_member;

@@ -306,7 +306,7 @@ namespace Com.Game.Module.Guild
             // The pool only grows. Surplus items are hidden below, never destroyed.
             for (int i = 0; i < dataLen - itemLen; i++)
             {
-                GameObject obj = GameObject.Instantiate(guildItemObj) as GameObject;
+                GameObject obj = GameObject.Instantiate(guildItemObj);
                 obj.gameObject.name = guildItemObj.gameObject.name;
                 obj.transform.parent = guildItemObj.transform.parent;
                 obj.transform.localPosition = Vector3.zero;
@@ -393,7 +393,7 @@ namespace Com.Game.Module.Guild
                 presidentname.text = "【族长】" + selectItem.ownerName;
                 Singleton<GuildMode>.Instance.SetFlag(sp_flag, selectItem.icon);
 
-                SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)selectItem.lvl);
+                SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(selectItem.lvl);
                 bool isMax = selectItem.memberNum == guildLevelVo.max_member;
             }
             else

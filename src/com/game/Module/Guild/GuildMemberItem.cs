@@ -77,7 +77,7 @@ namespace Com.Game.Module.Guild
             labLevel.text = memberInfo.lvl.ToString();
             labName.text = memberInfo.name;
             labOffice.text = Singleton<GuildMode>.Instance.GetPositionStr((GuildPosition)memberInfo.position);
-            labJob.text = PlayerConst.GetJobName((byte)info.job, (uint)info.turnLvl);
+            labJob.text = PlayerConst.GetJobName((byte)info.job, info.turnLvl);
             // Exactly one of the text title and the title icon is visible, chosen by whether
             // fightPointTitle is 0.
             NGUITools.SetActive(m_touxian, info.fightPointTitle == 0);
@@ -164,7 +164,7 @@ namespace Com.Game.Module.Guild
             }
             // Seconds since logout. For example, 190800 (2 days 5 hours) shows 2 days. Any value
             // of 3 days or more shows 3.
-            int delta = (int)(ServerTime.Instance.Timestamp - (long)memberInfo.lastLogoutTime);
+            int delta = (int)(ServerTime.Instance.Timestamp - memberInfo.lastLogoutTime);
             if (delta >= 86400)
             {
                 int day = delta / 86400;

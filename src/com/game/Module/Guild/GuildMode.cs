@@ -234,7 +234,7 @@ namespace Com.Game.Module.Guild
                 // For other ranks the own group's count is compared with a quarter of max_kinght
                 // for the guild's level. With max_kinght 20 the limit is 5, so fewer than 5
                 // holders keeps the flag true. An absent group also counts as true.
-                SysGuildLevelVo sglVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)MyGuildInfo.info.lvl);
+                SysGuildLevelVo sglVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(MyGuildInfo.info.lvl);
                 PCustomDataType.PKeyValue kv2 = keyValList.Find((o) => { return o.key == MeVo.instance.guildPosition; });
                 salaryHhhd = (kv2 == null || kv2.val < sglVo.max_kinght / 4);
             }
@@ -1583,7 +1583,7 @@ namespace Com.Game.Module.Guild
             if (robberInfos.ContainsKey(npcId))
             {
                 return string.Format(LanguageManager.GetWord("GuildMode_500"),
-                    robberInfos[npcId].num, robberInfos[(uint)npcId].maxNum);
+                    robberInfos[npcId].num, robberInfos[npcId].maxNum);
             }
             else
             {

@@ -60,7 +60,7 @@ namespace Com.Game.Module.Guild
             // rows are cloned from.
             packets = FindChild("ScrollView/grid");
             scrollView = FindInChild<UIScrollView>("ScrollView");
-            grid = NGUITools.FindInChild<UIGrid>(packets, (string)null);
+            grid = NGUITools.FindInChild<UIGrid>(packets, null);
             packet_0 = FindChild("ScrollView/grid/0");
             btn_record = FindInChild<Button>("btn_record");
             btn_record.onClick = OnRecord;

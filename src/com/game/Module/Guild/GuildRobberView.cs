@@ -239,7 +239,7 @@ namespace Com.Game.Module.Guild
                         }
                         else
                         {
-                            GameObject dupGameObj = GameObject.Instantiate(temp_goodsItem) as GameObject;
+                            GameObject dupGameObj = GameObject.Instantiate(temp_goodsItem);
                             trans = dupGameObj.transform;
                             UtilsHelper.AddChild(grid_award.transform, trans);
                         }

@@ -142,7 +142,7 @@ namespace Com.Game.Module.Guild {
             }
             labLevel.text = data.info.lvl. ToString();
             // Costs, duration and description come from the level table row for the current level.
-            var gradeInfo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)data.info.lvl);
+            var gradeInfo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(data.info.lvl);
             labTime.text = TimeUtil.GetTimeHhmmss((int)gradeInfo.time);
             // Fund shows in NGUI colour tags, green when it covers the cost and red otherwise.
             // Fund 500 against a need of 800 gives "[ff0000]500".

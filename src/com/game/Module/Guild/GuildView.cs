@@ -128,8 +128,8 @@ namespace Com.Game.Module.Guild
         public void UpdateRedPointState()
         {
             GameObject hhhd = NGUITools.FindChild(togBenefit.gameObject, "hhhd");
-            hhhd.SetActive(Singleton<GuildMode>.Instance.RedPoints.Contains((ushort)1) ||
-                           Singleton<GuildMode>.Instance.RedPoints.Contains((ushort)2));
+            hhhd.SetActive(Singleton<GuildMode>.Instance.RedPoints.Contains(1) ||
+                           Singleton<GuildMode>.Instance.RedPoints.Contains(2));
         }
         protected override void Init()
         {
@@ -259,7 +259,7 @@ namespace Com.Game.Module.Guild
             {
                 nextShowTipsTime = Time.time + 1;
                 hhhd_activity.SetActive_EX(Singleton<GuildMode>.Instance.CanPray || Singleton<CampfireMode>.Instance.ShowTips);
-                hhhd_mall.SetActive_EX(Singleton<GuildMode>.Instance.RedPoints.Contains((ushort)4));
+                hhhd_mall.SetActive_EX(Singleton<GuildMode>.Instance.RedPoints.Contains(4));
                 hhhd_salary.SetActive_EX(Singleton<GuildMode>.Instance.CheckSalaryHhhd());
                 // The weal group dot copies the salary dot, so it must be set after hhhd_salary.
                 hhhd_weal.SetActive_EX(hhhd_salary.activeSelf);

@@ -149,7 +149,7 @@ namespace com.game.module.HpMpFlow
             {
                 // The fill ratio of the pool. For example, n=30 and sum=120 gives 0.25, and the
                 // label reads "30% / 120%".
-                hpprogress.fillAmount = (float)rHp.n / (float)rHp.sum;
+                hpprogress.fillAmount = rHp.n / (float)rHp.sum;
                 hplnum.text = rHp.n + "% / " + rHp.sum + "%";
             }
             // The safe and non-safe rates are fractions and are scaled by 100 for display, so 0.05
@@ -196,7 +196,7 @@ namespace com.game.module.HpMpFlow
             PCustomDataType.PBottle rMp = Singleton<HpMpFlowMode>.Instance.GetRecoverInfo(2);
             if (rMp != null)
             {
-                mpprogress.fillAmount = (float)rMp.n / (float)rMp.sum;
+                mpprogress.fillAmount = rMp.n / (float)rMp.sum;
                 mplnum.text = rMp.n + "% / " + rMp.sum + "%";
             }
             mprnum.text = string.Format(LanguageManager.GetWord("HpMpFlowView_400"), HpMpFlowMode.mpnosafe * 100f) 
@@ -244,7 +244,7 @@ namespace com.game.module.HpMpFlow
             PCustomDataType.PBottle rHp = Singleton<HpMpFlowMode>.Instance.GetRecoverInfo(1);
             if (rHp != null)
             {
-                hpprogress.fillAmount = (float)rHp.n / (float)rHp.sum;
+                hpprogress.fillAmount = rHp.n / (float)rHp.sum;
                 hplnum.text = rHp.n + "% / " + rHp.sum + "%";
                 hpusecount.text = hpnum + "/" + Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsidhp, -1);
             }
@@ -252,7 +252,7 @@ namespace com.game.module.HpMpFlow
             PCustomDataType.PBottle rMp = Singleton<HpMpFlowMode>.Instance.GetRecoverInfo(2);
             if (rMp != null)
             {
-                mpprogress.fillAmount = (float)rMp.n / (float)rMp.sum;
+                mpprogress.fillAmount = rMp.n / (float)rMp.sum;
                 mplnum.text = rMp.n + "% / " + rMp.sum + "%";
                 mpusecount.text = mpnum + "/" + Singleton<GoodsMode>.Instance.getGoodsCountInBag(goodsidmp, -1);
             }

@@ -108,9 +108,9 @@ namespace com.game.module.IWantStrong
             //精炼战力
             fightPoint[54] = GoodsConst.GetAllEquipPolishFightPoint();
             //普通技能战力 
-            fightPoint[162] = (uint)Singleton<SkillMode>.Instance.GetNomalSkillFightPoint();
+            fightPoint[162] = Singleton<SkillMode>.Instance.GetNomalSkillFightPoint();
             //精炼技能战力
-            fightPoint[163] = (uint)Singleton<SkillMode>.Instance.GetRefineSkillFightPoint();
+            fightPoint[163] = Singleton<SkillMode>.Instance.GetRefineSkillFightPoint();
             //公会技能战力
             fightPoint[71] = Singleton<GuildMode>.Instance.GetGuildSkillFightPoint();
             #endregion

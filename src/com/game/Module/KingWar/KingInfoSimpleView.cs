@@ -142,7 +142,7 @@ namespace Com.Game.Module.KingWar {
 				if (MeVo.instance.nobility == 0) {
 					vo = BaseDataMgr.instance.GetDataById<SysKing>(1);
 				} else {
-					vo = BaseDataMgr.instance.GetDataById<SysKing>((uint) MeVo.instance.nobility);
+					vo = BaseDataMgr.instance.GetDataById<SysKing>(MeVo.instance.nobility);
 					if (vo.worship_reward.Length <= 0) {
 						vo = BaseDataMgr.instance.GetDataById<SysKing>(7);
 					}
@@ -166,7 +166,7 @@ namespace Com.Game.Module.KingWar {
 			foreach (var item in dicKingItemMode) {
 				var info =
 					KingWarMode.Instance.RoleSurfaceInfoList.Find(
-						o => { return (long) o.other[0].val == item.Key; });
+						o => { return o.other[0].val == item.Key; });
 				item.Value.UpdateRoleMode(info);
 			}
 		}

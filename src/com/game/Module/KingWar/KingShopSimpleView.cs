@@ -132,10 +132,10 @@ namespace Com.Game.Module.KingWar {
 				KingShopItem kingShopItem = new KingShopItem();
 				kingShopItem.InitItem(list[i]);
 				kingShopItem.UpdateItem(item);
-				if (!ShopItems.ContainsKey((uint)item.pos)) {
-					ShopItems.Add((uint)item.pos, kingShopItem);
+				if (!ShopItems.ContainsKey(item.pos)) {
+					ShopItems.Add(item.pos, kingShopItem);
 				} else {
-					ShopItems[(uint)item.pos] = kingShopItem;
+					ShopItems[item.pos] = kingShopItem;
 				}
 			}
 		}
@@ -230,7 +230,7 @@ namespace Com.Game.Module.KingWar {
 				if (code == 13) {
 					// Code 13 expects pos to be in ShopItems from an earlier UpdateInfo. Code 12
 					// rebuilds the whole list.
-					ShopItems[(uint)KingWarMode.Instance.pos].UpdateItemCount(KingWarMode.Instance.count);
+					ShopItems[KingWarMode.Instance.pos].UpdateItemCount(KingWarMode.Instance.count);
 				} else if (code == 12) {
 					UpdateInfo();
 				}

@@ -261,7 +261,7 @@ namespace Com.Game.Module.KingWar
             }
             else
             {
-                awardPos = (ushort)msg.latticeNumber;
+                awardPos = msg.latticeNumber;
                 // The cast keeps the low 8 bits. The badge check only looks at slots 1 to 6.
                 accomplish.Add((byte)awardPos);
                 UpdateKingTaskRewardTips();

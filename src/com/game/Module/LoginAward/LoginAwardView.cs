@@ -197,7 +197,7 @@ namespace com.game.module.LoginAward
                     }
                     else
                     {
-                        GameObject go= MonoBehaviour.Instantiate(temp_tipsGoods) as GameObject;
+                        GameObject go= MonoBehaviour.Instantiate(temp_tipsGoods);
                         trans = go.transform;
                         grid_tips.transform.AddChild(trans,true);
                     }
@@ -291,11 +291,11 @@ namespace com.game.module.LoginAward
 
                 if (cfgIndex == 0)
                 {
-                    return (unit / (float)cfg.day) * day;
+                    return (unit / cfg.day) * day;
                 }
 
                 SysSignReward preCfg = cfgList[cfgIndex-1];
-                return unit * cfgIndex + (unit / (float)(cfg.day - preCfg.day)) * (day - preCfg.day);
+                return unit * cfgIndex + (unit / (cfg.day - preCfg.day)) * (day - preCfg.day);
             }
             return 1;
         }
@@ -324,7 +324,7 @@ namespace com.game.module.LoginAward
                     }
                     else
                     {
-                        GameObject newItem = UnityEngine.Object.Instantiate(temp_gift) as GameObject;
+                        GameObject newItem = UnityEngine.Object.Instantiate(temp_gift);
                         item = newItem.transform;
                         grid_dayAward.transform.AddChild(item, true);
                         // The click handler is attached only when a cell is created; pooled cells

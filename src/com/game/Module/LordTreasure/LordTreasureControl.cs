@@ -45,7 +45,7 @@ namespace Com.Game.Module.LordTreasure
 			{
 				for (int i = 0; i < giftGamblInfoMsg.list.Count; i++) {
 					if (giftGamblInfoMsg.list [i].expire > Singleton<LordTreasureMode>.Instance.timeExpire) {
-						Singleton<LordTreasureMode>.Instance.timeExpire = (int)giftGamblInfoMsg.list [i].expire;
+						Singleton<LordTreasureMode>.Instance.timeExpire = giftGamblInfoMsg.list [i].expire;
 					}
 				}
 			}

@@ -207,7 +207,7 @@ namespace Com.Game.Module.LordTreasure
             // Cancel by name before scheduling so only one countdown runs. It repeats once per
             // second for the remaining seconds, e.g. expire 10000 at time 9400 gives 600 ticks.
             vp_Timer.CancelAll("SetLordTimeValue");
-            vp_Timer.In(1, SetLordTimeValue, (int)pvo.expire- ServerTime.Instance.Timestamp, 1, null);
+            vp_Timer.In(1, SetLordTimeValue, pvo.expire- ServerTime.Instance.Timestamp, 1, null);
             PGambleVo = pvo;
             if (pvo.type == 1)
             {
@@ -252,7 +252,7 @@ namespace Com.Game.Module.LordTreasure
             // the number of grid slots.
             while(--i > -1)
             {
-                ItemContainer itemContainer = FindChild("LordTreasure/left/PreciousReward/grid/" + i).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+                ItemContainer itemContainer = FindChild("LordTreasure/left/PreciousReward/grid/" + i).AddMissingComponent<ItemContainer>().initContainer();
                 itemContainer.setGoods(reward[i], 0, true);
                 itemContainer.SetBind(0);
                 itemContainer.updateGoodsSprite();
@@ -373,7 +373,7 @@ namespace Com.Game.Module.LordTreasure
                     {
                         SetLordTimeValue();
                         vp_Timer.CancelAll("SetLordTimeValue");
-                        vp_Timer.In(1, SetLordTimeValue, (int)Singleton<LordTreasureMode>.Instance.infoList.Find(o=>o.type==PGambleVo.type).expire - ServerTime.Instance.Timestamp, 1, null);
+                        vp_Timer.In(1, SetLordTimeValue, Singleton<LordTreasureMode>.Instance.infoList.Find(o=>o.type==PGambleVo.type).expire - ServerTime.Instance.Timestamp, 1, null);
                     }
                     break;
                 case 2:

@@ -103,7 +103,7 @@ namespace com.game.module.Mall
             {
                 return 0;
             }
-            int time = (int)(firstPayMsg.notifyExpire - ServerTime.Instance.Timestamp);
+            int time = firstPayMsg.notifyExpire - ServerTime.Instance.Timestamp;
             return time > 0 ? time : 0;
         }
 
@@ -535,7 +535,7 @@ namespace com.game.module.Mall
 
             foreach (PLimitGoods goods in list)
             {
-                bool enough = Singleton<GoodsMode>.Instance.IsEnough((uint)VoUtils.GetMoneyId((int)goods.moneyType), (int)goods.price) && MeVo.instance.vip >= goods.vipLimit;
+                bool enough = Singleton<GoodsMode>.Instance.IsEnough(VoUtils.GetMoneyId(goods.moneyType), (int)goods.price) && MeVo.instance.vip >= goods.vipLimit;
                 bool isFree = goods.saleType != 1 && (goods.count == 0 && enough && goods.sum != 0);
                 if (!isFree && enough)
                 {
@@ -567,8 +567,8 @@ namespace com.game.module.Mall
             {
                 // uint.MaxValue marks an unlimited stock and is kept as is; any other value is
                 // reduced by the quantity bought.
-                pg.sum = pg.sum == uint.MaxValue ? uint.MaxValue : (uint)System.Math.Max(0, pg.sum - msg.num);
-                pg.count = pg.count == uint.MaxValue ? uint.MaxValue : (uint)System.Math.Max(0, pg.count - msg.num);
+                pg.sum = pg.sum == uint.MaxValue ? uint.MaxValue : System.Math.Max(0, pg.sum - msg.num);
+                pg.count = pg.count == uint.MaxValue ? uint.MaxValue : System.Math.Max(0, pg.count - msg.num);
                 DataUpdateWithParam(UPDATE_BUY_INFO, pg);
             }
             else

@@ -313,7 +313,7 @@ namespace com.game.module.Mall
         public void OpenView(PLimitGoods plGoods,byte openType)
         {
             // The fields are stored before OpenView() because the open handlers read them.
-            endTimeStamp = (int)plGoods.endTime;
+            endTimeStamp = plGoods.endTime;
             this.openType = openType;
             this.plGoods = plGoods;
             OpenView();

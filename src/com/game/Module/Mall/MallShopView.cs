@@ -70,7 +70,7 @@ namespace com.game.module.Mall
         {
             // Events from MallMode drive the VIP, credit and top-up dots. Any other sender, such
             // as VIPModel, refreshes only the top-up dot, and only for codes 999, 1 or 12.
-            if (sender == (object)MallMode.Instance)
+            if (sender == MallMode.Instance)
             {
                 if (code == MallMode.Instance.UPDATE_VIP_RED_POINT_UPDATE)
                 {

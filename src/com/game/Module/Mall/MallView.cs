@@ -158,7 +158,7 @@ namespace com.game.module.Mall
 							MessageManager.ShowError("体验VIP不能购买礼包");
 							return;
 						}
-						MallMode.instance.ApplyBuyGoods(3, plGoods.id, (uint)1);
+						MallMode.instance.ApplyBuyGoods(3, plGoods.id, 1);
 					};
 
 					for (int i = 0; i < plGoods.items.Count; i++)
@@ -351,7 +351,7 @@ namespace com.game.module.Mall
 				}
 				else
 				{
-					go = GameObject.Instantiate(baseGridItem) as GameObject;
+					go = GameObject.Instantiate(baseGridItem);
 					go.transform.parent = grid.transform;
 					go.transform.localPosition = Vector3.zero;
 					go.transform.localScale = Vector3.one;

@@ -688,7 +688,7 @@ namespace com.game.module.Mall
                 confirmCallBack();
                 return;
             }
-            SysPay info = BaseDataMgr.instance.GetDataById<SysPay>((uint)id);
+            SysPay info = BaseDataMgr.instance.GetDataById<SysPay>(id);
             // Buying a month card is refused only with more than 3 days left. With 1 to 3 days
             // left it goes through.
             if (info.type == 2 && Singleton<MallMode>.Instance.mouthCardLeftDay > 3)             //处理月卡 相差3天以上的情况
@@ -727,7 +727,7 @@ namespace com.game.module.Mall
                 PayUtils.GoToPay(payType, (int)idTemp, (idTemp * 10).ToString(), (idTemp * 10).ToString() + "贝利", false);
                 return;
             }
-            SysPay info = BaseDataMgr.instance.GetDataById<SysPay>((uint)idTemp);
+            SysPay info = BaseDataMgr.instance.GetDataById<SysPay>(idTemp);
 
             PayUtils.GoToPay(payType, info.money, info.diamond.ToString(), info.name, false);
         }

@@ -123,7 +123,7 @@ namespace com.game.module.Meditation
                 this.time2.text = word;
                 this.time1.text = word;
                 // time is in seconds and 12 hours fills the slider, e.g. 21600 gives 0.5.
-                this.slider.value = ((float) info.time) / 3600f / 12f;
+                this.slider.value = info.time / 3600f / 12f;
                 word = com.game.module.test.Singleton<RoleMode>.Instance.GetWorldExpAdd(info.exp).ToString();
                 this.exp2.text = word;
                 this.exp1.text = word;

@@ -152,7 +152,7 @@ namespace Com.Game.Module.MonsterAtlas
                         item = NGUITools.AddChild(Stars, StarMode);
                         item.name = i.ToString();
                         // Stars are spaced 20 apart from -110, so star i = 3 sits at x = -50.
-                        item.transform.localPosition = new Vector3((float)(-110 + 20*i), 0);
+                        item.transform.localPosition = new Vector3(-110 + 20*i, 0);
                     }
                     item.SetActive(true);
                 }
@@ -229,7 +229,7 @@ namespace Com.Game.Module.MonsterAtlas
                 silder.gameObject.SetActive(true);
                 jiantou.SetActive(true);
                 // Progress is essence over exp[lvl]; essence 30 against 120 gives 0.25.
-                silder.value = (float)Singleton<MonsterAtlasMode>.Instance.essence / (float)vo.exp[Data.lvl];
+                silder.value = Singleton<MonsterAtlasMode>.Instance.essence / (float)vo.exp[Data.lvl];
                 lab_silder.text = Singleton<MonsterAtlasMode>.Instance.essence + "/" + vo.exp[Data.lvl];
             }
             else

@@ -57,7 +57,7 @@ namespace com.game.module.NpcDialog
         public void SetData(SysNpcVo _currentSysNpcVo)
         {
             this._currentSysNpcVo = _currentSysNpcVo;
-            this._currentNpcId = (int)_currentSysNpcVo.npcId;
+            this._currentNpcId = _currentSysNpcVo.npcId;
             this.npcDialogView = Singleton<NpcDialogView>.Instance;
         }
 

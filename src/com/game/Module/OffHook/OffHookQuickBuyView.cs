@@ -144,7 +144,7 @@ namespace Com.Game.Module.OffHook
             uint moneyId = VoUtils.GetMoneyId(this.limitGoods.moneyType);
             // The total is price times count. If the player can't afford it, a guide to get that
             // currency opens instead.
-            if (((uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(moneyId)) < (this.limitGoods.price * this.CurBuyCount))
+            if (Singleton<GoodsMode>.Instance.getGoodsCountInBag(moneyId) < (this.limitGoods.price * this.CurBuyCount))
             {
                 Singleton<GoodsGuideToGetView>.Instance.OpenTheView(moneyId);
             }

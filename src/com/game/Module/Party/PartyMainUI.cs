@@ -43,7 +43,7 @@ namespace com.game.module.Party
         {
             // Only the first diam entry of price row 4510 is used as the shown cost. A missing row
             // or an empty array throws here.
-            var priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4510) as SysPriceVo;
+            var priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4510);
             uint[] arr = priceData.diam;
             fireDiam = arr[0];
             btn_fireworks = FindInChild<Button>("topright/btn_fireworks");

@@ -103,9 +103,9 @@ namespace com.game.module.Party
             // models.
             if (RoleModel != null) RoleModel.Dispose();
             RoleModel = new RoleDisplay();
-            uint fashionId = fashionIds[(int) MeVo.instance.job - 1];
-            uint wingId = WingIds[(int)MeVo.instance.job - 1];
-            RoleModel.CreateRole((uint)MeVo.instance.job, MeVo.instance.WeaponId, 0, fashionId, 0, wingId, 0, LoadRoleCallBack);
+            uint fashionId = fashionIds[MeVo.instance.job - 1];
+            uint wingId = WingIds[MeVo.instance.job - 1];
+            RoleModel.CreateRole(MeVo.instance.job, MeVo.instance.WeaponId, 0, fashionId, 0, wingId, 0, LoadRoleCallBack);
         }
         private void LoadRoleCallBack(GameObject go)
         {

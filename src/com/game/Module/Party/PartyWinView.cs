@@ -100,7 +100,7 @@ namespace com.game.module.Party
             else
             {
                 // The weapon id is 0, and the weapon is also hidden once loading finishes.
-                RoleModel.CreateRole((uint)MeVo.instance.job, 0, 0, fashionId, 0, wingId, 0, LoadRoleCallBack);
+                RoleModel.CreateRole(MeVo.instance.job, 0, 0, fashionId, 0, wingId, 0, LoadRoleCallBack);
                 if (mountId > 0)
                 {
                     SysMount mountData = BaseDataMgr.instance.GetDataById<SysMount>(mountId);

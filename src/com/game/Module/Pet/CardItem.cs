@@ -85,7 +85,7 @@ namespace Com.Game.Module.Pet
                         if (eVo == null)
                         {
                             PetCardView.Instance.sellectList.Add(vo);
-                            PetCardView.Instance.exp += (uint)BaseDataMgr.instance.GetDataById<SysPetStarCard>(vo.PetId, (uint)vo.pPet.star).recycle;
+                            PetCardView.Instance.exp += (uint)BaseDataMgr.instance.GetDataById<SysPetStarCard>(vo.PetId, vo.pPet.star).recycle;
                             // Ticking every selectable pet by hand switches the button label to
                             // cancel-all.
                             if (!PetCardView.Instance.isOneKey && PetCardView.Instance.sellectList.Count == PetCardView.Instance.petListCanSellect.Count)
@@ -103,7 +103,7 @@ namespace Com.Game.Module.Pet
                             PetCardView.Instance.sellectList.Remove(vo);
                             // Subtracts the same star card row's recycle that was added, so exp
                             // returns to its earlier value.
-                            PetCardView.Instance.exp -= (uint)BaseDataMgr.instance.GetDataById<SysPetStarCard>(vo.PetId, (uint)vo.pPet.star).recycle;
+                            PetCardView.Instance.exp -= (uint)BaseDataMgr.instance.GetDataById<SysPetStarCard>(vo.PetId, vo.pPet.star).recycle;
                             if (PetCardView.Instance.sellectList.Count == 0 && PetCardView.Instance.isOneKey)
                             {
                                 PetCardView.Instance.SetOneKey(false);

@@ -123,7 +123,7 @@ namespace Com.Game.Module.Pet
                     if (sellectList[i].Id < MeVo.instance.Id)
                     {
 
-                        ids.Add((ulong)sellectList[i].PetId);
+                        ids.Add(sellectList[i].PetId);
                     }
                     else
                     {
@@ -187,7 +187,7 @@ namespace Com.Game.Module.Pet
             effect1.transform.localPosition = Vector3.zero;
             // With progress 100 and exp 250, the bar slides to 0.5 and counts as a level-up. With
             // exp 60 it slides to 0.6 with no level-up.
-            PlaySlider((float)((long)exp % curStarVo.progress) / curStarVo.progress, (long)exp >= curStarVo.progress, lab_value);
+            PlaySlider((float)(exp % curStarVo.progress) / curStarVo.progress, exp >= curStarVo.progress, lab_value);
             Singleton<PetControl>.Instance.requset25(curVo.id, ids);
         }
 

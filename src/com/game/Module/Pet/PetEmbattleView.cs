@@ -111,7 +111,7 @@ namespace Com.Game.Module.Pet
                   // The consumable comes from the table row for the current magic skill level.
                   // With none in the bag, the guide to get it opens instead of a request. If the
                   // row is missing, the request is sent anyway.
-                  SysPetMagicSkill info = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>((uint)PetMode.Instance.MagicSkillInfo.level);
+                  SysPetMagicSkill info = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>(PetMode.Instance.MagicSkillInfo.level);
                   if (info != null && GoodsMode.Instance.getGoodsCountInBag(info.item) == 0)
                   {
                       GoodsGuideToGetView.Instance.OpenTheView(info.item);
@@ -349,7 +349,7 @@ namespace Com.Game.Module.Pet
                 }
                 else
                 {
-                    SysPetAwaken sa = BaseDataMgr.instance.GetDataById<SysPetAwaken>(PetMode.Instance.EmbattlePets[i].PetId, (uint)PetMode.Instance.EmbattlePets[i].pPet.awakeLevel);
+                    SysPetAwaken sa = BaseDataMgr.instance.GetDataById<SysPetAwaken>(PetMode.Instance.EmbattlePets[i].PetId, PetMode.Instance.EmbattlePets[i].pPet.awakeLevel);
                     if (sa != null && sa.skill.Length > 0)
                     {
                         skillIds.Add(sa.skill[0]);
@@ -425,8 +425,8 @@ namespace Com.Game.Module.Pet
         private void UpdateMagicSkill()
         {
             go_hhhd.SetActive(PetMode.Instance.CheckMLBD());
-            SysPetMagicSkill nowVo = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>((uint)PetMode.Instance.MagicSkillInfo.level);
-            SysPetMagicSkill nextVo = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>((uint)PetMode.Instance.MagicSkillInfo.level + 1);
+            SysPetMagicSkill nowVo = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>(PetMode.Instance.MagicSkillInfo.level);
+            SysPetMagicSkill nextVo = BaseDataMgr.instance.GetDataById<SysPetMagicSkill>(PetMode.Instance.MagicSkillInfo.level + 1);
             Dictionary<uint, uint> dic = new Dictionary<uint, uint>();
             // A table row must exist for the current level, level 0 included, since nowVo is read
             // without a check.

@@ -62,7 +62,7 @@ namespace Com.Game.Module.Pet
             
             vo.CurHp = pPet.hp;
 
-            var mpVo = BaseDataMgr.instance.GetSysPet((uint)pPet.petId);
+            var mpVo = BaseDataMgr.instance.GetSysPet(pPet.petId);
             // Name stays unset when no config row exists for petId.
             if (mpVo != null)
             {

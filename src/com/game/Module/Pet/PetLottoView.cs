@@ -101,15 +101,15 @@ namespace Com.Game.Module.Pet
                 {
                     // The cast uses Unity's object truth test, which is also false for a destroyed
                     // object, not only for null.
-                    if ((bool)(UnityEngine.Object)go_hhhd)
+                    if ((bool)go_hhhd)
                         go_hhhd.SetActive_EX(num != 0);
                     // Remaining seconds shown as hours, minutes and seconds. For example, 3725
                     // seconds is 1 h 2 min 5 s.
-                    lab_time.text = TimeUtil.GetTimeHhmmss((int)Singleton<PetMode>.Instance.lottoInfo.freeTime - ServerTime.Instance.Timestamp);
+                    lab_time.text = TimeUtil.GetTimeHhmmss(Singleton<PetMode>.Instance.lottoInfo.freeTime - ServerTime.Instance.Timestamp);
                 }
                 else
                 {
-                    if ((bool)(UnityEngine.Object)go_hhhd)
+                    if ((bool)go_hhhd)
                         go_hhhd.SetActive_EX(true);
                     lab_time.text = "免费";
                 }
@@ -129,7 +129,7 @@ namespace Com.Game.Module.Pet
             lab_times.text = "[e9c984]再购买[129f31]" + Singleton<PetMode>.Instance.lottoInfo.remainTimes + "[e9c984]次必定获得";
             if (Singleton<PetMode>.Instance.lottoInfo.freeTime > ServerTime.Instance.Timestamp)
             {
-                lab_time.text = TimeUtil.GetTimeHhmmss((int)Singleton<PetMode>.Instance.lottoInfo.freeTime - ServerTime.Instance.Timestamp);
+                lab_time.text = TimeUtil.GetTimeHhmmss(Singleton<PetMode>.Instance.lottoInfo.freeTime - ServerTime.Instance.Timestamp);
             }
             else
             {

@@ -555,7 +555,7 @@ namespace Com.Game.Module.Pet
             // shown only for a gain.
             if (msg.fightPoint > pet.fightPoint)
             {
-                Singleton<FightVUpView>.Instance.OpenView((uint)(msg.fightPoint - pet.fightPoint), false);
+                Singleton<FightVUpView>.Instance.OpenView(msg.fightPoint - pet.fightPoint, false);
             }
             pet.fightPoint = msg.fightPoint;
             pet.level = msg.level;
@@ -601,7 +601,7 @@ namespace Com.Game.Module.Pet
 
             if (msg.fightPoint > tempVo.pPet.fightPoint)
             {
-                Singleton<FightVUpView>.Instance.OpenView((uint)(msg.fightPoint - tempVo.pPet.fightPoint), false);
+                Singleton<FightVUpView>.Instance.OpenView(msg.fightPoint - tempVo.pPet.fightPoint, false);
             }
             tempVo.pPet.fightPoint = msg.fightPoint;
             tempVo.pPet.attr = msg.attr;
@@ -698,7 +698,7 @@ namespace Com.Game.Module.Pet
             lastPetVo.pPet = tempVo.pPet.ShallowCopy();
             if (msg.fightPoint > tempVo.pPet.fightPoint)
             {
-                Singleton<FightVUpView>.Instance.OpenView((uint)(msg.fightPoint - tempVo.pPet.fightPoint), false);
+                Singleton<FightVUpView>.Instance.OpenView(msg.fightPoint - tempVo.pPet.fightPoint, false);
             }
             tempVo.pPet.fightPoint = msg.fightPoint;
             tempVo.pPet.attr = msg.attr;
@@ -735,7 +735,7 @@ namespace Com.Game.Module.Pet
             PCustomDataType.PPet pet = tempVo.pPet;
             if (msg.fightPoint > pet.fightPoint)
             {
-                Singleton<FightVUpView>.Instance.OpenView((uint)(msg.fightPoint - pet.fightPoint), false);
+                Singleton<FightVUpView>.Instance.OpenView(msg.fightPoint - pet.fightPoint, false);
             }
             pet.fightPoint = msg.fightPoint;
             PCustomDataType.PKvt pkvt = pet.skills.Find(o => o.val == msg.newSkills[0].val);

@@ -396,7 +396,7 @@ namespace Com.Game.Module.Pet
             lab_fight.text = vo.pPet.fightPoint.ToString();
             lab_addFight.text = (vo.pPet.fightPoint - Singleton<PetMode>.Instance.lastPetVo.pPet.fightPoint).ToString();
 
-            com.game.data.SysPetStar curStarData = BaseDataMgr.instance.GetDataById<com.game.data.SysPetStar>(vo.PetId, (uint)vo.pPet.star);
+            com.game.data.SysPetStar curStarData = BaseDataMgr.instance.GetDataById<com.game.data.SysPetStar>(vo.PetId, vo.pPet.star);
             com.game.data.SysPetStar lastStarData = BaseDataMgr.instance.GetDataById<com.game.data.SysPetStar>(vo.PetId, vo.pPet.star - 1u);
 
             // Reuses the grid's children, one row per attribute entry.
@@ -420,7 +420,7 @@ namespace Com.Game.Module.Pet
                 RoleModel = null;
             }
 
-			RoleModel = DisplayCreater.CreatePet(vo) as PetDisplay;
+			RoleModel = DisplayCreater.CreatePet(vo);
 			RoleModel.AddToUINode(model.transform, Vector3.up * vo.SysPet.height, 150, 130, LayerMask.NameToLayer("Viewport"),null,345);
 
             // The effect loads only when absent, and CloseUpStar destroys it, so the next popup

@@ -130,7 +130,7 @@ namespace com.game.module.Ping
 			if(values!=null && values.Length==2){
 				int cur=int.Parse(values[0]);
 				int maxValue=int.Parse(values[1]);
-				current=(float)cur/(float)maxValue;
+				current=cur/(float)maxValue;
 			}
 			SetCurrentBatteryUI();
 		}

@@ -212,7 +212,7 @@ namespace Com.Game.Module.Role
             if (_pGoodsInfo.equip[0].polishAttrs.Count != 0) return false;
             for (int i = 0; i < goldEquip.num.Length; i++)
             {
-                if (goldEquip.num[i][0] == (uint)_pGoodsInfo.goodsId)
+                if (goldEquip.num[i][0] == _pGoodsInfo.goodsId)
                     return true;
             }
             return false;

@@ -70,7 +70,7 @@ namespace Com.Game.Module.Role
 
         private int MaxCount
         {
-            get { return goods != null && goods.count > 1 ? (int)goods.count : 1; }
+            get { return goods != null && goods.count > 1 ? goods.count : 1; }
         }
 
         public void SetCount(int count)

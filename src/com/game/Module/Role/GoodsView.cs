@@ -371,7 +371,7 @@ namespace Com.Game.Module.Role
             if (type == BagSubPageType.None)
             {
                 openSet = (byte)subType;
-                openSet2 = (int)subType2;
+                openSet2 = subType2;
             }
             else
             {

@@ -760,9 +760,9 @@ namespace Com.Game.Module.Role
                 ItemContainer container;
 
                 // Goods whose pos matches no slot key are skipped rather than added.
-                if (equipList.ContainsKey((int)vo.pos))
+                if (equipList.ContainsKey(vo.pos))
                 {
-                    container = equipList[(int)vo.pos];
+                    container = equipList[vo.pos];
                 }
                 else
                 {
@@ -889,10 +889,10 @@ namespace Com.Game.Module.Role
         /// </summary>
         private void equipListState(bool state)
         {
-            ((ItemContainer) equipList[7]).SetActive(state);
-            ((ItemContainer) equipList[9]).SetActive(state);
-            ((ItemContainer) equipList[100]).SetActive(state);
-            ((ItemContainer) equipList[999]).SetActive(state);
+            equipList[7].SetActive(state);
+            equipList[9].SetActive(state);
+            equipList[100].SetActive(state);
+            equipList[999].SetActive(state);
         }
 
         // 人物模型

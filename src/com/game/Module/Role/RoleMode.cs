@@ -345,7 +345,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         public uint GetWorldExpAdd(uint exp)
         {
-            return (uint)((ulong)exp * (ulong)(10000 + WorldLvExpAddPercent) / 10000);
+            return (uint)(exp * (ulong)(10000 + WorldLvExpAddPercent) / 10000);
         }
 
         public int GetWorldExpAdd(int exp)

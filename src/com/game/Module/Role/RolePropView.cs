@@ -469,7 +469,7 @@ namespace Com.Game.Module.Role
 					if (obj != null && lab_fight != null)
 					{
 						obj.name = "effect";
-						Effect = NGUITools.AddChild(lab_fight.gameObject, obj as GameObject);
+						Effect = NGUITools.AddChild(lab_fight.gameObject, obj);
 						EffectDepth _effectDepth = NGUITools.AddMissingComponent<EffectDepth>(Effect);
 						_effectDepth.AddLayer(lab_fight, "NGUI");
 					}
@@ -580,7 +580,7 @@ namespace Com.Game.Module.Role
 			barAttrList[index].text = cur + "/" + total;
 			// Example: 30 of 120 sets the slider to 0.25. If total is 0, float division gives NaN
 			// when cur is 0 and Infinity otherwise, and that value goes straight to the slider.
-			sldList[index].value = (float)cur / (float)total;
+			sldList[index].value = cur / (float)total;
 		}
 
 		 /// UPdate Txt Attr

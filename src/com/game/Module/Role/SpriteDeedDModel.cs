@@ -53,7 +53,7 @@ namespace Com.Game.Module.Role
         /// </summary>
         public int GetActivityRemainDay()
         {
-            long remain = (long)activityEndTime - ServerTime.Instance.Timestamp;
+            long remain = activityEndTime - ServerTime.Instance.Timestamp;
             return remain > 0 ? (int)(remain / (24 * 60 * 60)) : 0;
         }
 

@@ -258,11 +258,11 @@ namespace com.game.module.Settlement
             var levelScore = BaseDataMgr.instance.GetDataById<SysArenaRank>((uint)(arenaVo.dan + 1));
             if (levelScore != null)
             {
-                ExpSider.value = (float)arenaVo.score / (float)levelScore.rank_score;
+                ExpSider.value = arenaVo.score / (float)levelScore.rank_score;
                 ExpLab.text = arenaVo.score + " / " + levelScore.rank_score;
             }
             else {
-                levelScore = BaseDataMgr.instance.GetDataById<SysArenaRank>((uint)(arenaVo.dan));
+                levelScore = BaseDataMgr.instance.GetDataById<SysArenaRank>(arenaVo.dan);
                 ExpSider.value = 1;
                 ExpLab.text = arenaVo.score + " / " + levelScore.rank_score;
             }

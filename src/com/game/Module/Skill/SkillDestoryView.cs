@@ -270,7 +270,7 @@ namespace Com.Game.Module.Skill
             }
             else
             {
-                curGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>((uint)Singleton<SkillDestoryModel>.Instance.level);
+                curGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>(Singleton<SkillDestoryModel>.Instance.level);
                 nextGrow = BaseDataMgr.instance.GetDataById<SysFurnaceGrow>((uint)(Singleton<SkillDestoryModel>.Instance.level + 1));
             }
             // The furnace counts as max level when no row exists for the next level.
@@ -446,10 +446,10 @@ namespace Com.Game.Module.Skill
                     advanceShow.transform.localScale = Vector3.zero;
             }
             // At max level the bar is forced full and curGrow.exp is not used as a divisor.
-            _slider.value = IsMax ? 1 : (float)CurExp / curGrow.exp;
+            _slider.value = IsMax ? 1 : CurExp / curGrow.exp;
             // The "+N" is shown only when gain is pending. With CurExp 40, level exp 100 and
             // advanceNum 90, the text is "40/100 +50".
-            lab_exp.text = IsMax ? "[DB0606]已满级" : string.Format("{0}/{1} [00cc2d]{2}", (int)CurExp, curGrow.exp, (float)advanceNum - CurExp > 0 ? "+" + (advanceNum - (int)CurExp).ToString() : string.Empty);
+            lab_exp.text = IsMax ? "[DB0606]已满级" : string.Format("{0}/{1} [00cc2d]{2}", (int)CurExp, curGrow.exp, advanceNum - CurExp > 0 ? "+" + (advanceNum - (int)CurExp).ToString() : string.Empty);
         }
 
         private void UpdateSlider()

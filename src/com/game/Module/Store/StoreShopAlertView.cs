@@ -94,7 +94,7 @@ namespace com.game.module.Store
         {
             // For price type 2, nothing is sent unless GoodsConst.isGoldEnough accepts the unit
             // price. Other price types go straight to the server.
-            if (shopItemVo.priceType == 2 && !GoodsConst.isGoldEnough((int)shopItemVo.price))
+            if (shopItemVo.priceType == 2 && !GoodsConst.isGoldEnough(shopItemVo.price))
             {
                 return;
             }

@@ -453,7 +453,7 @@ namespace com.game.module.Store
             {
                 itemcount = 1;
                 item.gameObject.FindInChild<UIToggle>("bg").value = true;
-                clickOpenTips(shopInfo.goodsId, (byte)1, shopInfo);
+                clickOpenTips(shopInfo.goodsId, 1, shopInfo);
                 this.shopItemInfo = shopInfo;
                 this.indexpos = 1;
             }

@@ -19,7 +19,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             // The last condition carrying a sceneId wins; if none has one, SceneId stays null.
             foreach (XMLNode conditionNode in conditionArr)
             {

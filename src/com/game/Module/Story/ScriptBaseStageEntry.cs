@@ -20,7 +20,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             // Same rule as the scene: the last condition with a stageId wins, otherwise StageId
             // stays null.
             foreach (XMLNode conditionNode in conditionArr)

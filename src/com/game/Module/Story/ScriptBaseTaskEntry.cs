@@ -20,7 +20,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             foreach (XMLNode conditionNode in conditionArr)
             {
                 // Overwritten by every condition, so the last one decides TaskId, even when its

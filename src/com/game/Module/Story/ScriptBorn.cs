@@ -21,7 +21,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             foreach (XMLNode conditionNode in conditionArr)
             {
                 // Only the first condition is read; a missing monsterId gives null, which equals

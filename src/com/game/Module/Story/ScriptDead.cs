@@ -25,7 +25,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             foreach (XMLNode conditionNode in conditionArr)
             {
                 monsterId = conditionNode.GetValue("@monsterId");

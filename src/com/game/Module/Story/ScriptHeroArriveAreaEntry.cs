@@ -21,7 +21,7 @@ namespace Com.Game.Module.Story
         {
             base.ParseNode(node);
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             foreach (XMLNode conditionNode in conditionArr)
             {
                 String areaId = conditionNode.GetValue("@areaId");

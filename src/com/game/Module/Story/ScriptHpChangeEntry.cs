@@ -33,7 +33,7 @@ namespace Com.Game.Module.Story
             // Rebuilt on every parse, so parsing twice does not pile up conditions.
             conditions = new List<BaseCondition>();
 
-            ArrayList conditionArr = node.GetNodeList("condition") as ArrayList;
+            ArrayList conditionArr = node.GetNodeList("condition");
             foreach (XMLNode conditionNode in conditionArr)
             {
                 // Unknown condition types come back null and are dropped.

@@ -128,7 +128,7 @@ namespace com.game.module.Synthesis
                     // Tier 3 needs at least one polish entry and shows the last one.
                     PPolish polish = Singleton<SynthesisMode>.Instance.polishList[Singleton<SynthesisMode>.Instance.polishList.Count - 1];
                     newAttr.text = "附加属性：";
-                    NGUITools.FindInChild<UILabel>(newAttr.gameObject, "attr/new").text = PlayerConst.getPropertyNameById((PropertyConst)(int)polish.attrKey, false) + VoUtils.GetAttr((ulong)polish.attrVal, (ulong)polish.attrKey)+ "（新增）";
+                    NGUITools.FindInChild<UILabel>(newAttr.gameObject, "attr/new").text = PlayerConst.getPropertyNameById((PropertyConst)(int)polish.attrKey, false) + VoUtils.GetAttr(polish.attrVal, (ulong)polish.attrKey)+ "（新增）";
                     // Sits one row below the stat list, e.g. 2 stats give y = -99.
                     newAttr.transform.localPosition = new Vector3(0, -33 * (newVo.attribute.Length + 1));
                     newAttrBg.SetCommon("img_bianhao");

@@ -33,7 +33,7 @@ namespace com.game.module.SystemData
         /// </summary>
         public void SetServerTime(uint timestamp)
         {
-            serverMs = (long)timestamp * 1000L;
+            serverMs = timestamp * 1000L;
             syncedAt = Time.realtimeSinceStartup;
             CheckDay();
         }
@@ -65,7 +65,7 @@ namespace com.game.module.SystemData
 
         private void CheckDay()
         {
-            int day = (int)(DateTimeOffset.FromUnixTimeMilliseconds(Now()).ToLocalTime().Date - DateTime.MinValue.Date).Days;
+            int day = (DateTimeOffset.FromUnixTimeMilliseconds(Now()).ToLocalTime().Date - DateTime.MinValue.Date).Days;
             if (lastDay >= 0 && day != lastDay)
             {
                 lastDay = day;

@@ -213,7 +213,7 @@ namespace Com.Game.Module.SystemSetting
         public bool AutoCollectEquip { get; private set; }
         public void SetAutoCollectEquip(bool state)
         {
-            SaveSystemSetting(SettingType.autoCollectEquip, state ? (uint)1 : (uint)0);
+            SaveSystemSetting(SettingType.autoCollectEquip, state ? 1 : (uint)0);
             AutoCollectEquip = state;
             DataUpdate(UPDATE_AUTOCOLLECTEQUIP);
         }
@@ -583,11 +583,11 @@ namespace Com.Game.Module.SystemSetting
             if (vo.is_normal_attack) return;
             if (AllSeting.ContainsKey(vo.skill_group))
             {
-                AllSeting[vo.skill_group] = state ? (uint)1 : (uint)0;
+                AllSeting[vo.skill_group] = state ? 1 : (uint)0;
             }
             else
             {
-                AllSeting.Add(vo.skill_group, state ? (uint)1 : (uint)0);
+                AllSeting.Add(vo.skill_group, state ? 1 : (uint)0);
             }
         }
         

@@ -65,7 +65,7 @@ namespace Com.Game.Module.SystemSetting
                     }
                     else
                     {
-                        GameObject obj = Object.Instantiate(temp_skillItem) as GameObject;
+                        GameObject obj = Object.Instantiate(temp_skillItem);
                         trans = obj.transform;
                         grid.transform.AddChild(trans, true);
                     }

@@ -55,7 +55,7 @@ namespace com.game.module.Task
         protected override void Init()
         {
 
-            (FindInChild<Button>("btn_close") as UIWidgetContainer).onClick = (GameObject e) =>
+            FindInChild<Button>("btn_close").onClick = (GameObject e) =>
             {
                 CloseView();
             };
@@ -208,7 +208,7 @@ namespace com.game.module.Task
                 // Copied to a local so each click handler keeps its own id; the loop's i is shared
                 // by all closures.
                 int guide = (int)List[i].id;
-                (goBTn as UIWidgetContainer).onClick = (GameObject e) =>
+                goBTn.onClick = (GameObject e) =>
                 {
                     CloseView();
                     ViewManager.CheckOpenStateTaskImmediately();

@@ -426,7 +426,7 @@ namespace com.game.module.Task
                 }
 		    }
 			DataUpdate(UpdateAllTask);
-            DataUpdate((int)EventMainTaskStatuUpdate);
+            DataUpdate(EventMainTaskStatuUpdate);
             // Function-open state is reset and rechecked only on the first full task list after
             // startup.
             if (isFirstUpdate)
@@ -493,7 +493,7 @@ namespace com.game.module.Task
             DataUpdate(UpdateAddTask);
             if (vo.type == TaskType.Main)
             {
-                DataUpdate((int)EventMainTaskStatuUpdate);
+                DataUpdate(EventMainTaskStatuUpdate);
             }
         }
 
@@ -603,7 +603,7 @@ namespace com.game.module.Task
         public void NotifyTaskChanged()
         {
             global::OpenLevelLimitManager.ClearCloseDic();
-            DataUpdate((int)TASK_FUN_CHANGED);
+            DataUpdate(TASK_FUN_CHANGED);
         }
 
         /// <summary>
@@ -1117,7 +1117,7 @@ namespace com.game.module.Task
                 bool canShow = !getList.Contains(vo)
                     && (vo.SysDailyTask == null || vo.SysDailyTask.type != 1)
                     && vo.SysTaskVo.is_visible != 0
-                    && (!allList.Contains(ExpVo) || (object)vo != (object)GoldVo);
+                    && (!allList.Contains(ExpVo) || vo != GoldVo);
                 if (canShow)
                 {
                     getList.Add(vo);
@@ -1368,7 +1368,7 @@ namespace com.game.module.Task
 		private uint GetTaskDoingEffectGroupId(uint task)
 		{
 			SysTask taskData = BaseDataMgr.instance.GetDataById<SysTask>(task);
-			return (uint)(taskData.task_effect[0] != 0 ? taskData.task_effect[0] : task);
+			return taskData.task_effect[0] != 0 ? taskData.task_effect[0] : task;
 		}
 
 		public void SetTaskClick(uint task)
@@ -1402,11 +1402,11 @@ namespace com.game.module.Task
 				if (cfg.task_effect[1] == 0)
 				{
 					// 自己是起始任务
-					result = IsDoneTask((uint)cfg.task_effect[1]);
+					result = IsDoneTask(cfg.task_effect[1]);
 				}
 				else
 				{
-					if (IsDoneTask((uint)cfg.task_effect[1]) && !IsDoneTask((uint)cfg.task_effect[2]))
+					if (IsDoneTask(cfg.task_effect[1]) && !IsDoneTask(cfg.task_effect[2]))
 					{
 						result = true;
 					}

@@ -92,7 +92,7 @@ namespace com.game.module.Team
             Singleton<TeamInfoView>.Instance.isMyCreateTeam = true;
             // A destination whose mapId is 0 creates the group for MapParser.Instance.MapId
             // instead.
-            Singleton<TeamControl>.Instance.CreateTeam(curMap.mapId == 0 ? MapParser.Instance.MapId : (uint)curMap.mapId, false);
+            Singleton<TeamControl>.Instance.CreateTeam(curMap.mapId == 0 ? MapParser.Instance.MapId : curMap.mapId, false);
             CloseView();
         }
         bool ShowMask;

@@ -173,7 +173,7 @@ namespace com.game.module.Team
                         {
                             // curMap here is the base entry set by the list click. For example,
                             // base id 1000 with toggle "2" gives map 1002.
-                            SysMapVo map = (SysMapVo)BaseDataMgr.instance.GetDataById<SysMapVo>(curMap.mapId + uint.Parse(UIToggle.current.name));
+                            SysMapVo map = BaseDataMgr.instance.GetDataById<SysMapVo>(curMap.mapId + uint.Parse(UIToggle.current.name));
                             mapList.SetActive(false);
                             superMapList.SetActive(false);
                             diffList.transform.localScale = Vector3.zero;

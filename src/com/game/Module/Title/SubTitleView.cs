@@ -220,7 +220,7 @@ namespace com.game.Module.Title
                 bool flag = false;
                 foreach (PCustomDataType.PKeyValue p in RoleMode.Instance.titleTimeInfo)
                 {
-                    if ((long)p.key == curTitleVo.id)
+                    if (p.key == curTitleVo.id)
                     {
                         flag = true;
                     }
@@ -516,7 +516,7 @@ namespace com.game.Module.Title
                 {
                     // Overwrites the static duration text with the remaining seconds of the
                     // running countdown.
-                    if ((long)p.key == curTitleVo.id)
+                    if (p.key == curTitleVo.id)
                     {
                         labDesc.text = string.Format("[00cc2d]{0}[-]", LanguageManager.GetWord("TitleView_500"));
                         labDesc.text += TimeUtil.GetTimeDdHhmmss((int)p.val);

@@ -369,7 +369,7 @@ namespace com.game.module.TurnPlate
         {
             // Reference comparison: choosing the already selected wheel neither requests the log
             // again nor rebuilds the prize slots.
-            if ((object)this.pvo == (object)pvo) return;
+            if (this.pvo == pvo) return;
             this.pvo = pvo;
             GiftLuckyRouletteGetLog();
             // Start and end both zero show the _100 text instead of a date range.

@@ -551,7 +551,7 @@ namespace com.game.module.battle
                     // skillGroup and skillId are offset by one because index 0 belongs to the
                     // normal attack. Button index 0 is therefore stored at [1].
                     skillGroup[skillIndex + 1] = vo.skill_group;
-                    skillId[skillIndex + 1] = (int)vo.id;
+                    skillId[skillIndex + 1] = vo.id;
                     tempSpr.spriteName = vo.icon.ToString(CultureInfo.InvariantCulture);
 
                     tempSpr.color = ColorConst.WHITE_COLOR;
@@ -582,7 +582,7 @@ namespace com.game.module.battle
                 var temp = normalAttackId >= 100000 ? normalAttackId / 10 : normalAttackId;
                 SysSkillBaseVo vo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(temp);
                 skillGroup[0] = vo.skill_group;
-                skillId[0] = (int) vo.id;
+                skillId[0] = vo.id;
             }
 
             SkillPosIsNull(learnedSkillIds);

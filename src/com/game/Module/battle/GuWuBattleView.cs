@@ -70,7 +70,7 @@ namespace com.game.module.battle
             if (ss == null || ss.Length==0) return;
             float temp_value_2 = ss[1] * ss[3] / 100.0f;
             string strs = LanguageManager.GetWord("GuWuBattleView_100") + ss[0] + LanguageManager.GetWord("GuWuBattleView_200") +
-                          (float)ss[1] / 100.0f + LanguageManager.GetWord("GuWuBattleView_800") + temp_value_2 + LanguageManager.GetWord("GuWuBattleView_900") +
+                          ss[1] / 100.0f + LanguageManager.GetWord("GuWuBattleView_800") + temp_value_2 + LanguageManager.GetWord("GuWuBattleView_900") +
                           ss[2] + LanguageManager.GetWord("GuWuBattleView_400");
             ConfirmMgr.Instance.ShowCommonAlert(strs,
                 "OK_CANCEL", delegate

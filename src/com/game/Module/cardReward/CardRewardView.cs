@@ -317,13 +317,13 @@ namespace com.game.module.cardReward
 			case 2:
 				// A repeated position overwrites its draw count instead of throwing on a duplicate
 				// key.
-				if (getPos.ContainsKey((int)Singleton<CardRewardMode>.Instance.curGet.pos))
+				if (getPos.ContainsKey(Singleton<CardRewardMode>.Instance.curGet.pos))
 				{
-					getPos[(int)Singleton<CardRewardMode>.Instance.curGet.pos] = (int)Singleton<CardRewardMode>.Instance.curGet.times;
+					getPos[Singleton<CardRewardMode>.Instance.curGet.pos] = (int)Singleton<CardRewardMode>.Instance.curGet.times;
 				}
 				else
 				{
-					getPos.Add((int)Singleton<CardRewardMode>.Instance.curGet.pos, (int)Singleton<CardRewardMode>.Instance.curGet.times);
+					getPos.Add(Singleton<CardRewardMode>.Instance.curGet.pos, (int)Singleton<CardRewardMode>.Instance.curGet.times);
 				}
 				UpdateCards();
 				// The finish button is shown only after at least one card has been drawn.
@@ -334,7 +334,7 @@ namespace com.game.module.cardReward
 
 		public override void Update()
 		{
-			if (Time.time - (float)time >= 1f && overTime > 0)
+			if (Time.time - time >= 1f && overTime > 0)
 			{
 				lab_time.text=(overTime - ServerTime.Instance.Timestamp).ToString();
 			}

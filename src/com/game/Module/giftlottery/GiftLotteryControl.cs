@@ -22,10 +22,10 @@ namespace com.game.module.giftlottery
         {
             // Each reply code is bound to its handler here, so a request whose handler is not
             // registered is sent but its answer is never parsed.
-            AppNet.main.addCMD((uint)Module_29.CODE_96, this.Fun_29_96);
-            AppNet.main.addCMD((uint)Module_29.CODE_97, this.Fun_29_97);
-            AppNet.main.addCMD((uint)Module_29.CODE_98, this.Fun_29_98);
-            AppNet.main.addCMD((uint)Module_29.CODE_99, this.Fun_29_99);
+            AppNet.main.addCMD(Module_29.CODE_96, this.Fun_29_96);
+            AppNet.main.addCMD(Module_29.CODE_97, this.Fun_29_97);
+            AppNet.main.addCMD(Module_29.CODE_98, this.Fun_29_98);
+            AppNet.main.addCMD(Module_29.CODE_99, this.Fun_29_99);
         }
 
         public void RequestGiftLotteryBasicInfo()

@@ -274,7 +274,7 @@ namespace com.game.module.giftlottery
                 // many seconds as remain, e.g. expire 90 s ahead gives 90 ticks.
                 vp_Timer.CancelAll("SetTimeValue");
                 SetTimeValue();
-                vp_Timer.In(1f, SetTimeValue, (int)Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp, 1f);
+                vp_Timer.In(1f, SetTimeValue, Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp, 1f);
                 UpdateMiddle();
                 // Restart the poll interval, since draw info is requested right now.
                 time = UnityEngine.Time.time;
@@ -315,7 +315,7 @@ namespace com.game.module.giftlottery
             Singleton<GiftLotteryControl>.Instance.RequestGiftLotteryDrawInfo();
             vp_Timer.CancelAll("SetTimeValue");
             SetTimeValue();
-            vp_Timer.In(1f, SetTimeValue, (int)Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp, 1f);
+            vp_Timer.In(1f, SetTimeValue, Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp, 1f);
             UpdateMiddle();
             // Middle is filled before SetTog, because selecting a toggle raises UPDATE_CODE_1 and
             // refreshes it again for the chosen type.
@@ -396,13 +396,13 @@ namespace com.game.module.giftlottery
             }
             // Negative remaining time is clamped so an expired round shows the ended text instead
             // of a countdown.
-            var timer = (int)Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp;
+            var timer = Singleton<GiftLotteryMode>.Instance.GiftLotteryBasicInfoMsg.expire - com.game.module.SystemData.ServerTime.Instance.Timestamp;
             if (timer < 0)
             {
                 timer = 0;
             }
             // This local hides the poll-timer field; it holds only the formatted text.
-            string time = TimeUtil.GetTimeDdHhmmss2((int)timer);
+            string time = TimeUtil.GetTimeDdHhmmss2(timer);
             if (timer == 0)
             {
                 lab_time.text = string.Format(LanguageManager.GetWord("GiftLotteryView_1000"), LanguageManager.GetWord("GiftLotteryView_1100"));

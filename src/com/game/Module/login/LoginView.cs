@@ -436,7 +436,7 @@ namespace com.game.module.login
 		{
 			// Cached so a reopened view can reassign the texture without loading it again.
 			_logoTexture = obj;
-			if(gameObject && _logo){ ((UIWidget)_logo).mainTexture = obj;}
+			if(gameObject && _logo){ _logo.mainTexture = obj;}
 		}
 
 		public override void Destroy ()
@@ -444,7 +444,7 @@ namespace com.game.module.login
 			// The texture is unbound from the widget before its cached asset is released.
 			if(gameObject && _logo)
 			{
-				((UIWidget)_logo).mainTexture = null;	
+				_logo.mainTexture = null;	
 				AssetManager.Instance.ReleaseCachedAssets(UrlUtils.GetLogoUrl()) ;
 				AssetManager.Instance.ReleaseCachedAssets(UrlUtils.GetUIEffectUrl(UrlUtils.GetLogoBg()));
 			}
@@ -499,7 +499,7 @@ namespace com.game.module.login
 			// The traditional-Chinese build shows no logo texture.
 			if(GameConst.IsFantiVer() == true)
 			{
-				((UIWidget)_logo).mainTexture = null;
+				_logo.mainTexture = null;
 			}
 			else if(_logoTexture != null)
 			{

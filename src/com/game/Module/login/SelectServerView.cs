@@ -333,7 +333,7 @@ namespace com.game.module.login
                                 }
                                 else
                                 {
-                                    GameObject temp_go = GameObject.Instantiate(temp_funcBtn) as GameObject;
+                                    GameObject temp_go = GameObject.Instantiate(temp_funcBtn);
                                     temp_t = temp_go.transform;
                                     UtilsHelper.AddChild(grid_func.transform, temp_t);
                                     temp_go.GetComponent<Button>().onClick = OnServerFuncBtnClick;
@@ -394,7 +394,7 @@ namespace com.game.module.login
                         }
                         else
                         {
-                            GameObject temp_go = GameObject.Instantiate(temp_serverItem) as GameObject;
+                            GameObject temp_go = GameObject.Instantiate(temp_serverItem);
                             temp_t = temp_go.transform;
                             UtilsHelper.AddChild(grid_serverItem.transform, temp_t);
                             temp_go.GetComponent<Button>().onClick = OnServerItemBtnClick;

@@ -25,7 +25,7 @@ namespace com.game.module.main
 				// the real value by up to a second.
 				this.nextShowTipsTime = Time.time + 1f;
 				// Fill fraction, e.g. exp 250 of expFull 1000 gives 0.25.
-				float num = ((float) MeVo.instance.exp) / ((float) MeVo.instance.expFull);
+				float num = MeVo.instance.exp / ((float) MeVo.instance.expFull);
 				if (this.slExp.value != num)
 				{
 					this.slExp.value = num;

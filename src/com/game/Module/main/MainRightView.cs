@@ -521,7 +521,7 @@ namespace com.game.module.main
             // Start is inclusive and end exclusive within one day; with a start of {20, 0} and an
             // end of {20, 30}, 20:00 and 20:29 show the button and 20:30 hides it. Start must be
             // earlier than end.
-            bool inTime = ((long)transTime.num[1][0] < date.Hour || ((long)transTime.num[1][0] == date.Hour && (long)transTime.num[1][1] <= date.Minute)) && ((long)transTime.num[2][0] > date.Hour || ((long)transTime.num[2][0] == date.Hour && (long)transTime.num[2][1] > date.Minute)); 
+            bool inTime = (transTime.num[1][0] < date.Hour || (transTime.num[1][0] == date.Hour && transTime.num[1][1] <= date.Minute)) && (transTime.num[2][0] > date.Hour || (transTime.num[2][0] == date.Hour && transTime.num[2][1] > date.Minute)); 
             btn_trans.SetActive(MapParser.Instance.MapVo.id == 42000 && inTime);
 
         }

@@ -278,7 +278,7 @@ namespace com.game.module.main
 
 			othersSheild.gameObject.SetActive(CurShielDef > 0 && MaxShielDef > 0);
 			if (CurShielDef == 0 || MaxShielDef == 0) return;
-			othersSheild.value = (float)CurShielDef / (float)MaxShielDef;
+			othersSheild.value = CurShielDef / (float)MaxShielDef;
 			othersSheildValue.text = CurShielDef + "/" + MaxShielDef;
 		}
 
@@ -575,7 +575,7 @@ namespace com.game.module.main
 			// 1000 with hp_count 3 gives 334 per bar; CurHp 700 is 2 full bars plus 32, drawn as
 			// bar 3 filled to 32/334, about 0.096. The percentage rounds the ratio to two places
 			// first: 700/1000 shows "70%".
-			othersHpValuePer.text = Math.Round((double)((float)CurHp/(float)MaxHp), 2) * 100 + "%"; 
+			othersHpValuePer.text = Math.Round((double)(CurHp/(float)MaxHp), 2) * 100 + "%"; 
 			// A non-zero remainder counts as one more, partly drained bar. An exact multiple stays
 			// on its bar drawn full: CurHp 668 is bar 2 at 334/334. CurHp 0 stays bar 0 with an
 			// empty fill.
@@ -620,7 +620,7 @@ namespace com.game.module.main
 
 			//设置血量条位置值
 			#endregion
-			float value = (float)current_bar_hp * 1f / (float)one_bar_hp;
+			float value = current_bar_hp * 1f / one_bar_hp;
 			MonsterInfo = temp;
 			isMonster = true;
 			isPlayer = false;
@@ -737,11 +737,11 @@ namespace com.game.module.main
 					json["level"] = MeVo.instance.Level;
 					json["roleId"] = MeVo.instance.Id.ToString();
 					json["serverName"] = Singleton<LoginMode>.Instance.serverName;
-					json["diamond"] = (long)MeVo.instance.diamond;
-					json["vipLevel"] = (int)MeVo.instance.vip;
-					json["gold"] = (long)MeVo.instance.gold;
+					json["diamond"] = MeVo.instance.diamond;
+					json["vipLevel"] = MeVo.instance.vip;
+					json["gold"] = MeVo.instance.gold;
 					json["guildName"] = MeVo.instance.guildName;
-					json["regTime"] = (long)MeVo.instance.regTime;
+					json["regTime"] = MeVo.instance.regTime;
 					json["serverTime"] = (long)ServerTime.Instance.Timestamp;
 					MySDKManager.SDKRoleUpgrade(LitJson.JsonMapper.ToJson(json));
 				}
@@ -925,14 +925,14 @@ namespace com.game.module.main
 			// when a value changes. The zero start makes the first non-zero frame refresh.
 			if (hmdata[0] != MeVo.instance.CurHp || hmdata[1] != MeVo.instance.Hp)
 			{
-				hpImg.value = (float)MeVo.instance.CurHp / (float)MeVo.instance.Hp;
+				hpImg.value = MeVo.instance.CurHp / (float)MeVo.instance.Hp;
 				hpValue.text = VoUtils.GetHpStringValue((MeVo.instance.CurHp)) + "/" + VoUtils.GetHpStringValue(MeVo.instance.Hp);
 				// On map 30001, current HP below 0.2 of max (doHpMoveDuration used as the factor)
 				// is set to a quarter of max. For example, Hp 1000 and CurHp 150 becomes 250. The
 				// cache then holds the raised value.
 				if (MeVo.instance.mapId == 30001 && MeVo.instance.CurHp < MeVo.instance.Hp * doHpMoveDuration)
 				{
-					MeVo.instance.CurHp = (ulong)((float)MeVo.instance.Hp * 0.25f);
+					MeVo.instance.CurHp = (ulong)(MeVo.instance.Hp * 0.25f);
 				}
 				hmdata[0] = MeVo.instance.CurHp;
 				hmdata[1] = MeVo.instance.Hp;
@@ -942,7 +942,7 @@ namespace com.game.module.main
 			#region 更新魔法条
 			if (hmdata[2] != MeVo.instance.CurMp || hmdata[3] != MeVo.instance.Mp)
 			{
-				mpImg.value = (float)MeVo.instance.CurMp / (float)MeVo.instance.Mp;
+				mpImg.value = MeVo.instance.CurMp / (float)MeVo.instance.Mp;
 				mpValue.text = MeVo.instance.CurMp + "/" + MeVo.instance.Mp;
 				hmdata[2] = MeVo.instance.CurMp;
 				hmdata[3] = MeVo.instance.Mp;

@@ -737,7 +737,7 @@ namespace com.game.module.main
             {
                 Singleton<NewServerLimitGiftView>.Instance.OpenView();
                 Singleton<NewServerActivityMode>.Instance.NewServerGiftClickState = true;
-                ((Button)btn_newServerGift).transform.Find("go_eff").gameObject.SetActive_EX(
+                btn_newServerGift.transform.Find("go_eff").gameObject.SetActive_EX(
                     !Singleton<NewServerActivityMode>.Instance.NewServerGiftClickState);
             };
             hhhd_newServerGift = btn_newServerGift.FindInChild<UISprite>("hhhd");
@@ -861,7 +861,7 @@ namespace com.game.module.main
             SetHHHD(hhhd_hundred, true);
             SetHHHD(hhhd_newServerGift, false);
 
-            ((Button)btn_newServerGift).transform.Find("go_eff").gameObject.SetActive_EX(
+            btn_newServerGift.transform.Find("go_eff").gameObject.SetActive_EX(
                    !Singleton<NewServerActivityMode>.Instance.NewServerGiftClickState);
 
             experEff = btnLilian.FindChild("ui_effect");
@@ -2524,7 +2524,7 @@ namespace com.game.module.main
             // The level lists come from misc row 1016, and only the first matching level acts. A
             // match in the first column pops after one second with default arguments; later
             // columns pop at once with the alternate arguments.
-            SysMiscClient fistPaySystipsType = BaseDataMgr.instance.GetDataById<SysMiscClient>((uint)1016);
+            SysMiscClient fistPaySystipsType = BaseDataMgr.instance.GetDataById<SysMiscClient>(1016);
             if (fistPaySystipsType != null && fistPaySystipsType.num != null)
             {
                 for (int i = 0; i < fistPaySystipsType.num.Length; i++)

@@ -1036,7 +1036,7 @@ namespace com.game.module.main
             SysItemVo dataById = BaseDataMgr.instance.GetDataById<SysItemVo>((uint) tgoodsId);
             UILabel label = NGUITools.FindInChild<UILabel>(o, "container/icon/num");
             // The item must exist in SysItemVo, because dataById is used without a null check.
-            NGUITools.FindInChild<UISprite>(o, "container/icon").SetItemIcon((long) dataById.icon);
+            NGUITools.FindInChild<UISprite>(o, "container/icon").SetItemIcon(dataById.icon);
             string text = dataById.name + "X" + tcount;
             label.text = text;
             // The background grows with the label width beyond 60, and the icon moves left by half
@@ -1044,7 +1044,7 @@ namespace com.game.module.main
             // at x = -35.
             int num = label.width - 60;
             NGUITools.FindInChild<UISprite>(o, "container/bg").SetDimensions(0xbb + num, 0x30);
-            NGUITools.FindChild(o, "container/icon").transform.localPosition = new Vector3((float) (-15 - (num / 2)), 0f, 0f);
+            NGUITools.FindChild(o, "container/icon").transform.localPosition = new Vector3(-15 - (num / 2), 0f, 0f);
             vp_Timer.In(1.6f, delegate {
                 if (o)
                 {

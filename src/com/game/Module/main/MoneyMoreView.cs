@@ -87,7 +87,7 @@ namespace com.game.module.main
                 }
                 else
                 {
-                    GameObject go=GameObject.Instantiate(temp) as GameObject;
+                    GameObject go=GameObject.Instantiate(temp);
                     MoreViewG.transform.AddChild(go.transform, true);
                     child = go.transform;
                 }

@@ -210,7 +210,7 @@ namespace com.game.module.main
                             return;
                         }
                         obj.name = "effect";
-                        dimaEffectGo = GameObject.Instantiate(obj) as GameObject;
+                        dimaEffectGo = GameObject.Instantiate(obj);
                         _btnAddLingshi.transform.AddChild(dimaEffectGo.transform, true);
 
                         EffectDepth depth = dimaEffectGo.AddMissingComponent<EffectDepth>();

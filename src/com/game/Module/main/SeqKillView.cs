@@ -71,7 +71,7 @@ namespace com.game.module.main
                 string url = UrlUtils.GetUIEffectUrl("40701");
                 AssetManager.Instance.LoadAsset<GameObject>(url, (obj) =>
                 {
-                    seqEffect = GameObject.Instantiate(obj) as GameObject;
+                    seqEffect = GameObject.Instantiate(obj);
 
                     CommonEffectControler.DoGameObject(seqEffect, url);
 

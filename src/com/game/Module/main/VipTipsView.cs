@@ -69,7 +69,7 @@ namespace com.game.module.main
                 // The collider is sized to zero so it covers no area.
                 boxCollider.size = new Vector3(0, 0, 0);
 
-                var data = BaseDataMgr.instance.GetDataById<SysInitialCharge>((uint)MeVo.instance.job);
+                var data = BaseDataMgr.instance.GetDataById<SysInitialCharge>(MeVo.instance.job);
 
                 go.transform.rotation = Quaternion.Euler(0, 0, 0);
                 

@@ -135,7 +135,7 @@ namespace com.game.module.main
                 {
                     // An effect left from an earlier open is removed so copies do not stack. The
                     // effect is named after its id below so this lookup finds it.
-                    effectGo = NGUITools.FindChild(parent, effectId) as GameObject;
+                    effectGo = NGUITools.FindChild(parent, effectId);
                     if (effectGo != null)
                     {
                         GameObject.Destroy(effectGo);

@@ -45,12 +45,12 @@ namespace com.game.module.map
 
 
             MaxHp = (ulong)spcArg[0];
-            CurHp = (long)spcArg[0];
+            CurHp = spcArg[0];
             // spcArg[1] is a lifetime in ms, so 5000 gives 5 s. spcArg[2] is the radius in
             // thousandths of a unit, to be compared with distance × 1000.
             _delay = (float)spcArg[1] / 1000;
             _startTime = Time.time;
-            _range = (float)spcArg[2];
+            _range = spcArg[2];
             EffectMgr.Instance.CreateMainEffect(spcArg[3].ToString(), pos, true, null, true, 0, 0, delegate(GameObject obj)
             {
                 effectController = obj.GetComponent<EffectControler>();

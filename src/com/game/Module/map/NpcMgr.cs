@@ -278,11 +278,11 @@ namespace com.game.module.map
 
                 if (npcVo.isInvasionNpc)
                 {
-                    serverNpc = DisplayCreater.CreateInvasionNpc(npcVo) as ServerNpcDisplay;
+                    serverNpc = DisplayCreater.CreateInvasionNpc(npcVo);
                 }
                 else
                 {
-                    serverNpc = DisplayCreater.CreateServerNpc(npcVo, NpcLoadCallback) as ServerNpcDisplay;
+                    serverNpc = DisplayCreater.CreateServerNpc(npcVo, NpcLoadCallback);
                 }
 
                 AutoRoad.intance.CheckMoveToServerNPC(serverNpc);

@@ -92,7 +92,7 @@ namespace com.game.module.marry
             for (int i = 0; i < 3; i++)
             {
                 UnityEngine.GameObject root = NGUITools.FindChild(this.go_choose, (i + 1).ToString());
-                ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(root, "icon"), (long)dataListByType[i].icon);
+                ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(root, "icon"), dataListByType[i].icon);
                 NGUITools.FindInChild<UILabel>(root, "name").text = dataListByType[i].name;
                 NGUITools.FindInChild<UILabel>(root, "price").text = dataListByType[i].diam.ToString();
                 ItemSpriteExt.SetPrice(NGUITools.FindInChild<UISprite>(root, "priceType"), dataListByType[i].monetype);

@@ -127,7 +127,7 @@ namespace com.game.module.marry
         /// </summary>
         void ShowGetSkill()
         {
-            SysLoveRingVo now = BaseDataMgr.instance.GetDataById<SysLoveRingVo>((uint)Singleton<MarryMode>.Instance.ringInfo.level);
+            SysLoveRingVo now = BaseDataMgr.instance.GetDataById<SysLoveRingVo>(Singleton<MarryMode>.Instance.ringInfo.level);
             SysLoveRingVo last = BaseDataMgr.instance.GetDataById<SysLoveRingVo>((uint)(Singleton<MarryMode>.Instance.ringInfo.level - 1));
             List<uint> skillID = new List<uint>();
 
@@ -306,7 +306,7 @@ namespace com.game.module.marry
             // where-to-get guide for that item.
             item.FindInChild<UISprite>("jia").SetActive(Singleton<GoodsMode>.Instance.getGoodsCountInBag(ringNow.goods[i][0]) == 0);
             item.FindInChild<UISprite>("icon").SetItemIcon(vo.icon);
-            item.FindInChild<UISprite>("bg").spriteName = UIUtils.getItemFrameBorder((int)vo.color);
+            item.FindInChild<UISprite>("bg").spriteName = UIUtils.getItemFrameBorder(vo.color);
             // Red dot means the item is owned and the ring can still level. Level equal to
             // ringDic.Count counts as the maximum.
             item.FindChild("hhhd").SetActive(num > 0 && ringinfo.level != Singleton<MarryMode>.Instance.ringDic.Count);
@@ -339,7 +339,7 @@ namespace com.game.module.marry
             for (int i = 0; i < goList.Count; i++)
             {
                 SysSkillBaseVo skill = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(vo.skill[i]);
-                goList[i].FindInChild<UISprite>("bg").spriteName = UIUtils.getItemFrameBorder((int)skill.color);
+                goList[i].FindInChild<UISprite>("bg").spriteName = UIUtils.getItemFrameBorder(skill.color);
                 goList[i].FindInChild<UISprite>("icon").SetSkillIcon(skill.icon);
 
                 bool isHas = false;
@@ -528,7 +528,7 @@ namespace com.game.module.marry
 
             // The combat rating comes from the total attributes, the job's attack type and the
             // player level, then is truncated to an int.
-            double value = GoodsConst.CalcFightPoint(dic, VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level, true);
+            double value = GoodsConst.CalcFightPoint(dic, VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level, true);
             this.zhanlivalue.text = ((int)value).ToString();
 
 		}

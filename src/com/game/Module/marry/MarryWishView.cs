@@ -84,7 +84,7 @@ namespace com.game.module.marry
             // ignored.
             if ((sender == com.game.module.test.Singleton<MarryMode>.Instance) && ((((code == 12) || (code == 11)) || (code == 13)) || (code == 1)))
             {
-                this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>((uint) com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
+                this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>(com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
                 this.UpdateInfo();
             }
         }
@@ -109,7 +109,7 @@ namespace com.game.module.marry
                 this.lab_grow.text = "未激活";
             }
             // Float division so partial progress shows, e.g. exp 30 of 120 gives 0.25.
-            this.sli_grow.value = ((float) com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.exp) / ((float) this.voInfo.exp);
+            this.sli_grow.value = com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.exp / ((float) this.voInfo.exp);
             // isOur and isOpp are read as used-flags. 0 shows "1/1" left and 1 shows "0/1".
             this.lab_myBuyTimes.text = (1 - com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.isOur) + "/1";
             this.lab_loveBuyTimes.text = (1 - com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.isOpp) + "/1";
@@ -161,7 +161,7 @@ namespace com.game.module.marry
         protected override void HandleAfterOpenView()
         {
             // The tree row is loaded on open and reloaded on each update while the tab is open.
-            this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>((uint) com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
+            this.voInfo = BaseDataMgr.instance.GetDataById<SysLoveWishingTreeVo>(com.game.module.test.Singleton<MarryMode>.Instance.wishInfo.lvl);
             this.UpdateInfo();
         }
 

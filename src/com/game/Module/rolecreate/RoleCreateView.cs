@@ -444,10 +444,10 @@ namespace com.game.module.rolecreate
                     if (lv < 80)
                     {
                         // The server request is only sent after the player confirms the dialog.
-                        ConfirmMgr.Instance.ShowSelectOneAlertDelay(3, LanguageManager.GetWord("RoleCreateView_Del_Desc"), "SELECT_ONE", (ClickCallback)(() =>
+                        ConfirmMgr.Instance.ShowSelectOneAlertDelay(3, LanguageManager.GetWord("RoleCreateView_Del_Desc"), "SELECT_ONE", () =>
                         {
                             LoginControl.Instance.RequestDelRole(this.model.ID);
-                        }));
+                        });
                     }
                     else
                     {
@@ -589,7 +589,7 @@ namespace com.game.module.rolecreate
                     }
                     else
                     {
-                        var go = (GameObject)GameObject.Instantiate(temp_sculptItem);
+                        var go = GameObject.Instantiate(temp_sculptItem);
                         trans = go.transform;
                         grid_sculptSelecter.transform.AddChild(trans, true);
 

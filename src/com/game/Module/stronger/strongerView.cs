@@ -110,7 +110,7 @@ namespace Com.Game.Module.stronger {
 
             // Percent is the share of the recommended power, e.g. FightPoint 4500 and MaxPower
             // 6000 give 75, so the slider shows 0.75.
-            var Percent = ((float)com.game.vo.MeVo.instance.FightPoint / (float)MaxPower) * 100;
+            var Percent = (com.game.vo.MeVo.instance.FightPoint / (float)MaxPower) * 100;
             slider.value = Percent / 100;
 
             // Each rating row holds a lower bound, an upper bound and a grade, all read with

@@ -85,7 +85,7 @@ namespace Com.Game.Module.stronger
             // Current power as a percentage of lvl_power. For example, 1500 of 2000 gives 75, and
             // the slider below gets 0.75. This is float division, so an lvl_power of 0 gives
             // Infinity (or NaN when power is also 0) instead of throwing.
-            float curPercent = ((float)power / (float)CurVo.lvl_power)*100;
+            float curPercent = (power / (float)CurVo.lvl_power)*100;
             SysMiscClient miscclient = Singleton<strongerView>.Instance.Client;
             // Each character row is [min, max, sprite suffix, label], and both bounds are
             // inclusive. The first matching row wins. If no row matches, the grade sprite and
@@ -288,7 +288,7 @@ namespace Com.Game.Module.stronger
             for (int i = 0; i < ids.Count; i++)
             {
                 SysSkillBaseVo skillBaseVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(ids[i]);
-                power += (uint)skillBaseVo.extra_fight_point;
+                power += skillBaseVo.extra_fight_point;
             }
             return power;
         }
@@ -385,7 +385,7 @@ namespace Com.Game.Module.stronger
             {
                 if (AllPets[i] == null)
                     continue;
-                power += (uint)AllPets[i].pPet.fightPoint;
+                power += AllPets[i].pPet.fightPoint;
             }
             return power + fight;
         }

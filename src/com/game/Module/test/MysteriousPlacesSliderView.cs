@@ -114,7 +114,7 @@ namespace com.game.module.test
                 return;
             }
             slider_.gameObject.SetActive_EX(true);
-            slider_.value = ((float)(nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - time)  / ((float)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600));
+            slider_.value = ((nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - time)  / ((float)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600));
             lab_tips.text = "[129f31]" + TimeUtil.GetTimeHhmmss2((int)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - (int)time) + "[fff5df]后魔气耗尽，怪物实力将被削弱至最低";
 
         }

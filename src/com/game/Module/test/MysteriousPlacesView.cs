@@ -230,7 +230,7 @@ namespace com.game.module.test
                 return;
             }
             sli_value.gameObject.SetActive_EX(true);
-            sli_value.value = ((float)(nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - time)  / ((float)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600));
+            sli_value.value = ((nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - time)  / ((float)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600));
             lab_slider.text = "[129f31]" + TimeUtil.GetTimeHhmmss2((int)nextMapVo.power[nextMapVo.power.Length - 1][0] * 3600 - (int)time) + "[fff5df]后魔气耗尽，怪物实力将被削弱至最低";
 
         }

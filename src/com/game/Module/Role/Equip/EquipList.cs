@@ -729,7 +729,7 @@ namespace Com.Game.Module.Role.Equip
             spVip.spriteName = UIUtils.GetVipSpriteName(MeVo.instance.vip);
             lab_rname.text = MeVo.instance.Name;
             // With expFull at zero this float division gives NaN or infinity instead of throwing.
-            sld_jy.value = (float)MeVo.instance.exp / (float)MeVo.instance.expFull;
+            sld_jy.value = MeVo.instance.exp / (float)MeVo.instance.expFull;
             lab_jy.text = MeVo.instance.exp.ToString() + "/" + MeVo.instance.expFull.ToString();
         }
 
@@ -1126,7 +1126,7 @@ namespace Com.Game.Module.Role.Equip
             //去除兽牌，符文
             foreach (PCustomDataType.PGoods pg in list)
             {
-                cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>((uint)pg.goodsId);
+                cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>(pg.goodsId);
                 if (cfg == null || cfg.type == 4 || cfg.type == 9)
                 {
                     continue;
@@ -1134,12 +1134,12 @@ namespace Com.Game.Module.Role.Equip
                 // sEp may be null when no position record matches. The refine label is then hidden
                 // and null is passed on to setEquipEffect.
                 PCustomDataType.PEquipPos sEp = epList.Find(delegate (PCustomDataType.PEquipPos e) { return e.pos == cfg.pos; });
-                if (equipList.ContainsKey((int)cfg.pos))
+                if (equipList.ContainsKey(cfg.pos))
                 {
-                    equipList[(int)cfg.pos].setGoods(pg.goodsId, pg.id, true);
-                    equipList[(int)cfg.pos].SetBind((byte)pg.bind);
-                    equipList[(int)cfg.pos].updateGoodsSprite();
-                    UILabel label = equipList[(int)cfg.pos].FindInChild<UILabel>("stren");
+                    equipList[cfg.pos].setGoods(pg.goodsId, pg.id, true);
+                    equipList[cfg.pos].SetBind(pg.bind);
+                    equipList[cfg.pos].updateGoodsSprite();
+                    UILabel label = equipList[cfg.pos].FindInChild<UILabel>("stren");
                     // The second set (type 24) never shows a strengthen level. In the first set
                     // the level comes from the slot's position record, and "+N" is shown only when
                     // N is above 0.
@@ -1148,30 +1148,30 @@ namespace Com.Game.Module.Role.Equip
                     label.transform.localPosition = new Vector3(-27, -22) * 1.5f;
                     NGUITools.SetActive(label, true);
 
-                    UISprite icon = equipList[(int)cfg.pos].FindInChild<UISprite>("icon");
+                    UISprite icon = equipList[cfg.pos].FindInChild<UISprite>("icon");
                     icon.depth = 1004;
 
-                    UISprite pzk = equipList[(int)cfg.pos].FindInChild<UISprite>("pzk");
+                    UISprite pzk = equipList[cfg.pos].FindInChild<UISprite>("pzk");
                     pzk.depth = 1003;
                     // Role gear uses a 105 frame and blood gear a 70 frame.
                     pzk.SetDimensions(105, 105);
 
                     if (sEp != null && sEp.refine > 0)
                     {
-                        equipList[(int)cfg.pos].FindChild("refine").SetActive(true);
-                        equipList[(int)cfg.pos].FindInChild<UILabel>("refine").text = "×" + sEp.refine;
+                        equipList[cfg.pos].FindChild("refine").SetActive(true);
+                        equipList[cfg.pos].FindInChild<UILabel>("refine").text = "×" + sEp.refine;
                     }
                     else
                     {
-                        equipList[(int)cfg.pos].FindChild("refine").SetActive(false);
+                        equipList[cfg.pos].FindChild("refine").SetActive(false);
                     }
-                    equipList[(int)cfg.pos].isEnabled = true;
+                    equipList[cfg.pos].isEnabled = true;
                     // Broken items keep their mask tint; only intact ones are reset to white.
-                    if (!equipList[(int)cfg.pos].IsBroken)
+                    if (!equipList[cfg.pos].IsBroken)
                     {
-                        equipList[(int)cfg.pos].setMaskColor(Color.white);
+                        equipList[cfg.pos].setMaskColor(Color.white);
                     }
-                    equipList[(int)cfg.pos].setEquipEffect(sEp);
+                    equipList[cfg.pos].setEquipEffect(sEp);
                 }
             }
 
@@ -1487,16 +1487,16 @@ namespace Com.Game.Module.Role.Equip
             SysEquipVo cfg;
             foreach (PCustomDataType.PGoods item in bl)
             {
-                cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>((uint)item.goodsId);
+                cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>(item.goodsId);
                 
                 if (cfg == null)
                 {
                     continue;
                 }
                 ItemContainer ic;
-                if (equipList.ContainsKey((int)cfg.pos))
+                if (equipList.ContainsKey(cfg.pos))
                 {
-                    ic = equipList[(int)cfg.pos];
+                    ic = equipList[cfg.pos];
                 }
                 else
                 {
@@ -1505,7 +1505,7 @@ namespace Com.Game.Module.Role.Equip
                 ic.setGoods(item.goodsId, item.id, true);
                 // GoodsInfo is set so OnEquipPosClick can read the slot position from the item.
                 ic.GoodsInfo = item;
-                ic.SetBind((byte)item.bind);
+                ic.SetBind(item.bind);
                 ic.updateGoodsSprite();
 
                 UISprite icon = ic.FindInChild<UISprite>("icon");
@@ -1571,7 +1571,7 @@ namespace Com.Game.Module.Role.Equip
             List<PCustomDataType.PGoods> bl = Singleton<BloodMode>.Instance.equipList;
             foreach (var item in bl)
             {
-                SysEquipVo cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>((uint)item.goodsId);
+                SysEquipVo cfg = BaseDataMgr.instance.GetDataById<SysEquipVo>(item.goodsId);
                 if (cfg.pos == pos)
                 {
                     return cfg;

@@ -48,7 +48,7 @@ namespace com.game.module.WorldLeader.view
 
         private void UpdateRank()
         {
-            this.rebornTime = (float) Singleton<WorldLeaderMode>.Instance.battleInfo.rebornTime;
+            this.rebornTime = Singleton<WorldLeaderMode>.Instance.battleInfo.rebornTime;
             uint myDamage = Singleton<WorldLeaderMode>.Instance.battleInfo.myDamage;
             // Values of 10000 or more are shown in whole thousands: 12345 shows as "12k" and 9999
             // stays "9999".
