@@ -320,11 +320,11 @@ namespace com.game
 				// The role id is sent as a string, not a number.
 				data["roleId"] = MeVo.instance.Id.ToString();
 				data["serverName"] = Singleton<LoginMode>.Instance.serverName;
-				data["diamond"] = (LitJson.JsonData) (long) MeVo.instance.diamond;
-				data["vipLevel"] = (LitJson.JsonData) (int) MeVo.instance.vip;
-				data["gold"] = (LitJson.JsonData) (long) MeVo.instance.gold;
+				data["diamond"] = (LitJson.JsonData) MeVo.instance.diamond;
+				data["vipLevel"] = (LitJson.JsonData) MeVo.instance.vip;
+				data["gold"] = (LitJson.JsonData) MeVo.instance.gold;
 				data["guildName"] = MeVo.instance.guildName;
-				data["regTime"] = (LitJson.JsonData) (long) MeVo.instance.regTime;
+				data["regTime"] = (LitJson.JsonData) MeVo.instance.regTime;
 				data["serverTime"] = (LitJson.JsonData) ServerTime.Instance.Timestamp;
 				data["serverId"] = (LitJson.JsonData) (long) MeVo.instance.serverId;
 				data["loginServerId"] = (LitJson.JsonData) Singleton<LoginMode>.Instance.serverId;

@@ -76,7 +76,7 @@ namespace com.game
         {
             // The item's prefab is missing art: a blank placeholder copy, whose lookups find blank
             // children (the npc head's "task" and "jiantou").
-            GameObject item = (GameObject)Object.Instantiate(GameObject.CreatePlaceholder(name));
+            GameObject item = Object.Instantiate(GameObject.CreatePlaceholder(name));
             item.name = name;
             item.transform.parent = GetGroup(type).transform;
             if (target != null)

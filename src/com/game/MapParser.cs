@@ -794,7 +794,7 @@ namespace com.game
         /// </summary>
         public void ChangeTileVal(int tx, int ty, byte val)
         {
-            Astar astar = AutoRoad.intance.GetAstar() as Astar;
+            Astar astar = AutoRoad.intance.GetAstar();
             Node node = null;
 
             if (val == 1) node = new Node(tx, ty);
@@ -1568,7 +1568,7 @@ namespace com.game
              
                 if (model != null)
                 {
-                    _mapGameObject = GameObject.Instantiate(model) as GameObject;
+                    _mapGameObject = GameObject.Instantiate(model);
                     GameScene.Instance.Enter(GameScene.SceneNodeType.Map, _mapGameObject, true, Vector3.one);
                     mapLoaded = true;
                 }

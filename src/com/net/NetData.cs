@@ -14,7 +14,7 @@ namespace com.net
         public NetData(int leng)
         {
             this.msd = new MemoryStream(leng);
-            this.msd.SetLength((long) leng);
+            this.msd.SetLength(leng);
             this.bodyBuffer = this.msd.GetBuffer();
         }
 

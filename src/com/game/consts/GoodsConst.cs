@@ -1438,10 +1438,10 @@ namespace com.game.consts
         /// <returns></returns>
         public static string GetGoodsName(uint goodsId)
         {
-            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo((uint)goodsId);
+            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo(goodsId);
             if (goodsInfo == null)
             {
-                SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo((uint)goodsId);
+                SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo(goodsId);
                 if (equipInfo == null)
                 {
                     return string.Empty;
@@ -1463,12 +1463,12 @@ namespace com.game.consts
         /// <returns></returns>
         public static bool GetNameColor(uint goodsId, out string name, out Color color)
         {
-            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo((uint)goodsId);
+            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo(goodsId);
             // The item table is checked before the equipment table, so an id present in both
             // resolves as an item.
             if (goodsInfo == null)
             {
-                SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo((uint)goodsId);
+                SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo(goodsId);
                 if (equipInfo == null)
                 {
                     name = string.Empty;
@@ -1510,7 +1510,7 @@ namespace com.game.consts
         /// <returns></returns>
         public static bool GetNameColor(uint goodsId, out string name, out string color)
         {
-            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo((uint)goodsId);
+            SysItemVo goodsInfo = BaseDataMgr.instance.getGoodsVo(goodsId);
             if (goodsInfo != null)
             {
                 name = goodsInfo.name;
@@ -1521,7 +1521,7 @@ namespace com.game.consts
                 return true;
             }
 
-            SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo((uint)goodsId);
+            SysEquipVo equipInfo = BaseDataMgr.instance.getEquipVo(goodsId);
             if (equipInfo != null)
             {
                 name = equipInfo.name;
@@ -1984,7 +1984,7 @@ namespace com.game.consts
         {
             // Computes (AttMax − AttMin) / 10 × luck / 2 and truncates it. Example: AttMax 300,
             // AttMin 100 and luck 4 give 20 × 4 / 2 = 40.
-            uint point = (uint)((float)(MeVo.instance.AttMax-MeVo.instance.AttMin)/10f*luck/2f);
+            uint point = (uint)((MeVo.instance.AttMax-MeVo.instance.AttMin)/10f*luck/2f);
             return point; ;
         }
 
@@ -2047,7 +2047,7 @@ namespace com.game.consts
                 AddProperyDic(ownerProperty, (PropertyConst)attr.type, (int)attr.val);
             }
 
-            uint luckPoint = (uint)(_pEquipPos == null ? 0 : CalcLuckFightPoint(_pEquipPos.luck));
+            uint luckPoint = _pEquipPos == null ? 0 : CalcLuckFightPoint(_pEquipPos.luck);
             uint fight = CalcEquipFightPoint(ownerProperty, equipVo, lvl) + luckPoint;
 
             return fight;
@@ -2074,13 +2074,13 @@ namespace com.game.consts
         /// <returns></returns>
         public static uint CalcFightPoint(Dictionary<PropertyConst, int> attrDic, bool useMyWX = true)
         {
-            AttType attType = VoUtils.getAttType((int)MeVo.instance.job);
+            AttType attType = VoUtils.getAttType(MeVo.instance.job);
             return CalcFightPoint(attrDic, attType, 1, useMyWX);
         }
 
         public static uint CalcTrumpFightPoint(Dictionary<PropertyConst, int> attrDic, bool useMyWX = false)
         {
-            AttType attType = VoUtils.getAttType((int)MeVo.instance.job);
+            AttType attType = VoUtils.getAttType(MeVo.instance.job);
             return CalcFightPoint(attrDic, attType, 1, useMyWX);
         }
         
@@ -2175,7 +2175,7 @@ namespace com.game.consts
             {
                 return 0;
             }
-            SysStrenthVo equipAddtionVo = BaseDataMgr.instance.GetDataById<SysStrenthVo>((uint)pEquipPos.stren);
+            SysStrenthVo equipAddtionVo = BaseDataMgr.instance.GetDataById<SysStrenthVo>(pEquipPos.stren);
             // increment is indexed by slot minus one, so pos 1 reads increment[0]. pEquipPos must
             // be non-null, and its stren level must exist in the table. A null equip returns 0
             // before that point.
@@ -2474,7 +2474,7 @@ namespace com.game.consts
                 if (ph.id == goods.id)
                     return 2;
             }
-            return (byte)0;
+            return 0;
         }
 
         public static string getEquipAttrStr(PGoods goodsInfo)
@@ -2563,7 +2563,7 @@ namespace com.game.consts
             if (items == null || items.Length == 0) return true;
             foreach (var item in items)
             {
-                uint num = GoodsConst.GetItemNumAndTypeById((uint)item[0])[0];
+                uint num = GoodsConst.GetItemNumAndTypeById(item[0])[0];
                 if (num < item[1])
                 {
                     return false;

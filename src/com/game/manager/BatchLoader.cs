@@ -218,7 +218,7 @@ namespace com.game.manager
             {
                 return null;
             }
-            GameObject modelInstance = MonoBehaviour.Instantiate(model) as GameObject;
+            GameObject modelInstance = MonoBehaviour.Instantiate(model);
             
             //初始化shader。
             ModelEffectManager.ReloadShader(modelInstance);

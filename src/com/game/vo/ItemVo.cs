@@ -6,7 +6,7 @@ namespace com.game.vo
 		{
 			string text = "{0}";
 			// Shows the text in red when owned is below need; type 1 shows only the need.
-			if ((long)need > (long)((ulong)this.num))
+			if (need > (long)((ulong)this.num))
 			{
 				text = "[DB0606]{0}[-]";
 			}

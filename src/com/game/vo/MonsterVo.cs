@@ -103,7 +103,7 @@ namespace com.game.vo
 			{
 				// Takes the top spot on attNow or when more than 20% above the current top, e.g.
 				// above 12000 against 10000.
-				if (attNow || (double)hatred.value > (double)this._hatredValues[0].value * 1.2)
+				if (attNow || hatred.value > this._hatredValues[0].value * 1.2)
 				{
 					this._hatredValues.Remove(hatred);
 					this._hatredValues.Insert(0, hatred);

@@ -100,7 +100,7 @@ public class UIUtils
 
     public static GameObject CloneObj(Transform obj)
     {
-        GameObject copy = UnityEngine.Object.Instantiate(obj.gameObject,obj.localPosition,obj.localRotation) as GameObject;
+        GameObject copy = UnityEngine.Object.Instantiate(obj.gameObject,obj.localPosition,obj.localRotation);
         // Setting the parent keeps the world position, so the local position, rotation and scale
         // are set again afterwards to match the template.
         copy.transform.parent = obj.parent;

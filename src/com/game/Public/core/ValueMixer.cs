@@ -46,13 +46,13 @@ namespace com.game.Public.core
 
         public IntMixer(int value = 0)
         {
-            inner = new UlongMixer((ulong)(uint)value);
+            inner = new UlongMixer((uint)value);
         }
 
         public int Value
         {
             get { return (int)(uint)inner.Value; }
-            set { inner.Value = (ulong)(uint)value; }
+            set { inner.Value = (uint)value; }
         }
     }
 }

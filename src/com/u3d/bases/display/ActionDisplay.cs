@@ -618,7 +618,7 @@ namespace com.u3d.bases.display
 
 		public void MoveTileStep(int tx, int ty)
 		{
-			MoveStep(TileConstant.ToPiexls((float)tx), TileConstant.ToPiexls((float)ty), 0);
+			MoveStep(TileConstant.ToPiexls(tx), TileConstant.ToPiexls(ty), 0);
 		}
 
 		public List<PCustomDataType.PPath> Path
@@ -1489,7 +1489,7 @@ namespace com.u3d.bases.display
                 _healthSlider = NGUITools.FindInChild<UISlider>(healthView, "health");
             }
             // The fraction is CurHp / Hp: 750 of 1000 gives 0.75. The bar starts hidden.
-            _healthSlider.value = ((float)BaseRoleVo.CurHp / (float)BaseRoleVo.Hp);
+            _healthSlider.value = (BaseRoleVo.CurHp / (float)BaseRoleVo.Hp);
             SetHealthVisible(false);
         }
 		/// <summary>
@@ -2811,7 +2811,7 @@ namespace com.u3d.bases.display
 			}
 			// Skin ids combine model and colour as model × 100 + colour. Model 12 with colour 3
 			// gives 1203.
-			uint hairSkin = (uint)headVo.hairModel * 100 + color;
+			uint hairSkin = headVo.hairModel * 100 + color;
 			ChangeHairSkin(hairSkin, force);
 		}
 
@@ -2930,7 +2930,7 @@ namespace com.u3d.bases.display
 			}
 			// The face skin follows the same model × 100 + face rule. Head model 7 with face 2
 			// gives 702.
-			uint hairSkin = (uint)headVo.headModel * 100 + face;
+			uint hairSkin = headVo.headModel * 100 + face;
 			ChangeFaceSkin(hairSkin, force);
 		}
 
@@ -3075,13 +3075,13 @@ namespace com.u3d.bases.display
                 uint tc = other[1];
                 // The config values are read as head skin, frame interval in milliseconds, then
                 // pairs scaled by 1/1000. An interval of 200 gives 0.2 s.
-                interval = (float)tc / 1000f;
+                interval = tc / 1000f;
                 glassesData = new List<Vector2>();
                 // Each pair becomes one Vector2. Consecutive vectors are read as (offset, scale)
                 // for one frame, so the count must be even and the pairs must be complete.
                 for (int i = 2; i < other.Length; i += 2)
                 {
-                    Vector2 tSacle = new Vector2((float)other[i] / 1000f, (float)other[i + 1] / 1000f);
+                    Vector2 tSacle = new Vector2(other[i] / 1000f, other[i + 1] / 1000f);
                     glassesData.Add(tSacle);
                 }
 				headSkinChanged = false;
@@ -3693,7 +3693,7 @@ namespace com.u3d.bases.display
 					GameObject obj = NGUITools.FindChild(GoWeapon, "fish_idel");
 					if (obj)
 					{
-						actionEvent.WeaponAnimation = (Animation)obj.GetComponent<Animation>();
+						actionEvent.WeaponAnimation = obj.GetComponent<Animation>();
 					}
 				}
 				else
@@ -4128,7 +4128,7 @@ namespace com.u3d.bases.display
 			{
 				var mountVo = BaseDataMgr.instance.GetDataById<SysMount>(vo.MountId);
                 int over = (int)mountVo.height;
-				float overPts = (float)over / 1000f;
+				float overPts = over / 1000f;
 				
 				y = y + overPts;
 			}

@@ -779,7 +779,7 @@ namespace com.u3d.bases.display
 				var shadow = CommonModelAssetManager.Instance.GetFootShadowGameObject();
 				if (shadow) 
 				{
-					_footShadowGameObject = GameObject.Instantiate(shadow) as GameObject;
+					_footShadowGameObject = GameObject.Instantiate(shadow);
 				}
 				if (_footShadowGameObject != null)
 				{

@@ -30,7 +30,7 @@ namespace com.u3d.bases.controller.passiveSkill
             if (skillVO.type == (int)SkillTypeEnum.GENERAL_SKILL && enemy.Type != (int)DisplayTypeEnum.NORMAL)
                 return;
 
-            if (!CheckRate((float)skillVO.buff_condition))
+            if (!CheckRate(skillVO.buff_condition))
                 return;
 
             if (!CheckSpcArg(attacker, enemy, cutHp, damage, parms))
@@ -57,7 +57,7 @@ namespace com.u3d.bases.controller.passiveSkill
             if (skillVO.type == (int)SkillTypeEnum.GENERAL_SKILL && enemy.Type != (int)DisplayTypeEnum.NORMAL)
                 return;
 
-            if (!CheckRate((float)skillVO.buff_condition))
+            if (!CheckRate(skillVO.buff_condition))
                 return;
 
             if (!CheckSpcArg(attacker, enemy, cutHp, damage, parms))
@@ -80,7 +80,7 @@ namespace com.u3d.bases.controller.passiveSkill
             if (skillVO.buff_target == (int)BuffTargetEnum.OTHER)
                 return;
 
-            if (!CheckRate((float)skillVO.buff_condition))
+            if (!CheckRate(skillVO.buff_condition))
                 return;
 
             StartCD();

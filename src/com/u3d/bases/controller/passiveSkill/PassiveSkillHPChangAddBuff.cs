@@ -34,7 +34,7 @@ namespace com.u3d.bases.controller.passiveSkill
             if (!CheckSpcArg())
                 return;
 
-            if (!CheckRate((float)skillVO.buff_condition))
+            if (!CheckRate(skillVO.buff_condition))
                 return;
 
             // Snapshot of the owner's HP at the moment the buff fires.

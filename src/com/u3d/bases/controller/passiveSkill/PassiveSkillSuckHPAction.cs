@@ -34,7 +34,7 @@ namespace com.u3d.bases.controller.passiveSkill
 
             // spcArg[0] is the trigger chance, [1] the ratio and [2] an optional cap, where zero
             // or less means uncapped.
-            if (!CheckRate((float)skillVO.spcArg[0]))
+            if (!CheckRate(skillVO.spcArg[0]))
                 return;
 
             // Per ten thousand of damage dealt: cutHp 2000 with spcArg[1] 1500 gives 300, then the

@@ -162,9 +162,9 @@ namespace com.u3d.bases.display.character
                 // becomes 5002. The offset always uses the local hero's job, even when vo belongs
                 // to someone else. A table value of 0 means no override, and the original cloth or
                 // wing is restored.
-                uint fashionId = sysNpc.change[0] > 0 ? (uint)sysNpc.change[0] + (uint)MeVo.instance.job - 1 : (uint)sysNpc.change[0];//衣服
+                uint fashionId = sysNpc.change[0] > 0 ? (uint)sysNpc.change[0] + MeVo.instance.job - 1 : (uint)sysNpc.change[0];//衣服
                 vo.fashionId = fashionId > 0 ? fashionId : vo.OrgFashionId;
-                uint wingId = sysNpc.change[1] > 0 ? (uint)sysNpc.change[1] + (uint)MeVo.instance.job - 1 : (uint)sysNpc.change[1];     //翅膀
+                uint wingId = sysNpc.change[1] > 0 ? (uint)sysNpc.change[1] + MeVo.instance.job - 1 : (uint)sysNpc.change[1];     //翅膀
                 vo.WingId = wingId > 0 ? wingId : vo.OrgWingId;
                 uint weapon = sysNpc.change[2] > 0 ? (uint)sysNpc.change[2] : (uint)sysNpc.change[2];                  //武器
                 // A weapon of 0 keeps the current weapon. The mount, however, is always
@@ -639,9 +639,9 @@ namespace com.u3d.bases.display.character
             vo.ModelID = data.model.ToString();
             if (data.is_job)
             {
-                uint fashionId = data.change[0] > 0 ? (uint)data.change[0] + (uint)MeVo.instance.job - 1 : (uint)data.change[0];//衣服
+                uint fashionId = data.change[0] > 0 ? (uint)data.change[0] + MeVo.instance.job - 1 : (uint)data.change[0];//衣服
                 vo.fashionId = fashionId;
-                uint wingId = data.change[1] > 0 ? (uint)data.change[1] + (uint)MeVo.instance.job - 1 : (uint)data.change[1];     //翅膀
+                uint wingId = data.change[1] > 0 ? (uint)data.change[1] + MeVo.instance.job - 1 : (uint)data.change[1];     //翅膀
                 vo.WingId = wingId;
                 uint weapon = data.change[2] > 0 ? (uint)data.change[2] : (uint)data.change[2];                  //武器
                 vo.WeaponId = weapon;
@@ -728,9 +728,9 @@ namespace com.u3d.bases.display.character
             vo.ModelID = data.model.ToString();
             if (data.is_job)
             {
-                uint fashionId = data.change[0] > 0 ? (uint)data.change[0] + (uint)MeVo.instance.job - 1 : (uint)data.change[0];//衣
+                uint fashionId = data.change[0] > 0 ? (uint)data.change[0] + MeVo.instance.job - 1 : (uint)data.change[0];//衣
                 vo.fashionId = fashionId;
-                uint wingId = data.change[1] > 0 ? (uint)data.change[1] + (uint)MeVo.instance.job - 1 : (uint)data.change[1];     //翅膀
+                uint wingId = data.change[1] > 0 ? (uint)data.change[1] + MeVo.instance.job - 1 : (uint)data.change[1];     //翅膀
                 vo.WingId = wingId;
                 uint weapon = data.change[2] > 0 ? (uint)data.change[2] : (uint)data.change[2];                  //武器
                 vo.WeaponId = weapon;

@@ -671,7 +671,7 @@ namespace com.u3d.bases.display.character
 			MonsterVo monsterVo = MonsterVo;
 			if (_healthSlider != null)
 			{
-				_healthSlider.value = (float)monsterVo.CurHp / (float)monsterVo.Hp;
+				_healthSlider.value = monsterVo.CurHp / (float)monsterVo.Hp;
                 // At 0 HP the bars and the other-head display are hidden, and the method returns
                 // before the exclamation mark is touched.
                 if (monsterVo.CurHp == 0uL)

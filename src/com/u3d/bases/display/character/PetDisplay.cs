@@ -220,7 +220,7 @@ namespace com.u3d.bases.display.character
             }
 
             // Hp must be non-zero here; float division by 0 would give infinity or NaN.
-            this._healthSlider.value = (float)this.BaseRoleVo.CurHp / (float)this.BaseRoleVo.Hp;
+            this._healthSlider.value = this.BaseRoleVo.CurHp / (float)this.BaseRoleVo.Hp;
             this.SetHealthVisible(false);
             // The bar is shown only when the pet is neither hidden nor NoBeFind.
             bool healthVisible = !(BaseRoleVo.isHide() || NoBeFind);
@@ -433,7 +433,7 @@ namespace com.u3d.bases.display.character
             //更新血量
             if (_healthSlider != null)
             {
-                _healthSlider.value = (float)petVo.CurHp / (float)petVo.Hp;
+                _healthSlider.value = petVo.CurHp / (float)petVo.Hp;
                 if (com.game.vo.MeVo.instance.mapId == 12012)
                 {
                     Singleton<LootBattleView>.Instance.UpdatePetHp(petVo);

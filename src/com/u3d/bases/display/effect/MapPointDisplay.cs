@@ -56,7 +56,7 @@ namespace com.u3d.bases.display.effect
 			base.Create(callback, fast);
 			// The display ID must be a SysTransPosVo key, since the effect name comes from
 			// vo.effect.
-			SysTransPosVo vo = (SysTransPosVo)BaseDataMgr.instance.GetDataById<SysTransPosVo>((uint)ID);
+			SysTransPosVo vo = BaseDataMgr.instance.GetDataById<SysTransPosVo>((uint)ID);
 			EffectMgr.Instance.CreateMainEffect(vo.effect.ToString(), Vector3.zero, true, null, true, 0, 0, delegate(GameObject obj)
 			{
 				body = obj;

@@ -261,7 +261,7 @@ namespace com.u3d.bases.display.vo
                 NeedActionReplace = false;
                 if (value > 0)
                 {
-                    SysWardrobe wardrobe = BaseDataMgr.instance.GetDataById<SysWardrobe>((uint)_fashionId);
+                    SysWardrobe wardrobe = BaseDataMgr.instance.GetDataById<SysWardrobe>(_fashionId);
                     if (wardrobe != null)
                     {
                         ClothUrl = "Model/Role/" + wardrobe.model + "/Model/" + wardrobe.model + ".assetbundle";
