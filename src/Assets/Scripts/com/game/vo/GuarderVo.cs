@@ -25,10 +25,10 @@ namespace Assets.Scripts.com.game.vo
 			uint[] size = dataById.size;
 			if (size != null && size.Length > 0)
 			{
-				this.uiRadio = (float)size[0];
+				this.uiRadio = size[0];
 				if (size.Length > 1)
 				{
-					this.sceneRadio = (float)size[1] * 0.01f;
+					this.sceneRadio = size[1] * 0.01f;
 				}
 			}
 		}

@@ -192,7 +192,7 @@ namespace Assets.Scripts.com.game.module.Alchemy
             }
             // Needs the player level to be at least vo.lvl, magicCrystal to cover goodsnum1, and
             // gold to cover goodsnum2.
-            if ((long)vo.lvl > MeVo.instance.Level)
+            if (vo.lvl > MeVo.instance.Level)
             {
                 return false;
             }

@@ -82,7 +82,7 @@ namespace Assets.Scripts.com.game.module.Auction
 
         public void UpdateLeftTime()
         {
-            leftTime = data == null ? 0 : System.Math.Max(0L, (long)data.endTime - ServerTime.Instance.Timestamp);
+            leftTime = data == null ? 0 : System.Math.Max(0L, data.endTime - ServerTime.Instance.Timestamp);
         }
     }
 }

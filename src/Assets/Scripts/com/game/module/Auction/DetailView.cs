@@ -76,20 +76,20 @@ namespace Assets.Scripts.com.game.module.Auction
 
         protected override void Init()
         {
-            ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(view, "price/priceIcon"), (long)Singleton<AuctionMode>.Instance.MoneyType);
-            ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(view, "totalPrice/pocessIcon"), (long)Singleton<AuctionMode>.Instance.MoneyType);
+            ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(view, "price/priceIcon"), Singleton<AuctionMode>.Instance.MoneyType);
+            ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(view, "totalPrice/pocessIcon"), Singleton<AuctionMode>.Instance.MoneyType);
             lab_totalPrice = FindInChild<UILabel>("totalPrice");
             lab_num = FindInChild<UILabel>("num");
             FindInChild<UIWidgetContainer>("mask").onClick = obj => { Hide(); };
             lab_name = FindInChild<UILabel>("name");
             lab_price = FindInChild<UILabel>("price");
-            ((UIWidgetContainer)FindInChild<Button>("reduce")).onClick = p => { num--; };
-            ((UIWidgetContainer)FindInChild<Button>("add")).onClick = p => { num++; };
+            FindInChild<Button>("reduce").onClick = p => { num--; };
+            FindInChild<Button>("add").onClick = p => { num++; };
             // Holding a button waits 0.5 s before repeating. The click handlers above still step
             // once when the button is released.
             FindInChild<Button>("reduce").onPress = (obj, state) => ReductionNum(obj, state);
             FindInChild<Button>("add").onPress = (obj, state) => AddNum(obj, state);
-            ((UIWidgetContainer)FindInChild<Button>("btnBuy")).onClick = p =>
+            FindInChild<Button>("btnBuy").onClick = p =>
             {
                 ConfirmMgr.Instance.ShowCommonAlert(
                         string.Format("是否花费{0}金币购买{1}！", (data.price/MaxNum*num), ColorUtils.GetColorText(goodsColor, goodsName)),

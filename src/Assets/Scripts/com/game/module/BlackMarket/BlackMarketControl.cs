@@ -91,7 +91,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
             /// <summary>
             /// 刷新道具
             /// </summary>
-            public void request4(byte type=(byte)1)
+            public void request4(byte type=1)
             {
                 MemoryStream ms = Module_70.write_70_4(type);
                 AppNet.gameNet.send(ms);

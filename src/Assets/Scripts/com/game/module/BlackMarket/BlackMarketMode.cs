@@ -109,7 +109,7 @@ namespace Assets.Scripts.com.game.module.BlackMarket
                 vp_Timer.CancelAll("Countdown");
                 // The timer ticks once a second, nextTimeRe times. For example, 90 seconds left
                 // gives 90 ticks down to 0.
-                vp_Timer.In(1, Countdown, (int)nextTimeRe, null);
+                vp_Timer.In(1, Countdown, nextTimeRe, null);
             }
         }
         private void Countdown()

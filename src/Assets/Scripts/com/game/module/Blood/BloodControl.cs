@@ -89,7 +89,7 @@ namespace Assets.Scripts.com.game.module.Blood
         // taken off through the goods module, as other equipment is.
         public void BloodEquipPuton(uint id)
         {
-            AppNet.gameNet.send(Module_5.write_5_6(id, (byte)GoodsConst.REPOS_BLOOD, 1));
+            AppNet.gameNet.send(Module_5.write_5_6(id, GoodsConst.REPOS_BLOOD, 1));
         }
 
         public void BloodEquipTakeoff(uint id)

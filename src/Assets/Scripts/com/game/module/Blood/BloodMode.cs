@@ -863,7 +863,7 @@ namespace Assets.Scripts.com.game.module.Blood {
                 this.tempBlood.attribute = this.curBlood.attribute;
             }
             // Needs curBlood to be set whenever nextBlood is, since curBlood.soul is read here.
-            this.exp = (uint)msg.exp;
+            this.exp = msg.exp;
             CheckBloodTip();
             CheckTalentTip();
             this.CanUpdateTalentSkill();
@@ -995,7 +995,7 @@ namespace Assets.Scripts.com.game.module.Blood {
                 this.tempBlood.soul = 0;
                 this.tempBlood.attribute = this.curBlood.attribute;
             }
-            this.exp = (uint)msg.exp;
+            this.exp = msg.exp;
             this.DataUpdate(UPLEVEL);
             Singleton<BloodBossModel>.Instance.BloodLvUp();
             CheckTalentTip();

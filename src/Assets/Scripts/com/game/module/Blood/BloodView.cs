@@ -661,7 +661,7 @@ namespace Assets.Scripts.com.game.module.Blood
             xz = NGUITools.FindInChild<UISprite>(blood, "xz");
             lab_score = NGUITools.FindInChild<UILabel>(prop, "score/label");
 
-            ((Button)NGUITools.FindInChild<Button>(blood, "switch")).onClick = ClickSwitch;
+            NGUITools.FindInChild<Button>(blood, "switch").onClick = ClickSwitch;
 
             lab_bloodName = NGUITools.FindInChild<UILabel>(blood, "bloodName/label");
             lab_soulName = NGUITools.FindInChild<UILabel>(blood, "soulName/label");

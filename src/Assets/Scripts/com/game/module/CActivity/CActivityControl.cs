@@ -215,7 +215,7 @@ namespace Assets.Scripts.com.game.module.CActivity
                 return;
             }
             // The claimed day count is widened to uint for the mode update.
-            Singleton<CActivityMode>.Instance.UpdateGiftTotalPaylist((uint)mgs.days);
+            Singleton<CActivityMode>.Instance.UpdateGiftTotalPaylist(mgs.days);
         }
     }
 

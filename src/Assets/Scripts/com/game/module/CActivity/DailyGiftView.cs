@@ -201,7 +201,7 @@ namespace Assets.Scripts.com.game.module.CActivity
 					{
 						if(canBuy == true){
 							int money = GameUtils.GetMoney(data.reward);
-							PayUtils.GoToPay(2, (int)data.val, money.ToString(), "每日礼包", true);
+							PayUtils.GoToPay(2, data.val, money.ToString(), "每日礼包", true);
 						}
 					}
 					else

@@ -70,7 +70,7 @@ namespace Assets.Scripts.com.game.module.DevilsTower
         {
             // Levels are encoded as group * 10 + floor. For example, group 2 floor 3 gives level
             // 23. UpdateFloorIcon builds the same number from i + group * 10 + 1.
-            get { return (uint)(selectedFloor + selectedGroup * 10); }
+            get { return selectedFloor + selectedGroup * 10; }
         }
         private int mapId
         {

@@ -250,7 +250,7 @@ namespace Assets.Scripts.com.game.module.Flower
                         go.SetActive(false);
                     }
                 });
-                Singleton<FlowerControl>.Instance.request10((uint)data.effectId, awardId);
+                Singleton<FlowerControl>.Instance.request10(data.effectId, awardId);
                 MessageManager.Show(string.Format(LanguageManager.GetWord("FlowerDropView_100"), item.name), MessageManager.ShowType.NORMAL);
             }
             else

@@ -402,7 +402,7 @@ namespace Assets.Scripts.com.game.module.Flower
                     targetValue.text = string.Format(LanguageManager.GetWord("FlowerView_1200"), Singleton<FlowerMode>.Instance.getFlowerCharmValue((uint)i,true));
                 }
                 
-                uint num = (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(flowerId);
+                uint num = Singleton<GoodsMode>.Instance.getGoodsCountInBag(flowerId);
                 left.text = num.ToString();
                 // Assigned, not added, so repeated refreshes leave one handler per button.
                 btn_ok.onClick = btnClick;
@@ -421,7 +421,7 @@ namespace Assets.Scripts.com.game.module.Flower
 
             // The bag count is cached here. The +, − and slider handlers clamp against this value
             // and not a fresh lookup.
-            FloCountInBag = (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(flowerId);
+            FloCountInBag = Singleton<GoodsMode>.Instance.getGoodsCountInBag(flowerId);
             SysItemVo sysFlower = BaseDataMgr.instance.GetDataById<SysItemVo>(flowerId);
             say = string.Empty;
 

@@ -107,7 +107,7 @@ namespace Assets.Scripts.com.game.module.GodnessLight
                 }
                 else
                 {
-                    effectGoddess = GameObject.Instantiate(go) as GameObject;
+                    effectGoddess = GameObject.Instantiate(go);
                     CommonEffectControler.DoGameObject(effectGoddess, UrlUtils.GetMainEffectUrl("20059"));
                     // Placed at the origin of the map's far layer.
                     effectGoddess.transform.parent = MapParser.Instance.FarLayer1.transform;

@@ -127,7 +127,7 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
             this.type = type;
             if (goodsId != 0 && goodsId < 100000)
             {
-                scrollValue = (float)(goodsId % 10 == 0 ? 1 : goodsId % 10 - 1);
+                scrollValue = goodsId % 10 == 0 ? 1 : goodsId % 10 - 1;
             }
 
             base.OpenView();

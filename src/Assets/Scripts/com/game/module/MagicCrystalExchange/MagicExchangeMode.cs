@@ -35,11 +35,11 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
         public void UpdateExchangeInfo(DailyExchangeInfoMsg_17_1 msg)
         {
             // Add throws on an existing key, so the old list is removed first.
-            if (dic.ContainsKey((uint)msg.type))
+            if (dic.ContainsKey(msg.type))
             {
-                dic.Remove((uint)msg.type);
+                dic.Remove(msg.type);
             }
-            dic.Add((uint)msg.type, msg.list);
+            dic.Add(msg.type, msg.list);
             // Sorting after storing still sorts the cached list, since the same instance is kept.
             SortList(msg.list);
             DataUpdate(MagicExchangeMode.UPDATE_EXCHANGE_INFO);
@@ -191,7 +191,7 @@ namespace Assets.Scripts.com.game.module.MagicCrystalExchange
         private void CheckEquipExchange()
         {
             CalculateEquipExchangeHHHD();
-            DataUpdate((int)MagicExchangeMode.UPDATE_EXCHANGE_EQUIP);
+            DataUpdate(MagicExchangeMode.UPDATE_EXCHANGE_EQUIP);
         }
 
         /// <summary>

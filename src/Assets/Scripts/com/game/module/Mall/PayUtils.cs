@@ -68,7 +68,7 @@ namespace Assets.Scripts.com.game.module.Mall
 					mSDKPayData.extInfo2 = IsTouzi.ToString();
 				}
 
-				mSDKPayData.payMode = (int)payMode; 
+				mSDKPayData.payMode = payMode; 
 				mSDKPayData.sandboxMode = GameConfig.SandboxPayMode;
 				
 				#region 渠道专用

@@ -301,7 +301,7 @@ namespace Assets.Scripts.com.game.module.RoleTitle
             lab_name.text = vo.name;
             SelectItemContainer.setGoods(MagicMedicineVo.id);
             SelectItemContainer.updateGoodsSprite();
-            ((UIWidgetContainer)SelectItemContainer).FindInChild<UILabel>("num").text = num.ToString();
+            SelectItemContainer.FindInChild<UILabel>("num").text = num.ToString();
             UpdateItemUseInfo(num);
         }
         /// <summary>

@@ -641,7 +641,7 @@ namespace Assets.Scripts.com.game.module.RoleTitle
             }
             else
             {
-                lab_before.text = Singleton<RoleTitleMode>.Instance.TitleList[(int)Singleton<RoleTitleMode>.Instance.currentTitleIndex - 1].name_grade;
+                lab_before.text = Singleton<RoleTitleMode>.Instance.TitleList[Singleton<RoleTitleMode>.Instance.currentTitleIndex - 1].name_grade;
             }
             lab_after.text = Singleton<RoleTitleMode>.Instance.currentTitleVo.name_grade;
             SysFightPointTitleVo curVo = Singleton<RoleTitleMode>.Instance.currentTitleVo;

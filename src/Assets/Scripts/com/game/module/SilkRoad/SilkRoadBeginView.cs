@@ -117,7 +117,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         {
             for (int i = 0; i < listItems.Count; i++)
             {
-                PCustomDataType.PSilkRoadsBox vo = (PCustomDataType.PSilkRoadsBox)this.vo.boxes[i];
+                PCustomDataType.PSilkRoadsBox vo = this.vo.boxes[i];
                 ItemContainer item = listItems[i];
                 item.setGoods(vo.goodsId);
                 item.setItemCount(vo.num);

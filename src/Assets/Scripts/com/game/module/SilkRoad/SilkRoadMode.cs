@@ -24,7 +24,7 @@ namespace Assets.Scripts.com.game.module.SilkRoad
         public void UpdateInfo(ulong roleId, PSilkRoads info)
         {
             infos[roleId] = info;
-            DataUpdateWithParam(UPDATE_INFO, (object)roleId);
+            DataUpdateWithParam(UPDATE_INFO, roleId);
         }
 
         /// <summary>

@@ -330,8 +330,8 @@ namespace Assets.Scripts.com.game.module.StarCraft
 
             // Both values come from server time. For example, now 1000, start 990 and end 1300
             // give startTime 10 and leftTime 300.
-            startTime = (int)ServerTime.Instance.Timestamp - (int)StarCraftMode.Instance.info.startTime;
-            leftTime = (int)StarCraftMode.Instance.info.endTime - (int)ServerTime.Instance.Timestamp;
+            startTime = ServerTime.Instance.Timestamp - (int)StarCraftMode.Instance.info.startTime;
+            leftTime = StarCraftMode.Instance.info.endTime - ServerTime.Instance.Timestamp;
 
             // With no ranks it returns before the rank labels and score panel are refreshed, so
             // they keep their previous values.
@@ -515,7 +515,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
 
         private void UpdateCamp()
         {
-            changeCampTime = (int)StarCraftMode.Instance.camp.changeCampTime - (int)ServerTime.Instance.Timestamp;
+            changeCampTime = (int)StarCraftMode.Instance.camp.changeCampTime - ServerTime.Instance.Timestamp;
         }
 
         /// <summary>
@@ -680,7 +680,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
                 {
                     if (StarCraftMode.Instance.info.endTime >= ServerTime.Instance.Timestamp)
                     {
-                        leftTime = (int)StarCraftMode.Instance.info.endTime - (int)ServerTime.Instance.Timestamp;
+                        leftTime = StarCraftMode.Instance.info.endTime - ServerTime.Instance.Timestamp;
                         int min = leftTime/60;
                         string minStr = min < 10 ? "0" + min : min + string.Empty;
                         int sec = leftTime%60;

@@ -117,15 +117,15 @@ namespace Assets.Scripts.com.game.module.StarCraft
                     uint[][] drop = BaseDataMgr.instance.GetDropVo(ScoreList[i].drop).drop_list;
                     for (int j = 0; j < drop.Length; j++)
                     {
-                        var index = rewards.IndexOf((uint) drop[j][0]);
+                        var index = rewards.IndexOf(drop[j][0]);
                         if (index == -1)
                         {
-                            rewards.Add((uint)drop[j][0]);
-                            rewards.Add((uint)drop[j][1]);
+                            rewards.Add(drop[j][0]);
+                            rewards.Add(drop[j][1]);
                         }
                         else
                         {
-                            rewards[index + 1] += (uint) drop[j][1];
+                            rewards[index + 1] += drop[j][1];
                         }
                     }
                     

@@ -74,7 +74,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
     {
       lab_name.text = global::com.game.vo.MeVo.instance.Name;
       SetRank(sp_rank, lab_rank, Singleton<StarCraftMode>.Instance.rank.myRank);
-      lab_job.text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName((uint)global::com.game.vo.MeVo.instance.job);
+      lab_job.text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName(global::com.game.vo.MeVo.instance.job);
       uint score = 0U;
       if (Singleton<StarCraftMode>.Instance.score != null)
       {
@@ -116,7 +116,7 @@ namespace Assets.Scripts.com.game.module.StarCraft
         scoreReward = null;
         list[i].FindInChild<UILabel>("name").text = rank.name;
         SetRank(list[i].FindInChild<UISprite>("rank"), list[i].FindInChild<UILabel>("num"), rank.rank);
-        list[i].FindInChild<UILabel>("job").text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName((uint)rank.job);
+        list[i].FindInChild<UILabel>("job").text = Assets.Scripts.com.game.consts.PlayerConst.GetJobName(rank.job);
         // The first extra value is taken as the row's score and also drives the tier lookup below,
         // so every rank entry needs at least one extra value.
         list[i].FindInChild<UILabel>("score").text = rank.extra[0].ToString();

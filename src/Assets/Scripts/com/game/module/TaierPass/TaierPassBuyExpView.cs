@@ -60,7 +60,7 @@ namespace Assets.Scripts.com.game.module.TaierPass
             }
             lab_lvl.text = Singleton<TaierPassMode>.Instance.CurTaierPassLvl.ToString();
             lab_Exp.text = string.Format("经验值：{0}/{1}",Singleton<TaierPassMode>.Instance.CurTaierPassExp, data.exp);
-            slider_Exp.value = (float)Singleton<TaierPassMode>.Instance.CurTaierPassExp / (float)data.exp;
+            slider_Exp.value = Singleton<TaierPassMode>.Instance.CurTaierPassExp / (float)data.exp;
             grid.Reposition();
         }
 

@@ -233,11 +233,11 @@ namespace Assets.Scripts.com.game.module.TaierPass
             prize.type = msg.type;
             if (prize.type == 1)
             {
-                SysGiftPassportLevelList[(uint)msg.lvl].GetCommon = true;
+                SysGiftPassportLevelList[msg.lvl].GetCommon = true;
             }
             else if (prize.type == 2)
             {
-                SysGiftPassportLevelList[(uint)msg.lvl].GetSpecial = true;
+                SysGiftPassportLevelList[msg.lvl].GetSpecial = true;
             }
 
             // Recounted over all levels, since the claimed reward may have been the last one open.

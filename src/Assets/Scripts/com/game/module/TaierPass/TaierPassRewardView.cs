@@ -286,7 +286,7 @@ namespace Assets.Scripts.com.game.module.TaierPass
             if (code == 4)
             {
                 GiftGetPassportLvlRewardMsg_29_123 msg = (GiftGetPassportLvlRewardMsg_29_123)param;
-                TaierPassRewardItem item = ItemDic[(uint)msg.lvl];
+                TaierPassRewardItem item = ItemDic[msg.lvl];
                 if (item != null)
                 {
                     if (msg.type == 1)

@@ -312,7 +312,7 @@ namespace Assets.Scripts.com.game.module.Task
                             {
                                 return;
                             }
-                            GameObject doingEffInstance = GameObject.Instantiate(obj) as GameObject;
+                            GameObject doingEffInstance = GameObject.Instantiate(obj);
                             doingEffInstance.name = "doingEff";
                             doingEffInstance.transform.localPosition = new Vector3(60, 0, 0);
                             doingEff = doingEffInstance;
@@ -857,7 +857,7 @@ namespace Assets.Scripts.com.game.module.Task
                         {
                             //特殊处理  需要做cd时间判断
                             uint buyTimesFree = (uint)(ArenaMode.Instance.myArenaVo.buyTimes + BaseDataMgr.instance.GetDataById<SysPriceVo>(1901).diam.Length - ArenaMode.Instance.myArenaVo.challengeRemainTimes);
-                            ConfirmView3.Instance.InitOpenView((int)ArenaMode.Instance.myArenaVo.buyTimes, (uint)RobTimeModel.ActionkeyArena.actionkey_5, 0, null, null, 18);
+                            ConfirmView3.Instance.InitOpenView(ArenaMode.Instance.myArenaVo.buyTimes, (uint)RobTimeModel.ActionkeyArena.actionkey_5, 0, null, null, 18);
                         }
                         break;
                     //经验本
@@ -876,7 +876,7 @@ namespace Assets.Scripts.com.game.module.Task
                                     var bookMap = MaterialCopyModel.Instance.GetSysDungeonMaterial(listMaterial[i].map);
                                     if (bookMap != null)
                                     {
-                                        ConfirmView3.Instance.InitOpenView((int)bookMap.buyTimes, (uint)RobTimeModel.ActionkeyMaterial.actionkey_4, 0, null, null, 441);
+                                        ConfirmView3.Instance.InitOpenView(bookMap.buyTimes, (uint)RobTimeModel.ActionkeyMaterial.actionkey_4, 0, null, null, 441);
                                         return;
                                     }
                                 }
@@ -924,9 +924,9 @@ namespace Assets.Scripts.com.game.module.Task
         {
             if (ExperienceMode.CheckIsOver((uint)vo.id))
             {
-                return (int)vo.order - 100;
+                return vo.order - 100;
             }
-            return (int)vo.order;
+            return vo.order;
         }
 
         private void showEffect(GameObject go, bool isShow)

@@ -304,7 +304,7 @@ namespace Assets.Scripts.com.game.module.Tips
             // the count owned, and by any need_goods cost.
             if (sysItemVo.type == (int)BagConst.GoodsType.Packs && sysItemVo.subtype!=9 && sysItemVo.subtype != 13)
             {
-                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, (int)cureentGoods.count);
+                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, cureentGoods.count);
                 currentUseCount = curCanUseMaxCount;
                 if (sysItemVo.need_goods.Length > 2)
                 {
@@ -334,14 +334,14 @@ namespace Assets.Scripts.com.game.module.Tips
             }
             else if (sysItemVo.type == 6 && sysItemVo.subtype == 19)
             {
-                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, (int)cureentGoods.count);
+                curCanUseMaxCount = Math.Min((int)sysItemVo.max_use, cureentGoods.count);
                 currentUseCount = curCanUseMaxCount;
                 btnUse.isEnabled = true;
             }
             else
             {
                 // A max_use of 0 means no cap, so the whole owned count is used.
-                curCanUseMaxCount = sysItemVo.max_use != 0 ? Math.Min((int)sysItemVo.max_use, (int)cureentGoods.count) : cureentGoods.count;
+                curCanUseMaxCount = sysItemVo.max_use != 0 ? Math.Min((int)sysItemVo.max_use, cureentGoods.count) : cureentGoods.count;
                 currentUseCount = curCanUseMaxCount;
                 btnUse.isEnabled = true;
             }

@@ -334,7 +334,7 @@ class GuarderListItem : ItemRender
 
 
         // A guardian the player does not own (p is null) shows level 1.
-        item.SetGuard((uint)this.vo.id, p == null ? 1 : (uint)p.lvl);
+        item.SetGuard((uint)this.vo.id, p == null ? 1 : p.lvl);
         item.updateGoodsSprite();
         if (p == null)
         {
@@ -379,7 +379,7 @@ class GuarderListItem : ItemRender
     public void OnTip()
     {
         // Uses the same level fallback of 1 as the icon when the guardian is not owned.
-        Singleton<Assets.Scripts.com.game.module.Tips.GuardTipsView>.Instance.openViewByGoodsId((uint)this.vo.id, PopupRule.A_AlwaysHideBeforeRule, (uint)(p == null ? 1 : this.p.lvl), item.transform.position.x, item.transform.position.y, false, 0u);
+        Singleton<Assets.Scripts.com.game.module.Tips.GuardTipsView>.Instance.openViewByGoodsId((uint)this.vo.id, PopupRule.A_AlwaysHideBeforeRule, p == null ? 1 : this.p.lvl, item.transform.position.x, item.transform.position.y, false, 0u);
     }
 
     void OnFight(GameObject go)

@@ -506,7 +506,7 @@ namespace Assets.Scripts.com.game.module.Tips
             // Type 2 sources are scenes. jump_id is the scene to change to.
             if (guideLimitvo.type == 2)
             {
-                Singleton<MapMode>.Instance.changeScene((uint)guideLimitvo.jump_id, true, 0f, 0f);
+                Singleton<MapMode>.Instance.changeScene(guideLimitvo.jump_id, true, 0f, 0f);
             }
             else
             {

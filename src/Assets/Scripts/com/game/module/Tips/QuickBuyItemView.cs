@@ -154,7 +154,7 @@ namespace Assets.Scripts.com.game.module.Tips
             // text.
             if (cureentGoodsId == 100242)
             {
-                txtGoodsDesc.text = string.Format("剩余：{0}", (object)TimeUtil.GetTimeHhmm2(Singleton<OffHookMode>.Instance.info.remainTime));
+                txtGoodsDesc.text = string.Format("剩余：{0}", TimeUtil.GetTimeHhmm2(Singleton<OffHookMode>.Instance.info.remainTime));
             }
             else
             {

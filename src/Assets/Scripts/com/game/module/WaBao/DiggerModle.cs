@@ -93,12 +93,12 @@ namespace Assets.Scripts.com.game.module.WaBao
                 {
                     if (pos.goods == 100021)
                     {
-                      UnityEngine.Vector3 vec=   Singleton<global::com.game.module.map.MapControl>.Instance.getWabaoNewPoint(pos.mapId, new UnityEngine.Vector3((float)pos.x, (float)pos.y, 0));
+                      UnityEngine.Vector3 vec=   Singleton<global::com.game.module.map.MapControl>.Instance.getWabaoNewPoint(pos.mapId, new UnityEngine.Vector3(pos.x, pos.y, 0));
                       CurRunPathVo_low = new RunPathVo(pos.mapId, vec.x, vec.y, string.Empty, string.Empty, 1, false);
                     }
                     else if (pos.goods == 100022)
                     {
-                        UnityEngine.Vector3 vec = Singleton<global::com.game.module.map.MapControl>.Instance.getWabaoNewPoint(pos.mapId, new UnityEngine.Vector3((float)pos.x, (float)pos.y, 0));
+                        UnityEngine.Vector3 vec = Singleton<global::com.game.module.map.MapControl>.Instance.getWabaoNewPoint(pos.mapId, new UnityEngine.Vector3(pos.x, pos.y, 0));
                         CurRunPathVo_High = new RunPathVo(pos.mapId, vec.x, vec.y, string.Empty, string.Empty, 1, false);
                     }
                 }

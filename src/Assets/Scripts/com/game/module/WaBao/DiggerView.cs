@@ -302,7 +302,7 @@ namespace Assets.Scripts.com.game.module.WaBao
             for (int i = 0; i < goodsList.Count; ++i)
             {
                 ItemContainer container = goodsList[i];
-                Singleton<Com.Game.Module.Manager.ItemManager>.Instance.InitItem(container, listReward[i].id, (ItemType)(GoodsConst.IsEquip(listReward[i].id) ? ItemType.EQUIP : ItemType.GOODS_UI));
+                Singleton<Com.Game.Module.Manager.ItemManager>.Instance.InitItem(container, listReward[i].id, GoodsConst.IsEquip(listReward[i].id) ? ItemType.EQUIP : ItemType.GOODS_UI);
                 // Types 4, 5 and 6 show a fixed goods id instead of the result id. Types 2 and 3
                 // leave GoodsId unchanged.
                 switch(listReward[i].type)

@@ -138,7 +138,7 @@ namespace Assets.Scripts.com.game.module.main
             hurt.text = string.Format("总伤：{0}", totalHurt);
             // This scales the total to one minute. Example: 1200 damage over 30 seconds gives
             // 2400.
-            hurtTime.text = string.Format("每分钟伤害：{0}", (ulong)((float)totalHurt / delta * 60));
+            hurtTime.text = string.Format("每分钟伤害：{0}", (ulong)(totalHurt / delta * 60));
             // Integer average of the attack values. The attTime guard prevents division by zero.
             if (attTime > 0)
                 attTxt.text = "平均攻击值：" + (int)(totalAtt / (uint)attTime);

@@ -160,7 +160,7 @@ namespace Assets.Scripts.com.game.module.pubg
             {
                 this.simpleRank[i] = base.FindChild("container/panel/task/top/" + i);
             }
-            uint[] center = BaseDataMgr.instance.GetDataById<SysPubgSafeVo>((uint) 1).center;
+            uint[] center = BaseDataMgr.instance.GetDataById<SysPubgSafeVo>(1).center;
             this.lab_score = base.FindInChild<UILabel>("container/panel/task/top/score");
             this.lab_rank = base.FindInChild<UILabel>("container/panel/task/top/rank");
             this.lab_kill = base.FindInChild<UILabel>("container/panel/task/down/kill");
@@ -592,7 +592,7 @@ namespace Assets.Scripts.com.game.module.pubg
             {
                 // readyTime is the prepare value of the SysPubgVo row whose id is the current
                 // round.
-                this.readyTime = (int) BaseDataMgr.instance.GetDataById<SysPubgVo>((uint) Singleton<PUBGMode>.Instance.battleInfo.round).prepare;
+                this.readyTime = (int) BaseDataMgr.instance.GetDataById<SysPubgVo>(Singleton<PUBGMode>.Instance.battleInfo.round).prepare;
                 this.ready = (Singleton<PUBGMode>.Instance.battleInfo.round == 3) ? "争斗开始！死亡将会退场，活到最后将成为热血高校的霸主！" : " 击败别人获得积分，积分前10的玩家才能晋级！燃烧吧，战斗民族的热血！";
                 this.lab_desc.text = this.ready;
                 // Elapsed seconds since the battle start, on the server clock. Update's ready

@@ -159,7 +159,7 @@ namespace Assets.Scripts.com.game.module.pubg
                         {
                             // Round records are keyed by round number, so the next map comes from
                             // record round + 1.
-                            Singleton<MapMode>.Instance.changeScene(BaseDataMgr.instance.GetDataById<SysPubgVo>((uint)msg.round + 1).map, true);
+                            Singleton<MapMode>.Instance.changeScene(BaseDataMgr.instance.GetDataById<SysPubgVo>(msg.round + 1).map, true);
                         });
                     }
                 }
@@ -188,14 +188,14 @@ namespace Assets.Scripts.com.game.module.pubg
                 DataUpdate(UPDATE_POISON_START);
             }
 
-            var data = BaseDataMgr.instance.GetDataById<SysPubgSafeVo>((uint)msg.zoneId);
+            var data = BaseDataMgr.instance.GetDataById<SysPubgSafeVo>(msg.zoneId);
 
             if (!leftEffect)
             {
                 // The x position is (first safe row's first value + 0.5) * 0.2, so a value of 10
                 // gives x = 2.1 at height 3. The marker is created asynchronously and stored only
                 // in the callback.
-                EffectMgr.Instance.CreateStorySceneEffect("91857", new Vector3(((float)data.safe[0][0] + 0.5f) * 0.2f, 3), null, o =>
+                EffectMgr.Instance.CreateStorySceneEffect("91857", new Vector3((data.safe[0][0] + 0.5f) * 0.2f, 3), null, o =>
                 {
                     leftEffect = o;
                     o.GetComponent<EffectControler>().SetLoop(true);
@@ -203,12 +203,12 @@ namespace Assets.Scripts.com.game.module.pubg
             }
             else
             {
-                leftEffect.transform.position = new Vector3(((float)data.safe[0][0] + 0.5f) * 0.2f, 3);
+                leftEffect.transform.position = new Vector3((data.safe[0][0] + 0.5f) * 0.2f, 3);
             }
 
             if (!rightEffect)
             {
-                EffectMgr.Instance.CreateStorySceneEffect("91857", new Vector3(((float)data.safe[2][0] + 0.5f) * 0.2f, 3), null, o =>
+                EffectMgr.Instance.CreateStorySceneEffect("91857", new Vector3((data.safe[2][0] + 0.5f) * 0.2f, 3), null, o =>
                 {
                     rightEffect = o;
                     // The right marker is turned 180 degrees about y so it faces opposite to the
@@ -219,7 +219,7 @@ namespace Assets.Scripts.com.game.module.pubg
             }
             else
             {
-                rightEffect.transform.position = new Vector3(((float)data.safe[2][0] + 0.5f) * 0.2f, 3);
+                rightEffect.transform.position = new Vector3((data.safe[2][0] + 0.5f) * 0.2f, 3);
             }
 
         }

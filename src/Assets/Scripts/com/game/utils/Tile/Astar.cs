@@ -384,7 +384,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			if (isAddRight && !this.isClosed(new_column, new_row))
 			{
 				arounds.Add(node);
-				node.State = (byte)0;
+				node.State = 0;
 			}
 			new_column = column - 1;
 			new_row = row;
@@ -393,7 +393,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			if (isAddLeft && !this.isClosed(new_column, new_row))
 			{
 				arounds.Add(node);
-				node.State = (byte)0;
+				node.State = 0;
 			}
 			new_column = column;
 			new_row = row + 1;
@@ -402,7 +402,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			if (isAddDown && !this.isClosed(new_column, new_row))
 			{
 				arounds.Add(node);
-				node.State = (byte)0;
+				node.State = 0;
 			}
 			new_column = column;
 			new_row = row - 1;
@@ -411,7 +411,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			if (isAddUp && !this.isClosed(new_column, new_row))
 			{
 				arounds.Add(node);
-				node.State = (byte)0;
+				node.State = 0;
 			}
 			// A diagonal is allowed when at least one of the two orthogonal tiles beside it is
 			// walkable.
@@ -424,7 +424,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 					if (node != null)
 					{
 						arounds.Add(node);
-						node.State = (byte)0;
+						node.State = 0;
 					}
 				}
 			}
@@ -437,7 +437,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 					if (node != null)
 					{
 						arounds.Add(node);
-						node.State = (byte)0;
+						node.State = 0;
 					}
 				}
 			}
@@ -450,7 +450,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 					if (node != null)
 					{
 						arounds.Add(node);
-						node.State = (byte)0;
+						node.State = 0;
 					}
 				}
 			}
@@ -463,7 +463,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 					if (node != null)
 					{
 						arounds.Add(node);
-						node.State = (byte)0;
+						node.State = 0;
 					}
 				}
 			}

@@ -41,7 +41,7 @@ namespace Assets.Scripts.com.game.utils.Tile
         {
             foreach (MapElementVo vo in this.elements)
             {
-                if ((int)vo.itemType == 1 && vo.id==10000)
+                if (vo.itemType == 1 && vo.id==10000)
                 {
                     return vo;
                 }
@@ -110,7 +110,7 @@ namespace Assets.Scripts.com.game.utils.Tile
         {
             foreach (MapElementVo vo in this.elements)
             {
-                if ((int)vo.itemType == 1 && vo.id==10001)
+                if (vo.itemType == 1 && vo.id==10001)
                 {
                     return vo;
                 }
@@ -198,7 +198,7 @@ namespace Assets.Scripts.com.game.utils.Tile
         {
             foreach (MapElementVo vo in this.elements)
             {
-                if ((int)vo.itemType == 3)
+                if (vo.itemType == 3)
                 {
                     return vo;
                 }

@@ -174,9 +174,9 @@ namespace Assets.Scripts.com.game.utils.Tile
                         int jumpPointCount = proto_util.readUByte(mainStream);
                         for (int m = 0; m < jumpPointCount; ++m)
                         {
-                            jumpVo.nodes.Add((int)proto_util.readInt(mainStream));
-                            jumpVo.nodes.Add((int)proto_util.readInt(mainStream));
-                            jumpVo.nodes.Add((int)proto_util.readUByte(mainStream));
+                            jumpVo.nodes.Add(proto_util.readInt(mainStream));
+                            jumpVo.nodes.Add(proto_util.readInt(mainStream));
+                            jumpVo.nodes.Add(proto_util.readUByte(mainStream));
                         }
                         UInt32 firstpt = jumpVo.FirstKey;
                         UInt32 lastpt = jumpVo.LastKey;

@@ -30,7 +30,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
             for (int i = 0; i < list.Count;i++ )
             {
                 SysPolishTerm vo = BaseDataMgr.instance.GetDataById<SysPolishTerm>(list[i].attrId);
-                fight += (float)vo.score / 100f * list[i].attrVal;
+                fight += vo.score / 100f * list[i].attrVal;
             }
             // The cast drops the fraction, so 59.9 becomes 59.
             return (uint)fight;

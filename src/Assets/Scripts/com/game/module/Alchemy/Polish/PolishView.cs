@@ -288,7 +288,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                 go_middle.SetActive(true);
                 // The price row is looked up by the piece's slot position, and the material within
                 // it by the piece's grade.
-                priceVo = BaseDataMgr.instance.GetDataById<SysPolishPrice>((uint)currentPos.pos);
+                priceVo = BaseDataMgr.instance.GetDataById<SysPolishPrice>(currentPos.pos);
                 PKeyValue p = Singleton<PolishMode>.Instance.GetGoodsIdByGrade(priceVo, (uint)BaseDataMgr.instance.GetDataById<SysEquipVo>(currentPos.goodsId).grade);
                 uint g_id = p.key;
                 uint count = p.val;
@@ -352,7 +352,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                     // The lock state is restored from lockList by slot, because rows are rebuilt
                     // on every refresh.
                     t.value = lockList.Contains((uint)currentPos.equip[0].polishAttrs[i].slot);
-                    nowFight += (float)current.score / 100f * currentPos.equip[0].polishAttrs[i].attrVal;
+                    nowFight += current.score / 100f * currentPos.equip[0].polishAttrs[i].attrVal;
                     // Copy for the closure, because the for loop's i is shared and would read 7 by
                     // the time the toggle fires.
                     int index = i;
@@ -420,7 +420,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Polish
                     UILabel c = NGUITools.FindInChild<UILabel>(rightAttr[i], "name");
                     c.text = current.name;
                     c.color = GoodsConst.ConvertColor((int)current.color);
-                    nextFight += (float)current.score / 100f * currentPos.equip[0].polishingAttrs[i].attrVal;
+                    nextFight += current.score / 100f * currentPos.equip[0].polishingAttrs[i].attrVal;
                 }
                 else
                 {

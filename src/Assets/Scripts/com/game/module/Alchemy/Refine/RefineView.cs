@@ -140,11 +140,11 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 
 			Singleton<AlchemyAdditionView>.Instance.gameObject = this.FindChild("addition");
 
-			m_equipPartName = FindInChild<UILabel>("right/equip_info/title/name") as UILabel;
-			m_equipLevelInfo = FindInChild<UILabel>("right/equip_info/title/level") as UILabel;
+			m_equipPartName = FindInChild<UILabel>("right/equip_info/title/name");
+			m_equipLevelInfo = FindInChild<UILabel>("right/equip_info/title/level");
 
-			cost1 = FindChild("right/cost/obj1/item") as GameObject;
-			cost2 = FindChild("right/cost/obj2/item") as GameObject;
+			cost1 = FindChild("right/cost/obj1/item");
+			cost2 = FindChild("right/cost/obj2/item");
 
 			costName1 = NGUITools.FindInChild<UILabel>(cost1, "name");
 			costNum1 = NGUITools.FindInChild<UILabel>(cost1, "num");
@@ -820,7 +820,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			List<uint> levelList = new List<uint>();
 			for (uint i = 0; i < m_refineItems.Count; i++)
 			{
-				levelList.Add((uint)m_refineItems[i + 1].m_dataInfo.refine);
+				levelList.Add(m_refineItems[i + 1].m_dataInfo.refine);
 			}
 			uint level = 0;
 			for (int i = 0; i < levelList.Count - 1; i++)
@@ -1314,7 +1314,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			if (needCosts[0][1] >= Singleton<GoodsMode>.Instance.getGoodsCountInBag(needCosts[0][0], -1) && autoBuy.value)
 			{
 				Singleton<MallMode>.Instance.ShowAutoBuyView(
-					(uint)needCosts[0][0], 
+					needCosts[0][0], 
 					needCosts[0][0].ToString(), 
 					true, 
 					() => 
@@ -1339,7 +1339,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			}
 			if (needCosts[1][1] >= Singleton<GoodsMode>.Instance.getGoodsCountInBag(needCosts[1][0], -1) && autoBuy.value)
 			{
-				Singleton<MallMode>.Instance.ShowAutoBuyView((uint)needCosts[1][0], needCosts[1][0].ToString(), true, () => 
+				Singleton<MallMode>.Instance.ShowAutoBuyView(needCosts[1][0], needCosts[1][0].ToString(), true, () => 
 				{
 					ShowMessage3();
 				}, null);
@@ -1359,7 +1359,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Refine
 			}
 			if (needCosts[2][1] >= Singleton<GoodsMode>.Instance.getGoodsCountInBag(needCosts[2][0], -1) && autoBuy.value)
 			{
-				Singleton<MallMode>.Instance.ShowAutoBuyView((uint)needCosts[2][0], needCosts[2][0].ToString(), true, () => 
+				Singleton<MallMode>.Instance.ShowAutoBuyView(needCosts[2][0], needCosts[2][0].ToString(), true, () => 
 				{
 					doRefine();
 				}, null);

@@ -373,14 +373,14 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             }
             if (!flag)
             {
-                Singleton<SynthesisControl>.Instance.RequestCompose((uint)curCombineVo.id, ids);
+                Singleton<SynthesisControl>.Instance.RequestCompose(curCombineVo.id, ids);
             }
             else
             {
                 ConfirmMgr.Instance.ShowOkCancelAlert("材料中包含三星装备，确定要当做升星材料吗？", "OK_CANCEL",
                 () =>
                 {
-                    Singleton<SynthesisControl>.Instance.RequestCompose((uint)curCombineVo.id, ids);
+                    Singleton<SynthesisControl>.Instance.RequestCompose(curCombineVo.id, ids);
                 },
                 0, NGUIText.Alignment.Automatic);
             }

@@ -171,7 +171,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 }
                 // Re-shown here because Show may have hidden this panel on an earlier call.
                 go.SetActive(true);
-                sp_num.text = (string)VoUtils.ConvertToColorStr(vo.grade.ToString(), "jj_");
+                sp_num.text = VoUtils.ConvertToColorStr(vo.grade.ToString(), "jj_");
                 // Lay out again after rows were added or hidden.
                 grid.Reposition();
             }

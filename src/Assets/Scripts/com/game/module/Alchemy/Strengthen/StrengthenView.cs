@@ -176,7 +176,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             m_equipInfo = equipInfo;
             // equipInfo.pos must be one of the slot keys 1 to 10, or the lookup throws.
-            curSellect = m_equipPartListDic[(uint)equipInfo.pos];
+            curSellect = m_equipPartListDic[equipInfo.pos];
 			m_redpoint.SetActive( Singleton<AlchemyMode>.Instance.CheckEquiptStengethenShowTip( equipInfo ) );
             //已强化等级和下一级
             uint curEquipLvl = equipInfo.stren;
@@ -580,7 +580,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             for (uint i = 0; i < info.Count; i++)
             {
                 PGoods icon = null;
-                strenSum += (int)info[(int)i].stren;
+                strenSum += info[(int)i].stren;
                 m_equipPartListDic[i + 1].SetInfo(info[(int)i], type, icon);
 				AutoSelectItem( i, true );
             }
@@ -660,7 +660,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
             strenSum = 0;
             for (uint i = 0; i < info.Count; i++)
             {
-                strenSum += (int)info[(int)i].stren;
+                strenSum += info[(int)i].stren;
             }
             return strenSum;
         }
@@ -715,7 +715,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
         {
             UpdateJinJieBtn();
             PGoods icon = null;
-            m_equipPartListDic[(uint)info.pos].SetInfo(info, type, icon);
+            m_equipPartListDic[info.pos].SetInfo(info, type, icon);
         }
 		protected override void HandleAfterOpenView()
 		{

@@ -19,7 +19,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
         public SysWingGrowVo GetDataVo()
         {
-            return BaseDataMgr.instance.GetDataById<SysWingGrowVo>((uint)winginfo.grade);
+            return BaseDataMgr.instance.GetDataById<SysWingGrowVo>(winginfo.grade);
         }
 
         public int[][] Rewards()

@@ -467,7 +467,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Wing
 
         public uint GetZhanli()
         {
-            return GoodsConst.CalcFightPoint(AllAttr(), VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level);
+            return GoodsConst.CalcFightPoint(AllAttr(), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level);
         }
 
         /// <summary>

@@ -639,7 +639,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			{
 				// Gift-type items other than subtype 9 are capped by max_use, stack size and any
 				// opening cost below.
-				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,(int)goods.count);
+				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,goods.count);
 				currentUseCount = curCanUseMaxCount;
 				if (sysItemVo.need_goods.Length > 2)
 				{
@@ -658,7 +658,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 						for (int i = 0; i < ns.Length; i+=2)
 						{
 							var bag_yb_goods_count = Singleton<GoodsMode>.Instance.getGoodsCountInBag((uint)ns[i],-1)/(uint)ns[i+1];
-							curCanUseMaxCount = (int)Math.Min((long)curCanUseMaxCount,(long)bag_yb_goods_count);
+							curCanUseMaxCount = (int)Math.Min(curCanUseMaxCount,bag_yb_goods_count);
 							currentUseCount = curCanUseMaxCount;
 						}
 					}
@@ -669,7 +669,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			}
 			else if(sysItemVo.type == 6 && sysItemVo.subtype == 19)
 			{
-				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,(int)goods.count);
+				curCanUseMaxCount = Math.Min((int)sysItemVo.max_use,goods.count);
 				currentUseCount = curCanUseMaxCount;
 			}
 			if(_IsMerge || (sysItemVo.type == (int)BagConst.GoodsType.Packs && sysItemVo.subtype != 9))
@@ -681,7 +681,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				// When CheckIsMerge did not run or returned early, this sets the limit for items
 				// other than the gift types capped above. A max_use of 0 means no cap, so the whole stack is the limit: max_use 5
 				// with 12 owned gives 5, max_use 0 gives 12.
-				curCanUseMaxCount = sysItemVo.max_use!=0? Math.Min((int)sysItemVo.max_use,(int)goods.count) : goods.count;
+				curCanUseMaxCount = sysItemVo.max_use!=0? Math.Min((int)sysItemVo.max_use,goods.count) : goods.count;
 				currentUseCount = curCanUseMaxCount;
 			}
 			
@@ -850,7 +850,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			}
 			else
 			{
-				if(!BaseDataMgr.instance.getCompositeRelations().ContainsKey((uint)goodsId))
+				if(!BaseDataMgr.instance.getCompositeRelations().ContainsKey(goodsId))
 					return false;
 
 				combimeGoodId = BaseDataMgr.instance.getCompositeRelations()[goodsId];
@@ -975,7 +975,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				if ((long)cureentGoods.canAuction-ServerTime.Instance.Timestamp>0)
 				{
 					AuctionDescGo.SetActive(true);
-					AuctionTime.text = TimeUtil.GetTimeDdHhmmss(((int)cureentGoods.canAuction-ServerTime.Instance.Timestamp)) + "\n";
+					AuctionTime.text = TimeUtil.GetTimeDdHhmmss((cureentGoods.canAuction-ServerTime.Instance.Timestamp)) + "\n";
 				}
 				else
 				{

@@ -300,7 +300,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             {
                 ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("TrumpInfoView_1700"), LanguageManager.GetWord("TrumpInfoView_1800"), () =>
                 {
-                    Singleton<ChatMode>.Instance.SendPublicMsg((byte)ChannelConst.World, content);
+                    Singleton<ChatMode>.Instance.SendPublicMsg(ChannelConst.World, content);
                 }, LanguageManager.GetWord("TrumpInfoView_1900"), () =>
                 {
                     Singleton<ChatMode>.Instance.SendPublicMsg((byte)ChatType.GUILD, content);
@@ -308,7 +308,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             }
             else
             {
-                Singleton<ChatMode>.Instance.SendPublicMsg((byte)ChannelConst.World, content);
+                Singleton<ChatMode>.Instance.SendPublicMsg(ChannelConst.World, content);
             }
         }
 
@@ -756,7 +756,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                         }
                         else
                         {
-                            GameObject go = Object.Instantiate(temp_attr) as GameObject;
+                            GameObject go = Object.Instantiate(temp_attr);
                             child = go.transform;
                             UtilsHelper.AddChild(tab_attr.transform, child, true);
                         }
@@ -867,7 +867,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             else
             {
                 Dictionary<uint, uint> relation = BaseDataMgr.instance.getCompositeRelations();
-                combimeGoodId = (relation.ContainsKey(currentGoodsId)) ? relation[currentGoodsId] : (uint)0;
+                combimeGoodId = (relation.ContainsKey(currentGoodsId)) ? relation[currentGoodsId] : 0;
                 if (combimeGoodId == 0)
                 {
                     return false;
@@ -982,7 +982,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                 if (cureentGoods.canAuction - ServerTime.Instance.Timestamp > 0)
                 {
                     AuctionDescGo.SetActive(true);
-                    AuctionTime.text = TimeUtil.GetTimeDdHhmmss((int)(cureentGoods.canAuction - ServerTime.Instance.Timestamp)) + "\n";
+                    AuctionTime.text = TimeUtil.GetTimeDdHhmmss(cureentGoods.canAuction - ServerTime.Instance.Timestamp) + "\n";
                 }
                 else
                 {

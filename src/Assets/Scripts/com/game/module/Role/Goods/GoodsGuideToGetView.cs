@@ -160,7 +160,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			// IsMallShopLimitGoods writes the shop page through ref, and the buy button uses that
 			// page, so the buy goes to the same page the offer was found on. The page is reset to
 			// 0 on close.
-			cacheInfo = Singleton<MallMode>.Instance.IsMallShopLimitGoods((uint)goodsId, ref page);
+			cacheInfo = Singleton<MallMode>.Instance.IsMallShopLimitGoods(goodsId, ref page);
 
 			if (cacheInfo != null)
 			{
@@ -179,7 +179,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				// to zero.
 				root.transform.localPosition = UnityEngine.Vector3.right * 155;
 				go_bug.SetActive_EX(true);
-				sp_costIcon.SetItemIcon((long)VoUtils.GetMoneyIcon(cacheInfo.moneyType));
+				sp_costIcon.SetItemIcon(VoUtils.GetMoneyIcon(cacheInfo.moneyType));
 				lab_costPrice.text = cacheInfo.price.ToString();
 				// Only the first bundled item's count is shown, and only when it is above 1.
 				lab_num.text = (cacheInfo.items[0].count > 1)? cacheInfo.items[0].count.ToString():string.Empty;
@@ -201,7 +201,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                     btn_buy.isEnabled = (cacheInfo.count != 0);
 				}
 				if(show)
-					Singleton<TipsManager>.Instance.ShowGoodsTips((uint)goodsId, ic, PopupRule.A_AutoRule, null, 0, true, false);
+					Singleton<TipsManager>.Instance.ShowGoodsTips(goodsId, ic, PopupRule.A_AutoRule, null, 0, true, false);
 				ic.onClick = null;
 			}
 			else
@@ -264,7 +264,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 
         private void ShowThisView()
         {
-			ic.SetItem((uint)goodsId, 0, false);
+			ic.SetItem(goodsId, 0, false);
 
 			string color_str;
 			string bind_str;
@@ -458,7 +458,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             PCustomDataType.PLimitGoods iPLG = Singleton<MallMode>.Instance.GetPLimitgoods(pagetype, goodsId);
             if (iPLG != null)
             {
-                Singleton<MallPuyView>.Instance.OpenView(iPLG, (byte)pagetype);
+                Singleton<MallPuyView>.Instance.OpenView(iPLG, pagetype);
             }
         }
 

@@ -179,7 +179,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 						val = display.BaseRoleVo.GetAttrValueById(PropertyConst.force_restore);
 						if (val > 0)
 						{
-							ulong tempVal = (ulong)display.BaseRoleVo.CurForce + val;
+							ulong tempVal = display.BaseRoleVo.CurForce + val;
 							
 							if (tempVal > display.BaseRoleVo.Force)
 							{
@@ -206,12 +206,12 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 							// The sum is done in ulong so it cannot overflow. val is cut to the
 							// real gain for the floating text. Example: CurHp 950, MaxHp 1000,
 							// recover 80 shows 50.
-							ulong tempVal = (ulong)display.CurHp + val;
+							ulong tempVal = display.CurHp + val;
 							
 							if (tempVal > display.MaxHp)
 							{
 								tempVal = display.MaxHp;
-								val = tempVal - (ulong)display.CurHp;
+								val = tempVal - display.CurHp;
 							}
 							display.BaseRoleVo.CurHp = tempVal;
 							//飘字效果!
@@ -225,7 +225,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 						{
 							// Same clamp for MP. Example: CurMp 90, Mp 100, recover 30 stores 100
 							// and shows 10.
-							ulong tempVal = (ulong)display.BaseRoleVo.CurMp + val;
+							ulong tempVal = display.BaseRoleVo.CurMp + val;
 							
 							if (tempVal > display.BaseRoleVo.Mp)
 							{

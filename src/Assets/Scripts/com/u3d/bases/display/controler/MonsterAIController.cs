@@ -252,7 +252,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                     lastHps[i] = (long)monsterVo.Hp;
                     // HP that must be lost per roll. For example, a step of 2500 with max HP 8000
                     // gives 2000.
-                    dropHps[i] = (long)(((double)drops[i * minItemNum] * (double)lastHps[i] / 10000));
+                    dropHps[i] = (long)((drops[i * minItemNum] * (double)lastHps[i] / 10000));
                     dropIds[i] = drops[i * minItemNum + 1];
                     dropNums[i] = drops[i * minItemNum + 2];
                     dropRates[i] = drops[i * minItemNum + 3];     

@@ -59,7 +59,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
     public override void Update(float deltaTime)
     {
       base.Update(deltaTime);
-      SysMonsterVo vo =(display.MonsterVo as MonsterVo).SysMonsterVO;
+      SysMonsterVo vo =display.MonsterVo.SysMonsterVO;
       //采集
       if (vo.type == MonsterType.TYPE_COLLECTION_TASK || vo.type == MonsterType.TYPE_COLLECTION)
       {

@@ -44,7 +44,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 
         // death_type 1 plays a floating death that finishes in DeathFloatEnd. Every other type
         // uses the base death.
-        if ((display.MonsterVo as MonsterVo).SysMonsterVO.death_type == 1)
+        if (display.MonsterVo.SysMonsterVO.death_type == 1)
         {
             yield return CoroutineManager.StartCoroutine(DeathFloating(delegate(float param)
             {

@@ -166,7 +166,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
       ushort y;
 
         this.display.GetTilePos(out x, out y);
-        int dir = (int)this.display.GetDirect();
+        int dir = this.display.GetDirect();
         // Each summon lands further along the facing: 5, 8, 11 tiles for index 0, 1, 2.
         Vector2 desTile = VectorUtils.FindTile(x, y, dir, 5 + index * 3);
         desTile = Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((Vector3)desTile);
