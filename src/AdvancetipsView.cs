@@ -90,7 +90,7 @@ public class AdvancetipsView : BaseView<AdvancetipsView>
             ic.initContainer();
             ic.setGoods((uint)nums[0], 0);
             ic.labelNumber.text = nums[1].ToString();
-            ic.SetBind((byte)0);
+            ic.SetBind(0);
             ic.updateGoodsSprite();
         }
         // Disposes any model left from an earlier open before the new one is requested.

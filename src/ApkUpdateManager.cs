@@ -167,7 +167,7 @@ public class ApkUpdateManager
 
     public static void UpdateDownloadProgress()
     {
-        float n = (float)dl.Position / (float)dl.Leng;
+        float n = dl.Position / (float)dl.Leng;
         n = (int)(n * 10000) / 100.0f;
         ShowInfo(string.Format(LanguageManager.GetWord("ApkUpdateManager_200"), getBytesDes(dl.Leng), n));
         ShowProgress(n / 100.0f);
@@ -232,7 +232,7 @@ public class ApkUpdateManager
         }
         else
         {
-            float MB = (float)Kbytes / (float)1024.0f;
+            float MB = Kbytes / (float)1024.0f;
             return (int)(MB * 100) / 100.0f + "MB";
         }
 

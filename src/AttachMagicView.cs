@@ -642,7 +642,7 @@ public class AttachMagicView : BaseView<AttachMagicView>
     /// </summary>
     void GetConst(byte pos, int attrPos, ref uint goodsId, ref uint goodsNum)
     {
-        SysPolishPrice price = BaseDataMgr.instance.GetDataById<SysPolishPrice>((uint)pos);
+        SysPolishPrice price = BaseDataMgr.instance.GetDataById<SysPolishPrice>(pos);
         if (price == null)
             return;
         switch (attrPos)

@@ -287,7 +287,7 @@ public class BagGoodsSelecterView : BaseView<BagGoodsSelecterView>
                 }
                 else
                 {
-                    GameObject go = Instantiate(temp_const) as GameObject;
+                    GameObject go = Instantiate(temp_const);
                     item = go.transform;
                     UtilsHelper.AddChild(grid_.transform, item, true);
                 }

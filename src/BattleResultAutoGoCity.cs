@@ -24,7 +24,7 @@ public class BattleResultAutoGoCity : MonoBehaviour
     {
         lab_countdown = NGUITools.FindInChild<UILabel>(gameObject, "countdown");
         btn_back = NGUITools.FindInChild<Button>(gameObject, "btn_back");
-        ((UIWidgetContainer)btn_back).onClick = OnBackClick;
+        btn_back.onClick = OnBackClick;
         // Shows the starting count before the first tick.
         UpdateTimeLab();
     }

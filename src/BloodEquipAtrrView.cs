@@ -268,7 +268,7 @@ public class BloodEquipAtrrView : BaseView<BloodEquipAtrrView>
                 }
                 else
                 {
-                    GameObject go = Instantiate(temp_AttrItem) as GameObject;
+                    GameObject go = Instantiate(temp_AttrItem);
                     item = go.transform;
                     UtilsHelper.AddChild(grid_attr.transform, item, true);
                 }

@@ -209,7 +209,7 @@ public class BloodEquipEvolveView : BaseView<BloodEquipEvolveView>
             ItemContainer container = NGUITools.AddMissingComponent<ItemContainer>(temp_const);
 
             container.initContainer();
-            container.setGoods((uint)nextEvolveCfg.item[0], 0, true);
+            container.setGoods(nextEvolveCfg.item[0], 0, true);
             container.SetBind(0);
             container.updateGoodsSprite();
             container.setTipsActive(true);

@@ -113,10 +113,10 @@ public class BossRemindControl : BaseControl<BossRemindControl>
             // top of the level.
             if (item.Key == BossRemindMode.BossType.BloodBoss)
             {
-                reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && (long)x.enter <= MeVo.instance.Level && !(x.score > Singleton<BloodMode>.Instance.GetAllEquipScore()));
+                reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter <= MeVo.instance.Level && !(x.score > Singleton<BloodMode>.Instance.GetAllEquipScore()));
                 // left holds bosses unlocked by this level change (oldLv < enter <= level). A
                 // follow request is sent only if at least one was newly unlocked.
-                List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter > (int)oldLv && x.enter <= MeVo.instance.Level && !(x.score > Singleton<BloodMode>.Instance.GetAllEquipScore()));
+                List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter > oldLv && x.enter <= MeVo.instance.Level && !(x.score > Singleton<BloodMode>.Instance.GetAllEquipScore()));
                 repeat = left != null && left.Count > 0;
             }
             else if (item.Key == BossRemindMode.BossType.GuildBoss || item.Key == BossRemindMode.BossType.ZorkDoor)
@@ -161,8 +161,8 @@ public class BossRemindControl : BaseControl<BossRemindControl>
             }
             else
             {
-                reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && (long)x.enter <= MeVo.instance.Level);
-                List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter > (int)oldLv && x.enter <= MeVo.instance.Level);
+                reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter <= MeVo.instance.Level);
+                List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)item.Key && x.enter > oldLv && x.enter <= MeVo.instance.Level);
                 repeat = left != null && left.Count > 0;
             }
 
@@ -201,10 +201,10 @@ public class BossRemindControl : BaseControl<BossRemindControl>
         }
         if (OpenLevelLimitManager.CheckOpenState((int)FUNCTION_OPEN.BLOOD_BOSS, false))
         {
-            List<SysBossFight> reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)BossRemindMode.BossType.BloodBoss && (long)x.enter <= MeVo.instance.Level && !(x.score > newF));
+            List<SysBossFight> reminds = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)BossRemindMode.BossType.BloodBoss && x.enter <= MeVo.instance.Level && !(x.score > newF));
             // left holds bosses with oldF < score <= newF. For example, oldF 900 and newF 1200
             // include a boss needing 1000 but not one needing 800.
-            List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)BossRemindMode.BossType.BloodBoss && (long)x.enter <= MeVo.instance.Level && x.score > oldF
+            List<SysBossFight> left = BaseDataMgr.instance.GetItems<SysBossFight>(x => x.group == (byte)BossRemindMode.BossType.BloodBoss && x.enter <= MeVo.instance.Level && x.score > oldF
                     && !(x.score > newF));
             bool repeat = left != null && left.Count > 0;
             if (!repeat || reminds == null || reminds.Count == 0)

@@ -97,7 +97,7 @@ public class ChallengeShowView : BaseView<ChallengeShowView> {
 		for(int i=0;i<list.Count;i++)
 		{
 			ItemContainer contain = NGUITools.AddMissingComponent<ItemContainer>(list[i]).initContainer();
-			contain.setGoods((uint)d.drop_list[i][0],0,true);
+			contain.setGoods(d.drop_list[i][0],0,true);
 			contain.setItemCount(d.drop_list[i][1],true);
 			contain.updateGoodsSprite();
 		}

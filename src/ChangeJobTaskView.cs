@@ -317,7 +317,7 @@ public class ChangeJobTaskView : BaseView<ChangeJobTaskView>
             m_curJobName.text = curJobData.name;
         }
         
-        uint preLvl = (uint)(curJobData == null ? 0 : curJobData.lvl);
+        uint preLvl = curJobData == null ? 0 : curJobData.lvl;
 
         // Both head icons use the player's current _changJobLevel, not the selected tier.
         m_iconCur.SetHeadIcon(string.Empty,
@@ -406,7 +406,7 @@ public class ChangeJobTaskView : BaseView<ChangeJobTaskView>
 
         var item = DisplayCreater.CloneMe(m_modelParent.transform,
             new Vector3(0, -120, 0),
-            spin, 150, 125, -1, 345,(OnFinish)null);
+            spin, 150, 125, -1, 345,null);
 
         item.PlayShowAnimation();
     }
@@ -425,7 +425,7 @@ public class ChangeJobTaskView : BaseView<ChangeJobTaskView>
                 tempObj.SetActive(i < skills.Length);
                 if (i < skills.Length)
                 {
-                    NGUITools.FindInChild<UISprite>(tempObj, "icon").SetSkillIcon((long)BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((skills[i])).icon);
+                    NGUITools.FindInChild<UISprite>(tempObj, "icon").SetSkillIcon(BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((skills[i])).icon);
                 }
             }
         }
@@ -445,7 +445,7 @@ public class ChangeJobTaskView : BaseView<ChangeJobTaskView>
                     m_skillPrefabs.Add(tempObj);
                 }
                 tempObj.SetActive(true);
-                NGUITools.FindInChild<UISprite>(tempObj, "icon").SetSkillIcon((long)BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((skills[i])).icon);
+                NGUITools.FindInChild<UISprite>(tempObj, "icon").SetSkillIcon(BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((skills[i])).icon);
                 tempObj.SetActive(i<m_skillPrefabs.Count);
             }
         }

@@ -178,7 +178,7 @@ public class ChangeJobView : BaseView<ChangeJobView>
                 var item = go_equips.transform.GetChild(i).gameObject.AddMissingComponent<ItemContainer>().initContainer();
                 // Row 1015's num[0] supplies one item id per child of go_equips, in child order,
                 // so it needs at least childCount entries.
-                item.SetItem((uint)miscData.num[0][i], 1);
+                item.SetItem(miscData.num[0][i], 1);
             }
         }
     }
@@ -234,8 +234,8 @@ public class ChangeJobView : BaseView<ChangeJobView>
         // This is the row for the next tier, and it must exist because result.lvl is read
         // directly. The level requirement is checked before anything else.
         SysJob result = BaseDataMgr.instance.GetDataListByType<SysJob>().Find(
-            o => o.job == MeVo.instance.job && (long)o.lvl == (long)MeVo.instance._changJobLevel + 1L);
-        if ((long)result.lvl > (long)MeVo.instance.Level)
+            o => o.job == MeVo.instance.job && o.lvl == MeVo.instance._changJobLevel + 1L);
+        if (result.lvl > MeVo.instance.Level)
         {
             ErrorCodeManager.ShowError("人物等级不足！");
         }
@@ -308,7 +308,7 @@ public class ChangeJobView : BaseView<ChangeJobView>
     void InitRoleModel()
     {
         PlayerVo tempVo = new PlayerVo();
-        SysJob sysJob = BaseDataMgr.instance.GetDataListByType<SysJob>().Find((SysJob g) => (long)g.lvl == (long)MeVo.instance._changJobLevel + 1L && g.job == MeVo.instance.job);
+        SysJob sysJob = BaseDataMgr.instance.GetDataListByType<SysJob>().Find((SysJob g) => g.lvl == MeVo.instance._changJobLevel + 1L && g.job == MeVo.instance.job);
         // sex is 1-based, and model, Hairstyle, weapon and head are indexed by sex-1. Example: sex
         // 2 reads index 1. Each array needs an entry for every sex value.
         int newSexIndex = MeVo.instance.sex - 1;
@@ -338,8 +338,8 @@ public class ChangeJobView : BaseView<ChangeJobView>
     {
         //是否可以显示按钮
         bool btn_state = Singleton<ChangeJobTaskModel>.Instance.GetBtnState();
-        ((UIWidgetContainer)btn_go).SetActive(btn_state);
-        NGUITools.SetActive((UIRect)lab_tips, !btn_state);
+        btn_go.SetActive(btn_state);
+        NGUITools.SetActive(lab_tips, !btn_state);
         //显示提示文字
         lab_tips.text = Singleton<ChangeJobTaskModel>.Instance.GetButtonName();
         if (btn_state) btn_go.label.text = Singleton<ChangeJobTaskModel>.Instance.GetButtonName();
@@ -351,7 +351,7 @@ public class ChangeJobView : BaseView<ChangeJobView>
         // open's items.
         skillItems.Clear();
         SysJob recordVo = BaseDataMgr.instance.GetDataListByType<SysJob>().Find(
-            g => (long)g.lvl == (long)MeVo.instance._changJobLevel + 1L && g.job == MeVo.instance.job);
+            g => g.lvl == MeVo.instance._changJobLevel + 1L && g.job == MeVo.instance.job);
 
         // GetGameObjList builds one row per entry from the grid's first child. The same pattern
         // sizes the attribute list and the wing attribute list.
@@ -427,7 +427,7 @@ public class ChangeJobView : BaseView<ChangeJobView>
                 var item = new ChangeJobWing(go_wings.transform.GetChild(i).gameObject);
                 // Row 1014's num[0] supplies one wing id per child of go_wings, in child order.
                 item.SetData(BaseDataMgr.instance.GetDataById<SysWingVo>
-                    ((uint)miscData.num[0][i]));
+                    (miscData.num[0][i]));
                 wings.Add(item);
                 // Invoking the second wing's handler starts the tab with that wing selected, which
                 // needs at least two children.

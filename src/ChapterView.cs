@@ -451,7 +451,7 @@ public class ChapterView : BaseView<ChapterView>
             // Index vip in chapterList is the next level to reach. With 12 chapters, VIP 11 reads
             // chapterList[11], and VIP 12 is caught by isMax before this index would go out of
             // range.
-            curChapter = chapterList[(int)MeVo.instance.vip];
+            curChapter = chapterList[MeVo.instance.vip];
             curChapterTargetList = chapterTargetList.FindAll(o => { return o.chapter == curChapter.chapter; });
             // The activate step is offered only when the finished count equals the number of
             // targets configured for this chapter.
@@ -477,7 +477,7 @@ public class ChapterView : BaseView<ChapterView>
                 // configured targets.
                 lab_taskDesc.text = "再完成[ff0000]" + (Singleton<ChapterMode>.Instance.info.list.Count - Singleton<ChapterMode>.Instance.overNum) + "[-]个任务后可进行提升";
             }
-            UpdateVIpDescribe((uint)curChapter.chapter);
+            UpdateVIpDescribe(curChapter.chapter);
 
             // The float cast only changes the text: 5 still prints as "5", giving "3/5".
             lab_value.text = Singleton<ChapterMode>.Instance.overNum + "/" + (float)Singleton<ChapterMode>.Instance.info.list.Count;
@@ -665,7 +665,7 @@ public class ChapterView : BaseView<ChapterView>
             if (a.state == 0)
             {
 
-                if ((uint)b.lvl > MeVo.instance.Level)
+                if (b.lvl > MeVo.instance.Level)
                 {
                     return (int)b.sort + 200;
                 }

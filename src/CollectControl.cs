@@ -147,7 +147,7 @@ public class CollectControl : BaseControl<CollectControl>
 							// The count is narrowed to ushort, so counts above 65535 wrap in the
 							// item view.
 							pg.count = (ushort)message.goods[i].count;
-							pg.bind = (byte)message.goods[i].bind;
+							pg.bind = message.goods[i].bind;
 							Singleton<GetItemView>.Instance.SetPGoods(pg);
 						}
 						

@@ -230,7 +230,7 @@ public class CollectView : BaseView<CollectView>
 		{
 			// collect_time is used as seconds, matching the realtimeSinceStartup arithmetic in
 			// Update.
-			collectTime = (float)((TrapVo)vo).SysTrapVo.collect_time;
+			collectTime = ((TrapVo)vo).SysTrapVo.collect_time;
 			text = ((TrapVo)vo).SysTrapVo.text;
 			protectionTime = PROTECTION_TIME;
 		}
@@ -269,7 +269,7 @@ public class CollectView : BaseView<CollectView>
 	{
 		UInt64 monsterId = id;
 		MonsterDisplay display = AppMap.Instance.GetMonster(monsterId.ToString());
-		if(display!=null && (UnityEngine.Object)display.gameObject!=null)
+		if(display!=null && display.gameObject!=null)
 		{
 			EffectMgr.Instance.CreateMainEffect("20075",display.gameObject.transform.position,true,null,true,0,0,
 			                                    delegate(GameObject go) 

@@ -153,7 +153,7 @@ public class CommonFightSuccView : BaseView<CommonFightSuccView>
                         return;
                     }
                     obj.name = "effect";
-                    effectGo = GameObject.Instantiate(obj) as GameObject;
+                    effectGo = GameObject.Instantiate(obj);
                     UtilsHelper.AddChild(go_effect.transform, effectGo.transform, true);
                     EffectDepth ef = NGUITools.AddMissingComponent<Assets.Scripts.com.game.module.effect.EffectDepth>(effectGo);
                     ef.AddLayer(sp_bg, "TopUI", true, 1, false);

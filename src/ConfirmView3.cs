@@ -156,21 +156,21 @@ public class ConfirmView3 : BaseView<ConfirmView3>
 		switch (type)
 		{
 			case 1038://竞技场购买挑战次数
-				return (byte)1;
+				return 1;
 			case 1041://精英副本
-				return (byte)4;
+				return 4;
 			case 1039://精英泰坦
-				return (byte)5;
+				return 5;
 			case 1040://经验副本
-				return (byte)20;
+				return 20;
 			case 1042://资源副本挑战
-				return (byte)21;
+				return 21;
 			case 1043://勇者英灵殿挑战
-				return (byte)22;
+				return 22;
 			case 1044://亡灵巢穴挑战
-				return (byte)23;
+				return 23;
 			default:
-				return (byte)0;
+				return 0;
 		}
 	}
 
@@ -192,7 +192,7 @@ public class ConfirmView3 : BaseView<ConfirmView3>
 		if (he != null)
 		{
 			int plusValue = 0;
-			SysVipDroitVo vipdata = BaseDataMgr.instance.GetDataById<SysVipDroitVo>((uint)MeVo.instance.vip, this.vipType);
+			SysVipDroitVo vipdata = BaseDataMgr.instance.GetDataById<SysVipDroitVo>(MeVo.instance.vip, this.vipType);
 			if (vipdata != null)//会员额外增加购买次数
 			{
 				// int.Parse throws if the table value is not an integer.
@@ -259,7 +259,7 @@ public class ConfirmView3 : BaseView<ConfirmView3>
 		if (he != null)
 		{
 			int plusValue = 0;
-			SysVipDroitVo vipdata = BaseDataMgr.instance.GetDataById<SysVipDroitVo>((uint)MeVo.instance.vip, this.vipType);
+			SysVipDroitVo vipdata = BaseDataMgr.instance.GetDataById<SysVipDroitVo>(MeVo.instance.vip, this.vipType);
 			if (vipdata != null)//会员额外增加购买次数
 			{
 				plusValue = int.Parse(vipdata.value);

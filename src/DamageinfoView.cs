@@ -193,7 +193,7 @@ public class DamageinfoView : BaseView<DamageinfoView>
             else if (vo is PlayerVo)
             {
                 NGUITools.FindInChild<UILabel>(goList[i], "name").text = (vo as PlayerVo).SoloMapPetList[i - 1].SysPet.name;
-                NGUITools.FindInChild<UISprite>(goList[i], "icon").SetItemIcon((long)(vo as PlayerVo).SoloMapPetList[i - 1].SysPet.head_icon);
+                NGUITools.FindInChild<UISprite>(goList[i], "icon").SetItemIcon((vo as PlayerVo).SoloMapPetList[i - 1].SysPet.head_icon);
                 NGUITools.FindInChild<UISprite>(goList[i], "iconBg").SetBg((int)(vo as PlayerVo).SoloMapPetList[i - 1].SysPet.quality);
                 UpdateValue(goList[i], (vo as PlayerVo).SoloMapPetList[i - 1].CacheDamageVo.Att, maxAtt, (vo as PlayerVo).SoloMapPetList[i - 1].CacheDamageVo.Def, maxDef);
             }

@@ -413,7 +413,7 @@ public class DarkBossBattleView : BaseView<DarkBossBattleView>, BattleViewNode {
         {
             for (int i = 0; i < attackMe.Count; i++)
             {
-                ulong allID = (ulong)attackMe[i];
+                ulong allID = attackMe[i];
                 var dis = players.Find((DarkBossPlayer o) => { return o._RoleDisplay.ID == allID; });
                 if (dis == null)
                 {

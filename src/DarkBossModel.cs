@@ -349,7 +349,7 @@ public class DarkBossModel : BaseMode<DarkBossModel>
         {
             // CostItemNum only changes through UpdateCostItemNum(true), so this can reflect a
             // stale bag count.
-            return OpenLevelLimitManager.CheckOpenState((int)PanelConst.NUM_497_DARKBOSS, false) && (RemanTimes > 0 || CostItemNum != 0);
+            return OpenLevelLimitManager.CheckOpenState(PanelConst.NUM_497_DARKBOSS, false) && (RemanTimes > 0 || CostItemNum != 0);
         }
     }
 

@@ -179,7 +179,7 @@ public class DarkBossPlayer
             // Fill ratio, e.g. CurHp 250 of MaxHp 1000 gives 0.25. The cached CurHp/MaxHp fields
             // are not set here, so Update compares against older values and may rewrite the label
             // in formatted form.
-            slider_hp.value = (float)roleDisplay.CurHp / (float)roleDisplay.MaxHp;
+            slider_hp.value = roleDisplay.CurHp / (float)roleDisplay.MaxHp;
             lab_hp.text = roleDisplay.CurHp.ToString();
             lab_name.text = roleDisplay.GetVo().Name;
             isMe = roleDisplay.ID == AppMap.Instance.me.ID;
@@ -320,7 +320,7 @@ public class DarkBossPlayer
     /// </summary>
     private void UpdatePlayerHP(ulong curHp, ulong maxHp)
     {
-        slider_hp.value = (float)curHp / (float)maxHp;
+        slider_hp.value = curHp / (float)maxHp;
         lab_hp.text = VoUtils.GetHpStringValue(curHp);
         CurHp = curHp;
         MaxHp = maxHp;

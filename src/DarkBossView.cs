@@ -80,7 +80,7 @@ public class DarkBossView : BaseView<DarkBossView>
     {
         get
         {
-            return (int)PanelConst.NUM_497_DARKBOSS;
+            return PanelConst.NUM_497_DARKBOSS;
         }
     }
 
@@ -250,7 +250,7 @@ public class DarkBossView : BaseView<DarkBossView>
 
 
         m_Model = DisplayCreater.CreateMonster(mVo, false);
-        m_Model.AddToUINode(m_ModePoint.transform,Vector3.zero,(float)curBossInfo.showsize,(int)curBossInfo.towards);
+        m_Model.AddToUINode(m_ModePoint.transform,Vector3.zero,curBossInfo.showsize,(int)curBossInfo.towards);
 
     }
 
@@ -373,7 +373,7 @@ public class DarkBossView : BaseView<DarkBossView>
     }
     private void UpdateEnterNum()
     {
-        PLiveness detailInfo = Singleton<ExperienceMode>.Instance.Infos[(uint)PanelConst.NUM_497_DARKBOSS];
+        PLiveness detailInfo = Singleton<ExperienceMode>.Instance.Infos[PanelConst.NUM_497_DARKBOSS];
         // The total comes from ExperienceMode's entry keyed by this panel id.
         lab_count.text = "剩余次数：" + Singleton<DarkBossModel>.Instance.RemanTimes.ToString() + "/" + detailInfo.totalTimes;
     }

@@ -20,7 +20,7 @@ public class DeedSpriteVo:SoulVo
 	{
 		this.DeedId = id;
 		
-		SysWardrobe wardrobe = (SysWardrobe)BaseDataMgr.instance.GetDataById<SysWardrobe>((uint)id);
+		SysWardrobe wardrobe = BaseDataMgr.instance.GetDataById<SysWardrobe>((uint)id);
 		SysItemVo vo = BaseDataMgr.instance.getGoodsVo(wardrobe.goods);
 		
         this.Name = vo.name;

@@ -217,7 +217,7 @@ public class DragonBallBattleView : BaseView<DragonBallBattleView>, BattleViewNo
     {
         // The current page's name minus one is its index, and plus one is the next page. For
         // example, on page "2" this gives index 2, the third page.
-        RulePage = (int)(int.Parse(centerOnChild.centeredObject.name) - 1) + 1;
+        RulePage = int.Parse(centerOnChild.centeredObject.name) - 1 + 1;
         ChangePage(RulePage);
         btn_ruleR.gameObject.SetActive(RulePage < 3);
     }
@@ -417,7 +417,7 @@ public class DragonBallBattleView : BaseView<DragonBallBattleView>, BattleViewNo
             if (i < msg.reward.Count)
             {
                 uint goodId = msg.reward[i].id;
-                uint goodCount = (uint)msg.reward[i].count;
+                uint goodCount = msg.reward[i].count;
                 item.setGoods(goodId, 0, true);
                 item.setItemCount(goodCount);
                 item.updateGoodsSprite();

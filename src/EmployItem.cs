@@ -47,8 +47,8 @@ public class EmployItem
         {
             ItemContainer con = NGUITools.AddMissingComponent<ItemContainer>(ListGObj[i]).initContainer();
             // The count is passed as 0 here and applied separately by setItemCount.
-            con.setGoods((uint)vo.award[i][0],0,true);
-            con.setItemCount((uint)vo.award[i][1]);
+            con.setGoods(vo.award[i][0],0,true);
+            con.setItemCount(vo.award[i][1]);
             con.updateGoodsSprite();
         }
     }

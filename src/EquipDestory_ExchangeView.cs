@@ -413,7 +413,7 @@ public class EquipDestory_ExchangeView : BaseView<EquipDestory_ExchangeView>
 		}
 		else if (tab_func.transform.childCount >= 1)
 		{
-			OnJobBtnClick(tab_func.transform.GetChild((int)(MeVo.instance.job - 1)).gameObject);
+			OnJobBtnClick(tab_func.transform.GetChild(MeVo.instance.job - 1).gameObject);
 		}
 	}
 

@@ -723,7 +723,7 @@ public class EquipDestory_NormalView : BaseView<EquipDestory_NormalView>
         }
         else
         {
-            slider_collect.value = val/(float) exchangeInfo.y;
+            slider_collect.value = val/exchangeInfo.y;
         }
         lab_collectV.text = val + "/" + (int) exchangeInfo.y;
         SysItemVo item = BaseDataMgr.instance.GetDataById<SysItemVo>((uint) exchangeInfo.z);
@@ -738,6 +738,6 @@ public class EquipDestory_NormalView : BaseView<EquipDestory_NormalView>
 
         // Integer division counts only completed exchanges. With val 250, y 100 and w 2, this
         // gives 250/100*2 = 4. A y of 0 shows "0" instead of dividing by zero.
-        itemContainer.labelNumber.text = exchangeInfo.y == 0? "0" :((int) val/(int)exchangeInfo.y*(int) exchangeInfo.w).ToString();
+        itemContainer.labelNumber.text = exchangeInfo.y == 0? "0" :(val/(int)exchangeInfo.y*(int) exchangeInfo.w).ToString();
     }
 }

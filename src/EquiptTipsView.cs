@@ -958,7 +958,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
             if ((long)_pGoodsInfo.canAuction - ServerTime.Instance.Timestamp > 0)
             {
                 AuctionDescGo.SetActive(true);
-                AuctionTime.text = TimeUtil.GetTimeDdHhmmss((int)_pGoodsInfo.canAuction - ServerTime.Instance.Timestamp) + "\n";
+                AuctionTime.text = TimeUtil.GetTimeDdHhmmss(_pGoodsInfo.canAuction - ServerTime.Instance.Timestamp) + "\n";
 
             }
             else
@@ -1569,7 +1569,7 @@ public class EquiptTipsView : BaseView<EquiptTipsView>
         if (_pGoodsInfo != null)
         {
             // Role id 0 means the item is the player's own.
-            if (roleId == (ulong)0)
+            if (roleId == 0)
             {
                 roleId = MeVo.instance.Id;
             }

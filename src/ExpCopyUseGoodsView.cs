@@ -60,7 +60,7 @@ class ExpCopyUseGoodsView : BaseView<ExpCopyUseGoodsView>
             CloseView();
         };
         exp = FindChild("exp");
-        ic1 = FindChild("exp/Grid/item1/ic").AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+        ic1 = FindChild("exp/Grid/item1/ic").AddMissingComponent<ItemContainer>().initContainer();
         ic1.setGoods(goodsId_one, 0, true);
         ic1.updateGoodsSprite();
         UILabel name1 = FindInChild<UILabel>("exp/Grid/item1/name");
@@ -124,7 +124,7 @@ class ExpCopyUseGoodsView : BaseView<ExpCopyUseGoodsView>
             }
         };
 
-        ic2 = FindChild("exp/Grid/item2/ic").AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+        ic2 = FindChild("exp/Grid/item2/ic").AddMissingComponent<ItemContainer>().initContainer();
         ic2.setGoods(goodsId_half, 0, true);
         ic2.updateGoodsSprite();
         UILabel name2 = FindInChild<UILabel>("exp/Grid/item2/name");

@@ -429,7 +429,7 @@ public class ExperienceView : BaseView<ExperienceView>
                 NGUITools.FindInChild<UILabel>(temp[j], "name").text = item.name;
                 ItemContainer ic = NGUITools.AddMissingComponent<ItemContainer>(NGUITools.FindChild(temp[j], "icon")).initContainer();
                 ic.setGoods((uint)item.id, 0, true);
-                ic.setItemCount((uint)vo.reward[j][1], true);
+                ic.setItemCount(vo.reward[j][1], true);
                 ic.updateGoodsSprite();
             }
             // A key in RewardInfo means the box is claimed, so it shows icon1. Otherwise it shows
@@ -479,7 +479,7 @@ public class ExperienceView : BaseView<ExperienceView>
     /// </summary>
     private float GetSliderValue(float cur)
     {
-        if (cur >= (float)vigorList[vigorList.Count - 1])
+        if (cur >= vigorList[vigorList.Count - 1])
         {
             return 1f;
         }
@@ -501,13 +501,13 @@ public class ExperienceView : BaseView<ExperienceView>
             float r = 0;
             if (index == 0)
             {
-                r = index * part + part * (cur / (float)vigorList[index]);
+                r = index * part + part * (cur / vigorList[index]);
 
             }
             else
             {
                 float base1 = index * part;
-                r = base1 + part * (((float)cur - (float)vigorList[index - 1]) / (float)(vigorList[index] - vigorList[index - 1]));
+                r = base1 + part * (((float)cur - vigorList[index - 1]) / (vigorList[index] - vigorList[index - 1]));
             }
 
             return r;
@@ -572,7 +572,7 @@ public class ExperienceView : BaseView<ExperienceView>
         // null, no box shows it.
         bool showEffect = key <= Singleton<ExperienceMode>.Instance.CurLivenessValue && Singleton<ExperienceMode>.Instance.RewardInfo != null && !Singleton<ExperienceMode>.Instance.RewardInfo.ContainsKey(key);
         int index = BoxToIndex(key);
-        SysLivenessVo vo = BaseDataMgr.instance.GetDataById<SysLivenessVo>((uint)key);
+        SysLivenessVo vo = BaseDataMgr.instance.GetDataById<SysLivenessVo>(key);
 
         if (Singleton<ExperienceMode>.Instance.RewardInfo != null &&Singleton<ExperienceMode>.Instance.RewardInfo.ContainsKey(key))
         {
@@ -583,7 +583,7 @@ public class ExperienceView : BaseView<ExperienceView>
             NGUITools.FindInChild<UISprite>(ic, "icon").SetItemIcon(vo.icon);
         }
 
-        m_EffectList[(uint)key] = ic;
+        m_EffectList[key] = ic;
         GameObject eff = NGUITools.FindChild(ic.gameObject, "r_effect");
         if (eff != null)
         {

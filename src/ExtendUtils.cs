@@ -252,7 +252,7 @@ public class GFLoader : MonoBehaviour
             }
             else
             {
-                go = (GameObject)UnityEngine.Object.Instantiate(template);
+                go = UnityEngine.Object.Instantiate(template);
                 go.transform.parent = transform;
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = Vector3.zero;

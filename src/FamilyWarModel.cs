@@ -116,7 +116,7 @@ public class FamilyWarModel : BaseMode<FamilyWarModel>
 
     public uint GetCurRanking()
     {
-        return (uint)(cacheMsg_55_1 != null ? cacheMsg_55_1.fightPointRank : 0);
+        return cacheMsg_55_1 != null ? cacheMsg_55_1.fightPointRank : 0;
     }
     public int GetCurArea()
     {

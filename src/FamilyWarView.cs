@@ -359,7 +359,7 @@ public class FamilyWarView : BaseView<FamilyWarView>
         base.DataUpdated(sender, code);
         // Only model events count. Both codes are checked, so one code can never trigger both
         // blocks.
-        if (sender == (object)Singleton<FamilyWarModel>.Instance)
+        if (sender == Singleton<FamilyWarModel>.Instance)
         {
             if (code == (int)FamilyWarConst.FamilyWarDataState.DATA_UPDATE_STATE)
             {

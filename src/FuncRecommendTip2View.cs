@@ -69,7 +69,7 @@ public class FuncRecommendTip2View : BaseView<FuncRecommendTip2View>
         SysMiscClient vo = BaseDataMgr.instance.GetDataById<SysMiscClient>(1027);
         if (vo != null && vo.num != null && vo.num.Length > 0)
         {
-            return (float)vo.num[0][0];
+            return vo.num[0][0];
         }
         else
         {

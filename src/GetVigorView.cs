@@ -88,7 +88,7 @@ public class GetVigorView : BaseView<GetVigorView>
         base.HandleAfterOpenView();
 
         // Filled fraction is current over full, e.g. 30/120 gives 0.25.
-        slider_value.value = (float)MeVo.instance.vigour / (float)MeVo.instance.vigourFull;
+        slider_value.value = MeVo.instance.vigour / (float)MeVo.instance.vigourFull;
         lab_value.text = MeVo.instance.vigour + "/" + MeVo.instance.vigourFull;
     }
 
@@ -115,7 +115,7 @@ public class GetVigorView : BaseView<GetVigorView>
         // Only code 1 refreshes, and this repeats the display done on open.
         if (code == 1)
         {
-            slider_value.value = (float)MeVo.instance.vigour / (float)MeVo.instance.vigourFull;
+            slider_value.value = MeVo.instance.vigour / (float)MeVo.instance.vigourFull;
             lab_value.text = MeVo.instance.vigour + "/" + MeVo.instance.vigourFull;
         }
     }

@@ -77,7 +77,7 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         // code, and the model is left untouched.
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).UpdataMyHelpList(netData.roleId);
+            GoldMinerModel.Instance.UpdataMyHelpList(netData.roleId);
         }
         else
         {
@@ -95,10 +95,10 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
             // remaining time; any other id updates the list of players being helped.
             if (netData.minerInfo[0].roleId == MeVo.instance.Id)
             {
-                (GoldMinerModel.Instance as GoldMinerModel).UpdateMySelfReaminTime(netData);
+                GoldMinerModel.Instance.UpdateMySelfReaminTime(netData);
             }
             else {
-				(GoldMinerModel.Instance as GoldMinerModel).UpdataMyHelpList(netData);
+				GoldMinerModel.Instance.UpdataMyHelpList(netData);
 			}
 		}
         else
@@ -117,13 +117,13 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
 			// the player's own request.
 			if (netData.roleId != 0)
 			{
-				(GoldMinerHelpView.Instance as GoldMinerHelpView).InitOpenView(netData);
+				GoldMinerHelpView.Instance.InitOpenView(netData);
 			}
 			else
 			{
 				// ShowError also displays plain success text here.
 				ErrorCodeManager.ShowError("求助成功！");
-				(GoldMinerModel.Instance as GoldMinerModel).UpdateMyHelpObjInfo();
+				GoldMinerModel.Instance.UpdateMyHelpObjInfo();
 			}
 		}
         else
@@ -138,7 +138,7 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         netData.read(receiveData.GetMemoryStream());
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).UpdateMyMiner(netData);
+            GoldMinerModel.Instance.UpdateMyMiner(netData);
         }
         else
         {
@@ -152,7 +152,7 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         netData.read(receiveData.GetMemoryStream());
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).StartMiner(netData);
+            GoldMinerModel.Instance.StartMiner(netData);
         }
         else
         {
@@ -166,7 +166,7 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         netData.read(receiveData.GetMemoryStream());
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).UpdateMyMiner(netData);
+            GoldMinerModel.Instance.UpdateMyMiner(netData);
         }
         else
         {
@@ -179,7 +179,7 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         netData.read(receiveData.GetMemoryStream());
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).UpdateMyMinerState(netData);
+            GoldMinerModel.Instance.UpdateMyMinerState(netData);
         }
         else
         {
@@ -195,9 +195,9 @@ public class GoldMinerControl : BaseControl<GoldMinerControl>
         // the two.
         if (netData.code == 0)
         {
-            (GoldMinerModel.Instance as GoldMinerModel).UpdataMyHelpList(netData.roleId);
+            GoldMinerModel.Instance.UpdataMyHelpList(netData.roleId);
             ErrorCodeManager.ShowError("协助成功");
-            (GoldMinerModel.Instance as GoldMinerModel).UpdateHelpRewardTimes(netData);
+            GoldMinerModel.Instance.UpdateHelpRewardTimes(netData);
         }
         else
         {

@@ -601,7 +601,7 @@
 				}
 				else
 				{
-					SysMiningGold data = BaseDataMgr.instance.GetDataById<SysMiningGold>((uint)Singleton<GoldMinerModel>.Instance.MyMinersQuality);
+					SysMiningGold data = BaseDataMgr.instance.GetDataById<SysMiningGold>(Singleton<GoldMinerModel>.Instance.MyMinersQuality);
 					sli_value.value = Singleton<GoldMinerModel>.Instance.MinerWish / (float)data.value_levelup;
 					lab_value.text = Singleton<GoldMinerModel>.Instance.MinerWish + "/" + (float)data.value_levelup;
 				}
@@ -632,7 +632,7 @@
 				SetUpConst();
 				m_employRemainTime.text = Singleton<GoldMinerModel>.Instance.MinerSum.ToString() + "/" + Singleton<GoldMinerModel>.Instance.MaxMinerSum.ToString();
 				SysPriceVo priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805);
-				ItemSpriteExt.SetItemIcon(m_maxPriceIcon, (long)VoUtils.GetMoneyIcon((uint)priceData.money));
+				ItemSpriteExt.SetItemIcon(m_maxPriceIcon, VoUtils.GetMoneyIcon((uint)priceData.money));
 				m_maxNeedDiam.text = priceData.diam[0] + "）";
 			}
 			//更新求助按钮状态
@@ -649,7 +649,7 @@
 				// difference is clamped at 0 so the label never goes negative.
 				int remaintime = Singleton<GoldMinerModel>.Instance.MyRemainTime - ServerTime.Instance.Timestamp < 0 ? 0 : Singleton<GoldMinerModel>.Instance.MyRemainTime - ServerTime.Instance.Timestamp;
 				m_myRemianTime.text = TimeUtil.GetTimeHhmmss(remaintime);
-				SysMiningGold sysMId = BaseDataMgr.instance.GetDataById<SysMiningGold>((uint)Singleton<GoldMinerModel>.Instance.MyMinersQuality);
+				SysMiningGold sysMId = BaseDataMgr.instance.GetDataById<SysMiningGold>(Singleton<GoldMinerModel>.Instance.MyMinersQuality);
 				// Fraction of the run still left, so the bar empties over time. For example, 1800
 				// s left of a gold_miner_cd of 3600 gives 0.5 and "50%". The int cast truncates,
 				// so 0.999 shows as 99%.
@@ -721,7 +721,7 @@
 			            SysPriceVo priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4805);
 			            remindLabel.text = priceData.diam[0].ToString();
 			            remindLabel.color = MeVo.instance.diamond >= priceData.diam[0] ? ColorConst.GREEN_COLOR : ColorConst.RED_COLOR;
-			            ItemSpriteExt.SetItemIcon(m_freshPriceIcon, (long)VoUtils.GetMoneyIcon((uint)priceData.money));
+			            ItemSpriteExt.SetItemIcon(m_freshPriceIcon, VoUtils.GetMoneyIcon((uint)priceData.money));
 			        }
 			        else
 			        {
@@ -740,7 +740,7 @@
 			                SysPriceVo priceData = BaseDataMgr.instance.GetDataById<SysPriceVo>(4882);
 			                remindLabel.text = priceData.diam[0].ToString();
 			                remindLabel.color = MeVo.instance.diamond >= priceData.diam[0] ? ColorConst.GREEN_COLOR : ColorConst.RED_COLOR;
-			                ItemSpriteExt.SetItemIcon(m_freshPriceIcon, (long)VoUtils.GetMoneyIcon((uint)priceData.money));
+			                ItemSpriteExt.SetItemIcon(m_freshPriceIcon, VoUtils.GetMoneyIcon((uint)priceData.money));
 			            }
 			        }
 			}

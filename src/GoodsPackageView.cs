@@ -46,7 +46,7 @@ public class GoodsPackageView : BaseView<GoodsPackageView>
     {
         base.Init();
         fdi = this.FindInChild<Button>("btn_close");
-        ((UIWidgetContainer)fdi).onClick = OnCloseBtnClick;
+        fdi.onClick = OnCloseBtnClick;
         go_root = FindChild("go_root");
         lab_title = go_root.FindInChild<UILabel>("lab_title");
         sp_bg = go_root.FindInChild<UISprite>("bg");
@@ -107,7 +107,7 @@ public class GoodsPackageView : BaseView<GoodsPackageView>
                 }
                 else
                 {
-                    GameObject bagItemClone = GameObject.Instantiate(temp_item) as GameObject;
+                    GameObject bagItemClone = GameObject.Instantiate(temp_item);
                     t = bagItemClone.transform;
                     grid.transform.AddChild(t, true);
                 }
@@ -155,7 +155,7 @@ public class GoodsPackageView : BaseView<GoodsPackageView>
         UIRoot root = ViewTree.go.transform.GetComponentInParent<UIRoot>();
         if (root != null)
         {
-            scale = (float)Screen.height / (float)root.manualHeight;
+            scale = Screen.height / (float)root.manualHeight;
         }
         Vector3 p1 = tempPos;
         // The panel goes to the right of the click when a full background width fits before the

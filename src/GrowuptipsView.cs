@@ -87,7 +87,7 @@ public class GrowuptipsView : BaseView<GrowuptipsView>
         name.text = string.Format(colorf, goodsitem.name) + string.Format(LanguageManager.GetWord("GrowuptipsView_100"), goodsnum.ToString());
         ItemContainer ic = touxiang.gameObject.AddMissingComponent<ItemContainer>().initContainer();
         ic.setGoods((uint)goodsitem.id, 0);
-        ic.SetBind((byte)0);
+        ic.SetBind(0);
         ic.updateGoodsSprite();
         // Casting to float first avoids integer division. For example, growth 3 of cap 10 gives
         // 0.3 and "3/10".
@@ -157,7 +157,7 @@ public class GrowuptipsView : BaseView<GrowuptipsView>
         name.text = string.Format(colorf, goodsitem.name) + string.Format(LanguageManager.GetWord("GrowuptipsView_400"), goodsnum.ToString());
         ItemContainer ic = touxiang.gameObject.AddMissingComponent<ItemContainer>().initContainer();
         ic.setGoods((uint)goodsitem.id, 0);
-        ic.SetBind((byte)0);
+        ic.SetBind(0);
         ic.updateGoodsSprite();
 
         slider.value = (float)grow / goodscanuse;

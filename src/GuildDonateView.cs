@@ -82,14 +82,14 @@ public class GuildDonateView : BaseView<GuildDonateView>
     void OnMaxClick(GameObject go)
     {
         // Max takes the whole stack count of the goods.
-        selectNum = (int)m_thisGoods.count;
+        selectNum = m_thisGoods.count;
         UpdateNeedScore();
     }
 
     void OnDelectClick(GameObject go)
     {
         // Destroy always covers the whole stack, not the selected number.
-        List<PKeyValue> keyValueList = GetKVList(m_thisGoods.id, (int)m_thisGoods.count);
+        List<PKeyValue> keyValueList = GetKVList(m_thisGoods.id, m_thisGoods.count);
         Singleton<GuildDestroyView>.Instance.InitOpenView(keyValueList);
     }
     public override void RegisterUpdateHandler()
@@ -116,7 +116,7 @@ public class GuildDonateView : BaseView<GuildDonateView>
         if (m_openType == DONATE_TYPE)
         {
             // In donate mode the amount stays between 0 and the stack count.
-            if (selectNum + i >= 0 && selectNum + i <= (int)m_thisGoods.count)
+            if (selectNum + i >= 0 && selectNum + i <= m_thisGoods.count)
             {
                 selectNum += i;
                 UpdateNeedScore();
@@ -125,7 +125,7 @@ public class GuildDonateView : BaseView<GuildDonateView>
         else
         {
             // In exchange mode each new amount must also pass CheckCanBuy before it is accepted.
-            if (selectNum + i >= 0 && selectNum + i <= (int)m_thisGoods.count && Singleton<GuildMode>.Instance.CheckCanBuy(m_thisGoods.goodsId, (uint)(selectNum + i)))
+            if (selectNum + i >= 0 && selectNum + i <= m_thisGoods.count && Singleton<GuildMode>.Instance.CheckCanBuy(m_thisGoods.goodsId, (uint)(selectNum + i)))
             {
                 selectNum += i;
                 UpdateNeedScore();

@@ -409,7 +409,7 @@ public class GuildInfoView : SimpleView
         SetSettingHHHD();
         // A level entry must exist for the guild's level. It supplies the member cap and the fund
         // cost.
-        SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>((uint)guild.info.lvl);
+        SysGuildLevelVo guildLevelVo = BaseDataMgr.instance.GetDataById<SysGuildLevelVo>(guild.info.lvl);
 
         Singleton<GuildMode>.Instance.SetFlag(sp_flag, guild.info.icon);
         labGuildName.text = guild.info.name;

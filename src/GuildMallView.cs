@@ -228,7 +228,7 @@ public class GuildMallView : BaseView<GuildMallView>
     {
         // The reply raises dataUpdated, which rebuilds the list through UpdateInfo.
         Singleton<MallMode>.Instance.ApplyLimitInfo((byte)LimitType.GuildDePoints, true);
-        Singleton<GuildMode>.Instance.RedPoints.Remove((ushort)4);
+        Singleton<GuildMode>.Instance.RedPoints.Remove(4);
         // The money bar shows Devotion while the shop is open. CloseView restores gold before
         // closing.
         Singleton<MoneyView>.Instance.ShowDevotion();

@@ -320,7 +320,7 @@ public class GuildSalaryView : SimpleView
         var dt = BaseDataMgr.instance.GetDataById<SysDrop>((uint)posVo.reward);
         ItemContainer ic = item.AddMissingComponent<ItemContainer>().initContainer();
         // Only the first entry of the drop list is shown as the reward.
-        ic.setGoods((uint)dt.drop_list[0][0], 0, true);
+        ic.setGoods(dt.drop_list[0][0], 0, true);
         ic.updateGoodsSprite();
     }
 

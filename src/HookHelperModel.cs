@@ -60,7 +60,7 @@ public class HookHelperModel : BaseMode<HookHelperModel>
                 SysHelper cfg = BaseDataMgr.instance.GetItem<SysHelper>(x => x.act_id == type);
                 if (cfg == null)
                     return false;
-                item = cacheData.list.Find(x => (uint)x.key == cfg.id);
+                item = cacheData.list.Find(x => x.key == cfg.id);
             }
             else
             {
@@ -88,8 +88,8 @@ public class HookHelperModel : BaseMode<HookHelperModel>
             if (cfg.type == 1)
             {
                 if (Singleton<com.game.module.login.LoginMode>.Instance.serverOpenedDay > cfg.time)
-                    return (int)cfg.num2;
-                return (int)cfg.num1;
+                    return cfg.num2;
+                return cfg.num1;
             }
         }
         return 1;
@@ -105,7 +105,7 @@ public class HookHelperModel : BaseMode<HookHelperModel>
         {
             if (cfg.type == 1)
             {
-                return (int)cfg.num1;
+                return cfg.num1;
             }
         }
         return 1;

@@ -100,7 +100,7 @@ public class HuoYueTipsView : BaseView<HuoYueTipsView>
                 n_borderoso.GetComponent<UISprite>().spriteName = "frame_item";
                 itemContainer.setGoods(GiftVo.reward[i].id,0,true);
                 NGUITools.FindInChild<UILabel>(newObj, "num").text = GiftVo.reward[i].count.ToString();
-                itemContainer.SetBind((byte)GiftVo.reward[i].bind);
+                itemContainer.SetBind(GiftVo.reward[i].bind);
                 itemContainer.updateGoodsSprite();
                 newObj.SetActive(true);
                 games.Add(newObj);

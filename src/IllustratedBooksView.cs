@@ -206,7 +206,7 @@ public class IllustratedBooksView : BaseView<IllustratedBooksView>
         m_allBookInfo = list;
         for (int i = 0; i < list.Count; i++)
         {
-                m_list[(uint)list[i].bookId] = list[i];
+                m_list[list[i].bookId] = list[i];
         }
         SetCollectInfo();
         InitBooks(index);
@@ -266,9 +266,9 @@ public class IllustratedBooksView : BaseView<IllustratedBooksView>
             return;
         }
         m_page = page;
-        if (centerOnChild.centeredObject != m_pageViewDic[(uint)page].gameObject)
+        if (centerOnChild.centeredObject != m_pageViewDic[page].gameObject)
         {
-            centerOnChild.CenterOn(m_pageViewDic[(uint)page].transform);
+            centerOnChild.CenterOn(m_pageViewDic[page].transform);
         }
     }
     private void OnAddComplete(IllustratedItem itemView, object parm)

@@ -132,15 +132,15 @@ public class IllustratedGeneralView : BaseView<IllustratedGeneralView>
 						if (this.m_allAddAttr.ContainsKey(key))
 						{
 							float starRate = 0f;
-							starRate = (float)sysMonsterBookStarUp.star_att * 0.0001f;
-							float scaledValue = (float)curlevelData.attribute[k][1] * starRate;
+							starRate = sysMonsterBookStarUp.star_att * 0.0001f;
+							float scaledValue = curlevelData.attribute[k][1] * starRate;
 							uint addValue = (uint)scaledValue;
 							this.m_allAddAttr[curlevelData.attribute[k][0]] += addValue;
 						}
 						else
 						{
-							float starRate = (float)sysMonsterBookStarUp.star_att * 0.0001f;
-							float scaledValue = (float)curlevelData.attribute[k][1] * starRate;
+							float starRate = sysMonsterBookStarUp.star_att * 0.0001f;
+							float scaledValue = curlevelData.attribute[k][1] * starRate;
 							uint addValue = (uint)scaledValue;
 							this.m_allAddAttr[curlevelData.attribute[k][0]] = addValue;
 						}
@@ -151,13 +151,13 @@ public class IllustratedGeneralView : BaseView<IllustratedGeneralView>
 					uint key = curlevelData.attribute[l][0];
 					if (this.m_allAddAttr.ContainsKey(key))
 					{
-						float value = (float)curlevelData.attribute[l][1];
+						float value = curlevelData.attribute[l][1];
 						uint addValue = (uint)value;
 						this.m_allAddAttr[curlevelData.attribute[l][0]] += addValue;
 					}
 					else
 					{
-						float value = (float)curlevelData.attribute[l][1];
+						float value = curlevelData.attribute[l][1];
 						uint addValue = (uint)value;
 						this.m_allAddAttr[curlevelData.attribute[l][0]] = addValue;
 					}
@@ -368,7 +368,7 @@ public class IllustratedGeneralView : BaseView<IllustratedGeneralView>
 					text = text + PlayerConst.getPropertyNameById((PropertyConst)attr[i].key, false) + "：";
 					if (VoUtils.IsPercent((PropertyConst)attr[i].key))
 					{
-						text += VoUtils.GetAttr((ulong)attr[i].val, 0uL);
+						text += VoUtils.GetAttr(attr[i].val, 0uL);
 					}
 					else
 					{

@@ -99,7 +99,7 @@ public class IllustratedHandbookView : BaseView<IllustratedHandbookView>
 		Singleton<IllustratedGeneralView>.Instance.gameObject = base.FindChild("windows/general");
 		// The summary page starts hidden. Only the ShowAll toggle opens it.
 		Singleton<IllustratedGeneralView>.Instance.CloseView();
-		((UIWidgetContainer)base.FindInChild<Button>("btn_close")).onClick = new UIWidgetContainer.VoidDelegate(this.OnCloseBtnClick);
+		base.FindInChild<Button>("btn_close").onClick = new UIWidgetContainer.VoidDelegate(this.OnCloseBtnClick);
 		this.m_windBtn = base.FindInChild<UIToggle>("btns/wind");
 		this.m_fireBtn = base.FindInChild<UIToggle>("btns/fire");
 		this.m_groundBtn = base.FindInChild<UIToggle>("btns/ground");
@@ -107,7 +107,7 @@ public class IllustratedHandbookView : BaseView<IllustratedHandbookView>
 		this.m_showAllBtn = base.FindInChild<UIToggle>("btns/allshow");
 		// Sized so toggles are indexed by their IllustratedToggleType value. Index 0 stays null,
 		// which is why the loop below checks for null.
-		this.m_toggles = new UIToggle[Convert.ToInt32((object)IllustratedToggleType.ShowAll) + 1];
+		this.m_toggles = new UIToggle[Convert.ToInt32(IllustratedToggleType.ShowAll) + 1];
 		this.m_toggles[1] = this.m_windBtn;
 		this.m_toggles[3] = this.m_fireBtn;
 		this.m_toggles[4] = this.m_warteBtn;

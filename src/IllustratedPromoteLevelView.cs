@@ -100,7 +100,7 @@ public class IllustratedPromoteLevelView : BaseView<IllustratedPromoteLevelView>
     private void OnStarUpClick(GameObject go)
     {
         // The request carries only the book's grid id, narrowed to ushort for the message.
-        uint gridId = (uint)IllustratedBooksView.Instance.m_curItem.m_baseInfo.bookgrid;
+        uint gridId = IllustratedBooksView.Instance.m_curItem.m_baseInfo.bookgrid;
         var write = Proto.Module_129.write_129_3((ushort)gridId);
         gameNet.send(write);
     }

@@ -462,7 +462,7 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         for (int i = 0; i < attribute.Length; i++)
         {
             var pKey = new PKeyValue();
-            pKey.key = (uint)attribute[i][0];
+            pKey.key = attribute[i][0];
             pKey.val = attribute[i][1];
             pKeyValueList.Add(pKey);
         }

@@ -142,7 +142,7 @@ public class ItemContainer : Button
     {
         get
         {
-            return IsEquip ? _equipVo.desc : (IsYuLing ? (string)_yulingVo.name : _itemVo.desc);
+            return IsEquip ? _equipVo.desc : (IsYuLing ? _yulingVo.name : _itemVo.desc);
         }
     }
 
@@ -150,7 +150,7 @@ public class ItemContainer : Button
     {
         get
         {
-            return IsEquip ? _equipVo.name : (IsYuLing ? (string)_yulingVo.name : _itemVo.name);
+            return IsEquip ? _equipVo.name : (IsYuLing ? _yulingVo.name : _itemVo.name);
         }
     }
 

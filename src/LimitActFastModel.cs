@@ -84,7 +84,7 @@ public class LimitActFastModel : BaseMode<LimitActFastModel>
 		{
 			foreach (SysCrontabActivity item in list)
 			{
-				if ((long)item.level <= MeVo.instance.Level)
+				if (item.level <= MeVo.instance.Level)
 				{
 					int remanTime = (int)Singleton<ExperienceMode>.Instance.GetLimitActBeginTime(item.key) - ServerTime.Instance.Timestamp;
 					int state = ExperienceMode.GetActivityState(item.key);

@@ -159,7 +159,7 @@ public class MaterialCopyModel : BaseMode<MaterialCopyModel>
         PDungeonMapInfo sysInfo = GetSysDungeonMaterial(mapid);
         // The price goes up with buyTimes, and counts past the table reuse the last price. For
         // example, 4 prices with buyTimes 7 gives diam[3].
-        uint index = (uint)(sysInfo.buyTimes > (vo.diam.Length - 1) ? (vo.diam.Length - 1) : (int)sysInfo.buyTimes);
+        uint index = (uint)(sysInfo.buyTimes > (vo.diam.Length - 1) ? (vo.diam.Length - 1) : sysInfo.buyTimes);
 
         return vo.diam[index];
     }
@@ -170,7 +170,7 @@ public class MaterialCopyModel : BaseMode<MaterialCopyModel>
         SysPriceVo vo = BaseDataMgr.instance.GetDataById<SysPriceVo>(4918);
         // Uses the same clamp and the same buyTimes counter as GetBuyMoney, but reads a different
         // price row.
-        uint index = (uint)(sysInfo.buyTimes >= vo.diam.Length ? vo.diam.Length - 1 : (int)sysInfo.buyTimes);
+        uint index = (uint)(sysInfo.buyTimes >= vo.diam.Length ? vo.diam.Length - 1 : sysInfo.buyTimes);
 
         return vo.diam[index];
     }

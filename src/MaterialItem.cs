@@ -64,7 +64,7 @@ public class MaterialItem
     {
         this.m_mapId = id;
         com.game.data.SysDungeonMaterial sysDungeonMaterial = BaseDataMgr.instance.GetDataById<com.game.data.SysDungeonMaterial>(id);
-        this.m_state.SetActive((long)sysDungeonMaterial.lvl > MeVo.instance.Level);
+        this.m_state.SetActive(sysDungeonMaterial.lvl > MeVo.instance.Level);
         // The same text goes on all three labels so the level shows in the highlighted, active and
         // background states.
         string text = "Lv." + sysDungeonMaterial.lvl;

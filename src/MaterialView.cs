@@ -125,7 +125,7 @@ public class MaterialView : BaseView<MaterialView>
         {
             PCustomDataType.PDungeonMapInfo mapInfo = Singleton<MaterialCopyModel>.Instance.GetSysDungeonMaterial(this.m_curMapId.map);
             //钱购买
-            Singleton<ConfirmView3>.Instance.InitOpenView((int)mapInfo.buyTimes, 1044u, 0u, null, null, 441u);
+            Singleton<ConfirmView3>.Instance.InitOpenView(mapInfo.buyTimes, 1044u, 0u, null, null, 441u);
         }
     }
 
@@ -138,7 +138,7 @@ public class MaterialView : BaseView<MaterialView>
         SysMiscClient vo = BaseDataMgr.instance.GetDataById<SysMiscClient>(1044u);
         PCustomDataType.PDungeonMapInfo mapInfo = Singleton<MaterialCopyModel>.Instance.GetSysDungeonMaterial(this.m_curMapId.map);
         int maxNum = (int)vo.num[0][1];
-        int enableNum = maxNum - (int)mapInfo.buyTimes;
+        int enableNum = maxNum - mapInfo.buyTimes;
         buyTips.SetActive(mapInfo.remainTimes <= 0 && enableNum > 0);
     }
 
@@ -259,7 +259,7 @@ public class MaterialView : BaseView<MaterialView>
                     mapDataByType.buyTimes = msg8_63.buy;
                     // The price index is capped at the last entry of diam, so extra purchases keep
                     // the top price. Example: 4 prices and 6 bought gives index 3.
-                    uint buyCount = (uint)(mapDataByType.buyTimes > priceVo.diam.Length - 1 ? priceVo.diam.Length - 1 : (int)mapDataByType.buyTimes);
+                    uint buyCount = (uint)(mapDataByType.buyTimes > priceVo.diam.Length - 1 ? priceVo.diam.Length - 1 : mapDataByType.buyTimes);
                     this.m_cost.text = priceVo.diam[buyCount].ToString();
 
                     ItemSpriteExt.SetItemIcon(m_costIcon, VoUtils.GetMoneyIcon((uint)priceVo.money));

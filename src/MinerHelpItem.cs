@@ -46,7 +46,7 @@ public class MinerHelpItem
 		SysMiscClient config = BaseDataMgr.instance.GetDataById<SysMiscClient>(1057);
 		if(Singleton<GoldMinerModel>.Instance.HelpRewardTimes > 0)
 		{
-			m_rewardItem1.SetItem((uint)config.num[0][0],(uint)config.num[0][1]);
+			m_rewardItem1.SetItem(config.num[0][0],config.num[0][1]);
 		}
 		// When HelpRewardTimes is zero the slot is hidden without being reset by SetItem.
 		m_rewardItem1.SetActive(Singleton<GoldMinerModel>.Instance.HelpRewardTimes != 0);

@@ -140,7 +140,7 @@ public class MiningWarBattleView : BaseView<MiningWarBattleView>, BattleViewNode
         go_panel.SetActive(MapParser.Instance.MapId != 37102);
 
         // Loaded on open so the slider has a divisor before the first data refresh.
-        this.digTime = BaseDataMgr.instance.GetDataById<SysMiningWar>((uint)MiningWarMode.Instance.info.minerLevel).time;
+        this.digTime = BaseDataMgr.instance.GetDataById<SysMiningWar>(MiningWarMode.Instance.info.minerLevel).time;
     }
 
     protected override void HandleBeforeCloseView()
@@ -164,7 +164,7 @@ public class MiningWarBattleView : BaseView<MiningWarBattleView>, BattleViewNode
     {
         // Re-read on every refresh because the miner level, and with it the dig duration, can
         // change while the view is open.
-        this.digTime = BaseDataMgr.instance.GetDataById<SysMiningWar>((uint)MiningWarMode.Instance.info.minerLevel).time;
+        this.digTime = BaseDataMgr.instance.GetDataById<SysMiningWar>(MiningWarMode.Instance.info.minerLevel).time;
         this.lab_digTimes.text = MiningWarMode.Instance.info.digRemainTimes + "/" + MiningWarMode.Instance.info.digMaxTimes;
         this.lab_pilligeTimes.text = MiningWarMode.Instance.info.pillageRemainTimes + "/" + MiningWarMode.Instance.info.pillageMaxTimes;
         UpdateTime();
@@ -280,7 +280,7 @@ public class MiningWarBattleView : BaseView<MiningWarBattleView>, BattleViewNode
                 List<GameObject> gameObjList = VoUtils.GetGameObjList(this.gri_reward, list.Count);
                 for (int i = 0; i < gameObjList.Count; i++)
                 {
-                    ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(gameObjList[i], "icon"), (long)list[i].key);
+                    ItemSpriteExt.SetItemIcon(NGUITools.FindInChild<UISprite>(gameObjList[i], "icon"), list[i].key);
                     NGUITools.FindInChild<UILabel>(gameObjList[i], "num").text = "X" + list[i].val;
                 }
             }
@@ -372,10 +372,10 @@ public class MiningWarBattleView : BaseView<MiningWarBattleView>, BattleViewNode
             // finishTime is a server timestamp here, so finishTime minus the current server time
             // is the seconds left. The slider is that over the full dig time: 1800 s left of 3600
             // gives 0.5, draining toward 0.
-            this.lab_time.text = com.game.utils.TimeUtil.GetTimeHhmmss((int)MiningWarMode.Instance.finishTime - (int)com.game.module.SystemData.ServerTime.Instance.Timestamp);
+            this.lab_time.text = com.game.utils.TimeUtil.GetTimeHhmmss((int)MiningWarMode.Instance.finishTime - com.game.module.SystemData.ServerTime.Instance.Timestamp);
             this.sli_time.gameObject.SetActive_EX(true);
-            this.sli_time.value = ((float)(MiningWarMode.Instance.finishTime - (long)com.game.module.SystemData.ServerTime.Instance.Timestamp) / (float)this.digTime);
-            this.lab_sliTime.text = "挖矿中  " + com.game.utils.TimeUtil.GetTimeHhmmss((int)MiningWarMode.Instance.finishTime - (int)com.game.module.SystemData.ServerTime.Instance.Timestamp);
+            this.sli_time.value = ((MiningWarMode.Instance.finishTime - com.game.module.SystemData.ServerTime.Instance.Timestamp) / (float)this.digTime);
+            this.lab_sliTime.text = "挖矿中  " + com.game.utils.TimeUtil.GetTimeHhmmss((int)MiningWarMode.Instance.finishTime - com.game.module.SystemData.ServerTime.Instance.Timestamp);
             SetNpc(false);
         }
     }

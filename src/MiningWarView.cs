@@ -216,7 +216,7 @@ public class MiningWarView : BaseView<MiningWarView>
 	void UpdateInfo()
 	{
 		// curMinerVo must be loaded before anything below reads value_levelup or name.
-		curMinerVo = BaseDataMgr.instance.GetDataById<SysMiningWar>((uint)Singleton<MiningWarMode>.Instance.info.minerLevel);
+		curMinerVo = BaseDataMgr.instance.GetDataById<SysMiningWar>(Singleton<MiningWarMode>.Instance.info.minerLevel);
 
 		SetObjActive();
 
@@ -229,7 +229,7 @@ public class MiningWarView : BaseView<MiningWarView>
 		lab_times.text = "[FBF1DB]请雇佣您的矿工（今日剩余[DEBE7C]"+Singleton<MiningWarMode>.Instance.info.digRemainTimes.ToString()+"/"+Singleton<MiningWarMode>.Instance.info.digMaxTimes.ToString()+"[FBF1DB])";
 
 		// Fill equals wish divided by the level-up threshold, e.g. 30 / 100 gives 0.3.
-		sli_wish.value = (float)Singleton<MiningWarMode>.Instance.info.minerWish / (float)curMinerVo.value_levelup;
+		sli_wish.value = Singleton<MiningWarMode>.Instance.info.minerWish / (float)curMinerVo.value_levelup;
 		lab_wish.text = Singleton<MiningWarMode>.Instance.info.minerWish+"/"+(float)curMinerVo.value_levelup;
 		SetUpConst();
 		// At level 4 this overrides the ratio just set with a full bar and "MAX".

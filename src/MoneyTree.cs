@@ -234,15 +234,15 @@ public class MoneyTreeView : BaseView<MoneyTreeView>
             // of table rows curVo.unikey+1 to +9, then the discount percent, rounded up. Example:
             // free shake up, nine rows at 20 each, discount 80 gives 180, then ceil(180*80/100) =
             // 144.
-            uint tikCost = (uint)((ServerTime.Instance.Timestamp > Singleton<MoneyTreeMode>.Instance.info.freeTime || 
-                Singleton<MoneyTreeMode>.Instance.info.freeTime == 0) ? 0 : curVo.cost1[1]);
+            uint tikCost = (ServerTime.Instance.Timestamp > Singleton<MoneyTreeMode>.Instance.info.freeTime || 
+                Singleton<MoneyTreeMode>.Instance.info.freeTime == 0) ? 0 : curVo.cost1[1];
             for (int i = 1; i < 10; i++)
             {
                 tikCost += BaseDataMgr.instance.GetDataById<SysMoneyTree>((uint)(curVo.unikey + i)).cost1[1];
             }            
             // The discounted total is shown here, and the undiscounted total goes on the second
             // label.
-            lab_moreCost.text = Math.Ceiling((float)(tikCost * curVo.discount) / 100f).ToString();
+            lab_moreCost.text = Math.Ceiling(tikCost * curVo.discount / 100f).ToString();
             lab_moreCost_1.text = tikCost.ToString();
         }
     }
@@ -364,7 +364,7 @@ public class MoneyTreeView : BaseView<MoneyTreeView>
                 lab_oneCost.text = curVo.cost1[1].ToString();
             }
             // Seconds left until the free shake, read from the server clock.
-            lab_time.text = TimeUtil.GetTimeHhmmss((int)Singleton<MoneyTreeMode>.Instance.info.freeTime - ServerTime.Instance.Timestamp);
+            lab_time.text = TimeUtil.GetTimeHhmmss(Singleton<MoneyTreeMode>.Instance.info.freeTime - ServerTime.Instance.Timestamp);
             go_hhhd.SetActive(false);
         }   
     }

@@ -338,7 +338,7 @@ public class MonsterBookBagView : BaseView<MonsterBookBagView> {
 			uint num = 24;
 			if (page - 1 == i) 
 			{
-				num = (uint)(totalNum - i * 24);
+				num = totalNum - i * 24;
 			}
 			//创建item
 			for (uint j = 0; j < num; j++)

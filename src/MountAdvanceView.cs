@@ -559,7 +559,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
     /// </summary>
     public override void DataUpdated(object sender, int code)
     {
-        if (sender == (object)MountMode.Instance)
+        if (sender == MountMode.Instance)
         {
             if (code == MountMode.Instance.UPDATE_CODE_1)
             {
@@ -598,7 +598,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
                 MountNow();
             }
         }
-        else if (sender == (object)GoodsMode.Instance)
+        else if (sender == GoodsMode.Instance)
         {
             if (code == GoodsMode.Instance.UPDATE_GOODS)
             {
@@ -833,7 +833,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
         NGUITools.SetActive(spr_nameBg, true);
         // inUse has to be present in mountList, because the Find result is dereferenced without a
         // check.
-        mountVo = BaseDataMgr.instance.GetDataById<SysMount>((uint)mountinfo.mountList.Find(o => o.mountId == mountinfo.inUse).mountId);
+        mountVo = BaseDataMgr.instance.GetDataById<SysMount>(mountinfo.mountList.Find(o => o.mountId == mountinfo.inUse).mountId);
         btn_appearance.FindInChild<UISprite>("icon").SetItemIcon(mountVo.icon);
         string[] arr = mountVo.name.Split('·');
         mountjieshu.text = arr[0];
@@ -1085,7 +1085,7 @@ internal class MountAdvanceView : BaseView<MountAdvanceView>
         foreach (int key in dict.Keys)
         {
             NGUITools.FindInChild<UILabel>(listGo[i], "item").text = PlayerConst.getPropertyNameById((PropertyConst)key);
-            NGUITools.FindInChild<UILabel>(listGo[i], "basenum").text = VoUtils.GetAttr((ulong)dict[key].value, (ulong)key);
+            NGUITools.FindInChild<UILabel>(listGo[i], "basenum").text = VoUtils.GetAttr(dict[key].value, (ulong)key);
             if (curGrowToggle == tog_aptitude)
             {
                 NGUITools.FindInChild<UILabel>(listGo[i], "addnum").text = "+" + VoUtils.GetAttr(dict[key].pkv[0].val, (ulong)key);

@@ -455,7 +455,7 @@ public class MountApperanceView : BaseView<MountApperanceView>
             curSeclectGoodsId = uint.Parse(itemVo.other);
         }
         //面板初始化等操作   
-        float zhanli = GoodsConst.CalcFightPoint(MountMode.AllAttr(), VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level, true);
+        float zhanli = GoodsConst.CalcFightPoint(MountMode.AllAttr(), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level, true);
         zhanlivalue.text = ((int)zhanli).ToString();
         // A zero id still shows fight power but builds no model, details or list.
         if (curSeclectGoodsId == 0)

@@ -183,7 +183,7 @@ public class MountEquipView : BaseView<MountEquipView>
 		    UISprite item = NGUITools.FindInChild<UISprite>(go.gameObject, null);
             item.spriteName = com.game.Public.UICommon.UIUtils.getItemFrameBorder((int)vo.qlty);
 		    UISprite icon = NGUITools.FindInChild<UISprite>(go.gameObject, "icon");
-            icon.SetItemIcon((long)vo.icon);
+            icon.SetItemIcon(vo.icon);
         }
         wingGrid.Reposition();
     }
@@ -239,8 +239,8 @@ public class MountEquipView : BaseView<MountEquipView>
         UpdateEquipBag();
         // Combat power uses all mount attributes with the player's job and level. The int cast
         // truncates, so 1234.9 shows as 1234.
-        float zhanli = (float) GoodsConst.CalcFightPoint(MountMode.AllAttr(),
-            VoUtils.getAttType((int) MeVo.instance.job), MeVo.instance.Level,true);
+        float zhanli = GoodsConst.CalcFightPoint(MountMode.AllAttr(),
+            VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level,true);
         zhanlivalue.text = ((int) zhanli).ToString();
         WingNow();
         // With no mount in use, the bag, power and name are still shown, but the mount list, model
@@ -280,7 +280,7 @@ public class MountEquipView : BaseView<MountEquipView>
     {
         // Only a MountMode event with code 10 refreshes. Events raised by GoodsMode reach this
         // handler and do nothing.
-        if (sender == (object)MountMode.Instance && code == MountMode.Instance.UPDATE_CODE_10)
+        if (sender == MountMode.Instance && code == MountMode.Instance.UPDATE_CODE_10)
         {
             UpdateEquipBag();
             UpdateEquipBody();

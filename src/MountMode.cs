@@ -149,7 +149,7 @@ public class MountMode : BaseMode<MountMode>
             return false;
         }
 
-        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>((uint)currentInfo.level);
+        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>(currentInfo.level);
         if (currentInfoX == null)
         {
             return false;
@@ -193,7 +193,7 @@ public class MountMode : BaseMode<MountMode>
         {
             return false;
         }
-        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>((uint)(currentInfo.level));
+        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>(currentInfo.level);
 
         // Each goods row is [item id, count]. One row with enough stock is enough; not all rows
         // must be met.
@@ -266,7 +266,7 @@ public class MountMode : BaseMode<MountMode>
             return false;
         }
 
-        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>((uint)currentInfo.level);
+        SysMountGrow currentInfoX = BaseDataMgr.instance.GetDataById<SysMountGrow>(currentInfo.level);
         if (currentInfoX == null)
         {
             return false;
@@ -440,7 +440,7 @@ public class MountMode : BaseMode<MountMode>
         for (int i = 0; i < sys.attribute.Length; i++)
         {
             PKeyValue pKey = new PKeyValue();
-            pKey.key = (uint)(sys.attribute[i][0]);
+            pKey.key = sys.attribute[i][0];
             pKey.val = sys.attribute[i][1];
             resList.Add(pKey);
         }
@@ -567,12 +567,12 @@ public class MountMode : BaseMode<MountMode>
         {
             if (!dicProAtt.ContainsKey((PropertyConst)data1[i][0]))
             {
-                dicProAtt.Add((PropertyConst)(data1[i][0]), (int)(data1[i][1]*info.exp));
+                dicProAtt.Add((PropertyConst)(data1[i][0]), data1[i][1]*info.exp);
             }
             else
             {
 
-                dicProAtt[(PropertyConst)(data1[i][0])] += (int)(data1[i][1] * info.exp);
+                dicProAtt[(PropertyConst)(data1[i][0])] += data1[i][1] * info.exp;
 
             }
         }
@@ -665,7 +665,7 @@ public class MountMode : BaseMode<MountMode>
     public uint GetZhanli()
     {
         // Combat power from AllAttr, weighted by the job's attribute type and the player's level.
-        return GoodsConst.CalcFightPoint(AllAttr(), VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level);
+        return GoodsConst.CalcFightPoint(AllAttr(), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level);
     }
 
     /// <summary>

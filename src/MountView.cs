@@ -88,7 +88,7 @@ public class MountView : BaseView<MountView>
 
     protected override void Init()
     {
-        ((UIWidgetContainer)FindInChild<Button>("btn_close")).onClick = (GameObject obj) =>
+        FindInChild<Button>("btn_close").onClick = (GameObject obj) =>
         {
             this.CloseView();
         };
@@ -262,7 +262,7 @@ public class MountView : BaseView<MountView>
     private void UpdatedDataWithParam(object sender, int code, object param)
     {
         // Only events raised by MountMode itself are handled.
-        if ( sender ==(object)Singleton<MountMode>.Instance )
+        if ( sender ==Singleton<MountMode>.Instance )
         {
             // Refreshes on codes 21, 23, 3 (talent) and 4 (grow).
             if (code == Singleton<MountMode>.Instance.UPDATE_MOUNTLIST ||

@@ -56,7 +56,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
             // The boss entry is guarded by actId, not by expire like the others.
             if (bossCacheData != null && bossCacheData.actId > 0)
             {
-                int timeDiff = (int)((long)bossCacheData.expire - ServerTime.Instance.Timestamp);
+                int timeDiff = (int)(bossCacheData.expire - ServerTime.Instance.Timestamp);
                 return timeDiff > 0 ? timeDiff : 0;
             }
             return 0;
@@ -65,7 +65,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
         case 487:
             if (weddingCacheData != null && weddingCacheData.expire > 0)
             {
-                int timeDiff = (int)((long)weddingCacheData.expire - ServerTime.Instance.Timestamp);
+                int timeDiff = (int)(weddingCacheData.expire - ServerTime.Instance.Timestamp);
                 return timeDiff > 0 ? timeDiff : 0;
             }
             return 0;
@@ -74,7 +74,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
         case 488:
             if (bloodCacheData != null && bloodCacheData.expire > 0)
             {
-                int timeDiff = (int)((long)bloodCacheData.expire - ServerTime.Instance.Timestamp);
+                int timeDiff = (int)(bloodCacheData.expire - ServerTime.Instance.Timestamp);
                 return timeDiff > 0 ? timeDiff : 0;
             }
             return 0;
@@ -91,7 +91,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
 				{
 					return 0;
 				}
-				int timeDiff = (int)((long)payIinfo.endTime - timestamp);
+				int timeDiff = (int)(payIinfo.endTime - timestamp);
 				return timeDiff > 0 ? timeDiff : 0;
 			}
 			return 0;
@@ -100,7 +100,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
         case 489:
             if (turnTableCacheData != null && turnTableCacheData.expire > 0)
             {
-                int timeDiff = (int)((long)turnTableCacheData.expire - ServerTime.Instance.Timestamp);
+                int timeDiff = (int)(turnTableCacheData.expire - ServerTime.Instance.Timestamp);
                 return timeDiff > 0 ? timeDiff : 0;
             }
             return 0;
@@ -108,7 +108,7 @@ public class NewServerActivityMode : BaseMode<NewServerActivityMode> {
         case 501:
             if (giftCacheData != null && giftCacheData.expire > 0)
             {
-                int timeDiff = (int)((long)giftCacheData.expire - ServerTime.Instance.Timestamp);
+                int timeDiff = (int)(giftCacheData.expire - ServerTime.Instance.Timestamp);
                 return timeDiff > 0 ? timeDiff : 0;
             }
             return 0;

@@ -105,13 +105,13 @@ public class NewServerCelebration_TurntableView : BaseView<NewServerCelebration_
     public override void RegisterUpdateHandler()
     {
         base.RegisterUpdateHandler();
-        Singleton<NewServerActivityMode>.Instance.dataUpdated += (DataUpateHandler)DataUpdated;
+        Singleton<NewServerActivityMode>.Instance.dataUpdated += DataUpdated;
     }
 
     public override void CancelUpdateHandler()
     {
         base.CancelUpdateHandler();
-        Singleton<NewServerActivityMode>.Instance.dataUpdated -= (DataUpateHandler)DataUpdated;
+        Singleton<NewServerActivityMode>.Instance.dataUpdated -= DataUpdated;
     }
 
     public override void DataUpdated(object sender, int code)

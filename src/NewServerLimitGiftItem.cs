@@ -146,7 +146,7 @@ class NewServerLimitGiftItem : MonoBehaviour
         {
             // Only the first entry of diam is shown as the price.
             btn_get.FindInChild<UILabel>("lab_price").text = priceVo.diam[0].ToString();
-            btn_get.FindInChild<UISprite>("sp_").SetItemIcon((long)VoUtils.GetMoneyIcon((uint)priceVo.money));
+            btn_get.FindInChild<UISprite>("sp_").SetItemIcon(VoUtils.GetMoneyIcon((uint)priceVo.money));
         }
         else
         {
@@ -277,7 +277,7 @@ class NewServerLimitGiftItem : MonoBehaviour
             {
                 // Rows are indexed by class starting at 1, so class 2 uses items[1]. Every other
                 // row is skipped.
-                if (i != (int)MeVo.instance.job - 1)
+                if (i != MeVo.instance.job - 1)
                     continue;
 
                 for (int k = 0; k < items[i].Length; k++)
@@ -337,7 +337,7 @@ class NewServerLimitGiftItem : MonoBehaviour
         {
             for (int i = 0; i < items.Length; i++)
             {
-                if (i != (int)MeVo.instance.job - 1)
+                if (i != MeVo.instance.job - 1)
                     continue;
 
                 for (int k = 0; k < items[i].Length; k++)

@@ -112,13 +112,13 @@ public class NewServerLimitGiftView : BaseView<NewServerLimitGiftView>
     public override void RegisterUpdateHandler()
     {
         base.RegisterUpdateHandler();
-        Singleton<NewServerActivityMode>.Instance.dataUpdated += (DataUpateHandler)DataUpdated;
+        Singleton<NewServerActivityMode>.Instance.dataUpdated += DataUpdated;
     }
 
     public override void CancelUpdateHandler()
     {
         base.CancelUpdateHandler();
-        Singleton<NewServerActivityMode>.Instance.dataUpdated -= (DataUpateHandler)DataUpdated;
+        Singleton<NewServerActivityMode>.Instance.dataUpdated -= DataUpdated;
     }
 
     public override void DataUpdated(object sender, int code)

@@ -249,7 +249,7 @@ public class NewYearActivityControl : BaseControl<NewYearActivityControl>
         {
             if (MapParser.Instance.IsYearMonsterMap)
             {
-                SysDungeonEnventVo vo = BaseDataMgr.instance.GetDataById<SysDungeonEnventVo>((uint)msg.id);
+                SysDungeonEnventVo vo = BaseDataMgr.instance.GetDataById<SysDungeonEnventVo>(msg.id);
                 if (vo != null)
                 {
                     if (vo.type == 4)

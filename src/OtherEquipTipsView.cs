@@ -378,7 +378,7 @@ public class OtherEquipTipsView : BaseView<OtherEquipTipsView>
             if (pgoods.canAuction - ServerTime.Instance.Timestamp > 0)
             {
                 AuctionDescGo.SetActive(true);
-                AuctionTime.text = TimeUtil.GetTimeDdHhmmss((int)pgoods.canAuction - ServerTime.Instance.Timestamp) + "\n";
+                AuctionTime.text = TimeUtil.GetTimeDdHhmmss(pgoods.canAuction - ServerTime.Instance.Timestamp) + "\n";
             }
             else
             {
@@ -602,7 +602,7 @@ public class OtherEquipTipsView : BaseView<OtherEquipTipsView>
                 }
                 else
                 {
-                    GameObject obj = GameObject.Instantiate(temp_suit) as GameObject;
+                    GameObject obj = GameObject.Instantiate(temp_suit);
                     tran_suit = obj.transform;
                     UtilsHelper.AddChild(tab_suit.transform, tran_suit);
                 }

@@ -31,7 +31,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
             return;
 
         // A buff_condition of 0 bypasses the chance roll, so the skill always fires on death.
-        if (!CheckRate((float)skillVO.buff_condition) && skillVO.buff_condition != 0)
+        if (!CheckRate(skillVO.buff_condition) && skillVO.buff_condition != 0)
             return;
         // The as cast yields null for owners that are not an ActionDisplay, and the call then
         // throws.
@@ -48,7 +48,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
         if (!CheckSpcArg(attacker, enemy, cutHp, damage, parms))
             return;
 
-        if (!CheckRate((float)skillVO.skillpro))
+        if (!CheckRate(skillVO.skillpro))
             return;
 
         StartCD();
@@ -82,7 +82,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
         if (skillVO.type == (int)SkillTypeEnum.GENERAL_SKILL && enemy.Type != (int)DisplayTypeEnum.NORMAL)
             return;
 
-        if (!CheckRate((float)skillVO.buff_condition))
+        if (!CheckRate(skillVO.buff_condition))
             return;
 
         if (!CheckSpcArg(attacker, enemy, cutHp, damage, parms))
@@ -121,7 +121,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
         if (!CheckSpcArg())
             return;
 
-        if (!CheckRate((float)skillVO.skillpro))
+        if (!CheckRate(skillVO.skillpro))
             return;
 
         StartCD();
@@ -150,7 +150,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
             return;
 
         // buff_id[0][0] is a per-ten-thousand ratio: 5000 with cutHp 800 gives 400 extra damage.
-        cutHp = (ulong)((float)(ulong)(skillVO.buff_id[0][0] * (long)cutHp) / 10000.0f);
+        cutHp = (ulong)((ulong)(skillVO.buff_id[0][0] * (long)cutHp) / 10000.0f);
         // A lethal hit leaves 1 HP only in synced maps or on pets. Otherwise HP is left unchanged
         // here.
         if (cutHp >= display.CurHp)
@@ -163,7 +163,7 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
         }
         else
         {
-            display.CurHp -= (ulong)UnityEngine.Mathf.Min((float)cutHp, (display.BaseRoleVo).CurHp);
+            display.CurHp -= (ulong)UnityEngine.Mathf.Min(cutHp, (display.BaseRoleVo).CurHp);
         }
 
         // Shows the full computed damage even when less HP was removed.
@@ -216,8 +216,8 @@ public class PassiveSkillUseSkillAction : PassiveSkillBaseAction
 
         // Same per-ten-thousand ratio, capped at missing HP: Hp 1000 and CurHp 950 allow at most
         // 50. An owner at full HP gets nothing and nothing is sent.
-        ulong suckHp = (ulong)((float)(ulong)(skillVO.buff_id[0][0] * (long)cutHp) / 10000.0f);
-        suckHp = (ulong)UnityEngine.Mathf.Min((float)suckHp, (float)(attacker.BaseRoleVo.Hp - attacker.BaseRoleVo.CurHp));
+        ulong suckHp = (ulong)((ulong)(skillVO.buff_id[0][0] * (long)cutHp) / 10000.0f);
+        suckHp = (ulong)UnityEngine.Mathf.Min(suckHp, attacker.BaseRoleVo.Hp - attacker.BaseRoleVo.CurHp);
         if (suckHp == 0)
             return;
 

@@ -51,7 +51,7 @@ public class PetChangeLeaderView : BaseView<PetChangeLeaderView>
     {
         get
         {
-            return (int)PanelConst.PetChangeLeader;
+            return PanelConst.PetChangeLeader;
         }
     }
 
@@ -109,7 +109,7 @@ public class PetChangeLeaderView : BaseView<PetChangeLeaderView>
                 SetSkillItem(objs[i].FindChild("skill1"), petVo.SysPet.skill[0]);
                 // The second skill comes from the pet's awaken row at level 5. skill2 stays hidden
                 // when that row lists no skill.
-                var vo = BaseDataMgr.instance.GetDataById<SysPetAwaken>(petVo.PetId, (uint)5);
+                var vo = BaseDataMgr.instance.GetDataById<SysPetAwaken>(petVo.PetId, 5);
 
                 if (vo.skill.Length > 0)
                 {

@@ -241,7 +241,7 @@ public class PetCombineView : BaseView<PetCombineView>
         List<GameObject> l = gri_skill.GetGameObjList(skillType.Count);
         for (int i = 0; i < l.Count; i++)
         {
-            SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>((uint)skillType[i]);
+            SysSkillBaseVo skillVo = BaseDataMgr.instance.GetDataById<SysSkillBaseVo>(skillType[i]);
             l[i].FindInChild<UISprite>("icon").SetSkillIcon(skillVo.icon);
             l[i].FindInChild<UISprite>("icon").IsGray = curVo.pPet.star < skillVo.lvl;
             l[i].FindInChild<UIWidgetContainer>("icon").onClick = (ob) =>
@@ -326,11 +326,11 @@ public class PetCombineView : BaseView<PetCombineView>
             // become main or material.
             if (pos != 0)
             {
-                ((UIWidgetContainer)tog).SetActive(false);
+                tog.SetActive(false);
             }
             else
             {
-                ((UIWidgetContainer)tog).SetActive(true);
+                tog.SetActive(true);
                 tog.onStateChange = o =>
                 {
                     if(o)

@@ -171,7 +171,7 @@ internal class PetEquipTipsView : BaseView<PetEquipTipsView>
         // Only the first attribute pair is shown, as [property type, value]. attr must therefore
         // parse to at least one pair.
         int[][] arrayStringToInt = StringUtils.GetArrayStringToInt2(this._itemVo.attr);
-        this.lab_val.text = VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)arrayStringToInt[0][0], (ulong)(uint)arrayStringToInt[0][1], false, true, true, "：", string.Empty, string.Empty, false);
+        this.lab_val.text = VoUtils.RoleAttrFormat((Assets.Scripts.com.game.consts.PropertyConst)arrayStringToInt[0][0], (uint)arrayStringToInt[0][1], false, true, true, "：", string.Empty, string.Empty, false);
         this.lab_desc.text = this._itemVo.desc;
         this.UpdateBtnGroup();
         if (this.btn_close != null)

@@ -102,8 +102,8 @@ public class PetLottoShowView : BaseView<PetLottoShowView>
         petInfo = BaseDataMgr.instance.GetDataById<SysPetBase>(petId);
         // Star and awaken rows are keyed by pet id plus a level, so the preview always uses the
         // highest star and awaken rows and the level-60 row.
-        petStarInfo = BaseDataMgr.instance.GetDataById<SysPetStar>(petId, (uint)petInfo.star_max);
-        petawakenInfo = BaseDataMgr.instance.GetDataById<SysPetAwaken>(petId, (uint)petInfo.awaken_max);
+        petStarInfo = BaseDataMgr.instance.GetDataById<SysPetStar>(petId, petInfo.star_max);
+        petawakenInfo = BaseDataMgr.instance.GetDataById<SysPetAwaken>(petId, petInfo.awaken_max);
         petLvlInfo = BaseDataMgr.instance.GetDataById<SysPetLevelValue>(petId, 60u);
         lab_name.text = petInfo.name;
         spr_type.spriteName = "dj_" + petInfo.type;
@@ -143,7 +143,7 @@ public class PetLottoShowView : BaseView<PetLottoShowView>
             {
                 // The first value of the star table sets how many stars are lit. With star[0][0] =
                 // 3 and star_max = 5, stars 1–3 get star02 and stars 4–5 get star01.
-                NGUITools.FindInChild<UISprite>(star[j], null).spriteName = (long)petVoList[i].star[0][0] >= j + 1 ? "star02" : "star01";
+                NGUITools.FindInChild<UISprite>(star[j], null).spriteName = petVoList[i].star[0][0] >= j + 1 ? "star02" : "star01";
             }
         }
         gri_pet.Reposition();

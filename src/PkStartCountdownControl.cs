@@ -35,7 +35,7 @@ internal class PkStartCountdownControl
         {
             TimeEffect = null;
         }, false, (obj) => { TimeEffect = obj.GetComponent<EffectControler>(); }, false, false, true, Priority.UIObj);
-        vp_Timer.In((float)time, () =>
+        vp_Timer.In(time, () =>
         {
             ClearTimeEffect();
             if (callback != null) callback();

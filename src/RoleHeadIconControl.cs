@@ -73,7 +73,7 @@ public class RoleHeadIconControl : BaseControl<RoleHeadIconControl>
         }
         else
         {
-            ErrorCodeManager.ShowError((ushort)msg.code);
+            ErrorCodeManager.ShowError(msg.code);
         }
         return;
     }
@@ -99,7 +99,7 @@ public class RoleHeadIconControl : BaseControl<RoleHeadIconControl>
         }
         else
         {
-            ErrorCodeManager.ShowError((ushort)msg.code);
+            ErrorCodeManager.ShowError(msg.code);
         }
         return;
     }
@@ -130,7 +130,7 @@ public class RoleHeadIconControl : BaseControl<RoleHeadIconControl>
         }
         else
         {
-            ErrorCodeManager.ShowError((ushort)msg.code);
+            ErrorCodeManager.ShowError(msg.code);
         }
         return;
     }
@@ -148,7 +148,7 @@ public class RoleHeadIconControl : BaseControl<RoleHeadIconControl>
         }
         else
         {
-            ErrorCodeManager.ShowError((ushort)msg.code);
+            ErrorCodeManager.ShowError(msg.code);
         }
         return;
     }

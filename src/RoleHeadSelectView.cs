@@ -353,7 +353,7 @@ public class RoleHeadSelectView : BaseView<RoleHeadSelectView>
                 }
                 else
                 {
-                    GameObject o = GameObject.Instantiate(temp_item) as GameObject;
+                    GameObject o = GameObject.Instantiate(temp_item);
                     item = o.transform;
                     UtilsHelper.AddChild(grid_list.transform, item, true);
                     // The click handler is attached only when an item is created. Reused items

@@ -18,7 +18,7 @@ public class StringPlus
 
     public static implicit operator string(StringPlus s)
     {
-        return (object)s == null ? null : s.value;
+        return s == null ? null : s.value;
     }
 
     public override string ToString()

@@ -151,7 +151,7 @@ public class SubJobSkillView : SimpleView
         // Name and description tables are indexed from the 1-based enum values, so type 1 reads
         // index 0. Misc row 1001 holds descriptions by sub type, then by skill type.
         m_skillNameAndLevel.text = jobInfo.GetLvlInfo().name[(uint)jobInfo.m_skillType-1] + "   " + jobInfo.m_jobSkill.level.ToString();
-        SysMiscClient desc = BaseDataMgr.instance.GetDataById<SysMiscClient>((uint)1001);
+        SysMiscClient desc = BaseDataMgr.instance.GetDataById<SysMiscClient>(1001);
         m_skillDesc.text = desc.character[(uint)jobInfo.m_subSkillType - 1][(uint)jobInfo.m_skillType - 1];
          
 
@@ -388,24 +388,24 @@ public class SubJobSkillView : SimpleView
             itemobj.SetActive(true);
             // Type 4 goods depend on the player's job: job 2 adds 100000 and job 3 adds 200000.
             // Any other job makes no setGoods call.
-            if (skillUpData[i].type == (uint)4)
+            if (skillUpData[i].type == 4)
             {
                 switch (MeVo.instance.job)
                 {
                     case 1:
-                        icon.setGoods(skillUpData[i].item_show, (uint)0, true);
+                        icon.setGoods(skillUpData[i].item_show, 0, true);
                         break;
                     case 2:
-                        icon.setGoods(skillUpData[i].item_show + (uint)100000, (uint)0, true);
+                        icon.setGoods(skillUpData[i].item_show + 100000, 0, true);
                         break;
                     case 3:
-                        icon.setGoods(skillUpData[i].item_show + (uint)200000, (uint)0, true);
+                        icon.setGoods(skillUpData[i].item_show + 200000, 0, true);
                         break;
                 }
             }
             else
             {
-                icon.setGoods(skillUpData[i].item_show, (uint)0, true);
+                icon.setGoods(skillUpData[i].item_show, 0, true);
             }
             icon.updateGoodsSprite();
             UILabel lvlLabel = NGUITools.FindInChild<UILabel>(itemobj.gameObject, "lvl");

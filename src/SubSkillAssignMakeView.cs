@@ -253,7 +253,7 @@ public class SubSkillAssignMakeView: SimpleView
 			curMinExp = (uint)System.Math.Abs((int)(curExp - jobInfo.GetLvlInfo().exp));
 		}
 
-		m_expSlider.value = (float)curMinExp / (float)curMaxExp;
+		m_expSlider.value = curMinExp / (float)curMaxExp;
 		m_exp.text = curMinExp + "/" + curMaxExp;
 	}
 
@@ -701,7 +701,7 @@ public class AssignMaterialItem
 
 		foreach (KeyValuePair<uint, uint> kli in colorInfo)
 		{
-			NGUITools.FindInChild<UILabel>(objList[index], "0").text = string.Format(GoodsConst.GetQualityColorFormat((int)kli.Key), GoodsConst.GetColorName2((int)kli.Key) + "+" + ((float)kli.Value*0.01f).ToString() + "%");
+			NGUITools.FindInChild<UILabel>(objList[index], "0").text = string.Format(GoodsConst.GetQualityColorFormat((int)kli.Key), GoodsConst.GetColorName2((int)kli.Key) + "+" + (kli.Value*0.01f).ToString() + "%");
 			index++;
 		}
 		m_probGrid.Reposition();

@@ -396,18 +396,18 @@ public class SubSkillEquipMakeView : SimpleView
     {
         uint count = 0;
         //判断材料1
-        count = (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods1) / item.m_jobGoods.goodsnum1;
+        count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods1) / item.m_jobGoods.goodsnum1;
         if (item.m_jobGoods.goods2 != 0)
-            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < count ? (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 : count;
+            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 < count ? Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.goods2) / item.m_jobGoods.goodsnum2 : count;
 
         if (m_canSelectMaterials[0].GetSelectState())
         {
-            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods1) / item.m_jobGoods.exgoodsnum1 < count ? (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods1) / item.m_jobGoods.exgoodsnum1 : count;
+            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods1) / item.m_jobGoods.exgoodsnum1 < count ? Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods1) / item.m_jobGoods.exgoodsnum1 : count;
         }
 
         if (m_canSelectMaterials[1].GetSelectState())
         {
-            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods2) / item.m_jobGoods.exgoodsnum2 < count ? (uint)Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods2) / item.m_jobGoods.exgoodsnum2 : count;
+            count = Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods2) / item.m_jobGoods.exgoodsnum2 < count ? Singleton<GoodsMode>.Instance.getGoodsCountInBag(item.m_jobGoods.exgoods2) / item.m_jobGoods.exgoodsnum2 : count;
         }
 
         //计算体力

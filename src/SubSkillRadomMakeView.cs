@@ -234,7 +234,7 @@ using XLua;
 
         public void UpdateMeVigour()
         {
-            m_powerSlider.value = (float) MeVo.instance.vigour/(float) MeVo.instance.vigourFull;
+            m_powerSlider.value = MeVo.instance.vigour/(float) MeVo.instance.vigourFull;
             m_myPower.text = MeVo.instance.vigour + "/" + MeVo.instance.vigourFull;
         }
 
@@ -365,7 +365,7 @@ using XLua;
                 needExp = (uint)Math.Abs((int)(curExp - jobInfo.GetLvlInfo().exp));
             }
 
-            m_expSlider.value = (float)needExp/ (float) fullExp;
+            m_expSlider.value = needExp/ (float) fullExp;
 
             m_exp.text = needExp + "/" + fullExp;
         }

@@ -46,14 +46,14 @@ public class SubSkillShowItem
         // callback that runs after the scene change.
         if (str[0] == MapParser.Instance.MapId)
         {
-            RunPathVo pathVo = new RunPathVo((uint)str[0], (float)(uint)str[1], (float)(uint)str[2], string.Empty, string.Empty, 1, false);
+            RunPathVo pathVo = new RunPathVo((uint)str[0], (uint)str[1], (uint)str[2], string.Empty, string.Empty, 1, false);
             AutoRoad.intance.moveTo(pathVo, null, false);
         }
         else
         {
             Singleton<MapMode>.Instance.changeScene((uint)str[0], true, 0, 0, 0, () =>
             {
-                RunPathVo pathVo = new RunPathVo((uint)str[0], (float)(uint)str[1], (float)(uint)str[2], string.Empty, string.Empty, 1, false);
+                RunPathVo pathVo = new RunPathVo((uint)str[0], (uint)str[1], (uint)str[2], string.Empty, string.Empty, 1, false);
                 AutoRoad.intance.moveTo(pathVo, null, false);
             }, false, false, true);
         }
@@ -85,7 +85,7 @@ public class SubSkillShowItem
             m_goBtn.isEnabled = true;
             m_goBtn.background.IsGray = false;
         }
-        m_icon.setGoods((uint)itemVo.id, (uint)0, true);
+        m_icon.setGoods((uint)itemVo.id, 0, true);
         m_icon.updateGoodsSprite();
     }
    

@@ -65,7 +65,7 @@ public class TeilTreasureView : BaseView<TeilTreasureView>
         base.Init();
         this.tex_ads = base.FindInChild<UITexture>("bg/tex_ads");
         this.tex_bg = base.FindInChild<UITexture>("bg/tex_bg");
-        GameUtils.AdaptGameObject(((Component)this.tex_bg).gameObject);
+        GameUtils.AdaptGameObject(this.tex_bg.gameObject);
         this.btn_close = base.FindInChild<Button>("RT/btn_close");
         this.go_markRoot = base.FindChild("go_markRoot");
         this.go_funcMark = base.FindChild("go_markRoot/go_funcMark");

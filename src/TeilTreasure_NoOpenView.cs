@@ -124,7 +124,7 @@ public class TeilTreasure_NoOpenView : BaseView<TeilTreasure_NoOpenView>
                 if (obj != null && this.fightEffect == null && this.IsOpened)
                 {
                     obj.name = "effect";
-                    this.fightEffect = (GameObject)UnityEngine.Object.Instantiate(obj);
+                    this.fightEffect = UnityEngine.Object.Instantiate(obj);
                     this.go_fight.transform.AddChild(this.fightEffect.transform, true);
                     EffectDepth effect = NGUITools.AddMissingComponent<EffectDepth>(this.fightEffect);
                     // The effect's depth layer is tied to tex_role.
@@ -215,7 +215,7 @@ public class TeilTreasure_NoOpenView : BaseView<TeilTreasure_NoOpenView>
                     }
                     this.go_title.FindInChild<UISprite>("sp").SetTitleIcon((long)((ulong)dataById.res_id));
                     this.go_title.FindInChild<UISprite>("sp").MakePixelPerfect();
-                    ((UIWidget)this.go_title.FindInChild<UISprite>("sp")).depth = 50;
+                    this.go_title.FindInChild<UISprite>("sp").depth = 50;
                     return;
                 }
                 if (dataById.res_type == 3u)

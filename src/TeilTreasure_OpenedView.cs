@@ -236,7 +236,7 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
                     child.gameObject.FindInChild<UISprite>("sp_icon").SetItemIcon((long)((ulong)sysTeilTreasureReward.icon_reward[0]));
                     // icon_reward holds icon id, count and scale in hundredths, e.g. 80 scales the
                     // icon to 0.8.
-                    child.gameObject.FindInChild<UISprite>("sp_icon").transform.localScale = Vector3.one * (float)sysTeilTreasureReward.icon_reward[2] / 100f;
+                    child.gameObject.FindInChild<UISprite>("sp_icon").transform.localScale = Vector3.one * sysTeilTreasureReward.icon_reward[2] / 100f;
                     child.gameObject.FindInChild<UILabel>("lab_num").text = "x" + VoUtils.GetStringValue(sysTeilTreasureReward.icon_reward[1]);
                 }
             }

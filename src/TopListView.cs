@@ -156,7 +156,7 @@ public class TopListView : BaseView<TopListView>
         if (vo != null)
         {
             // GetLabelContent must return at least two strings for this rank type.
-            List<string> conten = TopListModel.Instance.GetLabelContent((int)msg20_1.type, vo); NGUITools.FindInChild<UILabel>(m_myRankActive, "Label").text = vo.name.ToString();
+            List<string> conten = TopListModel.Instance.GetLabelContent(msg20_1.type, vo); NGUITools.FindInChild<UILabel>(m_myRankActive, "Label").text = vo.name.ToString();
             NGUITools.FindInChild<UILabel>(m_myRankActive, "Label (1)").text = conten[0];
             NGUITools.FindInChild<UILabel>(m_myRankActive, "Label (2)").text = conten[1];
             // Positions up to 3 show a medal sprite from GetRankName, and higher ones show the

@@ -211,7 +211,7 @@ public class TowerCopyWinRewardView : com.game.module.test.BaseView<TowerCopyWin
                 }
                 else
                 {
-                    GameObject obj = UnityEngine.GameObject.Instantiate(temp_item) as GameObject;
+                    GameObject obj = UnityEngine.GameObject.Instantiate(temp_item);
                     temp = obj.transform;
                     UtilsHelper.AddChild(grid_.transform, temp);
                 }
@@ -250,7 +250,7 @@ public class TowerCopyWinRewardView : com.game.module.test.BaseView<TowerCopyWin
             // example, curLayer 3 and allLayer 5 give a value of 0.6, the text "3/5", and 2 floors
             // to go.
             int allLayer = com.game.module.test.Singleton<MysteriousPlacesMode>.Instance.GetFloorIndex(tCfg.id) + 1;
-            slider_.value = (float)curLayer / (float)allLayer;
+            slider_.value = curLayer / (float)allLayer;
             lab_slider.text = string.Format("{0}/{1}", curLayer, allLayer);
             lab_nextDesc.text = string.Format("[af8a1e]还差[129f31]{0}[-]层解锁新头衔",allLayer - curLayer);
 

@@ -561,7 +561,7 @@ public static class VoUtils
     public static bool IsRubbishEquip(PGoods goods)
     {
         SysEquipVo vo = GetEquiptVo(goods);
-        return vo != null && vo.color <= (long)Com.Game.Module.SystemSetting.SystemSettingMode.Instance.CollectEquipColor && vo.type != 7;
+        return vo != null && vo.color <= Com.Game.Module.SystemSetting.SystemSettingMode.Instance.CollectEquipColor && vo.type != 7;
     }
 
     /// <summary>
@@ -581,7 +581,7 @@ public static class VoUtils
     /// </summary>
     public static string GetAttr(int value, Assets.Scripts.com.game.consts.PropertyConst key)
     {
-        return IsPercent(key) ? GetAttr((long)value) : value.ToString();
+        return IsPercent(key) ? GetAttr(value) : value.ToString();
     }
 
     /// <summary>

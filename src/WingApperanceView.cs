@@ -396,7 +396,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
         }
 
         UpdateWing();
-        float attr = (float)GoodsConst.CalcFightPoint(WingMode.AllAttr(), VoUtils.getAttType((int)MeVo.instance.job), MeVo.instance.Level, true);
+        float attr = GoodsConst.CalcFightPoint(WingMode.AllAttr(), VoUtils.getAttType(MeVo.instance.job), MeVo.instance.Level, true);
         zhanlivalue.text = ((int)attr).ToString();
     }
 
@@ -537,7 +537,7 @@ public class WingApperanceView : BaseView<WingApperanceView>
     {
         go.SetActive(true);
         var uid = vo.id;
-        NGUITools.FindInChild<UISprite>(go, "icon").SetItemIcon((long)vo.icon);
+        NGUITools.FindInChild<UISprite>(go, "icon").SetItemIcon(vo.icon);
         NGUITools.FindInChild<UISprite>(go, "bg").spriteName = UIUtils.getItemFrameBorder((int)vo.qlty);
         NGUITools.FindInChild<UISprite>(go, "diban").spriteName = UIUtils.getItemFrameBg((int)vo.qlty);
         bool hasWing = Singleton<WingMode>.Instance.wingList.FindAll(i => i == vo.id).Count != 0;

@@ -83,7 +83,7 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
         name.text = string.Format(colorf, goodsitem.name) + string.Format(LanguageManager.GetWord("ZizhitipsView_100"), goodsnum.ToString());
         ItemContainer ic = touxiang.gameObject.AddMissingComponent<ItemContainer>().initContainer();
         ic.setGoods((uint)goodsitem.id, 0);
-        ic.SetBind((byte)0);
+        ic.SetBind(0);
         ic.updateGoodsSprite();
         // Casting to float first avoids integer division. For example, aptitude 4 of cap 10 gives
         // 0.4 and "4/10".
@@ -142,7 +142,7 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
         name.text = string.Format(colorf, goodsitem.name) + string.Format(LanguageManager.GetWord("ZizhitipsView_400"), goodsnum.ToString());
         ItemContainer ic = touxiang.gameObject.AddMissingComponent<ItemContainer>().initContainer();
         ic.setGoods(goodsId, 0);
-        ic.SetBind((byte)0);
+        ic.SetBind(0);
         ic.updateGoodsSprite();
 
         slider.value = (float)zizhi / goodscanuse;

@@ -179,7 +179,7 @@ public struct HeadVo
 		if (headSkin == 0)
 		{
 			SysRoleBaseInfoVo suv = BaseDataMgr.instance.GetDataById<SysRoleBaseInfoVo>(job * 10u + sex);
-			headSkin = (uint) (headModel * 100 + suv.Face[0]);
+			headSkin = headModel * 100 + suv.Face[0];
 		}
 	}
 

@@ -255,7 +255,7 @@ namespace NewTaskOrNpc
 						{
 							// Exp and Reward tasks also apply the star factor on top of xiu,
 							// truncated toward zero: 210 at 3 stars gives 315.
-							container.setItemCount((uint)((float)goods.ElementAt(i).Value * GetStarMultip(vo.star)), true,false,false);
+							container.setItemCount((uint)(goods.ElementAt(i).Value * GetStarMultip(vo.star)), true,false,false);
 						}
 						else
 						{
