@@ -144,7 +144,7 @@ namespace com.game.Public.PoolManager
 
         private Transform NewInstance()
         {
-            GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+            GameObject go = Object.Instantiate(prefab.gameObject);
             go.transform.parent = spawnPool.group;
             return go.transform;
         }

@@ -47,7 +47,7 @@ namespace UnityEngine
 
             root.m_IsAsset = false;
             root.RefreshHierarchyState();
-            return go != null ? (Object)root : map[comp];
+            return go != null ? root : map[comp];
         }
 
         private static GameObject CopyHierarchy(GameObject src, Dictionary<object, Object> map, List<KeyValuePair<Component, Component>> pairs)
