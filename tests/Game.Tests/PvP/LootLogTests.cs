@@ -32,7 +32,7 @@ namespace Game.Tests.PvP
         {
             ChallengeTheLordsLogView view = Singleton<ChallengeTheLordsLogView>.Instance;
             // A page of the lords screen has no prefab of its own: the screen gives it its object.
-            view.gameObject = (GameObject) UnityEngine.Object.Instantiate(GameObject.CreatePlaceholder("ChallengeTheLordsLogView"));
+            view.gameObject = UnityEngine.Object.Instantiate(GameObject.CreatePlaceholder("ChallengeTheLordsLogView"));
             view.OpenView();
             GameObject table = view.gameObject.FindChild("go_person/list/sv_/tab_");
             session.StepUntil(() => view.gameObject.FindInChild<UILabel>("lab_other").text != string.Empty

@@ -95,7 +95,7 @@ namespace Game.Tests.Role
             client.StepUntil(() => view.FindChild("node1/levelUp").activeInHierarchy);
             UICamera.Click(view.FindChild("node1/levelUp"));
             client.StepUntil(() => Singleton<GoodsGuideToGetView>.Instance.IsOpened);
-            Assert.Equal(1, (int)mode.GetCurTalentVo(100).curLvl);
+            Assert.Equal(1, mode.GetCurTalentVo(100).curLvl);
             Singleton<GoodsGuideToGetView>.Instance.CloseView();
         }
 

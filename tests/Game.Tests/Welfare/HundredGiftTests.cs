@@ -21,7 +21,7 @@ namespace Game.Tests.Welfare
         private HundredGiftView view;
         private List<int> codes;
         private uint diamond = MeVo.instance.diamond;
-        private int job = (int) MeVo.instance.job;
+        private int job = MeVo.instance.job;
 
         public HundredGiftTests()
         {
