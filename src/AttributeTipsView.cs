@@ -381,7 +381,7 @@ public class AttributeTipsView : BaseView<AttributeTipsView>
 					UnityEngine.GameObject.Destroy(m_effectObj);
 					m_effectObj = null;
 				}
-                m_effectObj = UnityEngine.GameObject.Instantiate(prefab) as GameObject;
+                m_effectObj = UnityEngine.GameObject.Instantiate(prefab);
                 CommonEffectControler.DoGameObject(m_effectObj, url);
                 // The effect is kept inactive while it is reparented and given render queue 5000,
                 // then activated.

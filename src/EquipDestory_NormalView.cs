@@ -533,7 +533,7 @@ public class EquipDestory_NormalView : BaseView<EquipDestory_NormalView>
                     SysEquipVo equipVo = BaseDataMgr.instance.GetDataById<SysEquipVo>(good.goodsId);
                     // Selects equipment whose colour is at or below the chosen setting. Wings
                     // (type 7) count only when the wing toggle is on.
-                    bool show = equipVo.color <=(long)SystemSettingMode.Instance.CollectEquipColor && (tog_wing.value?true: equipVo.type!=(int)GoodsConst.EquipType.WingEquip);
+                    bool show = equipVo.color <=SystemSettingMode.Instance.CollectEquipColor && (tog_wing.value?true: equipVo.type!=(int)GoodsConst.EquipType.WingEquip);
                     if (show)
                     {
                         if (selectList.Contains(id) == false)

@@ -609,7 +609,7 @@ public class ExperienceView : BaseView<ExperienceView>
                 }
                 else if (effectPrefab != null)
                 {
-                    eff = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
+                    eff = UnityEngine.Object.Instantiate(effectPrefab);
                     CommonEffectControler.DoGameObject(eff,url);
                     eff.SetActive(false);
                     NGUITools.AddMissingComponent<Assets.Scripts.com.game.module.effect.EffectDepth>(eff).AddLayer(

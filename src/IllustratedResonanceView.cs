@@ -86,7 +86,7 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         {
             if (prefab != null)
             {
-                GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                GameObject effect = UnityEngine.Object.Instantiate(prefab);
                 CommonEffectControler.DoGameObject(effect, url);
                 // On the NGUI layer the effect goes to Viewport. Anywhere else it goes to TopUI.
                 switch (LayerMask.LayerToName(base.gameObject.layer))
@@ -132,7 +132,7 @@ public class IllustratedResonanceView : BaseView<IllustratedResonanceView>
         {
             if (prefab != null)
             {
-                GameObject effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                GameObject effect = UnityEngine.Object.Instantiate(prefab);
                 CommonEffectControler.DoGameObject(effect, url);
                 switch (LayerMask.LayerToName(base.gameObject.layer))
                 {

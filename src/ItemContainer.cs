@@ -333,7 +333,7 @@ public class ItemContainer : Button
                             return;
                         }
 
-                        effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                        effect = UnityEngine.Object.Instantiate(prefab);
                         com.game.module.effect.CommonEffectControler.DoGameObject(effect, url);
 
                         // fix bug because it might be defind as layer "Default" in asset pack

@@ -679,7 +679,7 @@ public class MountMode : BaseMode<MountMode>
         SysItemVo mountTalent = BaseDataMgr.instance.GetDataById<SysItemVo>((uint)currentSys.aptitude_max[0]); 
         uint aptitudeItemId = (uint)(currentSys.aptitude_max[0]);
         SysItemVo mountMount = BaseDataMgr.instance.GetDataById<SysItemVo>(aptitudeItemId); 
-        uint growItemId = (uint)(100404);
+        uint growItemId = 100404;
         SysItemVo cdVo = BaseDataMgr.instance.GetDataById<SysItemVo>(growItemId);
         int[][] aptitudes = StringUtils.GetArrayStringToInt2(mountMount.attr);
         int[][] grows = StringUtils.GetArrayStringToInt2(cdVo.attr);

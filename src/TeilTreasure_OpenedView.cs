@@ -298,8 +298,8 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
                 Vector3 toEnd = endBox.localPosition - beginBox.localPosition;
                 float distance = toEnd.magnitude;
                 // end.id > score >= begin.id here, so the divisor is at least 1.
-                float distancePerScore = distance / (float)(end.id - begin.id);
-                float offset = distancePerScore * (float)(score - begin.id);
+                float distancePerScore = distance / (end.id - begin.id);
+                float offset = distancePerScore * (score - begin.id);
                 markPosition = beginBox.localPosition + toEnd.normalized * offset;
             }
             this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, markPosition, new Vector3());
@@ -313,8 +313,8 @@ public class TeilTreasure_OpenedView : BaseView<TeilTreasure_OpenedView>
             Vector3 toEnd = endBox.localPosition - pathStart.localPosition;
             float distance = toEnd.magnitude;
             // end.id > score >= 0 here, so end.id is at least 1.
-            float distancePerScore = distance / (float)end.id;
-            float offset = distancePerScore * (float)score;
+            float distancePerScore = distance / end.id;
+            float offset = distancePerScore * score;
             markPosition = pathStart.localPosition + toEnd.normalized * offset;
             this.go_path.transform.AddChild(this.go_boxMark.transform, true, Vector3.one, markPosition, new Vector3());
             return;

@@ -1757,7 +1757,7 @@ namespace com.game
                     scale.y = float.Parse(floats[7]);
                     scale.z = float.Parse(floats[8]);
 
-                    GameObject effect = GameObject.Instantiate(obj) as GameObject;
+                    GameObject effect = GameObject.Instantiate(obj);
                     CommonEffectControler.DoGameObject(effect, effectId);
                     effect.SetActive(false);
                     Transform pt = FarLayer1;

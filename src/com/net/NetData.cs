@@ -67,7 +67,7 @@ namespace com.net
             cmdLow.CopyTo(shard, ((lengthBytes.Length + checksumBytes.Length) + sequenceBytes.Length) + cmdHigh.Length);
             if (msdata.Length > 2L)
             {
-                System.Array.Copy(buffer, 2L, shard, (long) ((((lengthBytes.Length + checksumBytes.Length) + sequenceBytes.Length) + cmdHigh.Length) + cmdLow.Length), msdata.Length - 2L);
+                System.Array.Copy(buffer, 2L, shard, (((lengthBytes.Length + checksumBytes.Length) + sequenceBytes.Length) + cmdHigh.Length) + cmdLow.Length, msdata.Length - 2L);
             }
             if (NetSocket.crypto != 0)
             {

@@ -843,7 +843,7 @@ namespace Com.Game.Module.BOSS
                     }
                     if (prefab != null)
                     {
-                        GameObject eff = GameObject.Instantiate(prefab) as GameObject;
+                        GameObject eff = GameObject.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         eff.name = "effect";

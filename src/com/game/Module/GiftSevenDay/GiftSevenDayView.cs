@@ -238,7 +238,7 @@ namespace com.game.module.GiftSevenDay
                     }
                     else if (prefab != null)
                     {
-                        eff = GameObject.Instantiate(prefab) as GameObject;
+                        eff = GameObject.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         // Local scale is saved first so it can be restored after reparenting under

@@ -429,7 +429,7 @@ namespace com.game.module.GitCornucopia
                     }
                     else if (prefab != null)
                     {
-                        eff = GameObject.Instantiate(prefab) as GameObject;
+                        eff = GameObject.Instantiate(prefab);
                         CommonEffectControler.DoGameObject(eff, url);
                         eff.SetActive(false);
                         // Setting the parent keeps world scale and changes local scale, so the

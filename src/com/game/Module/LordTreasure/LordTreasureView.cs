@@ -127,9 +127,9 @@ namespace Com.Game.Module.LordTreasure
             // at 90 degrees.
             for (int i = 1; i <= ITEM_NUM; i++)
             {
-                var centerItem = NGUITools.FindChild(itemC, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
-                var leftItem = NGUITools.FindChild(itemL, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
-                var rightItem = NGUITools.FindChild(itemR, i.ToString()).AddMissingComponent<ItemContainer>().initContainer() as ItemContainer;
+                var centerItem = NGUITools.FindChild(itemC, i.ToString()).AddMissingComponent<ItemContainer>().initContainer();
+                var leftItem = NGUITools.FindChild(itemL, i.ToString()).AddMissingComponent<ItemContainer>().initContainer();
+                var rightItem = NGUITools.FindChild(itemR, i.ToString()).AddMissingComponent<ItemContainer>().initContainer();
                 centerItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
                 leftItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);
                 rightItem.gameObject.transform.localEulerAngles = new Vector3((i - 1) * 45, 0, 0);

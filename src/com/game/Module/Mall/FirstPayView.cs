@@ -583,7 +583,7 @@ namespace com.game.module.Mall
                                     effect = null;
                                 }
 
-                                GameObject clone = GameObject.Instantiate(prefab) as GameObject;
+                                GameObject clone = GameObject.Instantiate(prefab);
                                 CommonEffectControler.DoGameObject(clone, url);
                                 // The glow takes its layer from this view's layer: NGUI maps to
                                 // Viewport, anything else to TopUI.

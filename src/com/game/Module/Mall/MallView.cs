@@ -495,7 +495,7 @@ namespace com.game.module.Mall
 					}
 					if (prefab != null)
 					{
-						GameObject bj = (GameObject)GameObject.Instantiate(prefab);
+						GameObject bj = GameObject.Instantiate(prefab);
 						CommonEffectControler.DoGameObject(bj, url);
 						bj.SetActive(false);
 						bj.name = "effect";

@@ -787,7 +787,7 @@ namespace Com.Game.Module.SummonBoss
                     if (prefab != null)
                     {
                       
-                        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+                        GameObject go = GameObject.Instantiate(prefab);
                       
                         CommonEffectControler.DoGameObject(go, url);
                         // The instance is kept inactive until it is placed under its parent, then

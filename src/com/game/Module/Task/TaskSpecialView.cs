@@ -97,7 +97,7 @@ namespace com.game.module.Task
             labTitle.text = specialVo.name;
             btnOk.label.text = specialVo.text;
 
-            item.SetItemIcon((long)specialVo.icon);
+            item.SetItemIcon(specialVo.icon);
         }
 
         public void OpenView(SysSpecialTaskVo vo)

@@ -2072,7 +2072,7 @@ namespace com.game.module.main
                         GameObject.Destroy(effect);
                         effect = null;
                     }
-                    GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                    GameObject go = UnityEngine.Object.Instantiate(prefab);
                     CommonEffectControler.DoGameObject(go, url);
 
                     // The effect takes the layer matching this view's camera: "Viewport" under an
@@ -2880,7 +2880,7 @@ namespace com.game.module.main
                         GameObject.Destroy(effect);
                         effect = null;
                     }
-                    GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                    GameObject go = UnityEngine.Object.Instantiate(prefab);
                     CommonEffectControler.DoGameObject(go, url);
 
                     switch (LayerMask.LayerToName(gameObject.layer))

@@ -794,7 +794,7 @@ namespace com.game.module.main
                     NGUITools.FindInChild<UISprite>(go, "container/icon").spriteName = string.Empty;
                 }
                 NGUITools.FindInChild<UISprite>(go, "container/bg").SetDimensions(0xbb + (5 * extraChars), 0x30);
-                NGUITools.FindChild(go, "container/icon").transform.localPosition = new Vector3((float) (-5 * extraChars), 0f, 0f);
+                NGUITools.FindChild(go, "container/icon").transform.localPosition = new Vector3(-5 * extraChars, 0f, 0f);
                 vp_Timer.In(1.6f, delegate {
                     if (go)
                     {

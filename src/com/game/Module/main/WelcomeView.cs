@@ -142,7 +142,7 @@ namespace com.game.module.main
                         effectGo = null;
                     }
 
-                    GameObject effect = GameObject.Instantiate(prefab) as GameObject;
+                    GameObject effect = GameObject.Instantiate(prefab);
 
                     CommonEffectControler.DoGameObject(effect, url);
 

@@ -302,7 +302,7 @@ namespace Assets.Scripts.com.game.vo
 				{
 					stopTileX--;
 				}
-				float stopX = global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)stopTileX);
+				float stopX = global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls(stopTileX);
 				this.stopOffesetX = stopX - newX;
 				newX = stopX;
 			}
@@ -319,7 +319,7 @@ namespace Assets.Scripts.com.game.vo
 				if (VectorUtils.CheckGround(position.x, position.y, newX, newY, out groundTileX, out groundTileY))
 				{
 					this.ActState = 3;
-					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileY));
+					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls(groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls(groundTileY));
 				}
 				else
 				{
@@ -351,7 +351,7 @@ namespace Assets.Scripts.com.game.vo
 				if (VectorUtils.CheckGround(position.x, position.y, newX, newY, out groundTileX, out groundTileY))
 				{
 					this.ActState = 3;
-					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls((float)groundTileY));
+					this.display.SetPos(global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls(groundTileX), global::Assets.Scripts.com.game.utils.Tile.TileConstant.ToPiexls(groundTileY));
 				}
 			}
 		}

@@ -356,7 +356,7 @@ namespace Assets.Scripts.com.game.module.Alchemy.Strengthen
                 }
                 if (prefab != null)
                 {
-					GameObject effect = GameObject.Instantiate( prefab as GameObject ) as GameObject;
+					GameObject effect = GameObject.Instantiate( prefab );
 					CommonEffectControler.DoGameObject( effect,  url );
 					NGUITools.SetLayer( effect, LayerMask.NameToLayer("TopUI") );
 					effect.SetActive( false );
