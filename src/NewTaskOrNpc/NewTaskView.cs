@@ -209,7 +209,7 @@ namespace NewTaskOrNpc
 				case TaskStatu.StatuFinished:
 					taskdesc.text = TaskUtil.GetNpcTalkComplete(vo.SysTaskVo);
                     // For type 1 the label keeps its previous text, and clicking commits nothing.
-                    if (vo.SysTaskVo.type != 1)
+                    if (vo.SysTaskVo.type != (int)TaskType.Main)
                         btn_tasklabel.text = LanguageManager.GetWord("NewTaskView_400");
 					break;
 			}
@@ -362,7 +362,7 @@ namespace NewTaskOrNpc
 		                }
 		                break;
 		            case TaskStatu.StatuFinished:
-		                if (vo.SysTaskVo.type != 1)
+		                if (vo.SysTaskVo.type != (int)TaskType.Main)
 		                    Singleton<TaskModel>.Instance.CommitTask(vo.TaskId, (uint)vo.TargetNpcId);
 		                break;
 		        }

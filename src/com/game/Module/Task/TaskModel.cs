@@ -399,7 +399,7 @@ namespace com.game.module.Task
                 // the raw message state and the config type.
                 if (sysTask != null && (sysTask.subType == 21))
                 {
-                    if (vo.state == 3 || sysTask.type != 2)
+                    if (vo.state == 3 || sysTask.type != (int)TaskType.Week)
                     {
                         m_CurrConvoyTaskVo = new ConvoyTaskVo();
                         m_CurrConvoyTaskVo.TaskID = (uint)sysTask.taskId;
@@ -515,7 +515,7 @@ namespace com.game.module.Task
 
 		public TaskVo CurrentMainTaskVo
 		{
-			get { return GetTaskVoByType(1); }
+			get { return GetTaskVoByType(TaskType.Main); }
 		}
 
         public void UpdateTaskInfo(Proto.TaskCommitMsg_6_4 msg)
@@ -1329,9 +1329,9 @@ namespace com.game.module.Task
                 }
                 // Main tasks without a done record count as done when no main task is held, or
                 // when the held main task's Order is past this task's order.
-                if (type == 1)
+                if (type == (int)TaskType.Main)
                 {
-                    TaskVo mainVo = Singleton<TaskModel>.Instance.GetTaskVoByType(1);
+                    TaskVo mainVo = Singleton<TaskModel>.Instance.GetTaskVoByType(TaskType.Main);
                     return mainVo == null || mainVo.Order > task.order;
                 }
                 return false;

@@ -500,7 +500,7 @@ namespace com.game.module.Task
 
         public static string GetTaskIsGuildFirst(TaskVo taskVo)
         {
-            if (taskVo.SysTaskVo.type == 3 && taskVo.Statu == TaskStatu.StatuUnAccept)
+            if (taskVo.SysTaskVo.type == (int)TaskType.Guild && taskVo.Statu == TaskStatu.StatuUnAccept)
             {
                 // This trace has the form "n.<map>.<npc>". Its NPC id must stay equal to the
                 // CurrentNpcId set in IsTaskGuildFirst.
@@ -513,7 +513,7 @@ namespace com.game.module.Task
         {
             // This holds only before any guild task is counted. It also points the NPC dialog at
             // NPC 100101.
-            if (taskVo.SysTaskVo.type == 3 && taskVo.Statu == TaskStatu.StatuUnAccept && Singleton<TaskModel>.Instance.taskGuildCount == 0)
+            if (taskVo.SysTaskVo.type == (int)TaskType.Guild && taskVo.Statu == TaskStatu.StatuUnAccept && Singleton<TaskModel>.Instance.taskGuildCount == 0)
             {
                 Singleton<NpcDialogModel>.Instance.CurrentNpcId = 100101;
                 return true;
@@ -955,7 +955,7 @@ namespace com.game.module.Task
                     // for "fm" on another map. FlayTo handles every other case.
                     if ((taskVo.TaskId >= 100035 && taskVo.TaskId <= 100074 && MeVo.instance.Level >= 26 && MeVo.instance.Level <= 60 &&
                         MeVo.instance.mapId != uint.Parse(items[1]))
-                        || (taskVo.SysTaskVo.type == 6 && MeVo.instance.Level >= 40 && MeVo.instance.Level <= 60 &&
+                        || (taskVo.SysTaskVo.type == (int)TaskType.Exp && MeVo.instance.Level >= 40 && MeVo.instance.Level <= 60 &&
                         MeVo.instance.mapId != uint.Parse(items[1]))
                         || (items[0] == "fn" || (items[0] == "fm" && MeVo.instance.mapId != uint.Parse(items[1]))))
                     {
@@ -973,7 +973,7 @@ namespace com.game.module.Task
                     // In this branch items[0] is "gm", so only the first two clauses can match.
                     if ((taskVo.TaskId >= 100035 && taskVo.TaskId <= 100074 && MeVo.instance.Level >= 26 && MeVo.instance.Level <= 60 &&
                         MeVo.instance.mapId != uint.Parse(items[1]))
-                        || (taskVo.SysTaskVo.type == 6 && MeVo.instance.Level >= 40 && MeVo.instance.Level <= 60 &&
+                        || (taskVo.SysTaskVo.type == (int)TaskType.Exp && MeVo.instance.Level >= 40 && MeVo.instance.Level <= 60 &&
                         MeVo.instance.mapId != uint.Parse(items[1]))
                         || (items[0] == "fn" || (items[0] == "fm" && MeVo.instance.mapId != uint.Parse(items[1]))))
                     {

@@ -48,10 +48,10 @@ namespace com.game.module.Task
             // TaskId is set before the type check below reads SysTaskVo.
             vo.TaskId = TaskId;
             vo.Statu = TaskStatu.StatuAccepted;
-            vo.CanCommit = state == 1;
+            vo.CanCommit = state == (int)TaskStateType.Completed;
             // State 1 means committable. Type 1 tasks stay Accepted even when committable; every
             // other type becomes Finished.
-            if (vo.SysTaskVo.type != 1 && vo.CanCommit)
+            if (vo.SysTaskVo.type != (int)TaskType.Main && vo.CanCommit)
             {
                 vo.Statu = TaskStatu.StatuFinished;
             }

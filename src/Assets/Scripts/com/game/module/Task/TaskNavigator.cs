@@ -748,7 +748,7 @@ namespace Assets.Scripts.com.game.module.Task
                     if (vo.TaskId == 100085) break;
                     //先锋竞技 通天塔 不做自动
                     if (vo.SysTaskVo != null)
-                        if (vo.SysTaskVo.subType == 47 || vo.SysTaskVo.subType == 48) break;
+                        if (vo.SysTaskVo.subType == 47 || vo.SysTaskVo.subType == (uint)TaskSubType.TongTianTa) break;
 
                     key = TaskUtil.GetTaskKey(vo);
 
