@@ -168,7 +168,7 @@ namespace Com.Game.Module.Copy
         /// </summary>
         public static bool isCopyMap(SysMapVo mapVo)
         {
-            return mapVo != null && mapVo.type == 2;
+            return mapVo != null && mapVo.type == (int)SysMapVo.MapType.dungeon;
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace com.game.module.Experience
             // All views close first. On maps of type 2, only a message is shown and no activity
             // opens.
             ViewManager.CloseAllView();
-            if (MapParser.Instance.MapVo.type == 2)
+            if (MapParser.Instance.MapVo.type == (int)SysMapVo.MapType.dungeon)
             {
                 ViewManager.CloseAllView();
                 MessageManager.Show(LanguageManager.GetWord("ActivityOpenHintView_100"));

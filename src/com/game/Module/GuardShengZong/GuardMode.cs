@@ -374,7 +374,7 @@ namespace Com.Game.Module.GuardShengZong
 
         public bool IsGuardMap()
         {
-            return MapParser.Instance.MapVo.type == 2 && MapParser.Instance.MapVo.subtype == 16;
+            return MapParser.Instance.MapVo.type == (int)SysMapVo.MapType.dungeon && MapParser.Instance.MapVo.subtype == 16;
         }
 
         /// <summary>

@@ -468,7 +468,7 @@ namespace Com.Game.Module.TeamCopy
 
         public bool IsTeamCopyMap()
         {
-            return ((MapParser.Instance.MapVo.type == 2) && (MapParser.Instance.MapVo.subtype == 0x1f));
+            return ((MapParser.Instance.MapVo.type == (int)SysMapVo.MapType.dungeon) && (MapParser.Instance.MapVo.subtype == 0x1f));
         }
 
         public bool IsXiaoLingShi()

@@ -100,7 +100,7 @@ namespace Assets.Scripts.com.game.module.Tips
         {
             // Travel is offered only from a map of type 4. Anywhere else the message shows and the
             // view stays open, because of the return before CloseView.
-            if (MapParser.Instance.MapVo.type==4)
+            if (MapParser.Instance.MapVo.type==(int)SysMapVo.MapType.wild)
             {
                 ConfirmMgr.Instance.ShowOkCancelAlert2(string.Format("是否前往击杀{0}", bossVo.name), "BOSS_HOME_GO", () =>
                 {
@@ -117,7 +117,7 @@ namespace Assets.Scripts.com.game.module.Tips
 
         private void OnMonsterClick(GameObject go)
         {
-            if (bossVo.group==2 && MapParser.Instance.MapVo.type == 4)
+            if (bossVo.group==2 && MapParser.Instance.MapVo.type == (int)SysMapVo.MapType.wild)
             {
                 SysVipDroitVo droitVo = BaseDataMgr.instance.GetDataById<SysVipDroitVo>(MeVo.instance.vip, 4);
                 // A missing VIP row, or a VIP value below the boss floor, asks for confirmation
@@ -135,7 +135,7 @@ namespace Assets.Scripts.com.game.module.Tips
                         Singleton<MapMode>.Instance.changeScene(bossVo.map, false, 0, 0, 0, OnGoCallBack);
                 }
             }
-            else if(bossVo.group==1 && MapParser.Instance.MapVo.type == 4)
+            else if(bossVo.group==1 && MapParser.Instance.MapVo.type == (int)SysMapVo.MapType.wild)
             {
                 ConfirmMgr.Instance.ShowOkCancelAlert2(string.Format("是否前往击杀{0}", bossVo.name), "BOSS_HOME_GO", () =>
                 {
@@ -144,7 +144,7 @@ namespace Assets.Scripts.com.game.module.Tips
             }
             // The view closes on every path here, including after the "already in a dungeon"
             // message.
-            if (MapParser.Instance.MapVo.type != 4)
+            if (MapParser.Instance.MapVo.type != (int)SysMapVo.MapType.wild)
             {
                 MessageManager.Show("已在副本中");
             }

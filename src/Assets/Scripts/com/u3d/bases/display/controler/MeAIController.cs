@@ -296,7 +296,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 				{
 					// Acts only with the auto setting on, outside half-auto, on a map of type 4.
 					// An action or an open view restarts the idle count.
-					if(Time.time - idletime >= idletimeall && MeVo.instance.Level >= 151 && MeVo.instance.Level >= 8 && !Singleton<BattleMode>.Instance.IsHalfAutoSystem && BaseDataMgr.instance.GetDataById<SysMapVo>(MapParser.Instance.MapId).type == 4)
+					if(Time.time - idletime >= idletimeall && MeVo.instance.Level >= 151 && MeVo.instance.Level >= 8 && !Singleton<BattleMode>.Instance.IsHalfAutoSystem && BaseDataMgr.instance.GetDataById<SysMapVo>(MapParser.Instance.MapId).type == (int)SysMapVo.MapType.wild)
 					{
 						// With levelling-place time left, the player leaves any team and changes
 						// scene to 60020. idletime is reset first so this does not repeat every
