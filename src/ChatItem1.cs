@@ -66,7 +66,7 @@ public class ChatItem1 : MonoBehaviour
 
         string content = string.Empty;
         // Sender 1 counts as system except on chatType 3.
-        bool isSystem = this.vo.senderId == 1 && !(this.vo.chatType == 3);
+        bool isSystem = this.vo.senderId == 1 && !(this.vo.chatType == (byte)ChatType.Guild);
         bool isRoll = vo.roll > 0;
         bool isMe = this.vo.senderId == MeVo.instance.Id;
         string[] contents = Singleton<ChatMode>.Instance.GetChannalLangue(isSystem, (ChatType)this.vo.chatType);
@@ -123,7 +123,7 @@ public class ChatItem1 : MonoBehaviour
         else
         {
             //富文本表情
-            txtContent.text += string.Format(vo.chatType == 5 ? "[FED600]{0}[-]" : "[FFFFFF]{0}[-]", (vo.soundLen <= 0 ? vo.content : "   " + vo.content));
+            txtContent.text += string.Format(vo.chatType == (byte)ChatType.Laba ? "[FED600]{0}[-]" : "[FFFFFF]{0}[-]", (vo.soundLen <= 0 ? vo.content : "   " + vo.content));
             Singleton<ChatView>.Instance.ShowEmotion(this.txtContent, this.txtContent.processedText, false, 20);
 
         }

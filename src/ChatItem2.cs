@@ -82,7 +82,7 @@ public class ChatItem2 : MonoBehaviour
     private void SetChatItem()
     {
         this.head.SetActive(true);
-        NGUITools.SetActive(this.sprlaba, vo.chatType == 5);
+        NGUITools.SetActive(this.sprlaba, vo.chatType == (byte)ChatType.Laba);
         if (this.vo.IsTeamMsg)
         {
             this.btn_join.onClick = this.OnJoinClick;
@@ -97,7 +97,7 @@ public class ChatItem2 : MonoBehaviour
         bool isRoll = vo.roll > 0;
         bool isMe = this.vo.senderId == MeVo.instance.Id;
 
-        NGUITools.SetActive(this.sprlaba, vo.chatType == 5);
+        NGUITools.SetActive(this.sprlaba, vo.chatType == (byte)ChatType.Laba);
 
         // Only camps 1 and 2 have a badge; any other value hides it.
         if (vo.camp == 2)

@@ -326,7 +326,7 @@ namespace Com.Game.Module.Chat
                 ChatVo vo = Singleton<ChatMode>.Instance.smallChatVo;
 				// Type 8 messages are dropped only while the strip is open in guild-war mode.
 				if (vo.chatType == 8
-                    && openType == ChatSmallViewType.guildWar && vo.chatType != 3)
+                    && openType == ChatSmallViewType.guildWar && vo.chatType != (byte)ChatType.Guild)
                     return;
                 //判断RecMsgList的数量，如果大于10就从第二个赋值
                 if (RecMsgList.Count < 10)

@@ -1506,7 +1506,7 @@ namespace Com.Game.Module.Friend
             }
             content = ChatView.Instance.FilterContent(content);
 
-            ChatView.Instance.sendMessage.sendChatType = 7;//私聊（好友后陌生人）
+            ChatView.Instance.sendMessage.sendChatType = (byte)ChatType.SiLiao;//私聊（好友后陌生人）
             PrivateChatMode.Instance.AddStrangerSort(curTalkVo);
             ChatView.Instance.DoSend(content);
             WaitingView.Instance.DelayOpenView(btn_send);

@@ -304,15 +304,15 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 				ConfirmMgr.Instance.ShowCommonAlert(LanguageManager.GetWord("TrumpInfoView_1700"),
 				    LanguageManager.GetWord("TrumpInfoView_1800"), () => 
 				    {
-					    Singleton<ChatMode>.Instance.SendPublicMsg(1, content);
+					    Singleton<ChatMode>.Instance.SendPublicMsg(ChannelConst.World, content);
 				    }, LanguageManager.GetWord("TrumpInfoView_1900"), () => 
 				    {
-					    Singleton<ChatMode>.Instance.SendPublicMsg(3, content);
+					    Singleton<ChatMode>.Instance.SendPublicMsg((byte)ChatType.GUILD, content);
 					    }, LanguageManager.GetWord("TrumpInfoView_1800"));
 			}
 			else
 			{
-				Singleton<ChatMode>.Instance.SendPublicMsg(1, content);
+				Singleton<ChatMode>.Instance.SendPublicMsg(ChannelConst.World, content);
 			}
 		}
 
