@@ -200,7 +200,7 @@ namespace Com.Game.Module.Guild
                     bHasTeacher = true;
                     continue;
                 }
-                if (MyGuildMemberList[i].position == 1)
+                if (MyGuildMemberList[i].position == (byte)GuildPosition.LEADER)
                 {
                     continue;
                 }
@@ -223,7 +223,7 @@ namespace Com.Game.Module.Guild
                 salaryHhhd = false;
                 return false;
             }
-            if (MeVo.instance.guildPosition == 1)
+            if (MeVo.instance.guildPosition == (byte)GuildPosition.LEADER)
             {
                 // For position 1 this looks only at the first group counted, which is the first
                 // group met in member-list order, and compares its count against 4.

@@ -197,7 +197,7 @@ namespace Com.Game.Module.Guild
                         NGUITools.SetActive(getdesc, false);
                         break;
                     case 1://长老及以上可以（1：族长 , 2：长老 , 3：队长 , 4：队员 , 5：备选队员）
-                        if (MeVo.instance.guildPosition == 2 || MeVo.instance.guildPosition == 1)
+                        if (MeVo.instance.guildPosition == (byte)GuildPosition.VICE_PRESIDENT || MeVo.instance.guildPosition == (byte)GuildPosition.LEADER)
                         {
                             btn.SetActive(true);
                             NGUITools.SetActive(getdesc, false);
@@ -210,7 +210,7 @@ namespace Com.Game.Module.Guild
                         }
                         break;
                     case 2://队长及队员可购买
-                        if (MeVo.instance.guildPosition != 5)
+                        if (MeVo.instance.guildPosition != (byte)GuildPosition.KEYER)
                         {
                             btn.SetActive(true);
                             NGUITools.SetActive(getdesc, false);
