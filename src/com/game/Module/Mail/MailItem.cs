@@ -229,7 +229,7 @@ namespace com.game.module.Mail
         void setMailAttach()
         {
             // Only type 1 shows the attachment marker.
-            if (mailBaseInfo.type == 1)
+            if (mailBaseInfo.type == (uint)MailConst.attachStatus.HasAttachment)
             {
                 giftObj.gameObject.SetActive(true);
             }
