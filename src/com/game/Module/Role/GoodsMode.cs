@@ -2026,7 +2026,7 @@ namespace Com.Game.Module.Role
         {
             SysItemVo goods = BaseDataMgr.instance.getGoodsVo(goodsId);
             if (null == goods) return false;
-            if (goods.type != 20 || goods.cost != 1) return false;
+            if (goods.type != 20 || goods.cost != (int)GoodsConst.CanAlchemy.CAN) return false;
 
             int[] formula;
             if (goods.subtype == 1)

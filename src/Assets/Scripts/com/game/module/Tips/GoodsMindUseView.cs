@@ -413,7 +413,7 @@ namespace Assets.Scripts.com.game.module.Tips
             uint id = goods.goodsId;
             CanMerge = false;
             combimeGoodId = 0;
-            if (sysItemVo.cost != 1)
+            if (sysItemVo.cost != (int)GoodsConst.CanAlchemy.CAN)
             {
                 return false;
             }

@@ -696,7 +696,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			{
 				btnCompound.SetActive(false);
 			} 
-			else if (sysItemVo.cost==1)
+			else if (sysItemVo.cost==(int)GoodsConst.CanAlchemy.CAN)
 			{
 				btnCompound.SetActive(true);
 			}
@@ -832,7 +832,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 			uint goodsId = goods.goodsId;
 			// Only items whose cost is 1 can merge. Other values leave the counters as
 			// showGoodsDetail set them.
-			if(sysItemVo.cost != 1)
+			if(sysItemVo.cost != (int)GoodsConst.CanAlchemy.CAN)
 				return false;
 			
 			// 背包里Item数量

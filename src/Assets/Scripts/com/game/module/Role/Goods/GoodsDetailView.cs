@@ -844,7 +844,7 @@ namespace Assets.Scripts.com.game.module.Role.Goods
         private bool CheckIsMerge(PCustomDataType.PGoods goods)
         {
             uint currentGoodsId = goods.goodsId;
-            if (sysItemVo.cost != 1)
+            if (sysItemVo.cost != (int)GoodsConst.CanAlchemy.CAN)
             {
                 return false;
             }
