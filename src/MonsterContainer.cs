@@ -5,6 +5,7 @@ using RoleType = global::RoleType;
 using com.game.manager;
 using Com.Game.Module.Manager;
 using com.game.data;
+using com.game.public_enum;
 
 /// <summary>
 /// 怪物的容器
@@ -83,7 +84,7 @@ public class MonsterContainer : Button
 		SysMonsterVo vo = BaseDataMgr.instance.getSysMonsterVo(monsterId);
 		// Quality 3 monsters, or a caller asking for the big size, get an 88 frame with a 77 icon;
 		// all others get 68 with 48.
-		if(bigDiemension || vo.quality == 3){
+		if(bigDiemension || vo.quality == (int)EnumMonsterQuality.BOSS){
 			bgSprite.SetDimensions(88, 88);
 			SpriteIcon.SetDimensions(77, 77);
 		} else{

@@ -6,6 +6,7 @@ using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using com.game.utils;
 using com.game;
+using com.game.public_enum;
 
 namespace com.game.vo
 {
@@ -41,7 +42,7 @@ namespace com.game.vo
 			get
 			{
 				// Only quality 3 monsters track threat, and only on maps without sync.
-				return this.SysMonsterVO.quality == 3 && !MapParser.Instance.NeedSyn;
+				return this.SysMonsterVO.quality == (int)EnumMonsterQuality.BOSS && !MapParser.Instance.NeedSyn;
 			}
 		}
 

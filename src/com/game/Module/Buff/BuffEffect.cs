@@ -7,6 +7,7 @@ using com.game.module.fight.arpg;
 using com.game.module.test;
 using com.game.Public.Hud;
 using com.game.vo;
+using com.game.public_enum;
 using com.u3d.bases.display;
 using com.u3d.bases.display.character;
 using System;
@@ -217,7 +218,7 @@ namespace Com.Game.Module.Buff
         private void ReduceHpOther(BaseRoleVo roleVo, ActionDisplay actionDisplay, uint buff_id, ulong value)
         {
             // The boss burn buff deals half damage to quality 3 monsters.
-            if (roleVo.Type == RoleType.ROLE_TYPE_MONSTER && buff_id == BOSS_BURN_BUFF && (roleVo as MonsterVo).SysMonsterVO.quality == 3)//灼烧伤害减半
+            if (roleVo.Type == RoleType.ROLE_TYPE_MONSTER && buff_id == BOSS_BURN_BUFF && (roleVo as MonsterVo).SysMonsterVO.quality == (int)EnumMonsterQuality.BOSS)//灼烧伤害减半
                 value /= 2;
 
             value = Math.Min(value, roleVo.CurHp);

@@ -1,4 +1,5 @@
 using com.game.data;
+using com.game.public_enum;
 using UnityEngine;
 
 namespace Assets.Scripts.com.game.consts
@@ -50,7 +51,7 @@ namespace Assets.Scripts.com.game.consts
         {
             // Only quality 3 gets an element tag, e.g. "[物攻]  Lv.30  name"; an empty tag falls
             // back to the plain format.
-            if (monster.quality == 3)
+            if (monster.quality == (int)EnumMonsterQuality.BOSS)
             {
                 string strType = GetTypeName(monster.element);
                 if (strType == string.Empty)

@@ -22,6 +22,7 @@ using com.game.module.fight.arpg;
 using com.game.module.hud;
 using com.game.module.main;
 using com.game.module.test;
+using com.game.public_enum;
 
 namespace com.u3d.bases.display.character
 {
@@ -514,8 +515,8 @@ namespace com.u3d.bases.display.character
 			UILabel uILabel3 = NGUITools.FindInChild<UILabel>(gameObject, "obj/name");
 			// Quality 3 shows the boss name and target labels; quality 1 shows the plain name but
 			// starts with the whole nickname hidden.
-			NGUITools.SetActive(uILabel, SysMonsterVo.quality == 3);
-			NGUITools.SetActive(uILabel2, SysMonsterVo.quality == 3);
+			NGUITools.SetActive(uILabel, SysMonsterVo.quality == (int)EnumMonsterQuality.BOSS);
+			NGUITools.SetActive(uILabel2, SysMonsterVo.quality == (int)EnumMonsterQuality.BOSS);
 			NGUITools.SetActive(uILabel3, SysMonsterVo.quality == 1);
 			if (SysMonsterVo.quality == 1)
 			{

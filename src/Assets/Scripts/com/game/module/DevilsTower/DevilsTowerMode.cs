@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using com.game.vo;
 using PCustomDataType;
 using Assets.Scripts.com.game.utils;
+using com.game.public_enum;
 
 namespace Assets.Scripts.com.game.module.DevilsTower
 {
@@ -143,7 +144,7 @@ namespace Assets.Scripts.com.game.module.DevilsTower
         /// </summary>
         public void CheckIsDevilsBoss(ref MonsterVo enemyVo)
         {
-            if (enemyVo.SysMonsterVO.quality == 3 && MapParser.Instance.IsDevilsTowerMap)
+            if (enemyVo.SysMonsterVO.quality == (int)EnumMonsterQuality.BOSS && MapParser.Instance.IsDevilsTowerMap)
             {
                 SysMiscClient misc = BaseDataMgr.instance.GetDataById<SysMiscClient>(1026);
                 var time = (int)(global::com.game.module.SystemData.ServerTime.Instance.Timestamp - serverTime) / 3600;

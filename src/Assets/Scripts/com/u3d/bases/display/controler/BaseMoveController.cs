@@ -6,6 +6,7 @@ using com.game.data;
 using com.game;
 using com.game.module.test;
 using com.game.module.map;
+using com.game.public_enum;
 
 namespace Assets.Scripts.com.u3d.bases.display.controler
 {
@@ -60,7 +61,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
 					display.Float ();
 					global::com.game.vo.MonsterVo monsterVo = display.MonsterVo;
 					if (monsterVo != null) {
-						if(monsterVo.SysMonsterVO.quality == 3){
+						if(monsterVo.SysMonsterVO.quality == (int)EnumMonsterQuality.BOSS){
 							_speedY += floatSpeedAtFloating*2/3;//boss需要像上飘多一点
 						}
 					}

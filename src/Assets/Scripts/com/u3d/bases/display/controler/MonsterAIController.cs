@@ -25,6 +25,7 @@ using com.game.module.copy;
 using com.game.module.Task;
 using Com.Game.Module.GuardShengZong;
 using Com.Game.Module.Buff;
+using com.game.public_enum;
 
 namespace Assets.Scripts.com.u3d.bases.display.controler
 {
@@ -215,7 +216,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
             // stored in thousandths. For example, 1500 gives 1.5 units.
             _attackRange = 10;
             _isLongAttackMonster = sysMonsterVo.attack_long;
-            _isBoss = sysMonsterVo.quality == 3;
+            _isBoss = sysMonsterVo.quality == (int)EnumMonsterQuality.BOSS;
             foreach (uint skillID in skillIds)
             {
                 SysSkillBaseVo vo = BaseDataMgr.instance.GetSysSkillBaseVo(skillID);
