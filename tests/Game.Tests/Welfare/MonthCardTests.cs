@@ -94,4 +94,34 @@ namespace Game.Tests.Welfare
             Assert.True(page.Claim.activeSelf);
         }
     }
+
+    // The growth fund page (opened as the activity view's growth-fund tab opens it) with the
+    // level 10 and level 20 funds of page 1 to claim (monthcard.script): claiming the second row
+    // (29_12 3) leaves the first to claim, so the page's tip stays.
+    [Collection("AppNet")]
+    public class GrowthFundTests : IDisposable
+    {
+        private MonthCardPage page = new MonthCardPage("../Welfare/monthcard.script");
+
+        public void Dispose()
+        {
+            page.Dispose();
+        }
+
+        [Fact]
+        public void ClaimingOneFundKeepsTheTipWhileAnotherWaits()
+        {
+            page.session.StepUntil(() => page.mode.GrowthFundList[0] != null);
+            GrowthFundView view = Singleton<GrowthFundView>.Instance;
+            view.OpenView();
+            page.session.StepUntil(() => view.IsOpened);
+
+            UICamera.Click(view.FindChild("buy/grid/1/claimOrBuy"));
+            page.session.StepUntil(() => page.mode.GrowthFundList[0][1].state == 2);
+
+            Assert.True(page.mode.growthFundTips[0]);
+            Assert.True(view.FindChild("function/1/tip").activeSelf);
+            Assert.Empty(page.session.Shown);
+        }
+    }
 }

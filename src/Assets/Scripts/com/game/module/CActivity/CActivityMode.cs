@@ -355,11 +355,11 @@ namespace Assets.Scripts.com.game.module.CActivity
 			// The reply carries only the id, so the page comes from this.page, which the view sets
 			// before sending the claim.
 			int page = this.page - 1;
+			growthFundTips[page] = false;
 			for (int i = 0; i < GrowthFundList [page].Count; i++) {
 				if (GrowthFundList[page][i].id == id)
 				{
 					GrowthFundList[page][i].state = 2;
-					growthFundTips[page] = false;
 					claimedDiamond[page] += GrowthFundList[page][i].reward[0].count;
 				}
 				if(!growthFundTips[page] && GrowthFundList[page][i].state == 1)
