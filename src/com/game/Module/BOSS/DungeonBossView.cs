@@ -178,7 +178,7 @@ namespace Com.Game.Module.BOSS
             {
                 if (UIToggle.current == tag_vipBoss)
                 {
-                    if (OpenLevelLimitManager.CheckOpenState(Singleton<WorldLeaderView>.Instance.panelID, true))
+                    if (OpenLevelLimitManager.CheckOpenState(517, true))
                     {
                         tog_last = UIToggle.current;
 
