@@ -208,9 +208,10 @@ namespace Assets.Scripts.com.game.module.ChallengeTheLords
 
         public void UpdateScore(ChallengeLordPersonalScoreMsg_127_10 msg)
         {
-            // Resets both the counter label and the accumulated score to zero.
+            // Resets the counter label, the accumulated score and the reward tier shown to zero.
             this.m_score.text = (0).ToString();
             this.m_curScore = 0f;
+            ShowAward(0, 0);
         }
 
         public void UpdateScore(long damage)
