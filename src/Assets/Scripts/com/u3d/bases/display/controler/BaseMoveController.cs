@@ -455,8 +455,7 @@ namespace Assets.Scripts.com.u3d.bases.display.controler
                 // This replaces the speed set by the IsFloating setter. For example, time 1000
                 // gives 20 × 1000 / 2000 = 10. time must not be zero.
                 this._speedY = aY * time / 2000f;
-                // Integer division, so any hitBack smaller than time gives 0.
-                this._speedX = hitBack / time;
+                this._speedX = (float)hitBack / time;
 			}
 		}
 		
