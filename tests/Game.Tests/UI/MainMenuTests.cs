@@ -66,6 +66,21 @@ namespace Game.Tests.UI
         }
 
         /// <summary>
+        /// The head pressed again closes the function menu and hides the top right's mask with it.
+        /// </summary>
+        [Fact]
+        public void HeadPressedAgainClosesTheFunctionMenuAndItsMask()
+        {
+            MainTopGongNengView menu = Singleton<MainTopGongNengView>.Instance;
+            GameObject head = Singleton<MainTopLeftView>.Instance.FindChild("btn_head");
+            UICamera.Click(head);
+            Assert.True(menu.IsOpened);
+            UICamera.Click(head);
+            Assert.False(menu.IsOpened);
+            Assert.False(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
+        }
+
+        /// <summary>
         /// The menu's role entry opens the role window on the equipment, which shows the hero's
         /// fight points below its slots; its attributes tab shows the attributes panel (which,
         /// hidden till then, does not take the closing equipment in), whose vigour and head buttons

@@ -237,8 +237,10 @@ namespace com.game.module.main
                 return;
             }
             //点击头像按钮不要关掉活动和功能菜单
+            // The head's own press closes the menu, so only the mask is hidden here.
             if (obj == Singleton<MainTopLeftView>.Instance.btn_head.gameObject)
             {
+                Singleton<MainTopRightView>.Instance.mask.SetActive(false);
                 return;
             }
 
