@@ -5,6 +5,7 @@ using Com.Game.Module.Activity;
 using com.game.module.main;
 using com.game.module.test;
 using com.game.vo;
+using com.game.Public.LevelUpEffect;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
 using UnityEngine;
@@ -84,6 +85,23 @@ namespace Game.Tests.Role
             Assert.Equal("20", Shown("juese/level"));
             Assert.Equal(10, Singleton<RoleMode>.Instance.oldLevel);
             Assert.Equal(20, Singleton<RoleMode>.Instance.newLevel);
+        }
+
+        /// <summary>
+        /// A pushed level-up plays the level-up effect, which closes after 2 s; an effect that
+        /// loads in a slow frame leaves no fade running on the closed view.
+        /// </summary>
+        [Fact]
+        public void LevelUpEffectLoadedLateLeavesNoFadeAfterItCloses()
+        {
+            LevelUpEffect effect = ServerSession.Fresh<LevelUpEffect>();
+            server.PushLevel(20);
+            Game.Tests.UI.UITest.StepUntil(() => effect.IsOpened);
+            TweenAlpha fade = effect.gameObject.GetComponent<TweenAlpha>();
+            PlayerLoop.Step(1f);
+            server.StepUntil(() => !effect.IsOpened);
+            PlayerLoop.Step(1f);
+            Assert.False(fade.enabled);
         }
     }
 }

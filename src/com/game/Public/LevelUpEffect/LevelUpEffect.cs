@@ -87,9 +87,14 @@ namespace com.game.Public.LevelUpEffect
                     }
                 }
 
-                // Fade and slide-out start at 1.5 s, so they have 0.5 s before the 2 s close.
+                // Fade and slide-out start 1.5 s after the effect loads, before the 2 s close when it
+                // loads within 0.5 s; a later one finds the view closed and reset, and is skipped.
                 vp_Timer.In(1.5f, () =>
                 {
+                    if (!this.IsOpened)
+                    {
+                        return;
+                    }
                     this.alpha.Begin();
                     this.right.Begin();
                     this.left.Begin();
