@@ -438,7 +438,7 @@ public class FristPayGiftView : BaseView<FristPayGiftView>
                 lab_title.text = string.Empty;
                 ExtendUtils.SetActive_EX(sp_title.gameObject, false);
                 // The effect loads asynchronously. The callback clears earlier displays first and
-                // destroys the loaded object if the view has closed in the meantime.
+                // adds a copy of the loaded object only while the view is still open.
                 AssetManager.Instance.LoadAsset<GameObject>(string.Format("Effect/UI/{0}.assetbundle", cfg.res_id), (obj) =>
                 {
                     if (obj != null)
@@ -453,13 +453,6 @@ public class FristPayGiftView : BaseView<FristPayGiftView>
                             model.transform.localPosition = Vector3.zero;
                             var customEffectDepth = model.AddMissingComponent<EffectDepth>();
                             customEffectDepth.AddLayer(tex_gg.GetComponent<UIWidget>(), "NGUI");
-                        }
-                        else
-                        {
-                            if (obj != null)
-                            {
-                                UnityEngine.Object.Destroy(obj);
-                            }
                         }
                     }
                 });

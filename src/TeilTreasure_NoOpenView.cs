@@ -243,10 +243,6 @@ public class TeilTreasure_NoOpenView : BaseView<TeilTreasure_NoOpenView>
                                     effect.AddLayer(this.tex_role, "NGUI", true, 1, false);
                                     return;
                                 }
-                                if (obj != null)
-                                {
-                                    UnityEngine.Object.Destroy(obj);
-                                }
                             }
                         }, null, true, true, Priority.defalt);
                         return;

@@ -1,8 +1,12 @@
 using System;
+using System.IO;
 using com.game;
+using com.game.manager;
+using com.net;
 using com.game.module.main;
 using com.game.module.test;
 using Game.Tests.Net;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +58,51 @@ namespace Game.Tests.Welfare
             session.StepUntil(() => mode.BoxState(20) == 2);
             Assert.False(mode.ShowTips);
             Assert.Empty(session.Shown);
+        }
+
+        [Fact]
+        public void ThePageClosedBeforeItsTitleEffectLoadsKeepsTheLoadedEffect()
+        {
+            ServerSession.Fresh<TeilTreasureModel>();
+            ServerSession.Fresh<TeilTreasureControl>();
+            ServerSession.Fresh<TeilTreasure_Opened_ApplyView>();
+            ServerSession.Fresh<TeilTreasure_Opened_ListView>();
+            TeilTreasure_OpenedView opened = ServerSession.Fresh<TeilTreasure_OpenedView>();
+            TeilTreasure_NoOpenView noOpen = ServerSession.Fresh<TeilTreasure_NoOpenView>();
+            ServerSession.Fresh<TeilTreasureView>();
+            GameObject effect = null;
+            AssetManager.Instance.LoadAsset<GameObject>("Effect/UI/30110.assetbundle", o => effect = o);
+            MapParser.Instance.MapId = 10000;
+            Singleton<MainView>.Instance.OpenView();
+            session.StepUntil(() => Singleton<MainTopRightView>.Instance.IsOpened && effect != null);
+            UICamera.Click(Singleton<MainTopRightView>.Instance.btn_TeilTreasure.gameObject);
+            session.StepUntil(() => opened.IsOpened);
+
+            // Two infos (165_1) in one frame: the treasure shut (VIP 3, the effect title 30110),
+            // whose page starts loading the title's effect, then open again, which closes it first.
+            foreach (bool open in new[] { false, true })
+            {
+                MemoryStream body = new MemoryStream();
+                proto_util.writeUByte(body, 165);
+                proto_util.writeUByte(body, 1);
+                proto_util.writeBool(body, open);
+                proto_util.writeString(body, "Ann");
+                proto_util.writeUInt(body, 3);
+                proto_util.writeUInt(body, 30110);
+                proto_util.writeBool(body, false);
+                proto_util.writeUInt(body, 0);
+                proto_util.writeUInt(body, 0);
+                proto_util.writeShort(body, 0);
+                proto_util.writeShort(body, 0);
+                NetData frame = new NetData((int)body.Length);
+                Array.Copy(body.ToArray(), frame.GetBuffer(), body.Length);
+                AppNet.main.PushData(frame);
+            }
+            session.Step(2);
+
+            Assert.True(opened.IsOpened);
+            Assert.False(noOpen.IsOpened);
+            Assert.True(effect != null);
         }
     }
 }
