@@ -108,5 +108,19 @@ namespace Game.Tests.Trade
             Assert.Equal("60", Row(0).Find("price").GetComponent<UILabel>().text);
             Assert.False(Row(1).gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TheWangxiantaiShopOpenedAfterTheGeneralStoreShowsItsOwnBalance()
+        {
+            Assert.Equal("5000", view.FindInChild<UILabel>("mainView/moneyValue").text);
+            UICamera.Click(view.FindChild("btn_close"));
+
+            // As the exchange page's wangxiantai tab opens it: its spirit (none held) is shown,
+            // and its 100-spirit potions are priced red.
+            view.OpenView(StoreShopConst.StoreType.SHOPTYPE_WANGXIANTAI);
+            session.StepUntil(() => view.IsOpened && mode.GetStoreItems(StoreShopConst.StoreType.SHOPTYPE_WANGXIANTAI) != null);
+            Assert.Equal("0", view.FindInChild<UILabel>("mainView/moneyValue").text);
+            Assert.Equal(ColorConst.RED_COLOR, Row(0).Find("price").GetComponent<UILabel>().color);
+        }
     }
 }

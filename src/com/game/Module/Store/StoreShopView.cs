@@ -292,7 +292,7 @@ namespace com.game.module.Store
         /// <summary>控制背包货币</summary>        
         private void updateMoneyInfo()
         {
-            // Shop types with no branch here (for example SHOPTYPE_WANGXIANTAI) keep whatever
+            // Shop types with no branch here (for example SHOPTYPE_NPCSHOP) keep whatever
             // myMoney held before.
             StoreShopConst.StoreType storeType = Singleton<StoreMode>.Instance.shopType;
 
@@ -307,6 +307,10 @@ namespace com.game.module.Store
             else if (storeType == StoreShopConst.StoreType.SHOPTYPE_YUANZHENG)
             {
                 myMoney = MeVo.instance.expedition;
+            }
+            else if (storeType == StoreShopConst.StoreType.SHOPTYPE_WANGXIANTAI)
+            {
+                myMoney = MeVo.instance.justice;
             }
             else if (storeType == StoreShopConst.StoreType.SHOPTYPE_GUILD)
             {
