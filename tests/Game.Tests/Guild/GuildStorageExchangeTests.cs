@@ -4,6 +4,8 @@ using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Guild;
 using Com.Game.Module.Role;
+using Assets.Scripts.com.game.consts;
+using PCustomDataType;
 using Game.Tests.Net;
 using UnityEngine;
 using Xunit;
@@ -94,6 +96,30 @@ namespace Game.Tests.Guild
             session.Step(2);
             Assert.Equal(1u, hall.FindChild("depot/right/scrollview/grid/0/0").GetComponent<ItemContainer>().GoodsId);
             Assert.Equal("40", hall.FindInChild<UILabel>("depot/left/depot_score/num").text);
+        }
+
+        /// <summary>
+        /// The guild depot view (guide 132) opened on a depot list of one item, then refilled by the
+        /// depot's update (31_51, asked by the hall's depot tab): its grid holds one fill of the 48
+        /// slots of a level 1 guild, the item keyed once.
+        /// </summary>
+        [Fact]
+        public void TheDepotViewRefilledByADepotUpdateHoldsOneFill()
+        {
+            GuildMode mode = Singleton<GuildMode>.Instance;
+            GuildDepotView depot = ServerSession.Fresh<GuildDepotView>();
+            session.StepUntil(() => mode.GetGuildItem(9) != null);
+            mode.DepotItems = new List<PGuildItem> { new PGuildItem { id = 1, goodsId = 100002 } };
+            List<int> codes = session.Record(mode);
+            UIGuideConst.openByUIGuideID(132);
+            session.StepUntil(() => depot.IsOpened);
+            UICamera.Click(hall.FindChild("function/ckb_depot"));
+            session.StepUntil(() => codes.Contains(mode.UPDATE_DEPOT_ITEM));
+            session.Step(40);
+            // The grid's hidden template and 48 cells.
+            Assert.Equal(49, depot.FindChild("left/content/grid").transform.childCount);
+            Assert.Equal(100002u, depot.itemDic[1].item.GoodsId);
+            depot.CloseView();
         }
     }
 }

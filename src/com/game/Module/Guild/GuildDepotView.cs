@@ -208,6 +208,14 @@ namespace Com.Game.Module.Guild
                 return;
             }
             int maxNum = Singleton<GuildMode>.Instance.MaxDepotItemNum();
+            // The cells of an earlier fill (and any still queued) are dropped, so a refresh keys
+            // each id once and the grid holds one fill.
+            foreach (GameObject cell in itemCreater.itemList)
+            {
+                Object.Destroy(cell);
+            }
+            itemCreater.Clear();
+            itemDic.Clear();
             // MaxDepotItemNum slots are always created. Slots beyond the list get null and show as
             // empty cells.
             for (int i = 0; i < maxNum; i++)
