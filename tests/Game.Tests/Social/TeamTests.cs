@@ -455,6 +455,30 @@ namespace Game.Tests.Social
             Assert.Equal("Wolf den", ((GameObject) Internal.Call(info, "FindChild", "btn_target/label")).GetComponent<UILabel>().text);
         }
 
+        /// <summary>
+        /// The team set view opens on the map I am on, from level 1 to 1050; its lower bound raised
+        /// to 5 and its upper one lowered to 1049, OK makes the team (50-1) with that range as its
+        /// target (50-11).
+        /// </summary>
+        [Fact]
+        public void TeamSetViewMakesTheTeamWithTheLevelRangeChosen()
+        {
+            MapParser.Instance.MapId = 10000u;
+            object set = Internal.Fresh("com.game.module.Team.TeamSetView");
+            Internal.Call(set, "OpenView");
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(set, "IsOpened"));
+            for (int i = 0; i < 4; i++)
+            {
+                Press(set, "lvl_low/btn_increase");
+            }
+            Press(set, "lvl_hight/btn_decrease");
+            Assert.Equal("5", ((GameObject) Internal.Call(set, "FindChild", "lvl_low/use_count/Label")).GetComponent<UILabel>().text);
+            Press(set, "btn_ok");
+            server.StepUntil(() => MyTeam != null && MyTeam.maxLvl == 1049);
+            Assert.Equal(10000u, MyTeam.mapId);
+            Assert.Equal(5, MyTeam.minLvl);
+        }
+
         /// <summary>A 50-4 invite as the server pushes it: Bo asks me (1001) into team 88 or 89.</summary>
         private static NetData Invite(uint teamId)
         {

@@ -71,6 +71,8 @@ namespace com.game.module.Team
         {
             CloseView();
             Singleton<TeamControl>.Instance.CreateTeam(selectMapID, false);
+            // The chosen level range goes out as the new team's target (50_11), as the team view sends it.
+            Singleton<TeamControl>.Instance.ChangeMap(selectMapID, LowValu, HightValu);
         }
         ushort _lowValu;
         ushort _hightValu;
