@@ -139,5 +139,22 @@ namespace Game.Tests.Guild
             session.StepUntil(() => GuildJoinTests.ShownSince(shown, "Not enough devotion to learn this skill"));
             Assert.Equal(new uint[] { 70001, 71002 }, mode.GuildSkills);
         }
+
+        /// <summary>
+        /// The guild's settings panel opens on the guild's stored recruitment (31_6): anyone
+        /// (type 1) from level 30.
+        /// </summary>
+        [Fact]
+        public void SettingsPanelOpensOnTheGuildsStoredRecruitment()
+        {
+            GuildManageView panel = ServerSession.Fresh<GuildManageView>();
+            ServerSession.Fresh<OtherGuildView>();
+            session.StepUntil(() => mode.VerifyList != null);
+            panel.OpenView();
+            session.StepUntil(() => panel.IsOpened);
+            Assert.Equal("30", Label(panel.gameObject, "shezhi/djxz/label"));
+            Assert.Equal("Guild.AceeptType1", Label(panel.gameObject, "shezhi/zplx/label"));
+            panel.CloseView();
+        }
     }
 }

@@ -48,12 +48,12 @@ namespace Com.Game.Module.Guild
         private Button btnNextType;
         private Button btnPreType;
         /// <summary>
-        /// Starts at 0, which SetText wraps to 3 on its first call. Valid values run from
-        /// ACCEPT_TYPE_ALL to ACCEPT_TYPE_FORBIDDEN.
+        /// Taken from the guild's info as the panel fills; SetText wraps 0 (none stored) to 3. Valid
+        /// values run from ACCEPT_TYPE_ALL to ACCEPT_TYPE_FORBIDDEN.
         /// </summary>
         private int curGuildType;
         /// <summary>
-        /// Starts at 0, which SetText raises to 20 on its first call.
+        /// Taken from the guild's info as the panel fills; SetText raises 0 (none stored) to 20.
         /// </summary>
         private int curLevelLimit;
         private UnityEngine.GameObject quitGuildTip;
@@ -263,6 +263,9 @@ namespace Com.Game.Module.Guild
                 // This overwrites the input with the stored notice, so an unsent edit is lost on
                 // each verify-list update.
                 inpMenxun.text = item.info.notice;
+                // The recruitment type and level limit are likewise the guild's stored settings.
+                curGuildType = item.other.autoAcceptStudent;
+                curLevelLimit = item.other.lvlLimit;
                 SetText();
             }
         }
