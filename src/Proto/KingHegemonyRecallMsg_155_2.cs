@@ -37,10 +37,9 @@ namespace Proto
 		public void read(MemoryStream msdata)
 		{			
 			this.code = proto_util.readUShort(msdata);
-			// The wire order is code, list, then isRecall, which differs from the field
-			// declaration order. Keep this order when editing.
-			PCustomDataType.PRoleSurfaceInfo.readLoop(msdata, this.recallInfo);
+			// The wire order is code, isRecall, then the list, as the fields are declared.
 			this.isRecall = proto_util.readUByte(msdata);
+			PCustomDataType.PRoleSurfaceInfo.readLoop(msdata, this.recallInfo);
 		}
 	}
 }

@@ -68,6 +68,19 @@ namespace Game.Tests.Guild
         }
 
         [Fact]
+        public void KingDismissesThePrincessHeAppointed()
+        {
+            Appoint(0);
+            session.StepUntil(() => mode.PrincessId == 5001);
+            UICamera.Click(view.FindChild("KingInfoView/btn_appoint"));
+            session.PressConfirmOk();
+            session.StepUntil(() => mode.PrincessId == 0);
+
+            Assert.Equal(new[] { "任免Lily为公主成功", "罢免Lily公主成功" }, session.Shown);
+            Assert.Single(mode.RoleSurfaceInfoList);
+        }
+
+        [Fact]
         public void QueenAmongTheFriendsIsLeftOffTheListAndStaysAFriend()
         {
             mode.QueenId = 5001;
