@@ -122,6 +122,27 @@ namespace Game.Tests.Copy
         }
 
         /// <summary>
+        /// A swept trial's result updates that trial's record and keeps the other trials' ones.
+        /// </summary>
+        [Fact]
+        public void ASweepsResultKeepsTheOtherTrialsRecords()
+        {
+            ServerSession.Listen<RoleControl>();
+            session.PushLevel(50);
+            com.game.MapParser.Instance.MapId = 10000;
+            Transform second = Card(OpenTab(), "Inscription trial 2");
+            FiveRefineRewardView reward = ServerSession.Fresh<FiveRefineRewardView>();
+            UICamera.Click(second.Find("btnGrp/btn_sd").gameObject);
+            session.PressConfirmOk();
+            session.PressConfirmOk();
+            session.StepUntil(() => reward.IsOpened);
+            Assert.Equal(3, mode.GetRefineInfo(93002).wave);
+            Assert.Equal(3, mode.GetRefineInfo(93001).grade);
+            Assert.Equal(3, mode.refineList.Count);
+            reward.CloseView();
+        }
+
+        /// <summary>
         /// A 3-star trial's enter enters the trial's map, where the battle view opens the trial's
         /// panel with its wave and its three stone counters.
         /// </summary>

@@ -57,7 +57,8 @@ namespace Com.Game.Module.FiveRefine
             // A single record is merged only once the record list has been loaded.
             if (resultMessage.info != null && Singleton<FiveRefineMode>.Instance.refineList!=null)
             {
-                List<PCustomDataType.PTrialInfo> list = new List<PCustomDataType.PTrialInfo>();
+                List<PCustomDataType.PTrialInfo> list = Singleton<FiveRefineMode>.Instance.refineList;
+                list.RemoveAll(o => o.mapid == resultMessage.info.mapid);
                 list.Add(resultMessage.info);
                 Singleton<FiveRefineMode>.Instance.UpdateRefineInfo(list);
             }
