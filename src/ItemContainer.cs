@@ -863,6 +863,7 @@ public class ItemContainer : Button
         _goodsInfo = null;
         _itemVo = null;
         _equipVo = null;
+        _mountVo = null;
         setEquipPos(null);
     }
 

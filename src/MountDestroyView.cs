@@ -194,6 +194,7 @@ public class MountDestroyView : BaseView<MountDestroyView>
                 ic.SetActive(true);
                 // Reused cells may still show an earlier selection mark, so it is reset here.
                 ic.FindChild("choose").SetActive(false);
+                ic.setGoods(equipListInBag[i].mountId, equipListInBag[i].mountId);
                 // ic is declared inside the loop, so each handler keeps its own cell.
                 ic.onClick = o =>
                 {

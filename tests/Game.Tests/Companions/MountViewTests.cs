@@ -204,6 +204,18 @@ namespace Game.Tests.Companions
         }
 
         [Fact]
+        public void DismantleViewShowsEachOwnedMountAndPicksThemByQuality()
+        {
+            MountDestroyView destroy = ServerSession.Fresh<MountDestroyView>();
+            destroy.OpenView();
+            server.StepUntil(() => destroy.IsOpened);
+            Assert.Equal(6801u, destroy.FindChild("equip/grid/0").GetComponent<ItemContainer>().Id);
+            // Both owned mounts (qualities 2 and 1) are of the blue group.
+            UICamera.Click(destroy.FindChild("type/ckb_blue"));
+            Assert.Equal("2/2", destroy.FindInChild<UILabel>("num").text);
+        }
+
+        [Fact]
         public void TalentPillPressedUsesItAndTheTalentRises()
         {
             uint talent = 0;
