@@ -58,6 +58,7 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
         goodsId = (uint)nums[0];
         goodscanuse = (uint)nums[1];
         this.zizhi = zizhi;
+        openType = t;
         goodsnum = (int)GoodsMode.Instance.getGoodsCountInBag(goodsId, -1);
         goodsitem = BaseDataMgr.instance.GetDataById<SysItemVo>(goodsId);
         OpenView();
@@ -121,8 +122,11 @@ public class ZizhitipsView : BaseView<ZizhitipsView>
                 MessageManager.Show(LanguageManager.GetWord("ZizhitipsView_300"));
                 return;
             }
-            // Sent through WingControl whatever the tip type.
-            Singleton<WingControl>.Instance.request3();
+            // Sent through the control of the tip type's module. Trump sends nothing.
+            if (openType == AdvancetipsView.Tipstype.Wing)
+                Singleton<WingControl>.Instance.request3();
+            else if (openType == AdvancetipsView.Tipstype.Mount)
+                Singleton<MountControl>.Instance.request3();
         }
         else{
             // With none in the bag, the get-item guide opens instead.

@@ -228,6 +228,17 @@ namespace Game.Tests.Companions
         }
 
         [Fact]
+        public void TalentTipUsePressedAsksTheMountsTalentRaise()
+        {
+            ZizhitipsView tip = ServerSession.Fresh<ZizhitipsView>();
+            tip.OpenView(new[] { 100403, 10 }, mode.m_CurMountInfo.talent);
+            server.StepUntil(() => tip.IsOpened);
+            UICamera.Click(tip.FindChild("use"));
+            // The mount's talent raise answers (68_3), not the wing's.
+            server.StepUntil(() => codes.Contains(mode.UPDATE_CODE_3));
+        }
+
+        [Fact]
         public void TrainPressedOnTheGrowthPageUsesTheGrowthPillAndTheGrowthRises()
         {
             uint grow = 0;
