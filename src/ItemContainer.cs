@@ -432,7 +432,7 @@ public class ItemContainer : Button
     {
         if (spriteBind != null)
         {
-            spriteBind.gameObject.SetActive(false);
+            spriteBind.gameObject.SetActive(isbind);
         }
 
     }

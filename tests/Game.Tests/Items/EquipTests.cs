@@ -4,6 +4,7 @@ using com.game;
 using com.game.module.test;
 using com.game.vo;
 using com.game.module.Role.Equip;
+using com.game.module.Bag;
 using Com.Game.Module.Equip;
 using Com.Game.Module.Role;
 using Game.Tests.Net;
@@ -113,6 +114,18 @@ namespace Game.Tests.Items
 
             Assert.Equal(new List<int> { Singleton<Equip1Mode>.Instance.UPDATE_EQUIP_APPRAISE }, codes);
             Assert.Null(role.getEquipById(804));
+        }
+
+        [Fact]
+        public void TheBagMarksTheBoundSwordAndNotTheUnboundBlade()
+        {
+            GoodsView bag = ServerSession.Fresh<GoodsView>();
+            bag.OpenView();
+            BagItemView sword = null, blade = null;
+            test.StepUntil(() => (sword = Array.Find(bag.gameObject.GetComponentsInChildren<BagItemView>(true), c => c.pGoods != null && c.pGoods.id == 801)) != null
+                && (blade = Array.Find(bag.gameObject.GetComponentsInChildren<BagItemView>(true), c => c.pGoods != null && c.pGoods.id == 804)) != null);
+            Assert.True(sword.item.spriteBind.gameObject.activeSelf);
+            Assert.False(blade.item.spriteBind.gameObject.activeSelf);
         }
 
         [Fact]
