@@ -82,6 +82,26 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void ATextTitlesPreviewAfterAnAnimatedOneKeepsNoAnimation()
+        {
+            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
+            Func<int> effects = () =>
+            {
+                int n = 0;
+                foreach (Transform t in detail.gameObject.transform.Find("ImageView/title"))
+                    n += t.name == "effect" ? 1 : 0;
+                return n;
+            };
+            detail.OpenView(new PGoods { goodsId = 100901 });
+            test.StepUntil(() => detail.IsOpened && effects() == 1);
+
+            detail.OpenView(new PGoods { goodsId = 100902 });
+            test.Step(5);
+            Assert.Equal("Scholar", detail.FindInChild<UILabel>("ImageView/title/titlelab").text);
+            Assert.Equal(0, effects());
+        }
+
+        [Fact]
         public void RefusedUseShowsTheErrorAndKeepsTheStack()
         {
             GoodsBatchUseView view = OpenBatchUse(502);

@@ -198,6 +198,13 @@ namespace Assets.Scripts.com.game.module.Role.Goods
         private void UpdateTitle(uint TitleId)
         {
             SysTitleVo titleVo = BaseDataMgr.instance.GetDataById<SysTitleVo>(TitleId);
+            // An earlier title's animation is removed, so it neither stays for this title nor
+            // covers a text or image title.
+            if (titleGo != null)
+            {
+                UnityEngine.Object.Destroy(titleGo);
+                titleGo = null;
+            }
             if (titleVo != null)
             {
                 //1:文字
@@ -219,8 +226,8 @@ namespace Assets.Scripts.com.game.module.Role.Goods
                 {
                     lab_title.text = string.Empty;
                     titleIcon.spriteName = string.Empty;
-                    // The effect is requested only while no animation object is held. The object
-                    // arrives later through the callback.
+                    // Any earlier animation was removed above, so the effect is requested. The
+                    // object arrives later through the callback.
                     if (titleGo == null)
                         EffectMgr.Instance.CreateUIEffect(titleVo.res_id.ToString(), Vector3.zero, null, true, (obj) =>
                         {
