@@ -113,33 +113,16 @@ namespace Game.Tests.Copy
             session.PressConfirmOk();
             session.PressConfirmOk();
             session.StepUntil(() => reward.IsOpened);
+            // The result updates the swept trial's record and keeps the other trials' ones.
+            Assert.Equal(3, mode.GetRefineInfo(93002).wave);
+            Assert.Equal(3, mode.GetRefineInfo(93001).grade);
+            Assert.Equal(3, mode.refineList.Count);
             Assert.Equal("6", reward.FindInChild<UILabel>("top/rank_up/btn_duobei/reward/num").text);
             Button free = reward.FindInChild<Button>("top/rank_up/btn_danbei");
             UICamera.Click(free.gameObject);
             Assert.False(reward.IsOpened);
             session.Step(10);
             Assert.Empty(session.Shown);
-        }
-
-        /// <summary>
-        /// A swept trial's result updates that trial's record and keeps the other trials' ones.
-        /// </summary>
-        [Fact]
-        public void ASweepsResultKeepsTheOtherTrialsRecords()
-        {
-            ServerSession.Listen<RoleControl>();
-            session.PushLevel(50);
-            com.game.MapParser.Instance.MapId = 10000;
-            Transform second = Card(OpenTab(), "Inscription trial 2");
-            FiveRefineRewardView reward = ServerSession.Fresh<FiveRefineRewardView>();
-            UICamera.Click(second.Find("btnGrp/btn_sd").gameObject);
-            session.PressConfirmOk();
-            session.PressConfirmOk();
-            session.StepUntil(() => reward.IsOpened);
-            Assert.Equal(3, mode.GetRefineInfo(93002).wave);
-            Assert.Equal(3, mode.GetRefineInfo(93001).grade);
-            Assert.Equal(3, mode.refineList.Count);
-            reward.CloseView();
         }
 
         /// <summary>
