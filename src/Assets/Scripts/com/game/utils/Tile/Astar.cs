@@ -42,6 +42,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 		private List<int> fatherList;
 		private List<int> costList;
 		private List<int> scoreList;
+		private List<byte> stateList;
 		private int NODE_OPEN = 0;
 		private int NODE_ID = 1;
 		private int NODE_CLOSE = 2;
@@ -60,6 +61,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			this.fatherList = new List<int>();
 			this.costList = new List<int>();
 			this.scoreList = new List<int>();
+			this.stateList = new List<byte>();
 			this.openList = new List<int>();
 		}
 
@@ -128,9 +130,15 @@ namespace Assets.Scripts.com.game.utils.Tile
 							this.costList[nodeId] = cost;
 							this.scoreList[nodeId] = score;
 							this.fatherList[nodeId] = index;
+							this.stateList[nodeId] = around.State;
 							// The score dropped, so the id moves up the heap from its current
 							// 1-based position.
 							this.aheadNode(this.getIndex(nodeId));
+						}
+						else
+						{
+							// The father stays, so the move type it came with replaces the one getArounds wrote.
+							around.State = this.stateList[nodeId];
 						}
 					}
 					else
@@ -507,6 +515,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			this.fatherList.Clear();
 			this.costList.Clear();
 			this.scoreList.Clear();
+			this.stateList.Clear();
 			openList.Clear();
 		}
 
@@ -583,6 +592,7 @@ namespace Assets.Scripts.com.game.utils.Tile
 			this.nodeList[row][column][NODE_OPEN] = 1;
 			this.nodeList[row][column][NODE_ID] = this.openId;
 			this.fatherList.Add(fatherNode);
+			this.stateList.Add(this.grid.getNode(column, row).State);
 			this.scoreList.Add(score);
 			this.costList.Add(cost);
 			this.aheadNode(openCount);
