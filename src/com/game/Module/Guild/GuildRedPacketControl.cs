@@ -65,6 +65,7 @@ namespace Com.Game.Module.Guild
         {
             PayRedPacketNewMsg_113_4 package = new PayRedPacketNewMsg_113_4();
             package.read(receiveData.GetMemoryStream());
+            Singleton<GuildRedPacketMode>.Instance.UpdateGuildNewRedPacketState(package);
             Singleton<WaitingView>.Instance.CloseView();
         }
 
