@@ -398,6 +398,26 @@ namespace Game.Tests.Social
         }
 
         /// <summary>
+        /// The team list's wolf hunt destination (one map, the wolf den) lists that map's teams
+        /// (50-15): Eve's. The refresh button asks for the same map's teams again.
+        /// </summary>
+        [Fact]
+        public void TeamListRefreshKeepsTheDestinationsTeams()
+        {
+            object select = Internal.Instance("com.game.module.Team.TeamSelectView");
+            Internal.Call(select, "OpenView", false, 0u);
+            Game.Tests.UI.UITest.StepUntil(() => (bool) Internal.Get(select, "IsOpened"));
+            Press(select, "targetlist/grid/281");
+            UILabel leader = ((GameObject) Internal.Call(select, "FindChild", "teamlist/grid/0")).FindInChild<UILabel>("name");
+            server.StepUntil(() => leader.text == "Eve");
+
+            Internal.Set(select, "CurDate", null);
+            Press(select, "btn_flash");
+            server.StepUntil(() => Internal.Get(select, "CurDate") != null);
+            Assert.Equal("Eve", leader.text);
+        }
+
+        /// <summary>
         /// The leader's auto-join tick in the team view starts as the team has it; unticking it
         /// (50-12) turns it off for the team.
         /// </summary>

@@ -127,7 +127,7 @@ namespace com.game.module.Team
         {
             if (curMap != null)
             {
-                Singleton<TeamControl>.Instance.GetTeamList(curMap.Id);
+                Singleton<TeamControl>.Instance.GetTeamList(curMap.ishasSubType ? curMap.Id : curMap.mapId);
             }
         }
         private void OnSortChange(bool state)
