@@ -204,6 +204,11 @@ namespace com.game.module.main
             // Hiding everything returns before the MainTopRightView button status refresh at the
             // end.
             if (isHideAll) {
+                // A menu the toggle opened also gives up its mask and global click handler.
+                if (IsOpened) {
+                    Singleton<MainTopRightView>.Instance.mask.SetActive(false);
+                    UICamera.SetUIGlobalClickHandler(null);
+                }
                 Singleton<MainTopGongNengView>.Instance.CloseView();
                 return;
             }
