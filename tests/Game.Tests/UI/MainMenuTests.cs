@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Assets.Scripts.com.game.module.RedPacket;
 using com.game;
 using com.game.module.main;
@@ -6,7 +7,9 @@ using com.game.module.test;
 using com.game.vo;
 using Com.Game.Module.Role;
 using Com.Game.Module.Role.Equip;
+using Com.Game.Module.TeamCopy;
 using Game.Tests.Net;
+using Proto;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +81,29 @@ namespace Game.Tests.UI
             UICamera.Click(head);
             Assert.False(menu.IsOpened);
             Assert.False(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The team dungeon's start (pushed, 49-13) brings its top-right button out, which closes
+        /// the head's open function menu: its mask goes too, and the next press leaves it closed.
+        /// </summary>
+        [Fact]
+        public void ActivityButtonClosingTheFunctionMenuReleasesItsMask()
+        {
+            ServerSession.Fresh<TeamCopyControl>();
+            MainTopGongNengView menu = Singleton<MainTopGongNengView>.Instance;
+            UICamera.Click(Singleton<MainTopLeftView>.Instance.FindChild("btn_head"));
+            Assert.True(menu.IsOpened);
+            MemoryStream start = new MemoryStream();
+            proto_util.writeUByte(start, 49);
+            proto_util.writeUByte(start, 13);
+            proto_util.writeUByte(start, 1);
+            session.Push(start);
+            Assert.False(menu.IsOpened);
+            Assert.False(Singleton<MainTopRightView>.Instance.mask.gameObject.activeSelf);
+
+            UICamera.Click(Singleton<MainTopRightView>.Instance.FindChild("container"));
+            Assert.False(menu.IsOpened);
         }
 
         /// <summary>

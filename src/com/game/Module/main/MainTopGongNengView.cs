@@ -298,6 +298,9 @@ namespace com.game.module.main
             else
             {
                 CloseView();
+                // Its callers close the toggle's menu: its mask and global click handler go with it.
+                Singleton<MainTopRightView>.Instance.mask.SetActive(false);
+                UICamera.SetUIGlobalClickHandler(null);
             }
 
             Singleton<MainTopRightView>.Instance.UpdateButtonOpenStatus();
