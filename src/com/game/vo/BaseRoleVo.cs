@@ -1741,9 +1741,9 @@ namespace com.game.vo
         public void setAttrWithDiv(BaseRoleVo attr, float ratio, bool notHp = false)
         {
             // Keys come from attr but the results are written to this object. Each value is
-            // divided by ratio and truncated to uint: 1000 with ratio 2 gives 500, and with ratio
-            // 0.5 gives 2000. With notHp only hp and hp_cur are skipped; mp and mp_cur are still
-            // divided.
+            // multiplied by ratio and truncated to uint: 1000 with ratio 0.5 gives 500, and with
+            // ratio 2 gives 2000. With notHp only hp and hp_cur are skipped; mp and mp_cur are still
+            // scaled.
             foreach (var key in attr._allAtts.Keys)
             {
                 if (notHp)
@@ -1754,7 +1754,7 @@ namespace com.game.vo
 
                 // When attr is this, only keys that already exist are written, so the key set does
                 // not change while it is being enumerated.
-                var val = (uint)(attr._allAtts[key].Value / ratio);
+                var val = (uint)(attr._allAtts[key].Value * ratio);
                 SetAttrById(key, val);
             }
         }
