@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.com.game.consts;
 using Assets.Scripts.com.game.module.Role.Goods;
 using com.game.module.test;
 using Com.Game.Module.KingWar;
@@ -73,6 +74,16 @@ namespace Game.Tests.Guild
             session.StepUntil(() => mode.vsPlayerAttr.Name == "Lancelot");
 
             Assert.Equal(9000UL, mode.vsPlayerAttr.CurHp);
+        }
+
+        [Theory]
+        [InlineData(PropertyConst.armorBreak, 11UL)]
+        public void ChallengedOpponentKeepsItsAttackAttributes(PropertyConst key, ulong value)
+        {
+            UICamera.Click(view.FindChild(Panel + "war/challenge/btn_go"));
+            session.StepUntil(() => mode.vsPlayerAttr.Name == "Lancelot");
+
+            Assert.Equal(value, mode.vsPlayerAttr.GetAttrValueById(key));
         }
 
         [Fact]

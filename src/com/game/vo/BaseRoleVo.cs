@@ -1543,7 +1543,7 @@ namespace com.game.vo
             SetAttrById(PropertyConst.weak, attr.weak);
             SetAttrById(PropertyConst.weak_def, attr.defWeak);
 
-            SetAttrById(PropertyConst.armorBreak_def, attr.armorBreak);
+            SetAttrById(PropertyConst.armorBreak, attr.armorBreak);
             SetAttrById(PropertyConst.armorBreak_def, attr.defArmorBreak);
 
             SetAttrById(PropertyConst.restrain, attr.restrain);

@@ -171,6 +171,7 @@ namespace Assets.Scripts.com.game.consts
         vertigo = 162,
         weak = 163,
         weak_def = 164,
+        armorBreak = 165,
         def_max = 223,
         hp_per = 284,
         att_max_per = 285,
