@@ -1579,7 +1579,7 @@ namespace com.game.vo
             SetAttrById(PropertyConst.curse, attr.curse);
             SetAttrById(PropertyConst.def_curse, attr.defCurse);
 
-            SetAttrById(PropertyConst.def_no_heal, attr.noHeal);
+            SetAttrById(PropertyConst.no_heal, attr.noHeal);
             SetAttrById(PropertyConst.def_no_heal, attr.defNoHeal);
 
             SetAttrById(PropertyConst.def_wound, attr.wound);

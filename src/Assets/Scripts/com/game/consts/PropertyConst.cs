@@ -172,6 +172,7 @@ namespace Assets.Scripts.com.game.consts
         weak = 163,
         weak_def = 164,
         armorBreak = 165,
+        no_heal = 166,
         def_max = 223,
         hp_per = 284,
         att_max_per = 285,
