@@ -79,6 +79,7 @@ namespace Game.Tests.Guild
         [Theory]
         [InlineData(PropertyConst.armorBreak, 11UL)]
         [InlineData(PropertyConst.no_heal, 21UL)]
+        [InlineData(PropertyConst.wound, 31UL)]
         public void ChallengedOpponentKeepsItsAttackAttributes(PropertyConst key, ulong value)
         {
             UICamera.Click(view.FindChild(Panel + "war/challenge/btn_go"));

@@ -1582,7 +1582,7 @@ namespace com.game.vo
             SetAttrById(PropertyConst.no_heal, attr.noHeal);
             SetAttrById(PropertyConst.def_no_heal, attr.defNoHeal);
 
-            SetAttrById(PropertyConst.def_wound, attr.wound);
+            SetAttrById(PropertyConst.wound, attr.wound);
             SetAttrById(PropertyConst.def_wound, attr.defWound);
 
             SetAttrById(PropertyConst.spellBreak, attr.spellBreak);

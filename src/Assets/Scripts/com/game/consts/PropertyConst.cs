@@ -173,6 +173,7 @@ namespace Assets.Scripts.com.game.consts
         weak_def = 164,
         armorBreak = 165,
         no_heal = 166,
+        wound = 167,
         def_max = 223,
         hp_per = 284,
         att_max_per = 285,
