@@ -80,7 +80,8 @@ namespace Game.Tests.Guild
         [InlineData(PropertyConst.armorBreak, 11UL)]
         [InlineData(PropertyConst.no_heal, 21UL)]
         [InlineData(PropertyConst.wound, 31UL)]
-        public void ChallengedOpponentKeepsItsAttackAttributes(PropertyConst key, ulong value)
+        [InlineData(PropertyConst.mp_burning, 6UL)]
+        public void ChallengedOpponentKeepsTheAttributesItWasSent(PropertyConst key, ulong value)
         {
             UICamera.Click(view.FindChild(Panel + "war/challenge/btn_go"));
             session.StepUntil(() => mode.vsPlayerAttr.Name == "Lancelot");

@@ -1489,7 +1489,7 @@ namespace com.game.vo
 
             DefIgnore = attr.defIgnore;
             MpRecover = attr.mpRecover;
-            MpBurn = attr.mpRecover;
+            MpBurn = attr.mpBurn;
             Revenge = attr.revenge;
             Combo = attr.combo;
             HurtP = attr.hurtP;
