@@ -81,6 +81,7 @@ namespace Game.Tests.Guild
         [InlineData(PropertyConst.no_heal, 21UL)]
         [InlineData(PropertyConst.wound, 31UL)]
         [InlineData(PropertyConst.mp_burning, 6UL)]
+        [InlineData(PropertyConst.rage_ahurt_resistance, 41UL)]
         public void ChallengedOpponentKeepsTheAttributesItWasSent(PropertyConst key, ulong value)
         {
             UICamera.Click(view.FindChild(Panel + "war/challenge/btn_go"));

@@ -1660,6 +1660,7 @@ namespace com.game.vo
             SetAttrById(PropertyConst.rage_probability, attr.rageProbability);          // 气血几率 
             SetAttrById(PropertyConst.rage_resistance, attr.rageResistance);            // 气血抵挡几率
             SetAttrById(PropertyConst.rage_ahurt, attr.rageAhurt);                      // 气血伤害增加
+            SetAttrById(PropertyConst.rage_ahurt_resistance, attr.rageAhurtResistance);// 气血伤害抵挡
             SetAttrById(PropertyConst.death_probability, attr.deathProbability);        // 死亡伤害几率
             SetAttrById(PropertyConst.death_resistance, attr.deathResistance);          // 死亡伤害抵挡
             SetAttrById(PropertyConst.death_ahurt, attr.deathAhurt);                    // 死亡伤害增加
