@@ -90,6 +90,17 @@ namespace Game.Tests.Companions
         }
 
         [Fact]
+        public void ASetColourWithMoreLevelsPutsItsNewRowBelowTheRowsShown()
+        {
+            UICamera.Click(view.FindChild("Info/btn_suit"));
+            MonsterAtlasSuitSimpleView suit = view._MonsterAtlasSuitSimpleView;
+            UICamera.Click(suit.FindChild("toggle/30"));
+            Assert.EndsWith("Drake master", suit.FindInChild<UILabel>("Items/2/desc").text);
+            float y1 = suit.FindChild("Items/1").transform.localPosition.y;
+            Assert.Equal(y1 - 82, suit.FindChild("Items/2").transform.localPosition.y);
+        }
+
+        [Fact]
         public void AtlasOpenedAgainAfterClosingShowsItsEssence()
         {
             UICamera.Click(view.FindChild("btn_close"));

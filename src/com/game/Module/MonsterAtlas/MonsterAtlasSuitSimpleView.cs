@@ -84,13 +84,14 @@ namespace Com.Game.Module.MonsterAtlas
                     GameObject go = NGUITools.FindChild(Items.gameObject, i.ToString());
                     if (go == null)
                     {
-                        // Position is set only when a row is first created. y accumulates the
-                        // step, so a first row with 2 attributes lands at 120 - 82 = 38.
+                        // Position is set only when a row is first created, one step below the
+                        // row before it: a row with 2 attributes under a row at 120 lands at 38.
                         go = NGUITools.AddChild(Items.gameObject, ItemMode);
                         go.name = i.ToString();
                         y += GetVectorByAttrCount(temp[i].attribute.Length);
                         go.transform.localPosition = new Vector3(-240, y);
                     }
+                    y = (int)go.transform.localPosition.y;
                     go.SetActive(true);
                     go.FindInChild<UILabel>("desc").text =
                         string.Format("[62432b]集齐Lv.{0}{1}图鉴可激活{2}", i + 1,
