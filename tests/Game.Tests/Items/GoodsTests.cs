@@ -102,6 +102,20 @@ namespace Game.Tests.Items
         }
 
         [Fact]
+        public void AMountsPreviewAfterAPetsShowsOnlyTheMount()
+        {
+            GoodsDetailView detail = ServerSession.Fresh<GoodsDetailView>();
+            detail.OpenView(new PGoods { goodsId = 100904 });
+            test.StepUntil(() => detail.IsOpened);
+            Transform model = detail.FindChild("ImageView/model").transform;
+            Assert.Equal(1, model.childCount);
+
+            detail.OpenView(new PGoods { goodsId = 100903 });
+            test.Step(5);
+            Assert.Equal(1, model.childCount);
+        }
+
+        [Fact]
         public void RefusedUseShowsTheErrorAndKeepsTheStack()
         {
             GoodsBatchUseView view = OpenBatchUse(502);

@@ -159,8 +159,20 @@ namespace Assets.Scripts.com.game.module.Role.Goods
             // A zero hair id falls back to the closet's default hair.
             if (hairId == 0)
                 hairId = Singleton<ClosetMode>.Instance.GetDefaultHairId();
-            // The character model is built once and reused until Clear. Later calls only swap
-            // pieces on it.
+            // A mount or pet shown before is disposed, so only the character sits under the model
+            // node.
+            if (RoleModel != null)
+            {
+                RoleModel.Dispose();
+                RoleModel = null;
+            }
+            if (PetModel != null)
+            {
+                PetModel.Dispose();
+                PetModel = null;
+            }
+            // The character model is built once and reused until Clear or a mount or pet preview.
+            // Later calls only swap pieces on it.
             if (role == null)
             {
                 role = DisplayCreater.CloneMe(modParent.transform, Vector3.zero, spin,
@@ -253,12 +265,22 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 
         private void UpdateMount(uint mountId)
         {
-            // The previous mount is disposed before a new one is built, so only one sits under the
-            // model node.
+            // The previous mount, pet or character is disposed before a new mount is built, so
+            // only the mount sits under the model node.
             if (RoleModel != null)
             {
                 RoleModel.Dispose();
                 RoleModel = null;
+            }
+            if (PetModel != null)
+            {
+                PetModel.Dispose();
+                PetModel = null;
+            }
+            if (role != null)
+            {
+                role.Dispose();
+                role = null;
             }
             RoleModel = DisplayCreater.CreatMount(mountId, LoadRoleCallBack);
             RoleModel.AddToUINode(modParent.transform, Vector3.zero, 150, 130, -1, spin, 345);
@@ -266,10 +288,22 @@ namespace Assets.Scripts.com.game.module.Role.Goods
 
         private void UpdatePet(uint petId)
         {
+            // The previous pet, mount or character is disposed, so only the pet sits under the
+            // model node.
             if (PetModel != null)
             {
                 PetModel.Dispose();
                 PetModel = null;
+            }
+            if (RoleModel != null)
+            {
+                RoleModel.Dispose();
+                RoleModel = null;
+            }
+            if (role != null)
+            {
+                role.Dispose();
+                role = null;
             }
             PetVo petVo = new PetVo();
             petVo.PetId = petId;
